@@ -1,0 +1,13 @@
+namespace Minolin.ParkingManagement.Definition;
+
+/// <summary>
+/// Price and Coefficient are both nullable; nothing here requires either one to be set.
+/// </summary>
+public record TariffDetail(
+    long ID,
+    int Start,
+    int End,
+    int? Price,
+    float? Coefficient,
+    bool IsExtraPrice
+);

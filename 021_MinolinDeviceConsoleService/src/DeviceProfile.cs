@@ -1,0 +1,57 @@
+using Minolin.DeviceConsole.Service.PlugIn;
+using System;
+using Client=Minolin.DeviceConsole.ClientSocket;
+using System.Threading;
+
+namespace Minolin.DeviceConsole.Service
+{
+    /// <summary>
+    /// Links a loaded plug-in instance to its device type and plug-in key.
+    /// </summary>
+    class DeviceProfile
+    {
+        public DeviceProfile(int deviceTypeID, string plugInKey,IDevicePlugIn plugInInstance)
+        {
+            this.DeviceTypeID = deviceTypeID;
+            this.PlugInKey = plugInKey;
+            this.Device = plugInInstance;
+        }
+
+        public string PlugInKey { get; private set; }
+
+        public int DeviceTypeID { get; private set; }
+
+        public IDevicePlugIn Device { get; private set; }
+
+        /// <summary>
+        /// Runs func only when no other RunSafe call on this profile is in progress; a concurrent
+        /// caller gets SocketOperatinProcessing at once instead of waiting.
+        /// </summary>
+        public Client.Result RunSafe(Func<Client.Result> func)
+        {
+            // The flag moves from 0 to -1 atomically so that only one caller wins.
+            if (Interlocked.CompareExchange(ref this.prvIsAquired, -1, 0) == 0)
+            {
+                // If func throws, the flag stays at -1 and every later call is refused.
+                Client.Result res= func.Invoke();
+                this.prvIsAquired = 0;
+                return res;
+            }
+            else
+            {
+                // *** Another operation is Progressing***
+                return Client.Result.SocketOperatinProcessing;
+            }
+        }
+
+        private int prvIsAquired;
+
+        public int? DeviceCustomID { get; set; }
+
+        public string DeviceName
+        {
+            get; set;
+        }
+    }
+   
+}

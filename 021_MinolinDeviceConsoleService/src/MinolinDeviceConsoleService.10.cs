@@ -1,0 +1,1201 @@
+using Solmevel;
+using Solmevel.ServiceModel;
+using Solmevel.ServiceProcess;
+using Solmevel.Threading;
+using Minolin.DeviceConsole.ClientSocket;
+using Minolin.DeviceConsole.ServerTimeMonitoring.Entity;
+using Minolin.DeviceConsole.Service.PlugIn;
+using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
+using Minolin.Form.Activation.Socket;
+using Minolin.Framework;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.ServiceProcess;
+using System.Threading;
+
+namespace Minolin.DeviceConsole.Service
+{
+    public partial class MinolinDeviceConsoleService : ServiceBase
+    {
+        private void prvClientSocketService_OnGetDevices(object sender, ClientSocketService.OnGetDeviceEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnGetDeviceEventArgs>((userID, hasNullAccess) =>
+            {
+                var deviceAdapter = new DeviceTableAdapter();
+                var deviceParameterAdapter=new DeviceParameterTableAdapter();
+                var sqlConnection = deviceAdapter.Connection;
+                try { sqlConnection.Open(); }
+                catch (Exception ex)
+                {
+                    Program.Logger.AddLog("Connot open connection", ex, Solmevel.LoggingLevel.Error);
+                    return ClientSocket.Result.Error;
+                }
+                try
+                {
+
+
+                    if (userID == 1)
+                    {
+                        int perPages = int.Parse((new SettingsTableAdapter().GetSetting("DeviceSearchResultOutPut").First().Value));
+                        int count = e.GroupID != null && e.GroupID < 0 ?
+                         Convert.ToInt32(deviceAdapter.GetFilterdDevicesSubgroupCount(e.DeviceID, e.Name, e.TypeID, e.GroupID * -1)
+                         ) : Convert.ToInt32(deviceAdapter.GetFilteredDevicesCount(e.DeviceID, e.Name, e.TypeID, e.GroupID));
+                        var totalPages = count / perPages + (count % perPages > 0 ? 1 : 0);
+                        e.TotalDevices = count;
+                        e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                        if (e.Page > totalPages)
+                        {
+                            e.Devices = new List<ClientSocket.Device>();
+                            return ClientSocket.Result.OK;
+                        }
+                        var start = (e.Page - 1) * perPages;
+                        var end = e.Page * perPages;
+                        var query = e.GroupID != null && e.GroupID < 0 ? deviceAdapter.GetFilteredDevicesSubGroupPaging(e.DeviceID, e.Name, e.TypeID, e.GroupID.Value * -1, start, end)
+                            : deviceAdapter.GetFilteredDevicesPaging(e.DeviceID, e.Name, e.TypeID, e.GroupID, start, end);
+
+                        e.Devices = query.Select(n =>
+                            new ClientSocket.Device()
+                            {
+                                ID = n.ID,
+                                Name = n.Name,
+                                TypeID = n.DeviceTypeID,
+                                DeviceCustomID = n.IsDeviceCustomIDNull() ? null : (int?)n.DeviceCustomID,
+                                DeviceSerial = n.IsSerialNull() ? null : n.Serial,
+                                RealTimeTraffic = n.RealTimeTraffic,
+                                Parameters = deviceParameterAdapter.GetDeviceParameters(n.ID).Select(
+                                m =>
+                                    new ClientSocket.DeviceParameter()
+                                    {
+                                        PlugInParameterID = m.ParameterID,
+                                        Value = m.Value
+                                    }).ToList(),
+                                GroupID = n.IsGroupIDNull() ? null : (int?)n.GroupID,
+                                Status = n.Status,
+                                TimeZone = n.IsTimeZoneNull() ? null : TimeZoneInfo.FindSystemTimeZoneById(n.TimeZone),
+                                LastTimeConnected = n.IsLastTimeConnectedNull() ? null : (DateTime?)n.LastTimeConnected,
+                                LastTimeDisonnected = n.IsLastTimeDisconnectNull() ? null : (DateTime?)n.LastTimeDisconnect,
+                                UpdatedDeviceTimePeriodically=n.UpdatedDeviceTimePeriodically
+                            }).ToList();
+                    }
+                    else
+                    {
+                        var perPages = int.Parse((new SettingsTableAdapter().GetSetting("DeviceSearchResultOutPut").First().Value));
+                        int count = 0;
+                        if (e.GroupID != null && e.GroupID < 0)
+                        {
+                            count = Convert.ToInt32(deviceAdapter.GetFilterdDevicesByAccessSubgroupCount(e.TypeID, e.DeviceID, e.Name, e.GroupID *
+                            -1, userID));
+                        }
+                        else
+                        {
+                            count = Convert.ToInt32(deviceAdapter.GetFilteredDevicesByAccessCount(e.DeviceID, e.Name, e.GroupID,e.TypeID, hasNullAccess, userID));
+                        }
+                        var totalPages = count / perPages + (count % perPages > 0 ? 1 : 0);
+                        e.TotalDevices = count;
+                        if (e.Page > totalPages)
+                        {
+                            e.Devices = new List<ClientSocket.Device>();
+                            e.IsLastPage = true;
+                            return ClientSocket.Result.OK;
+                        }
+                        var start = (e.Page - 1) * perPages;
+                        var end = e.Page * perPages;
+
+                        var query = e.GroupID != null && e.GroupID < 0 ? deviceAdapter.GetFilteredDeviceByAccessSubGroupPages(e.DeviceID, e.Name, e.GroupID.Value * -1, e.TypeID, userID, start, end)
+                           : deviceAdapter.GetFilteredDeviceByAccessPages(e.DeviceID, e.Name, e.GroupID,e.TypeID, userID,hasNullAccess, start, end);
+                        e.Devices = query.Select(n =>
+                            new ClientSocket.Device()
+                            {
+                                ID = n.ID,
+                                Name = n.Name,
+                                TypeID = n.DeviceTypeID,
+                                DeviceCustomID = n.IsDeviceCustomIDNull() ? null : (int?)n.DeviceCustomID,
+                                DeviceSerial = n.IsSerialNull() ? null : n.Serial,
+                                RealTimeTraffic = n.RealTimeTraffic,
+                                Parameters = deviceParameterAdapter.GetDeviceParameters(n.ID).Select(m =>
+                                    new ClientSocket.DeviceParameter()
+                                    {
+                                        PlugInParameterID = m.ParameterID,
+                                        Value = m.Value
+                                    }).ToList(),
+                                GroupID = n.IsGroupIDNull() ? null : (int?)n.GroupID,
+                                Status = n.Status,
+                                LastTimeConnected = n.IsLastTimeConnectedNull() ? null : (DateTime?)n.LastTimeConnected,
+                                LastTimeDisonnected = n.IsLastTimeDisconnectNull() ? null : (DateTime?)n.LastTimeDisconnect,
+                                UpdatedDeviceTimePeriodically = n.UpdatedDeviceTimePeriodically
+                            }).ToList();
+                        e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Program.Logger.AddLog("OnGetDevices", ex, Solmevel.LoggingLevel.Fatal);
+                    return ClientSocket.Result.CannotLoadDevices;
+                }
+                finally
+                {
+                    sqlConnection.Close();
+                }
+
+                return ClientSocket.Result.OK;
+
+            }
+            , e, false);
+        }
+
+
+
+        private void PrvClientSocketService_OnSendEmployeeToDevice(object sender, ClientSocketService.OnSendEmployeeToDeviceEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnSendEmployeeToDeviceEventArgs>((userID, hasNullAccess) =>
+                 {
+
+                     var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+                         try
+                         {
+                             if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                             {
+                                 var result1 = prvPlugIns[e.DeviceID].Device.SendEMployee(
+                           new PlugIn.Employee()
+                           {
+                               CustomerEmployeeID = e.Employee.CustomerEmployeeID,
+                               Photo = e.Employee.Photo,
+                               Permission = e.Employee.Permission,
+                               EndValidation = e.Employee.EndValidation,
+                               StartValidation = e.Employee.StartValidation
+                           }, e.WriteCard, e.DeviceType == SendEmployeeType.DestinationDevice, e.CardNumber);
+                                 return result1 == PlugIn.Result.Successful ? ClientSocket.Result.OK : (result1 == PlugIn.Result.BadIdentification ? ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
+
+                                 
+                             }
+                             else
+                             {
+                                 return ClientSocket.Result.Busy;
+                             }
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+
+                             return ClientSocket.Result.CannotUpdateDevice;
+                         }
+                         finally
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+                         }
+                     });
+
+                     return result;
+                 }
+            , e, false);
+
+        }
+
+        private void PrvClientSocketService_OnGetEmployeeInfoFromDevice(object sender, ClientSocketService.OnGetEmployeeInfoFromDeviceEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnGetEmployeeInfoFromDeviceEventArgs>((userID, hasNullAccess) =>
+            {
+                PlugIn.Result result;
+                var dr = prvPlugIns[e.DeviceID].RunSafe(() =>
+                 {
+                     try
+                     {
+                         PlugIn.Employee emp;
+                         if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                         {
+                             result = prvPlugIns[e.DeviceID].Device.ReadEMployee(out emp, e.WriteCard, e.SeeIDFromDevice, e.CardNumber);
+                             var employee = new ClientSocket.Employee()
+                             {
+                                 Photo = emp.Photo,
+                                 CustomerEmployeeID = emp.CustomerEmployeeID,
+                                 Permission = emp.Permission,
+                                 EndValidation = emp.EndValidation,
+                                 StartValidation = emp.StartValidation,
+                             };
+
+                             return new object[] { result == PlugIn.Result.Successful ? ClientSocket.Result.OK : (result == PlugIn.Result.BadIdentification ? ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error), employee };
+                         }
+                         else
+                         {
+                             return new object[] { ClientSocket.Result.Busy, null };
+                         }
+                     }
+                     catch (Exception ex)
+                     {
+                         Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+                         return new object[] { ClientSocket.Result.CannotUpdateDevice, null };
+                     }
+                     finally
+                     {
+                         prvPlugIns[e.DeviceID].Device.EndOperation();
+
+                     }
+                 });
+
+                e.Employee = (ClientSocket.Employee)dr[1];
+
+                return (ClientSocket.Result)dr[0];
+            }
+            , e, false);
+        }
+
+        private void PrvClientSocketService_OnDeleteEmployeeFromDevice(object sender, ClientSocketService.OnDeleteEmployeeFromDeviceEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnDeleteEmployeeFromDeviceEventArgs>((userID, hasNullAccess) =>
+                 {
+
+
+                     var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+
+                         try
+                         {
+                             if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                             {
+                                 var result1 = prvPlugIns[e.DeviceID].Device.DeleteEmployee(e.WriteCard, e.CardNumber);
+                                 return result1 == PlugIn.Result.Successful ? ClientSocket.Result.OK : (result1 == PlugIn.Result.BadIdentification ? ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
+                             }
+                             else
+                             {
+                                 return ClientSocket.Result.Busy;
+                             }
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+                             return ClientSocket.Result.CannotUpdateDevice;
+                         }
+                         finally
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+
+                         }
+
+                     });
+
+                     return result;
+                 }, e, false);
+        }
+
+        private void prvClientSocketService_OnGetIdentificationFromTerminal(object sender, ClientSocketService.OnGetIdentificationFromTerminalEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnGetIdentificationFromTerminalEventArgs>((userID, hasNullAccess) =>
+                 {
+                     var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+                         try
+                         {
+                             if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                             {
+                                 uint ide;
+                                 var result1 = prvPlugIns[e.DeviceID].Device.ReadCardID(out ide);
+                                 e.CardNumber = ide;
+                                 return result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
+                                 ClientSocket.Result.OK :
+                                 (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.BadIdentification ?
+                                 ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
+
+                             }
+                             else
+                             {
+                                 return ClientSocket.Result.Busy;
+                             }
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnGetIdentificationFromTerminal", ex, Solmevel.LoggingLevel.Fatal);
+                             return ClientSocket.Result.CannotReadFromCard;
+                         }
+                         finally
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+
+                         }
+
+                     });
+                     return result;
+                 }, e, false);
+        }
+
+        private void prvClientSocketService_OnSendCardPattern(object sender, ClientSocketService.OnSendCardPatternEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnSendCardPatternEventArgs>((userID, hasNullAccess) =>
+                 {
+                     DeviceProfile plugIn = null;
+                     try
+                     {
+                         plugIn = prvPlugIns[e.DeviceID];
+                     }
+                     catch
+                     {
+                         return ClientSocket.Result.CannotLoadPlugIn;
+                     }
+                     var result = plugIn.RunSafe(() =>
+                     {
+                         try
+                         {
+                             if (plugIn.Device.BeginOperation() == Minolin.DeviceConsole.Service.PlugIn.Result.Successful)
+                             {
+                                 var result1 = plugIn.Device.SendCardPattern(e.CardKeys.Select(
+                                     n => new PlugIn.SmartCardKey()
+                                     {
+                                         KeyType = n.KeyType,
+                                         Value = n.Value,
+                                         SectorNumber = n.SectorNumber
+                                     }).ToList());
+                                 if (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful)
+                                     return ClientSocket.Result.OK;
+                                 else if (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Unsuported)
+                                     return ClientSocket.Result.Unsuported;
+                                 else return ClientSocket.Result.APIReadTimeOut;
+                             }
+                             else
+                             {
+                                 return ClientSocket.Result.Busy;
+                             }
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+                             return ClientSocket.Result.CannotUpdateDevice;
+                         }
+                         finally
+                         {
+                             plugIn.Device.EndOperation();
+                         }
+                     });
+                     return result;
+                 }, e, false);
+        }
+
+        private void prvClientSocketService_OnUpdateFirmWare(object sender, ClientSocketService.OnUpdateFirmWareEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnUpdateFirmWareEventArgs>((userID, hasNullAccess) =>
+             {
+
+
+                 var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                 {
+                     try
+                     {
+                         if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                         {
+                             string fileNameAddress;
+                             if (e.part == 0)
+                             {
+                                 fileNameAddress = string.Format("{0}\\firmware_{1}", AppDomain.CurrentDomain.BaseDirectory + "Files\\Firmwares", e.DeviceID);
+
+                             }
+                             else
+                             {
+                                 fileNameAddress = e.FileAddress;
+                                 if (!IsPathInsideFolder(AppDomain.CurrentDomain.BaseDirectory + "Files\\Firmwares", fileNameAddress))
+                                     return ClientSocket.Result.Error;
+                             }
+                             var result1 = prvPlugIns[e.DeviceID].Device.UpdateFirmWare(e.SizeFile, e.TotalPart, e.part, fileNameAddress, e.file);
+                             return result1 == PlugIn.Result.Successful ? ClientSocket.Result.OK : (result1 == PlugIn.Result.CorruptedFile ? ClientSocket.Result.CorruptedFile : ClientSocket.Result.Error);
+                         }
+                         else
+                         {
+                             return ClientSocket.Result.Busy;
+                         }
+
+                     }
+                     catch (Exception ex)
+                     {
+                         Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+                         return ClientSocket.Result.CannotUpdateDevice;
+                     }
+                     finally
+                     {
+                         prvPlugIns[e.DeviceID].Device.EndOperation();
+
+                     }
+                 });
+                 return result;
+             }, e, false);
+        }
+
+        private static bool IsPathInsideFolder(string folder, string path)
+        {
+            if (string.IsNullOrEmpty(path))
+                return false;
+            var root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            var fullPath = Path.GetFullPath(path);
+            return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private void prvClientSocketService_OnClearDeviceEmployees(object sender, ClientSocketService.OnClearDeviceEmployeesEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnClearDeviceEmployeesEventArgs>((userID, hasNullAccess) =>
+                  {
+                      var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                      {
+                          try
+                          {
+                              if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                              {
+                                  var result1 = prvPlugIns[e.DeviceID].Device.ClearEmployees();
+                                  return result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
+                                  ClientSocket.Result.OK :
+                                  (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.BadIdentification ?
+                                  ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
+                              }
+                              else
+                              {
+                                  return ClientSocket.Result.Busy;
+                              }
+                          }
+                          catch (Exception ex)
+                          {
+                              Program.Logger.AddLog("OnClearDeviceEmployee", ex, Solmevel.LoggingLevel.Error);
+                              return ClientSocket.Result.Error;
+                          }
+                          finally
+                          {
+                              prvPlugIns[e.DeviceID].Device.EndOperation();
+
+                          }
+
+                      });
+                      return result;
+                  }
+           , e, false);
+        }
+
+        private void PrvClientSocketService_OnFormatMemoryDevice(object sender, ClientSocketService.OnFormatMemoryDeviceEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnFormatMemoryDeviceEventArgs>((userID, hasNullAccess) =>
+                 {
+                     var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+                         try
+                         {
+                             if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                             {
+                                 var result1 = prvPlugIns[e.DeviceID].Device.FormatDevice();
+                                 switch (result1)
+                                 {
+                                     case Minolin.DeviceConsole.Service.PlugIn.Result.Successful:
+                                         return ClientSocket.Result.OK;
+                                     default:
+                                         return ClientSocket.Result.Error;
+                                 }
+                             }
+                             else
+                             {
+                                 return ClientSocket.Result.Busy;
+                             }
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+
+                             return ClientSocket.Result.CannotUpdateDevice;
+                         }
+                         finally
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+                         }
+                     });
+
+                     return result;
+                 }
+           , e, false);
+        }
+
+        private void prvClientSocketService_OnDownloadTraffics(object sender, ClientSocketService.OnDownloadTrafficsEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnDownloadTrafficsEventArgs>((userID, hasNullAccess) =>
+                 {
+
+                     ClientSocket.Result result = ClientSocket.Result.Error;
+
+                     if (userID != 1)
+                     {
+                         Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters.GeneralUserAccessTableAdapter useAdapter =
+                                  new ServiceDataSetTableAdapters.GeneralUserAccessTableAdapter();
+                         var dr = useAdapter.GetGroupsAccess(false, userID).Where(n => n.DeviceID == e.DeviceID).FirstOrDefault();
+                         if (dr == null)
+                             return ClientSocket.Result.AccessDenyToDivice;
+
+                     }
+                     try
+                     {
+
+                         var dr = prvPlugIns[e.DeviceID].RunSafe(() =>
+                         {
+                             try
+                             {
+                                 result = prvPlugIns[e.DeviceID].Device.BeginOperation() == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
+
+                                 ClientSocket.Result.OK : ClientSocket.Result.Busy;
+                                 return result;
+
+
+                             }
+                             catch (Exception ex)
+                             {
+                                 Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+                                 return ClientSocket.Result.CannotUpdateDevice;
+                             }
+                         });
+                         if (dr != ClientSocket.Result.OK)
+                             return dr;
+
+                         Device device = new Device();
+                         var result1 = prvPlugIns[e.DeviceID].RunSafe(() =>
+                      {
+                          string address = string.Format(@"{0}\{1}", AppDomain.CurrentDomain.BaseDirectory + "Files\\Traffics", e.DeviceID);
+                          if (!Directory.Exists(address))
+                              Directory.CreateDirectory(address);
+                          var result2 = prvPlugIns[e.DeviceID].Device.ReadTrafficRegistry(address);
+                          if (result2 == PlugIn.Result.Successful)
+                          {
+                              device = prvPlugIns[e.DeviceID].Device.DeviceInfo.Device;
+                          }
+
+                          return result2 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
+                           ClientSocket.Result.OK :
+                           (result2 == Minolin.DeviceConsole.Service.PlugIn.Result.BadIdentification ?
+                           ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
+                      });
+                         result = result1;
+                         if (result != ClientSocket.Result.OK)
+                             return result;
+
+                         var tableAdapter = new ServiceDataSetTableAdapters.DeviceTableAdapter();
+                         if (device.GroupID != null)
+                         {
+                             foreach (var item in device.Parameters)
+                             {
+  
+
+                                     tableAdapter.SynchronizeDevicesInSameGroup(item.PlugInParameterID, item.Value, 
+                                         (int)device.GroupID, userID);
+                                
+
+
+                             }
+                         }
+                         var queries = device.Traffics.SelectMany(n => n.Parameters
+                          .Select(m => new { ID = n.ID, TypeID = n.TypeID, Time = n.Time, DeviceID = n.DeviceID, ParameterID = m.PlugInParameterID, Value = m.Value })).ToList();
+                         ServiceDataSetTableAdapters.TrafficBatchTableAdapter trafficBatchAdapter = new ServiceDataSetTableAdapters.TrafficBatchTableAdapter();
+                         var trafiicID = Guid.NewGuid();
+                         trafficBatchAdapter.Insert(trafiicID, (short)TrafficBatchType.ByUser, DateTime.Now);
+                         foreach (var item in queries)
+                         {
+                             if (item.Time != TimeSpan.MinValue)
+                                 trafficBatchAdapter.MD_sp_InsertTraffic(item.TypeID, item.Time.Days, item.Time.Hours, item.Time.Minutes, item.DeviceID, null, item.ParameterID, item.Value, trafiicID);
+                             else
+                                 trafficBatchAdapter.MD_sp_InsertTraffic(item.TypeID, null, null, null, item.DeviceID, null, item.ParameterID, item.Value, trafiicID);
+
+                         }
+                         return result;
+
+                     }
+                     catch (Exception ex)
+                     {
+                         Program.Logger.AddLog("OnDownloadTraffics", ex, Solmevel.LoggingLevel.Fatal);
+                         return ClientSocket.Result.CannotReadTraffics;
+
+                     }
+                     finally
+                     {
+                         prvPlugIns[e.DeviceID].RunSafe(() =>
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+
+                         });
+                     }
+
+                 }, e, false);
+        }
+
+        private void prvClientSocketService_OnRetrieveEmployeeInfos(object sender, ClientSocketService.OnRetrieveEmployeeInfosEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnRetrieveEmployeeInfosEventArgs>((userID, hasNullAccess) =>
+                 {
+
+                     if (prvPlugIns[e.DeviceID].RunSafe(
+                         () =>
+                     prvPlugIns[e.DeviceID].Device.BeginOperation() == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
+                     ClientSocket.Result.OK :
+                     ClientSocket.Result.Busy) != ClientSocket.Result.OK)
+                         return ClientSocket.Result.Busy;
+
+                     try
+                     {
+                         List<EmployeeInfo> employees = null;
+                         var result1 = prvPlugIns[e.DeviceID].RunSafe(() =>
+                         {
+                             return prvPlugIns[e.DeviceID].Device.RetrieveEmployeeInfos(out employees);
+
+                         });
+
+                         e.Employees = employees.Select(n => new ClientSocket.Employee()
+                         {
+                             CustomerEmployeeID = n.CustomerEmployeeID,
+                             Photo = n.Photo
+                         }).ToList();
+                         return result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
+                         ClientSocket.Result.OK :
+                         (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.BadIdentification ?
+                         ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
+                     }
+                     catch (Exception ex)
+                     {
+                         Program.Logger.AddLog("RetrieveEmployeeInfos", ex, Solmevel.LoggingLevel.Fatal);
+                         return ClientSocket.Result.Error;
+
+
+                     }
+                     finally
+                     {
+                         prvPlugIns[e.DeviceID].RunSafe(() =>
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+
+                         });
+                     }
+
+                 }, e, false);
+        }
+
+        private void prvClientSocketService_OnDisplayMessage(object sender, ClientSocketService.OnDisplayMessageEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnDisplayMessageEventArgs>((userID, hasNullAccess) =>
+                 {
+
+                     var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+
+                         prvPlugIns[e.DeviceID].Device.DisplayMessage(e.Message);
+                         return ClientSocket.Result.OK;
+
+                     });
+
+                     return result;
+                 }
+           , e, false);
+        }
+
+        private void prvClientSocketService_OnOverwriteDevice(object sender, ClientSocketService.OnOverwriteDeviceEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnOverwriteDeviceEventArgs>((userID, hasNullAccess) =>
+                 {
+
+                     var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+
+                         if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                         {
+                             string address = string.Format(@"{0}\{1}", FirmwareDevice, e.DocumentID);
+
+                             var result1 = prvPlugIns[e.DeviceID].Device.Import(e.Size, e.Total, e.Part, address, e.Data);
+                             if (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful)
+                             {
+
+                                 var dtAdapter = new ServiceDataSetTableAdapters.DeviceTableAdapter();
+                                 var deviceParameterAdapter = new ServiceDataSetTableAdapters.DeviceParameterTableAdapter();
+                                 var tuple = dtAdapter.AddDevice(
+                                         e.DeviceSerial,
+                                         Convert.ToInt32(new ServiceDataSetTableAdapters.TypeTableAdapter().GetTypeID(PlugIn.DeviceTypeName).Value),
+                                         e.Name,
+                                         e.GroupID,
+                                         e.RealTimeTraffic,
+                                         e.DeviceCustomID);
+                                 if (tuple.Item2 == 0)
+                                 {
+
+                                     foreach (var item in e.Parameters)
+                                     {
+                                         if (item.Value == null)
+                                             continue;
+                                         deviceParameterAdapter.Insert(item.PlugInParameterID, tuple.Item1, item.Value);
+                                     }
+                                     return ClientSocket.Result.OK;
+                                 }
+                                 else
+                                 {
+                                     return ClientSocket.Result.DeviceExists;
+
+                                 }
+
+                             }
+
+                             switch (result1)
+                             {
+
+                                 case PlugIn.Result.Successful:
+                                     return ClientSocket.Result.OK;
+                                 case PlugIn.Result.InvalidParameter:
+                                     return ClientSocket.Result.CannotOverwriteDevice;
+                                 default:
+                                     return ClientSocket.Result.Error;
+                             }
+                         }
+                         else
+                         {
+                             return ClientSocket.Result.Busy;
+                         }
+                     });
+
+                     return result;
+                 }
+           , e, false);
+        }
+
+        private void prvClientSocketService_OnUpdateDevice(object sender, ClientSocketService.OnUpdateDeviceEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnUpdateDeviceEventArgs>((userID, hasNullAccess) =>
+                 {
+
+                     var result = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+                         var dtAdapter = new ServiceDataSetTableAdapters.DeviceTableAdapter();
+
+                         foreach (var item in e.Parameters)
+                         {
+                             if (item.Value == null)
+                                 continue;
+                             if (e.GroupID != null)
+                             {
+                                 if (e.DeviceCustomID != null)
+                                     dtAdapter.SynchronizeDevicesInSameGroup(item.PlugInParameterID, item.Value, (int)e.GroupID, userID);
+                                 else
+                                     dtAdapter.SynchronizeDevicesInSameGroup(item.PlugInParameterID, item.Value, (int)e.GroupID, userID);
+                             }
+                         }
+                         if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                         {
+
+
+
+                             var result1 = prvPlugIns[e.DeviceID].Device.Update();
+                             if (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful)
+                             {
+                                 return ClientSocket.Result.OK;
+                             }
+
+                             switch (result1)
+                             {
+
+                                 case Minolin.DeviceConsole.Service.PlugIn.Result.Successful:
+                                     return ClientSocket.Result.OK;
+                                 case PlugIn.Result.InvalidParameter:
+                                     return ClientSocket.Result.InvalidDeviceParameters;
+                                 case PlugIn.Result.BadIdentification:
+                                     return ClientSocket.Result.CannotWriteToCard;
+                                 case PlugIn.Result.NeedToFormat:
+                                     return ClientSocket.Result.NeedToFormat;
+                                 case PlugIn.Result.Timeout:
+                                     return ClientSocket.Result.Timeout;
+                                 default:
+                                     return ClientSocket.Result.CannotUpdateDevice;
+                             }
+                         }
+                         else
+                         {
+                             return ClientSocket.Result.Busy;
+                         }
+
+                     });
+
+                     return result;
+                 }
+           , e, false);
+        }
+
+        private void prvClientSocketService_OnGetDeviceCurrentEmployee(object sender, ClientSocketService.OnGetDeviceCurrentEmployeeEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnGetDeviceCurrentEmployeeEventArgs>((userID, hasNullAccess) =>
+            {
+                PlugIn.Result result;
+
+                var dr = prvPlugIns[e.DeviceID].RunSafe(() =>
+                {
+
+                    try
+                    {
+                        var emp = prvPlugIns[e.DeviceID].Device.CurrentEmployee;
+                        result = Minolin.DeviceConsole.Service.PlugIn.Result.Successful;
+                        var employee = new ClientSocket.Employee()
+                        {
+                            Photo = emp.Photo,
+                            CustomerEmployeeID = emp.CustomerEmployeeID,
+                            Permission = emp.Permission,
+                            EndValidation = emp.EndValidation,
+                            StartValidation = emp.StartValidation
+                        };
+                        return new object[] { result == PlugIn.Result.Successful ?
+                               ClientSocket.Result.OK :
+                               (result == PlugIn.Result.BadIdentification ?
+                               ClientSocket.Result.CannotReadFromCard : ClientSocket.Result.Error), employee };
+
+
+                    }
+                    catch (Exception ex)
+                    {
+                        Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+                        return new object[] { ClientSocket.Result.CannotReadFromCard, null };
+                    }
+                });
+
+                e.Employee = (ClientSocket.Employee)dr[1];
+                return (ClientSocket.Result)dr[0];
+            }
+            , e, false);
+        }
+
+        private void prvClientSocketService_OnGetDeviceExtraSetting(object sender, ClientSocketService.OnGetDeviceExtraSettingEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnGetDeviceExtraSettingEventArgs>((userID, hasNullAccess) =>
+            {
+
+
+                var dr = prvPlugIns[e.DeviceID].RunSafe(() =>
+                {
+
+                    try
+                    {
+                        var dic = prvPlugIns[e.DeviceID].Device.ExtraSettings;
+                        var settings = new List<ExtraSetting>();
+                        foreach (var item in dic.Keys)
+                            settings.Add(new ExtraSetting()
+                            {
+                                Name = item,
+                                DefaultValue = dic[item].DefaultValue,
+                                Description = dic[item].Description,
+                                ID = dic[item].ID,
+                                MaxValue = dic[item].MaxValue,
+                                MinValue = dic[item].MinValue,
+                                Type = SettingConverter(dic[item].Type)
+                            });
+                        return new object[] { ClientSocket.Result.OK, settings };
+
+
+                    }
+                    catch (Exception ex)
+                    {
+                        Program.Logger.AddLog("OnUpdateDevice", ex, Solmevel.LoggingLevel.Fatal);
+                        return new object[] { ClientSocket.Result.CannotReadDeviceSettings, null };
+                    }
+                });
+
+                e.ExtraSettings = (List<ExtraSetting>)dr[1];
+                return (ClientSocket.Result)dr[0];
+            }
+            , e, false);
+        }
+
+        private void prvClientSocketService_OnGetDeviceInfo(object sender, ClientSocketService.OnGetDeviceInfoEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnGetDeviceInfoEventArgs>((userID, hasNullAccess) =>
+                 {
+
+
+                     var dr = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+
+                         try
+                         {
+                             var dic = prvPlugIns[e.DeviceID].Device.SystenlInformation;
+                             if (dic == null)
+                             {
+                                 return new object[] { ClientSocket.Result.OK, null };
+
+                             }
+                             List<SystemInformation> settings = new List<SystemInformation>();
+                             foreach (var item in dic.Keys)
+                             {
+                                 settings.Add(new SystemInformation()
+                                 {
+                                     Name = item,
+                                     Value = dic[item]
+                                 });
+                             }
+                             return new object[] { ClientSocket.Result.OK, settings };
+
+
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnGetDeviceInfo", ex, Solmevel.LoggingLevel.Fatal);
+                             return new object[] { ClientSocket.Result.CannotReadDeviceSettings, null };
+                         }
+                     });
+
+                     e.DeviceInfo = (List<SystemInformation>)dr[1];
+                     return (ClientSocket.Result)dr[0];
+                 }
+                  , e, false);
+        }
+
+        private void prvClientSocketService_OnExecuteDeviceExtraCommands(object sender, ClientSocketService.OnExecuteDeviceExtraCommandsEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnExecuteDeviceExtraCommandsEventArgs>((userID, hasNullAccess) =>
+                 {
+
+                     var dr = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+
+                         try
+                         {
+                             if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                             {
+                                 var result = prvPlugIns[e.DeviceID].Device.ExecuteExtraCommands(e.CommandID);
+                                 return result == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ? ClientSocket.Result.OK
+                                     : (result == Minolin.DeviceConsole.Service.PlugIn.Result.Unsuported ? ClientSocket.Result.Unsuported :
+                                     (result == Minolin.DeviceConsole.Service.PlugIn.Result.DecryptLicense ? ClientSocket.Result.CannotDecryptLicense
+                                     : ClientSocket.Result.Busy));
+
+
+                             }
+                             else
+                             {
+                                 return ClientSocket.Result.Busy;
+                             }
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnExecuteDeviceExtraCommands", ex, Solmevel.LoggingLevel.Fatal);
+                             return ClientSocket.Result.CannotExecuteDeviceSettings;
+                         }
+                         finally
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+                         }
+                     });
+
+                     return (ClientSocket.Result)dr;
+                 }
+           , e, false);
+        }
+
+        private void prvClientSocketService_OnClearLogs(object sender, ClientSocketService.OnClearLogsEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnClearLogsEventArgs>((userID, hasNullAccess) =>
+                 {
+                     var dr = prvPlugIns[e.DeviceID].RunSafe(() =>
+                     {
+
+                         try
+                         {
+                             if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
+                             {
+                                 var result = prvPlugIns[e.DeviceID].Device.ClearLogs();
+                                 return result == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ? ClientSocket.Result.OK
+                                     : ClientSocket.Result.Busy;
+
+
+                             }
+                             else
+                             {
+                                 return ClientSocket.Result.Busy;
+                             }
+                         }
+                         catch (Exception ex)
+                         {
+                             Program.Logger.AddLog("OnClearLogs", ex, Solmevel.LoggingLevel.Fatal);
+                             return ClientSocket.Result.CannotExecuteDeviceSettings;
+                         }
+                         finally
+                         {
+                             prvPlugIns[e.DeviceID].Device.EndOperation();
+                         }
+                     });
+
+                     return (ClientSocket.Result)dr;
+                 }
+           , e, false);
+        }
+
+        private void prvClientSocketService_OnGetDeviceByCategory(object sender, ClientSocketService.OnGetDeviceByCategotyEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnGetDeviceByCategotyEventArgs>((userID, hasNullAccess) =>
+            {
+
+                var deviceAdapter = new DeviceTableAdapter();
+                var generalUserAccessAdapter = new ServiceDataSetTableAdapters.GeneralUserAccessTableAdapter();
+                int count = e.GroupID < 0 ?
+                    Convert.ToInt32(deviceAdapter.GetGroupCountForUnion(e.GroupID * -1, userID)) : Convert.ToInt32(deviceAdapter.GetCountByGroupID(e.GroupID));
+                bool isByAccess = false;
+                if (e.GroupID < 0 && Convert.ToInt32(new ServiceDataSetTableAdapters.GroupTableAdapter().GetCountReadbleGroupFor(e.GroupID * -1, userID)) == 0)
+                {
+                    isByAccess = true;
+                    count = Convert.ToInt32(generalUserAccessAdapter.GetCountDevicesByAccess(e.GroupID * -1, userID));
+                }
+                else if (e.GroupID > 0 && Convert.ToInt32(new ServiceDataSetTableAdapters.GroupTableAdapter().GetCountGroupForUser(e.GroupID, userID)) != 1 && userID != 1)
+                {
+                    isByAccess = true;
+                    count = Convert.ToInt32(generalUserAccessAdapter.GetDevicesCount(e.GroupID, userID));
+                }
+
+
+                var perPages = int.Parse((new SettingsTableAdapter().GetSetting("DeviceSearchResultOutPut").First().Value));
+                var totalPages = count / perPages + (count % perPages > 0 ? 1 : 0);
+
+                e.TotalDevices = count;
+                if (e.Page > totalPages)
+                {
+                    e.Devices = new List<ClientSocket.Device>();
+                    e.IsLastPage = true;
+                    return ClientSocket.Result.OK;
+                }
+                var start = (e.Page - 1) * perPages;
+                var end = e.Page * perPages;
+
+                var query = e.GroupID < 0 ? deviceAdapter.GetDeviceByUnionTypeOrderByName(e.GroupID * -1, userID, start, end) :
+                    deviceAdapter.GetDataByGroupIDAndOrderByName(e.GroupID, start, end);
+                if (isByAccess)
+                {
+                    var query1 = e.GroupID < 0 ? generalUserAccessAdapter.GetDeviceByUnionTypeAccess(e.GroupID * -1, userID, start, end) :
+                        deviceAdapter.UsingDeviceByGroupAccessAndPages(e.GroupID, userID, start, end);
+                    e.Devices = query1.Select(n => new ClientSocket.Device()
+                    {
+                        ID = n.DeviceID,
+                        Name = n.DeviceName,
+                        DeviceCustomID = n.DeviceDeviceCustomID
+                    }).ToList();
+                    e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                    return ClientSocket.Result.OK;
+
+
+                }
+                e.Devices = query.Select(n => new ClientSocket.Device()
+                {
+                    ID = n.ID,
+                    Name = n.Name,
+                    DeviceCustomID = n.DeviceCustomID
+                }).ToList();
+
+                e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                return ClientSocket.Result.OK;
+            }
+            , e, false);
+        }
+
+        private void prvClientSocketService_OnUploadFirmware(object sender, ClientSocketService.OnUploadFirmwareEventArgs e)
+        {
+            RunWithCheck<ClientSocketService.OnUploadFirmwareEventArgs>((userID, hasNullAccess) =>
+            {
+
+                bool errorOccur = false;
+                try
+                {
+                    if (!Directory.Exists(FirmwareDevice))
+                    {
+                        var dirInfo = Directory.CreateDirectory(FirmwareDevice);
+                        DirectorySecurity dirSecurity = dirInfo.GetAccessControl();
+                        var sec = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                        dirSecurity.AddAccessRule(new FileSystemAccessRule(sec, FileSystemRights.Modify | FileSystemRights.Synchronize,
+                            InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.None,
+                            AccessControlType.Allow));
+                        dirInfo.SetAccessControl(dirSecurity);
+                    }
+                    if (prvStreamFirmwareDevices == null)
+                    {
+                        prvStreamFirmwareDevices = new Dictionary<int, Firmware>();
+                        prvStreamFirmwareTimeout = new Timer(StreamFirmwareTimeout);
+                    }
+                    if (prvStreamFirmwareDevices.ContainsKey(userID))
+                    {
+                        var firmware = prvStreamFirmwareDevices[userID];
+                        if (firmware.LastPart + 1 == e.part)
+                        {
+                            firmware.LastSend = DateTime.Now.Ticks;
+                            firmware.LastPart = e.part;
+
+
+
+                            if (e.part + 1 == e.TotalPart)
+                            {
+                                int lenghtFinish = e.SizeFile - (e.part * e.file.Length);
+                                firmware.StreamFirmware.Write(e.file, 0, lenghtFinish);
+                                firmware.StreamFirmware.Flush();
+                            }
+                            else
+                            {
+                                firmware.StreamFirmware.Write(e.file, 0, e.file.Length);
+                                firmware.StreamFirmware.Flush();
+                            }
+                            if (e.part + 1 == e.TotalPart)
+                            {
+                                firmware.LastSend = null;
+                                firmware.StreamFirmware.Close();
+                                firmware.StreamFirmware.Dispose();
+                            }
+
+                        }
+                        else
+                        {
+                            return ClientSocket.Result.InvalidFirmWarePart;
+
+                        }
+                    }
+                    else
+                    {
+                        var address = string.Format("{0}\\{1}", FirmwareDevice, userID);
+                        var firmware = new Firmware(new FileStream(address, FileMode.OpenOrCreate,
+                           FileAccess.ReadWrite, FileShare.Read), address);
+
+                        prvStreamFirmwareDevices.Add(userID, firmware);
+                        if (e.part + 1 == e.TotalPart)
+                        {
+                            int lenghtFinish = e.SizeFile - (e.part * e.file.Length);
+                            firmware.StreamFirmware.Write(e.file, 0, lenghtFinish);
+                            firmware.StreamFirmware.Flush();
+                        }
+                        else
+                        {
+                            firmware.StreamFirmware.Write(e.file, 0, e.file.Length);
+                            firmware.LastSend = DateTime.Now.Ticks;
+                        }
+                        firmware.StreamFirmware.Flush();
+                        prvStreamFirmwareTimeout.Change(5000, Timeout.Infinite);
+                        if (e.part + 1 == e.TotalPart)
+                        {
+                            firmware.LastSend = null;
+                            firmware.StreamFirmware.Close();
+                            firmware.StreamFirmware.Dispose();
+                        }
+                    }
+                    return ClientSocket.Result.OK;
+
+                }
+                catch (Exception ex)
+                {
+                    Program.Logger.AddLog("UploadFirmware", ex, Solmevel.LoggingLevel.Fatal);
+                    errorOccur = true;
+                    return ClientSocket.Result.Busy;
+
+                }
+                finally
+                {
+                    if (errorOccur)
+                        if (prvStreamFirmwareDevices.ContainsKey(userID))
+                        {
+                            var firmware = prvStreamFirmwareDevices[userID];
+                            firmware.StreamFirmware.Close();
+                            firmware.StreamFirmware.Dispose();
+                            prvStreamFirmwareDevices.Remove(userID);
+                            File.Delete(firmware.Address);
+                        }
+                }
+
+            }, e, false);
+        }
+    }
+}

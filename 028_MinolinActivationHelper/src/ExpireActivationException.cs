@@ -1,0 +1,11 @@
+using System;
+
+namespace Minolin.Activation.Helper
+{
+    public class ExpireActivationException : Exception
+    {
+        public ExpireActivationException(string message) :base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Minolin.Activation.Helper
+{
+    public class LockEventArgs : EventArgs
+    {
+        public bool IsAcquired { get; set; }
+    }
+}

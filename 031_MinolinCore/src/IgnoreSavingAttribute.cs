@@ -1,0 +1,9 @@
+using System;
+
+namespace Minolin.Core;
+
+[AttributeUsage(AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
+public sealed class IgnoreSavingAttribute : Attribute
+{ 
+    
+}

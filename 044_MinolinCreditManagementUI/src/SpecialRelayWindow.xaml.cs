@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using Minolin.CreditManagement.ClientSocket;
+
+namespace Minolin.CreditManagement.UI
+{
+    /// <summary>
+    /// Interaction logic for SpecialRelayWindow.xaml
+    /// </summary>
+    public partial class SpecialRelayWindow : Window
+    {
+        #region Field
+        SpecialRelayViewModel specialRelayViewModel;
+        #endregion
+
+        #region Constructor
+        public SpecialRelayWindow(int relayId,int relayCount,List<RelayDetailsDataModel> originalRelayDetailsList,
+            List<RelayDetailsDataModel> editedRelayDetailsList)
+        { 
+            InitializeComponent();
+            specialRelayViewModel = new SpecialRelayViewModel(relayId, 
+                relayCount, this, originalRelayDetailsList, editedRelayDetailsList);
+            this.DataContext = specialRelayViewModel;
+        }
+        #endregion
+        #region Private Function
+        /// <summary>
+        /// Compares the selected row's alias with every other row. A non-empty match warns and
+        /// clears the selected alias. Empty aliases never count as duplicates.
+        /// </summary>
+        private void TextBox_LostFocus(object sender, RoutedEventArgs e)
+        {
+            foreach (var item in specialRelayViewModel.RelayDetailsList)
+            {
+                if (!string.IsNullOrEmpty(item.Alias) && specialRelayViewModel.SelectedRelayDetail.Alias == item.Alias &&
+                    specialRelayViewModel.SelectedRelayDetail.RelayIndex != item.RelayIndex)
+                {
+                    MessageBox.Show("شرح نمی تواند تکراری باشد!", "اخطار", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    specialRelayViewModel.SelectedRelayDetail.Alias = "";
+                }
+            }
+        }
+        #endregion
+        #region Public Function
+        /// <summary>
+        /// The edited list is the output. The returned value is always true, whatever the dialog
+        /// result.
+        /// </summary>
+        public bool? ShowDialog(out List<RelayDetailsDataModel> relayDetailsList)
+        {
+            var result = base.ShowDialog();
+
+            // Read after the dialog closes, so Save must fill the list before it calls Close.
+            relayDetailsList = specialRelayViewModel.EditedRelayDetailsList;
+
+            return true;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using Solmevel;
+using Solmevel.ServiceModel;
+using Solmevel.ServiceModel.Host;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.Security.Cryptography;
+
+namespace Minolin.DeviceConsole.ClientSocket
+{
+    /// <summary>
+    /// Kind of device, linked to a plug-in through PlugInKey. Parameteres lists the settings the
+    /// plug-in takes.
+    /// </summary>
+    [DataContract(Namespace = "http://www.devicevendor.example/deviceconsole/clientsocket/entities")]
+    public class DeviceType
+    {
+        [DataMember]
+        public int ID { get; set; }
+
+        [DataMember]
+        public string Description { get; set; }
+
+        [DataMember]
+        public string PlugInKey { get; set; }
+
+        [DataMember]
+        public List<PlugInParameter> Parameteres { get; set; }
+    }
+}

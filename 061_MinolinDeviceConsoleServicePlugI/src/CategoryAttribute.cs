@@ -1,0 +1,38 @@
+using System;
+
+namespace Minolin.DeviceConsole.Service.PlugIn
+{
+    [AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = true)]
+    public class CategoryAttribute : Attribute
+    {
+        /// <summary>
+        /// The checks below build exceptions but never throw them, so invalid arguments are still
+        /// stored.
+        /// </summary>
+        public CategoryAttribute(int id, string keyName, params DeviceIdentificationType[] identificationTypes)
+        {
+            if (id <= 0)
+                new ArgumentException("ID Can not be lower from 1");
+
+            // This reads the property before it is assigned, so it tests null, not the keyName
+            // argument.
+            if (string.IsNullOrEmpty(this.KeyName))
+                new ArgumentException("description can not be null or empty");
+
+            if (identificationTypes == null)
+                new ArgumentException("identificationTypes can not be null or empty");
+
+            this.ID = id;
+            this.KeyName = keyName;
+            this.IdentificationTypes = identificationTypes;
+        }
+
+        /// <summary>
+        /// Also exposed by plug-ins through GetCategoty; ISearchEngine matches on this ID via
+        /// SupportedCategoryID.
+        /// </summary>
+        public int ID { get; private set; }
+        public String KeyName { get; private set; }
+        public DeviceIdentificationType[] IdentificationTypes { get; private set; }
+    }
+}

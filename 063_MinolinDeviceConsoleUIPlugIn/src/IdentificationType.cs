@@ -1,0 +1,13 @@
+namespace Minolin.DeviceConsole.UI.PlugIn
+{
+    public enum IdentificationType
+    {
+        Card = 1,
+        Fingerprint = 2,
+        Face = 3,
+        /// <summary>
+        /// Value 4 is unused; keep these numbers exact, since they are explicit.
+        /// </summary>
+        Iris = 5,
+    }
+}

@@ -1,0 +1,12 @@
+using Minolin.MicroService.LoggerClient;
+using Minolin.MicroService.ServiceModel.Instances;
+using System.Collections.Concurrent;
+
+namespace Minolin.MicroService.ServiceModel.Controllers;
+/// <summary>
+/// Carries only the route attribute with the name "Config"; it declares no actions.
+/// </summary>
+[Controller("Config")]
+public class ConfigController
+{
+}

@@ -1,0 +1,9 @@
+namespace Minolin.MicroService.ServiceModel.Interfaces;
+
+public interface IRegisteredModels
+{
+    /// <summary>
+    /// Model types exposed for registration.
+    /// </summary>
+    IEnumerable<Type> RegisteredModels { get; }
+}

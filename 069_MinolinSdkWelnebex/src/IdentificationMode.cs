@@ -1,0 +1,50 @@
+namespace Minolin.Sdk.Welnebex
+{
+    /// <summary>
+    /// Values are not contiguous and several numbers share meaning with VerifyMode, so casts
+    /// between the two enums line up only for the shared values.
+    /// </summary>
+    public enum IdentificationMode
+    {
+        /// <summary>
+        /// فقط اثر انگشت
+        /// </summary>
+        Fingerprint = 1,
+        /// <summary>
+        /// فقط کارت
+        /// </summary>
+        Card = 3,
+        /// <summary>
+        /// رمز عبور + انگشت
+        /// </summary>
+        FingerAndPassword = 4,
+        /// <summary>
+        /// کارت + انگشت
+        /// </summary>
+        CardAndFinger = 5,
+        /// <summary>
+        /// فقط چهره
+        /// </summary>
+        Face = 8,
+        /// <summary>
+        /// چهره + رمز عبور
+        /// </summary>
+        FaceAndPassword = 9,
+        /// <summary>
+        /// کارت + چهره
+        /// </summary>
+        FaceAndCard = 10,
+        /// <summary>
+        /// کارت + رمز عبور
+        /// </summary>
+        CardAndPassword = 11,
+        /// <summary>
+        /// چهره + اثر انگشت
+        /// </summary>
+        FaceAndFingerprint = 12,
+        /// <summary>
+        /// چهره + رمز عبور یا کارت
+        /// </summary>
+        FaceAndPasswordOrCard = 14
+    }
+}

@@ -1,0 +1,7 @@
+namespace Minolin.Sdk.Welnebex
+{
+    /// <summary>
+    /// رویداد مربوط به دسترسی با کد
+    /// </summary>
+    public delegate void Pin(IDevice device, string key);
+}

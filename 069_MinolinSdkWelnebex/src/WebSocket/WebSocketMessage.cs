@@ -1,0 +1,3 @@
+namespace Minolin.Sdk.Welnebex.WebSocket
+{
+}

@@ -1,0 +1,20 @@
+using Minolin.Time.Report.Abstract;
+using Minolin.Time.Report.Model;
+using Minolin.Time.Framework;
+using Minolin.Time.Framework.VCB;
+using Minolin.Time.Process;
+using Minolin.Time.Process.VCB;
+namespace Minolin.Time.Report
+{
+    public partial class DenotativeReport
+    {
+        /// <summary>
+        /// Parameterless constructor with no setup; any other parts of this partial class supply
+        /// members.
+        /// </summary>
+        public DenotativeReport()
+        {
+
+        }
+    }
+}

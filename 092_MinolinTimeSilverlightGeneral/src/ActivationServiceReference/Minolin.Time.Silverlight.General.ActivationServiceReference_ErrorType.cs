@@ -1,0 +1,387 @@
+namespace Minolin.Time.Silverlight.General.ActivationServiceReference {
+    using System.Runtime.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="ErrorType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Framework")]
+    public enum ErrorType : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Success = 0,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InsertException = 1,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InsertSucceed = 2,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InsertFailure = 3,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ItemNotFound = 4,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        KeyNotActivated = 5,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoProductKey = 6,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UpdateException = 7,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UpdateFailure = 8,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UpdateSucced = 9,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotRemovedDueToUsed = 10,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RemoveException = 11,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RemoveSucceed = 12,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RemoveFailure = 13,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedItem = 14,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedName = 15,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserNotEmployee = 16,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserLockedByWrongPass = 17,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UsernameOrPassIsWrong = 18,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AccountInUse = 19,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Unknown = 20,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserIsDeleted = 21,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotRempvedDueToSystemic = 22,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedIPInOrganization = 23,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedDeviceNameInZone = 24,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ChangedStatusSucceed = 25,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ChangedStatusFailure = 26,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotUpdatedDueToLongEmploymentName = 27,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TemporaryWorkGroupSucceed = 28,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TemporaryWorkGroupFailure = 29,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedCardSerial = 30,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserHasCard = 31,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CardIsNotFree = 32,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CardIsNotAssign = 33,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotUpdatedDueToLongOrganizationName = 34,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserHasCardAssign = 35,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        GetUserSucced = 36,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotRemovedDueToWork = 37,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserWorkGroupStartDateIsLessThanUserEmploymentStartDate = 38,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserShiftStartDateIsLessThanUserEmploymentStartDate = 39,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Used = 40,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Systemic = 41,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Cascade = 42,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Failure = 43,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoDataBaseFound = 44,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DatabaseLoginFailed = 45,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SQLException = 46,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InComplete = 47,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SomeUpdateFound = 48,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UnableToEditDueToStatus = 49,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UnableToRemoveDueToStatus = 50,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FetchException = 51,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NAN = 52,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedNationalCode = 53,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotEditableDouToUsedReserve = 54,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedItemOfYear = 55,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        PasswordMissmatches = 56,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserNotFound = 57,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DietGroupLocked = 58,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DeparmentLocked = 59,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        WrongPassword = 60,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplictedUserName = 61,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserIsInActive = 62,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InsertedButNotAssign = 63,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UpdatedButNotAssign = 64,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RemovingIsDone = 65,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SavingIsnotDone = 66,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RemovingIsnotDone = 67,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Connected = 68,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Disconnected = 69,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Required = 70,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AccessDenied = 71,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotAuthorized = 72,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotRemovedCardBecauseUsed = 73,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        GetCardSucced = 74,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DeletedUserDuplicatedWithPersonelCode = 75,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DeletedUserDuplicatedWithUserName = 76,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DeletedUserDuplicatedWithNationalCode = 77,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserDuplicatedWithPersonelCode = 78,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserDuplicatedWithUserName = 79,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserDuplicatedWithNationalCode = 80,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicateParameterValue = 81,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotDeletedDueToUserRole = 82,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ConcurrentOperation = 83,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestWarningConflict = 84,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestPreventConflict = 85,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        EmploymentDateConflictUserWorkGroup = 86,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserDuplicatedWithPositionID = 87,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CannotLessPersonelCodeLength = 88,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserIsNotYetEmployeeForLogin = 89,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumPermissible = 90,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumPermissibleEmployment = 91,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumPermissibleYears = 92,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumPermissibleMonths = 93,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumPermissibleWeeks = 94,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumPermissibleDays = 95,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LawIsNotAllowed = 96,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MinimumTimeForRequest = 97,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumTimeForRequest = 98,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestIsForMarried = 99,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestBeforeTimeNotAllowed = 100,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestAfterTimeNotAllowed = 101,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumRemainingValue = 102,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaximumAllowedValue = 103,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestMustBeForCurrentMonth = 104,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoDailyMissionRequest = 105,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoChildbirthRequest = 106,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoVerfiedDailyMissionRequest = 107,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoVerfiedChildbirthRequest = 108,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Timeout = 109,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FileNotFound = 110,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ProductAbilityNotAllowed = 111,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FileInUse = 112,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoUserInUpperPositions = 113,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserInUpperPositions = 114,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserInChildPositions = 115,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InProcessing = 116,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LimitationReached = 117,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CalendarYearIsLessThanApplicationStartDateYear = 118,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedTraffic = 119,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidToken = 120,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CannotAccessToRegisterRequest = 121,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CannotAccessToApproveRequest = 122,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TokenExpired = 123,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidCaptcha = 124,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CannotUpdateHistory = 125,
+    }
+}

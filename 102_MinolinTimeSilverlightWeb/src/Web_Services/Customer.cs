@@ -1,0 +1,9 @@
+namespace Minolin.Time.Silverlight.Web.Web_Services
+{
+    using System;
+
+    public class Customer
+    {
+        public TimeSpan Time { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace CalveMex
+{
+    public partial class App : Application
+    {
+    }
+}
