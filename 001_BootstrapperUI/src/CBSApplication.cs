@@ -1,6 +1,8 @@
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System.Windows.Threading;
 
+[assembly: BootstrapperApplication(typeof(BootstrapperUI.CBSApplication))]
+
 namespace BootstrapperUI
 {
     public class CBSApplication : BootstrapperApplication
