@@ -21,7 +21,8 @@ namespace Minolin.Common {
 
         /// <summary>
         /// A missing file counts as success and sets Version to 0.0, leaving FileName as it was. A
-        /// load failure returns false and changes nothing.
+        /// load failure returns false and changes nothing. FileID and PartID come from the
+        /// assembly's ProductAttribute when it has one.
         /// </summary>
         public bool LoadAssembly(string path) {
             if (!File.Exists(path)) {
@@ -34,6 +35,11 @@ namespace Minolin.Common {
                 var Asm = Assembly.Load(AssemblyName.GetAssemblyName(path));
                 Version = Asm.GetName().Version;
                 FileName = Asm.ManifestModule.Name;
+                var product = (ProductAttribute)Attribute.GetCustomAttribute(Asm, typeof(ProductAttribute));
+                if (product != null) {
+                    FileID = product.FileID;
+                    PartID = product.PartID;
+                }
                 return true;
             }
             catch {
