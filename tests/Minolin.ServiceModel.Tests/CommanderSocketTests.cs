@@ -1,0 +1,84 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using Minolin.Time.Commander.Socket;
+using Xunit;
+
+namespace Minolin.ServiceModel.Tests
+{
+    public class CommanderSocketTests
+    {
+        internal static string FreeAddress()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return "http://127.0.0.1:" + port + "/";
+        }
+
+        // The commander's service type, as 072's CommanderControl.
+        public class Control : ICommanderControl
+        {
+            internal static TimeSpan Start;
+            public bool SetProcessSchedule(TimeSpan startTime, TimeSpan period)
+            {
+                Start = startTime;
+                return true;
+            }
+            public bool SetBackupSchedule(TimeSpan startTime, TimeSpan period, int count) { return false; }
+        }
+
+        public class Request : ICommanderRequest
+        {
+            internal static int Processed;
+            public void Process() { Interlocked.Increment(ref Processed); }
+            public void AutoTraffic() { }
+            public void ProcessTraffic() { }
+        }
+
+        class Factory : CommanderRequestFactory
+        {
+            public ServiceHost Create(Type t, string address) { return CreateServiceHost(t, new[] { new Uri(address) }); }
+        }
+
+        [Fact]
+        public void CommanderHostAnswersScheduleThroughCommanderClient()
+        {
+            var address = FreeAddress();
+            var side = new CommanderSide<Control>(address, "http://127.0.0.1:1/");
+            side.Host.Open();
+            try
+            {
+                var client = new CommanderClient(address);
+                Assert.True(client.SetProcessSchedule(TimeSpan.FromHours(2), TimeSpan.FromHours(4)));
+                Assert.Equal(TimeSpan.FromHours(2), Control.Start);
+                client.Close();
+            }
+            finally { side.Host.Close(); }
+        }
+
+        [Fact]
+        public void CommanderSideClientRunsProcessOnRequestFactoryHost()
+        {
+            var remote = FreeAddress();
+            var host = new Factory().Create(typeof(Request), remote);
+            host.Open();
+            try
+            {
+                var side = new CommanderSide<Control>(FreeAddress(), remote);
+                var done = new ManualResetEventSlim();
+                Exception error = new Exception("not completed");
+                side.Client.ProcessCompleted += (s, e) => { error = e.Error; done.Set(); };
+                int before = Request.Processed;
+                side.Client.ProcessAsync();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
+                Assert.Null(error);
+                Assert.Equal(before + 1, Request.Processed);
+            }
+            finally { host.Close(); }
+        }
+    }
+}
