@@ -14,4 +14,4 @@ public record PlateResult(string ImageFragmentFile, int ImageFragmentFileLen, bo
 /// Equality compares the Items and Image arrays by reference, so copies holding equal contents
 /// still compare unequal.
 /// </summary>
-public record PlateInfo(string CarPlate, string[] Items, byte? PlateType, string CardNumber, long DeviceID, long ParkingID, long DoorID, byte[] Image, long? TariffID, long? UserID, byte? PaymentType);
+public record PlateInfo(string CarPlate, string[] Items, byte? PlateType, string CardNumber, long DeviceID, long ParkingID, long DoorID, byte[] Image, long? TariffID = null, long? UserID = null, byte? PaymentType = null);

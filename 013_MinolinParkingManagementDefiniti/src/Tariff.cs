@@ -54,5 +54,8 @@ namespace Minolin.ParkingManagement.Definition
         long? MonthlyDailyTariffID,
 
         bool IsObservable,
+
+        // Prices are worked out per minute instead of per started hour.
+        bool CalculateInMinutes,
         List<TariffDetail> TariffDetails);
 }

@@ -5,6 +5,7 @@ namespace Minolin.ParkingManagement.Definition;
 /// </summary>
 public record TariffDetail(
     long ID,
+    long TariffID,
     int Start,
     int End,
     int? Price,

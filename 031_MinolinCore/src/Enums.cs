@@ -39,7 +39,14 @@ public enum LoggingLevel
 {
     Level1,
     Level2,
-    Level3
+    Level3,
+    Verbose,
+    Unimportant,
+    Important,
+    Warning,
+    Error,
+    Critical,
+    Fatal
 }
 
 /// <summary>
@@ -57,5 +64,6 @@ public enum SerializationType
 {
     Text,
     Binary,
-    Encrypted
+    Encrypted,
+    Json = Binary
 }

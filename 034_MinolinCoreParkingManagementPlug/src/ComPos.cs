@@ -7,9 +7,9 @@ namespace Minolin.Core.ParkingManagement.PlugIns.PlugIn.Pos.Top;
 /// Registered under the key "TopCom". The two parameters supply the port name and baud rate passed
 /// to SendPrice.
 /// </summary>
-[Core.ParkingManagement.PlugIn.PlugIn(Key = "TopCom", Description = "کارتخوان تاپ-سریال")]
-[Core.ParkingManagement.PlugIn.PlugInParameter(Key = "com", DefaultValue = "Com5", Description = "شماره درگاه")]
-[Core.ParkingManagement.PlugIn.PlugInParameter(Key = "baudRate", DefaultValue = "19200", Description = "نرخ ارسال")]
+[Core.ParkingManagement.PlugIns.PlugIn.PlugIn(Key = "TopCom", Description = "کارتخوان تاپ-سریال")]
+[Core.ParkingManagement.PlugIns.PlugIn.PlugInParameter(Key = "com", DefaultValue = "Com5", Description = "شماره درگاه")]
+[Core.ParkingManagement.PlugIns.PlugIn.PlugInParameter(Key = "baudRate", DefaultValue = "19200", Description = "نرخ ارسال")]
 public class ComPos : IComPosPlugIn
 {
     private string _comPort;

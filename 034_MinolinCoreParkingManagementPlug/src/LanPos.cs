@@ -8,9 +8,9 @@ namespace Minolin.Core.ParkingManagement.PlugIns.PlugIn.Pos.Top;
 /// Registered under the key "LanPos". The parameters supply the IP address and TCP port passed to
 /// SendPrice.
 /// </summary>
-[Core.ParkingManagement.PlugIn.PlugIn(Key = "LanPos", Description = "کارتخوان تاپ-شبکه")]
-[Core.ParkingManagement.PlugIn.PlugInParameter(Key = "ipaddress", DefaultValue = "127.0.0.1", Description = "آدرس شبکه")]
-[Core.ParkingManagement.PlugIn.PlugInParameter(Key = "port", DefaultValue = "1363", Description = "شماره درگاه")]
+[Core.ParkingManagement.PlugIns.PlugIn.PlugIn(Key = "LanPos", Description = "کارتخوان تاپ-شبکه")]
+[Core.ParkingManagement.PlugIns.PlugIn.PlugInParameter(Key = "ipaddress", DefaultValue = "127.0.0.1", Description = "آدرس شبکه")]
+[Core.ParkingManagement.PlugIns.PlugIn.PlugInParameter(Key = "port", DefaultValue = "1363", Description = "شماره درگاه")]
 public class LanPos : ILanPosPlugIn
 {
     private TcpClient _tcpClient;

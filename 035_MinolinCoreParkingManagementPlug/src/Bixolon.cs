@@ -1,4 +1,3 @@
-using Minolin.Core.ParkingManagement.Core;
 using Minolin.Core.ParkingManagement.PlugIns.PlugIn;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;

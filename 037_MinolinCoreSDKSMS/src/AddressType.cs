@@ -27,7 +27,7 @@ public class AddressType
 
     public static AddressType NationalNumber
     {
-        get { return new AddressType(NumberingPlan.Isdn, NumberType.NationalNumber); }
+        get { return new AddressType(NumberingPlan.Isdn, NumberType.National); }
     }
 
     public static AddressType LocalNumber

@@ -60,7 +60,7 @@ public class GsmStringWriter
     public GsmStringWriter WriteGsm7Encoding(string data, byte bitIndex)
     {
         foreach (var b in Gsm7Utility.ToGsm7Encoding(data, bitIndex))
-            prvBuffer.Append(b);
+            WriteByte(b);
         return this;
     }
 

@@ -492,7 +492,7 @@ namespace Minolin.Core.SDK.SMS
             var s=await RunCommand("AT+CSQ");
             int rssi = ExtractIntValue(s[0]).Value;
             // rssi 0-1 is NoSignal, 2-9 Weak, 10-15 Normal, 16-19 Good and 20 or more Excellent.
-            return rssi > 1 ? rssi > 9 ? (rssi > 15 ? rssi > 19 ? SignalStrength.Excellent : SignalStrength.Good : SignalStrength.Normal) : SignalStrength.Weak : SignalStrength.NoSignal;
+            return rssi > 1 ? rssi > 9 ? (rssi > 15 ? rssi > 19 ? SignalStrength.Excellent : SignalStrength.Good : SignalStrength.Normal) : SignalStrength.Low : SignalStrength.NoSignal;
         }
 
         public async Task<ResponsePinCode> GetSimPinStateAsync()

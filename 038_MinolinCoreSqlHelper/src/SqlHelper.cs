@@ -591,12 +591,12 @@ public partial class SqlHelper : IDisposable
     /// return first row and column of query
     /// </summary>
     /// <param name="extraParameters">key is name parameter in store procedure</param>
-    public Out ExecuteScalar<Out, In>(In parameter, Dictionary<string, object?>? extraParameters = null, [CallerMemberName] string name = "") where In : class
+    public Out ExecuteScalar<Out, In>(In parameter, Dictionary<string, object?>? extraParameters = null, [CallerMemberName] string scriptName = "") where In : class
     {
         SqlCommand sqlCommand;
         if (extraParameters == null)
         {
-            RunCommandPrivate(parameter, name, out sqlCommand);
+            RunCommandPrivate(parameter, scriptName, out sqlCommand);
         }
         else
         {
@@ -605,7 +605,7 @@ public partial class SqlHelper : IDisposable
             {
                 parameters.TryAdd(kvp.Key, kvp.Value);
             }
-            RunCommandPrivate(parameters, name, out sqlCommand);
+            RunCommandPrivate(parameters, scriptName, out sqlCommand);
         }
         var result = SqlValue.ChangeType<Out>(sqlCommand.ExecuteScalar());
         return result;

@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Runtime.CompilerServices;
 
 namespace Minolin.MicroService.ServiceModel
 {
@@ -140,8 +141,11 @@ namespace Minolin.MicroService.ServiceModel
 		public HttpGetAttribute() : base(null, HttpMethod.Get, "application/json", false)
 		{ }
 
-		public HttpGetAttribute(string name, string contentType = "application/json", bool wrapInBody = false)
-			: base(name, HttpMethod.Get, contentType, wrapInBody)
+		/// <summary>
+		/// Given only the content type ([HttpGet(produces: ...)]), the method's own name routes it.
+		/// </summary>
+		public HttpGetAttribute([CallerMemberName] string name = null, string produces = "application/json", bool wrapInBody = false)
+			: base(name, HttpMethod.Get, produces, wrapInBody)
 		{
 
 		}
@@ -203,6 +207,13 @@ namespace Minolin.MicroService.ServiceModel
 	public class HeaderAttribute : Attribute
 	{
 	
+		/// <summary>
+		/// Without a name the header is the one named like the parameter.
+		/// </summary>
+		public HeaderAttribute()
+		{
+		}
+
 		public HeaderAttribute(string name)
 		{
 			this.Name = name;

@@ -50,7 +50,7 @@ public static class Extensions
 		=> serviceDescriptors.AddSingleton<IServiceDiscovery, ServiceDiscovery>();
 
 	public static IServiceCollection ConfigureLoggerClient(this IServiceCollection serviceDescriptors) =>
-		serviceDescriptors.AddSingleton<LoggerBase, LoggerClient>();
+		serviceDescriptors.AddSingleton<LoggerBase, Logger.LoggerClient>();
 
 	public static IServiceCollection ConfigureMiddleware(
 		this IServiceCollection serviceDescriptors, Func<HttpContext, RequestDelegate, Task> func)

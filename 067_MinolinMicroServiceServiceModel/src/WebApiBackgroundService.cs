@@ -867,7 +867,7 @@ namespace Minolin.MicroService.ServiceModel
                                 // Header values are passed as raw strings with no type conversion,
                                 // so a header parameter on a POST or PUT method has to accept a
                                 // string.
-                                objs[i] = hh == null ? null : request.Headers[hh.Name].FirstOrDefault();
+                                objs[i] = hh == null ? null : request.Headers[hh.Name ?? methodInfo.ParameterInfos[i].Name].FirstOrDefault();
                             }
                         }
                         else
@@ -904,7 +904,7 @@ namespace Minolin.MicroService.ServiceModel
                                 HeaderAttribute header = parameter.GetCustomAttribute<HeaderAttribute>();
                                 if (header != null)
                                 {
-                                    if (!(request.Headers[header.Name].ToString()).TryChangeTypeTo(parameter.ParameterType, EnCulture, out objs[i]))
+                                    if (!(request.Headers[header.Name ?? parameter.Name].ToString()).TryChangeTypeTo(parameter.ParameterType, EnCulture, out objs[i]))
                                     {
                                         return (400, null);
                                     }
@@ -939,7 +939,7 @@ namespace Minolin.MicroService.ServiceModel
                                 // argument, which is taken as the element type (for example
                                 // List<int>). One item that fails to convert rejects the whole
                                 // request with 400.
-                                if (parameter.ParameterType.IsAssignableTo(typeof(IList)))
+                                if (!parameter.ParameterType.IsArray && parameter.ParameterType.IsAssignableTo(typeof(IList)))
                                 {
                                     Type elementType = parameter.ParameterType.GenericTypeArguments[0];
                                     var l = Activator.CreateInstance(parameter.ParameterType) as IList;

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Net.Http.Headers;
 using Minolin.Core;
 using Minolin.MicroService.Logger;
-using Minolin.MicroService.ServiceModel.Attributes;
 using Minolin.MicroService.ServiceModel.Classes;
 using Minolin.MicroService.ServiceModel.Controllers;
 using Minolin.MicroService.ServiceModel.Enums;
@@ -54,7 +53,7 @@ namespace Minolin.MicroService.ServiceModel
 
         private void PrvDiscovery_ServiceDiscovered(object? sender, ServiceDiscoverEventArgs e)
         {
-            if (e.ServiceID == Services.Logger && prvLoggerBase is LoggerClient loggerClient)
+            if (e.ServiceID == Services.Logger && prvLoggerBase is Logger.LoggerClient loggerClient)
             {
                 loggerClient.SetConfiguration(prvDiscovery[Services.Logger].Url);
             }
@@ -534,7 +533,7 @@ namespace Minolin.MicroService.ServiceModel
                                 }
                                 else
                                 {
-                                    objs[i] = h1 == null ? null : request.Headers[h1.Name].FirstOrDefault();
+                                    objs[i] = h1 == null ? null : request.Headers[h1.Name ?? methodInfo.ParameterInfos[i].Name!].FirstOrDefault();
                                 }
                             }
                         }
@@ -563,7 +562,7 @@ namespace Minolin.MicroService.ServiceModel
                                 var header = info.GetCustomAttribute<HeaderAttribute>();
                                 if (header != null)
                                 {
-                                    if (!request.Headers[header.Name].ToString().TryChangeTypeTo(info.ParameterType, enCulture, out objs[i]))
+                                    if (!request.Headers[header.Name ?? info.Name!].ToString().TryChangeTypeTo(info.ParameterType, enCulture, out objs[i]))
                                     {
                                         return (400, null!);
                                     }
@@ -579,7 +578,7 @@ namespace Minolin.MicroService.ServiceModel
                             else if (query[0] == '[' && query[^1] == ']')
                             {
                                 var list = query[1..^1].Split(',');
-                                if (info.ParameterType.IsAssignableTo(typeof(IList)))
+                                if (!info.ParameterType.IsArray && info.ParameterType.IsAssignableTo(typeof(IList)))
                                 {
                                     var elementType = info.ParameterType.GenericTypeArguments[0];
                                     var res = (IList)Activator.CreateInstance(info.ParameterType)!;

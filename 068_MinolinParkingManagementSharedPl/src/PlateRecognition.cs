@@ -11,7 +11,6 @@ namespace Minolin.ParkingManagement.Shared.PlateAPI;
 public class PlateRecognition
 {
 	[DllImport("kernel32.dll", EntryPoint = "CopyMemory", ExactSpelling = true)]
-	[LibraryImport("kernel32.dll", EntryPoint = "CopyMemory", SetLastError = false)]
 	public static extern void CopyMemory(nint dest, nint src, uint count);
 	private readonly SATPA_API.satpa_EVENT_CALLBACK _handleANPREventsDelegate;
 	private readonly Dictionary<byte, long> _Devices = [];

@@ -18,7 +18,11 @@ namespace Minolin.ParkingManagement.Shared.PlateAPI
         /// Free-zone plate formats; the number in each name is not explained here.
         /// </summary>
         FreeZone7,
-        FreeZone5
+        FreeZone5,
+        /// <summary>
+        /// A one-line plate that is not a standard car plate.
+        /// </summary>
+        Truck
     }
 
     /// <summary>

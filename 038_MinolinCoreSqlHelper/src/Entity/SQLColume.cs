@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 using System.Data;
 using System.Reflection;
-using Minolin.Core.SqlHelper.Consts;
 using System.Collections;
 
 namespace Minolin.Core.SqlHelper.Entity

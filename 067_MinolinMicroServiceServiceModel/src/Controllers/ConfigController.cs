@@ -1,5 +1,4 @@
 using Minolin.MicroService.LoggerClient;
-using Minolin.MicroService.ServiceModel.Instances;
 using System.Collections.Concurrent;
 
 namespace Minolin.MicroService.ServiceModel.Controllers;

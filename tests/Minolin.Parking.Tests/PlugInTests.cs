@@ -1,0 +1,197 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Minolin.Core.ParkingManagement.PlugIn;
+using Minolin.Core.ParkingManagement.PlugIns.PlugIn;
+using Xunit;
+
+namespace Minolin.Parking.Tests
+{
+    /// <summary>
+    /// The device plug-ins, loaded from PlugIns/ by PlugInManager as the parking service loads them.
+    /// </summary>
+    public class PlugInTests
+    {
+        static readonly Lazy<PlugInManager> Manager = new(() => new PlugInManager(Path.Combine(AppContext.BaseDirectory, "PlugIns")));
+
+        static T PlugIn<T>(string key) => (T)Manager.Value.PlugIns[typeof(T)][key];
+
+        [Fact]
+        public void ManagerLoadsPlugInsWithTypeAndParameters()
+        {
+            var types = Manager.Value.Types;
+            Assert.Equal(2, types["MinolinCardReader"].Item3);
+            Assert.Equal(3, types["LanPos"].Item3);
+            Assert.Equal(4, types["BixolonPrinter"].Item3);
+            Assert.Equal(6, types["SevenSegment"].Item3);
+            var lanPosParameters = Manager.Value.TypesParameters[types["LanPos"].Item2];
+            Assert.Contains(Tuple.Create("port", "شماره درگاه", "1363"), lanPosParameters);
+        }
+
+        [Fact]
+        public async Task SevenSegmentSendsPriceOverUdp()
+        {
+            // The display listens on UDP port 1000.
+            using var display = new UdpClient(new IPEndPoint(IPAddress.Loopback, 1000));
+            PlugIn<ISevenSegmentPlugIn>("SevenSegment").SendValue("127.0.0.1", "250");
+            var packet = (await display.ReceiveAsync().WaitAsync(TimeSpan.FromSeconds(5))).Buffer;
+
+            Assert.Equal(26, packet.Length);
+            Assert.Equal(new byte[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 4 }, packet.Take(10));
+            Assert.Equal(new byte[] { 0, 6 }, packet.Skip(18).Take(2));
+            Assert.Equal("052   ", Encoding.ASCII.GetString(packet, 20, 6));
+        }
+
+        [Fact]
+        public async Task LanPosSendsPriceAndParsesReply()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var pos = Task.Run(async () =>
+            {
+                using var client = await listener.AcceptTcpClientAsync();
+                var stream = client.GetStream();
+                var buffer = new byte[100];
+                var request = Encoding.ASCII.GetString(buffer, 0, await stream.ReadAsync(buffer));
+                var body = "RC00200PN0166037991234567890AM0045000TR006000123RN00512345SR00277TI0192024-01-02 10:20:30";
+                body = "RS" + body.Length.ToString("000") + body;
+                await stream.WriteAsync(Encoding.ASCII.GetBytes(body.Length.ToString("0000") + body));
+                return request;
+            });
+
+            var response = await PlugIn<ILanPosPlugIn>("LanPos").SendPrice("127.0.0.1", port, 5000);
+            listener.Stop();
+
+            Assert.Equal("0039RQ034PR006540000AM0045000CU003364PD0011", await pos);
+            Assert.Equal(0, response.ResultCode);
+            Assert.Equal("6037991234567890", response.CradNumber);
+            Assert.Equal("بانک ملی", response.BankName);
+            Assert.Equal(12345, response.ReferenceNumber);
+            Assert.Equal(123, response.TraceNumber);
+            Assert.Equal(new DateTime(2024, 1, 2, 10, 20, 30), response.DateTime);
+        }
+
+        [Fact]
+        public async Task LanPosReportsRefusedTransaction()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            _ = Task.Run(async () =>
+            {
+                using var client = await listener.AcceptTcpClientAsync();
+                await client.GetStream().ReadAsync(new byte[100]);
+                await client.GetStream().WriteAsync(Encoding.ASCII.GetBytes("0016RS011RC00258XX000"));
+            });
+
+            var response = await PlugIn<ILanPosPlugIn>("LanPos").SendPrice("127.0.0.1", port, 5000);
+            listener.Stop();
+
+            Assert.Equal(58, response.ResultCode);
+            Assert.Null(response.CradNumber);
+        }
+
+        [Fact]
+        public async Task LanPosGivesNullWhenTerminalIsDown()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            Assert.Null(await PlugIn<ILanPosPlugIn>("LanPos").SendPrice("127.0.0.1", port, 5000));
+        }
+
+        [Fact]
+        public async Task BixolonPrintsReceiptWithLogoAndCut()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var printer = Task.Run(async () =>
+            {
+                using var client = await listener.AcceptTcpClientAsync();
+                var received = new MemoryStream();
+                await client.GetStream().CopyToAsync(received);
+                return received.ToArray();
+            });
+
+            PlugIn<IPrinterPlugIn>("BixolonPrinter").Print("Total 5000\nسلام", true, true, "127.0.0.1", port);
+            var bytes = await printer.WaitAsync(TimeSpan.FromSeconds(5));
+            listener.Stop();
+
+            Assert.Equal(new byte[] { 0x1C, 0x70, 0x01, 0x00 }, bytes.Take(4));
+            Assert.Equal(new byte[] { 10, 0x1D, 0x56, 0x41, 0x00 }, bytes.TakeLast(5));
+            var firstLine = bytes.Skip(4).TakeWhile(b => b != 10).ToArray();
+            Assert.Contains("Total", Encoding.ASCII.GetString(firstLine));
+            Assert.Contains("5000", Encoding.ASCII.GetString(firstLine));
+            // The Persian line is shaped into the printer's glyph codes, all above 127.
+            var secondLine = bytes.Skip(4 + firstLine.Length + 1).TakeWhile(b => b != 10).ToArray();
+            Assert.NotEmpty(secondLine);
+            Assert.All(secondLine, b => Assert.True(b > 127));
+        }
+
+        [Fact]
+        public void CardReaderReportsEachLineOfItsSerialPort()
+        {
+            using var pty = new PseudoTerminal();
+            var reader = PlugIn<ICardReaderPlugIn>("MinolinCardReader");
+            var received = new BlockingQueue();
+            reader.ReceiveData += received.Handler;
+
+            reader.Open(7, pty.SlaveName);
+            pty.Write("00123");
+            pty.Write("45 \n");
+
+            Assert.Equal(Tuple.Create(7L, "0012345"), received.Take());
+            ((IDisposable)reader).Dispose();
+        }
+
+        sealed class BlockingQueue
+        {
+            readonly System.Collections.Concurrent.BlockingCollection<Tuple<long, string>> prvItems = new();
+            public void Handler(object sender, Tuple<long, string> e) => prvItems.Add(e);
+            public Tuple<long, string> Take() => prvItems.TryTake(out var item, 5000) ? item : null;
+        }
+    }
+
+    /// <summary>
+    /// A pseudo-terminal pair: the plug-in opens the slave as its serial port, the test writes to the master.
+    /// </summary>
+    sealed class PseudoTerminal : IDisposable
+    {
+        [DllImport("libc", SetLastError = true)] static extern int posix_openpt(int flags);
+        [DllImport("libc")] static extern int grantpt(int fd);
+        [DllImport("libc")] static extern int unlockpt(int fd);
+        [DllImport("libc")] static extern IntPtr ptsname(int fd);
+        [DllImport("libc")] static extern nint write(int fd, byte[] buffer, nint count);
+        [DllImport("libc")] static extern int close(int fd);
+
+        readonly int prvMaster;
+        public string SlaveName { get; }
+
+        public PseudoTerminal()
+        {
+            prvMaster = posix_openpt(0x102); // O_RDWR | O_NOCTTY
+            grantpt(prvMaster);
+            unlockpt(prvMaster);
+            SlaveName = Marshal.PtrToStringAnsi(ptsname(prvMaster));
+        }
+
+        public void Write(string text)
+        {
+            var bytes = Encoding.ASCII.GetBytes(text);
+            write(prvMaster, bytes, bytes.Length);
+            Thread.Sleep(100);
+        }
+
+        public void Dispose() => close(prvMaster);
+    }
+}
