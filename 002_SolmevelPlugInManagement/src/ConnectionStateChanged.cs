@@ -34,7 +34,32 @@ namespace Solmevel.PlugInManagement
         /// <summary>
         /// The device is not recognized.
         /// </summary>
-        WrongDevice
+        WrongDevice,
+        Established,
+        Failed,
+        Listening,
+        OK,
+        Ok,
+        Fail,
+        Online,
+        Offline,
+        WaitingForConnection,
+        InvalidConnectionInfo,
+        InternalError,
+        Disconnect,
+        ReadyToRun,
+        UnautheraizedError,
+        ConnectedWithoutDevice,
+        CouldNotConnect
+    }
+
+    /// <summary>
+    /// The part of the host a connection state change belongs to.
+    /// </summary>
+    public enum ControlerContext
+    {
+        General,
+        Bussiness
     }
 
     /// <summary>
@@ -70,5 +95,10 @@ namespace Solmevel.PlugInManagement
         /// Gets the conection state.
         /// </summary>
         public ConnectionState ConnectionState { get; private set; }
+
+        /// <summary>
+        /// The part of the host the change belongs to; General unless the raiser sets it.
+        /// </summary>
+        public ControlerContext Contoxt { get; set; }
     }
 }

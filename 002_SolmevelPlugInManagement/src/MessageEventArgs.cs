@@ -18,7 +18,21 @@ namespace Solmevel.PlugInManagement
         /// <summary>
         /// The message announces a plug-in error.
         /// </summary>
-        Error
+        Error,
+        Warning,
+        Debug,
+        Trace,
+        Information,
+        FatalError,
+        Notification,
+        Inform,
+        Warnning,
+        Detail,
+        Success,
+        Resive,
+        Forward,
+        ErrorMessage,
+        GeneralLog
     }
 
     /// <summary>

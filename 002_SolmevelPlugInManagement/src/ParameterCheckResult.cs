@@ -20,7 +20,16 @@ namespace Solmevel.PlugInManagement
         /// <summary>
         /// The parameter value is a repeated value and it is not allowed.
         /// </summary>
-        Duplicate
+        Duplicate,
+        Duplicated,
+        Error,
+        InUse,
+        Critical,
+        NotValid,
+        AlreadyExists,
+        Exist,
+        Mandatory,
+        InvalidType
     }
 
     /// <summary>

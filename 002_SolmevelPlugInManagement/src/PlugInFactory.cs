@@ -286,10 +286,10 @@ namespace Solmevel.PlugInManagement
                 {
                     // The cast needs Dictionary<string, Multi<string, Type>>. PlugIn's
                     // ParameterTypes has a different value type, so the as-cast gives null there,
-                    // and the next line then throws.
+                    // and there are no parameter captions to fill.
                     var properties = res.Item1.GetValue(obj) as Dictionary<string, Multi<string, Type>>;
 
-                    var itemsProps = values.Where(n => properties.Any(m => n.Item2 == m.Key.ToLower() && n.Item3 == cul)).ToArray();
+                    var itemsProps = values.Where(n => properties != null && properties.Any(m => n.Item2 == m.Key.ToLower() && n.Item3 == cul)).ToArray();
                     foreach (var item in itemsProps)
                     {
                         // The caption's lower-cased field name is used as the index; a property
