@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 
 namespace Solmevel.Silverlight
@@ -136,6 +137,14 @@ namespace Solmevel.Silverlight
             return result;
         }
 
+        /// <summary>
+        /// Stores the value under the name of the calling property.
+        /// </summary>
+        protected bool SetValue(Object value, [CallerMemberName] String propertyName = null)
+        {
+            return SetValue<Object>(propertyName, value);
+        }
+
         protected virtual void OnSubPropertyChanged(SubPropertyChangedEventArgs arg)
         {
             SubPropertyChangedEventHandler handler = SubPropertyChanged;
@@ -163,7 +172,7 @@ namespace Solmevel.Silverlight
             OnSubPropertyChanged(e);
         }
 
-        protected virtual T GetValue<T>(String propertyName)
+        protected virtual T GetValue<T>([CallerMemberName] String propertyName = null)
         {
             T result;
 

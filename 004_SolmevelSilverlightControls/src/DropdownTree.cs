@@ -145,11 +145,11 @@ namespace Solmevel.Silverlight.Controls
 
                 // Items added in Xaml land in the combo box's collection; they are moved into the
                 // tree so they are shown as tree nodes instead.
-                if (!base.Items.IsReadOnly)
+                if (!((System.Collections.IList)base.Items).IsReadOnly)
                 {
                     // In case the Items property is accessed in Xaml, this will invoke GetContainerForItemOverride.
                     // This will take all elements in the collection and copy them to the new TreeView Control.
-                    List<object> lst = base.Items.ToList();
+                    List<object> lst = base.Items.Cast<object>().ToList();
                     base.Items.Clear();
                     foreach (object item in lst)
                     {
@@ -165,12 +165,12 @@ namespace Solmevel.Silverlight.Controls
                     {
                         // ChildrenPath is pasted into the Xaml text, so it must be a valid binding
                         // path or loading fails.
-                        HierarchicalDataTemplate dtPath = XamlReader.Load("<sdk:HierarchicalDataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" xmlns:sdk=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation/sdk\" ItemsSource=\"{Binding " + this.ChildrenPath + "}\"><TextBlock Text=\"{Binding}\"/></sdk:HierarchicalDataTemplate>") as HierarchicalDataTemplate;
+                        HierarchicalDataTemplate dtPath = XamlReader.Parse("<sdk:HierarchicalDataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" xmlns:sdk=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation/sdk\" ItemsSource=\"{Binding " + this.ChildrenPath + "}\"><TextBlock Text=\"{Binding}\"/></sdk:HierarchicalDataTemplate>") as HierarchicalDataTemplate;
                         this.prvContentTree.ItemTemplate = dtPath;
                     }
                     else
                     {
-                        HierarchicalDataTemplate dt = XamlReader.Load("<sdk:HierarchicalDataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" xmlns:sdk=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation/sdk\" ItemsSource=\"{Binding " + this.ChildrenPath + "}\"><TextBlock Text=\"{Binding " + this.DisplayMemberPath + "}\"/></sdk:HierarchicalDataTemplate>") as HierarchicalDataTemplate;
+                        HierarchicalDataTemplate dt = XamlReader.Parse("<sdk:HierarchicalDataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" xmlns:sdk=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation/sdk\" ItemsSource=\"{Binding " + this.ChildrenPath + "}\"><TextBlock Text=\"{Binding " + this.DisplayMemberPath + "}\"/></sdk:HierarchicalDataTemplate>") as HierarchicalDataTemplate;
                         this.prvContentTree.ItemTemplate = dt;
                     }
                 }
@@ -178,13 +178,13 @@ namespace Solmevel.Silverlight.Controls
                 {
                     if (string.IsNullOrEmpty(this.DisplayMemberPath))
                     {
-                        DataTemplate dtPath = XamlReader.Load("<DataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"><TextBlock Text=\"{Binding}\"/></DataTemplate>") as DataTemplate;
+                        DataTemplate dtPath = XamlReader.Parse("<DataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"><TextBlock Text=\"{Binding}\"/></DataTemplate>") as DataTemplate;
                         this.prvContentTree.ItemTemplate = dtPath;
                     }
                     else
                     {
 
-                        DataTemplate dt = XamlReader.Load("<DataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"><TextBlock Text=\"{Binding " + this.DisplayMemberPath + "}\"/></DataTemplate>") as DataTemplate;
+                        DataTemplate dt = XamlReader.Parse("<DataTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"><TextBlock Text=\"{Binding " + this.DisplayMemberPath + "}\"/></DataTemplate>") as DataTemplate;
                         this.prvContentTree.ItemTemplate = dt;
                     }
                 }

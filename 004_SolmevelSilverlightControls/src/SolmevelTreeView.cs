@@ -4,7 +4,7 @@ using System.Windows.Data;
 
 namespace Solmevel.Silverlight.Controls
 {
-    public partial class SolmevelDataGrid : DataGrid
+    public partial class SolmevelDataGrid : System.Windows.Controls.Sdk.DataGrid
     {
     }
 

@@ -360,6 +360,22 @@ namespace Solmevel.Silverlight.ReportGenerator
     public class ImageResource : BitmapSource
     {
         private string _content;
+        // WPF form: the decoded image that this source shows; Silverlight set it through SetSource.
+        private BitmapSource _frame;
+
+        private void SetSource(Stream stream)
+        {
+            _frame = stream == null ? null : BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
+        }
+
+        protected override Freezable CreateInstanceCore() { return new ImageResource(); }
+        public override int PixelWidth { get { return _frame == null ? 0 : _frame.PixelWidth; } }
+        public override int PixelHeight { get { return _frame == null ? 0 : _frame.PixelHeight; } }
+        public override double DpiX { get { return _frame == null ? 96 : _frame.DpiX; } }
+        public override double DpiY { get { return _frame == null ? 96 : _frame.DpiY; } }
+        public override PixelFormat Format { get { return _frame == null ? PixelFormats.Default : _frame.Format; } }
+        public override BitmapPalette Palette { get { return _frame == null ? null : _frame.Palette; } }
+        public override void CopyPixels(Int32Rect sourceRect, Array pixels, int stride, int offset) { _frame.CopyPixels(sourceRect, pixels, stride, offset); }
 
         /// <summary>
         /// Gets or sets the image content.

@@ -58,14 +58,14 @@ namespace Solmevel.Silverlight.Serialization
         }
 
         /// <summary>
-        /// Throws if FormatterParser was never set; subclasses avoid that by returning a fixed
-        /// type.
+        /// Null when FormatterParser was never set, so the writer falls back to the type's own
+        /// formatter or plain text.
         /// </summary>
         public ICustomFormatterParser FormatterParserInstance
         {
             get
             {
-                return XmlBaseAttribute.GetFormatterParserInstance(this.FormatterParser);
+                return this.FormatterParser == null ? null : XmlBaseAttribute.GetFormatterParserInstance(this.FormatterParser);
             }
         }
     }

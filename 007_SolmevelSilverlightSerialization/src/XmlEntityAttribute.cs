@@ -59,13 +59,14 @@ namespace Solmevel.Silverlight.Serialization
         public uint Order { get; set; }
 
         /// <summary>
-        /// Throws if FormatterParser was never set, since the cache lookup needs a type key.
+        /// Null when FormatterParser was never set, so the writer falls back to the type's own
+        /// formatter or plain text.
         /// </summary>
         public ICustomFormatterParser FormatterParserInstance
         {
             get
             {
-                return GetFormatterParserInstance(this.FormatterParser);
+                return this.FormatterParser == null ? null : GetFormatterParserInstance(this.FormatterParser);
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Xml;
 using System.Reflection;
 using System.Collections;
@@ -31,7 +32,7 @@ namespace Solmevel.Silverlight.Serialization
             TypeProfile typeProfile = TypeProfile.Create(objectType);
 
 
-            using (XmlWriter writer = XmlWriter.Create(textWriter))
+            using (XmlWriter writer = new XmlTextWriter(textWriter) { Namespaces = false })
             {
                 // Writes the declaration as a processing instruction. The encoding text is fixed,
                 // whatever the actual writer encoding is.
@@ -54,7 +55,7 @@ namespace Solmevel.Silverlight.Serialization
             Type objectType = graph.GetType();
             TypeProfile typeProfile = TypeProfile.Create(objectType);
 
-            using (XmlWriter writer = XmlWriter.Create(stream))
+            using (XmlWriter writer = new XmlTextWriter(stream, new UTF8Encoding(false)) { Namespaces = false })
             {
                 writer.WriteProcessingInstruction("xml", "version=\"1.0\" encoding=\"utf-8\"");
                 typeProfile.WriteXml(writer, graph);
@@ -447,11 +448,11 @@ namespace Solmevel.Silverlight.Serialization
                 if (obj == null)
                     return; // don't write nulls
 
-                // The flag is true only when called from the public WriteXml with the root element
-                // already opened. That call then opens a second element of the same name, so the
-                // root name appears twice, nested. Nested calls pass false and write the element
-                // themselves, while the property and list paths pass the element name to use.
-                if (startElementAdded)
+                // The flag is true when the caller has already opened the element: the public
+                // WriteXml with the root element, and the abstract-type path. Nested calls pass
+                // false and write the element themselves, under the name the property and list
+                // paths pass.
+                if (!startElementAdded)
                     writer.WriteStartElement(elementName);
 
                 if (prvType.IsAbstract)
@@ -662,7 +663,7 @@ namespace Solmevel.Silverlight.Serialization
 
                 }
 
-                if (startElementAdded)
+                if (!startElementAdded)
                     writer.WriteEndElement();
             }
             #endregion

@@ -391,7 +391,7 @@ namespace Solmevel.Windows.Forms
                 if (icon != MessageBoxFaIcon.None || customImage != null)
                 {
                     var picBox = new PictureBox();
-                    picBox.BeginInit();
+                    ((System.ComponentModel.ISupportInitialize)picBox).BeginInit();
                     picBox.Location = new Point(ButtonSide, MessageLabelTop);
                     picBox.Name = "uxPictureBox";
                     picBox.Size = new Size(PictureBoxDimention, PictureBoxDimention);
@@ -441,7 +441,7 @@ namespace Solmevel.Windows.Forms
                     }
 
                     Controls.Add(picBox);
-                    picBox.EndInit();
+                    ((System.ComponentModel.ISupportInitialize)picBox).EndInit();
                 }
 
 
@@ -863,7 +863,7 @@ namespace Solmevel.Windows.Forms
                 if (icon != MessageBoxFaIcon.None || customImage != null)
                 {
                     var picBox = new PictureBox();
-                    picBox.BeginInit();
+                    ((System.ComponentModel.ISupportInitialize)picBox).BeginInit();
                     picBox.Location = new Point(ButtonSide, MessageLabelTop);
                     picBox.Name = "uxPictureBox";
                     picBox.Size = new Size(PictureBoxDimention, PictureBoxDimention);
@@ -913,7 +913,7 @@ namespace Solmevel.Windows.Forms
                     }
 
                     Controls.Add(picBox);
-                    picBox.EndInit();
+                    ((System.ComponentModel.ISupportInitialize)picBox).EndInit();
                 }
 
                 // This uses the same base width as the standard constructor. Every custom button

@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using M = System.Windows.Input;
 
 namespace Minolin.Core.Presentation.Controls;
 

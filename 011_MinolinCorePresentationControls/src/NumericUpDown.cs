@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -339,15 +340,15 @@ public class NumericUpDown : TextNumericKey
         // template time. Later changes to MinValue or DecimalNumber do not update these key sets.
         if (MinValue < 0)
         {
-            _ = Validkeys.Add(Key.Subtract);
-            _ = Validkeys.Add(Key.OemMinus);
-            _ = ValidChar.Add(prvConstNegative);
+            Validkeys.Add(Key.Subtract);
+            Validkeys.Add(Key.OemMinus);
+            ValidChar.Add(prvConstNegative);
         }
         if (DecimalNumber)
         {
-            _ = Validkeys.Add(Key.OemPeriod);
-            _ = Validkeys.Add(Key.Decimal);
-            _ = ValidChar.Add(prvConstPoint);
+            Validkeys.Add(Key.OemPeriod);
+            Validkeys.Add(Key.Decimal);
+            ValidChar.Add(prvConstPoint);
         }
         // Clamping a value that was set before the template existed, which the property callback
         // could not do without the text box.

@@ -90,7 +90,7 @@ namespace Minolin.Time.Silverlight.Controls
             // Evaluated lazily against the live Items, so an instance listed twice in the
             // collection is added only once. A MenuItem can have only one parent, so one instance
             // cannot sit in two of these collections.
-            IEnumerable<MenuItem> addedMenuItems = RowMenuItems.Where(n => !prvRowContextMenu.Items.Any(m => n == m));
+            IEnumerable<MenuItem> addedMenuItems = RowMenuItems.Where(n => !prvRowContextMenu.Items.Cast<object>().Any(m => n == m));
             foreach (MenuItem added in addedMenuItems)
             {
                 prvRowContextMenu.Items.Add(added);
@@ -110,7 +110,7 @@ namespace Minolin.Time.Silverlight.Controls
                 removed.Click -= item_Click;
             }
 
-            IEnumerable<MenuItem> addedMenuItems = ShiftMenuItems.Where(n => !prvShiftContextMenu.Items.Any(m => n == m));
+            IEnumerable<MenuItem> addedMenuItems = ShiftMenuItems.Where(n => !prvShiftContextMenu.Items.Cast<object>().Any(m => n == m));
             foreach (MenuItem added in addedMenuItems)
             {
                 prvShiftContextMenu.Items.Add(added);
@@ -130,7 +130,7 @@ namespace Minolin.Time.Silverlight.Controls
                 removed.Click -= item_Click;
             }
 
-            IEnumerable<MenuItem> addedMenuItems = TimeMenuItems.Where(n => !prvTimeContecxtMenu.Items.Any(m => n == m));
+            IEnumerable<MenuItem> addedMenuItems = TimeMenuItems.Where(n => !prvTimeContecxtMenu.Items.Cast<object>().Any(m => n == m));
             foreach (MenuItem added in addedMenuItems)
             {
                 prvTimeContecxtMenu.Items.Add(added);
@@ -756,7 +756,7 @@ namespace Minolin.Time.Silverlight.Controls
             /// </summary>
             public void Add()
             {
-                prvRowSeperator = (Line)System.Windows.Markup.XamlReader.Load(@"<Line xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation""  X1=""0"" Y1=""0"" X2=""" + this.ActualWidth.ToString() + @""" Y2=""0"" StrokeThickness=""2"" Stroke=""LightGray""/>");
+                prvRowSeperator = (Line)System.Windows.Markup.XamlReader.Parse(@"<Line xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation""  X1=""0"" Y1=""0"" X2=""" + this.ActualWidth.ToString() + @""" Y2=""0"" StrokeThickness=""2"" Stroke=""LightGray""/>");
 
                 prvParent.prvRows.Add(this);
                 prvParent.uxShiftRowContainer.Children.Add(this);

@@ -106,5 +106,15 @@ namespace Solmevel
         {
             return !left.Equals(right);
         }
+
+        public static bool operator <(Time left, Time right)
+        {
+            return left.CompareTo(right) < 0;
+        }
+
+        public static bool operator >(Time left, Time right)
+        {
+            return left.CompareTo(right) > 0;
+        }
     }
 }

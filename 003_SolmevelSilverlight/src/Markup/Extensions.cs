@@ -52,6 +52,10 @@ namespace Solmevel.Silverlight.Markup
             return CreateNameIDPair(t, resourecName, baseID, extractType, separator);
             #endregion
         }
+        public static List<NameIDPair> CreateNameIDPair(DependencyObject root, string resourecName, CreatePairType pairType, ExtractType extractType)
+        {
+            return CreateNameIDPair(root, resourecName, 1, extractType);
+        }
         public static List<NameIDPair> CreateNameIDPair(Type assemblyContainingType, string resourecName, int baseID = 1,
             ExtractType extractType = ExtractType.Sequential, char separator = '/')
         {

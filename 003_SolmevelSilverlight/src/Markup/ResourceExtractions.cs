@@ -10,7 +10,19 @@ namespace Solmevel.Silverlight.Markup
     public enum ExtractType
     {
         Sequential,
-        Custom
+        Custom,
+        /// <summary>
+        /// The names are the objects' own names (an enum's member names), so no resource list is
+        /// read.
+        /// </summary>
+        ObjectName
+    }
+    /// <summary>
+    /// What a created pair is keyed by: ID numbers the pairs from one, in list order.
+    /// </summary>
+    public enum CreatePairType
+    {
+        ID
     }
     public enum SortOrder
     {

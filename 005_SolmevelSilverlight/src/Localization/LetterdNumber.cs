@@ -215,7 +215,7 @@ namespace Solmevel.Silverlight.Localization
                             // When the units group is zero, the ordinal ending goes on the
                             // thousand word, and setting i = 2 ends the loop without visiting the
                             // empty units group.
-                            if (Int32.Parse(number.Substring(5, 3)) == 0 && format != LetteredNumberFormat.Normal)
+                            if (Int32.Parse(number.Substring(6, 3)) == 0 && format != LetteredNumberFormat.Normal)
                             {
                                 result += temp + " " + seqthousand;
                                 if (format == LetteredNumberFormat.Sequential)
@@ -228,7 +228,7 @@ namespace Solmevel.Silverlight.Localization
                         case 0:
                             // When the lower six digits are zero, the ordinal ending goes on the
                             // million word and the remaining groups are skipped.
-                            if (Int32.Parse(number.Substring(2, 6)) == 0 && format != LetteredNumberFormat.Normal)
+                            if (Int32.Parse(number.Substring(3, 6)) == 0 && format != LetteredNumberFormat.Normal)
                             {
                                 result += temp + " " + seqmillion;
                                 if (format == LetteredNumberFormat.Sequential)

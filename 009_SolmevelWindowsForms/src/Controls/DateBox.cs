@@ -502,6 +502,8 @@ namespace Solmevel.Windows.Forms.Controls
 				{
 					DateTime? d = Date;
 					prvDateType = value;
+					// Reading Date cached d, so the cache is cleared for the setter to rewrite the boxes.
+					prvDate = null;
 					Date = d;
 				}
 			} 

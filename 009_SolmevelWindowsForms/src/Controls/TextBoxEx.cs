@@ -58,19 +58,23 @@ namespace Solmevel.Windows.Forms.Controls
 
         /// <summary>
         /// Subclasses use this to change the displayed text without going through their own Text
-        /// setters; null is stored as an empty string.
+        /// setters; null is stored as an empty string. Mono's Control has no WindowText; there
+        /// the TextBox's own Text is used.
         /// </summary>
         protected virtual string WindowTextProtected
         {
             get
             {
-                return (string)WindowTextProperty.GetValue(this, null);
+                return WindowTextProperty == null ? base.Text : (string)WindowTextProperty.GetValue(this, null);
             }
             set
             {
                 if (value == null)
                     value = "";
-                WindowTextProperty.SetValue(this, value, null);
+                if (WindowTextProperty == null)
+                    base.Text = value;
+                else
+                    WindowTextProperty.SetValue(this, value, null);
             }
         }
     }

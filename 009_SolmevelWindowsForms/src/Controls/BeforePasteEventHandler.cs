@@ -1,0 +1,4 @@
+namespace Solmevel.Windows.Forms.Controls
+{
+    public delegate void BeforePasteEventHandler(object sender, BeforePasteEventArgs e);
+}

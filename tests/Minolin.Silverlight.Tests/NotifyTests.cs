@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using Solmevel.Silverlight;
+using Xunit;
+
+namespace Minolin.Silverlight.Tests
+{
+    public class NotifyTests
+    {
+        class Person : NotifyPropertyChangedBase
+        {
+            public string Name { get { return GetValue<string>(); } set { SetValue(value); } }
+            public Person Manager { get { return GetValue<Person>(); } set { SetValue(value); } }
+        }
+
+        [Fact]
+        public void SetValue_ByCallerName_RaisesOnlyOnChange()
+        {
+            var person = new Person();
+            var names = new List<string>();
+            person.PropertyChanged += (s, e) => names.Add(e.PropertyName);
+            person.Name = "Ali";
+            person.Name = "Ali";
+            Assert.Equal("Ali", person.Name);
+            Assert.Equal(new[] { "Name" }, names);
+        }
+
+        [Fact]
+        public void ChildChange_BubblesWithPath_UntilChildIsReplaced()
+        {
+            var person = new Person();
+            var manager = new Person();
+            person.Manager = manager;
+            var paths = new List<string>();
+            person.SubPropertyChanged += (s, e) => paths.Add(e[1].PropertyName + "." + e[0].PropertyName);
+            manager.Name = "Sara";
+            person.Manager = new Person();
+            manager.Name = "Reza";
+            Assert.Equal(new[] { "Manager.Name" }, paths);
+        }
+    }
+}

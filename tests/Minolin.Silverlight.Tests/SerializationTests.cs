@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Solmevel.Silverlight.Serialization;
+using Xunit;
+
+namespace Minolin.Silverlight.Tests
+{
+    [XmlSerializable(Name = "order")]
+    public class Order
+    {
+        [XmlAttribute(Name = "id")]
+        public int ID { get; set; }
+
+        [XmlAttribute(Name = "customer")]
+        public string Customer { get; set; }
+
+        [XmlElement(Name = "address")]
+        public Address Address { get; set; }
+
+        [XmlElement(Name = "lines", ItemElementName = "line")]
+        public OrderLines Lines { get; set; }
+    }
+
+    [XmlSerializable(Name = "address")]
+    public class Address
+    {
+        [XmlAttribute(Name = "city")]
+        public string City { get; set; }
+
+        [XmlElementContent]
+        public string Street { get; set; }
+    }
+
+    [XmlSerializable(Name = "lines", ItemElementName = "line")]
+    public class OrderLines : List<OrderLine>
+    {
+    }
+
+    [XmlSerializable(Name = "line")]
+    public class OrderLine
+    {
+        [XmlAttribute(Name = "product")]
+        public string Product { get; set; }
+
+        [XmlAttribute(Name = "quantity")]
+        public short Quantity { get; set; }
+    }
+
+    public class SerializationTests
+    {
+        [Fact]
+        public void Serializer_RoundTrips_ObjectGraph()
+        {
+            var order = new Order
+            {
+                ID = 7,
+                Customer = "Ali & Sons",
+                Address = new Address { City = "Tehran", Street = "Valiasr <12>" },
+                Lines = new OrderLines { new OrderLine { Product = "Pen", Quantity = 3 }, new OrderLine { Product = "Ink", Quantity = -1 } }
+            };
+            var serializer = new XmlSerializer();
+            string xml;
+            using (var writer = new StringWriter())
+            {
+                serializer.Serialize(writer, order);
+                xml = writer.ToString();
+            }
+
+            Order copy = serializer.Deserialize<Order>(xml);
+
+            Assert.Equal(7, copy.ID);
+            Assert.Equal("Ali & Sons", copy.Customer);
+            Assert.Equal("Tehran", copy.Address.City);
+            Assert.Equal("Valiasr <12>", copy.Address.Street);
+            Assert.Equal(new[] { "Pen", "Ink" }, copy.Lines.ConvertAll(n => n.Product));
+            Assert.Equal(new short[] { 3, -1 }, copy.Lines.ConvertAll(n => n.Quantity));
+        }
+
+        [Fact]
+        public void Deserialize_WrongRoot_Throws()
+        {
+            Assert.Throws<InvalidOperationException>(() => new XmlSerializer().Deserialize<Order>("<invoice id=\"1\"/>"));
+        }
+
+        const string Table = "<datatable name=\"t\"><columns><column id=\"1\" name=\"Minutes\" type=\"System.UInt32\"/><column id=\"2\" name=\"Late\" type=\"System.Nullable`1[System.Int32]\"/></columns>"
+            + "<rows><row><col id=\"1\">4000000000</col><col id=\"2\">1</col></row><row><col id=\"1\">4000000000</col><col id=\"2\" null=\"1\"/></row><row><col id=\"1\">4000000000</col><col id=\"2\">2</col></row></rows></datatable>";
+
+        [Fact]
+        public void DataTable_Aggregates_WidenAndSkipNulls()
+        {
+            List<object> rows;
+            SchemaManager schema;
+            DataFormatter.Deserialize(Table, false, out rows, out schema);
+
+            Assert.Equal(3, rows.Count);
+            Assert.Equal(12000000000L, schema.Sum(rows, "Minutes"));
+            Assert.Equal(3L, schema.Sum(rows, "Late"));
+            // A null counts as zero in the average: (1 + 0 + 2) / 3.
+            Assert.Equal(1m, schema.Average(rows, "Late"));
+            Assert.Equal(4000000000u, schema.Max(rows, "Minutes"));
+        }
+
+        [Fact]
+        public void DataTable_WithoutColumns_Throws()
+        {
+            List<object> rows;
+            SchemaManager schema;
+            Assert.Throws<InvalidOperationException>(() => DataFormatter.Deserialize("<datatable name=\"t\"><rows/></datatable>", true, out rows, out schema));
+        }
+    }
+}
