@@ -113,7 +113,7 @@ namespace Minolin.Activation.Helper
                     {
                         var _Ping = new Ping();
                         var _PingStatus = IPStatus.Unknown;
-                        try { _PingStatus = _Ping.Send("keys.vendor.example").Status; }
+                        try { _PingStatus = _Ping.Send(new Uri(MinolinActivationClient.Address).Host).Status; }
                         catch { }
                         if (_PingStatus == IPStatus.Success)
                         {
@@ -193,6 +193,7 @@ namespace Minolin.Activation.Helper
                                     _HResult = HResult.Succeed;
                                     ProductID = productID;
                                     DateTimeTimer.Change(1000, -1);
+                                    ActivationTimer.Change(1000, -1);
                                 }
                                 else
                                 {

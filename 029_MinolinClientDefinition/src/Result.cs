@@ -19,6 +19,20 @@ namespace Minolin.Client.Definition
         /// Adding a code means adding an EnumMember, or clients cannot deserialize it.
         /// </summary>
         [EnumMember]
-        InvalidPartID = 5
+        InvalidPartID = 5,
+        // The names the activation services (028, 109) answer with. Succeed and Ok are the
+        // success code, which clients test as 0.
+        [EnumMember]
+        Succeed = Success,
+        [EnumMember]
+        Ok = Success,
+        [EnumMember]
+        InternalError = 6,
+        [EnumMember]
+        WrongSerialNoOne = 7,
+        [EnumMember]
+        WrongSerialNoThree = 8,
+        [EnumMember]
+        ServiceError = 9
     }
 }

@@ -272,7 +272,7 @@ namespace Minolin.Form.Activation.Socket
                 {
                     if (prvViewModel.SerialNoThree == null || prvViewModel.SerialNoThree.Trim() == string.Empty)
                     {
-                        prvViewModel.ActivateImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Invalid.png", UriKind.Relative));
+                        prvViewModel.ActivateImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Minolin.Form.Activation.Socket;component/Images/Invalid.png", UriKind.Relative));
                         return;
                     }
 

@@ -1,5 +1,6 @@
 namespace Minolin.Form.Activation.Socket
 {
+    using System.Configuration;
     using System.ServiceModel;
     using Solmevel.ServiceModel;
     using Minolin.Client.Definition;
@@ -8,8 +9,13 @@ namespace Minolin.Form.Activation.Socket
     {
         private const string ClientAddress = "http://activation.vendor.example/ActivationService.svc";
 
+        /// <summary>
+        /// The activation service's address: appSetting ActivationServiceAddress, else the maker's.
+        /// </summary>
+        internal static readonly string Address = ConfigurationManager.AppSettings["ActivationServiceAddress"] ?? ClientAddress;
+
         public MinolinActivationClient()
-            : base(ClientAddress)
+            : base(Address)
         {
 
         }
