@@ -1,6 +1,7 @@
 namespace Minolin.CreditManagement.Service.PlugIn.Reader.ACSeries {
     using Solmevel;
     using Solmevel.PlugInManagement;
+    using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
     using Solmevel.Threading;
     using Minolin.CreditManagement.Service.Plugin.Reader.ACSeries.Properties;
     using Minolin.Utility.Fingerprint.Union;

@@ -352,6 +352,7 @@ namespace Minolin.CreditManagement.ClientSocket
                     }
                     break;
                 case ScheduleType.Daily:
+                {
                     subItem.Name = Day + (this.SubItems.Count + 1).ToString();
                     subItem.AllDurationTitle = EntireDay;
                     subItem.SubSubItems = new ObservableCollection<SubItem>();
@@ -362,6 +363,7 @@ namespace Minolin.CreditManagement.ClientSocket
                     subItem.SelectedSubSubItem = subsubItem;
                     subItem.SubSubItems.Add(subsubItem);
                     break;
+                }
             }
             this.SubItems.Add(subItem);
 

@@ -42,6 +42,20 @@ namespace Minolin.CreditManagement.ClientSocket
             return Result.NoHandler;
         }
 
+        /// <summary>
+        /// The host answers through CardDataReceived; the Begin/End pair is the caller's side of
+        /// the contract.
+        /// </summary>
+        IAsyncResult IApplicationCallback.BeginCardDataReceived(string serialNumber, int cardDrwaTypeCode, AsyncCallback callback, object asyncState)
+        {
+            throw new NotSupportedException();
+        }
+
+        Result IApplicationCallback.EndCardDataReceived(IAsyncResult result)
+        {
+            throw new NotSupportedException();
+        }
+
         public class OnCardDataReceivedEventArgs : HostOperationEventArgs
         {
             public OnCardDataReceivedEventArgs(string serialNumber, int cardDrwaTypeCode)

@@ -46,7 +46,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.AddDevice(token, device, relayDetailsList, out deviceID);
         }
 
-        public void AddDeviceAsync(byte[] token, Minolin.CreditManagement.ClientSocket.Device device, List<Minolin.CreditManagement.ClientSocket.RelayDetailsDataModel> relayDetailsList, object userState)
+        public void AddDeviceAsync(byte[] token, Minolin.CreditManagement.ClientSocket.Device device, List<Minolin.CreditManagement.ClientSocket.RelayDetailsDataModel> relayDetailsList, object userState = null)
         {
             // The positions in the trailing args array must match the casts here: 0 is token, 1 is
             // device, 2 is relayDetailsList. Reordering either side breaks the cast at run time.
@@ -96,7 +96,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// so the caller's variables stay unchanged. The updated values arrive only in
         /// EditDeviceCompletedEventArgs, at index 1 for the device and index 2 for the relay list.
         /// </summary>
-        public void EditDeviceAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.Device device, Minolin.CreditManagement.ClientSocket.Device originalDevice, ref List<Minolin.CreditManagement.ClientSocket.RelayDetailsDataModel> relayDetailsList, List<Minolin.CreditManagement.ClientSocket.RelayDetailsDataModel> originalRelayDetailsList, object userState)
+        public void EditDeviceAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.Device device, Minolin.CreditManagement.ClientSocket.Device originalDevice, ref List<Minolin.CreditManagement.ClientSocket.RelayDetailsDataModel> relayDetailsList, List<Minolin.CreditManagement.ClientSocket.RelayDetailsDataModel> originalRelayDetailsList, object userState = null)
         {
             // A lambda cannot capture a ref parameter, so the values travel through the args array
             // and are copied into locals before the ref call.
@@ -167,7 +167,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// device is never assigned here, so the caller's variable is not updated. The returned
         /// device is at index 1 of the RemoveDeviceCompleted results.
         /// </summary>
-        public void RemoveDeviceAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.Device device, object userState)
+        public void RemoveDeviceAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.Device device, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) =>
             {
@@ -213,7 +213,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetDeviceItems(token, deviceID, out items);
         }
 
-        public void GetDeviceItemsAsync(byte[] token, int deviceID, object userState)
+        public void GetDeviceItemsAsync(byte[] token, int deviceID, object userState = null)
         {
             // The cast (int)args[1] needs a boxed int. The array below boxes deviceID as an int,
             // so the two must keep the same type.
@@ -252,7 +252,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetDeviceCategories(token, out deviceCategories);
         }
 
-        public void GetDeviceCategoriesAsync(byte[] token, object userState)
+        public void GetDeviceCategoriesAsync(byte[] token, object userState = null)
         {
             // Only the token is sent, so args has exactly one element.
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) => base.Channel.BeginGetDeviceCategories((byte[])args[0], callback, state))), ((EndOperationDelegate)((asyncResult) =>
@@ -288,7 +288,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetDeviceTypes(token, categoryID, out deviceTypes);
         }
 
-        public void GetDeviceTypesAsync(byte[] token, System.Nullable<byte> categoryID, object userState)
+        public void GetDeviceTypesAsync(byte[] token, System.Nullable<byte> categoryID = null, object userState = null)
         {
             // Casting to byte? accepts a null entry in args, so a null categoryID reaches the
             // channel as null instead of failing the cast.
@@ -326,7 +326,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetAccesses(token, out accesses);
         }
 
-        public void GetAccessesAsync(byte[] token, object userState)
+        public void GetAccessesAsync(byte[] token, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) => base.Channel.BeginGetAccesses((byte[])args[0], callback, state))), ((EndOperationDelegate)((asyncResult) =>
             {
@@ -361,7 +361,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetAccessTemplates(token, out accessTemplates);
         }
 
-        public void GetAccessTemplatesAsync(byte[] token, object userState)
+        public void GetAccessTemplatesAsync(byte[] token, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) => base.Channel.BeginGetAccessTemplates((byte[])args[0], callback, state))), ((EndOperationDelegate)((asyncResult) =>
             {
@@ -396,7 +396,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.AddAccessTemplate(token, accessTemplate, out accessTemplateID);
         }
 
-        public void AddAccessTemplateAsync(byte[] token, Minolin.CreditManagement.ClientSocket.AccessTemplate accessTemplate, object userState)
+        public void AddAccessTemplateAsync(byte[] token, Minolin.CreditManagement.ClientSocket.AccessTemplate accessTemplate, object userState = null)
         {
             // Argument positions: 0 is token, 1 is accessTemplate. They must match the array built
             // below.
@@ -443,7 +443,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// accessTemplate is declared ref but is only read here. The updated value is delivered
         /// only through EditAccessTemplateCompleted.
         /// </summary>
-        public void EditAccessTemplateAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.AccessTemplate accessTemplate, Minolin.CreditManagement.ClientSocket.AccessTemplate originalAccessTemplate, object userState)
+        public void EditAccessTemplateAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.AccessTemplate accessTemplate, Minolin.CreditManagement.ClientSocket.AccessTemplate originalAccessTemplate, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) =>
             {
@@ -492,7 +492,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// accessTemplate is never assigned here, so the caller's variable keeps its input value.
         /// </summary>
-        public void RemoveAccessTemplateAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.AccessTemplate accessTemplate, object userState)
+        public void RemoveAccessTemplateAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.AccessTemplate accessTemplate, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) =>
             {
@@ -538,7 +538,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetUsers(token, firstName, lastName, userName, accessTemplateID, status, out users);
         }
 
-        public void GetUsersAsync(byte[] token, string firstName, string lastName, string userName, System.Nullable<int> accessTemplateID, System.Nullable<bool> status, object userState)
+        public void GetUsersAsync(byte[] token, string firstName = null, string lastName = null, string userName = null, System.Nullable<int> accessTemplateID = null, System.Nullable<bool> status = null, object userState = null)
         {
             // Argument positions: 0 is token, 1 is firstName, 2 is lastName, 3 is userName, 4 is
             // accessTemplateID, 5 is status. The Nullable casts accept null entries. The array
@@ -584,7 +584,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.AddUser(token, user, out userID);
         }
 
-        public void AddUserAsync(byte[] token, Minolin.CreditManagement.ClientSocket.User user, object userState)
+        public void AddUserAsync(byte[] token, Minolin.CreditManagement.ClientSocket.User user, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) => base.Channel.BeginAddUser((byte[])args[0], (Minolin.CreditManagement.ClientSocket.User)args[1], callback, state))), ((EndOperationDelegate)((asyncResult) =>
             {
@@ -629,7 +629,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// user is declared ref but is only read here. The updated user arrives only through
         /// EditUserCompleted.
         /// </summary>
-        public void EditUserAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.User user, Minolin.CreditManagement.ClientSocket.User originalUser, object userState)
+        public void EditUserAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.User user, Minolin.CreditManagement.ClientSocket.User originalUser, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) =>
             {
@@ -677,7 +677,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// user is never assigned here, so the caller's variable keeps its input value.
         /// </summary>
-        public void RemoveUserAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.User user, object userState)
+        public void RemoveUserAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.User user, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) =>
             {
@@ -719,7 +719,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.UserChangeStatus(token, userID, status);
         }
 
-        public void UserChangeStatusAsync(byte[] token, int userID, bool status, object userState)
+        public void UserChangeStatusAsync(byte[] token, int userID, bool status, object userState = null)
         {
             // Argument positions: 0 is token, 1 is userID, 2 is status. The casts need a boxed int
             // and a boxed bool, which is what the array below holds.
@@ -759,7 +759,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.UserChangePassword(token, oldPassword, newPassword);
         }
 
-        public void UserChangePasswordAsync(byte[] token, byte[] oldPassword, byte[] newPassword, object userState)
+        public void UserChangePasswordAsync(byte[] token, byte[] oldPassword, byte[] newPassword, object userState = null)
         {
             // Argument positions: 0 is token, 1 is oldPassword, 2 is newPassword. Swapping entries
             // in the array below would send the passwords in the wrong order without any cast
@@ -796,7 +796,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.UserResetPassword(token, userID);
         }
 
-        public void UserResetPasswordAsync(byte[] token, int userID, object userState)
+        public void UserResetPasswordAsync(byte[] token, int userID, object userState = null)
         {
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) => base.Channel.BeginUserResetPassword((byte[])args[0], (int)args[1], callback, state))), ((EndOperationDelegate)((asyncResult) =>
             {
@@ -834,7 +834,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetUserLastSettlement(token, userID, out dateTime, out remainingAmount);
         }
 
-        public void GetUserLastSettlementAsync(byte[] token, int userID, object userState)
+        public void GetUserLastSettlementAsync(byte[] token, int userID, object userState = null)
         {
             // The cast (int)args[1] needs userID boxed as an int, which the array below provides.
             this.InvokeAsync(((BeginOperationDelegate)((args, callback, state) => base.Channel.BeginGetUserLastSettlement((byte[])args[0], (int)args[1], callback, state))), ((EndOperationDelegate)((asyncResult) =>
@@ -878,7 +878,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.GetCashAmount(token, userID, dateTime, out amount);
         }
 
-        public void GetCashAmountAsync(byte[] token, int userID, System.DateTime dateTime, object userState)
+        public void GetCashAmountAsync(byte[] token, int userID, System.DateTime dateTime, object userState = null)
         {
             // Argument positions: 0 is token, 1 is userID, 2 is dateTime. The DateTime cast needs
             // a boxed DateTime, never null.
@@ -921,7 +921,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.SetSettlement(token, userID, amount, dateTime);
         }
 
-        public void SetSettlementAsync(byte[] token, int userID, long amount, System.DateTime dateTime, object userState)
+        public void SetSettlementAsync(byte[] token, int userID, long amount, System.DateTime dateTime, object userState = null)
         {
             // Argument positions: 0 is token, 1 is userID, 2 is amount, 3 is dateTime. The (long)
             // cast needs amount boxed as a long. A boxed int at that position would make the

@@ -5,7 +5,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.RevokeSettlement(token, userID);
         }
         
-        public void RevokeSettlementAsync(byte[] token, int userID, object userState) {
+        public void RevokeSettlementAsync(byte[] token, int userID, object userState = null) {
             // The trailing arguments after userState are the values unpacked by index in the Begin
             // delegate below: a[0] is token and a[1] is userID. Adding, removing or reordering one
             // of them means changing both places together.
@@ -45,7 +45,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The trailing arguments after userState map by position to a[0], a[1] and a[2] in the
         /// Begin delegate: token, reportID, conditions.
         /// </summary>
-        public void LoadReportAsync(byte[] token, int reportID, System.Collections.Generic.List<object> conditions, object userState) {
+        public void LoadReportAsync(byte[] token, int reportID, System.Collections.Generic.List<object> conditions, object userState = null) {
             this.InvokeAsync<LoadReportCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -83,7 +83,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The six trailing arguments map in order to a[0] through a[5] below. Any change to the
         /// parameter list has to keep that mapping intact.
         /// </summary>
-        public void GetCardsAsync(byte[] token, System.Nullable<int> cardID, string serialNumber, System.Nullable<int> groupID, System.Nullable<bool> status, System.Nullable<bool> isAssigned, object userState) {
+        public void GetCardsAsync(byte[] token, System.Nullable<int> cardID = null, string serialNumber = null, System.Nullable<int> groupID = null, System.Nullable<bool> status = null, System.Nullable<bool> isAssigned = null, object userState = null) {
             this.InvokeAsync<GetCardsCompletedEventArgs>(
             new Solmevel.ServiceModel.BeginOperationDelegate(
             delegate (object[] a, System.AsyncCallback b, object c) {
@@ -127,7 +127,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The new card ID is not returned here. It comes as the second value of AddCardCompleted,
         /// after the Result.
         /// </summary>
-        public void AddCardAsync(byte[] token, Card card, object userState) {
+        public void AddCardAsync(byte[] token, Card card, object userState = null) {
             this.InvokeAsync<AddCardCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -169,7 +169,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// object it passed in. The card returned by the service arrives only through
         /// EditCardCompleted, as the second value after the Result.
         /// </summary>
-        public void EditCardAsync(byte[] token, ref Card card, Card originalCard, object userState) {
+        public void EditCardAsync(byte[] token, ref Card card, Card originalCard, object userState = null) {
             this.InvokeAsync<EditCardCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -218,7 +218,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// As with EditCardAsync, the caller's card variable is not updated. The card returned by
         /// the service comes only through RemoveCardCompleted, after the Result.
         /// </summary>
-        public void RemoveCardAsync(byte[] token, ref Card card, object userState) {
+        public void RemoveCardAsync(byte[] token, ref Card card, object userState = null) {
             this.InvokeAsync<RemoveCardCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -257,7 +257,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The trailing arguments map to a[0] token, a[1] cardID and a[2] status. All three are
         /// unboxed to their exact value types.
         /// </summary>
-        public void CardChangeStatusAsync(byte[] token, int cardID, bool status, object userState) {
+        public void CardChangeStatusAsync(byte[] token, int cardID, bool status, object userState = null) {
             this.InvokeAsync<CardChangeStatusCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -289,7 +289,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.SetCardsGroup(token, cardIDs, groupID);
         }
         
-        public void SetCardsGroupAsync(byte[] token, System.Collections.Generic.List<int> cardIDs, System.Nullable<int> groupID, object userState) {
+        public void SetCardsGroupAsync(byte[] token, System.Collections.Generic.List<int> cardIDs, System.Nullable<int> groupID, object userState = null) {
             this.InvokeAsync<SetCardsGroupCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -323,7 +323,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The new group ID arrives as the second value of AddGroupCompleted, not as a return
         /// value.
         /// </summary>
-        public void AddGroupAsync(byte[] token, Group group, object userState) {
+        public void AddGroupAsync(byte[] token, Group group, object userState = null) {
             this.InvokeAsync<AddGroupCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -358,7 +358,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The caller's group variable is not updated here. The group sent back by the service
         /// comes only as the second value of EditGroupCompleted.
         /// </summary>
-        public void EditGroupAsync(byte[] token, ref Group group, Group originalGroup, object userState) {
+        public void EditGroupAsync(byte[] token, ref Group group, Group originalGroup, object userState = null) {
             this.InvokeAsync<EditGroupCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -398,7 +398,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The caller's group variable keeps its original object. The service's returned group
         /// comes only through RemoveGroupCompleted.
         /// </summary>
-        public void RemoveGroupAsync(byte[] token, ref Group group, object userState) {
+        public void RemoveGroupAsync(byte[] token, ref Group group, object userState = null) {
             this.InvokeAsync<RemoveGroupCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -437,7 +437,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The group's cards arrive as the second value of GetGroupCardsCompleted, after the
         /// Result.
         /// </summary>
-        public void GetGroupCardsAsync(byte[] token, int groupID, object userState) {
+        public void GetGroupCardsAsync(byte[] token, int groupID, object userState = null) {
             this.InvokeAsync<GetGroupCardsCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -471,7 +471,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The group's items arrive as the second value of GetGroupItemsCompleted, after the
         /// Result.
         /// </summary>
-        public void GetGroupItemsAsync(byte[] token, int groupID, object userState) {
+        public void GetGroupItemsAsync(byte[] token, int groupID, object userState = null) {
             this.InvokeAsync<GetGroupItemsCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -509,7 +509,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The eight trailing arguments map in order to a[0] through a[7] below. Keep that mapping
         /// when editing either list.
         /// </summary>
-        public void GetCustomersAsync(byte[] token, string firstName, string lastName, string serialNumber, string nationalCode, string phone, string cellPhone, System.Nullable<bool> status, object userState) {
+        public void GetCustomersAsync(byte[] token, string firstName, string lastName, string serialNumber, string nationalCode, string phone, string cellPhone, System.Nullable<bool> status, object userState = null) {
             this.InvokeAsync<GetCustomersCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -549,7 +549,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The customer found for the card arrives as the second value of
         /// GetCustomerWithCardIdCompleted.
         /// </summary>
-        public void GetCustomerWithCardIdAsync(byte[] token, int cardId, object userState) {
+        public void GetCustomerWithCardIdAsync(byte[] token, int cardId, object userState = null) {
             this.InvokeAsync<GetCustomerWithCardIdCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -582,7 +582,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// <summary>
         /// The new customer ID arrives as the second value of AddCustomerCompleted.
         /// </summary>
-        public void AddCustomerAsync(byte[] token, Customer customer, object userState) {
+        public void AddCustomerAsync(byte[] token, Customer customer, object userState = null) {
             this.InvokeAsync<AddCustomerCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -620,7 +620,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The caller's customer variable is not updated. The edited customer returned by the
         /// service comes only as the second value of EditCustomerCompleted.
         /// </summary>
-        public void EditCustomerAsync(byte[] token, ref Customer customer, Customer originalCustomer, object userState) {
+        public void EditCustomerAsync(byte[] token, ref Customer customer, Customer originalCustomer, object userState = null) {
             this.InvokeAsync<EditCustomerCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -663,7 +663,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The caller's customer variable keeps its original object. The customer returned by the
         /// service comes only through RemoveCustomerCompleted.
         /// </summary>
-        public void RemoveCustomerAsync(byte[] token, ref Customer customer, object userState) {
+        public void RemoveCustomerAsync(byte[] token, ref Customer customer, object userState = null) {
             this.InvokeAsync<RemoveCustomerCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -703,7 +703,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// isDeactiveCard. The two bools must stay in this order, or the values are silently
         /// swapped with no cast error.
         /// </summary>
-        public void CustomerChangeStatusAsync(byte[] token, int customerID, bool status, bool isDeactiveCard, object userState) {
+        public void CustomerChangeStatusAsync(byte[] token, int customerID, bool status, bool isDeactiveCard, object userState = null) {
             this.InvokeAsync<CustomerChangeStatusCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -735,7 +735,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// customerID and cardID are both ints. Swapping them in the trailing arguments would not
         /// throw; it would just send the wrong IDs.
         /// </summary>
-        public void CustomerChangeCardAsync(byte[] token, int customerID, int cardID, object userState) {
+        public void CustomerChangeCardAsync(byte[] token, int customerID, int cardID, object userState = null) {
             this.InvokeAsync<CustomerChangeCardCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -771,7 +771,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// <summary>
         /// Only the token is sent. The settings arrive as the second value of GetSettingsCompleted.
         /// </summary>
-        public void GetSettingsAsync(byte[] token, object userState)
+        public void GetSettingsAsync(byte[] token, object userState = null)
         {
             this.InvokeAsync<GetSettingsCompletedEventArgs>(
                     new Solmevel.ServiceModel.BeginOperationDelegate(
@@ -807,7 +807,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.SetSettings(token, setting);
         }
         
-        public void SetSettingsAsync(byte[] token, Setting setting, object userState) {
+        public void SetSettingsAsync(byte[] token, Setting setting, object userState = null) {
             this.InvokeAsync<SetSettingsCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(
                     delegate (object[] a, System.AsyncCallback b, object c) {
@@ -838,7 +838,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.RefundCard(token, cardID, amount);
         }
 
-        public void RefundCardAsync(byte[] token, int cardID, long amount, object userState)
+        public void RefundCardAsync(byte[] token, int cardID, long amount, object userState = null)
         {
             this.InvokeAsync<RefundCardCompletedEventArgs>(
                 new Solmevel.ServiceModel.BeginOperationDelegate(

@@ -35,7 +35,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// indices 0 to 4. The CreditTransferCompleted delegate is read once, when InvokeAsync is
         /// called. Handlers added after that point do not receive this call's completion.
         /// </summary>
-        public void CreditTransferAsync(byte[] token, int sourceCardID, int destionationCardID, long amount, System.Nullable<System.DateTime> transferExpireDate, object userState) {
+        public void CreditTransferAsync(byte[] token, int sourceCardID, int destionationCardID, long amount, System.Nullable<System.DateTime> transferExpireDate, object userState = null) {
             // The inValues array built below is unpacked here by position, so each slot's cast
             // must match the type placed at that index. Unboxing needs the exact type: a boxed
             // long read as (int) throws InvalidCastException. A Nullable<DateTime> with no value
@@ -85,7 +85,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// Only the three input values are boxed. newCreditData is produced on completion, not
         /// sent.
         /// </summary>
-        public void CardValidityExtentionAsync(byte[] token, int cardID, System.DateTime dateTime, object userState) {
+        public void CardValidityExtentionAsync(byte[] token, int cardID, System.DateTime dateTime, object userState = null) {
             base.InvokeAsync<CardValidityExtentionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginCardValidityExtention((byte[])inValues[0], (int)inValues[1], (System.DateTime)inValues[2], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         // The local must be declared before the out call, because C# requires a
                         // variable for every out argument.
@@ -130,7 +130,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// 5 are the durations as int?, and indices 6 to 9 are the dates. Adding or moving a
         /// parameter requires shifting every cast index below.
         /// </summary>
-        public void CardCreditExtentionAsync(byte[] token, int cardID, long amount, System.Nullable<long> giftAmount, System.Nullable<int> creditValidDuration, System.Nullable<int> giftValidDuration, System.Nullable<System.DateTime> creditExpirationDate, System.Nullable<System.DateTime> giftExpirationDate, System.Nullable<System.DateTime> firstCreditDate, System.Nullable<System.DateTime> firstGiftDate, object userState) {
+        public void CardCreditExtentionAsync(byte[] token, int cardID, long amount, System.Nullable<long> giftAmount, System.Nullable<int> creditValidDuration, System.Nullable<int> giftValidDuration, System.Nullable<System.DateTime> creditExpirationDate, System.Nullable<System.DateTime> giftExpirationDate, System.Nullable<System.DateTime> firstCreditDate, System.Nullable<System.DateTime> firstGiftDate, object userState = null) {
             // The nullable casts unbox null slots to empty values. Casting a null slot to a
             // non-nullable type such as (long) would throw NullReferenceException.
             base.InvokeAsync<CardCreditExtentionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginCardCreditExtention((byte[])inValues[0], (int)inValues[1], (long)inValues[2], (System.Nullable<long>)inValues[3], (System.Nullable<int>)inValues[4], (System.Nullable<int>)inValues[5], (System.Nullable<System.DateTime>)inValues[6], (System.Nullable<System.DateTime>)inValues[7], (System.Nullable<System.DateTime>)inValues[8], (System.Nullable<System.DateTime>)inValues[9], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
@@ -179,7 +179,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// Only token, cardID and amount travel to the service. All five check outputs arrive in
         /// the completion.
         /// </summary>
-        public void CheckCardCreditExtentionAsync(byte[] token, int cardID, long amount, object userState) {
+        public void CheckCardCreditExtentionAsync(byte[] token, int cardID, long amount, object userState = null) {
             base.InvokeAsync<CheckCardCreditExtentionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginCheckCardCreditExtention((byte[])inValues[0], (int)inValues[1], (long)inValues[2], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         byte checkResult;
                         System.Nullable<int> validDuration;
@@ -228,7 +228,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// <summary>
         /// The inputs are boxed as token, cardID and creditAmount at indices 0 to 2.
         /// </summary>
-        public void CheckGiftCardCreditExtentionAsync(byte[] token, int cardID, long creditAmount, object userState) {
+        public void CheckGiftCardCreditExtentionAsync(byte[] token, int cardID, long creditAmount, object userState = null) {
             base.InvokeAsync<CheckGiftCardCreditExtentionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginCheckGiftCardCreditExtention((byte[])inValues[0], (int)inValues[1], (long)inValues[2], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         byte checkResult;
                         System.Nullable<long> giftAmount;
@@ -273,7 +273,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// Four inputs are boxed, and the two card IDs are both cast as int at indices 1 and 2.
         /// Swapping them in the array would silently reverse the transfer direction being checked.
         /// </summary>
-        public void CheckCreditTransferAsync(byte[] token, int sourceCardID, int destinationCardId, long amount, object userState) {
+        public void CheckCreditTransferAsync(byte[] token, int sourceCardID, int destinationCardId, long amount, object userState = null) {
             base.InvokeAsync<CheckCreditTransferCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginCheckCreditTransfer((byte[])inValues[0], (int)inValues[1], (int)inValues[2], (long)inValues[3], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         byte checkResult;
                         System.Nullable<System.DateTime> transferExpireDate;
@@ -312,7 +312,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// <summary>
         /// state is not an input. Only token and transactionID are sent.
         /// </summary>
-        public void RevokeRefundAsync(byte[] token, int transactionID, object userState) {
+        public void RevokeRefundAsync(byte[] token, int transactionID, object userState = null) {
             base.InvokeAsync<RevokeRefundCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginRevokeRefund((byte[])inValues[0], (int)inValues[1], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         byte state;
                         Minolin.CreditManagement.ClientSocket.Result retVal = base.Channel.EndRevokeRefund(out state, asyncResult);
@@ -346,7 +346,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// <summary>
         /// The completion carries only the Result.
         /// </summary>
-        public void RevokeCreditTransferAsync(byte[] token, int transactionID, object userState) {
+        public void RevokeCreditTransferAsync(byte[] token, int transactionID, object userState = null) {
             base.InvokeAsync<RevokeCreditTransferCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginRevokeCreditTransfer((byte[])inValues[0], (int)inValues[1], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         Minolin.CreditManagement.ClientSocket.Result retVal = base.Channel.EndRevokeCreditTransfer(asyncResult);
                         return new object[] {
@@ -374,7 +374,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.RevokeCreditExtention(token, transactionID);
         }
         
-        public void RevokeCreditExtentionAsync(byte[] token, int transactionID, object userState) {
+        public void RevokeCreditExtentionAsync(byte[] token, int transactionID, object userState = null) {
             base.InvokeAsync<RevokeCreditExtentionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginRevokeCreditExtention((byte[])inValues[0], (int)inValues[1], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         Minolin.CreditManagement.ClientSocket.Result retVal = base.Channel.EndRevokeCreditExtention(asyncResult);
                         return new object[] {
@@ -402,7 +402,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.RevokeItemTransaction(token, transactionID);
         }
         
-        public void RevokeItemTransactionAsync(byte[] token, int transactionID, object userState) {
+        public void RevokeItemTransactionAsync(byte[] token, int transactionID, object userState = null) {
             base.InvokeAsync<RevokeItemTransactionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginRevokeItemTransaction((byte[])inValues[0], (int)inValues[1], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         Minolin.CreditManagement.ClientSocket.Result retVal = base.Channel.EndRevokeItemTransaction(asyncResult);
                         return new object[] {
@@ -430,7 +430,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.GetLastItemTransaction(token, cardID, out transactionDateTime, out transactionID, out itemName, out amount);
         }
         
-        public void GetLastItemTransactionAsync(byte[] token, int cardID, object userState) {
+        public void GetLastItemTransactionAsync(byte[] token, int cardID, object userState = null) {
             // Only the card ID is sent. The last item transaction's details come back in the
             // completion.
             base.InvokeAsync<GetLastItemTransactionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginGetLastItemTransaction((byte[])inValues[0], (int)inValues[1], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
@@ -474,7 +474,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// The eight inputs are boxed in order. Strings at indices 6 and 7 are cast with (string),
         /// which passes null through unchanged.
         /// </summary>
-        public void GetRefundTransactionAsync(byte[] token, System.Nullable<int> cardID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, System.Nullable<long> fromAmount, System.Nullable<long> toAmount, string customerFullName, string userFullName, object userState) {
+        public void GetRefundTransactionAsync(byte[] token, System.Nullable<int> cardID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, System.Nullable<long> fromAmount, System.Nullable<long> toAmount, string customerFullName, string userFullName, object userState = null) {
             base.InvokeAsync<GetRefundTransactionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginGetRefundTransaction((byte[])inValues[0], (System.Nullable<int>)inValues[1], (System.Nullable<System.DateTime>)inValues[2], (System.Nullable<System.DateTime>)inValues[3], (System.Nullable<long>)inValues[4], (System.Nullable<long>)inValues[5], (string)inValues[6], (string)inValues[7], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.RefundTransaction> refundTransaction;
                         Minolin.CreditManagement.ClientSocket.Result retVal = base.Channel.EndGetRefundTransaction(out refundTransaction, asyncResult);
@@ -511,7 +511,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.GetTransferTransaction(token, sourceCardID, destinationCardID, fromDateTime, toDateTime, fromAmount, toAmount, customerFullName, userFullName, out creditTransferTransactions);
         }
         
-        public void GetTransferTransactionAsync(byte[] token, System.Nullable<int> sourceCardID, System.Nullable<int> destinationCardID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, System.Nullable<long> fromAmount, System.Nullable<long> toAmount, string customerFullName, string userFullName, object userState) {
+        public void GetTransferTransactionAsync(byte[] token, System.Nullable<int> sourceCardID, System.Nullable<int> destinationCardID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, System.Nullable<long> fromAmount, System.Nullable<long> toAmount, string customerFullName, string userFullName, object userState = null) {
             // Nine inputs are boxed. Because of the extra card ID, every later index is shifted by
             // one compared with GetRefundTransactionAsync.
             base.InvokeAsync<GetTransferTransactionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginGetTransferTransaction((byte[])inValues[0], (System.Nullable<int>)inValues[1], (System.Nullable<int>)inValues[2], (System.Nullable<System.DateTime>)inValues[3], (System.Nullable<System.DateTime>)inValues[4], (System.Nullable<long>)inValues[5], (System.Nullable<long>)inValues[6], (string)inValues[7], (string)inValues[8], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
@@ -550,7 +550,7 @@ namespace Minolin.CreditManagement.ClientSocket {
             return base.Channel.GetChargeTransaction(token, cardID, fromDateTime, toDateTime, fromAmount, toAmount, customerFullName, userFullName, out chargeTransactions);
         }
         
-        public void GetChargeTransactionAsync(byte[] token, System.Nullable<int> cardID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, System.Nullable<long> fromAmount, System.Nullable<long> toAmount, string customerFullName, string userFullName, object userState) {
+        public void GetChargeTransactionAsync(byte[] token, System.Nullable<int> cardID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, System.Nullable<long> fromAmount, System.Nullable<long> toAmount, string customerFullName, string userFullName, object userState = null) {
             // The index layout is identical to GetRefundTransactionAsync, so the same casts apply
             // by position.
             base.InvokeAsync<GetChargeTransactionCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginGetChargeTransaction((byte[])inValues[0], (System.Nullable<int>)inValues[1], (System.Nullable<System.DateTime>)inValues[2], (System.Nullable<System.DateTime>)inValues[3], (System.Nullable<long>)inValues[4], (System.Nullable<long>)inValues[5], (string)inValues[6], (string)inValues[7], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
@@ -591,7 +591,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// <summary>
         /// readerID is boxed at index 0 and address at index 1.
         /// </summary>
-        public void SetCallBackAsync(System.Nullable<int> readerID, string address, object userState) {
+        public void SetCallBackAsync(System.Nullable<int> readerID, string address, object userState = null) {
             base.InvokeAsync<SetCallBackCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginSetCallBack((System.Nullable<int>)inValues[0], (string)inValues[1], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         Minolin.CreditManagement.ClientSocket.Result retVal = base.Channel.EndSetCallBack(asyncResult);
                         return new object[] {
@@ -623,7 +623,7 @@ namespace Minolin.CreditManagement.ClientSocket {
         /// Six inputs are boxed, with the three int? IDs at indices 1 to 3 and the two dates at
         /// indices 4 and 5.
         /// </summary>
-        public void GetLogsAsync(byte[] token, System.Nullable<int> userID, System.Nullable<int> actionID, System.Nullable<int> entityID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, object userState) {
+        public void GetLogsAsync(byte[] token, System.Nullable<int> userID, System.Nullable<int> actionID, System.Nullable<int> entityID, System.Nullable<System.DateTime> fromDateTime, System.Nullable<System.DateTime> toDateTime, object userState = null) {
             base.InvokeAsync<GetLogsCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((inValues, asyncCallback, asyncState) => base.Channel.BeginGetLogs((byte[])inValues[0], (System.Nullable<int>)inValues[1], (System.Nullable<int>)inValues[2], (System.Nullable<int>)inValues[3], (System.Nullable<System.DateTime>)inValues[4], (System.Nullable<System.DateTime>)inValues[5], asyncCallback, asyncState)), new Solmevel.ServiceModel.EndOperationDelegate(asyncResult => {
                         System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.Log> logs;
                         Minolin.CreditManagement.ClientSocket.Result retVal = base.Channel.EndGetLogs(out logs, asyncResult);

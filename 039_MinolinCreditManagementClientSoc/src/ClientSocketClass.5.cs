@@ -6,7 +6,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The out parameter comes before the IAsyncResult, which is the order the End methods use
         /// throughout this class.
         /// </summary>
-        public Minolin.CreditManagement.Result EndGetLogs(out System.Collections.Generic.List<Minolin.CreditManagement.Log> logs, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetLogs(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.Log> logs, System.IAsyncResult result)
         {
             return base.Channel.EndGetLogs(out logs, result);
         }
@@ -16,7 +16,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// </summary>
         public event System.EventHandler<ClientSocketClass.UpdateUserCheckInCompletedEventArgs> UpdateUserCheckInCompleted;
 
-        public Minolin.CreditManagement.Result UpdateUserCheckIn(byte[] token)
+        public Minolin.CreditManagement.ClientSocket.Result UpdateUserCheckIn(byte[] token)
         {
             return base.Channel.UpdateUserCheckIn(token);
         }
@@ -25,7 +25,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// This returns at once. The Result is delivered later through UpdateUserCheckInCompleted
         /// together with userState.
         /// </summary>
-        public void UpdateUserCheckInAsync(byte[] token, object userState)
+        public void UpdateUserCheckInAsync(byte[] token, object userState = null)
         {
             // Every *Async method in this class follows one pattern. The begin lambda unpacks the
             // trailing object array by position, and the end lambda packs the Result first,
@@ -38,7 +38,7 @@ namespace Minolin.CreditManagement.ClientSocket
             {
                 // An operation with no out values yields a one-element results array that holds
                 // only the Result.
-                Minolin.CreditManagement.Result a;
+                Minolin.CreditManagement.ClientSocket.Result a;
                 a = base.Channel.EndUpdateUserCheckIn(n);
                 return new object[] {
                         ((object)(a))};
@@ -55,7 +55,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginUpdateUserCheckIn(token, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndUpdateUserCheckIn(System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndUpdateUserCheckIn(System.IAsyncResult result)
         {
             return base.Channel.EndUpdateUserCheckIn(result);
         }
@@ -66,12 +66,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// Both dates and transactionType are Nullable and are sent as null when they are not
         /// supplied.
         /// </summary>
-        public Minolin.CreditManagement.Result GetCardTransactionReport(byte[] token, int cardID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.CardTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionDenotativeReport> cardTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetCardTransactionReport(byte[] token, int cardID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionDenotativeReport> cardTransactions)
         {
             return base.Channel.GetCardTransactionReport(token, cardID, formDate, toDate, transactionType, out cardTransactions);
         }
 
-        public void GetCardTransactionReportAsync(byte[] token, int cardID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.CardTransactionType> transactionType, object userState)
+        public void GetCardTransactionReportAsync(byte[] token, int cardID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType> transactionType, object userState = null)
         {
             // Each cast here unboxes a[i] and must name the exact type that was boxed into the
             // array below. If cardID became a long, for example, the cast (int) would throw
@@ -81,11 +81,11 @@ namespace Minolin.CreditManagement.ClientSocket
                 // A null formDate, toDate or transactionType boxes to null, and the cast to
                 // Nullable unboxes it back to null, so omitted filters survive the round trip
                 // through the object array.
-                return base.Channel.BeginGetCardTransactionReport(((byte[])(a[0])), ((int)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), ((System.Nullable<Minolin.CreditManagement.Services.CardTransactionType>)(a[4])), b, c);
+                return base.Channel.BeginGetCardTransactionReport(((byte[])(a[0])), ((int)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), ((System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType>)(a[4])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionDenotativeReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionDenotativeReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The out list is written before Result is returned, and both go into the results
                 // array with Result at index 0 and the list at index 1.
                 b = base.Channel.EndGetCardTransactionReport(out a, n);
@@ -100,12 +100,12 @@ namespace Minolin.CreditManagement.ClientSocket
                         transactionType});
         }
 
-        public System.IAsyncResult BeginGetCardTransactionReport(byte[] token, int cardID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.CardTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginGetCardTransactionReport(byte[] token, int cardID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginGetCardTransactionReport(token, cardID, formDate, toDate, transactionType, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetCardTransactionReport(out System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionDenotativeReport> cardTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetCardTransactionReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionDenotativeReport> cardTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetCardTransactionReport(out cardTransactions, result);
         }
@@ -115,12 +115,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// itemID is a plain int, so unlike the dates it cannot be left unset.
         /// </summary>
-        public Minolin.CreditManagement.Result GetCardTransactionDetailedReport(byte[] token, int cardID, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionDetailedDenotativeReport> cardTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetCardTransactionDetailedReport(byte[] token, int cardID, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionDetailedDenotativeReport> cardTransactions)
         {
             return base.Channel.GetCardTransactionDetailedReport(token, cardID, itemID, formDate, toDate, out cardTransactions);
         }
 
-        public void GetCardTransactionDetailedReportAsync(byte[] token, int cardID, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object userState)
+        public void GetCardTransactionDetailedReportAsync(byte[] token, int cardID, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.GetCardTransactionDetailedReportCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
@@ -129,8 +129,8 @@ namespace Minolin.CreditManagement.ClientSocket
                 return base.Channel.BeginGetCardTransactionDetailedReport(((byte[])(a[0])), ((int)(a[1])), ((int)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), ((System.Nullable<System.DateTime>)(a[4])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionDetailedDenotativeReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionDetailedDenotativeReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The detailed list comes back in slot 1 of the results array, after the Result.
                 b = base.Channel.EndGetCardTransactionDetailedReport(out a, n);
                 return new object[] {
@@ -149,14 +149,14 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginGetCardTransactionDetailedReport(token, cardID, itemID, formDate, toDate, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetCardTransactionDetailedReport(out System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionDetailedDenotativeReport> cardTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetCardTransactionDetailedReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionDetailedDenotativeReport> cardTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetCardTransactionDetailedReport(out cardTransactions, result);
         }
 
         public event System.EventHandler<ClientSocketClass.GetUserTransactionReportCompletedEventArgs> GetUserTransactionReportCompleted;
 
-        public Minolin.CreditManagement.Result GetUserTransactionReport(byte[] token, int userID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.UserTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.UserTransactionDenotativeReport> userTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetUserTransactionReport(byte[] token, int userID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.UserTransactionDenotativeReport> userTransactions)
         {
             return base.Channel.GetUserTransactionReport(token, userID, formDate, toDate, transactionType, out userTransactions);
         }
@@ -165,17 +165,17 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The parameter here is spelled UserID while the synchronous overload uses userID. Only
         /// its position in the array below matters for the lambda.
         /// </summary>
-        public void GetUserTransactionReportAsync(byte[] token, int UserID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.UserTransactionType> transactionType, object userState)
+        public void GetUserTransactionReportAsync(byte[] token, int UserID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType> transactionType, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.GetUserTransactionReportCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
                 // a[1] is the boxed UserID, and it must stay an int for this unboxing cast to
                 // succeed.
-                return base.Channel.BeginGetUserTransactionReport(((byte[])(a[0])), ((int)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), ((System.Nullable<Minolin.CreditManagement.Services.UserTransactionType>)(a[4])), b, c);
+                return base.Channel.BeginGetUserTransactionReport(((byte[])(a[0])), ((int)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), ((System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType>)(a[4])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.UserTransactionDenotativeReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.UserTransactionDenotativeReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The user report list is returned at index 1 and the Result at index 0.
                 b = base.Channel.EndGetUserTransactionReport(out a, n);
                 return new object[] {
@@ -189,19 +189,19 @@ namespace Minolin.CreditManagement.ClientSocket
                         transactionType});
         }
 
-        public System.IAsyncResult BeginGetUserTransactionReport(byte[] token, int UserID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.UserTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginGetUserTransactionReport(byte[] token, int UserID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginGetUserTransactionReport(token, UserID, formDate, toDate, transactionType, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetUserTransactionReport(out System.Collections.Generic.List<Minolin.CreditManagement.UserTransactionDenotativeReport> userTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetUserTransactionReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.UserTransactionDenotativeReport> userTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetUserTransactionReport(out userTransactions, result);
         }
 
         public event System.EventHandler<ClientSocketClass.GetItemTransactionReportCompletedEventArgs> GetItemTransactionReportCompleted;
 
-        public Minolin.CreditManagement.Result GetItemTransactionReport(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionDenotativeReport> itemTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetItemTransactionReport(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionDenotativeReport> itemTransactions)
         {
             return base.Channel.GetItemTransactionReport(token, itemID, formDate, toDate, out itemTransactions);
         }
@@ -210,7 +210,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The state argument is named State here rather than userState. It is passed through as
         /// the user state for GetItemTransactionReportCompleted and is never sent to the service.
         /// </summary>
-        public void GetItemTransactionReportAsync(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object State)
+        public void GetItemTransactionReportAsync(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object State = null)
         {
             this.InvokeAsync<ClientSocketClass.GetItemTransactionReportCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
@@ -219,8 +219,8 @@ namespace Minolin.CreditManagement.ClientSocket
                 return base.Channel.BeginGetItemTransactionReport(((byte[])(a[0])), ((int)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionDenotativeReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionDenotativeReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The results are packed as Result, then the item report list.
                 b = base.Channel.EndGetItemTransactionReport(out a, n);
                 return new object[] {
@@ -238,14 +238,14 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginGetItemTransactionReport(token, ItemID, formDate, toDate, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetItemTransactionReport(out System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionDenotativeReport> itemTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetItemTransactionReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionDenotativeReport> itemTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetItemTransactionReport(out itemTransactions, result);
         }
 
         public event System.EventHandler<ClientSocketClass.GetItemTransactionDetailedReportCompletedEventArgs> GetItemTransactionDetailedReportCompleted;
 
-        public Minolin.CreditManagement.Result GetItemTransactionDetailedReport(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionDetailedDenotativeReport> itemTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetItemTransactionDetailedReport(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionDetailedDenotativeReport> itemTransactions)
         {
             return base.Channel.GetItemTransactionDetailedReport(token, itemID, formDate, toDate, out itemTransactions);
         }
@@ -254,7 +254,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// State is handed to InvokeAsync as the user state. Only token, itemID, formDate and
         /// toDate travel in the argument array.
         /// </summary>
-        public void GetItemTransactionDetailedReportAsync(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object State)
+        public void GetItemTransactionDetailedReportAsync(byte[] token, int itemID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object State = null)
         {
             this.InvokeAsync<ClientSocketClass.GetItemTransactionDetailedReportCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
@@ -263,8 +263,8 @@ namespace Minolin.CreditManagement.ClientSocket
                 return base.Channel.BeginGetItemTransactionDetailedReport(((byte[])(a[0])), ((int)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionDetailedDenotativeReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionDetailedDenotativeReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 b = base.Channel.EndGetItemTransactionDetailedReport(out a, n);
                 return new object[] {
                         ((object)(b)),
@@ -281,14 +281,14 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginGetItemTransactionDetailedReport(token, ItemID, formDate, toDate, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetItemTransactionDetailedReport(out System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionDetailedDenotativeReport> itemTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetItemTransactionDetailedReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionDetailedDenotativeReport> itemTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetItemTransactionDetailedReport(out itemTransactions, result);
         }
 
         public event System.EventHandler<ClientSocketClass.GetCardTransactionAggregateReportCompletedEventArgs> GetCardTransactionAggregateReportCompleted;
 
-        public Minolin.CreditManagement.Result GetCardTransactionAggregateReport(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.CardTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionAggregateReport> cardTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetCardTransactionAggregateReport(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionAggregateReport> cardTransactions)
         {
             return base.Channel.GetCardTransactionAggregateReport(token, groupID, formDate, toDate, transactionType, out cardTransactions);
         }
@@ -297,17 +297,17 @@ namespace Minolin.CreditManagement.ClientSocket
         /// groupID is a Nullable int. When it is null it goes into the array as null and casts back
         /// to null in the lambda, so a missing group filter is sent as null.
         /// </summary>
-        public void GetCardTransactionAggregateReportAsync(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.CardTransactionType> transactionType, object userState)
+        public void GetCardTransactionAggregateReportAsync(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType> transactionType, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.GetCardTransactionAggregateReportCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
                 // a[1] must be cast to Nullable int, not int, because a null groupID would make an
                 // (int) unboxing throw.
-                return base.Channel.BeginGetCardTransactionAggregateReport(((byte[])(a[0])), ((System.Nullable<int>)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), ((System.Nullable<Minolin.CreditManagement.Services.CardTransactionType>)(a[4])), b, c);
+                return base.Channel.BeginGetCardTransactionAggregateReport(((byte[])(a[0])), ((System.Nullable<int>)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), ((System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType>)(a[4])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionAggregateReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionAggregateReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The aggregate list is returned at index 1 and the Result at index 0.
                 b = base.Channel.EndGetCardTransactionAggregateReport(out a, n);
                 return new object[] {
@@ -321,12 +321,12 @@ namespace Minolin.CreditManagement.ClientSocket
                         transactionType});
         }
 
-        public System.IAsyncResult BeginGetCardTransactionAggregateReport(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.CardTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginGetCardTransactionAggregateReport(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.CardTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginGetCardTransactionAggregateReport(token, groupID, formDate, toDate, transactionType, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetCardTransactionAggregateReport(out System.Collections.Generic.List<Minolin.CreditManagement.CardTransactionAggregateReport> cardTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetCardTransactionAggregateReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.CardTransactionAggregateReport> cardTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetCardTransactionAggregateReport(out cardTransactions, result);
         }
@@ -336,22 +336,22 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// There is no ID filter, so formDate sits directly after token.
         /// </summary>
-        public Minolin.CreditManagement.Result GetUserTransactionAggregateReport(byte[] token, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.UserTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.UserTransactionAggregateReport> userTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetUserTransactionAggregateReport(byte[] token, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType> transactionType, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.UserTransactionAggregateReport> userTransactions)
         {
             return base.Channel.GetUserTransactionAggregateReport(token, formDate, toDate, transactionType, out userTransactions);
         }
 
-        public void GetUserTransactionAggregateReportAsync(byte[] token, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.UserTransactionType> transactionType, object userState)
+        public void GetUserTransactionAggregateReportAsync(byte[] token, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType> transactionType, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.GetUserTransactionAggregateReportCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
                 // With no ID in the array, formDate is a[1], toDate is a[2] and transactionType is
                 // a[3].
-                return base.Channel.BeginGetUserTransactionAggregateReport(((byte[])(a[0])), ((System.Nullable<System.DateTime>)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<Minolin.CreditManagement.Services.UserTransactionType>)(a[3])), b, c);
+                return base.Channel.BeginGetUserTransactionAggregateReport(((byte[])(a[0])), ((System.Nullable<System.DateTime>)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType>)(a[3])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.UserTransactionAggregateReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.UserTransactionAggregateReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 b = base.Channel.EndGetUserTransactionAggregateReport(out a, n);
                 return new object[] {
                         ((object)(b)),
@@ -363,19 +363,19 @@ namespace Minolin.CreditManagement.ClientSocket
                         transactionType});
         }
 
-        public System.IAsyncResult BeginGetUserTransactionAggregateReport(byte[] token, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.Services.UserTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginGetUserTransactionAggregateReport(byte[] token, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, System.Nullable<Minolin.CreditManagement.ClientSocket.UserTransactionType> transactionType, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginGetUserTransactionAggregateReport(token, formDate, toDate, transactionType, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetUserTransactionAggregateReport(out System.Collections.Generic.List<Minolin.CreditManagement.UserTransactionAggregateReport> userTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetUserTransactionAggregateReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.UserTransactionAggregateReport> userTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetUserTransactionAggregateReport(out userTransactions, result);
         }
 
         public event System.EventHandler<ClientSocketClass.GetItemTransactionAggregateReportCompletedEventArgs> GetItemTransactionAggregateReportCompleted;
 
-        public Minolin.CreditManagement.Result GetItemTransactionAggregateReport(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionAggregateReport> itemTransactions)
+        public Minolin.CreditManagement.ClientSocket.Result GetItemTransactionAggregateReport(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionAggregateReport> itemTransactions)
         {
             return base.Channel.GetItemTransactionAggregateReport(token, groupID, formDate, toDate, out itemTransactions);
         }
@@ -384,15 +384,15 @@ namespace Minolin.CreditManagement.ClientSocket
         /// As in the card aggregate report, a null groupID is carried through the array and sent to
         /// the service as null.
         /// </summary>
-        public void GetItemTransactionAggregateReportAsync(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object userState)
+        public void GetItemTransactionAggregateReportAsync(byte[] token, System.Nullable<int> groupID, System.Nullable<System.DateTime> formDate, System.Nullable<System.DateTime> toDate, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.GetItemTransactionAggregateReportCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
                 return base.Channel.BeginGetItemTransactionAggregateReport(((byte[])(a[0])), ((System.Nullable<int>)(a[1])), ((System.Nullable<System.DateTime>)(a[2])), ((System.Nullable<System.DateTime>)(a[3])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionAggregateReport> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionAggregateReport> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The item aggregate list is returned at index 1.
                 b = base.Channel.EndGetItemTransactionAggregateReport(out a, n);
                 return new object[] {
@@ -410,7 +410,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginGetItemTransactionAggregateReport(token, groupID, formDate, toDate, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetItemTransactionAggregateReport(out System.Collections.Generic.List<Minolin.CreditManagement.ItemTransactionAggregateReport> itemTransactions, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetItemTransactionAggregateReport(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.ItemTransactionAggregateReport> itemTransactions, System.IAsyncResult result)
         {
             return base.Channel.EndGetItemTransactionAggregateReport(out itemTransactions, result);
         }
@@ -421,7 +421,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// </summary>
         public event System.EventHandler<ClientSocketClass.GetGroupDiscountCompletedEventArgs> GetGroupDiscountCompleted;
 
-        public Minolin.CreditManagement.Result GetGroupDiscounts(byte[] token, out System.Collections.Generic.List<Minolin.CreditManagement.GroupDiscount> groupDiscount)
+        public Minolin.CreditManagement.ClientSocket.Result GetGroupDiscounts(byte[] token, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.GroupDiscount> groupDiscount)
         {
             return base.Channel.GetGroupDiscounts(token, out groupDiscount);
         }
@@ -429,7 +429,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// Completion is reported through GetGroupDiscountCompleted, the singular-named event.
         /// </summary>
-        public void GetGroupDiscountsAsync(byte[] token, object userState)
+        public void GetGroupDiscountsAsync(byte[] token, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.GetGroupDiscountCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
@@ -437,8 +437,8 @@ namespace Minolin.CreditManagement.ClientSocket
                 return base.Channel.BeginGetGroupDiscounts(((byte[])(a[0])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.GroupDiscount> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.GroupDiscount> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The discount list is returned at index 1 after the Result.
                 b = base.Channel.EndGetGroupDiscounts(out a, n);
                 return new object[] {
@@ -453,7 +453,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginGetGroupDiscounts(token, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetGroupDiscounts(out System.Collections.Generic.List<Minolin.CreditManagement.GroupDiscount> groupDiscount, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetGroupDiscounts(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.GroupDiscount> groupDiscount, System.IAsyncResult result)
         {
             return base.Channel.EndGetGroupDiscounts(out groupDiscount, result);
         }
@@ -464,21 +464,21 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The whole list is sent in one call, and the outcome is reported only through the
         /// returned Result.
         /// </summary>
-        public Minolin.CreditManagement.Result SetGroupDiscount(byte[] token, System.Collections.Generic.List<Minolin.CreditManagement.GroupDiscount> groupDiscount)
+        public Minolin.CreditManagement.ClientSocket.Result SetGroupDiscount(byte[] token, System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.GroupDiscount> groupDiscount)
         {
             return base.Channel.SetGroupDiscount(token, groupDiscount);
         }
 
-        public void SetGroupDiscountAsync(byte[] token, System.Collections.Generic.List<Minolin.CreditManagement.GroupDiscount> groupDiscount, object userState)
+        public void SetGroupDiscountAsync(byte[] token, System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.GroupDiscount> groupDiscount, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.SetGroupDiscountCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
                 // a[1] holds the same List instance the caller passed in. Changing that list
                 // before the begin lambda runs changes what is sent.
-                return base.Channel.BeginSetGroupDiscount(((byte[])(a[0])), ((System.Collections.Generic.List<Minolin.CreditManagement.GroupDiscount>)(a[1])), b, c);
+                return base.Channel.BeginSetGroupDiscount(((byte[])(a[0])), ((System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.GroupDiscount>)(a[1])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                Minolin.CreditManagement.Result a;
+                Minolin.CreditManagement.ClientSocket.Result a;
                 // This operation has no out values, so the results array holds only the Result.
                 a = base.Channel.EndSetGroupDiscount(n);
                 return new object[] {
@@ -488,12 +488,12 @@ namespace Minolin.CreditManagement.ClientSocket
                         groupDiscount});
         }
 
-        public System.IAsyncResult BeginSetGroupDiscount(byte[] token, System.Collections.Generic.List<Minolin.CreditManagement.GroupDiscount> groupDiscount, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginSetGroupDiscount(byte[] token, System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.GroupDiscount> groupDiscount, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginSetGroupDiscount(token, groupDiscount, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndSetGroupDiscount(System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndSetGroupDiscount(System.IAsyncResult result)
         {
             return base.Channel.EndSetGroupDiscount(result);
         }
@@ -504,12 +504,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// chargeAmount and giftChargeAmount are long. giftChargeAmount may be null, and null is
         /// passed to the service as is.
         /// </summary>
-        public Minolin.CreditManagement.Result ChargeTransactionPrint(byte[] token, int printerID, int cardID, long chargeAmount, System.Nullable<long> giftChargeAmount)
+        public Minolin.CreditManagement.ClientSocket.Result ChargeTransactionPrint(byte[] token, int printerID, int cardID, long chargeAmount, System.Nullable<long> giftChargeAmount)
         {
             return base.Channel.ChargeTransactionPrint(token, printerID, cardID, chargeAmount, giftChargeAmount);
         }
 
-        public void ChargeTransactionPrintAsync(byte[] token, int printerID, int cardID, long chargeAmount, System.Nullable<long> giftChargeAmount, object userState)
+        public void ChargeTransactionPrintAsync(byte[] token, int printerID, int cardID, long chargeAmount, System.Nullable<long> giftChargeAmount, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.ChargeTransactionPrintCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
@@ -518,7 +518,7 @@ namespace Minolin.CreditManagement.ClientSocket
                 return base.Channel.BeginChargeTransactionPrint(((byte[])(a[0])), ((int)(a[1])), ((int)(a[2])), ((long)(a[3])), ((System.Nullable<long>)(a[4])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                Minolin.CreditManagement.Result a;
+                Minolin.CreditManagement.ClientSocket.Result a;
                 // The results array holds only the Result, because printing returns no data.
                 a = base.Channel.EndChargeTransactionPrint(n);
                 return new object[] {
@@ -536,7 +536,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginChargeTransactionPrint(token, printerID, cardID, chargeAmount, giftChargeAmount, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndChargeTransactionPrint(System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndChargeTransactionPrint(System.IAsyncResult result)
         {
             return base.Channel.EndChargeTransactionPrint(result);
         }
@@ -547,12 +547,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The transfer is described by two card IDs and a long amount. Only a Result comes back,
         /// with no out values.
         /// </summary>
-        public Minolin.CreditManagement.Result TransferTransactionPrint(byte[] token, int printerID, int fromCardID, int toCardID, long transferAmount)
+        public Minolin.CreditManagement.ClientSocket.Result TransferTransactionPrint(byte[] token, int printerID, int fromCardID, int toCardID, long transferAmount)
         {
             return base.Channel.TransferTransactionPrint(token, printerID, fromCardID, toCardID, transferAmount);
         }
 
-        public void TransferTransactionPrintAsync(byte[] token, int printerID, int fromCardID, int toCardID, long transferAmount, object userState)
+        public void TransferTransactionPrintAsync(byte[] token, int printerID, int fromCardID, int toCardID, long transferAmount, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.TransferTransactionPrintCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
@@ -561,7 +561,7 @@ namespace Minolin.CreditManagement.ClientSocket
                 return base.Channel.BeginTransferTransactionPrint(((byte[])(a[0])), ((int)(a[1])), ((int)(a[2])), ((int)(a[3])), ((long)(a[4])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                Minolin.CreditManagement.Result a;
+                Minolin.CreditManagement.ClientSocket.Result a;
                 // The results array holds only the Result.
                 a = base.Channel.EndTransferTransactionPrint(n);
                 return new object[] {
@@ -579,7 +579,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginTransferTransactionPrint(token, printerID, fromCardID, toCardID, transferAmount, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndTransferTransactionPrint(System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndTransferTransactionPrint(System.IAsyncResult result)
         {
             return base.Channel.EndTransferTransactionPrint(result);
         }
@@ -590,12 +590,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// This is the only operation here that takes no token. Both out values are filled from the
         /// service reply.
         /// </summary>
-        public Minolin.CreditManagement.Result CheckActivation(out bool[] abilities, out System.Collections.Generic.Dictionary<string, uint> limitations)
+        public Minolin.CreditManagement.ClientSocket.Result CheckActivation(out bool[] abilities, out System.Collections.Generic.Dictionary<string, uint> limitations)
         {
             return base.Channel.CheckActivation(out abilities, out limitations);
         }
 
-        public void CheckActivationAsync(object userState)
+        public void CheckActivationAsync(object userState = null)
         {
             // The argument array is empty because the begin lambda reads nothing from it.
             this.InvokeAsync<ClientSocketClass.CheckActivationCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
@@ -607,7 +607,7 @@ namespace Minolin.CreditManagement.ClientSocket
                 // of the out parameters on CheckActivation.
                 bool[] a;
                 System.Collections.Generic.Dictionary<string, uint> b;
-                Minolin.CreditManagement.Result c;
+                Minolin.CreditManagement.ClientSocket.Result c;
                 c = base.Channel.EndCheckActivation(out a, out b, n);
                 return new object[] {
                         ((object)(c)),
@@ -621,14 +621,14 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginCheckActivation(callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndCheckActivation(out bool[] abilities, out System.Collections.Generic.Dictionary<string, uint> limitations, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndCheckActivation(out bool[] abilities, out System.Collections.Generic.Dictionary<string, uint> limitations, System.IAsyncResult result)
         {
             return base.Channel.EndCheckActivation(out abilities, out limitations, result);
         }
 
         public event System.EventHandler<ClientSocketClass.GetBuffetItemsCompletedEventArgs> GetBuffetItemsCompleted;
 
-        public Minolin.CreditManagement.Result GetBuffetItems(byte[] token, string name, out System.Collections.Generic.List<Minolin.CreditManagement.BuffetItem> buffetItems)
+        public Minolin.CreditManagement.ClientSocket.Result GetBuffetItems(byte[] token, string name, out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.BuffetItem> buffetItems)
         {
             return base.Channel.GetBuffetItems(token, name, out buffetItems);
         }
@@ -636,7 +636,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// name is passed as given, including null, inside the argument array.
         /// </summary>
-        public void GetBuffetItemsAsync(byte[] token, string name, object userState)
+        public void GetBuffetItemsAsync(byte[] token, string name, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.GetBuffetItemsCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
@@ -644,8 +644,8 @@ namespace Minolin.CreditManagement.ClientSocket
                 return base.Channel.BeginGetBuffetItems(((byte[])(a[0])), ((string)(a[1])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                System.Collections.Generic.List<Minolin.CreditManagement.BuffetItem> a;
-                Minolin.CreditManagement.Result b;
+                System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.BuffetItem> a;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 // The buffet item list is returned at index 1.
                 b = base.Channel.EndGetBuffetItems(out a, n);
                 return new object[] {
@@ -661,7 +661,7 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BeginGetBuffetItems(token, name, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndGetBuffetItems(out System.Collections.Generic.List<Minolin.CreditManagement.BuffetItem> buffetItems, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndGetBuffetItems(out System.Collections.Generic.List<Minolin.CreditManagement.ClientSocket.BuffetItem> buffetItems, System.IAsyncResult result)
         {
             return base.Channel.EndGetBuffetItems(out buffetItems, result);
         }
@@ -671,21 +671,21 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// The item is sent as given, and only a Result comes back.
         /// </summary>
-        public Minolin.CreditManagement.Result AddBuffetItem(byte[] token, Minolin.CreditManagement.BuffetItem buffetItem)
+        public Minolin.CreditManagement.ClientSocket.Result AddBuffetItem(byte[] token, Minolin.CreditManagement.ClientSocket.BuffetItem buffetItem)
         {
             return base.Channel.AddBuffetItem(token, buffetItem);
         }
 
-        public void AddBuffetItemAsync(byte[] token, Minolin.CreditManagement.BuffetItem buffetItem, object userState)
+        public void AddBuffetItemAsync(byte[] token, Minolin.CreditManagement.ClientSocket.BuffetItem buffetItem, object userState = null)
         {
             this.InvokeAsync<ClientSocketClass.AddBuffetItemCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
                 // a[1] is cast to BuffetItem, so the array below must keep buffetItem in the
                 // second slot.
-                return base.Channel.BeginAddBuffetItem(((byte[])(a[0])), ((Minolin.CreditManagement.BuffetItem)(a[1])), b, c);
+                return base.Channel.BeginAddBuffetItem(((byte[])(a[0])), ((Minolin.CreditManagement.ClientSocket.BuffetItem)(a[1])), b, c);
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
-                Minolin.CreditManagement.Result a;
+                Minolin.CreditManagement.ClientSocket.Result a;
                 // The results array holds only the Result.
                 a = base.Channel.EndAddBuffetItem(n);
                 return new object[] {
@@ -695,12 +695,12 @@ namespace Minolin.CreditManagement.ClientSocket
                         buffetItem});
         }
 
-        public System.IAsyncResult BeginAddBuffetItem(byte[] token, Minolin.CreditManagement.BuffetItem buffetItem, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginAddBuffetItem(byte[] token, Minolin.CreditManagement.ClientSocket.BuffetItem buffetItem, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginAddBuffetItem(token, buffetItem, callback, asyncState);
         }
 
-        public Minolin.CreditManagement.Result EndAddBuffetItem(System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndAddBuffetItem(System.IAsyncResult result)
         {
             return base.Channel.EndAddBuffetItem(result);
         }
@@ -711,7 +711,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The service may replace buffetItem through the ref parameter, so callers should read it
         /// again after the call. originalBuffetItem is sent unchanged alongside it.
         /// </summary>
-        public Minolin.CreditManagement.Result EditBuffetItem(byte[] token, ref Minolin.CreditManagement.BuffetItem buffetItem, Minolin.CreditManagement.BuffetItem originalBuffetItem)
+        public Minolin.CreditManagement.ClientSocket.Result EditBuffetItem(byte[] token, ref Minolin.CreditManagement.ClientSocket.BuffetItem buffetItem, Minolin.CreditManagement.ClientSocket.BuffetItem originalBuffetItem)
         {
             return base.Channel.EditBuffetItem(token, ref buffetItem, originalBuffetItem);
         }
@@ -720,7 +720,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The ref modifier on buffetItem has no effect on the caller here. The call returns before
         /// the service replies, and the edited item arrives later through EditBuffetItemCompleted.
         /// </summary>
-        public void EditBuffetItemAsync(byte[] token, ref Minolin.CreditManagement.BuffetItem buffetItem, Minolin.CreditManagement.BuffetItem originalBuffetItem, object userState)
+        public void EditBuffetItemAsync(byte[] token, ref Minolin.CreditManagement.ClientSocket.BuffetItem buffetItem, Minolin.CreditManagement.ClientSocket.BuffetItem originalBuffetItem, object userState = null)
         {
             // The object array given as the last argument is the only way values reach this
             // lambda, so a[0], a[1] and a[2] must stay in the same order as token, buffetItem and
@@ -728,17 +728,17 @@ namespace Minolin.CreditManagement.ClientSocket
             // caller's buffetItem variable is never reassigned by this method.
             this.InvokeAsync<ClientSocketClass.EditBuffetItemCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate((object[] a, System.AsyncCallback b, object c) =>
             {
-                Minolin.CreditManagement.BuffetItem d;
-                d = ((Minolin.CreditManagement.BuffetItem)(a[1]));
-                System.IAsyncResult result = base.Channel.BeginEditBuffetItem(((byte[])(a[0])), ref d, ((Minolin.CreditManagement.BuffetItem)(a[2])), b, c);
+                Minolin.CreditManagement.ClientSocket.BuffetItem d;
+                d = ((Minolin.CreditManagement.ClientSocket.BuffetItem)(a[1]));
+                System.IAsyncResult result = base.Channel.BeginEditBuffetItem(((byte[])(a[0])), ref d, ((Minolin.CreditManagement.ClientSocket.BuffetItem)(a[2])), b, c);
                 return result;
             }), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
             {
                 // The ref slot starts as null because the service fills it in on completion. The
                 // edited item reaches subscribers only through the completed event's results
                 // array, at index 1, right after the Result.
-                Minolin.CreditManagement.BuffetItem a = null;
-                Minolin.CreditManagement.Result b;
+                Minolin.CreditManagement.ClientSocket.BuffetItem a = null;
+                Minolin.CreditManagement.ClientSocket.Result b;
                 b = base.Channel.EndEditBuffetItem(ref a, n);
                 return new object[] {
                         ((object)(b)),
@@ -753,7 +753,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The ref value passed here is only the request. The edited item comes back through
         /// EndEditBuffetItem, not through this parameter.
         /// </summary>
-        public System.IAsyncResult BeginEditBuffetItem(byte[] token, ref Minolin.CreditManagement.BuffetItem buffetItem, Minolin.CreditManagement.BuffetItem originalBuffetItem, System.AsyncCallback callback, object asyncState)
+        public System.IAsyncResult BeginEditBuffetItem(byte[] token, ref Minolin.CreditManagement.ClientSocket.BuffetItem buffetItem, Minolin.CreditManagement.ClientSocket.BuffetItem originalBuffetItem, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginEditBuffetItem(token, ref buffetItem, originalBuffetItem, callback, asyncState);
         }
@@ -762,7 +762,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// buffetItem receives the item returned by the service for the matching
         /// BeginEditBuffetItem call.
         /// </summary>
-        public Minolin.CreditManagement.Result EndEditBuffetItem(ref Minolin.CreditManagement.BuffetItem buffetItem, System.IAsyncResult result)
+        public Minolin.CreditManagement.ClientSocket.Result EndEditBuffetItem(ref Minolin.CreditManagement.ClientSocket.BuffetItem buffetItem, System.IAsyncResult result)
         {
             return base.Channel.EndEditBuffetItem(ref buffetItem, result);
         }
@@ -772,7 +772,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// id is the only selector for the delete, and only a Result is returned.
         /// </summary>
-        public Minolin.CreditManagement.Result DeleteBuffetItem(byte[] token, int id)
+        public Minolin.CreditManagement.ClientSocket.Result DeleteBuffetItem(byte[] token, int id)
         {
             return base.Channel.DeleteBuffetItem(token, id);
         }

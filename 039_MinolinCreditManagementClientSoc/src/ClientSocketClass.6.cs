@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using Solmevel.ServiceModel;
-using CommonComponents;
 using System.Collections.Generic;
 
 namespace Minolin.CreditManagement.ClientSocket
@@ -17,20 +16,20 @@ namespace Minolin.CreditManagement.ClientSocket
         /// token and id are boxed into the object array that InvokeAsync hands back to the begin
         /// lambda as its first argument.
         /// </summary>
-        public void DeleteBuffetItemAsync(byte[] token, int id, object userState)
+        public void DeleteBuffetItemAsync(byte[] token, int id, object userState = null)
         {
             InvokeAsync<DeleteBuffetItemCompletedEventArgs>(
             (a, b, c) =>
             {
                 // Only the token is read back from the array, as a[0]. The id comes from the
                 // method parameter that this lambda captures, so a[1] is never read here.
-                base.Channel.BeginDeleteBuffetItem((byte[])(a[0]), id, b, c);
+                return base.Channel.BeginDeleteBuffetItem((byte[])(a[0]), id, b, c);
             }
             , n =>
             {
                 // This slot is never filled: the delete returns only a Result, so index 1 of the
                 // results array is always null.
-                global::CommonComponents.Item itemReturned = null;
+                Item itemReturned = null;
                 var result = base.Channel.EndDeleteBuffetItem(n);
                 // SetValues of the matching event args reads this array by position. Index 0 must
                 // stay the Result, and any reordering must be mirrored there.
@@ -73,12 +72,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// Arguments travel to the begin lambda through the object array in the order token,
         /// factor, details. The casts on a[0], a[1] and a[2] depend on that order.
         /// </summary>
-        public void InsertBuffetPurchaseTransactionAsync(byte[] token, BuffetPurchaseFactor buffetPurchaseFactor, List<BuffetPurchaseDetail> purchaseDetailsList, object userState)
+        public void InsertBuffetPurchaseTransactionAsync(byte[] token, BuffetPurchaseFactor buffetPurchaseFactor, List<BuffetPurchaseDetail> purchaseDetailsList, object userState = null)
         {
             InvokeAsync<InsertBuffetPurchaseTransactionCompletedEventArgs>(
             (a, b, c) =>
             {
-                base.Channel.BeginInsertBuffetPurchaseTransaction(
+                return base.Channel.BeginInsertBuffetPurchaseTransaction(
                                                     (byte[])(a[0]),
                                                     (BuffetPurchaseFactor)(a[1]),
                                                     (List<BuffetPurchaseDetail>)a[2],
@@ -126,7 +125,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// a ref parameter, so only the current values are copied into the argument array. The
         /// edited factor and list arrive instead through EditBuffetPurchaseTransactionCompleted.
         /// </summary>
-        public void EditBuffetPurchaseTransactionAsync(byte[] token, ref BuffetPurchaseFactor buffetPurchaseFactor, ref List<BuffetPurchaseDetail> editedPurchaseDetailsList, BuffetPurchaseFactor originalBuffetPurchaseTransaction, object userState)
+        public void EditBuffetPurchaseTransactionAsync(byte[] token, ref BuffetPurchaseFactor buffetPurchaseFactor, ref List<BuffetPurchaseDetail> editedPurchaseDetailsList, BuffetPurchaseFactor originalBuffetPurchaseTransaction, object userState = null)
         {
             InvokeAsync<EditBuffetPurchaseTransactionCompletedEventArgs>(
             (a, b, c) =>
@@ -138,7 +137,7 @@ namespace Minolin.CreditManagement.ClientSocket
 
                 // Argument order in the array is token, factor, details list, original
                 // transaction, matching indexes 0 to 3.
-                base.Channel.BeginEditBuffetPurchaseTransaction((byte[])(a[0]), ref invFactor, ref purchaseLinesList, ((BuffetPurchaseFactor)a[3]), b, c);
+                return base.Channel.BeginEditBuffetPurchaseTransaction((byte[])(a[0]), ref invFactor, ref purchaseLinesList, ((BuffetPurchaseFactor)a[3]), b, c);
             }
             , n =>
             {
@@ -196,17 +195,17 @@ namespace Minolin.CreditManagement.ClientSocket
         /// throwing.
         /// </summary>
         public void GetBuffetPurchaseTransactionsAsync(byte[] token,
-                                             string customerFirstName,
-                                             string customerLastName,
-                                             int? cardId,
-                                             DateTime? fromDateTime,
-                                             DateTime? toDateTime,
-                                             object userState)
+                                             string customerFirstName = null,
+                                             string customerLastName = null,
+                                             int? cardId = null,
+                                             DateTime? fromDateTime = null,
+                                             DateTime? toDateTime = null,
+                                             object userState = null)
         {
             InvokeAsync<GetBuffetPurchaseTransactionsCompletedEventArgs>(
             (a, b, c) =>
             {
-                base.Channel.BeginGetBuffetPurchaseTransactions(
+                return base.Channel.BeginGetBuffetPurchaseTransactions(
                     (byte[])(a[0]),
                     (string)(a[1]),
                     (string)(a[2]),
@@ -266,12 +265,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The id is boxed into the array and unboxed as int in the begin lambda. Changing the
         /// parameter type would require changing that cast.
         /// </summary>
-        public void GetPurchaseTransactionDetailsListAsync(byte[] token, int id, object userState)
+        public void GetPurchaseTransactionDetailsListAsync(byte[] token, int id, object userState = null)
         {
             InvokeAsync<GetPurchaseTransactionDetailsListCompletedEventArgs>(
             (a, b, c) =>
             {
-                base.Channel.BeginGetPurchaseTransactionDetailsList((byte[])(a[0]), (int)(a[1]), b, c);
+                return base.Channel.BeginGetPurchaseTransactionDetailsList((byte[])(a[0]), (int)(a[1]), b, c);
             }
             , n =>
             {
@@ -313,14 +312,14 @@ namespace Minolin.CreditManagement.ClientSocket
         /// Asynchronous delete. Completion is reported through DeletePurchaseTransactionCompleted
         /// with only the Result.
         /// </summary>
-        public void DeletePurchaseTransactionAsync(byte[] token, int id, object userState)
+        public void DeletePurchaseTransactionAsync(byte[] token, int id, object userState = null)
         {
             InvokeAsync<DeletePurchaseTransactionCompletedEventArgs>(
             (a, b, c) =>
             {
                 // The token and id are both read back from the argument array, so their positions
                 // must match the array built below.
-                base.Channel.BeginDeletePurchaseTransaction((byte[])(a[0]), (int)(a[1]), b, c);
+                return base.Channel.BeginDeletePurchaseTransaction((byte[])(a[0]), (int)(a[1]), b, c);
             }
             , n =>
             {
@@ -367,12 +366,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// GetBuffetPurchaseTransactionsBySerialNumberCompleted instead of out parameters, which an
         /// async call cannot return.
         /// </summary>
-        public void GetBuffetPurchaseTransactionsBySerialNumberAsync(byte[] token, string serialNumber, object userState)
+        public void GetBuffetPurchaseTransactionsBySerialNumberAsync(byte[] token, string serialNumber, object userState = null)
         {
             InvokeAsync<GetBuffetPurchaseTransactionsBySerialNumberCompletedEventArgs>(
             (a, b, c) =>
             {
-                base.Channel.BeginGetBuffetPurchaseTransactionsBySerialNumber((byte[])(a[0]), (string)(a[1]), b, c);
+                return base.Channel.BeginGetBuffetPurchaseTransactionsBySerialNumber((byte[])(a[0]), (string)(a[1]), b, c);
             }
             , n =>
             {
@@ -412,14 +411,14 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.BuffetPurchaseTransactionPrint(token, cardId, printerId, customerId);
         }
 
-        public void BuffetPurchaseTransactionPrintAsync(byte[] token, int cardId, int printerId, int? customerId, object userState)
+        public void BuffetPurchaseTransactionPrintAsync(byte[] token, int cardId, int printerId, int? customerId, object userState = null)
         {
             InvokeAsync<BuffetPurchaseTransactionPrintCompletedEventArgs>(
             (a, b, c) =>
             {
                 // cardId and printerId are unboxed as int and customerId as int?. A boxed null at
                 // a[3] unboxes to a null int? without error.
-                base.Channel.BeginBuffetPurchaseTransactionPrint((byte[])(a[0]), (int)(a[1]), (int)(a[2]), (int?)(a[3]), b, c);
+                return base.Channel.BeginBuffetPurchaseTransactionPrint((byte[])(a[0]), (int)(a[1]), (int)(a[2]), (int?)(a[3]), b, c);
             }
             , n =>
             {
@@ -459,12 +458,12 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The user state parameter is named State here but plays the same role as userState in the
         /// other methods. It is passed unchanged to InvokeAsync.
         /// </summary>
-        public void GetBuffetItemTransactionReportAsync(byte[] token, DateTime? formDate, DateTime? toDate, object State)
+        public void GetBuffetItemTransactionReportAsync(byte[] token, DateTime? formDate, DateTime? toDate, object State = null)
         {
             InvokeAsync<GetBuffetItemTransactionReportCompletedEventArgs>(
             (a, b, c) =>
             {
-                base.Channel.BeginGetBuffetItemTransactionReport((byte[])(a[0]), (DateTime?)(a[1]), (DateTime?)(a[2]), b, c);
+                return base.Channel.BeginGetBuffetItemTransactionReport((byte[])(a[0]), (DateTime?)(a[1]), (DateTime?)(a[2]), b, c);
             }
             , n =>
             {
@@ -501,12 +500,12 @@ namespace Minolin.CreditManagement.ClientSocket
             return base.Channel.CheckBuffetLicense(token);
         }
 
-        public void CheckBuffetLicenseAsync(byte[] token, object userState)
+        public void CheckBuffetLicenseAsync(byte[] token, object userState = null)
         {
             InvokeAsync<CheckBuffetLicenseCompletedEventArgs>(
             (a, b, c) =>
             {
-                base.Channel.BeginCheckBuffetLicense((byte[])(a[0]), b, c);
+                return base.Channel.BeginCheckBuffetLicense((byte[])(a[0]), b, c);
             }
             , n =>
             {
@@ -583,13 +582,13 @@ namespace Minolin.CreditManagement.ClientSocket
         /// </summary>
         public class GetIncompleteTrafficCompletedEventArgs : OperationCompletedEventArgs
         {
-            public List<CommonComponents.IncompleteTrafficDataModel> IncompleteTrafficList { get; private set; }
+            public List<IncompleteTrafficDataModel> IncompleteTrafficList { get; private set; }
             public Result ReturnedValue { get; set; }
 
             protected override void SetValues(object[] results)
             {
                 ReturnedValue = (Result)results[0];
-                IncompleteTrafficList = (List<CommonComponents.IncompleteTrafficDataModel>)results[1];
+                IncompleteTrafficList = (List<IncompleteTrafficDataModel>)results[1];
             }
         }
 
@@ -613,11 +612,11 @@ namespace Minolin.CreditManagement.ClientSocket
         public class GetAllRelayDetailsCompletedEventArgs : OperationCompletedEventArgs
         {
             public List<RelayDetailsDataModel> relayDetailsList { get; private set; }
-            public CommonComponents.Result ReturnedValue { get; set; }
+            public Result ReturnedValue { get; set; }
 
             protected override void SetValues(object[] results)
             {
-                ReturnedValue = (CommonComponents.Result)results[0];
+                ReturnedValue = (Result)results[0];
                 relayDetailsList = (List<RelayDetailsDataModel>)results[1];
             }
         }
@@ -681,11 +680,11 @@ namespace Minolin.CreditManagement.ClientSocket
         public class GetAllItemCardsCompletedEventArgs : OperationCompletedEventArgs
         {
             public List<ItemCardsDataModel> itemCardsList { get; private set; }
-            public CommonComponents.Result ReturnedValue { get; set; }
+            public Result ReturnedValue { get; set; }
 
             protected override void SetValues(object[] results)
             {
-                ReturnedValue = (CommonComponents.Result)results[0];
+                ReturnedValue = (Result)results[0];
                 itemCardsList = (List<ItemCardsDataModel>)results[1];
             }
         }
@@ -696,11 +695,11 @@ namespace Minolin.CreditManagement.ClientSocket
         public class GetItemCardsByRelayIdCompletedEventArgs : OperationCompletedEventArgs
         {
             public List<ItemCardsDataModel> itemCardsList { get; private set; }
-            public CommonComponents.Result ReturnedValue { get; set; }
+            public Result ReturnedValue { get; set; }
 
             protected override void SetValues(object[] results)
             {
-                ReturnedValue = (CommonComponents.Result)results[0];
+                ReturnedValue = (Result)results[0];
                 itemCardsList = (List<ItemCardsDataModel>)results[1];
             }
         }
@@ -711,11 +710,11 @@ namespace Minolin.CreditManagement.ClientSocket
         public class GetRelayInfoByDeviceTypeCompletedEventArgs : OperationCompletedEventArgs
         {
             public List<RelayInfoDataModel> relayInfoList { get; private set; }
-            public CommonComponents.Result ReturnedValue { get; set; }
+            public Result ReturnedValue { get; set; }
 
             protected override void SetValues(object[] results)
             {
-                ReturnedValue = (CommonComponents.Result)results[0];
+                ReturnedValue = (Result)results[0];
                 relayInfoList = (List<RelayInfoDataModel>)results[1];
             }
         }
@@ -726,11 +725,11 @@ namespace Minolin.CreditManagement.ClientSocket
         public class GetItemCardsByItemIdCompletedEventArgs : OperationCompletedEventArgs
         {
             public List<ItemCardsDataModel> itemCardsList { get; private set; }
-            public CommonComponents.Result ReturnedValue { get; set; }
+            public Result ReturnedValue { get; set; }
 
             protected override void SetValues(object[] results)
             {
-                ReturnedValue = (CommonComponents.Result)results[0];
+                ReturnedValue = (Result)results[0];
                 itemCardsList = (List<ItemCardsDataModel>)results[1];
             }
         }

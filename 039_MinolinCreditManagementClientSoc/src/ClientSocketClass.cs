@@ -35,7 +35,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// call. Reordering one side without the other throws InvalidCastException when the
         /// operation starts.
         /// </summary>
-        public void LoginAsync(string userName, byte[] password, object userState)
+        public void LoginAsync(string userName, byte[] password, object userState = null)
         {
             // Parameters a, b and c are the packed arguments, the callback and the state. They are
             // passed through to BeginLogin in that order.
@@ -70,7 +70,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// Logout has no out values, so the end delegate returns a one-item array that holds only
         /// the Result.
         /// </summary>
-        public void LogoutAsync(byte[] token, object userState)
+        public void LogoutAsync(byte[] token, object userState = null)
         {
             InvokeAsync<LogoutCompletedEventArgs>((a, b, c) => Channel.BeginLogout((byte[])a[0], b, c),
                 n =>
@@ -93,7 +93,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetIncompleteTraffic(token, fromDate, toDate, out incompleteTrafficList);
         }
-        public void GetIncompleteTrafficAsync(byte[] token, DateTime? fromDate, DateTime? toDate, object userState)
+        public void GetIncompleteTrafficAsync(byte[] token, DateTime? fromDate, DateTime? toDate, object userState = null)
         {
             // fromDate and toDate are nullable. A null DateTime? boxes to a null reference, and
             // the (DateTime?) cast turns it back into null without throwing, so open-ended ranges
@@ -123,7 +123,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.RegisterExitTransaction(token, cardSerialNumber, relayId, relayIndex, exitDateTime);
         }
-        public void RegisterExitTransactionAsync(byte[] token, string cardSerialNumber, int relayId, byte relayIndex, DateTime exitDateTime, object userState)
+        public void RegisterExitTransactionAsync(byte[] token, string cardSerialNumber, int relayId, byte relayIndex, DateTime exitDateTime, object userState = null)
         {
             // relayIndex is boxed as a byte and must be unboxed with (byte). Unboxing it as int,
             // or relayId as byte, throws InvalidCastException, because unboxing needs the exact
@@ -150,7 +150,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetAllRelayDetails(token, out relayDetailsList);
         }
-        public void GetAllRelayDetailsAsync(byte[] token, object userState)
+        public void GetAllRelayDetailsAsync(byte[] token, object userState = null)
         {
             InvokeAsync<GetAllRelayDetailsCompletedEventArgs>((a, b, c) => Channel.BeginGetAllRelayDetails((byte[])a[0], b, c),
                 n =>
@@ -174,7 +174,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetRelayDetailsById(token, relayId, out relayDetailsList);
         }
-        public void GetRelayDetailsByIdAsync(byte[] token, int relayId, object userState)
+        public void GetRelayDetailsByIdAsync(byte[] token, int relayId, object userState = null)
         {
             InvokeAsync<GetRelayDetailsByIdCompletedEventArgs>((a, b, c) => Channel.BeginGetRelayDetailsById((byte[])a[0], (int)a[1], b, c),
                 n =>
@@ -202,7 +202,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.AddRelayDetail(token, relayDetail, out relayIndex);
         }
-        public void AddRelayDetailAsync(byte[] token, RelayDetailsDataModel relayDetail, object userState)
+        public void AddRelayDetailAsync(byte[] token, RelayDetailsDataModel relayDetail, object userState = null)
         {
             InvokeAsync<AddRelayDetailCompletedEventArgs>((a, b, c) => Channel.BeginAddRelayDetail((byte[])a[0], (RelayDetailsDataModel)a[1], b, c),
                 n =>
@@ -237,7 +237,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// into the argument array at call time, so the caller's variable is never reassigned. The
         /// edited detail arrives only through EditRelayDetailsCompleted.
         /// </summary>
-        public void EditRelayDetailAsync(byte[] token, ref RelayDetailsDataModel relayDetail, RelayDetailsDataModel originalRelayDetail, object userState)
+        public void EditRelayDetailAsync(byte[] token, ref RelayDetailsDataModel relayDetail, RelayDetailsDataModel originalRelayDetail, object userState = null)
         {
             InvokeAsync<EditRelayDetailsEventArgs>(
                 (a, b, c) =>
@@ -272,7 +272,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetAllItemCards(token, out itemCardsList);
         }
-        public void GetAllItemCardsAsync(byte[] token, object userState)
+        public void GetAllItemCardsAsync(byte[] token, object userState = null)
         {
             InvokeAsync<GetAllItemCardsCompletedEventArgs>((a, b, c) => Channel.BeginGetAllItemCards((byte[])a[0], b, c),
                 n =>
@@ -296,7 +296,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetItemCardsByRelayId(token, relayId, out itemCardsList);
         }
-        public void GetItemCardsByRelayIdAsync(byte[] token, int relayId, object userState)
+        public void GetItemCardsByRelayIdAsync(byte[] token, int relayId, object userState = null)
         {
             InvokeAsync<GetItemCardsByRelayIdCompletedEventArgs>((a, b, c) => Channel.BeginGetItemCardsByRelayId((byte[])a[0], (int)a[1], b, c),
                 n =>
@@ -320,7 +320,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetRelayInfoByDeviceType(token, deviceTypeId, out relayInfoList);
         }
-        public void GetRelayInfoByDeviceTypeAsync(byte[] token, int deviceTypeId, object userState)
+        public void GetRelayInfoByDeviceTypeAsync(byte[] token, int deviceTypeId, object userState = null)
         {
             InvokeAsync<GetRelayInfoByDeviceTypeCompletedEventArgs>((a, b, c) => Channel.BeginGetRelayInfoByDeviceType((byte[])a[0], (int)a[1], b, c),
                 n =>
@@ -344,7 +344,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetItemCardsByItemId(token, itemId, out itemCardsList);
         }
-        public void GetItemCardsByItemIdAsync(byte[] token, int itemId, object userState)
+        public void GetItemCardsByItemIdAsync(byte[] token, int itemId, object userState = null)
         {
             InvokeAsync<GetItemCardsByItemIdCompletedEventArgs>((a, b, c) => Channel.BeginGetItemCardsByItemId((byte[])a[0], (int)a[1], b, c),
                 n =>
@@ -373,7 +373,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetItems(token, name, fromAmount, toAmount, fromDuration, toDuration, groupID, status, out items);
         }
-        public void GetItemsAsync(byte[] token, string name, long? fromAmount, long? toAmount, TimeSpan? fromDuration, TimeSpan? toDuration, int? groupID, bool? status, object userState)
+        public void GetItemsAsync(byte[] token, string name = null, long? fromAmount = null, long? toAmount = null, TimeSpan? fromDuration = null, TimeSpan? toDuration = null, int? groupID = null, bool? status = null, object userState = null)
         {
             // There are eight positional arguments here: token, name, two long? amounts, two
             // TimeSpan? durations, groupID and status. Each cast must match the nullable type
@@ -400,7 +400,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.AddItem(token, item, itemCardsList, out itemID);
         }
-        public void AddItemAsync(byte[] token, Item item, List<ItemCardsDataModel> itemCardsList, object userState)
+        public void AddItemAsync(byte[] token, Item item, List<ItemCardsDataModel> itemCardsList, object userState = null)
         {
             InvokeAsync<AddItemCompletedEventArgs>((a, b, c) => Channel.BeginAddItem((byte[])a[0], (Item)a[1], (List<ItemCardsDataModel>)a[2], b, c),
                 n =>
@@ -433,7 +433,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// As with EditRelayDetailAsync, the ref parameters here never change the caller's
         /// variables. The edited item and cards reach the caller only through EditItemCompleted.
         /// </summary>
-        public void EditItemAsync(byte[] token, ref Item item, Item originalItem, ref List<ItemCardsDataModel> itemCardsList, List<ItemCardsDataModel> originalItemCardsList, object userState)
+        public void EditItemAsync(byte[] token, ref Item item, Item originalItem, ref List<ItemCardsDataModel> itemCardsList, List<ItemCardsDataModel> originalItemCardsList, object userState = null)
         {
             InvokeAsync<EditItemCompletedEventArgs>(
                 (a, b, c) =>
@@ -476,7 +476,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// The caller's item variable is left as it was. The removed item is delivered only in
         /// RemoveItemCompleted.
         /// </summary>
-        public void RemoveItemAsync(byte[] token, ref Item item, object userState)
+        public void RemoveItemAsync(byte[] token, ref Item item, object userState = null)
         {
             InvokeAsync<RemoveItemCompletedEventArgs>(
                 (a, b, c) =>
@@ -507,7 +507,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.ItemChangeStatus(token, itemID, status);
         }
-        public void ItemChangeStatusAsync(byte[] token, int itemID, bool status, object userState)
+        public void ItemChangeStatusAsync(byte[] token, int itemID, bool status, object userState = null)
         {
             InvokeAsync<ItemChangeStatusCompletedEventArgs>((a, b, c) => Channel.BeginItemChangeStatus((byte[])a[0], (int)a[1], (bool)a[2], b, c),
                 n =>
@@ -530,7 +530,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetGroups(token, out groups);
         }
-        public void GetGroupsAsync(byte[] token, object userState)
+        public void GetGroupsAsync(byte[] token, object userState = null)
         {
             InvokeAsync<GetGroupsCompletedEventArgs>((a, b, c) => Channel.BeginGetGroups((byte[])a[0], b, c),
                 n =>
@@ -558,7 +558,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.SetItemsGroup(token, itemIDs, groupID);
         }
-        public void SetItemsGroupAsync(byte[] token, List<int> itemIDs, int? groupID, object userState)
+        public void SetItemsGroupAsync(byte[] token, List<int> itemIDs, int? groupID, object userState = null)
         {
             InvokeAsync<SetItemsGroupCompletedEventArgs>((a, b, c) => Channel.BeginSetItemsGroup((byte[])a[0], (List<int>)a[1], (int?)a[2], b, c),
                 n =>
@@ -585,7 +585,7 @@ namespace Minolin.CreditManagement.ClientSocket
         {
             return Channel.GetDevices(token, name, categoryID, typeID, ip, isLocalDevice, out devices);
         }
-        public void GetDevicesAsync(byte[] token, string name, byte? categoryID, int? typeID, string ip, bool? isLocalDevice, object userState)
+        public void GetDevicesAsync(byte[] token, string name = null, byte? categoryID = null, int? typeID = null, string ip = null, bool? isLocalDevice = null, object userState = null)
         {
             // The casts follow the argument array exactly. The two strings at indexes 1 and 4 cast
             // cleanly from null, and the nullable slots come back as null when no value was given.

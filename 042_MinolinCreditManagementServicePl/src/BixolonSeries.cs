@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Net.NetworkInformation;
-using PrintManager = Minolin.CreditManagement.Service.PlugIn;
+using PrintManager = Minolin.CreditManagement.Service.PlugIn.Printer.Bixolon;
 using System.IO;
 using Solmevel.PlugInManagement;
 using System.Net.Sockets;
@@ -416,21 +416,21 @@ namespace Minolin.CreditManagement.Service.PlugIn.Printer.Bixolon
             if ((ret[0] & 8) != 0)
             {
                 if ((ret[0] & 32) == 32)
-                    status |= PrinterStatus.PowerOn;
+                    status |= PrinterStatus.IsOnLine;
 
                 // Both bits 0 and 1 of the third byte must be set; the sum equals 3 only when both
                 // are on.
                 if ((ret[2] & 1) + (ret[2] & 2) == 3)
-                    status |= PrinterStatus.RollPaperNearEnd;
+                    status |= PrinterStatus.PaperNearEnd;
 
                 if ((ret[1] & 4) == 4)
-                    status |= PrinterStatus.PaperJam;
+                    status |= PrinterStatus.MechanicalError;
 
                 if ((ret[1] & 8) == 8)
-                    status |= PrinterStatus.CoverOpened;
+                    status |= PrinterStatus.CoverIsOpen;
 
                 if ((ret[2] & 4) + (ret[2] & 8) == 12)
-                    status |= PrinterStatus.PaperEndStop;
+                    status |= PrinterStatus.PaperNotPresent;
             }
 
             return status;

@@ -8,6 +8,7 @@ using System.Net;
 using System.Threading;
 using Solmevel;
 using Solmevel.PlugInManagement;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using VelteVia;
 
 namespace Minolin.CreditManagement.Service.PlugIn.Reader.Syrilin

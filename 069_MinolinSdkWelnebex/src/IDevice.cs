@@ -275,7 +275,7 @@ namespace Minolin.Sdk.Welnebex
         /// <param name="admin"></param>
         /// <param name="name"></param>
         /// <returns></returns>
-        User GetRemoteUser(Int64 userID, IdentificationType identificationType, bool admin, string name);
+        User GetRemoteUser(Int64 userID, IdentificationType identificationType, bool admin, string name = null);
         /// <summary>
         /// گرفتن کاربر ذخیره شده در دستگاه
         /// </summary>

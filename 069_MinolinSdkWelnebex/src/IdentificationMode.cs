@@ -45,6 +45,38 @@ namespace Minolin.Sdk.Welnebex
         /// <summary>
         /// چهره + رمز عبور یا کارت
         /// </summary>
-        FaceAndPasswordOrCard = 14
+        FaceAndPasswordOrCard = 14,
+        /// <summary>
+        /// کارت یا رمز عبور
+        /// </summary>
+        CardOrPassword = 16,
+        /// <summary>
+        /// فقط رمز عبور
+        /// </summary>
+        OnlyPassword,
+        /// <summary>
+        /// رمز عبور یا الگو
+        /// </summary>
+        PasswordOrTemplate,
+        /// <summary>
+        /// رمز عبور + الگو
+        /// </summary>
+        PasswordAndTemplate,
+        /// <summary>
+        /// فقط الگو
+        /// </summary>
+        Template,
+        /// <summary>
+        /// الگو یا رمز عبور
+        /// </summary>
+        TemplateOrPassword,
+        /// <summary>
+        /// الگو + کارت یا رمز عبور
+        /// </summary>
+        TemplateAndCardOrPassword,
+        /// <summary>
+        /// کارت + پین
+        /// </summary>
+        CardAndPIN
     }
 }

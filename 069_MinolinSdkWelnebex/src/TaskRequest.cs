@@ -4,7 +4,7 @@ namespace Minolin.Sdk.Welnebex
 {
     internal class TaskRequest : TaskCompletionSource<IResultCommand>, IResultCommand
     {
-        public TaskRequest(WelnebexCMD Expected)
+        public TaskRequest(WelnebexCMD Expected) : base(TaskCreationOptions.RunContinuationsAsynchronously)
         {
             Request = Expected;
             Temporary = null;

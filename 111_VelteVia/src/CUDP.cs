@@ -14,13 +14,13 @@ namespace VelteVia
     public partial class CUDP
     {
         //Commands
-        private int UDP_Add_Header(ref byte[] BA, byte Command, int Param1, int Param2)
+        private int UDP_Add_Header(ref byte[] BA, int Command, int Param1, int Param2)
         {
             //  Static Section
             for (byte i = 0; i <= 8; i++)
                 BA[i] = i;
             //  Command
-            BA[9] = Command;
+            BA[9] = Convert.ToByte(Command);
             //  Last Sent Command
             LastSentCommand = Command;
             //  Sequence Number

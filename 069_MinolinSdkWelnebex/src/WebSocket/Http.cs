@@ -52,7 +52,7 @@ namespace Minolin.Sdk.Welnebex.WebSocket
                 Socket socket = await AcceptAsync();
                 if(socket != null) ConvertRequast(socket);
                 OnLogSystem?.Invoke("Next AcceptAsync",SystemLogType.Info);
-            } while (_Socket.Connected);
+            } while (_Socket.IsBound);
         }
 
         private async void ConvertRequast(Socket socket)

@@ -210,6 +210,17 @@ namespace Minolin.Sdk.Welnebex.WebSocket
             OnLogSystem?.Invoke("SendAsync Return", SystemLogType.Info);
         }
 
+        /// <summary>
+        /// بستن وب سوکت؛ دریافت در انتظار با صفر بایت تمام می شود
+        /// </summary>
+        public void Close()
+        {
+            State = WebSocketState.Close;
+            try { _Socket.Shutdown(SocketShutdown.Both); }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
         //event
         public event SystemLog OnLogSystem;
 
@@ -870,6 +881,10 @@ namespace Minolin.Sdk.Welnebex.WebSocket
             Interlocked.Exchange(ref _Context
                   , SynchronizationContext.Current);
             Interlocked.Exchange(ref _Completed, continuation);
+            // The callback may have ended between IsCompleted and this point; whichever side takes
+            // the continuation runs it, so it is neither lost nor run twice.
+            if (_IsCompleted)
+                Interlocked.Exchange(ref _Completed, null)?.Invoke();
 
         }
         public bool IsCompleted

@@ -1,0 +1,62 @@
+namespace Minolin.Sdk.Welnebex
+{
+    /// <summary>
+    /// نوع شناسایی ذخیره شده برای کاربر
+    /// <para>The credential kind a user entry holds on the terminal; one user has one entry per kind.</para>
+    /// </summary>
+    public enum IdentificationType
+    {
+        None = 0,
+        All,
+        Unknown,
+        Card,
+        Password,
+        Card10x80,
+        Card13x56,
+        Card125K,
+        Card13x56Evo,
+        Card13x56Mifare1K,
+        Card13x56Mifare1K7B,
+        Card13x56Mifare4K,
+        Card13x56MifarePlus,
+        Card13x56MifareUltralight,
+        Card13x56Mifare7B,
+        FaceCode,
+        Face18,
+        Face20,
+        Face20Full,
+        WelnebexFace10,
+        WelnebexFace10Full,
+        WelnebexFace18,
+        WelnebexFace18Full,
+        WelnebexFace20Full,
+        Talrilia,
+        IDCardOnlyIdentification,
+        IDCardOnlyVerification,
+        IDCardVerification,
+        PasswordCardVerification,
+        PasswordIdentification,
+        PasswordVerification,
+        OnlyCard,
+        OnlyPassword,
+        OnlyPIN,
+        OnlyTemplate,
+        CardAndPassword,
+        CardOrPassword,
+        TemplateAndCard,
+        TemplateOrCard,
+        TemplateOrPassword,
+        TemplateOrPasswordOrCard,
+        TemplateAndPasswordAndCard,
+        PinOrTemplate,
+        PinAndTemplate,
+        CardAndPin,
+        CardOrPin,
+        TemplateAndPin,
+        TemplateOrPin,
+        TemplateAndCardOrPin,
+        PinAndTemplateAndCard,
+        CardAndPinAndTemplate,
+        CardAndTemplateOrPin
+    }
+}
