@@ -32,7 +32,8 @@ namespace Solmevel.PlugInManagement
         Resive,
         Forward,
         ErrorMessage,
-        GeneralLog
+        GeneralLog,
+        Exclamation
     }
 
     /// <summary>

@@ -29,7 +29,12 @@ namespace Solmevel.PlugInManagement
         AlreadyExists,
         Exist,
         Mandatory,
-        InvalidType
+        InvalidType,
+        DontExit,
+        InvalidValue,
+        RemoteError,
+        Valid = Ok,
+        Pass = Ok
     }
 
     /// <summary>

@@ -20,5 +20,15 @@ namespace Minolin.DeviceConsole.ClientSocket
 
         [EnumMember]
         None,
+
+        // Members the service, the console and the plug-ins use; names of one meaning share one value.
+        SEND = Send,
+        WriteOnly = Send,
+        RECEIVE = Receive,
+        Read = Receive,
+        ReadOnly = Receive,
+        Normal = SendAndReceive,
+        SYNC = SendAndReceive,
+        NONE = None,
     }
 }

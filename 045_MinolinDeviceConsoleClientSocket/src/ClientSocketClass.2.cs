@@ -112,7 +112,7 @@ namespace Minolin.DeviceConsole.ClientSocket
         /// <summary>
         /// This call blocks until the reply arrives, and setting is filled from that reply.
         /// </summary>
-        public Result GetGeneralSetting(System.Byte[] token, System.Int32 deviceID, out Minolin.DeviceConsole.DeviceSetting setting)
+        public Result GetGeneralSetting(System.Byte[] token, System.Int32 deviceID, out DeviceSetting setting)
         {
             return Channel.GetGeneralSetting(token, deviceID, out setting);
         }
@@ -126,7 +126,7 @@ namespace Minolin.DeviceConsole.ClientSocket
                 {
                     // Declared ahead of the call so EndGetGeneralSetting can assign it through
                     // out.
-                    Minolin.DeviceConsole.DeviceSetting setting;
+                    DeviceSetting setting;
                     var result = Channel.EndGetGeneralSetting(out setting, i);
                     return new object[]
                                {
@@ -144,22 +144,22 @@ namespace Minolin.DeviceConsole.ClientSocket
         {
             return Channel.BeginGetGeneralSetting(token, deviceID, callback, asyncState);
         }
-        public Result EndGetGeneralSetting(out Minolin.DeviceConsole.DeviceSetting setting, System.IAsyncResult result)
+        public Result EndGetGeneralSetting(out DeviceSetting setting, System.IAsyncResult result)
         {
             return Channel.EndGetGeneralSetting(out setting, result);
         }
         public event EventHandler<SetGeneralSettingCompletedEventArgs> SetGeneralSettingCompleted;
-        public Result SetGeneralSetting(System.Byte[] token, System.Int32 deviceID, Minolin.DeviceConsole.DeviceSetting setting)
+        public Result SetGeneralSetting(System.Byte[] token, System.Int32 deviceID, DeviceSetting setting)
         {
             return Channel.SetGeneralSetting(token, deviceID, setting);
         }
 
-        public void SetGeneralSettingAsync(System.Byte[] token, System.Int32 deviceID, Minolin.DeviceConsole.DeviceSetting setting, System.Object userState)
+        public void SetGeneralSettingAsync(System.Byte[] token, System.Int32 deviceID, DeviceSetting setting, System.Object userState)
         {
             // a[2] is setting, cast back to DeviceSetting. It is a reference type, so a null
             // setting passes the cast unchanged.
             InvokeAsync<SetGeneralSettingCompletedEventArgs>(
-                (a, b, c) => Channel.BeginSetGeneralSetting((System.Byte[])a[0], (System.Int32)a[1], (Minolin.DeviceConsole.DeviceSetting)a[2], b, c)
+                (a, b, c) => Channel.BeginSetGeneralSetting((System.Byte[])a[0], (System.Int32)a[1], (DeviceSetting)a[2], b, c)
                 ,
                 i =>
                 {
@@ -177,7 +177,7 @@ namespace Minolin.DeviceConsole.ClientSocket
                 setting);
         }
 
-        public IAsyncResult BeginSetGeneralSetting(System.Byte[] token, System.Int32 deviceID, Minolin.DeviceConsole.DeviceSetting setting, System.AsyncCallback callback, object asyncState)
+        public IAsyncResult BeginSetGeneralSetting(System.Byte[] token, System.Int32 deviceID, DeviceSetting setting, System.AsyncCallback callback, object asyncState)
         {
             return Channel.BeginSetGeneralSetting(token, deviceID, setting, callback, asyncState);
         }
@@ -668,6 +668,11 @@ namespace Minolin.DeviceConsole.ClientSocket
                 token);
         }
 
+        public void GetProgressTaskAsync(byte[] token)
+        {
+            GetProgressTaskAsync(token, null);
+        }
+
         public IAsyncResult BeginGetProgressTask(byte[] token, AsyncCallback callback, object asyncState)
         {
             return Channel.BeginGetProgressTask(token, callback, asyncState);
@@ -744,6 +749,11 @@ namespace Minolin.DeviceConsole.ClientSocket
                 GetDeviceCategoriesCompleted,
                 userState,
                 token);
+        }
+
+        public void GetDeviceCategoriesAsync(byte[] token)
+        {
+            GetDeviceCategoriesAsync(token, null);
         }
 
         public IAsyncResult BeginGetDeviceCategories(byte[] token, AsyncCallback callback, object asyncState)

@@ -98,6 +98,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                     token,
                     id});
         }
+
+        public void GetEmployeeAsync(byte[] token, int id) {
+            GetEmployeeAsync(token, id, null);
+        }
         
         public System.IAsyncResult BeginGetEmployee(byte[] token, int id, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginGetEmployee(token, id, callback, asyncState);
@@ -270,6 +274,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
             }), this.ChangeEmployeeCodesCompleted, userState, new object[] {
                     token,
                     codes});
+        }
+
+        public void ChangeEmployeeCodesAsync(byte[] token, List<ChangeEmployeeCode> codes) {
+            ChangeEmployeeCodesAsync(token, codes, null);
         }
         
         public System.IAsyncResult BeginChangeEmployeeCodes(byte[] token, System.Collections.Generic.List<ChangeEmployeeCode> codes, System.AsyncCallback callback, object asyncState) {
@@ -622,6 +630,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
             }), this.GetCardPatternCompleted, userState, new object[] {
                     token});
         }
+
+        public void GetCardPatternAsync(byte[] token) {
+            GetCardPatternAsync(token, null);
+        }
         
         public System.IAsyncResult BeginGetCardPattern(byte[] token, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginGetCardPattern(token, callback, asyncState);
@@ -647,6 +659,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
             }), this.SetCardPatternCompleted, userState, new object[] {
                     token,
                     cardPattern});
+        }
+
+        public void SetCardPatternAsync(byte[] token, CardPattern cardPattern) {
+            SetCardPatternAsync(token, cardPattern, null);
         }
         
         public System.IAsyncResult BeginSetCardPattern(byte[] token, CardPattern cardPattern, System.AsyncCallback callback, object asyncState) {
@@ -679,6 +695,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                         a};
             }), this.GetTransferTemplatesCompleted, userState, new object[] {
                     token});
+        }
+
+        public void GetTransferTemplatesAsync(byte[] token) {
+            GetTransferTemplatesAsync(token, null);
         }
         
         public System.IAsyncResult BeginGetTransferTemplates(byte[] token, System.AsyncCallback callback, object asyncState) {
@@ -741,6 +761,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                         a};
             }), this.GetActiveUsersCompleted, userState, new object[] {
                     token});
+        }
+
+        public void GetActiveUsersAsync(byte[] token) {
+            GetActiveUsersAsync(token, null);
         }
         
         public System.IAsyncResult BeginGetActiveUsers(byte[] token, System.AsyncCallback callback, object asyncState) {

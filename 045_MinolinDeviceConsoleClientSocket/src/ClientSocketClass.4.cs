@@ -41,6 +41,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                         isValid,
                         pageNumber});
         }
+
+        public void GetTrafficLogsAsync(byte[] token, System.Nullable<int> deviceID, System.Nullable<long> employeeCode, System.Nullable<System.DateTime> startDate, System.Nullable<System.DateTime> endDate, bool onlyNonTransferredTraffic, System.Nullable<bool> isValid, int pageNumber) {
+            GetTrafficLogsAsync(token, deviceID, employeeCode, startDate, endDate, onlyNonTransferredTraffic, isValid, pageNumber, null);
+        }
         
         public System.IAsyncResult BeginGetTrafficLogs(byte[] token, System.Nullable<int> deviceID, System.Nullable<long> employeeCode, System.Nullable<System.DateTime> startDate, System.Nullable<System.DateTime> endDate, bool onlyNonTransferredTraffic, System.Nullable<bool> isValid, int pageNumber, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginGetTrafficLogs(token, deviceID, employeeCode, startDate, endDate, onlyNonTransferredTraffic, isValid, pageNumber, callback, asyncState);
@@ -145,6 +149,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                         token,
                         operatorID,
                         timestamp});
+        }
+
+        public void ResetPasswordAsync(byte[] token, int operatorID, byte[] timestamp) {
+            ResetPasswordAsync(token, operatorID, timestamp, null);
         }
         
         public System.IAsyncResult BeginResetPassword(byte[] token, int operatorID, byte[] timestamp, System.AsyncCallback callback, object asyncState) {
@@ -461,7 +469,7 @@ namespace Minolin.DeviceConsole.ClientSocket {
             base.InvokeAsync<AddCallbackCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate(((object[] a, System.AsyncCallback b, object c) =>
                  {
                      CallbackInfo n = ((CallbackInfo)(a[1]));
-                     base.Channel.BeginAddCallback((byte[])a[0], ref n, b, c);
+                     return base.Channel.BeginAddCallback((byte[])a[0], ref n, b, c);
                  })), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
                  {
                      CallbackInfo a = null;
@@ -474,6 +482,11 @@ namespace Minolin.DeviceConsole.ClientSocket {
                  }), this.AddCallbackCompleted, userState, new object[] {
                         token,
                         callbackInfo});
+        }
+
+        public void AddCallbackAsync(byte[] token, CallbackInfo callbackInfo)
+        {
+            AddCallbackAsync(token, callbackInfo, null);
         }
 
         public System.IAsyncResult BeginAddCallback(byte[] token, ref CallbackInfo callbackInfo, System.AsyncCallback callback, object asyncState)
@@ -624,6 +637,11 @@ namespace Minolin.DeviceConsole.ClientSocket {
                         groupID});
         }
 
+        public void GetOperatorsAsync(byte[] token, System.Nullable<int> id, string firstName, string lastName, System.Nullable<bool> isActive, System.Nullable<bool> isLocked, System.Nullable<int> groupID)
+        {
+            GetOperatorsAsync(token, id, firstName, lastName, isActive, isLocked, groupID, null);
+        }
+
         public System.IAsyncResult BeginGetOperators(byte[] token, System.Nullable<int> id, string firstName, string lastName, System.Nullable<bool> isActive, System.Nullable<bool> isLocked, System.Nullable<int> groupID, System.AsyncCallback callback, object asyncState)
         {
             return base.Channel.BeginGetOperators(token, id, firstName, lastName, isActive, isLocked, groupID, callback, asyncState);
@@ -651,7 +669,7 @@ namespace Minolin.DeviceConsole.ClientSocket {
             base.InvokeAsync<AddOperatorCompletedEventArgs>(new Solmevel.ServiceModel.BeginOperationDelegate(((object[] a, System.AsyncCallback b, object c) =>
                  {
                      Operator n = ((Operator)(a[1]));
-                     base.Channel.BeginAddOperator((byte[])a[0], ref n, b, c);
+                     return base.Channel.BeginAddOperator((byte[])a[0], ref n, b, c);
                  })), new Solmevel.ServiceModel.EndOperationDelegate((System.IAsyncResult n) =>
                  {
                      Operator a = null;
@@ -664,6 +682,11 @@ namespace Minolin.DeviceConsole.ClientSocket {
                  }), this.AddOperatorCompleted, userState, new object[] {
                         token,
                         opr});
+        }
+
+        public void AddOperatorAsync(byte[] token, ref Operator opr)
+        {
+            AddOperatorAsync(token, ref opr, null);
         }
 
         public System.IAsyncResult BeginAddOperator(byte[] token, ref Operator opr, System.AsyncCallback callback, object asyncState)

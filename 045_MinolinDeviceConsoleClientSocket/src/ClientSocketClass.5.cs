@@ -25,6 +25,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                 }
                 , this.EditOperatorCompleted, userState, token, originalOperator, newOperator);
         }
+
+        public void EditOperatorAsync(byte[] token, Operator originalOperator, Operator newOperator) {
+            EditOperatorAsync(token, originalOperator, newOperator, null);
+        }
         
         /// <summary>
         /// This passes straight through to the channel. A caller using this form must call
@@ -264,6 +268,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                 }
                 , this.ClearServiceLogCompleted, userState, token);
         }
+
+        public void ClearServiceLogAsync(byte[] token) {
+            ClearServiceLogAsync(token, null);
+        }
         
         public System.IAsyncResult BeginClearServiceLog(byte[] token, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginClearServiceLog(token, callback, asyncState);
@@ -500,6 +508,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                             retVal};
                 }
                 , this.RestartServiceCompleted, userState, token);
+        }
+
+        public void RestartServiceAsync(byte[] token) {
+            RestartServiceAsync(token, null);
         }
         
         public System.IAsyncResult BeginRestartService(byte[] token, System.AsyncCallback callback, object asyncState) {

@@ -192,6 +192,11 @@ namespace Minolin.DeviceConsole.ClientSocket
                 token);
         }
 
+        public void GetDatabaseVersionAsync(byte[] token)
+        {
+            GetDatabaseVersionAsync(token, null);
+        }
+
         public IAsyncResult BeginGetDatabaseVersion(byte[] token, AsyncCallback callback, object asyncState)
         {
             return this.Channel.BeginGetDatabaseVersion(token, callback, asyncState);
@@ -231,6 +236,11 @@ namespace Minolin.DeviceConsole.ClientSocket
                 token);
         }
 
+        public void GetServiceVersionAsync(byte[] token)
+        {
+            GetServiceVersionAsync(token, null);
+        }
+
         public IAsyncResult BeginGetServiceVersion(byte[] token, AsyncCallback callback, object asyncState)
         {
             return this.Channel.BeginGetServiceVersion(token, callback, asyncState);
@@ -266,6 +276,11 @@ namespace Minolin.DeviceConsole.ClientSocket
                 },
                 this.GetLicenseInfosCompleted, userState,
                 token);
+        }
+
+        public void GetLicenseInfosAsync(byte[] token)
+        {
+            GetLicenseInfosAsync(token, null);
         }
 
         public IAsyncResult BeginGetLicenseInfos(byte[] token, AsyncCallback callback, object asyncState)
@@ -358,21 +373,22 @@ namespace Minolin.DeviceConsole.ClientSocket
                 fileUI, part);
         }
 
-        /// <summary>
-        /// This overload has no file or part arguments and begins CheckUpdateUI on the channel.
-        /// </summary>
-        public IAsyncResult BeginGetUpdateUI(AsyncCallback callback, object asyncState)
+        public IAsyncResult BeginGetUpdateUI(UpdateFileUI fileUI, int part, AsyncCallback callback, object asyncState)
         {
-            return this.Channel.BeginCheckUpdateUI(callback, asyncState);
+            return this.Channel.BeginGetUpdateUI(fileUI, part, callback, asyncState);
+        }
+
+        public Result EndGetUpdateUI(out byte[] file, out bool IsLastPart, IAsyncResult result)
+        {
+            return this.Channel.EndGetUpdateUI(out file, out IsLastPart, result);
         }
 
         /// <summary>
-        /// Ends a CheckUpdateUI operation and yields the file list; it pairs only with the overload
-        /// above.
+        /// The service's catch-all GET page.
         /// </summary>
-        public Result EndGetUpdateUI(out List<UpdateFileUI> updateFileUIs, IAsyncResult result)
+        public Stream Default()
         {
-            return this.Channel.EndCheckUpdateUI(out updateFileUIs, result);
+            return this.Channel.Default();
         }
 
 
@@ -516,6 +532,11 @@ namespace Minolin.DeviceConsole.ClientSocket
                 },
                 this.CheckDateTimeConflictCompleted, userState,
                 token);
+        }
+
+        public void CheckDateTimeConflictAsync(byte[] token)
+        {
+            CheckDateTimeConflictAsync(token, null);
         }
 
         public IAsyncResult BeginCheckDateTimeConflict(byte[] token, AsyncCallback callback, object asyncState)

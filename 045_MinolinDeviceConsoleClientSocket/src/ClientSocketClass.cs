@@ -75,6 +75,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                 }, LogoutCompleted, userState, new object[] {
                     token});
         }
+
+        public void LogoutAsync(byte[] token) {
+            LogoutAsync(token, null);
+        }
         public System.IAsyncResult BeginLogout(byte[] token, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginLogout(token, callback, asyncState);
         }
@@ -116,6 +120,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                     name, 
                     parentID, 
                     getSubTrees});
+        }
+
+        public void GetGroupAsync(byte[] token, int? groupID, string name, int? parentID, bool getSubTrees) {
+            GetGroupAsync(token, groupID, name, parentID, getSubTrees, null);
         }
         public System.IAsyncResult BeginGetGroups(byte[] token, int? groupID, string name, int? parentID, bool getSubTrees, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginGetGroups(token, groupID, name, parentID, getSubTrees, callback, asyncState);
@@ -250,6 +258,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                     name, 
                     getDetail});
         }
+
+        public void GetAccessTemplateAsync(byte[] token, int? id, string name, bool getDetail) {
+            GetAccessTemplateAsync(token, id, name, getDetail, null);
+        }
         public System.IAsyncResult BeginGetAccessTemplate(byte[] token, int? id, string name, bool getDetail, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginGetAccessTemplate(token, id, name, getDetail, callback, asyncState);
         }
@@ -286,6 +298,10 @@ namespace Minolin.DeviceConsole.ClientSocket {
                 }, AddAccessTemplateCompleted, userState, new object[] {
                     token, 
                     accessTemplate});
+        }
+
+        public void AddAccessTemplateAsync(byte[] token, AccessTemplate accessTemplate) {
+            AddAccessTemplateAsync(token, accessTemplate, null);
         }
         public System.IAsyncResult BeginAddAccessTemplate(byte[] token, ref AccessTemplate accessTemplate, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginAddAccessTemplate(token, ref accessTemplate, callback, asyncState);

@@ -47,5 +47,9 @@ namespace Minolin.DeviceConsole.ClientSocket
 
         [EnumMember]
         DeviceCustomID,
+
+        // Members the service, the console and the plug-ins use; names of one meaning share one value.
+        AuthenticationType = IdentificationType,
+        CustomTrafficType = CustomCodeID,
     }
 }

@@ -37,6 +37,10 @@ namespace Minolin.DeviceConsole.ClientSocket
         AccessDenied,
 
         [EnumMember]
-        WithoutLicense
+        WithoutLicense,
+
+        // Members the service, the console and the plug-ins use; names of one meaning share one value.
+        NoAccess = AccessDenied,
+        NoPlugInLicense = WithoutLicense,
     }
 }

@@ -22,6 +22,21 @@ namespace Minolin.DeviceConsole.ClientSocket
         SuccessfulMatch,
 
         [EnumMember]
-        EmptyIdentification
+        EmptyIdentification,
+
+        // Members the service, the console and the plug-ins use; names of one meaning share one value.
+        [EnumMember]
+        Local = 5,
+        [EnumMember]
+        Remote = 6,
+        NewInDev = NewEmployee,
+        NotExist = NewEmployee,
+        ExistDevNotExistDb = DontMatchWithDatabase,
+        ExistDbNotExistDevice = DontMatchWithDevice,
+        ExistWithoutDevice = DontMatchWithDevice,
+        Exist = SuccessfulMatch,
+        Successful = SuccessfulMatch,
+        NoIdentification = EmptyIdentification,
+        PersonalWithoutAnyIdentification = EmptyIdentification,
     }
 }

@@ -322,7 +322,7 @@ namespace Minolin.DeviceConsole.Service.PlugIn
             {
                 // The ping waits 1000 ms with a one-byte payload; any status other than Success
                 // leads to Reconnect.
-                var pingResult = prvPing.Send((string)GetValue("IPAddress"), 1000, new byte[] { 0x37 });
+                var pingResult = prvPing.Send(Convert.ToString(GetValue("IPAddress")), 1000, new byte[] { 0x37 });
                 if (pingResult.Status != IPStatus.Success)
                     return Reconnect();
             }

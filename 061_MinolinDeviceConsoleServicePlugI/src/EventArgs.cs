@@ -52,7 +52,12 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         /// <summary>
         /// The connection on this is disconnected for some problems. Attempt for solving the problem.
         /// </summary>
-        Disconnected
+        Disconnected,
+
+        // Members the service, the console and the plug-ins use; names of one meaning share one value.
+        Connecting = 3,
+        Open = Connected,
+        Opened = Connected,
     }
 
     /// <summary>

@@ -24,6 +24,12 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         Spanish = 16,
         Turkish = 17,
         Urdu = 18,
-        Chinese = 19
+        Chinese = 19,
+
+        // Members the service, the console and the plug-ins use; names of one meaning share one value.
+        SystemDefault = Unknown,
+        Arabic_SA = Arabic,
+        English_US = English,
+        Farsi = Persian,
     }
 }

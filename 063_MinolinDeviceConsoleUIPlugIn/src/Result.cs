@@ -10,5 +10,15 @@ namespace Minolin.DeviceConsole.UI.PlugIn
         NotSupported = 2,
         DeviceNotConnected = 3,
         InvalidDeviceKey = 4,
+
+        // Members the service, the console and the plug-ins use; names of one meaning share one value.
+        Ok = Succeed,
+        Success = Succeed,
+        Successful = Succeed,
+        Error = InternalError,
+        NotOk = InternalError,
+        Device = DeviceNotConnected,
+        DeviceConnectionFailed = DeviceNotConnected,
+        Error_DeviceNotAvailable = DeviceNotConnected,
     }
 }

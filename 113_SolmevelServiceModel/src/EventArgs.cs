@@ -43,7 +43,7 @@ namespace Solmevel.ServiceModel
     {
         public Exception Error { get; internal set; }
 
-        public object UserState { get; internal set; }
+        public object UserState { get; protected internal set; }
 
         protected internal virtual void SetValues(object[] results)
         {
