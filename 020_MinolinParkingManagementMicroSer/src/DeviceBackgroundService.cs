@@ -236,9 +236,9 @@ namespace Minolin.ParkingManagement.MicroService
 
                 #region OpenCardReader
 
-                // TryGetValue leaves cardReaderPlugins null when no ICardReader plug-in is loaded,
+                // TryGetValue leaves cardReaderPlugins null when no ICardReaderPlugIn plug-in is loaded,
                 // and the block below is then skipped.
-                Global.PlugInManager.PlugIns.TryGetValue(typeof(ICardReader), out var cardReaderPlugins);
+                Global.PlugInManager.PlugIns.TryGetValue(typeof(ICardReaderPlugIn), out var cardReaderPlugins);
 
                 new DeviceController(_Logger).GetDevices(out List<Device> cardReaderDevices, null, null, null, 2);
                 if (cardReaderDevices != null && cardReaderDevices.Count > 0 && cardReaderPlugins != null)
@@ -252,7 +252,7 @@ namespace Minolin.ParkingManagement.MicroService
 
                             if (item.Value != null)
                             {
-                                var plugin = (ICardReader)item.Value;
+                                var plugin = (ICardReaderPlugIn)item.Value;
                                 // One handler per plug-in. Every device opened through it reports
                                 // via ReceiveData, with the device ID in Item1.
                                 plugin.ReceiveData += DeviceBackgroundService_ReceiveData;

@@ -1,7 +1,7 @@
 namespace Minolin.Sdk.Welnebex
 {
     /// <summary>
-    /// Numbers 4 to 14 match IdentificationMode values of the same meaning. Zero here accepts
+    /// Numbers 3 to 14 match IdentificationMode values of the same meaning. Zero here accepts
     /// whichever method the terminal sees first, and has no IdentificationMode counterpart.
     /// </summary>
     public enum VerifyMode
@@ -10,6 +10,10 @@ namespace Minolin.Sdk.Welnebex
         /// از هر کدام که زودتر دید
         /// </summary>
         FingerOrFaceOrPasswordOrCard = 0,
+        /// <summary>
+        /// فقط کارت
+        /// </summary>
+        Card = 3,
         /// <summary>
         /// انگشت + رمز عبور
         /// </summary>

@@ -1,6 +1,3 @@
-using Solmevel.Paginator;
-using Minolin.Common.Utility;
-using Minolin.Time.Setting.CL;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

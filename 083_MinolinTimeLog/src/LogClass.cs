@@ -33,9 +33,9 @@ namespace Minolin.Time.Log
             
             return null;
         }
-        public static void AddLog(int userID, LogAction action, Minolin.Time.Framework.Entity? entity, int? objectID, SqlTransaction transaction)
+        public static void AddLog(int userID, LogAction action, Minolin.Time.Framework.Entity? entity, int? objectID = null, SqlTransaction tr = null)
         {
-            AddLog(userID, action, entity, objectID, null, transaction);
+            AddLog(userID, action, entity, objectID, null, tr);
 
         }
         public static void AddLog(int userID, LogAction action, Minolin.Time.Framework.Entity? entity, int? objectID, string logData, SqlTransaction transaction)

@@ -168,7 +168,7 @@ namespace Minolin.Time.Organization
                     // The failure audit entry is written only when Utility reports the exception
                     // as client-caused. It is written without the rolled-back transaction, so it
                     // survives the rollback.
-                    Utility.SetResultByException(result, Entity.Organization, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Organization, ex, out clientException);
                     if (clientException)
                     {
                         LogClass.AddLog(actorID, LogAction.AddFailed, Entity.Organization, null);
@@ -235,7 +235,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
 
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Organization, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Organization, ex, out clientException);
                     if (clientException)
                     {
                         LogClass.AddLog(actorID, LogAction.DeleteFailed, Entity.Organization, organizationID);
@@ -367,7 +367,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
                     results.Add(new Result());
                     bool clientException = false;
-                    Utility.SetResultByException(results[0], Entity.Organization, ex, ref clientException);
+                    Utility.SetResultByException(results[0], Entity.Organization, ex, out clientException);
                     if (clientException)
                     {
                         LogClass.AddLog(actorID, LogAction.EditFailed, Entity.Organization, organization.OrganizationID);
@@ -612,7 +612,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
 
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Title, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Title, ex, out clientException);
 
                     if (clientException)
                     {
@@ -684,7 +684,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
 
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Title, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Title, ex, out clientException);
 
                     if (clientException)
                     {
@@ -745,7 +745,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
 
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Title, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Title, ex, out clientException);
 
                     if (clientException)
                     {
@@ -856,7 +856,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
 
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.TransportService, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.TransportService, ex, out clientException);
 
                     if (clientException)
                     {
@@ -929,7 +929,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
 
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.TransportService, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.TransportService, ex, out clientException);
 
                     if (clientException)
                     {
@@ -991,7 +991,7 @@ namespace Minolin.Time.Organization
                     SqlTransaction.Rollback();
 
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.TransportService, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.TransportService, ex, out clientException);
 
                     if (clientException)
                     {
@@ -1191,7 +1191,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("AddOffice :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Office, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Office, ex, out clientException);
 
                     if (clientException)
                     {
@@ -1264,7 +1264,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("EditOffice :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Office, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Office, ex, out clientException);
 
                     if (clientException)
                     {
@@ -1329,7 +1329,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("RemoveOffice :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Office, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Office, ex, out clientException);
 
                     if (clientException)
                     {
@@ -1503,7 +1503,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("AddZone :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Zone, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Zone, ex, out clientException);
 
                     if (clientException)
                     {
@@ -1576,7 +1576,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("EditZone :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Zone, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Zone, ex, out clientException);
 
                     if (clientException)
                     {
@@ -1634,7 +1634,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("RemoveZone :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Zone, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Zone, ex, out clientException);
 
                     if (clientException)
                     {
@@ -1826,7 +1826,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("EditDelegateOption :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.DelegateOption, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.DelegateOption, ex, out clientException);
                     if (clientException)
                         LogClass.AddLog(actorID, LogAction.EditFailed, Entity.DelegateOption, null);
                 }
@@ -1993,7 +1993,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("AddCycle :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Cycle, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Cycle, ex, out clientException);
 
                     if (clientException)
                     {
@@ -2061,7 +2061,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("EditCycle :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Cycle, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Cycle, ex, out clientException);
                     if (clientException)
                     {
                         LogClass.AddLog(actorID, LogAction.EditFailed, Entity.Cycle, cycle.CycleID);
@@ -2120,7 +2120,7 @@ namespace Minolin.Time.Organization
                     Result.Logger.AddLog("RemoveCylce :", ex);
                     SqlTransaction.Rollback();
                     bool clientException = false;
-                    Utility.SetResultByException(result, Entity.Cycle, ex, ref clientException);
+                    Utility.SetResultByException(result, Entity.Cycle, ex, out clientException);
 
                     if (clientException)
                     {

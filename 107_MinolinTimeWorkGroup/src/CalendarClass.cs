@@ -33,7 +33,7 @@ namespace Minolin.Time.WorkGroup
             try
             {
                 byte? userRole = UserUtil.GetRoleIDByUserID(actorID, null);
-                WorkGroup.CalendarDataSet.CalendarDataTable dt = null;
+                CalendarDataSet.CalendarDataTable dt = null;
                 switch (userRole)
                 {
                     case 2:
@@ -47,10 +47,10 @@ namespace Minolin.Time.WorkGroup
                         dt = new CalendarTableAdapter().GetCalendars();
                         break;
                     default:
-                        dt = new WorkGroup.CalendarDataSet.CalendarDataTable();
+                        dt = new CalendarDataSet.CalendarDataTable();
                         break;
                 }
-                foreach (IGrouping<int, WorkGroup.CalendarDataSet.CalendarRow> group in dt.GroupBy(n => n.Year))
+                foreach (IGrouping<int, CalendarDataSet.CalendarRow> group in dt.GroupBy(n => n.Year))
                 {
                     Calendars.AddRange(group.Select(n => new CalendarInfo
                     {
@@ -81,7 +81,7 @@ namespace Minolin.Time.WorkGroup
         public static Calendar GetCalendar(int calendarID, int actorID)
         {
             Calendar Calendar;
-            WorkGroup.CalendarDataSet.CalendarDataTable dt = null;
+            CalendarDataSet.CalendarDataTable dt = null;
             try
             {
                 dt = new CalendarTableAdapter().GetCalendarByCalendarID(calendarID);
@@ -211,7 +211,7 @@ namespace Minolin.Time.WorkGroup
                     Result.Logger.AddLog("AddCalendar :", ex);
                     myTransaction.Rollback();
                     bool sqlexception = false;
-                    Utility.SetResultByException(res, Entity.WorkGroup, ex, ref sqlexception);
+                    Utility.SetResultByException(res, Entity.WorkGroup, ex, out sqlexception);
                     if (sqlexception)
                     {
                         LogClass.AddLog(actorID, LogAction.AddInvalidCalendar, Entity.WorkGroup, null);
@@ -356,7 +356,7 @@ namespace Minolin.Time.WorkGroup
                     Result.Logger.AddLog("EditCalendar :", ex);
                     myTransaction.Rollback();
                     bool sqlexception = false;
-                    Utility.SetResultByException(res, Entity.WorkGroup, ex, ref sqlexception);
+                    Utility.SetResultByException(res, Entity.WorkGroup, ex, out sqlexception);
                     if (sqlexception)
                     {
                         LogClass.AddLog(actorID, LogAction.EditInvalidCalendar, Entity.WorkGroup, calendar.CalendarID);
@@ -410,7 +410,7 @@ namespace Minolin.Time.WorkGroup
                     Result.Logger.AddLog("RemoveCalendar :", ex);
                     myTransaction.Rollback();
                     bool sqlexception = false;
-                    Utility.SetResultByException(res, Entity.WorkGroup, ex, ref sqlexception);
+                    Utility.SetResultByException(res, Entity.WorkGroup, ex, out sqlexception);
                     if (sqlexception)
                     {
                         LogClass.AddLog(actorID, LogAction.DeleteInvalidCalendar, Entity.WorkGroup, calendarID);

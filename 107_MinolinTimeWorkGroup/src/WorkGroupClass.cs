@@ -6,7 +6,6 @@ using System.Threading;
 using Solmevel;
 using Solmevel.Localization;
 using Minolin.Time.Framework;
-using Minolin.Time.Framework.Result;
 using Minolin.Time.General;
 using Minolin.Time.Log;
 using Minolin.Time.Setting;
@@ -16,6 +15,8 @@ using Result = Minolin.Time.Framework.Result;
 
 namespace Minolin.Time.WorkGroup
 {
+    using static Minolin.Time.Framework.Result;
+
     /// <summary>
     /// Shared helpers for work groups. Every read returns a list with a single marker entry whose
     /// ID is -1 when the query throws, so callers can tell a failure from an empty result. Every
@@ -318,7 +319,7 @@ namespace Minolin.Time.WorkGroup
                     bool logError = false;
                     // logError is set by SetResultByException. An error log entry is written only
                     // when it asks for one, outside the rolled-back transaction.
-                    Utility.SetResultByException(result, Entity.WorkGroupProfile, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroupProfile, exception, out logError);
 
                     if (logError)
                     {
@@ -406,7 +407,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("EditWorkGroupProfile :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroupProfile, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroupProfile, exception, out logError);
 
                     if (logError)
                     {
@@ -478,7 +479,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("RemoveWorkGroupProfile :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroupProfile, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroupProfile, exception, out logError);
 
                     if (logError)
                     {
@@ -577,7 +578,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("AddWorkGroupCalendar :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroupCalendar, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroupCalendar, exception, out logError);
 
                     if (logError)
                     {
@@ -717,7 +718,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("EditWorkGroupCalendar :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroupCalendar, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroupCalendar, exception, out logError);
 
                     if (logError)
                     {
@@ -823,7 +824,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("RemoveWorkGroupCalendar :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroupCalendar, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroupCalendar, exception, out logError);
 
                     if (logError)
                     {
@@ -907,7 +908,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("RemoveWorkGroup :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroup, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroup, exception, out logError);
 
                     if (logError)
                     {
@@ -975,7 +976,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("UpdateWorkGroupStatus :", exception, LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroup, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroup, exception, out logError);
 
                     if (logError)
                     {
@@ -1101,7 +1102,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("AddWorkGroup :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroup, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroup, exception, out logError);
 
                     if (logError)
                     {
@@ -1195,7 +1196,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("EditWorkGroup :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.WorkGroup, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.WorkGroup, exception, out logError);
 
                     if (logError)
                     {
@@ -1443,7 +1444,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("AddUserTemporaryWorkGroup :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.UserTemporaryWorkGroup, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.UserTemporaryWorkGroup, exception, out logError);
 
                     if (logError)
                     {
@@ -1518,7 +1519,7 @@ namespace Minolin.Time.WorkGroup
                     Logger.AddLog("RemoveUserTemporaryWorkGrou :", exception,LoggingLevel.Weak);
                     transaction.Rollback();
                     bool logError = false;
-                    Utility.SetResultByException(result, Entity.UserTemporaryWorkGroup, exception, ref logError);
+                    Utility.SetResultByException(result, Entity.UserTemporaryWorkGroup, exception, out logError);
 
                     if (logError)
                     {

@@ -399,7 +399,7 @@ namespace VelteVia
             => Ask(ip, port, isBlocking, blockingTimeout, countTry, CUDP.Command.cmAddUserMessage, 0, 0, Code(code).Concat(TextEncoding.GetBytes(message ?? "")).ToArray());
 
         public CUDP.ResultCode AddGroupMessage(string ip, int port, bool isBlocking, int blockingTimeout, int countTry, clsGroupMessage message)
-            => Ask(ip, port, isBlocking, blockingTimeout, countTry, CUDP.Command.cmAddGroupMessage, 0, 0, new[] { (byte)(message.IsActive ? 1 : 0) }.Concat(TextEncoding.GetBytes(message.Message ?? "")).ToArray());
+            => Ask(ip, port, isBlocking, blockingTimeout, countTry, CUDP.Command.cmAddGroupMessage, 0, 0, message.GetBytes(TextEncoding));
 
         public CUDP.ResultCode DeleteAllUserMessages(string ip, int port, bool isBlocking, int blockingTimeout, int countTry)
             => Ask(ip, port, isBlocking, blockingTimeout, countTry, CUDP.Command.cmDeleteAllUserMessages, 0, 0);

@@ -83,11 +83,12 @@ namespace VelteVia
         }
 
         /// <summary>
-        /// Request kind of a server-mode packet (Param1) and of its answer.
+        /// Request kind of a server-mode packet (Param1) and of its answer. 7 has no name: the
+        /// plug-ins handle that request by its number.
         /// </summary>
         public enum ServerModeCommand
         {
-            Success, Error, Denied, Info, Card, Code, FP_Data, FP_DataWithVerify, CardWithVerify, PasswordWithVerify,
+            Success, Error, Denied, Info, Card, Code, FP_Data, FP_DataWithVerify = 8, CardWithVerify, PasswordWithVerify,
             MultiCard, SendAttendance, SendAttendanceFP, SendPassVerify, UserCodeVerify, UserCardVerify, UserCardVerifyFP,
             CardVerification, CardIdentification, FingerVerification, FingerIdentification, PasswordVerification,
             PersonnelIDVerification, AdminPasswordVerify, ChangeModeByAdmin, VERIFY_DEVICE_ADMIN,

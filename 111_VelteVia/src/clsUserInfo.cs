@@ -54,12 +54,22 @@ namespace VelteVia
     }
 
     /// <summary>
-    /// A message shown to every user; sent as one active byte and the text.
+    /// A message shown to every user; sent as active, repeat, show on hour change, speed and the
+    /// seconds between shows (two bytes big-endian), then the text.
     /// </summary>
     public class clsGroupMessage
     {
         public bool IsActive;
         public string Message;
+        public byte Repeat;
+        public bool ShowOnHourChange;
+        public byte Speed;
+        public int TimeIntervalBetweenShowsInSeconds;
+
+        internal byte[] GetBytes(Encoding encoding)
+            => new[] { (byte)(IsActive ? 1 : 0), Repeat, (byte)(ShowOnHourChange ? 1 : 0), Speed,
+                (byte)(TimeIntervalBetweenShowsInSeconds / 256), (byte)(TimeIntervalBetweenShowsInSeconds % 256) }
+                .Concat(encoding.GetBytes(Message ?? "")).ToArray();
     }
 
     /// <summary>

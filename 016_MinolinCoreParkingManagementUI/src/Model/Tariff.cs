@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Minolin.ParkingManagement.Definition.Dto;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -16,7 +16,7 @@ using System.Windows;
 
 namespace Minolin.Core.ParkingManagement.UI.ViewModel
 {
-    public class DeviceWindowViewModel : ObservableObject
+    public partial class DeviceWindowViewModel : ObservableObject
     {
         #region Properties
 

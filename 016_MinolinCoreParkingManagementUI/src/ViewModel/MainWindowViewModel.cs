@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Win32;
-using Minolin.ParkingManagement.Definition;
 using Minolin.Core.ParkingManagement.UI.View.UserControls;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Minolin.Core.ParkingManagement.PlugIns.PlugIn;
 using Minolin.Core.ParkingManagement.UI.Classes;
 using Minolin.Core.ParkingManagement.UI.Model;
 using Minolin.Core.Presentation.Controls;
-using Stimulsoft.Base;
 using Stimulsoft.Report;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using System.Data.SqlClient;
 
 namespace Minolin.ParkingManagement.MicroService.Controllers
 {
-    [MicroService.ServiceModel.Controller("Parking")]
+    [Controller("Parking")]
     public class ParkingController
     {
         private readonly LoggerBase _logger;

@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 
 namespace Minolin.ParkingManagement.MicroService.Controllers
 {
-    [MicroService.ServiceModel.Controller("PlugInParameter")]
+    [Controller("PlugInParameter")]
     public class PlugInParameterController
     {
         private LoggerBase _logger;

@@ -7,6 +7,7 @@ using Minolin.Core.SqlHelper;
 using Minolin.MicroService.ServiceModel;
 using Minolin.ParkingManagement.Definition;
 using Minolin.ParkingManagement.MicroService.Classes;
+using Minolin.ParkingManagement.MicroService.Properties;
 using System.Linq;
 
 namespace Minolin.ParkingManagement.MicroService.Controllers;
@@ -186,7 +187,7 @@ public class ServiceController
                 DateTime firstDayCalculateUntil = start.AddHours(24);
                 if (tariff.HourlyPrice != null)
                 {
-                    TimeSpan remainingTime = DateTime.Now - firstDayCalculateUntil;
+                    TimeSpan remainingTime = end - firstDayCalculateUntil;
 
                     int? costTillNow = 0;
                     int hourNow = 0; int minuteNow = 1440;
@@ -282,7 +283,7 @@ public class ServiceController
                         if (hourlyTariff != null)
                         {
                             var currentTariff = hourlyTariff.First();
-                            int? totalPrice = CalculateDailyTariffAsync(currentTariff, settings, start, DateTime.Now);
+                            int? totalPrice = CalculateDailyTariffAsync(currentTariff, settings, start, end);
                             return totalPrice;
                         }
                         return null;
@@ -419,7 +420,7 @@ public class ServiceController
                         }
                         DateTime firstDayCalculateUntil = start.AddHours(24);
 
-                        List<Day> days = CalculateDays(firstDayCalculateUntil, DateTime.Now);
+                        List<Day> days = CalculateDays(firstDayCalculateUntil, end);
 
                         foreach (var item in days)
                         {
@@ -578,7 +579,7 @@ public class ServiceController
             {
                 var lastTariff = tariffs.First();
 
-                int? currentPrice = CalculateMonthlyTariffAsync(lastTariff, settings, start, DateTime.Now);
+                int? currentPrice = CalculateMonthlyTariffAsync(lastTariff, settings, start, end);
 
                 return currentPrice;
             }
@@ -903,6 +904,67 @@ public class ServiceController
     }
 
     #endregion
+    /// <summary>
+    /// The fee for a stay from start to end by the tariff's rules: its timing type, the entrance fee,
+    /// the week-day weights when the tariff is weekly-typed, the Tax setting and rounding.
+    /// </summary>
+    public int? CalculatePrice(Tariff tariff, List<Setting> settings, DateTime start, DateTime end)
+    {
+        int? totalPrice;
+        if (tariff.TimingType == (int)TariffTimingType.HourlyTariff)
+        {
+            totalPrice = CalculateHourlyTariffAsync(tariff, settings, start, end) + tariff.EntranceFee;
+        }
+        else if (tariff.TimingType == (int)TariffTimingType.DailyTariff)
+        {
+            totalPrice = CalculateDailyTariffAsync(tariff, settings, start, end) + tariff.EntranceFee;
+        }
+        else if (tariff.TimingType == (int)TariffTimingType.WeeklyTariff)
+        {
+            totalPrice = CalculateWeeklyTariffAsync(tariff, settings, start, end) + tariff.EntranceFee;
+        }
+        else
+        {
+            totalPrice = CalculateMonthlyTariffAsync(tariff, settings, start, end) + tariff.EntranceFee;
+        }
+        if (tariff.WeeklyType == true)
+        {
+            totalPrice = CalculateWeekDaysImportance(CalculateDays(start, end), settings, totalPrice);
+        }
+
+        int Tax;
+        Tax = Convert.ToInt32(settings.Where(n => n.Name == "Tax").First().Value);
+        totalPrice = totalPrice + (Tax * totalPrice / 100);
+
+        totalPrice = Global.Round(totalPrice);
+        return totalPrice;
+    }
+
+    /// <summary>
+    /// The price of a reserve for a tariff over a time span, asked by the operator client before it books.
+    /// </summary>
+    [HttpGet(nameof(CalculateReserve))]
+    public IResult CalculateReserve(long tariffID, DateTime start, DateTime end, [Header("token")] string token, out int? price)
+    {
+        price = null;
+        var check = Global.ValidateToken(token, _Logger, out _);
+        if (check != null)
+            return check;
+        if (start > end)
+            return Results.BadRequest(Resources.InvalidStartDateAndEndDateRange);
+
+        check = _settingsController.GetSettings(null, out var settings);
+        if (settings == null)
+            return check;
+        check = _tariffController.GetTariffs(tariffID, null, null, null, out var tariffs);
+        var tariff = tariffs?.FirstOrDefault();
+        if (tariff == null)
+            return tariffs == null ? check : Results.NotFound();
+
+        price = CalculatePrice(tariff, settings, start, end);
+        return Results.Ok();
+    }
+
     public Result<TrafficLog> Calculate(PlateInfo info)
     {
         var result = new Result<TrafficLog>();
@@ -1185,33 +1247,7 @@ public class ServiceController
                     double? timeManner = time.TotalMinutes;
                     if (timeManner > tariff?.CancellationTime)
                     {
-                        int? totalPrice;
-                        if (tariff.TimingType == (int)TariffTimingType.HourlyTariff)
-                        {
-                            totalPrice = CalculateHourlyTariffAsync(tariff, settings, lastTraffic.DateTime, DateTime.Now) + tariff.EntranceFee;
-                        }
-                        else if (tariff.TimingType == (int)TariffTimingType.DailyTariff)
-                        {
-                            totalPrice = CalculateDailyTariffAsync(tariff, settings, lastTraffic.DateTime, DateTime.Now) + tariff.EntranceFee;
-                        }
-                        else if (tariff.TimingType == (int)TariffTimingType.WeeklyTariff)
-                        {
-                            totalPrice = CalculateWeeklyTariffAsync(tariff, settings, lastTraffic.DateTime, DateTime.Now) + tariff.EntranceFee;
-                        }
-                        else
-                        {
-                            totalPrice = CalculateMonthlyTariffAsync(tariff, settings, lastTraffic.DateTime, DateTime.Now) + tariff.EntranceFee;
-                        }
-                        if (tariff.WeeklyType == true)
-                        {
-                            CalculateWeekDaysImportance(CalculateDays(lastTraffic.DateTime, DateTime.Now), settings, totalPrice);
-                        }
-
-                        int Tax;
-                        Tax = Convert.ToInt32(settings.Where(n => n.Name == "Tax").First().Value);
-                        totalPrice = totalPrice + (Tax * totalPrice / 100);
-
-                        totalPrice = Global.Round(totalPrice);
+                        int? totalPrice = CalculatePrice(tariff, settings, lastTraffic.DateTime, DateTime.Now);
 
                         if (needPayment)
                         {
@@ -1303,7 +1339,7 @@ public class ServiceController
                                         if (customerInfo != null && totalPrice != null)
                                         {
                                             customerInfo = customerInfo with { Credit = customerInfo.Credit - (int)totalPrice };
-                                            bool editCustomerResult = customerController.EditCustomerCredit(customerInfo);
+                                            bool editCustomerResult = customerController.EditCustomerCredit(customerInfo with { Credit = -(int)totalPrice });
 
                                             if (editCustomerResult == true)
                                             {
@@ -1385,7 +1421,7 @@ public class ServiceController
                                         if (customerInfo != null && totalPrice != null)
                                         {
                                             customerInfo = customerInfo with { Credit = customerInfo.Credit - (int)totalPrice };
-                                            bool editCustomerResult = customerController.EditCustomerCredit(customerInfo);
+                                            bool editCustomerResult = customerController.EditCustomerCredit(customerInfo with { Credit = -(int)totalPrice });
 
                                             if (editCustomerResult == true)
                                             {

@@ -103,7 +103,7 @@ public class TariffController
             {
                 foreach (var tariffDetail in tariff.TariffDetails)
                 {
-                    sqlHelper.ExecuteNonQuery(tariffDetail,
+                    sqlHelper.ExecuteNonQuery(tariffDetail with { TariffID = tariffID },
                         new Dictionary<string, object>() { { nameof(TariffDetail.TariffID), tariffID } },
                         nameof(ITariffScript.AddTariffDetails));
                 }
@@ -172,7 +172,7 @@ public class TariffController
 
                 foreach (var tariffDetail in tariff.TariffDetails)
                 {
-                    sqlHelper.ExecuteNonQuery(tariffDetail,
+                    sqlHelper.ExecuteNonQuery(tariffDetail with { TariffID = tariff.ID },
                         new Dictionary<string, object>() { { nameof(TariffDetail.TariffID), tariff.ID } },
                         nameof(ITariffScript.AddTariffDetails));
                 }

@@ -122,7 +122,7 @@ public class WebViewServices
     }
 
     /// <summary>
-    /// Rewrites appSettings.json in the application base directory. If no connection string is
+    /// Rewrites appsettings.json in the application base directory. If no connection string is
     /// configured, nothing is written, yet success is still returned.
     /// </summary>
     public Result EditServiceConfig(ServiceConfig serviceConfig)
@@ -137,7 +137,7 @@ public class WebViewServices
             x.User = serviceConfig.UserName;
             x.Password = serviceConfig.Password;
 
-            var appsettings = Path.Combine(AppContext.BaseDirectory, "appSettings.json");
+            var appsettings = Path.Combine(AppContext.BaseDirectory, "appsettings.json");
 
             // Default serializer options reject comments and trailing commas, so the file must be
             // plain JSON.

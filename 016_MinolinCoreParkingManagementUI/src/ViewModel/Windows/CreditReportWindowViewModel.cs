@@ -1,6 +1,5 @@
 using Minolin.Core.Localization;
 using Minolin.Core.ParkingManagement.UI.Classes;
-using Minolin.Core.ParkingManagement.UI.Model;
 using Minolin.Core.Presentation.Controls;
 using Minolin.ParkingManagement.Definition;
 using Stimulsoft.Report;

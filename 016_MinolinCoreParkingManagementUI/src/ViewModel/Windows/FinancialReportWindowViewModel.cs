@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using Minolin.Core.ParkingManagement.UI.Model;
 using Minolin.Core.ParkingManagement.UI.Classes;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Stimulsoft.Report;
 using Minolin.Core.Localization;
 using System.Linq.Expressions;
 using Minolin.ParkingManagement.Definition;
-using Minolin.Core.ParkingManagement.UI.Windows;
 using CommunityToolkit.Mvvm.Input;
 using Minolin.Core.Presentation.Controls;
 

@@ -5,7 +5,7 @@ using Minolin.Core;
 using Minolin.ParkingManagement.MicroService.Classes;
 using Microsoft.AspNetCore.Components;
 using Microsoft.FluentUI.AspNetCore.Components;
-using Microsoft.FluentUI.AspNetCore.Components.Icons.Filled.Size20;
+using static Microsoft.FluentUI.AspNetCore.Components.Icons.Filled.Size20;
 
 namespace Minolin.ParkingManagement.MicroService.Components.Pages;
 
@@ -71,7 +71,7 @@ public partial class Activation
 
                 ThirdSerial = await response.Content.ReadFromJsonAsync<string>();
 
-                AResult ar = ActivationHelper.SaveSerial(FirstSerial, ThirdSerial);
+                AResult ar = ActivationHelper.SaveSerial(FirstSerial, ThirdSerial, Global.AbLimitation);
 
                 if (ar == AResult.Success)
                 {
@@ -111,7 +111,7 @@ public partial class Activation
             }
 
             _activateBTNIsLoading = true;
-            AResult ar = ActivationHelper.SaveSerial(FirstSerial, ThirdSerial);
+            AResult ar = ActivationHelper.SaveSerial(FirstSerial, ThirdSerial, Global.AbLimitation);
 
             if (ar == AResult.Success)
             {

@@ -9,7 +9,6 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
     using global::System.Threading.Tasks;
     using global::Microsoft.AspNetCore.Components;
 #nullable restore
-    using global::Minolin.ParkingManagement.MicroService.Components.WC;
 #nullable disable
     [global::Microsoft.AspNetCore.Components.RouteAttribute("/Failed")]
     public class Failed : global::Microsoft.AspNetCore.Components.ComponentBase

@@ -251,7 +251,7 @@ public class ServiceSettings : ComponentBase
 
             // A null JSON body keeps the current ServiceConfig rather than clearing it. A
             // non-success status or bad JSON throws, and the error is handled below.
-            ServiceConfig = await Client.GetFromJsonAsync<ServiceConfig>("WebView/GetServiceConfig") ?? ServiceConfig;
+            ServiceConfig = await Client.GetFromJsonAsync<ServiceConfig?>("WebView/GetServiceConfig") ?? ServiceConfig;
             
         }
         catch (Exception e)

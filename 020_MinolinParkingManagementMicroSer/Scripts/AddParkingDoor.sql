@@ -1,0 +1,16 @@
+DECLARE @ID BIGINT;
+DECLARE @ParkingID BIGINT;
+DECLARE @Name NVARCHAR(50);
+DECLARE @Type TINYINT;
+IF @ID > 0
+BEGIN
+    SET IDENTITY_INSERT ParkingDoors ON;
+    INSERT INTO ParkingDoors (ID, ParkingID, Name, Type) VALUES (@ID, @ParkingID, @Name, @Type);
+    SET IDENTITY_INSERT ParkingDoors OFF;
+    SELECT @ID
+END
+ELSE
+BEGIN
+    INSERT INTO ParkingDoors (ParkingID, Name, Type) VALUES (@ParkingID, @Name, @Type);
+    SELECT CAST(SCOPE_IDENTITY() AS BIGINT)
+END

@@ -1,0 +1,15 @@
+DECLARE @ID BIGINT;
+DECLARE @ParkingID BIGINT;
+DECLARE @Name NVARCHAR(50);
+IF @ID > 0
+BEGIN
+    SET IDENTITY_INSERT ParkingFloors ON;
+    INSERT INTO ParkingFloors (ID, ParkingID, Name) VALUES (@ID, @ParkingID, @Name);
+    SET IDENTITY_INSERT ParkingFloors OFF;
+    SELECT @ID
+END
+ELSE
+BEGIN
+    INSERT INTO ParkingFloors (ParkingID, Name) VALUES (@ParkingID, @Name);
+    SELECT CAST(SCOPE_IDENTITY() AS BIGINT)
+END

@@ -1,0 +1,3 @@
+DECLARE @FloorID BIGINT;
+DECLARE @Name NVARCHAR(50);
+INSERT INTO ParkingPlaces (FloorID, Name) VALUES (@FloorID, @Name)

@@ -1,0 +1,3 @@
+DECLARE @ID BIGINT;
+DECLARE @Passwordd VARBINARY(16);
+UPDATE Users SET Password = @Passwordd WHERE ID = @ID

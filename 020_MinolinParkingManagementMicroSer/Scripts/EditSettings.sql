@@ -1,0 +1,3 @@
+DECLARE @Name NVARCHAR(50);
+DECLARE @Value NVARCHAR(MAX);
+UPDATE Settings SET Value = @Value WHERE Name = @Name

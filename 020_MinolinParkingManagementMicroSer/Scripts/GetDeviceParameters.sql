@@ -1,0 +1,4 @@
+DECLARE @DeviceID BIGINT;
+SELECT DeviceID, ParameterID, ParameterValue
+FROM DeviceParameters
+WHERE DeviceID = @DeviceID

@@ -1,0 +1,4 @@
+DECLARE @ParkingID BIGINT;
+SELECT ID, ParkingID, Name, Type
+FROM ParkingDoors
+WHERE ParkingID = @ParkingID

@@ -1,0 +1,4 @@
+DECLARE @ParkingID BIGINT;
+SELECT ID, ParkingID, Name
+FROM ParkingFloors
+WHERE ParkingID = @ParkingID

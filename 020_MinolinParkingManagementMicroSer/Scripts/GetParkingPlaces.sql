@@ -1,0 +1,4 @@
+DECLARE @FloorID BIGINT;
+SELECT ID, FloorID, Name
+FROM ParkingPlaces
+WHERE FloorID = @FloorID

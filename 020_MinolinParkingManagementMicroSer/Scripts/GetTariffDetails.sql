@@ -1,0 +1,5 @@
+DECLARE @TariffID BIGINT;
+SELECT ID, TariffID, Start, [End], Price, Coefficient, IsExtraPrice
+FROM TariffDetails
+WHERE TariffID = @TariffID
+ORDER BY Start

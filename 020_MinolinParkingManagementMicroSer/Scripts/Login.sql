@@ -1,0 +1,4 @@
+DECLARE @NationalCode NVARCHAR(20);
+SELECT ID, NationalCode, Password, FirstName, LastName, LastLoginCheck, Token, Image
+FROM Users
+WHERE NationalCode = @NationalCode

@@ -1,0 +1,3 @@
+DECLARE @ID BIGINT;
+DELETE FROM CustomerVehicles WHERE CustomerID = @ID;
+DELETE FROM Customers WHERE ID = @ID

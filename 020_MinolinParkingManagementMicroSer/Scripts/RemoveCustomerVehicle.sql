@@ -1,0 +1,2 @@
+DECLARE @CustomerID BIGINT;
+DELETE FROM CustomerVehicles WHERE CustomerID = @CustomerID

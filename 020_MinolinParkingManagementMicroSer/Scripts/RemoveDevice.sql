@@ -1,0 +1,3 @@
+DECLARE @ID BIGINT;
+DELETE FROM DeviceParameters WHERE DeviceID = @ID;
+DELETE FROM Devices WHERE ID = @ID

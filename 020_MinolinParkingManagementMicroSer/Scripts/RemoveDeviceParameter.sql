@@ -1,0 +1,2 @@
+DECLARE @DeviceID BIGINT;
+DELETE FROM DeviceParameters WHERE DeviceID = @DeviceID

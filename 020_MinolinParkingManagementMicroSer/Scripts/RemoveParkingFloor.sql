@@ -1,0 +1,2 @@
+DECLARE @ParkingID BIGINT;
+DELETE FROM ParkingFloors WHERE ParkingID = @ParkingID

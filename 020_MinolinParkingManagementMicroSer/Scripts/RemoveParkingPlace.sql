@@ -1,0 +1,2 @@
+DECLARE @FloorID BIGINT;
+DELETE FROM ParkingPlaces WHERE FloorID = @FloorID

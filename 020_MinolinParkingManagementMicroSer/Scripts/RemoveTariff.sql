@@ -1,0 +1,3 @@
+DECLARE @ID BIGINT;
+DELETE FROM TariffDetails WHERE TariffID = @ID;
+DELETE FROM Tariffs WHERE ID = @ID

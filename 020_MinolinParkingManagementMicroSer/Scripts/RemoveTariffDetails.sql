@@ -1,0 +1,2 @@
+DECLARE @TariffID BIGINT;
+DELETE FROM TariffDetails WHERE TariffID = @TariffID
