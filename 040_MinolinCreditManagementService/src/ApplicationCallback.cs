@@ -13,7 +13,11 @@ namespace Minolin.CreditManagement.Service
     {
         public ApplicationCallback(string address) : base(address)
         {
+            this.Address = address;
         }
+
+        /// <summary>The UI's callback address this client calls (logged when a call fails).</summary>
+        public string Address { get; private set; }
 
         ClientSocket.Result IApplicationCallback.CardDataReceived (string serialNumber, int cardDrwaTypeCode)
         {

@@ -2,19 +2,13 @@ using System;
 using System.Data.SqlClient;
 using System.Reflection;
 using System.ServiceModel;
-using Solmevel.Data;
 using Solmevel.PlugInManagement;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Minolin.Activation.Helper;
 using Minolin.CreditManagement.ClientSocket;
-using Minolin.CreditManagement.Service.DBML;
 using Minolin.CreditManagement.Service.PlugIn;
 using Minolin.CreditManagement.Service.Properties;
-using Minolin.Framework.Common;
-using Minolin.Framework.Common.Partner;
-using Minolin.Framework.Form.Activation.Socket;
-using Minolin.Framework.Form.SharedProperty;
 
 namespace Minolin.CreditManagement.Service
 {

@@ -559,9 +559,5 @@ namespace Minolin.CreditManagement.Service
         private EventHandler<OnGetBuffetPurchaseTransactionsEventArgs> prvOnGetBuffetPurchaseTransactions;
         private EventHandler<OnGetPurchaseTransactionDetailsListEventArgs> prvOnGetPurchaseTransactionDetailsList;
         private EventHandler<OnDeletePurchaseTransactionEventArgs> prvOnDeletePurchaseTransaction;
-        private EventHandler<OnGetBuffetPurchaseTransactionsBySerialNumberEventArgs> prvOnGetBuffetPurchaseTransactionsBySerialNumber;
-        private EventHandler<OnBuffetPurchaseTransactionPrintEventArgs> prvOnBuffetPurchaseTransactionPrint;
-        private EventHandler<OnGetBuffetItemTransactionReportEventArgs> prvOnGetBuffetItemTransactionReport;
-        private EventHandler<OnCheckBuffetLicenseEventArgs> prvOnCheckBuffetLicense;
     }
 }

@@ -6,25 +6,12 @@ using Solmevel.ServiceModel;
 using Minolin.CreditManagement.ClientSocket;
 using CardTransactionType = Minolin.CreditManagement.ClientSocket.CardTransactionType;
 using ChargeTransaction = Minolin.CreditManagement.ClientSocket.ChargeTransaction;
-using ControlLanguageType = Minolin.CreditManagement.ClientSocket.ControlLanguageType;
 using CreditTransferTransaction = Minolin.CreditManagement.ClientSocket.CreditTransferTransaction;
 using Customer = Minolin.CreditManagement.ClientSocket.Customer;
-using CustomerGroupState = Minolin.CreditManagement.ClientSocket.CustomerGroupState;
-using CustomerState = Minolin.CreditManagement.ClientSocket.CustomerState;
-using DeviceStateEnum = Minolin.CreditManagement.ClientSocket.DeviceStateEnum;
-using Fund = Minolin.CreditManagement.ClientSocket.Fund;
-using GenderType = Minolin.CreditManagement.ClientSocket.GenderType;
-using GetCardAbilitiesFlags = Minolin.CreditManagement.ClientSocket.GetCardAbilitiesFlags;
 using Log = Minolin.CreditManagement.ClientSocket.Log;
-using LogTableEnum = Minolin.CreditManagement.ClientSocket.LogTableEnum;
-using PaginateObject = Minolin.CreditManagement.ClientSocket.PaginateObject;
-using ReloadFund = Minolin.CreditManagement.ClientSocket.ReloadFund;
-using ReloadFundTransaction = Minolin.CreditManagement.ClientSocket.ReloadFundTransaction;
 using RefundTransaction = Minolin.CreditManagement.ClientSocket.RefundTransaction;
 using Setting = Minolin.CreditManagement.ClientSocket.Setting;
 using User = Minolin.CreditManagement.ClientSocket.User;
-using UserGroupState = Minolin.CreditManagement.ClientSocket.UserGroupState;
-using UserState = Minolin.CreditManagement.ClientSocket.UserState;
 
 namespace Minolin.CreditManagement.Service
 {
@@ -1142,6 +1129,10 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetCardTransactionReportEventArgs : ServiceHostOperationEventArgs
         {
+            // Read and filled by the wired handler (MinolinCreditManagementService.11).
+            public int? WorkShiftID { get; set; }
+            public List<CardTransactionReportItem> Items { get; set; }
+
             #region Constructors
 
             public OnGetCardTransactionReportEventArgs(MethodBase method, byte[] token, int cardID, DateTime? fromDate, DateTime? toDate, CardTransactionType? transactionType) : base(method, token)
@@ -1246,6 +1237,10 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetUserTransactionReportEventArgs : ServiceHostOperationEventArgs
         {
+            // Read and filled by the wired handler (MinolinCreditManagementService.11).
+            public int? WorkShiftID { get; set; }
+            public List<UserTransactionReportItem> Items { get; set; }
+
             #region Constructors
 
             public OnGetUserTransactionReportEventArgs(MethodBase method, byte[] token, int userID, DateTime? fromDate, DateTime? toDate, UserTransactionType? transactionType) : base(method, token)
@@ -1390,6 +1385,10 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetCardTransactionAggregateReportEventArgs : ServiceHostOperationEventArgs
         {
+            // Read and filled by the wired handler (MinolinCreditManagementService.12).
+            public List<int> IDList { get; set; }
+            public List<ItemTransactionAggregateReportForCard> Cards { get; set; }
+
             #region Constructors
 
             public OnGetCardTransactionAggregateReportEventArgs(MethodBase method, byte[] token, int? groupID, DateTime? fromDate, DateTime? toDate, CardTransactionType? transactionType) : base(method, token)
@@ -1441,6 +1440,10 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetUserTransactionAggregateReportEventArgs : ServiceHostOperationEventArgs
         {
+            // Read and filled by the wired handler (MinolinCreditManagementService.12).
+            public List<int> IDList { get; set; }
+            public List<ItemTransactionAggregateReportForUser> Users { get; set; }
+
             #region Constructors
 
             public OnGetUserTransactionAggregateReportEventArgs(MethodBase method, byte[] token, DateTime? fromDate, DateTime? toDate, UserTransactionType? transactionType) : base(method, token)

@@ -5,17 +5,12 @@ using System.Data;
 using System.Data.SqlClient;
 using System.ServiceProcess;
 using Minolin.CreditManagement.Service.ServiceDataSetTableAdapters;
-using Minolin.CreditManagement.Service.Reader;
-using Minolin.CreditManagement.Service.Reader.Simulator;
-using Minolin.CreditManagement.Service.Printer;
-using Minolin.CreditManagement.Service.Printer.Simulator;
 using Minolin.Presentation.Controls;
 using Solmevel.ServiceModel;
 using System.ServiceModel;
 using System.Configuration.Install;
 using Minolin.CreditManagement.ClientSocket;
 using System.IO;
-using Minolin.CreditManagement.Service.Update;
 using System.Net.NetworkInformation;
 
 namespace Minolin.CreditManagement.Service

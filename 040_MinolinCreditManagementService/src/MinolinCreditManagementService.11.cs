@@ -8,12 +8,11 @@ using System.ServiceProcess;
 using Minolin.CreditManagement.ClientSocket;
 using Solmevel.ServiceModel;
 using Minolin.Activation.Helper;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.PlugInManagement;
 using System.Xml.Serialization;
 using Solmevel.ServiceProcess;
 using Solmevel.Threading;
-using Solmevel.SystemHelper;
 using Minolin.CreditManagement.Service.ServiceDataSetTableAdapters;
 using Minolin.CreditManagement.Service.PlugIn;
 
@@ -27,7 +26,7 @@ namespace Minolin.CreditManagement.Service
             {
                 // No database connection is opened here. The incomplete traffic comes straight
                 // from IncompleteTrafficManager.
-                e.Traffic = IncompleteTrafficManager.GetIncompleteTraffic();
+                e.incompleteTrafficList = IncompleteTrafficManager.GetIncompleteTraffic();
                 return Result.NoError;
             }, e, true);
         }
@@ -42,7 +41,7 @@ namespace Minolin.CreditManagement.Service
                 // e. Later checks, such as the WorkTimeConfiguration test in the discount
                 // handlers, read Program.Abilities. If activation fails, the old
                 // Program.Limitations is left unchanged.
-                if (ActivationHelper.GetAbilitiesLimitations(ProductID, (byte)8, out Program.Abilities, out retLimitations, Program.Logger) == HResult.Ok)
+                if (ActivationHelper.GetAbilitiesLimitations(ProductID, (byte)8, out Program.Abilities, out retLimitations, Program.Logger) == HResult.Succeed)
                 {
                     // A new dictionary is built on each check, so a repeated check never hits a
                     // duplicate-key error from Add.
@@ -144,7 +143,7 @@ namespace Minolin.CreditManagement.Service
                             var settingDataTable = settingTableAdapter.GetSettings();
                             // Settings must contain a CompanyName row. First throws otherwise, and
                             // the handler returns DatabaseFailed without printing.
-                            template.Title.Value = (settingDataTable.First(n => n.Name == nameof(Settings.CompanyName)).Value);
+                            template.Title.Value = (settingDataTable.First(n => n.Name == nameof(Setting.CompanyName)).Value);
                             template.UserFullName = new ReportTemplate.ReportSection()
                                 {
                                     Title = ("اپراتور :"),
@@ -280,7 +279,7 @@ namespace Minolin.CreditManagement.Service
                             var settingDataTable = settingTableAdapter.GetSettings();
                             // Here the title is set before the date. The order does not matter,
                             // since each section is assigned on its own.
-                            template.Title.Value = (settingDataTable.First(n => n.Name == nameof(Settings.CompanyName)).Value);
+                            template.Title.Value = (settingDataTable.First(n => n.Name == nameof(Setting.CompanyName)).Value);
                             template.Date = new ReportTemplate.ReportSection()
                             {
                                 Title = ("تاریخ :"),

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Data;
-using Minolin.CreditManagement.Service.ClientService;
 using Solmevel;
 
 namespace Minolin.CreditManagement.Service

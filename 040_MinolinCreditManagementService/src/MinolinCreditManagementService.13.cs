@@ -1,12 +1,12 @@
 using Solmevel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceProcess;
 using Minolin.Activation.Helper;
 using Minolin.CreditManagement.ClientSocket;
+using Result = Minolin.CreditManagement.ClientSocket.Result;
 using Minolin.CreditManagement.Service.PlugIn;
 using Minolin.Form.Activation.Socket;
 using Minolin.Framework;
-using Minolin.PresentationHelpers;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -20,7 +20,6 @@ namespace Minolin.CreditManagement.Service
 {
     public partial class MinolinCreditManagementService : ServiceBase
     {
-        ClientSocketService prvClientSocketService;
 
         #region Event Handler
         private void prvClientSocketService_OnCardChangeStatus(object sender, ClientSocketService.OnCardChangeStatusEventArgs e)

@@ -11,7 +11,6 @@ using System.ServiceProcess;
 using System.Windows.Threading;
 using Solmevel;
 using Minolin.CreditManagement.ClientSocket;
-using Minolin.CreditManagement.Service.Resources;
 using Minolin.CreditManagement.Service.PlugIn;
 using Solmevel.PlugInManagement;
 
@@ -92,7 +91,7 @@ namespace Minolin.CreditManagement.Service
 
                     // The audit entry is written inside the transaction, so a rolled-back revoke
                     // leaves no log row.
-                    AddLog(userID, Extention.Entity.CreditTransfer, Extention.Action.Remove, "", prvClientSocketService.OperationContext, aSqlTransaction);
+                    AddLog(userID, Entity.CreditTransfer, Action.Remove, "", prvClientSocketService.OperationContext, aSqlTransaction);
 
                     // An early return above skips this commit. Closing the connection in finally
                     // then drops the open transaction without applying it.
@@ -189,7 +188,7 @@ namespace Minolin.CreditManagement.Service
                     aChargeTransactionTableAdapter.DeleteChargeTransaction(e.TransactionID);
                     // The log text holds the new credit amount, the card serial and the customer
                     // name.
-                    AddLog(userID, Extention.Entity.Charge, Extention.Action.Remove, string.Format(Strings.FormatChargeCard, aCardData.CreditAmount, aSerial, aCustomerName), prvClientSocketService.OperationContext, aSqlTransaction);
+                    AddLog(userID, Entity.Charge, Action.Remove, string.Format(Strings.FormatChargeCard, aCardData.CreditAmount, aSerial, aCustomerName), prvClientSocketService.OperationContext, aSqlTransaction);
                     aSqlTransaction.Commit();
                 }
                 catch (Exception ex)
@@ -251,7 +250,7 @@ namespace Minolin.CreditManagement.Service
                     }
                     else
                     {
-                        AddLog(userID, Extention.Entity.User, Extention.Action.Remove, string.Format("{0} {1}-{2}", e.User.FirstName, e.User.LastName, e.User.UserName), prvClientSocketService.OperationContext
+                        AddLog(userID, Entity.User, Action.Remove, string.Format("{0} {1}-{2}", e.User.FirstName, e.User.LastName, e.User.UserName), prvClientSocketService.OperationContext
                             , aSqlTransaction);
                     }
                     aSqlTransaction.Commit();
@@ -330,7 +329,7 @@ namespace Minolin.CreditManagement.Service
                     }
                     else
                     {
-                        AddLog(userID, Extention.Entity.Item, Extention.Action.Remove, e.Item.Name, prvClientSocketService.OperationContext
+                        AddLog(userID, Entity.Item, Action.Remove, e.Item.Name, prvClientSocketService.OperationContext
                             , aSqlTransaction);
                     }
                     aSqlTransaction.Commit();
@@ -389,7 +388,7 @@ namespace Minolin.CreditManagement.Service
                     }
                     else
                     {
-                        AddLog(userID, Extention.Entity.Group, Extention.Action.Remove, e.Group.Name, prvClientSocketService.OperationContext
+                        AddLog(userID, Entity.Group, Action.Remove, e.Group.Name, prvClientSocketService.OperationContext
                             , aSqlTransaction);
                     }
                     aSqlTransaction.Commit();
@@ -479,7 +478,7 @@ namespace Minolin.CreditManagement.Service
                                 prvPrinterPlugInInstances.Remove(e.Device.ID);
                             }
                         }
-                        AddLog(userID, Extention.Entity.Device, Extention.Action.Remove, e.Device.Name, prvClientSocketService.OperationContext, aSqlTransaction);
+                        AddLog(userID, Entity.Device, Action.Remove, e.Device.Name, prvClientSocketService.OperationContext, aSqlTransaction);
                     }
                     aSqlTransaction.Commit();
                 }
@@ -540,7 +539,7 @@ namespace Minolin.CreditManagement.Service
                     }
                     else
                     {
-                        AddLog(userID, Extention.Entity.Customer, Extention.Action.Remove, string.Format("{0} {1}-{2}", e.Customer.FirstName, e.Customer.LastName, e.Customer.NationalCode), prvClientSocketService.OperationContext
+                        AddLog(userID, Entity.Customer, Action.Remove, string.Format("{0} {1}-{2}", e.Customer.FirstName, e.Customer.LastName, e.Customer.NationalCode), prvClientSocketService.OperationContext
                             , aSqlTransaction);
                     }
                     aSqlTransaction.Commit();

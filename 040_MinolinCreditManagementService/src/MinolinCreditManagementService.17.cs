@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.ServiceProcess;
+using Minolin.CreditManagement.ClientSocket;
 
 namespace Minolin.CreditManagement.Service
 {

@@ -1,6 +1,5 @@
 using Solmevel;
-using Solmevel.ProgramHelper;
-using Minolin.Form.Activation.Service.PortListener;
+using static Solmevel.ProgramHelper;
 using Minolin.Form.Activation.Socket;
 using Minolin.Presentation.Controls;
 using System;
@@ -15,7 +14,7 @@ namespace Minolin.CreditManagement.Service
     public partial class MinolinCreditManagementService : ServiceBase
     {
         #region Get Handlers
-        private void prvClientSocketService_OnGetGroups(object sender, global::Minolin.CreditManagement.Service.PlugIn.PliginServer.Listener.ClientSocketService.OnGetGroupsEventArgs e)
+        private void prvClientSocketService_OnGetGroups(object sender, ClientSocketService.OnGetGroupsEventArgs e)
         {
             RunWithCheck(userID =>
             {
@@ -55,7 +54,7 @@ namespace Minolin.CreditManagement.Service
                 return Minolin.CreditManagement.ClientSocket.Result.Successful;
             }, e, true);
         }
-        private void prvClientSocketService_OnGetDevices(object sender, global::Minolin.CreditManagement.Service.PlugIn.PliginServer.Listener.ClientSocketService.OnGetDevicesEventArgs e)
+        private void prvClientSocketService_OnGetDevices(object sender, ClientSocketService.OnGetDevicesEventArgs e)
         {
             RunWithCheck(userID =>
             {
@@ -131,7 +130,7 @@ namespace Minolin.CreditManagement.Service
                 return Minolin.CreditManagement.ClientSocket.Result.Successful;
             }, e, true);
         }
-        private void prvClientSocketService_OnGetCustomers(object sender, global::Minolin.CreditManagement.Service.PlugIn.PliginServer.Listener.ClientSocketService.OnGetCustomersEventArgs e)
+        private void prvClientSocketService_OnGetCustomers(object sender, ClientSocketService.OnGetCustomersEventArgs e)
         {
             RunWithCheck(userID =>
             {
@@ -218,7 +217,7 @@ namespace Minolin.CreditManagement.Service
                 return Minolin.CreditManagement.ClientSocket.Result.Successful;
             }, e, true);
         }
-        private void prvClientSocketService_OnGetChargeTransaction(object sender, global::Minolin.CreditManagement.Service.PlugIn.PliginServer.Listener.ClientSocketService.OnGetChargeTransactionEventArgs e)
+        private void prvClientSocketService_OnGetChargeTransaction(object sender, ClientSocketService.OnGetChargeTransactionEventArgs e)
         {
             RunWithCheck(userID =>
             {
@@ -259,7 +258,7 @@ namespace Minolin.CreditManagement.Service
                 return Minolin.CreditManagement.ClientSocket.Result.Successful;
             }, e, true);
         }
-        private void prvClientSocketService_OnGetCashAmount(object sender, global::Minolin.CreditManagement.Service.PlugIn.PliginServer.Listener.ClientSocketService.OnGetCashAmountEventArgs e)
+        private void prvClientSocketService_OnGetCashAmount(object sender, ClientSocketService.OnGetCashAmountEventArgs e)
         {
             RunWithCheck(userID =>
             {
@@ -281,7 +280,7 @@ namespace Minolin.CreditManagement.Service
                 return Minolin.CreditManagement.ClientSocket.Result.Successful;
             }, e, true);
         }
-        private void prvClientSocketService_OnGetCards(object sender, global::Minolin.CreditManagement.Service.PlugIn.PliginServer.Listener.ClientSocketService.OnGetCardsEventArgs e)
+        private void prvClientSocketService_OnGetCards(object sender, ClientSocketService.OnGetCardsEventArgs e)
         {
             RunWithCheck(userID =>
             {

@@ -1,10 +1,8 @@
 using Solmevel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceProcess;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.CreditManagement.Service.ServiceDataSetTableAdapters;
-using Minolin.Framework.ComponentModel;
-using Minolin.Framework.Extensions;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,9 +1,10 @@
 using Solmevel;
 using Solmevel.PlugInManagement;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Solmevel.ServiceProcess;
 using Minolin.CreditManagement.ClientSocket;
+using Result = Minolin.CreditManagement.ClientSocket.Result;
 using Minolin.CreditManagement.Service.PlugIn;
 using Minolin.Framework;
 using Minolin.Presentation.Controls;

@@ -275,7 +275,7 @@ namespace Minolin.CreditManagement.Service
                 return Result.Success;
             },
             e,
-            transactioned: true);
+            checkToken: true);
         }
 
         private void prvClientSocketService_OnEditCustomer(object sender, ClientSocketService.OnEditCustomerEventArgs e)
@@ -367,7 +367,7 @@ namespace Minolin.CreditManagement.Service
                 return Result.Success;
             },
             e,
-            transactioned: true);
+            checkToken: true);
         }
 
         private void prvClientSocketService_OnEditCard(object sender, ClientSocketService.OnEditCardEventArgs e)
@@ -454,7 +454,7 @@ namespace Minolin.CreditManagement.Service
                 return Result.Success;
             },
             e,
-            transactioned: true);
+            checkToken: true);
         }
 
         private void prvClientSocketService_OnEditAccessTemplate(object sender, ClientSocketService.OnEditAccessTemplateEventArgs e)
@@ -537,7 +537,7 @@ namespace Minolin.CreditManagement.Service
                 return Result.Success;
             },
            e,
-           transactioned: true);
+           checkToken: true);
         }
 
         private void prvClientSocketService_OnCreditTransfer(object sender, ClientSocketService.OnCreditTransferEventArgs e)
@@ -630,7 +630,7 @@ namespace Minolin.CreditManagement.Service
                 return Result.Success;
             },
            e,
-          transactioned: true);
+          checkToken: true);
         }
 
         #endregion

@@ -1,12 +1,10 @@
 using Solmevel;
-using Solmevel.Cryptography.Symmetric;
-using Solmevel.EntityFramework;
 using Solmevel.PlugInManagement;
 using Solmevel.ServiceProcess;
 using Minolin.CreditManagement.ClientSocket;
+using Result = Minolin.CreditManagement.ClientSocket.Result;
 using Minolin.CreditManagement.Service.PlugIn;
 using Minolin.Framework;
-using Minolin.Framework.Activation;
 using Minolin.Presentation.Controls;
 using System;
 using System.Configuration;
@@ -317,7 +315,7 @@ namespace Minolin.CreditManagement.Service
                     //-----------------------
                     Setting lSetting = PrivateGetExtentionSettings(null, null);
 
-                    if (lSetting.TransferCreditExpirationSpecificationType == TransferCreditExpirationSpecificationType.SameCredit)
+                    if (lSetting.TransferCreditExpirationSpecificationType == TransferCreditExpirationSpecificationType.OriginExpiration)
                     {
                         //{ تاریخ تمدید نشده
                         if (lSorceCardCreditData.CreditExpireDate == null)
@@ -361,7 +359,7 @@ namespace Minolin.CreditManagement.Service
                         }
                     }
                     //{ اعمال تاریخ تعیین شده در تنظیمات پایه
-                    else if (lSetting.TransferCreditExpirationSpecificationType == TransferCreditExpirationSpecificationType.DaysCount)
+                    else if (lSetting.TransferCreditExpirationSpecificationType == TransferCreditExpirationSpecificationType.SpecificDays)
                     {
                         if (lDestinationCardCreditData.TransferExpireDate == null)
                         {

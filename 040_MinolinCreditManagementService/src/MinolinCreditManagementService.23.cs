@@ -1,5 +1,5 @@
 using Solmevel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Solmevel.ServiceProcess;
 using Microsoft.Win32;

@@ -13,23 +13,19 @@ using Minolin.CreditManagement.Service.ServiceDataSetTableAdapters;
 using Minolin.CreditManagement.Service.ReportDataSetTableAdapters;
 using Result = Minolin.CreditManagement.ClientSocket.Result;
 using Solmevel.PlugInManagement;
-using Solmevel.PlugInManagement.Exception;
 using ServiceDataSet = Minolin.CreditManagement.Service.ServiceDataSet;
 using SettingRow = Minolin.CreditManagement.Service.ServiceDataSet.SettingRow;
 using Transaction = Minolin.CreditManagement.ClientSocket.Transaction;
 using UserTransactionType = Minolin.CreditManagement.ClientSocket.UserTransactionType;
-using ItemTransactionType = Minolin.CreditManagement.ClientSocket.ItemTransactionType;
 using CreditType = Minolin.CreditManagement.ClientSocket.CreditType;
 using ItemCardsDataModel = Minolin.CreditManagement.ClientSocket.ItemCardsDataModel;
 using RelayInfoDataModel = Minolin.CreditManagement.ClientSocket.RelayInfoDataModel;
 using RelayDetailsDataModel = Minolin.CreditManagement.ClientSocket.RelayDetailsDataModel;
-using MultiRelayRelatedClassDataModel = Minolin.CreditManagement.ClientSocket.MultiRelayRelatedClassDataModel;
 using Minolin.CreditManagement.ClientSocket;
 using System.Security.Cryptography;
 using System.Security.Policy;
 using Minolin.Presentation;
 using Solmevel.ServiceProcess;
-using Solmevel.ServiceModel.Fakher;
 using System.ServiceModel.Channels;
 
 namespace Minolin.CreditManagement.Service
@@ -39,7 +35,7 @@ namespace Minolin.CreditManagement.Service
         private static readonly int PrinterCategoryID = 1;
         private static readonly int ReaderCategoryID = 2;
         private static readonly int RelayCategoryID = 3;
-        private static readonly string PlugInPath = AppDomain.CurrentDomain.BaseDirectory + "PlugIns";
+        private static readonly string PlugInPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PlugIns");
         private static bool PrvProductIsNotActivated = true;
 
         private byte[] GenerateToken(string username, byte[] password)

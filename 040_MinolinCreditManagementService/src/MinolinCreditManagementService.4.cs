@@ -9,7 +9,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.ServiceProcess;
 using System.Windows;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 
 namespace Minolin.CreditManagement.Service
 {

@@ -12,7 +12,8 @@ using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.ServiceProcess;
 using System.Text.RegularExpressions;
-using static ClientSocketService;
+using Group = Minolin.CreditManagement.ClientSocket.Group;
+using static Minolin.CreditManagement.Service.ClientSocketService;
 
 namespace Minolin.CreditManagement.Service
 {
@@ -77,9 +78,9 @@ namespace Minolin.CreditManagement.Service
                                 }).FirstOrDefault()
                             }).FirstOrDefault();
 
-                        ClientSocketService.BuffetPurchaseFactor purchaseTransaction =
+                        ClientSocket.BuffetPurchaseFactor purchaseTransaction =
                             buffetPurchaseFactorsListAdapter.GetFilteredBuffetPurchaseFactors(e.cardId).
-                            Select((n) => new ClientSocketService.BuffetPurchaseFactor()
+                            Select((n) => new ClientSocket.BuffetPurchaseFactor()
                             {
                                 ID = n.ID,
                                 CustomerFirstName = n.IsFirstNameNull() ? null : n.FirstName,
@@ -94,7 +95,7 @@ namespace Minolin.CreditManagement.Service
                             }).ToList().OrderByDescending((m) => m.PurchaseDateTime).FirstOrDefault();
 
                         var purchaseDetail = buffetPurchaseDetalTableAdapter.GetBuffetPurchaseDetailsByPurchaseFactorID(purchaseTransaction.ID.Value).
-                            Select((n) => new ClientSocketService.BuffetPurchaseDetail()
+                            Select((n) => new ClientSocket.BuffetPurchaseDetail()
                             {
                                 ID = n.ID,
                                 BuffetPurchaseTransactionID = n.PurchaseFactorID,
@@ -202,9 +203,9 @@ namespace Minolin.CreditManagement.Service
                         {
                             return Result.CardNotFound;
                         }
-                        ClientSocketService.BuffetPurchaseFactor purchaseTransaction =
+                        ClientSocket.BuffetPurchaseFactor purchaseTransaction =
                             buffetPurchaseFactorsListAdapter.GetFilteredBuffetPurchaseFactors(cardId).
-                            Select((n) => new ClientSocketService.BuffetPurchaseFactor()
+                            Select((n) => new ClientSocket.BuffetPurchaseFactor()
                             {
                                 ID = n.ID,
                                 CustomerFirstName = n.IsFirstNameNull() ? null : n.FirstName,
@@ -225,7 +226,7 @@ namespace Minolin.CreditManagement.Service
                         e.BuffetPurchaseFactor = purchaseTransaction;
 
                         e.BuffetPurchaseDetailsList = buffetPurchaseDetalTableAdapter.GetBuffetPurchaseDetailsByPurchaseFactorID(purchaseTransaction.ID.Value).
-                            Select((n) => new ClientSocketService.BuffetPurchaseDetail()
+                            Select((n) => new ClientSocket.BuffetPurchaseDetail()
                             {
                                 ID = n.ID,
                                 BuffetPurchaseTransactionID = n.PurchaseFactorID,
@@ -272,7 +273,7 @@ namespace Minolin.CreditManagement.Service
                     try
                     {
                         var purchaseDetail = buffetPurchaseDetalTableAdapter.GetBuffetPurchaseDetailsByPurchaseFactorID(e.id).
-                            Select((n) => new ClientSocketService.BuffetPurchaseDetail()
+                            Select((n) => new ClientSocket.BuffetPurchaseDetail()
                             {
                                 ID = n.ID,
                                 BuffetPurchaseTransactionID = n.PurchaseFactorID,

@@ -79,6 +79,6 @@ namespace Minolin.CreditManagement.Service
             }
 
             return ClientSocket.Result.OK;
-        }, e, loginRequired: true);
+        }, e, checkToken: true);
     }
 }

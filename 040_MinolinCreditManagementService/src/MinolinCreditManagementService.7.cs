@@ -1,13 +1,8 @@
-using Solmevel.ProgramHelper;
-using Solmevel.ProgramHelper.INIManagement;
-using Solmevel.ProgramHelper.Picture;
-using Solmevel.ProgramHelper.SerialPort;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.CreditManagement.Service.ServiceDataSetTableAdapters;
 using Minolin.Form.Activation.Socket;
-using Minolin.Framework.Loging;
-using Minolin.Framework.Security.Password;
 using System;
 using System.Collections.Concurrent;
 using System.Data.SqlClient;

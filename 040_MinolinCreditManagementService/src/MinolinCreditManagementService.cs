@@ -45,7 +45,7 @@ namespace Minolin.CreditManagement.Service
             // machine's byte order (little-endian on Windows). For example, bytes 0A 00 05 00 give
             // UserCount 10 and DeviceCount 5. A shorter array makes BitConverter throw, and
             // nothing in this method catches that exception.
-            if(ActivationHelper.GetAbilitiesLimitations(ProductID,(byte)Product.CreditManagement, out Program.Abilities, out remainingData, Program.Logger) == HResult.SS_OK)
+            if(ActivationHelper.GetAbilitiesLimitations(ProductID,(byte)Product.CreditManagement, out Program.Abilities, out remainingData, Program.Logger) == HResult.Succeed)
             {
                 PrvProductIsNotActivated = false;
                 Program.Limitations.Add("UserCount", BitConverter.ToUInt16(remainingData, 0));
@@ -62,7 +62,7 @@ namespace Minolin.CreditManagement.Service
                 // below then fails on its first call and logs a "Query ... Faild." message. The
                 // per-device loops after the endpoint is opened have no surrounding try, so a null
                 // factory there ends PrepareService with an exception.
-                this.prvPrinterFactory = new PrinterPlugInFactory(this.PlugInPath + "\\Printer");
+                this.prvPrinterFactory = new PrinterPlugInFactory(PlugInPath + "\\Printer");
             }
             catch (Exception e)
             {
@@ -71,7 +71,7 @@ namespace Minolin.CreditManagement.Service
 
             try
             {
-                this.prvReaderFactory = new ReaderPlugInFactory(this.PlugInPath + "\\Reader");
+                this.prvReaderFactory = new ReaderPlugInFactory(PlugInPath + "\\Reader");
             }
             catch (Exception e)
             {
@@ -80,7 +80,7 @@ namespace Minolin.CreditManagement.Service
 
             try
             {
-                this.prvRelayFactory = new RelayPlugInFactory(this.PlugInPath + "\\Relay");
+                this.prvRelayFactory = new RelayPlugInFactory(PlugInPath + "\\Relay");
             }
             catch (Exception e)
             {

@@ -31,8 +31,7 @@ namespace Minolin.CreditManagement.Service
                     Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
                     System.Windows.Forms.Application.EnableVisualStyles();
                     System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-                    var configuration = new Configuration();
-                    configuration.ShowDialog();
+                    ShowConfiguration();
                 }
             }
             if (args != null && args.Length != 0 &&
@@ -44,7 +43,7 @@ namespace Minolin.CreditManagement.Service
                         System.Threading.Thread.CurrentThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;
                         System.Windows.Forms.Application.EnableVisualStyles();
                         System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-                        Minolin.Form.Activation.Socket.Activation.ShowWindow(8, true, "فرم فعال سازی برنامه اعتباری", Logger);
+                        Minolin.Form.Activation.Socket.Activation.ShowWindow(8, true, "فرم فعال سازی برنامه اعتباری", args, Logger);
                     }
                 }
             else
@@ -53,6 +52,15 @@ namespace Minolin.CreditManagement.Service
                 InstallHelper.MakeSelfInstallable<MinolinCreditManagementService>(args, Logger, LogFileName);
             }
         }
+        // Apart from Main, so that a start without /c (a service under mono-service, where there is
+        // no WPF) never loads the WPF window's assembly.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void ShowConfiguration()
+        {
+            var configuration = new Configuration();
+            configuration.ShowDialog();
+        }
+
         static void CurrentDomain_UnhandledException(object sender, System.UnhandledExceptionEventArgs e)
         {
             if (e.ExceptionObject is Exception)

@@ -386,8 +386,8 @@ namespace Minolin.Time.Silverlight.General
                     GlobalData.RequestTypes = (System.Collections.ObjectModel.ObservableCollection<Minolin.Time.Silverlight.General.RequestServiceReference.RequestType>)OperationDatas[DataType.RequestTypes];
                 else
                     GlobalData.RequestTypes.FillWith(OperationDatas[DataType.RequestTypes] as System.Collections.ObjectModel.ObservableCollection<Minolin.Time.Silverlight.General.RequestServiceReference.RequestType>);
-                var lst = ResourceUtility.CreateNameIDPair(null, "RequestTypes").ToList();
-                lst.AddRange(ResourceUtility.CreateNameIDPair(null, "RequestSubTypes", extractType: ExtractType.Integer));
+                var lst = ResourceUtility.CreateNameIDPair((System.Type)null, "RequestTypes").ToList();
+                lst.AddRange(ResourceUtility.CreateNameIDPair((System.Type)null, "RequestSubTypes", extractType: ExtractType.Integer));
                 // Each request type is matched by ID to the names from the RequestTypes and
                 // RequestSubTypes resources, and the first match is used. With no resource name,
                 // the name of the default law with the same ID is used. That lookup needs
@@ -1097,7 +1097,7 @@ namespace Minolin.Time.Silverlight.General
             ScaleTransform trans = new ScaleTransform() { ScaleX = ratio, ScaleY = ratio };
             int w = System.Convert.ToInt32(imageSource.PixelWidth * ratio);
             int h = System.Convert.ToInt32(imageSource.PixelHeight * ratio);
-            WriteableBitmap bmp = new WriteableBitmap(w, h);
+            WriteableBitmap bmp = new WriteableBitmap(w, h, 96, 96, PixelFormats.Pbgra32, null);
             bmp.Render(image, new ScaleTransform() { ScaleX = ratio, ScaleY = ratio });
             bmp.Invalidate();
             // This overload encodes at JPEG quality 40. The byte-array overload below uses 100.
@@ -1128,7 +1128,7 @@ namespace Minolin.Time.Silverlight.General
             ScaleTransform trans = new ScaleTransform() { ScaleX = ratio, ScaleY = ratio };
             int w = System.Convert.ToInt32(imageSource.PixelWidth * ratio);
             int h = System.Convert.ToInt32(imageSource.PixelHeight * ratio);
-            WriteableBitmap bmp = new WriteableBitmap(w, h);
+            WriteableBitmap bmp = new WriteableBitmap(w, h, 96, 96, PixelFormats.Pbgra32, null);
             bmp.Render(image, new ScaleTransform() { ScaleX = ratio, ScaleY = ratio });
             bmp.Invalidate();
             bytes1 = ConvertStreamToByte(JpegEncode(bmp, 100));

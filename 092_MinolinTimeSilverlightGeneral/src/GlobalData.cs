@@ -10,7 +10,6 @@ using Minolin.Time.Silverlight.General.UserServiceReference;
 using Minolin.Time.Silverlight.General.WorkGroupServiceReference;
 using Minolin.Silverlight.Framework.Maurkup;
 using Minolin.Time.TextResource;
-using FJ.Core.BasicData;
 
 namespace Minolin.Time.Silverlight.General
 {

@@ -6,7 +6,6 @@ using Minolin.Time.Silverlight.General.RequestServiceReference;
 using Minolin.Silverlight.Framework;
 using System.Collections.Generic;
 using System.Linq;
-using Minolin.Time.Silverlight.General.Cache;
 using Solmevel.Silverlight.Markup;
 
 namespace Minolin.Time.Silverlight.General
@@ -28,7 +27,7 @@ namespace Minolin.Time.Silverlight.General
             int style = (int)value;
             if (style == 0 || style == -1)
             {
-                List<NameIDPair> names = ResourceUtility.CreateNameIDPair(null, "PresenceTrafficStatuses", 1);
+                List<NameIDPair> names = ResourceUtility.CreateNameIDPair((System.Type)null, "PresenceTrafficStatuses", 1);
                 return style == 0 ? names[1] : names[0];
             }
             else 

@@ -558,7 +558,15 @@ namespace Minolin.Time.Silverlight.General
         /// These numeric values are what is exchanged with the server, so existing members must
         /// keep their numbers and new members should take new ones at the end.
         /// </summary>
-        FetchingRequestStatusesException = 125
+        FetchingRequestStatusesException = 125,
+
+        NotAbleToConnectToDatabase = 126,
+
+        NotAbleToGetRequestCategory = 127,
+
+        UserIsDisabled = 128,
+
+        UserNameLenghtLessThanEight = 129
     }
 
     /// <summary>
@@ -651,6 +659,18 @@ namespace Minolin.Time.Silverlight.General
         /// All.
         /// </summary>
         All = (uint)0x0000FFFF,
+
+        // Other names the screens use for the lists above.
+        AuthorizedCalendar = AuthorizedCalendars,
+        Calendar = AuthorizedCalendars,
+        WorkGroup = AuthorizedWorkGroups,
+        Organization = AuthorizedOrganizations,
+        AllOrganizations = AuthorizedOrganizations,
+
+        // Requested by the screens; the cache refresh has no list for them.
+        User = (uint)0x00010000,
+        Versions = (uint)0x00020000,
+        GetRequestCategories = (uint)0x00040000,
     }
 
     /// <summary>
@@ -666,7 +686,13 @@ namespace Minolin.Time.Silverlight.General
         /// <summary>
         /// Export on XLSX file.
         /// </summary>
-        XLSX = 1
+        XLSX = 1,
+
+        Text = TXT,
+
+        Excel = XLSX,
+
+        EXCEL = XLSX
     }
 }
 

@@ -139,7 +139,6 @@ namespace Minolin.Time.Silverlight.General.BugServiceReference {
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.34038")]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="BugServiceReference.BugService")]
     public interface BugService {
         

@@ -9,21 +9,6 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="LawUnitType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
-    [System.SerializableAttribute()]
-    public enum LawUnitType : int {
-        
-        [System.Runtime.Serialization.EnumMemberAttribute()]
-        Hour = 1,
-        
-        [System.Runtime.Serialization.EnumMemberAttribute()]
-        Day = 2,
-        
-        [System.Runtime.Serialization.EnumMemberAttribute()]
-        Month = 3,
-    }
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="UserMonthStatus", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Core.Calendar")]
     [System.SerializableAttribute()]
     public enum UserMonthStatus : int {
@@ -38,17 +23,6 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
         Finalized = 2,
     }
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="WorkType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
-    public enum WorkType : int {
-        
-        [System.Runtime.Serialization.EnumMemberAttribute()]
-        Day = 0,
-        
-        [System.Runtime.Serialization.EnumMemberAttribute()]
-        Night = 1,
-    }
-
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="CaptchaImage", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities.Common")]
     [System.SerializableAttribute()]

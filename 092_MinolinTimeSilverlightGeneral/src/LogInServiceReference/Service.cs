@@ -1,6 +1,5 @@
 namespace Minolin.Time.Silverlight.General.LogInServiceReference {
     using System;
-    using System.Net.Browser;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

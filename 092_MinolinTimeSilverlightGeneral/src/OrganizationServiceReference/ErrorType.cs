@@ -1,5 +1,4 @@
 namespace Minolin.Time.Silverlight.General.OrganizationServiceReference {
-    using System.Net.Browser;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

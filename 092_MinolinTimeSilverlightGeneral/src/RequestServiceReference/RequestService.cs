@@ -1,7 +1,5 @@
 namespace Minolin.Time.Silverlight.General.RequestServiceReference {
     using System;
-    using Minolin.Time.Silverlight.General.RequestTypeServiceReference;
-    using Minolin.Time.Silverlight.General.RequestCategoryServiceReference;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

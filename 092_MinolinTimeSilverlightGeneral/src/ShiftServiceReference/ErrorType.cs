@@ -1,7 +1,5 @@
 namespace Minolin.Time.Silverlight.General.ShiftServiceReference {
     using System.Runtime.Serialization;
-    using Minolin.Time.Silverlight.General.ShiftItemServiceReference;
-    using Minolin.Time.Silverlight.General.ShiftGroupServiceReference;
     
     /// <summary>
     /// Defines an enumeration for all error and success messages required by services.

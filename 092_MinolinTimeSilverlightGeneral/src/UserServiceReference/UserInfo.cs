@@ -115,7 +115,7 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
         {
             get
             {
-                var status = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(null, "UserStatuses", 1, default(Solmevel.Silverlight.Markup.ExtractType), '/').FirstOrDefault(n => n.ID == this.UserStatusID);
+                var status = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair((System.Type)null, "UserStatuses", 1, default(Solmevel.Silverlight.Markup.ExtractType), '/').FirstOrDefault(n => n.ID == this.UserStatusID);
                 return GlobalData.XmlConverter.Convert(status == null ? null : status.Name);
             }
         }
@@ -124,7 +124,7 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
         {
             get
             {
-                var role = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(null, "RoleTypes", 1, default(Solmevel.Silverlight.Markup.ExtractType), '/').FirstOrDefault(n => n.ID == this.RoleID);
+                var role = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair((System.Type)null, "RoleTypes", 1, default(Solmevel.Silverlight.Markup.ExtractType), '/').FirstOrDefault(n => n.ID == this.RoleID);
                 return GlobalData.XmlConverter.Convert(role == null ? null : role.Name);
             }
         }
@@ -133,7 +133,7 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
         {
             get
             {
-                var status = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(null, "EmploymentStatuses", 1, default(Solmevel.Silverlight.Markup.ExtractType), '/').FirstOrDefault(n => n.ID == this.EmploymentStatusID);
+                var status = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair((System.Type)null, "EmploymentStatuses", 1, default(Solmevel.Silverlight.Markup.ExtractType), '/').FirstOrDefault(n => n.ID == this.EmploymentStatusID);
                 return GlobalData.XmlConverter.Convert(status == null ? null : status.Name);
             }
         }

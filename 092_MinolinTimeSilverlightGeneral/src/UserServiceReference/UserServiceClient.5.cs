@@ -9,7 +9,6 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
     using System.ComponentModel;
     using Minolin.Silverlight.Framework;
     using Solmevel.Silverlight;
-    using Minolin.Time.TextResource;
     
 
     public partial class UserServiceClient : System.ServiceModel.ClientBase<UserService>, UserService {

@@ -1,6 +1,4 @@
 namespace Minolin.Time.Silverlight.General.UserServiceReference {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class UserServiceClient : System.ServiceModel.ClientBase<UserService>, UserService {
         private void OnGetUserLawProfilesCompleted(object state) {
             if ((this.GetUserLawProfilesCompleted != null)) {

@@ -3,8 +3,6 @@
 namespace Minolin.Time.Silverlight.General.UserServiceReference {
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class UserServiceClient : System.ServiceModel.ClientBase<UserService>, UserService {
         
         /// <summary>
