@@ -205,7 +205,7 @@ namespace Minolin.DeviceConsole.PlugIn.AC
         public override Result SetEmployee(bool overwrite, Employee employee)
         {
             // Fails before any allocation when the terminal is not connected.
-            if (ConnectionState != ConnectionState.Connected)
+            if (ConnectionState != Solmevel.PlugInManagement.ConnectionState.Connected)
                 return Result.FailureUnReachableDevice;
 
             var userData = new UserData();

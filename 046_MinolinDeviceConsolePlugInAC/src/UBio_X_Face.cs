@@ -215,7 +215,7 @@ namespace Minolin.DeviceConsole.PlugIn.AC
         public override Result SetEmployee(bool overwrite, Employee employee)
         {
             // Nothing is built or sent unless the terminal connection is open.
-            if (ConnectionState != ConnectionState.Opened) return Result.NoConnection;
+            if (ConnectionState != Solmevel.PlugInManagement.ConnectionState.Connected) return Result.NoConnection;
 
             UserData userData = new UserData();
             Result result;

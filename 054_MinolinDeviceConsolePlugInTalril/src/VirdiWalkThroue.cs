@@ -59,7 +59,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaWalkThroue
             return Result.Ok;
         }
 
-        public Result ExtractTemplates(IdentificationInfo info, out byte[][] Templates)
+        public Result ExtractFinger(IdentificationInfo info, out byte[][] Templates)
         {
             Templates = null;
             return Result.Ok;
@@ -77,7 +77,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaWalkThroue
             return Result.Ok;
         }
 
-        public Result GetTemplate(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] Template)
+        public Result GetFingerprintData(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] Template)
         {
             // Only device 1, the sole key listed by QueryDevices, opens the file dialog; any other
             // ID yields a null Template.
@@ -123,7 +123,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaWalkThroue
 
         }
 
-        public Result GetTemplateFormTerminal(int deviceID, int UserID, int fingerID, out byte[] Template)
+        public Result GetFingerDataFormTerminal(int deviceID, int UserID, int fingerID, out byte[] Template)
         {
             OnIdentificationDataFormTerminalEventArgs e = new OnIdentificationDataFormTerminalEventArgs(0, IdentificationType.Face, null);
              // Handlers must fill e.IdentificationInfo before returning, because the template is
@@ -133,7 +133,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaWalkThroue
                 return Result.Ok;
             }
 
-        public Result MergeTemplates(byte[][] Templates, int userID, out IdentificationInfo info)
+        public Result MergeFinger(byte[][] Templates, int userID, out IdentificationInfo info)
         {
             info = null;
             return Result.Ok;

@@ -438,49 +438,49 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
         public string ImageName
         {
             get { return this.GetValue<string>(); }
-            set { this.SetValue<string>(value); }
+            set { this.SetValue(value); }
         }
 
         public string MessageText
         {
             get { return this.GetValue<string>(); }
-            set { this.SetValue<string>(value); }
+            set { this.SetValue(value); }
         }
 
         public byte[] ImageOne
         {
             get { return this.GetValue<byte[]>(); }
-            set { this.SetValue<byte[]>(value); }
+            set { this.SetValue(value); }
         }
 
         public byte[] ImageTwo
         {
             get { return this.GetValue<byte[]>(); }
-            set { this.SetValue<byte[]>(value); }
+            set { this.SetValue(value); }
         }
 
         public bool IsGetFinger
         {
             get { return this.GetValue<bool>(); }
-            set { this.SetValue<bool>(value); }
+            set { this.SetValue(value); }
         }
 
         public Visibility IsVisibilityCancel
         {
             get { return this.GetValue<Visibility>(); }
-            set { this.SetValue<Visibility>(value); }
+            set { this.SetValue(value); }
         }
 
         public string QualityFingerprintOne
         {
             get { return this.GetValue<string>(); }
-            set { this.SetValue<string>(value); }
+            set { this.SetValue(value); }
         }
 
         public string QualityFingerprintTwo
         {
             get { return this.GetValue<string>(); }
-            set { this.SetValue<string>(value); }
+            set { this.SetValue(value); }
         }
 
     }

@@ -10,7 +10,7 @@ using System.Windows.Controls;
 
 namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
 {
-    public abstract class VirdiFoh02 : PlugIn , ILocalDevice
+    public abstract class VirdiFoh02 : Solmevel.PlugInManagement.PlugIn , ILocalDevice
     {
         #region constractor
         /// <summary>
@@ -89,7 +89,7 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
         /// and a later one with the same ID replaces it. Other templates fill the empty slots in
         /// order. Only the first 10 extracted templates are read, and unfilled slots stay null.
         /// </summary>
-        public Result ExtractTemplates(IdentificationInfo info, out byte[][] fingers)
+        public Result ExtractFinger(IdentificationInfo info, out byte[][] fingers)
         {
             try
             {
@@ -149,7 +149,7 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
         /// Unknown device ID or a dialog closed with false gives Error. A cancelled dialog gives
         /// Successful with a null finger.
         /// </summary>
-        public Result GetTemplate(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] finger)
+        public Result GetFingerprintData(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] finger)
         {
             try
             {
@@ -180,7 +180,7 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
             finger = null;
             return Result.Error;
         }
-        public Result MergeTemplates(byte[][] fingers, int userID, out IdentificationInfo info)
+        public Result MergeFinger(byte[][] fingers, int userID, out IdentificationInfo info)
         {
             try
             {
@@ -245,7 +245,7 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
         /// data. The dialog reads StateData, Quality, Image and IdentificationInfo back from the
         /// args after the handlers return.
         /// </summary>
-        public Result GetTemplateFormTerminal(int deviceID, int UserID, int fingerID, out byte[] finger)
+        public Result GetFingerDataFormTerminal(int deviceID, int UserID, int fingerID, out byte[] finger)
         {
                 Message message = new Message(this.prvUCBioAPI, null, (FingerID)fingerID, (n) => { var e = new OnIdentificationDataFormTerminalEventArgs((byte)fingerID,IdentificationType.Finger, n); this.OnGetIdentificationDataFormTerminal(this, e); return e; });
                 if (message.ShowDialog() == true)
@@ -285,6 +285,16 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
                 return Result.Error_DeviceNotAvailable;
             }
             return Result.Error;
+        }
+        public Result ExecuteCommand(string command, string commandParameters, out string result)
+        {
+            result = null;
+            return Result.NotSupported;
+        }
+        public Result GetSettingUI(Action onExit, out UserControl usercontolSetting)
+        {
+            usercontolSetting = null;
+            return Result.NotSupported;
         }
         #endregion UCB
     }

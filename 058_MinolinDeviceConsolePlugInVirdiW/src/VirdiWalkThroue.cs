@@ -47,7 +47,7 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiWalkThroue
             return Result.Success;
         }
 
-        public Result ExtractTemplates(IdentificationInfo info, out byte[][] Templates)
+        public Result ExtractFinger(IdentificationInfo info, out byte[][] Templates)
         {
             Templates = null;
             return Result.Success;
@@ -65,7 +65,7 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiWalkThroue
             return Result.Success;
         }
 
-        public Result GetTemplate(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] Template)
+        public Result GetFingerprintData(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] Template)
         {
             // Only ID 1, the one device QueryDevices reports, is answered; any other ID yields a
             // null template.
@@ -110,13 +110,13 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiWalkThroue
             return Result.Success;
         }
 
-        public Result GetTemplateFormTerminal(int deviceID, int UserID, int fingerID, out byte[] Template)
+        public Result GetFingerDataFormTerminal(int deviceID, int UserID, int fingerID, out byte[] Template)
         {
             Template = null;
             return Result.Success;
         }
 
-        public Result MergeTemplates(byte[][] Templates, int userID, out IdentificationInfo info)
+        public Result MergeFinger(byte[][] Templates, int userID, out IdentificationInfo info)
         {
             info = null;
             return Result.Success;

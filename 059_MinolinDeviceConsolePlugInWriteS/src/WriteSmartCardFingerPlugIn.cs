@@ -146,6 +146,11 @@ namespace Minolin.DeviceConsole.PlugIn.WriteSmartCardFinger
             return Result.NotOk;
         }
 
+        public override void CheckParameter(DataTable parameterValues, out List<ParameterCheckResult> checkResults)
+        {
+            checkResults = new List<ParameterCheckResult>();
+        }
+
         public override string UniqueKey
         {
             get { return "WriteSmartCardFingerPlugIn"; }

@@ -34,5 +34,11 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         public int ID { get; private set; }
         public String KeyName { get; private set; }
         public DeviceIdentificationType[] IdentificationTypes { get; private set; }
+
+        /// <summary>
+        /// The same category with an unsigned ID, for plug-ins that keep their IDs in a uint enum.
+        /// </summary>
+        public CategoryAttribute(uint id, string keyName, params DeviceIdentificationType[] identificationTypes)
+            : this((int)id, keyName, identificationTypes) { }
     }
 }

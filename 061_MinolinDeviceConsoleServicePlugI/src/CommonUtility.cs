@@ -85,7 +85,7 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         /// The iterator is lazy and the stream stays open until enumeration finishes; truncated
         /// data throws EndOfStreamException partway through.
         /// </summary>
-        public static IEnumerable<byte[]> ConvertCardsFromBinaryBytes(byte[] data)
+        public static IEnumerable<byte[]> ConvertCardsFromBinaryBytes(this byte[] data)
         {
             using (MemoryStream ms = new MemoryStream(data))
             {
@@ -97,6 +97,14 @@ namespace Minolin.DeviceConsole.Service.PlugIn
                     yield return br.ReadBytes(length);
                 }
             }
+        }
+
+        /// <summary>
+        /// One card number, stored as the one-card list of ConvertCardsToBinary(string[]).
+        /// </summary>
+        public static byte[] ConvertCardsToBinary(string card)
+        {
+            return ConvertCardsToBinary(new[] { card });
         }
     }
 }

@@ -299,6 +299,14 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         public abstract List<PlugInError> GetError(string culture);
 
         public abstract void CleanError();
+
+        /// <summary>
+        /// Sends an informational message to the host, as the device plug-ins report their steps.
+        /// </summary>
+        protected void SendMessage(string text)
+        {
+            SendMessage(text, Solmevel.PlugInManagement.MessageType.Info);
+        }
     }
 
     /// <summary>
@@ -697,6 +705,12 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         /// Gets or sets the custom message for send to reader.
         /// </summary>
         public string Message { get; set; }
+
+        /// <summary>
+        /// The form without a mark, for traffic that the device needs no acknowledgement for.
+        /// </summary>
+        public TrafficAvailableEventArgs(IDevicePlugIn devicePlug, uint? maxTraffic, uint? trafficCount, DateTime trafficDate, long? employeeCode, TrafficType trafficType, int trafficTypeCode, byte[] faceShot, IdentificationMode identificationType, bool isSuccessful, bool isRealTime)
+            : this(devicePlug, maxTraffic, trafficCount, trafficDate, employeeCode, trafficType, trafficTypeCode, faceShot, identificationType, isSuccessful, isRealTime, null) { }
     }
     #endregion
 

@@ -620,5 +620,8 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         FpOrRfAndPw = FingerOrRfidAndPassword,
         Password_And_Fingerprint_OrCard = PasswordAndFingerprintOrCard,
         Password_And_Fingerprint_Or_Card_And_Password = PasswordAndFingerprintOrCardAndPassword,
+        CardWithPassword = CardAndPassword,
+        CardWithFingerPrint = CardAndFingerprint,
+        CardWithFingerPrintWithPassword = CardAndPasswordAndFingerprint,
     }
 }

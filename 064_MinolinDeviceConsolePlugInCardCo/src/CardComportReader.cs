@@ -80,7 +80,7 @@ namespace Minolin.DeviceConsolePlugIn.CardComportReader
             return Result.NotSupported;
         }
 
-        public Result ExtractTemplates(IdentificationInfo info, out byte[][] Templates)
+        public Result ExtractFinger(IdentificationInfo info, out byte[][] Templates)
         {
             Templates = default(byte[][]);
             return Result.NotSupported;
@@ -98,19 +98,19 @@ namespace Minolin.DeviceConsolePlugIn.CardComportReader
             return Result.NotSupported;
         }
 
-        public Result GetTemplate(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] Template)
+        public Result GetFingerprintData(LocalDeviceKey deviceKey, int UserID, int fingerID, out byte[] Template)
         {
             Template = default(byte[]);
             return Result.NotSupported;
         }
 
-        public Result GetTemplateFormTerminal(int deviceID, int UserID, int fingerID, out byte[] Template)
+        public Result GetFingerDataFormTerminal(int deviceID, int UserID, int fingerID, out byte[] Template)
         {
             Template = default(byte[]);
             return Result.NotSupported;
         }
 
-        public Result MergeTemplates(byte[][] Templates, int userID, out IdentificationInfo info)
+        public Result MergeFinger(byte[][] Templates, int userID, out IdentificationInfo info)
         {
             info = default(IdentificationInfo);
             return Result.NotSupported;
