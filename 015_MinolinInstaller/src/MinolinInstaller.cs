@@ -316,7 +316,7 @@ namespace Minolin.Installer
                                     conn,
                                     out version);
 
-                                if (er != ErrorVersion.Ok)
+                                if (er != ErrorVersion.Success)
                                 {
                                     Context.LogMessage(String.Format("Sql GetDatabaseVersion : '{0}'/r/n", er));
                                 }

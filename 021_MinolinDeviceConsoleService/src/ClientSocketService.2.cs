@@ -11,8 +11,8 @@ using Solmevel.Threading;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class ClientSocketService :
-        SoapRestService<ClientSocket.IClientSocket, BasicHttpBinding>,
-        ClientSocket.IClientSocket
+        SoapRestService<IClientSocket, BasicHttpBinding>,
+        IClientSocket
     {
         /////////////////////////////////////////////////////////////////////////// Events
         #region GetDeviceTypeParameters
@@ -23,7 +23,7 @@ namespace Minolin.DeviceConsole.Service
         /// it builds an args object, raises the event synchronously, and copies the args' outputs
         /// back to the caller.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetDeviceTypeParameters(byte[] token, int deviceTypeID, out List<PlugInParameter> parameters)
+        Result IClientSocket.GetDeviceTypeParameters(byte[] token, int deviceTypeID, out List<PlugInParameter> parameters)
         {
             // C# requires every out parameter to be assigned on both branches, which is why the
             // else branch sets parameters to null and does not leave it unset.
@@ -59,7 +59,7 @@ namespace Minolin.DeviceConsole.Service
         /// Errors is null both when no handler is subscribed and when a handler leaves it unset. An
         /// empty list and null are therefore not the same answer.
         /// </summary>
-        Result ClientSocket.IClientSocket.UpdateDevice(
+        Result IClientSocket.UpdateDevice(
             byte[] token,int deviceID, out List<UpdateEmployeeDevice> errors)
         {
             if (OnUpdateDevice != null)
@@ -79,7 +79,7 @@ namespace Minolin.DeviceConsole.Service
         #region OverwriteDevice
         public event EventHandler<OnOverwriteDeviceEventArgs> OnOverwriteDevice;
 
-        Result ClientSocket.IClientSocket.OverwriteDevice(byte[] token,int deviceID)
+        Result IClientSocket.OverwriteDevice(byte[] token,int deviceID)
         {
             if (OnOverwriteDevice != null)
             {
@@ -96,7 +96,7 @@ namespace Minolin.DeviceConsole.Service
         /// moreDetail is passed through unchanged. What it changes in the employee list is up to
         /// the handler.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetDeviceCurrentEmployee(byte[] token, int deviceID,bool moreDetail,out List<DeviceEmployeeStatus> employees)
+        Result IClientSocket.GetDeviceCurrentEmployee(byte[] token, int deviceID,bool moreDetail,out List<DeviceEmployeeStatus> employees)
         {
             if (OnGetDeviceCurrentEmployee != null)
             {
@@ -114,7 +114,7 @@ namespace Minolin.DeviceConsole.Service
         #endregion
         #region GetDeviceUpdatePreview
         public event EventHandler<OnGetDeviceUpdatePreviewEventArgs> OnGetDeviceUpdatePreview;
-        Result ClientSocket.IClientSocket.GetDeviceUpdatePreview(byte[] token, int deviceID,out List<DeviceUpdate> results)
+        Result IClientSocket.GetDeviceUpdatePreview(byte[] token, int deviceID,out List<DeviceUpdate> results)
         {
             if (OnGetDeviceUpdatePreview != null)
             {
@@ -136,7 +136,7 @@ namespace Minolin.DeviceConsole.Service
         /// settingRequest goes to the handler as given, including null or an empty list. Any
         /// filtering by setting name happens in the handler, not here.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetDeviceExtraSetting(byte[] token, int deviceID, List<string> settingRequest, out Dictionary<string, string> specials)
+        Result IClientSocket.GetDeviceExtraSetting(byte[] token, int deviceID, List<string> settingRequest, out Dictionary<string, string> specials)
         {
             if (OnGetDeviceExtraSetting != null)
             {
@@ -158,7 +158,7 @@ namespace Minolin.DeviceConsole.Service
         /// The dictionary is handed over as is, and this method never checks whether its keys are
         /// valid.
         /// </summary>
-        Result ClientSocket.IClientSocket.SetDeviceExtraSetting(byte[] token, int deviceID, Dictionary<string, string> specials)
+        Result IClientSocket.SetDeviceExtraSetting(byte[] token, int deviceID, Dictionary<string, string> specials)
         {
             if (OnSetDeviceExtraSetting != null)
             {
@@ -175,7 +175,7 @@ namespace Minolin.DeviceConsole.Service
         /// status is false both when the device reports false and when no handler exists, so check
         /// the Result before trusting status.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetDeviceStatus(byte[] token,int deviceID,out bool status)
+        Result IClientSocket.GetDeviceStatus(byte[] token,int deviceID,out bool status)
         {
             if (OnGetDeviceStatus != null)
             {
@@ -193,7 +193,7 @@ namespace Minolin.DeviceConsole.Service
         #endregion
         #region SetDeviceStatus
         public event EventHandler<OnSetDeviceStatusEventArgs> OnSetDeviceStatus;
-        Result ClientSocket.IClientSocket.SetDeviceStatus(byte[] token, int deviceID, bool status)
+        Result IClientSocket.SetDeviceStatus(byte[] token, int deviceID, bool status)
         {
             if (OnSetDeviceStatus != null)
             {
@@ -209,7 +209,7 @@ namespace Minolin.DeviceConsole.Service
         /// <summary>
         /// groupID is nullable and is forwarded as is. The meaning of null is left to the handler.
         /// </summary>
-        Result ClientSocket.IClientSocket.SetDeviceGroup(byte[] token, Device device, int? groupID)
+        Result IClientSocket.SetDeviceGroup(byte[] token, Device device, int? groupID)
         {
             if (OnSetDeviceGroup != null)
             {
@@ -222,7 +222,7 @@ namespace Minolin.DeviceConsole.Service
         #endregion
         #region DisplayMessage
         public event EventHandler<OnDisplayMessageEventArgs> OnDisplayMessage;
-        Result ClientSocket.IClientSocket.DisplayMessage(byte[] token, int deviceID, string message)
+        Result IClientSocket.DisplayMessage(byte[] token, int deviceID, string message)
         {
             if (OnDisplayMessage != null)
             {
@@ -239,7 +239,7 @@ namespace Minolin.DeviceConsole.Service
         /// Only one token and one list of IDs go to the handler, so the whole batch gets a single
         /// Result.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetDeviceConnectionState(byte[] token, List<int> deviceIDs, out List<DeviceStatus> deviceStatues)
+        Result IClientSocket.GetDeviceConnectionState(byte[] token, List<int> deviceIDs, out List<DeviceStatus> deviceStatues)
         {
             if (OnGetDeviceConnectionState != null)
             {
@@ -261,7 +261,7 @@ namespace Minolin.DeviceConsole.Service
         /// overwriteConflict and onlyAdded travel to the handler together. Only the conflicting
         /// records are returned through the out list.
         /// </summary>
-        Result ClientSocket.IClientSocket.RetrieveEmployeeInfos(byte[] token, int deviceID, bool overwriteConflict, bool onlyAdded, out List<EmployeeInfo> conflictedEmployeeInfos)
+        Result IClientSocket.RetrieveEmployeeInfos(byte[] token, int deviceID, bool overwriteConflict, bool onlyAdded, out List<EmployeeInfo> conflictedEmployeeInfos)
         {
             if (OnRetrieveEmployeeInfos != null)
             {
@@ -283,7 +283,7 @@ namespace Minolin.DeviceConsole.Service
         /// start, end and trafficType may each be null and are forwarded unchanged. This method
         /// applies no range check such as start before end.
         /// </summary>
-        Result ClientSocket.IClientSocket.DownloadTraffics(byte[] token, int deviceID, DateTime? start, DateTime? end, TrafficDownloadType? trafficType, out int count)
+        Result IClientSocket.DownloadTraffics(byte[] token, int deviceID, DateTime? start, DateTime? end, TrafficDownloadType? trafficType, out int count)
         {
             if (OnDownloadTraffics != null)
             {
@@ -307,7 +307,7 @@ namespace Minolin.DeviceConsole.Service
         /// employeeCode is nullable. This method forwards null without deciding whether it means
         /// all employees.
         /// </summary>
-        Result ClientSocket.IClientSocket.ClearDeviceEmployees(byte[] token, int deviceID, long? employeeCode)
+        Result IClientSocket.ClearDeviceEmployees(byte[] token, int deviceID, long? employeeCode)
         {
             if (OnClearDeviceEmployees != null)
             {
@@ -321,7 +321,7 @@ namespace Minolin.DeviceConsole.Service
         #region FormatMemoryDevice
         public event EventHandler<OnFormatMemoryDeviceEventArgs> OnFormatMemoryDevice;
 
-        Result ClientSocket.IClientSocket.FormatMemoryDevice(byte[] token, int deviceID)
+        Result IClientSocket.FormatMemoryDevice(byte[] token, int deviceID)
         {
             if (OnFormatMemoryDevice != null)
             {
@@ -338,7 +338,7 @@ namespace Minolin.DeviceConsole.Service
         /// Every chunk arrives as its own call. part, totalPart and sizeFile are only forwarded,
         /// and any joining or size checking happens in the handler.
         /// </summary>
-        Result ClientSocket.IClientSocket.UploadFirmware(byte[] token, byte[] file, int part, int totalPart, int sizeFile)
+        Result IClientSocket.UploadFirmware(byte[] token, byte[] file, int part, int totalPart, int sizeFile)
         {
             if (OnUploadFirmware != null)
             {
@@ -356,7 +356,7 @@ namespace Minolin.DeviceConsole.Service
         /// Results for several devices come back as one list, while the returned Result covers the
         /// call as a whole.
         /// </summary>
-        Result ClientSocket.IClientSocket.UpdateFirmWare(byte[] token, List<int> deviceIDs, out List<UpdateDeviceResult> resultUpdate)
+        Result IClientSocket.UpdateFirmWare(byte[] token, List<int> deviceIDs, out List<UpdateDeviceResult> resultUpdate)
         {
             if (OnUpdateFirmWare != null)
             {
@@ -403,7 +403,7 @@ namespace Minolin.DeviceConsole.Service
         /// The progress entries to cancel are passed by reference to the handler, which decides how
         /// to match them to running work.
         /// </summary>
-        Result ClientSocket.IClientSocket.CancelTask(byte[] token, List<ProgressWork> progresses)
+        Result IClientSocket.CancelTask(byte[] token, List<ProgressWork> progresses)
         {
             if (OnCancelTask != null)
             {
@@ -416,7 +416,7 @@ namespace Minolin.DeviceConsole.Service
         #endregion
         #region GetDeviceCategories
         public event EventHandler<OnGetDeviceCategoriesEventArgs> OnGetDeviceCategories;
-        Result ClientSocket.IClientSocket.GetDeviceCategories(byte[] token, out List<DeviceCategory> categories)
+        Result IClientSocket.GetDeviceCategories(byte[] token, out List<DeviceCategory> categories)
         {
             if (OnGetDeviceCategories != null)
             {
@@ -436,7 +436,7 @@ namespace Minolin.DeviceConsole.Service
         #endregion
         #region SendEmployeeToDevice
         public event EventHandler<OnSendEmployeeToDeviceEventArgs> OnSendEmployeeToDevice;
-        Result ClientSocket.IClientSocket.SendEmployeeToDevice(byte[] token, int employeeID,int deviceID)
+        Result IClientSocket.SendEmployeeToDevice(byte[] token, int employeeID,int deviceID)
         {
             if (OnSendEmployeeToDevice != null)
             {
@@ -453,7 +453,7 @@ namespace Minolin.DeviceConsole.Service
         /// employeeID and employeeCode are both nullable and forwarded together. Choosing which one
         /// identifies the employee is left to the handler.
         /// </summary>
-        Result ClientSocket.IClientSocket.DeleteEmployeeFromDevice(byte[] token, int? employeeID, long? employeeCode, int deviceID)
+        Result IClientSocket.DeleteEmployeeFromDevice(byte[] token, int? employeeID, long? employeeCode, int deviceID)
         {
             if (OnDeleteEmployeeFromDevice != null)
             {
@@ -471,7 +471,7 @@ namespace Minolin.DeviceConsole.Service
         /// culture is forwarded as a string, unchecked, so an empty or unknown culture reaches the
         /// handler.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetDeviceSettingSchema(byte[] token, int deviceType, string culture, out SettingInfo settingSchema)
+        Result IClientSocket.GetDeviceSettingSchema(byte[] token, int deviceType, string culture, out SettingInfo settingSchema)
         {
             if (OnGetDeviceSettingSchema != null)
             {
@@ -493,7 +493,7 @@ namespace Minolin.DeviceConsole.Service
         /// The employee is looked up on the device by its code, not by employeeID as GetEmployee
         /// below does.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetEmployeeInfoFromDevice(byte[] token, int deviceID, long employeeCode, out Employee employee)
+        Result IClientSocket.GetEmployeeInfoFromDevice(byte[] token, int deviceID, long employeeCode, out Employee employee)
         {
             if (OnGetEmployeeInfoFromDevice != null)
             {
@@ -516,7 +516,7 @@ namespace Minolin.DeviceConsole.Service
         /// The card pattern has no device argument, so it applies to the whole service and not to a
         /// single device.
         /// </summary>
-        Result ClientSocket.IClientSocket.GetCardPattern(byte[] token, out CardPattern cardPattern)
+        Result IClientSocket.GetCardPattern(byte[] token, out CardPattern cardPattern)
         {
             if (OnGetCardPattern != null)
             {
@@ -534,7 +534,7 @@ namespace Minolin.DeviceConsole.Service
         #endregion
         #region SetCardPattern
         public event EventHandler<OnSetCardPatternEventArgs> OnSetCardPattern;
-        Result ClientSocket.IClientSocket.SetCardPattern(byte[] token, CardPattern cardPattern)
+        Result IClientSocket.SetCardPattern(byte[] token, CardPattern cardPattern)
         {
             if (OnSetCardPattern != null)
             {
@@ -548,7 +548,7 @@ namespace Minolin.DeviceConsole.Service
         #endregion
         #region GetEmployee
         public event EventHandler<OnGetEmployeeEventArgs> OnGetEmployee;
-        Result ClientSocket.IClientSocket.GetEmployee(byte[] token, int employeeID, out Employee employee)
+        Result IClientSocket.GetEmployee(byte[] token, int employeeID, out Employee employee)
         {
             if (OnGetEmployee != null)
             {

@@ -8,7 +8,7 @@ using System.ServiceModel;
 
 namespace Minolin.DeviceConsole.Service
 {
-    public partial class ClientSocketService : SoapRestService<Minolin.DeviceConsole.ClientSocket.IClientSocket, BasicHttpBinding>, ClientSocket.IClientSocket
+    public partial class ClientSocketService : SoapRestService<IClientSocket, BasicHttpBinding>, IClientSocket
     {
         #region Event
 
@@ -192,7 +192,7 @@ namespace Minolin.DeviceConsole.Service
         /// call on the same delegate. If the last subscriber detaches in between, the call does not
         /// hit null. Every operation below follows this pattern.
         /// </summary>
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.RemoveCallback(byte[] token, ClientSocket.CallbackInfo callbackInfo)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.RemoveCallback(byte[] token, ClientSocket.CallbackInfo callbackInfo)
         {
             EventHandler<OnRemoveCallbackEventArgs> OnRemoveCallback = this.prvOnRemoveCallback;
             if(OnRemoveCallback != null)
@@ -211,7 +211,7 @@ namespace Minolin.DeviceConsole.Service
         }
 
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.ChangeStatusCallback(byte[] token, int applicationID, bool status)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.ChangeStatusCallback(byte[] token, int applicationID, bool status)
         {
             EventHandler<OnChangeStatusCallbackEventArgs> OnChangeStatusCallback = this.prvOnChangeStatusCallback;
             if (OnChangeStatusCallback != null)
@@ -227,7 +227,7 @@ namespace Minolin.DeviceConsole.Service
 
         #region BackupManagment
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetBackups(byte[] token, out List<string> fileNames)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetBackups(byte[] token, out List<string> fileNames)
         {
             EventHandler<OnGetBackupsEventArgs> OnGetBackups = this.prvOnGetBackups;
             if (OnGetBackups != null)
@@ -248,7 +248,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetInternalBackup(byte[] token)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetInternalBackup(byte[] token)
         {
             EventHandler<ServiceHostOperationEventArgs> OnGetInternalBackup = this.prvOnGetInternalBackup;
             if (OnGetInternalBackup != null)
@@ -264,7 +264,7 @@ namespace Minolin.DeviceConsole.Service
             return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetBackup(byte[] token, out byte[] backup)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetBackup(byte[] token, out byte[] backup)
         {
             EventHandler<OnGetBackupEventArgs> OnGetBackup = this.prvOnGetBackup;
             if (OnGetBackup != null)
@@ -283,7 +283,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetBackupBinary(byte[] token, string fileName, out byte[] backup)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetBackupBinary(byte[] token, string fileName, out byte[] backup)
         {
             EventHandler<OnGetBackupBinaryEventArgs> OnGetBackupBinary = this.prvOnGetBackupBinary;
             if (OnGetBackupBinary != null)
@@ -302,7 +302,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.RemoveBackup(byte[] token, string fileName)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.RemoveBackup(byte[] token, string fileName)
         {
             EventHandler<OnRemoveBackupEventArgs> OnRemoveBackup = this.prvOnRemoveBackup;
             if (OnRemoveBackup != null)
@@ -314,7 +314,7 @@ namespace Minolin.DeviceConsole.Service
             else return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.RestoreBackup(byte[] token, string fileName)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.RestoreBackup(byte[] token, string fileName)
         {
             EventHandler<OnRestoreBackupEventArgs> OnRestoreBackup = this.prvOnRestoreBackup;
             if (OnRestoreBackup != null)
@@ -330,7 +330,7 @@ namespace Minolin.DeviceConsole.Service
 
         #region Log
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetTrafficLogs(byte[] token, int? deviceID, long? employeeCode, DateTime? startDate, DateTime? endDate, bool onlyNonTransferredTraffic, bool? isValid, int pageNumber, out List<ClientSocket.Traffic> trafficLogs, out int totalLogs, out bool isLastPage)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetTrafficLogs(byte[] token, int? deviceID, long? employeeCode, DateTime? startDate, DateTime? endDate, bool onlyNonTransferredTraffic, bool? isValid, int pageNumber, out List<ClientSocket.Traffic> trafficLogs, out int totalLogs, out bool isLastPage)
         {
             EventHandler<OnGetTrafficLogsEventArgs> OnGetTrafficLogs = this.prvOnGetTrafficLogs;
             if (OnGetTrafficLogs != null)
@@ -360,7 +360,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.RemoveTrafficLogs(byte[] token, int? deviceID, long? employeeCode, DateTime? from, DateTime? to, bool? isValid)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.RemoveTrafficLogs(byte[] token, int? deviceID, long? employeeCode, DateTime? from, DateTime? to, bool? isValid)
         {
             EventHandler<OnRemoveTrafficLogsEventArgs> OnRemoveTrafficLogs = this.prvOnRemoveTrafficLogs;
             if (OnRemoveTrafficLogs != null)
@@ -374,7 +374,7 @@ namespace Minolin.DeviceConsole.Service
             else return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.ClearLogs(byte[] token, int deviceID)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.ClearLogs(byte[] token, int deviceID)
         {
             EventHandler<OnClearLogsEventArgs> OnClearLogs = this.prvOnClearLogs;
             if (OnClearLogs != null)
@@ -388,7 +388,7 @@ namespace Minolin.DeviceConsole.Service
             else return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.ExecuteDeviceExtraCommands(byte[] token, int deviceID, string name, string inputData, out string outputDate)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.ExecuteDeviceExtraCommands(byte[] token, int deviceID, string name, string inputData, out string outputDate)
         {
             EventHandler<OnExecuteDeviceExtraCommandsEventArgs> OnExecuteDeviceExtraCommands = this.prvOnExecuteDeviceExtraCommands;
             if (OnExecuteDeviceExtraCommands != null)
@@ -413,7 +413,7 @@ namespace Minolin.DeviceConsole.Service
 
         #region Setting
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetTrafficTypeMapping(byte[] token, int deviceTypeID, out List<ClientSocket.TrafficTypeMapping> mappingTrafficTypes)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetTrafficTypeMapping(byte[] token, int deviceTypeID, out List<ClientSocket.TrafficTypeMapping> mappingTrafficTypes)
         {
             EventHandler<OnGetTrafficTypeMappingEventArgs> OnGetTrafficTypeMapping = this.prvOnGetTrafficTypeMapping;
             if (OnGetTrafficTypeMapping != null)
@@ -430,7 +430,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.SetTrafficTypeMapping(byte[] token, int deviceTypeID, List<ClientSocket.TrafficTypeMapping> originalMappingTypes, List<ClientSocket.TrafficTypeMapping> newMappingTypes)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.SetTrafficTypeMapping(byte[] token, int deviceTypeID, List<ClientSocket.TrafficTypeMapping> originalMappingTypes, List<ClientSocket.TrafficTypeMapping> newMappingTypes)
         {
             EventHandler<OnSetTrafficTypeMappingEventArgs> OnSetTrafficTypeMapping = this.prvOnSetTrafficTypeMapping;
             if (OnSetTrafficTypeMapping != null)
@@ -449,7 +449,7 @@ namespace Minolin.DeviceConsole.Service
         /// The get and set general setting operations work on a single terminal through deviceID,
         /// unlike the type-level queries around them.
         /// </summary>
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetGeneralSetting(byte[] token, int deviceID, out ClientSocket.DeviceSetting setting)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetGeneralSetting(byte[] token, int deviceID, out ClientSocket.DeviceSetting setting)
         {
             EventHandler<OnGetGeneralSettingEventArgs> OnGetGeneralSetting = this.prvOnGetGeneralSetting;
             if (OnGetGeneralSetting != null)
@@ -466,7 +466,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.SetGeneralSetting(byte[] token, int deviceID, ClientSocket.DeviceSetting setting)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.SetGeneralSetting(byte[] token, int deviceID, ClientSocket.DeviceSetting setting)
         {
             EventHandler<OnSetGeneralSettingEventArgs> OnSetGeneralSetting = this.prvOnSetGeneralSetting;
             if (OnSetGeneralSetting != null)
@@ -482,7 +482,7 @@ namespace Minolin.DeviceConsole.Service
         /// The getters in this region all take deviceTypeID, not deviceID. Their answers apply to a
         /// kind of terminal rather than to one unit.
         /// </summary>
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetSupportedIdentificationTypes(byte[] token, int deviceTypeID, out List<ClientSocket.DeviceIdentificationType> types)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetSupportedIdentificationTypes(byte[] token, int deviceTypeID, out List<ClientSocket.DeviceIdentificationType> types)
         {
             EventHandler<OnGetSupportedIdentificationTypesEventArgs> OnGetSupportedIdentificationTypes = this.prvOnGetSupportedIdentificationTypes;
             if (OnGetSupportedIdentificationTypes != null)
@@ -499,7 +499,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetCustomTrafficTypes(byte[] token, int deviceTypeID, out List<int> customIDs)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetCustomTrafficTypes(byte[] token, int deviceTypeID, out List<int> customIDs)
         {
             EventHandler<OnGetCustomTrafficTypesEventArgs> OnGetCustomTrafficTypes = this.prvOnGetCustomTrafficTypes;
             if (OnGetCustomTrafficTypes != null)
@@ -516,7 +516,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetSupportedStandardTrafficTypes(byte[] token, int deviceTypeID, out List<ClientSocket.TrafficType> trafficTypes)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetSupportedStandardTrafficTypes(byte[] token, int deviceTypeID, out List<ClientSocket.TrafficType> trafficTypes)
         {
             EventHandler<OnGetSupportedStandardTrafficTypesEventArgs> OnGetSupportedStandardTrafficTypes = this.prvOnGetSupportedStandardTrafficTypes;
             if (OnGetSupportedStandardTrafficTypes != null)
@@ -537,7 +537,7 @@ namespace Minolin.DeviceConsole.Service
         /// The restart is entirely the handler's work. This method returns whatever ReturnValue the
         /// handler set before the restart took effect.
         /// </summary>
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.RestartService(byte[] token)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.RestartService(byte[] token)
         {
             EventHandler<ServiceHostOperationEventArgs> OnRestartService = this.prvOnRestartService;
             if (OnRestartService != null)
@@ -553,7 +553,7 @@ namespace Minolin.DeviceConsole.Service
 
         #region Employee
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.EmployeeAuthentication(string userName, string password, out byte[] token)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.EmployeeAuthentication(string userName, string password, out byte[] token)
         {
             EventHandler<OnEmployeeAuthenticationEventArgs> OnEmployeeAuthentication = this.prvOnEmployeeAuthentication;
             if (OnEmployeeAuthentication != null)
@@ -579,7 +579,7 @@ namespace Minolin.DeviceConsole.Service
 
         #region identification
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.GetEmployeeAuthenticationInfo(byte[] token, int employeeID, out ClientSocket.EmployeeExtraInfo employeeExtraInfo)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.GetEmployeeAuthenticationInfo(byte[] token, int employeeID, out ClientSocket.EmployeeExtraInfo employeeExtraInfo)
         {
             EventHandler<OnGetEmployeeAuthenticationInfoEventArgs> OnGetEmployeeAuthenticationInfo = this.prvOnGetEmployeeAuthenticationInfo;
             if (OnGetEmployeeAuthenticationInfo != null)
@@ -596,7 +596,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.SetEmployeeAuthenticationInfo(byte[] token, ClientSocket.EmployeeExtraInfo employeeExtraInfo, ClientSocket.EmployeeExtraInfo originalEmployeeExtraInfo)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.SetEmployeeAuthenticationInfo(byte[] token, ClientSocket.EmployeeExtraInfo employeeExtraInfo, ClientSocket.EmployeeExtraInfo originalEmployeeExtraInfo)
         {
             EventHandler<OnSetEmployeeAuthenticationInfoEventArgs> OnSetEmployeeAuthenticationInfo = this.prvOnSetEmployeeAuthenticationInfo;
             if (OnSetEmployeeAuthenticationInfo != null)
@@ -611,7 +611,7 @@ namespace Minolin.DeviceConsole.Service
             else return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.RemoveEmployeeAuthenticationInfo(byte[] token, ClientSocket.EmployeeExtraInfo employeeExtraInfo)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.RemoveEmployeeAuthenticationInfo(byte[] token, ClientSocket.EmployeeExtraInfo employeeExtraInfo)
         {
             EventHandler<OnRemoveEmployeeAuthenticationInfoEventArgs> OnRemoveEmployeeAuthenticationInfo = this.prvOnRemoveEmployeeAuthenticationInfo;
             if (OnRemoveEmployeeAuthenticationInfo != null)
@@ -623,7 +623,7 @@ namespace Minolin.DeviceConsole.Service
             else return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.UnlockEmployee(byte[] token, int employeeID)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.UnlockEmployee(byte[] token, int employeeID)
         {
             EventHandler<OnUnlockEmployeeEventArgs> OnUnlockEmployee = this.prvOnUnlockEmployee;
             if (OnUnlockEmployee != null)
@@ -635,7 +635,7 @@ namespace Minolin.DeviceConsole.Service
             else return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.SendCardPattern(byte[] token, int deviceID, List<ClientSocket.SmartCardKey> smartCardKeys)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.SendCardPattern(byte[] token, int deviceID, List<ClientSocket.SmartCardKey> smartCardKeys)
         {
             EventHandler<OnSendCardPatternEventArgs> OnSendCardPattern = this.prvOnSendCardPattern;
             if (OnSendCardPattern != null)
@@ -649,7 +649,7 @@ namespace Minolin.DeviceConsole.Service
             else return ClientSocket.Result.NotSupported;
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.ConvertFileTraffic(byte[] token, byte[] file, int maxPart, int part, int deviceID, out List<ClientSocket.Traffic> traffics)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.ConvertFileTraffic(byte[] token, byte[] file, int maxPart, int part, int deviceID, out List<ClientSocket.Traffic> traffics)
         {
             EventHandler<OnConvertFileTrafficEventArgs> OnConvertFileTraffic = this.prvOnConvertFileTraffic;
             if (OnConvertFileTraffic != null)
@@ -670,7 +670,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.ImportTraffics(byte[] token, List<ClientSocket.Traffic> traffics, out List<ClientSocket.Result> Results)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.ImportTraffics(byte[] token, List<ClientSocket.Traffic> traffics, out List<ClientSocket.Result> Results)
         {
             EventHandler<OnImportTrafficsEventArgs> OnImportTraffics = this.prvOnImportTraffics;
             if (OnImportTraffics != null)
@@ -692,7 +692,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        Minolin.DeviceConsole.ClientSocket.Result Minolin.DeviceConsole.ClientSocket.IClientSocket.RetransferTraffics(byte[] token, DateTime? startDate, DateTime? endDate, bool onlyNonTransferredTraffic, List<ClientSocket.TransfferTemplate> template)
+        Minolin.DeviceConsole.ClientSocket.Result IClientSocket.RetransferTraffics(byte[] token, DateTime? startDate, DateTime? endDate, bool onlyNonTransferredTraffic, List<ClientSocket.TransfferTemplate> template)
         {
             EventHandler<OnRetransferTrafficsEventArgs> OnReTransferTraffics = this.prvOnReTransferTraffics;
             if (OnReTransferTraffics != null)

@@ -1,5 +1,4 @@
 using Solmevel.ServiceModel;
-using Solmevel.Logging;
 using System.Collections.Generic;
 using Minolin.DeviceConsole.ClientSocket;
 using System.ServiceModel.Web;
@@ -10,7 +9,7 @@ using System.ServiceModel;
 
 namespace Minolin.DeviceConsole.Service
 {
-    public partial class ClientSocketService : SoapRestService<Minolin.DeviceConsole.ClientSocket.IClientSocket, BasicHttpBinding>, IClientSocket
+    public partial class ClientSocketService : SoapRestService<IClientSocket, BasicHttpBinding>, IClientSocket
     {
         #region Result IClientSocket.GetIdentificationFromTerminal(byte[] token, int deviceID, long employeeCode, byte fingerID, byte[] stateData, DeviceIdentificationType idenType, out TerminalIdentificationInfo info)
         Result IClientSocket.GetIdentificationFromTerminal(byte[] token, int deviceID, long employeeCode, byte fingerID, byte[] stateData, DeviceIdentificationType idenType, out TerminalIdentificationInfo info)
@@ -32,7 +31,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 info = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -51,7 +50,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 devices = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
 
@@ -99,7 +98,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 version = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -129,7 +128,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 version = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -160,7 +159,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 licenseInfos = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -190,7 +189,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 dateTimeConflict = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -220,7 +219,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 users = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -360,7 +359,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 files = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -398,7 +397,7 @@ namespace Minolin.DeviceConsole.Service
                 // With no handler, IsLastPart is true, so a part-by-part reader loop stops at once
                 // instead of asking for parts forever.
                 IsLastPart = true;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -431,7 +430,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 employee = null;
-                return Result.Fail;
+                return Result.NoHandler;
             }
 
         }
@@ -471,7 +470,7 @@ namespace Minolin.DeviceConsole.Service
                 // IsLastPage set to true, so paging loops end.
                 totalLogs = 0;
                 IsLastPage = true;
-                return Result.Fail;
+                return Result.NoHandler;
             }
         }
         #endregion

@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Xml.Serialization;
 using Minolin.Installer;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 
 namespace Minolin.DeviceConsole.Service
 {

@@ -6,7 +6,7 @@ using System.ServiceModel;
 using Solmevel.ServiceModel;
 using Minolin.DeviceConsole.ClientSocket;
 using System.Reflection;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.Threading;
 
 namespace Minolin.DeviceConsole.Service

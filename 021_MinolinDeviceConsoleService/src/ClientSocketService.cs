@@ -59,7 +59,7 @@ namespace Minolin.DeviceConsole.Service
                 // the caller gets null for both together with InternalServerError.
                 newToken = null;
                 opr = null;
-                return Result.InternalServerError;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -77,7 +77,7 @@ namespace Minolin.DeviceConsole.Service
                 e(this, args);
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -99,7 +99,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 groups = null;
-                return Result.InternalServerError;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -119,7 +119,7 @@ namespace Minolin.DeviceConsole.Service
                 group = args.Group;
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -137,7 +137,7 @@ namespace Minolin.DeviceConsole.Service
                 e(this, args);
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -152,7 +152,7 @@ namespace Minolin.DeviceConsole.Service
                 e(this, args);
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -171,7 +171,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 groupIDs = null;
-                return Result.InternalServerError;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -193,7 +193,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 accessTemplates = null;
-                return Result.InternalServerError;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -212,7 +212,7 @@ namespace Minolin.DeviceConsole.Service
                 accessTemplate = args.AccessTemplate;
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -227,7 +227,7 @@ namespace Minolin.DeviceConsole.Service
                 e(this, args);
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -242,7 +242,7 @@ namespace Minolin.DeviceConsole.Service
                 e(this, args);
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -269,7 +269,7 @@ namespace Minolin.DeviceConsole.Service
                 // With no handler, the result reports a total of zero and marks this as the last
                 // page, so a client that pages until isLastPage stops after one empty round.
                 isLastPage = true;
-                return Result.InternalServerError;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -289,7 +289,7 @@ namespace Minolin.DeviceConsole.Service
                 device = args.Device;
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -305,7 +305,7 @@ namespace Minolin.DeviceConsole.Service
                 e(this, args);
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -326,7 +326,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 deviceInfo = null;
-                return Result.InternalServerError;
+                return Result.NoHandler;
             }
         }
         #endregion
@@ -342,7 +342,7 @@ namespace Minolin.DeviceConsole.Service
                 e(this, args);
                 return args.ReturnValue;
             }
-            return Result.InternalServerError;
+            return Result.NoHandler;
         }
         #endregion
 
@@ -364,7 +364,7 @@ namespace Minolin.DeviceConsole.Service
             else
             {
                 deviceTypes = null;
-                return Result.InternalServerError;
+                return Result.NoHandler;
             }
         }
         #endregion

@@ -62,7 +62,7 @@ namespace Minolin.DeviceConsole.Service
             byte[] Limitation = null;
             // hasSerial is true only when the activation call returns S_OK; it decides whether the
             // IP address box can be edited.
-            bool hasSerial= ActivationHelper.GetAbilitiesLimitations(65795, (byte)Properties.Settings.Default.AbilityLimitationLength, out Abilities, out Limitation, Program.Logger) == HResult.S_OK;
+            bool hasSerial= ActivationHelper.GetAbilitiesLimitations(65795, (byte)Properties.Settings.Default.AbilityLimitationLength, out Abilities, out Limitation, Program.Logger) == HResult.Succeed;
 
             prvViewModel = new ViewModel( hasSerial);
             this.DataContext = prvViewModel;

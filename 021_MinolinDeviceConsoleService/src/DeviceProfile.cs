@@ -27,21 +27,45 @@ namespace Minolin.DeviceConsole.Service
         /// Runs func only when no other RunSafe call on this profile is in progress; a concurrent
         /// caller gets SocketOperatinProcessing at once instead of waiting.
         /// </summary>
-        public Client.Result RunSafe(Func<Client.Result> func)
+        public ClientSocket.Result RunSafe(Func<ClientSocket.Result> func)
         {
             // The flag moves from 0 to -1 atomically so that only one caller wins.
             if (Interlocked.CompareExchange(ref this.prvIsAquired, -1, 0) == 0)
             {
                 // If func throws, the flag stays at -1 and every later call is refused.
-                Client.Result res= func.Invoke();
+                ClientSocket.Result res= func.Invoke();
                 this.prvIsAquired = 0;
                 return res;
             }
             else
             {
                 // *** Another operation is Progressing***
-                return Client.Result.SocketOperatinProcessing;
+                return ClientSocket.Result.SocketOperatinProcessing;
             }
+        }
+
+        /// <summary>The same guard for device calls that hand back several values.</summary>
+        public object[] RunSafe(Func<object[]> func)
+        {
+            if (Interlocked.CompareExchange(ref this.prvIsAquired, -1, 0) == 0)
+            {
+                object[] res = func.Invoke();
+                this.prvIsAquired = 0;
+                return res;
+            }
+            return new object[] { ClientSocket.Result.SocketOperatinProcessing, null };
+        }
+
+        /// <summary>The same guard for device calls that give the plug-in's result.</summary>
+        public Result RunSafe(Func<Result> func)
+        {
+            if (Interlocked.CompareExchange(ref this.prvIsAquired, -1, 0) == 0)
+            {
+                Result res = func.Invoke();
+                this.prvIsAquired = 0;
+                return res;
+            }
+            return Result.Busy;
         }
 
         private int prvIsAquired;

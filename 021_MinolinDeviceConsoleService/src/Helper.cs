@@ -43,12 +43,12 @@ namespace Minolin.DeviceConsole.Service
                                     CategoryID = n.CategoryID,
                                     IsSampleData = n.IsSimpleData,
                                     RegularExpression = n.RegularExpression,
-                                    SettingType = n.SettingType,
+                                    SettingType = ByName(n.SettingType, Minolin.DeviceConsole.ClientSocket.SettingType.None),
                                     SettingValues = (from s in n.SettingValues
                                                      select new Minolin.DeviceConsole.ClientSocket.SettingValue()
                                                      { Value = s.Value, Description = s.Description }).ToList(),
                                     DefaultValue = n.DefaultValue,
-                                    ActionType = n.ActionType
+                                    ActionType = ByName(n.ActionType, Minolin.DeviceConsole.ClientSocket.ActionType.None)
                                 }).ToList(),
             };
 
@@ -79,5 +79,12 @@ namespace Minolin.DeviceConsole.Service
                 return (T)bin.Deserialize(stream);
         }
 
+    
+        /// <summary>The plug-in SDK's enums and the contract's differ in values: a member goes over by its name, one the contract lacks becomes none.</summary>
+        private static T ByName<T>(Enum value, T none) where T : struct
+        {
+            T result;
+            return Enum.TryParse(value.ToString(), out result) ? result : none;
+        }
     }
 }

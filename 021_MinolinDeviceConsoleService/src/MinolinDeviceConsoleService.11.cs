@@ -1,6 +1,5 @@
 using Solmevel;
-using Solmevel.Extention;
-using Solmevel.Net;
+using static Solmevel.Extention;
 using Solmevel.PlugInManagement;
 using Solmevel.ServiceProcess;
 using Minolin.DeviceConsole.ClientSocket;
@@ -16,6 +15,10 @@ using System.ServiceProcess;
 using Device = Minolin.DeviceConsole.ClientSocket.Device;
 using DeviceType = Minolin.DeviceConsole.ClientSocket.DeviceType;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using DeviceIdentificationType = Minolin.DeviceConsole.ClientSocket.DeviceIdentificationType;
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : ServiceBase
@@ -151,14 +154,21 @@ private void prvClientSocketService_OnGetDeviceConnectionState(object sender, Cl
             RunWithCheck(new Func<int, bool, Result>((userID, hasNullAccess) =>
             {
 
-                if (prvPlugIns.ContainsKey(e.DeviceID))
+                // One entry per requested device; a device with no loaded plug-in is reported
+                // Disconnected.
+                e.DeviceStatues = new List<DeviceStatus>();
+                foreach (int deviceID in e.DeviceIDs ?? new List<int>())
                 {
                     // The plug-in's ConnectionState is cast through int, so both enums must keep
                     // the same numeric values.
-                    e.Status = (ClientSocket.ConnectionState)(int)((DeviceProfile)prvPlugIns[e.DeviceID]).Device.ConnectionState;
+                    e.DeviceStatues.Add(new DeviceStatus
+                    {
+                        DeviceID = deviceID,
+                        State = prvPlugIns.ContainsKey(deviceID)
+                            ? (ClientSocket.DeviceConnectionState)(int)((DeviceProfile)prvPlugIns[deviceID]).Device.ConnectionState
+                            : ClientSocket.DeviceConnectionState.Disconnected
+                    });
                 }
-                else
-                    e.Status = ClientSocket.ConnectionState.Inaccessible;
                 return Result.Succeed;
             }), e);
         }

@@ -1,5 +1,4 @@
 using Solmevel;
-using Solmevel.Activation;
 using Solmevel.ServiceModel;
 using Solmevel.ServiceProcess;
 using Minolin.Activation.Helper;
@@ -7,7 +6,6 @@ using Minolin.DeviceConsole.ClientSocket;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
 using Minolin.DeviceConsole.ServerTimeMonitoring.Entity;
-using Minolin.Framework.Runtime;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,6 +13,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.ServiceModel;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using DeviceIdentificationType = Minolin.DeviceConsole.ClientSocket.DeviceIdentificationType;
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : System.ServiceProcess.ServiceBase
@@ -754,7 +756,7 @@ namespace Minolin.DeviceConsole.Service
                 {
                     if (CheckUserEmployeeAccess(userID, hasNullAccess, e.EmployeeID, null))
                     {
-                        return Result.GroupAccessDenied;
+                        return ClientSocket.Result.GroupAccessDenied;
                     }
                     if (userID != 1)
                     {
@@ -762,19 +764,19 @@ namespace Minolin.DeviceConsole.Service
                         {
                             if (e.GroupIDs == null || e.GroupIDs.Count == 0)
                             {
-                                return Result.AccessDenied;
+                                return ClientSocket.Result.AccessDenied;
                             }
                         }
                     }
                     if (CheckUserGroupAccess(userID, hasNullAccess, e.GroupIDs, null))
                     {
-                        return Result.GroupAccessDenied;
+                        return ClientSocket.Result.GroupAccessDenied;
                     }
                     int result = targetTableAdater.UpdateTimestamp(e.EmployeeID, e.Timestamp);
                     if (result == 0)
                     {
                         transaction.Rollback();
-                        return Result.RowVersionError;
+                        return ClientSocket.Result.RowVersionError;
                     }
                     if (userID != 1)
                     {

@@ -1,9 +1,8 @@
 using Solmevel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
-using Minolin.Service.ActivationHelper;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,12 +14,17 @@ using System.ServiceModel.Security;
 using System.ServiceModel.Web;
 using System.ServiceProcess;
 using Solmevel.ServiceModel;
-using Solmevel.ServiceModel.Tools;
 using Solmevel.PlugInManagement;
 using Minolin.Form.Activation.Socket;
 using System.ServiceModel;
 using System.Runtime.Serialization.Formatters.Binary;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using SettingInfo = Minolin.DeviceConsole.ClientSocket.SettingInfo;
+using Setting = Minolin.DeviceConsole.ClientSocket.Setting;
+using ConnectionState = System.Data.ConnectionState;
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 namespace Minolin.DeviceConsole.Service
 {
 	public partial class MinolinDeviceConsoleService : ServiceBase
@@ -169,7 +173,7 @@ namespace Minolin.DeviceConsole.Service
 							foreach (string key in prvLicensePlugInsKeys)
 							{
 								IDevicePlugIn plugIn = prvPlugInFactory.CreatePlugInInstance(key);
-								SettingInfo info;
+								PlugIn.SettingInfo info;
 								var plugInResult = plugIn.GetEmployeesInfo(e.EmployeeID, e.Culture, out info);
 								if (info != null &&
 									plugInResult == PlugIn.Result.Correct)
@@ -278,7 +282,7 @@ namespace Minolin.DeviceConsole.Service
 					foreach (string key in prvLicensePlugInsKeys)
 					{
 						IDevicePlugIn plugIn = prvPlugInFactory.CreatePlugInInstance(key);
-						SettingInfo info;
+						PlugIn.SettingInfo info;
 						var plugInResult = plugIn.GetEmployeeExtraPropartySchema(e.Culture, out info);
 						if (info != null &&
 							plugInResult == PlugIn.Result.Correct)

@@ -6,15 +6,15 @@ using System.ServiceModel.Web;
 using System.ServiceProcess;
 using System.Threading;
 using Solmevel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Minolin.DeviceConsole.ClientSocket;
-using Minolin.DeviceConsole.Entity;
 using Minolin.DeviceConsole.ServerTimeMonitoring.Entity;
-using Minolin.DeviceConsole.ServerTimeMonitoring.Entity.Protocols.Server;
 using Minolin.Installer;
-using Minolin.Service.Activation.Helper;
 
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
+using Settings = Minolin.DeviceConsole.Service.ServiceHost.Settings;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : ServiceBase
@@ -316,7 +316,7 @@ namespace Minolin.DeviceConsole.Service
 
                         // The audit entry is written through the same transaction, so it is
                         // committed or rolled back together with the settings.
-                        AddLog(userID, Entity.Setting, Entity.Action.Edit, prvClientSocketService.OperationContext,
+                        AddLog(userID, Entity.Setting, Action.Edit, prvClientSocketService.OperationContext,
                             tr);
                         tr.Commit();
                     }
@@ -469,7 +469,7 @@ namespace Minolin.DeviceConsole.Service
                     {
                         try
                         {
-                            e.Setting.BackupScheduling = Scheduling.Deserialize(backupScheduling);
+                            e.Setting.BackupScheduling = ClientSocket.Scheduling.Deserialize(backupScheduling);
                         }
                         catch (Exception ex)
                         {
@@ -549,7 +549,7 @@ namespace Minolin.DeviceConsole.Service
                 var rootAdapter = new ServiceDataSetTableAdapters.DeviceTableAdapter();
                 string version;
                 var error = InstallerHelper.GetDatabaseVersion(rootAdapter.Connection, out version);
-                if (error != ErrorVersion.NoError)
+                if (error != ErrorVersion.Success)
                 {
                     Program.Logger.AddLog($"GetDatabaseVersion {error}", LoggingLevel.Warning);
                     version = "0.0.0.0";

@@ -4,15 +4,14 @@ using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.ServiceProcess;
-using Entity = Minolin.DeviceConsole.ClientSocket.Entity;
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
 using System.Security.Cryptography;
 using Minolin.DeviceConsole.ClientSocket;
 using Solmevel;
 using Solmevel.ServiceModel;
 using System.Data.SqlClient;
-using Action = Minolin.DeviceConsole.ClientSocket.Action;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 using System.Diagnostics;
-using Entity1 = Minolin.DeviceConsole.Service.PlugIn.Entity;
 using System.Data.Common;
 using System.Data;
 using  Buffer = System.Buffer;
@@ -349,7 +348,7 @@ namespace Minolin.DeviceConsole.Service
                             e.To, false, userID, hasNullAccess);
                         }
 
-                        AddLog(userID, Minolin.DeviceConsole.ClientSocket.Entity.Traffic, Action.Remove, this.prvClientSocketService.OperationContext, sqlTransaction);
+                        AddLog(userID, Entity.Traffic, Action.Remove, this.prvClientSocketService.OperationContext, sqlTransaction);
                         sqlTransaction.Commit();
                     }
                     catch (Exception exc)
@@ -391,7 +390,7 @@ namespace Minolin.DeviceConsole.Service
                             deviceEmployeeSuccessFullLogTableAdapter.DeleteAccessibleDeviceEmployeeFailLog(e.DeviceID, e.From, e.To, userID, hasNullAccess);
                         }
 
-                        AddLog(userID, Minolin.DeviceConsole.ClientSocket.Entity.Traffic, Action.Remove, this.prvClientSocketService.OperationContext, sqlTransaction);
+                        AddLog(userID, Entity.Traffic, Action.Remove, this.prvClientSocketService.OperationContext, sqlTransaction);
                         sqlTransaction.Commit();
                     }
                     catch (Exception exc)
@@ -521,7 +520,7 @@ namespace Minolin.DeviceConsole.Service
                     }
 
                     e.Operator.ID = operatorID;
-                    AddLog(userID, Minolin.DeviceConsole.ClientSocket.Entity.Operator, Action.Add, this.prvClientSocketService.OperationContext, sqlTransaction);
+                    AddLog(userID, Entity.Operator, Action.Add, this.prvClientSocketService.OperationContext, sqlTransaction);
                     sqlTransaction.Commit();
                 }
                 catch (Exception exc)
@@ -563,7 +562,7 @@ namespace Minolin.DeviceConsole.Service
                     {
                         return Result.UpdateConflict;
                     }
-                    AddLog(userID, Minolin.DeviceConsole.ClientSocket.Entity.Operator, Action.Unlock, this.prvClientSocketService.OperationContext, sqlTransaction);
+                    AddLog(userID, Entity.Operator, Action.Unlock, this.prvClientSocketService.OperationContext, sqlTransaction);
                     sqlTransaction.Commit();
                 }
                 catch (Exception exc)

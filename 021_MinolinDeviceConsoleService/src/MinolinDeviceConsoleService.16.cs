@@ -1,9 +1,9 @@
 using Solmevel;
 using Solmevel.PlugInManagement;
 using Solmevel.ServiceProcess;
+using System.ServiceProcess;
 using Solmevel.Threading;
 using Minolin.DeviceConsole.ClientSocket;
-using Minolin.DeviceConsole.DbOperation;
 using Minolin.DeviceConsole.ServerTimeMonitoring.Entity;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
@@ -16,8 +16,9 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using MinolinDataSetAdapter = Minolin.DeviceConsole.DbOperation.MinolinDataSetTableAdapters;
+using Minolin.DeviceConsole.DbOperation;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
 namespace Minolin.DeviceConsole.Service
 {
     /// <summary>

@@ -1,14 +1,15 @@
 using Solmevel;
 using Solmevel.PlugInManagement;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Solmevel.ServiceProcess;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
 using Minolin.DeviceConsole.Service.ServiceHost;
-using Minolin.DeviceConsole.ServiceHost.Entity;
+using Minolin.DeviceConsole.DbOperation;
 using Minolin.Framework;
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -20,7 +21,7 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
 using System.Text;
 using static Minolin.DeviceConsole.Service.ClientSocketService;
-using Action = Minolin.DeviceConsole.ServiceHost.Entity.Action;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 
 namespace Minolin.DeviceConsole.Service
 {
@@ -350,7 +351,7 @@ namespace Minolin.DeviceConsole.Service
                         ID = source.ID,
                         Name = source.Name,
                         ParentID = source.IsParentIDNull() ? new int?() : source.ParentID,
-                        Scheduling = source.IsSchedulingDataNull() ? null : Scheduling.Deserialize(source.SchedulingData),
+                        Scheduling = source.IsSchedulingDataNull() ? null : ClientSocket.Scheduling.Deserialize(source.SchedulingData),
                         HasAccess= userID == 1? true: !source.IsGroupIDNull()
                     };
                     parent.SubGroups.Add(child);
@@ -359,7 +360,7 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        private Result AddGroup(Group group,int userID, GroupTableAdapter adapter, GroupAccessTableAdapter accessAdapter, Dictionary<int, Scheduling> groupSchedulings = null)
+        private Result AddGroup(Group group,int userID, GroupTableAdapter adapter, GroupAccessTableAdapter accessAdapter, Dictionary<int, ClientSocket.Scheduling> groupSchedulings = null)
         {
             if (group.Scheduling!=null && !group.Scheduling.Validate()) {
                 return Result.WrongShift;
@@ -570,8 +571,8 @@ namespace Minolin.DeviceConsole.Service
                 210,
                 147,
                 173
-            }, null, null, reflectIn: false, reflectResult: false);
-            token = crc.GetCrc(dataToken.ToArray(), skipBitSwapping: true);
+            }, null, null, reverseDataBits: false, reverseResult: false);
+            token = crc.GetCrc(dataToken.ToArray(), fromFirst: true);
             tokenHit = Encrypt(DateTime.Now.ToString("yyyy/MM/dd HH:mm"), token, token);
         }
 
@@ -637,7 +638,7 @@ namespace Minolin.DeviceConsole.Service
             return decrypted;
         }
 
-        private byte[] HashPassword(string password)
+        private static byte[] HashPassword(string password)
         {
             byte[] hashData = Encoding.UTF8.GetBytes(password);
 

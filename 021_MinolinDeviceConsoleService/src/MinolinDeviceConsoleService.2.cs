@@ -9,6 +9,9 @@ using System.ServiceProcess;
 using System.Text.RegularExpressions;
 using System.Xml;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using DeviceIdentificationType = Minolin.DeviceConsole.ClientSocket.DeviceIdentificationType;
+using IdentificationInfo = Minolin.DeviceConsole.ClientSocket.IdentificationInfo;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : ServiceBase

@@ -1,16 +1,13 @@
-using Solmevel.Repository;
 using Solmevel.Threading;
 using Minolin.DeviceConsole.ClientSocket;
-using Minolin.DeviceConsole.Service.Network;
 using Minolin.DeviceConsole.Service.PlugIn;
 using System.Data.SqlClient;
 using System.Linq;
 using System.ServiceProcess;
 using System.Text;
-using ErrorCode = Minolin.DeviceConsole.Service.PlugIn.ErrorCode;
-using EventArgs = Minolin.Framework.EventArgs;
 using IdentificationType = Minolin.DeviceConsole.ClientSocket.IdentificationType;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : ServiceBase

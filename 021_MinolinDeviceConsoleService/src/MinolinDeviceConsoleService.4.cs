@@ -1,10 +1,8 @@
 using Solmevel;
-using Solmevel.Extention;
+using static Solmevel.Extention;
 using Solmevel.PlugInManagement;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.DeviceConsole.Scheduling;
-using Minolin.DeviceConsole.Service.Model;
-using Minolin.DeviceConsole.Service.Model.Collection;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
 using System;
@@ -128,7 +126,7 @@ namespace Minolin.DeviceConsole.Service
                         {
                             Program.Logger.AddLog("Connot open connection", error, LoggingLevel.Error);
                         }
-                        if (conn.State == ConnectionState.Open)
+                        if (conn.State == System.Data.ConnectionState.Open)
                         {
                             System.Data.SqlClient.SqlTransaction transaction = conn.BeginTransaction(IsolationLevel.ReadUncommitted);
 
@@ -473,7 +471,7 @@ namespace Minolin.DeviceConsole.Service
                 var result = settingsTableAdapter.GetSetting("IsActiveArchiveTrafficLog").FirstOrDefault()?.Value;
                 if (!string.IsNullOrEmpty(result))
                 {
-                    isActiveArchiveTrafficLog = result.Parse<bool>();
+                    isActiveArchiveTrafficLog = bool.Parse(result);
                 }
                 if (isActiveArchiveTrafficLog)
                 {

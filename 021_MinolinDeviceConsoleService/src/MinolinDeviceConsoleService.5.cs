@@ -13,6 +13,8 @@ using Minolin.DeviceConsole.Progressing;
 using Result = Minolin.DeviceConsole.ClientSocket.Result;
 using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 
+using DeviceIdentificationType = Minolin.DeviceConsole.Service.PlugIn.DeviceIdentificationType;
+using TrafficType = Minolin.DeviceConsole.ClientSocket.TrafficType;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : ServiceBase
@@ -68,7 +70,7 @@ namespace Minolin.DeviceConsole.Service
                             // first entry already has a result, so a download still in progress is
                             // never started twice.
                             if (progress is null || progress.Count == 0 || progress.FirstOrDefault()?.result is not null)
-                                result = (Result)device.GetTraffics(logType: LogType.SuccessFull);
+                                result = (Result)device.GetTraffics(null, null, LogType.SuccessFull);
 
                             Program.Logger.AddLog("GetTraffics OnDownloadTraffics"
                                 , LoggingLevel.Verbose);
@@ -269,7 +271,7 @@ namespace Minolin.DeviceConsole.Service
                                     {
                                             string personalMessage = null;
 
-                                            int deviceLogValue = 0;
+                                            long deviceLogValue = 0;
                                             // When the custom-ID setting is on, the permission
                                             // check is skipped and the device custom ID decides; a
                                             // missing custom ID becomes -1, which still counts as

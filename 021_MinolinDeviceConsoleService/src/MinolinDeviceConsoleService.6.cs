@@ -19,14 +19,13 @@ using Minolin.DeviceConsole.Service.Properties;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
 using Minolin.DeviceConsole.Scheduling;
 using Result = Minolin.DeviceConsole.ClientSocket.Result;
-using WhiteList = Minolin.DeviceConsole.ClientSocket.WhiteList;
 using System.Runtime.ExceptionServices;
 using Minolin.DeviceConsole.Progressing;
-using Minolin.DeviceConsole.Service.EntityControl;
-using Minolin.DeviceConsole.Service.Service;
 using System.Xaml;
 using System.Windows.Forms;
 
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : ServiceBase
@@ -243,13 +242,13 @@ namespace Minolin.DeviceConsole.Service
                                 prvTransferLogsQueue.Enqueue(new ImportSqlLogData()
                                 {
                                     ID = trafficData.DeviceID,
-                                    IdenType = trafficData.IdentificationType,
+                                    IdenType = (IdentificationType)(int)trafficData.IdentificationType,
                                     DeviceName =
                                         (string) prvPlugIns[trafficData.DeviceID].Device.Tag,
                                     EmployeeCode = trafficData.EmployeeCode.Value,
                                     FaceShot = trafficData.FaceShot,
                                     TrafficDate = trafficData.TrafficDate,
-                                    TrafficType = trafficData.TrafficType,
+                                    TrafficType = (Minolin.DeviceConsole.ClientSocket.TrafficType)(int)trafficData.TrafficType,
                                     TrafficTypeCode = trafficData.TrafficTypeCode
                                 });
                                 // Signal after each enqueue so the transfer thread wakes without
@@ -503,84 +502,39 @@ namespace Minolin.DeviceConsole.Service
             }
         }
 
-        private void p_ConnectionStateChanged(object sender, ConnectionStateChangedEventArgs e)
+        /// <summary>
+        /// A device plug-in reports a new connection state: the registered client applications of
+        /// that device whose Status is on are told, off the raiser's thread so a slow or failing
+        /// callback does not hold the plug-in.
+        /// </summary>
+        private void p_ConnectionStateChanged(object sender, Solmevel.PlugInManagement.ConnectionStateChangedEventArgs e)
         {
-            // The work runs on the thread pool so the event raiser is not blocked by database
-            // calls or device re-initialisation. Any exception is logged here because nothing else
-            // would observe it.
             ThreadPool.QueueUserWorkItem(x =>
             {
                 try
                 {
-                    if (sender is UserController c)
+                    var profile = prvPlugIns.FirstOrDefault(n => ReferenceEquals(n.Value?.Device, sender));
+                    if (profile.Value == null)
+                        return;
+                    Program.Logger.AddLog("Device " + profile.Key + " connection state: " + e.ConnectionState, Solmevel.LoggingLevel.Verbose);
+                    List<ApplicationCallbackEx> callbacks;
+                    if (!prvApplicationCallbacks.TryGetValue(profile.Key, out callbacks))
+                        return;
+                    foreach (var callback in callbacks.Where(n => n.Status).ToList())
                     {
-                        if (e.ConnectionState == ConnectionState.Connected ||
-                            e.ConnectionState == ConnectionState.Connecting)
+                        try
                         {
-                            if (e.Contoxt == ControlerContext.General)
-                            {
-                                SingelTimeStamp(c, false);
-                            }
-
-                            // Every context except Bussiness re-initialises devices. A device is
-                            // forced only when its TimeWaitForInit is more than 30 seconds old,
-                            // which keeps repeated events from re-initialising it again and again.
-                            if (e.Contoxt != ControlerContext.Bussiness)
-                            {
-                                foreach (var VARIABLE in prvPlugIns)
-                                {
-                                    if (VARIABLE.Value?.Device != null)
-                                    {
-                                        DateTime currentDateTime =
-                                            Program.NistTime > DateTime.Now ? Program.NistTime : DateTime.Now;
-
-                                        var ss = ((DeviceControler) VARIABLE.Value.Device).TimeWaitForInit;
-
-                                        if ((DateTime.Now - ss).TotalSeconds > 30)
-                                        {
-                                            VARIABLE.Value.Device.ForceInitialize();
-                                        }
-                                    }
-                                }
-                            }
-
-                            if (e.Contoxt == ControlerContext.Bussiness)
-                            {
-                                // The Bussiness context stores the controller and portal
-                                // endpoints, and it also stores them while still Connecting.
-                                VManager.SetData(VParameter.IPAddress, c.IPAddress, null, null, null);
-                                VManager.SetData(VParameter.Port, c.Port, null, null, null);
-                                VManager.SetData(VParameter.PortalIPAddress, c.PortalIPAddress, null, null, null);
-                                VManager.SetData(VParameter.PortalPort, c.PortalPort, null, null, null);
-                                VManager.SetData(VParameter.PortalGateAccess, c.GateAccess, null, null, null);
-
-
-                                foreach (var Device in prvPlugIns)
-                                {
-                                    try
-                                    {
-                                        // A log-on row is written for each device only on
-                                        // Connected, not on Connecting. A failure for one device
-                                        // is logged and does not stop the rest.
-                                        if (e.ConnectionState == ConnectionState.Connected)
-                                        {
-                                            new LogOnTableAdapter().InsertDeviceLogOn((int) Device.Value.Device.ID,
-                                                c.IPAddress,
-                                                c.Port, DateTime.Now);
-                                        }
-                                    }
-                                    catch (Exception exception)
-                                    {
-                                        Program.Logger.AddLog("Error Add Log - Control Online,Data Preparing", exception);
-                                    }
-                                }
-                            }
+                            callback.Callback.DeviceConnectionStateChange(profile.Key, (Minolin.DeviceConsole.ClientSocket.DeviceConnectionState)(int)e.ConnectionState);
+                        }
+                        catch (Exception exception)
+                        {
+                            Program.Logger.AddLog("DeviceConnectionStateChange to " + callback.Address, exception);
                         }
                     }
                 }
                 catch (Exception exception)
                 {
-                    Program.Logger.AddLog("Error Insert Server Online", exception);
+                    Program.Logger.AddLog("Device connection state", exception);
                 }
             });
         }

@@ -109,7 +109,7 @@ namespace Minolin.DeviceConsole.Service
                                 ParentID = n.IsParentIDNull() ? default(int?) : n.ParentID,
                                 Name = n.Name,
                                 PublicMessage = n.IsPublicMessageNull() ? null : n.PublicMessage,
-                                Scheduling = (n.IsSchedulingDataNull() ? null : Scheduling.Deserialize(n.SchedulingData)),
+                                Scheduling = (n.IsSchedulingDataNull() ? null : ClientSocket.Scheduling.Deserialize(n.SchedulingData)),
                             });
 
                         // Groups are bucketed by parent ID, with a null parent counted as key 0.
@@ -216,7 +216,7 @@ namespace Minolin.DeviceConsole.Service
                             ID = n.ID,
                             Name = n.Name,
                             ParentID = n.IsParentIDNull() ? default(int?) : n.ParentID,
-                            Scheduling = n.IsSchedulingDataNull() ? null : Scheduling.Deserialize(n.SchedulingData),
+                            Scheduling = n.IsSchedulingDataNull() ? null : ClientSocket.Scheduling.Deserialize(n.SchedulingData),
                             HasAccess = userID == 1 || n.HaveAccess,
                             PublicMessage = n.IsPublicMessageNull() ? null : n.PublicMessage,
                         }).ToList();

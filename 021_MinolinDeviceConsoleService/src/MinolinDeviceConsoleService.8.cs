@@ -11,7 +11,7 @@ using System.Runtime.Serialization.Json;
 using System.ServiceModel;
 using System.Windows.Forms;
 using Solmevel.PlugInManagement;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Solmevel.ServiceProcess;
 using Solmevel.Threading;
@@ -28,9 +28,11 @@ using Minolin.Framework;
 using Solmevel;
 
 using System.ServiceProcess;
-using Action = Minolin.DeviceConsole.Service.PlugIn.Action;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 using System.ComponentModel.Design;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService : ServiceBase
@@ -218,7 +220,7 @@ namespace Minolin.DeviceConsole.Service
                     transaction.Rollback();
                     // Database exceptions are mapped to a specific Result, for example a
                     // constraint violation, instead of a generic error.
-                    var result = GetResultByException(ex, Service.PlugIn.Action.Add);
+                    var result = GetResultByException(ex, Action.Add);
                     Program.Logger.AddLog("OnAddDevice", ex, LoggingLevel.Severe);
                     return result;
                 }

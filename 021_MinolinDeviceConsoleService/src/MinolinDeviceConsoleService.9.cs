@@ -1,26 +1,25 @@
 using Solmevel;
-using Solmevel.Framework;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.ClientSocket;
 using System;
 using Solmevel.PlugInManagement;
 using System.Collections.Generic;
 using System.Linq;
-using Solmevel.Framework.Settings;
-using Solmevel.Framework.Settings.Events;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Threading;
 using Minolin.Presentation;
 using System.Reflection;
-using Solmevel.Activation;
 using System.ServiceProcess;
 using System.ServiceModel;
 using Solmevel.ServiceModel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using System.Windows;
 
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using Entity = Minolin.DeviceConsole.DbOperation.Entity;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 namespace Minolin.DeviceConsole.Service
 {
   public partial class MinolinDeviceConsoleService : ServiceBase
@@ -235,7 +234,7 @@ namespace Minolin.DeviceConsole.Service
           }
           // The device update, parameter replacement, admin removal and audit entry all share one
           // connection and transaction, so they commit or roll back together.
-          transaction = connection.BeginTransaction(
+          transaction = (SqlTransaction)connection.BeginTransaction(
                             isolationLevel: IsolationLevel.ReadUncommitted);
           deviceParameterTableAdapter.Connection = connection;
           deviceAdminTableAdapter.Connection = connection;
@@ -302,7 +301,7 @@ namespace Minolin.DeviceConsole.Service
                             ex, LoggingLevel.Overall);
           return Result.OpenConnectionFailed;
         }
-        SqlTransaction transaction = connection.BeginTransaction(
+        SqlTransaction transaction = (SqlTransaction)connection.BeginTransaction(
                           isolationLevel: IsolationLevel.ReadUncommitted);
         deviceTableAdapter.Transaction = transaction;
         try

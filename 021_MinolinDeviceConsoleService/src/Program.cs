@@ -13,6 +13,8 @@ using Solmevel;
 using System.IO;
 using System.Security.Cryptography;
 
+namespace Minolin.DeviceConsole.Service
+{
 internal static class Program
 {
     #region Fields
@@ -183,4 +185,5 @@ internal static class Program
 
 
     #endregion Methods
+}
 }

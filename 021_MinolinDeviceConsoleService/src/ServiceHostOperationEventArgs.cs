@@ -2,7 +2,7 @@ using Solmevel.ServiceModel;
 using System.Collections.Generic;
 using System.Reflection;
 using Minolin.DeviceConsole.ClientSocket;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 
 namespace Minolin.DeviceConsole.Service
 {
@@ -35,7 +35,7 @@ namespace Minolin.DeviceConsole.Service
         /// MethodID stays null when method is null or is not in the lookup. Handlers must not
         /// assume it has a value.
         /// </summary>
-        public ServiceHostOperationEventArgs(MethodBase method, byte[] token)
+        public ServiceHostOperationEventArgs(MethodBase method = null, byte[] token = null)
         {
             this.Token = token;
             if (method != null && MethodInfoes.ContainsKey(method))

@@ -35,8 +35,7 @@ namespace Minolin.Time.Commander.Service
 		}
 		private void TrafficTimerCallBack(object state)
 		{
-			var nowTime = DateTime.Now;
-			if (nowTime.TimeOfDay.Hours >= 1 && nowTime.TimeOfDay.Hours < 7)
+			if (IsRunHour(DateTime.Now))
 			{
 				Program.AddLog("Auto Traffic is Started");
 				// prvHost is assigned only in PrepareService. If host setup failed, this throws on
@@ -62,15 +61,21 @@ namespace Minolin.Time.Commander.Service
 
 		private void ProcessTimerCallBack(object state)
 		{
-			DateTime nowTime = DateTime.Now;
 			Program.AddLog("In Process Callback");
-			// Only hours 1 through 6 start a process. A tick at exactly 07:00 or later is skipped.
-			if (nowTime.TimeOfDay.Hours >= 1 && nowTime.TimeOfDay.Hours < 7)
+			if (IsRunHour(DateTime.Now))
 			{
 				Program.AddLog("Start Process");
 				prvHost.Client.ProcessAsync();
 			}
 			prvProcessTimer.Change(14400000, Timeout.Infinite);
+		}
+		/// <summary>
+		/// The rule both 4-hour timers share: only hours 1 through 6 start a job. A tick at exactly
+		/// 07:00 or later, or before 01:00, is skipped.
+		/// </summary>
+		public static bool IsRunHour(DateTime time)
+		{
+			return time.TimeOfDay.Hours >= 1 && time.TimeOfDay.Hours < 7;
 		}
 		public void StopScheduler()
 		{
@@ -157,13 +162,17 @@ namespace Minolin.Time.Commander.Service
 				if(hostUrl.ToLower().Contains("https"))
 					tcpBinding = new BasicHttpBinding() {SendTimeout=new TimeSpan(1,0,0),ReceiveTimeout = new TimeSpan(1,0,0), Security = new BasicHttpSecurity() { Mode = BasicHttpSecurityMode.Transport, Transport = new HttpTransportSecurity() { ClientCredentialType = cType } } };
 				else
-					tcpBinding = new BasicHttpBinding() { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0), Security = new BasicHttpSecurity() { Transport = new HttpTransportSecurity() { ClientCredentialType = cType } } };
+					// Without transport security the credential type means nothing; Mono would still ask for the
+					// credentials, so none is set.
+					tcpBinding = new BasicHttpBinding() { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0) };
 				if (winServiceAddress.ToLower().Contains("https"))
 					hostBinding = new WSHttpBinding() { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0) };
 				else
 					hostBinding = new BasicHttpBinding() { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0) };
 				prvHost = new CommanderSide<CommanderControl>(ConfigurationManager.AppSettings["WinServiceAddress"],hostBinding,ConfigurationManager.AppSettings["RemoteServiceAddress"],tcpBinding);
 				prvHost.Client.ProcessCompleted += Client_ProcessCompleted;
+				// Opened here, so the two calls below do not both try to open it (Mono refuses that).
+				prvHost.Client.Open();
 			}
 			catch (Exception e)
 			{

@@ -801,7 +801,7 @@ namespace Minolin.Time.Device.Service
                 DateTime? from = e.From;
                 DateTime? to = e.To;
                 LogType logType = e.LogType;
-                DeviceErrorType result = plugIn.GetTrafficLogs(ref uID, ref from, ref to, ref logType, ref results);
+                DeviceErrorType result = plugIn.GetTrafficLogs(ref uID, ref from, ref to, ref logType, out results);
                 Program.AddLog("Get Traffic Log Result is " + result);
                 if (result == DeviceErrorType.NoError)
                 {
@@ -852,7 +852,7 @@ namespace Minolin.Time.Device.Service
                 DateTime? from = e.From;
                 DateTime? to = e.To;
                 LogType logType = e.LogType;
-                DeviceErrorType result = plugIn.GetTrafficLogCount(ref uID, ref from, ref to, ref logType, ref count);
+                DeviceErrorType result = plugIn.GetTrafficLogCount(ref uID, ref from, ref to, ref logType, out count);
                 if (result == DeviceErrorType.NoError)
                 {
                     e.UserID = uID;
@@ -919,7 +919,7 @@ namespace Minolin.Time.Device.Service
                 e.ReturnValue = DeviceErrorType.ServiceIsStopping;
             }
             ITimeAttendanceDevicePlugIn plugIn = prvPlugIns.FirstOrDefault(n => n.DeviceID == e.DeviceID);
-            // Initialised because GetDeviceLanguage takes it by ref. It is written to e only on
+            // Filled by GetDeviceLanguage. It is written to e only on
             // NoError.
             Language language = default(Language);
             if (plugIn == null)
@@ -928,7 +928,7 @@ namespace Minolin.Time.Device.Service
             }
             else
             {
-                DeviceErrorType result = plugIn.GetDeviceLanguage(ref language);
+                DeviceErrorType result = plugIn.GetDeviceLanguage(out language);
                 if (result == DeviceErrorType.NoError)
                 {
                     e.Language = language;
@@ -1069,7 +1069,7 @@ namespace Minolin.Time.Device.Service
                 e.ReturnValue = DeviceErrorType.ServiceIsStopping;
             }
             ITimeAttendanceDevicePlugIn plugIn = prvPlugIns.FirstOrDefault(n => n.DeviceID == e.DeviceID);
-            // Initialised because GetDeviceCalendarType takes it by ref.
+            // Filled by GetDeviceCalendarType.
             CalendarType calendarType = default(CalendarType);
             if (plugIn == null)
             {
@@ -1077,7 +1077,7 @@ namespace Minolin.Time.Device.Service
             }
             else
             {
-                DeviceErrorType result = plugIn.GetDeviceCalendarType(ref calendarType);
+                DeviceErrorType result = plugIn.GetDeviceCalendarType(out calendarType);
                 if (result == DeviceErrorType.NoError)
                 {
                     e.CalendarType = calendarType;
@@ -1174,6 +1174,44 @@ namespace Minolin.Time.Device.Service
             }
         }
         
+        /// <summary>
+        /// Batch forms: one result for each user, in the order given; a missing plug-in gives a
+        /// single PlugInWithDeviceIDNotFound, as a missing handler gives a single NoHandler.
+        /// </summary>
+        void prvHost_OnDeleteUsers(object sender, OnDeleteUsersEventArgs e)
+        {
+            if (prvIsStopping)
+            {
+                e.ReturnValue = new[] { DeviceErrorType.ServiceIsStopping };
+            }
+            ITimeAttendanceDevicePlugIn plugIn = prvPlugIns.FirstOrDefault(n => n.DeviceID == e.DeviceID);
+            if (plugIn == null)
+            {
+                e.ReturnValue = new[] { DeviceErrorType.PlugInWithDeviceIDNotFound };
+            }
+            else
+            {
+                e.ReturnValue = e.UserIDs.Select(n => plugIn.DeleteUser(n)).ToArray();
+            }
+        }
+
+        void prvHost_OnAddUserInformations(object sender, OnAddUserInformationsEventArgs e)
+        {
+            if (prvIsStopping)
+            {
+                e.ReturnValue = new[] { DeviceErrorType.ServiceIsStopping };
+            }
+            ITimeAttendanceDevicePlugIn plugIn = prvPlugIns.FirstOrDefault(n => n.DeviceID == e.deviceID);
+            if (plugIn == null)
+            {
+                e.ReturnValue = new[] { DeviceErrorType.PlugInWithDeviceIDNotFound };
+            }
+            else
+            {
+                e.ReturnValue = e.UserInformation.Select(n => plugIn.AddUserInformation(n, e.OverWrite)).ToArray();
+            }
+        }
+
         void prvHost_OnAddUserInformation(object sender, OnAddUserInformationEventArgs e)
         {
             if (prvIsStopping)

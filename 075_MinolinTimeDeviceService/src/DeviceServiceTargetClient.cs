@@ -62,6 +62,10 @@ namespace Minolin.Time.Device.Service {
             return base.Channel.GetActiveDevices();
         }
 
+        public void GetActiveDevicesAsync() {
+            this.GetActiveDevicesAsync(null);
+        }
+
         public void GetActiveDevicesAsync(object userState) {
 
             // The begin delegate ignores the argument array, which is why the array passed below

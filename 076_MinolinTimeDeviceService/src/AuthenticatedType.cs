@@ -22,6 +22,12 @@ namespace Minolin.Time.Device.Service
         [EnumMember]
         Face = 4,
         [EnumMember]
-        Password = 8
+        Password = 8,
+        /// <summary>
+        /// The AC-series plug-in's names for the values above.
+        /// </summary>
+        NotSpecified = Unknown,
+        Fingerprint = FingerPrint,
+        FingerprintAndCard = FingerPrint | Card
     }
 }

@@ -63,6 +63,22 @@ namespace Minolin.Time.Device.Service
         [EnumMember]
         IdentityAndCardAndFace = 2097152,
         [EnumMember]
-        IdentityAndFingerprintAndFace = 4194304
+        IdentityAndFingerprintAndFace = 4194304,
+        /// <summary>
+        /// The AC-series plug-in's names: the terminal's user properties, where "Operation" asks
+        /// for all the means together and "CardID" lets the card give the user ID. They carry no
+        /// EnumMember, so each travels under the values it stands for.
+        /// </summary>
+        Finger = Fingerprint,
+        Password = IdentityAndPassword,
+        FingerPassword = Fingerprint | IdentityAndPassword,
+        FingerPasswordOperation = FingerprintAndPassword,
+        FingerCard = Fingerprint | Card,
+        FingerCardOperation = CardAndFingerprint,
+        PasswordCard = IdentityAndPassword | Card,
+        PasswordCardOperation = CardAndPassword,
+        FingerCardID = IdentityAndCardAndFingerprint,
+        PasswordCardID = IdentityAndCardAndPassword,
+        FingerPasswordCardOperation = CardAndFingerprintAndPassword
     }
 }

@@ -26,10 +26,21 @@ namespace Minolin.Time.Device.Service
         IsStopping = 6,
         [EnumMember]
         OutOfRange = 7,
-        /// <summary>
-        /// NoHandler is the last value, 8.
-        /// </summary>
         [EnumMember]
-        NoHandler = 8
+        NoHandler = 8,
+        /// <summary>
+        /// The names the device service, its plug-ins and the web back end use for the values
+        /// above. They carry no EnumMember, so each travels under the name it stands for.
+        /// </summary>
+        NoError = Success,
+        None = Success,
+        NotImplemented = NotSupported,
+        ConnectionError = DeviceConnection,
+        Disconnected = DeviceConnection,
+        OperationFailed = DeviceError,
+        DeviceNotFound = NotFound,
+        PlugInWithDeviceIDNotFound = NotFound,
+        InvalidParameter = OutOfRange,
+        ServiceIsStopping = IsStopping
     }
 }

@@ -8,7 +8,7 @@ namespace Minolin.Time.Device.Service
     /// The wire contract name is IDeviceServiceTarget, not the interface name, so renaming the
     /// interface leaves the service unchanged. Namespace and Name must match the service side.
     /// </summary>
-    [ServiceContract(Namespace = "http://www.timeattendance.example/time", Name = "IDeviceServiceTarget")]
+    [ServiceContract(Namespace = "http://www.contracts.example/time", Name = "IDeviceServiceTarget")]
     public interface IDeviceServiceTargetClient
     {
         [OperationContract]

@@ -26,6 +26,15 @@ namespace Minolin.Time.Device.Service
         [EnumMember]
         TransportDelay,
         [EnumMember]
-        OrganizationDelay
+        OrganizationDelay,
+        /// <summary>
+        /// Leaving for a break (the ZK plug-in's break-out mode).
+        /// </summary>
+        [EnumMember]
+        Break,
+        /// <summary>
+        /// The AC-series plug-in's name for a punch whose type is not known yet.
+        /// </summary>
+        None = Unknown
     }
 }

@@ -90,6 +90,14 @@ namespace Minolin.Time.Device.Service.PlugIn
         ServerSinglePort,
         ServerSeperatePort,
         Server,
-        Client
+        Client,
+        /// <summary>
+        /// The plug-in connects to the terminal and the terminal raises its punches as events.
+        /// </summary>
+        Event,
+        /// <summary>
+        /// The plug-in listens and the terminals connect to it.
+        /// </summary>
+        Passive
     }
 }

@@ -13,9 +13,10 @@ namespace Minolin.Time.Device.Service.PlugIn
         {
             get
             {
-                // Plain concatenation with no separator, so the setting must not start with a
-                // slash and BaseDirectory's trailing separator supplies it; a missing key appends
-                // nothing and the base directory itself is searched.
+                // Plain concatenation with no separator: on Windows BaseDirectory's trailing
+                // separator supplies it, under Mono (mono-service, test hosts) BaseDirectory has
+                // none, so there the setting starts with one; a missing key appends nothing and
+                // the base directory itself is searched.
                 return AppDomain.CurrentDomain.BaseDirectory + ConfigurationManager.AppSettings["PlugInRelativePath"];
             }
         }

@@ -15,9 +15,13 @@ using Solmevel;
 using Solmevel.PlugInManagement;
 using Minolin.Time.Device.Service.PlugIn.WinApi;
 using Timer = System.Threading.Timer;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 
 namespace Minolin.Time.Device.Service.PlugIn
 {
+    // The plug-in messages of Solmevel, not the service's MessageType of the enclosing namespace.
+    using MessageType = Solmevel.PlugInManagement.MessageType;
+
     [PlugInAttribute("ACSeries")]
     [PlugInParameter("IPAddress", typeof(string), "آدرس IP دستگاه")]
     [PlugInParameter("Port", typeof(ushort), "شماره پورت سرور")]
@@ -1137,6 +1141,18 @@ namespace Minolin.Time.Device.Service.PlugIn
             return DeviceErrorType.NotImplemented;
         }
 
+        public DeviceErrorType GetDeviceCalendarType(out CalendarType calendarType)
+        {
+            calendarType = default(CalendarType);
+            return DeviceErrorType.NotImplemented;
+        }
+
+        public DeviceErrorType GetDeviceLanguage(out Language language)
+        {
+            language = default(Language);
+            return DeviceErrorType.NotImplemented;
+        }
+
         public DeviceErrorType SetTimeGap(byte gapWidth)
         {
             return DeviceErrorType.NotImplemented;
@@ -1387,6 +1403,17 @@ namespace Minolin.Time.Device.Service.PlugIn
             {
                 return ((string)GetValue("IPAddress")).ToString() + ((ushort)GetValue("Port")).ToString();
             }
+        }
+
+        /// <summary>
+        /// Instances are kept by their IP address, so a row with this plug-in's IP address is a
+        /// duplicate.
+        /// </summary>
+        public override void CheckParameter(DataTable parameterValues, out List<ParameterCheckResult> checkResults)
+        {
+            checkResults = new List<ParameterCheckResult>();
+            if (parameterValues.Rows.Cast<DataRow>().Any(n => (string)n["IPAddress"] == (string)GetValue("IPAddress")))
+                checkResults.Add(new ParameterCheckResult(CheckResult.Duplicate, "IPAddress"));
         }
 
         #endregion

@@ -63,7 +63,7 @@ namespace Minolin.DeviceConsole.Progressing
             return null;
         }
 
-        public static List<Progress> GetWork(int? userID, int? methodID, int? deviceID)
+        public static List<Progress> GetWork(int? userID = null, int? methodID = null, int? deviceId = null)
         {
             // AND marks which parts of the ID must match; a null argument adds nothing to AND or
             // workId, so that part matches any value.
@@ -87,9 +87,9 @@ namespace Minolin.DeviceConsole.Progressing
             // keep the same positions as in CreateWorkID.
             workId <<= 32;
 
-            if (deviceID != null)
+            if (deviceId != null)
             {
-                workId |= deviceID.Value;
+                workId |= deviceId.Value;
                 AND |= 0xffffffff;
             }
 
@@ -176,7 +176,7 @@ namespace Minolin.DeviceConsole.Progressing
         /// <summary>
         /// use when increase by several thread at same time
         /// </summary>
-        public void AtomicAddConter(float counter)
+        public void AtomicAddConter(float counter = 1)
         {
             float snapshot = prvCounter;
             // Retries until no other thread has changed prvCounter between the read and the

@@ -61,7 +61,7 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
             // below is marshalled to that thread.
             prvDispatcher = Dispatcher.Create(delegate
             {
-                prvFace = (CZKEM)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00853A19-BD51-419B-9269-2DABE57EB61F")));
+                prvFace = new CZKEM();
             }, null, ApartmentState.STA, ThreadPriority.Lowest);
             prvSleep = new AutoResetEvent(false);
             prvConnectionState = ConnectionState.Disconnected;
