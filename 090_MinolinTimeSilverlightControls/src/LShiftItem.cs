@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Media;
 using Solmevel.Silverlight;
 using System.Windows;
-using Minolin.Time.Framework;
 using Minolin.Time.Silverlight.General;
 
 namespace Minolin.Time.Silverlight.Controls

@@ -675,7 +675,7 @@ namespace Minolin.Time.Silverlight.Controls
 
 			if(temp <= ControlAcutalWidth)
 			{
-			var l = uxMainGrid.Children.Where(n=> n.GetType() == typeof(Border)).ToList();
+			var l = uxMainGrid.Children.Cast<UIElement>().Where(n=> n.GetType() == typeof(Border)).ToList();
 
 			// The first Border is left at its own size.
 			l.RemoveAt(0);//Dont touch first one

@@ -7,8 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Solmevel.Silverlight.Localization;
 using Solmevel.Silverlight.Controls;
-using Solmevel.Silverlight.Controls.Extend;
-using Solmevel.Silverlight.Extend;
 
 namespace Minolin.Time.Silverlight.Controls
 {

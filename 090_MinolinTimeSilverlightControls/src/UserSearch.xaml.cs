@@ -326,7 +326,7 @@ namespace Minolin.Time.Silverlight.Controls
             uxPersonelCodeTextBox.Text = uxPersonelCodeTextBox.Text.Trim();
             if (uxPersonelCodeTextBox.Text == string.Empty)
             {
-                Message.Text = Solmevel.Silverlight.Localization.Resources.PleaseEnterPersonUserName;
+                Message.Text = Minolin.Time.TextResource.Resources.PleaseEnterPersonUserName;
                 uxMessageContainer.Visibility = Visibility.Visible;
             }
             else

@@ -79,7 +79,7 @@ namespace Minolin.SilverlightGeneral.Tests
             host.Abort();
         }
 
-        private static TArgs Await<TArgs>(Action<EventHandler<TArgs>> subscribe, Action call)
+        internal static TArgs Await<TArgs>(Action<EventHandler<TArgs>> subscribe, Action call)
         {
             TArgs result = default(TArgs);
             var done = new ManualResetEvent(false);

@@ -99,6 +99,7 @@ namespace Solmevel.Silverlight.Markup
                         switch (extractType)
                         {
                             case ExtractType.Custom:
+                            case ExtractType.Integer:
                                 #region Custom
                                 bool isName = true;
                                 string n = null;

@@ -15,7 +15,11 @@ namespace Solmevel.Silverlight.Markup
         /// The names are the objects' own names (an enum's member names), so no resource list is
         /// read.
         /// </summary>
-        ObjectName
+        ObjectName,
+        /// <summary>
+        /// Names and integer IDs alternate, read as with Custom.
+        /// </summary>
+        Integer
     }
     /// <summary>
     /// What a created pair is keyed by: ID numbers the pairs from one, in list order.

@@ -12,9 +12,9 @@ namespace Solmevel.Silverlight.Localization
         private static readonly PersianCalendar Calendar = new PersianCalendar();
         internal static readonly string[] DayOfWeekNames = { "یکشنبه", "دوشنبه", "سه شنبه", "چهارشنبه", "پنجشنبه", "جمعه", "شنبه" };
 
-        private readonly ushort prvYear;
-        private readonly byte prvMonth;
-        private readonly byte prvDay;
+        private ushort prvYear;
+        private byte prvMonth;
+        private byte prvDay;
 
         /// <summary>
         /// Throws ArgumentOutOfRangeException for a day the calendar does not have.
@@ -28,9 +28,9 @@ namespace Solmevel.Silverlight.Localization
             prvYear = year;
         }
 
-        public ushort Year { get { return prvYear; } }
-        public byte Month { get { return prvMonth; } }
-        public byte Day { get { return prvDay; } }
+        public ushort Year { get { return prvYear; } set { prvYear = value; } }
+        public byte Month { get { return prvMonth; } set { prvMonth = value; } }
+        public byte Day { get { return prvDay; } set { prvDay = value; } }
 
         public bool IsLeap { get { return IsLeapYear(prvYear); } }
 
