@@ -1,5 +1,5 @@
 -- Schema of the Time database MinolinTime: the tables the Time business libraries' typed DataSets
--- use (074, 081, 083, 084, 088, 107, 114, 115). The 082 installer runs it against master
+-- use (074, 081, 083, 084, 085, 086, 088, 107, 114, 115). The 082 installer runs it against master
 -- (Properties.Resources.TimeSchema); batches are split on GO.
 IF DB_ID(N'MinolinTime') IS NULL CREATE DATABASE MinolinTime;
 GO
@@ -295,7 +295,7 @@ CREATE TABLE Traffic (
     IsDeleted bit NOT NULL DEFAULT 0);
 CREATE INDEX IX_Traffic_User_Date ON Traffic (UserID, [Date]);
 GO
--- requests (087), announcements (084; AnnouncementType 1 global, 2 organization, 3 office, 4 work group)
+-- requests (087; Status NULL pending, 1 accepted, 0 rejected), announcements (084; AnnouncementType 1 global, 2 organization, 3 office, 4 work group)
 CREATE TABLE Request (
     RequestID int IDENTITY(1,1) PRIMARY KEY,
     UserID int NOT NULL REFERENCES [User] (UserID),
@@ -305,7 +305,17 @@ CREATE TABLE Request (
     EndDate datetime NULL,
     [Month] tinyint NULL,
     MonthStartDate date NULL,
-    MonthEndDate date NULL);
+    MonthEndDate date NULL,
+    RequestDate datetime NULL,
+    Duration int NULL,
+    Status bit NULL,
+    VerifyDate datetime NULL);
+-- the users a request is for (Selected: it applies to them)
+CREATE TABLE RequestUserDetail (
+    RequestID int NOT NULL REFERENCES Request (RequestID) ON DELETE CASCADE,
+    UserID int NOT NULL REFERENCES [User] (UserID),
+    Selected bit NOT NULL DEFAULT 1,
+    PRIMARY KEY (RequestID, UserID));
 CREATE TABLE Announcement (
     AnnouncementID int IDENTITY(1,1) PRIMARY KEY,
     AnnouncementTitle nvarchar(200) NOT NULL,
@@ -341,9 +351,90 @@ CREATE TABLE ReportTemplateDetail (
     ReportTemplateDetailID int IDENTITY(1,1) PRIMARY KEY,
     ReportOutputID int NOT NULL REFERENCES ReportOutput (ReportOutputID));
 GO
--- processed results (085), cleared when the application start date moves
-CREATE TABLE DailyOccuredItems (DailyOccuredItemID bigint IDENTITY(1,1) PRIMARY KEY, UserID int NOT NULL, [Date] date NOT NULL);
-CREATE TABLE UserDailyInfo (UserDailyInfoID bigint IDENTITY(1,1) PRIMARY KEY, UserID int NOT NULL, [Date] date NOT NULL);
-CREATE TABLE UserMonthlyInfo (UserMonthlyInfoID int IDENTITY(1,1) PRIMARY KEY, UserID int NOT NULL, [Year] int NOT NULL, [Month] tinyint NOT NULL);
-CREATE TABLE UserYearlyInfo (UserYearlyInfoID int IDENTITY(1,1) PRIMARY KEY, UserID int NOT NULL, [Year] int NOT NULL);
+-- processed results (085), cleared when the application start date moves; durations in minutes
+CREATE TABLE DailyOccuredItems (
+    DailyOccuredItemID bigint IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    [Date] datetime NOT NULL,
+    SubjectCode int NOT NULL,
+    SpecialTimeID int NULL,
+    OccuredValue int NOT NULL,
+    Coefficient float NOT NULL DEFAULT 1,
+    HolidayTypeID tinyint NULL);
+CREATE INDEX IX_DailyOccuredItems_User_Date ON DailyOccuredItems (UserID, [Date]);
+CREATE TABLE UserDailyInfo (
+    UserDailyInfoID bigint IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    [Date] date NOT NULL,
+    [Month] tinyint NOT NULL,
+    [Year] smallint NOT NULL,
+    Week tinyint NOT NULL,
+    IsValid bit NOT NULL,
+    DayStatus tinyint NOT NULL,
+    DayStatusID int NOT NULL,
+    TotalRightfulVacation int NOT NULL,
+    Lack int NOT NULL,
+    IncompleteTrafficLackCoef float NOT NULL,
+    IsMiddle bit NOT NULL,
+    RemainingRightfulVacation int NOT NULL,
+    RemainingMiddleVacationCount smallint NOT NULL,
+    SpentSavedVacation smallint NOT NULL,
+    TotalSpentSavedVacation int NOT NULL,
+    RemainingVacationToYearEnd int NOT NULL,
+    AbsenceEquiDeduction int NOT NULL,
+    RemainingMedicalVacation smallint NOT NULL,
+    RemainingNormalOver int NOT NULL,
+    RemainingOfficialOver int NOT NULL,
+    RemainingAgreedOver int NOT NULL,
+    RemainingDailyMission smallint NOT NULL,
+    DailySpentIncentiveVacation int NOT NULL,
+    RemainingIncentiveVacation int NOT NULL,
+    CumulativeMonthlyLack int NOT NULL,
+    RemainingMonthHourlyMission int NOT NULL,
+    RemainingWeekendOver int NOT NULL,
+    CONSTRAINT UQ_UserDailyInfo UNIQUE (UserID, [Date]));
+CREATE TABLE UserMonthlyInfo (
+    UserMonthlyInfoID int IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    [Year] smallint NOT NULL,
+    [Month] tinyint NOT NULL,
+    RedeemableVacation int NOT NULL DEFAULT 0,
+    TotalIncentiveVacation int NOT NULL DEFAULT 0,
+    TotalPunitiveLack int NOT NULL DEFAULT 0,
+    TotalIncentiveOver int NOT NULL DEFAULT 0,
+    TotalRedeemedVacation int NOT NULL DEFAULT 0,
+    PunitiveLackCoef float NOT NULL DEFAULT 0,
+    IncentiveOverCoef float NOT NULL DEFAULT 0);
+CREATE TABLE UserYearlyInfo (
+    UserYearlyInfoID int IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    [Year] smallint NOT NULL,
+    SavedVacation int NOT NULL DEFAULT 0);
+-- engine inputs (085): shift items and their work items (minutes from the shift day start), law
+-- values of personal profiles, the irregular (turn) roster
+CREATE TABLE ShiftItem (
+    ShiftItemID int IDENTITY(1,1) PRIMARY KEY,
+    ShiftID int NOT NULL REFERENCES Shift (ShiftID),
+    StartTime int NOT NULL,
+    Length int NOT NULL);
+CREATE TABLE WorkItem (
+    WorkItemID int IDENTITY(1,1) PRIMARY KEY,
+    ShiftItemID int NOT NULL REFERENCES ShiftItem (ShiftItemID),
+    StartTime int NOT NULL,
+    Length int NOT NULL,
+    WorkTypeID tinyint NOT NULL REFERENCES WorkType (WorkTypeID),
+    FirstValue int NULL);
+CREATE TABLE UserProfileDetail (
+    UserProfileID int NOT NULL REFERENCES UserProfile (UserProfileID),
+    LawID int NOT NULL REFERENCES Law (LawID),
+    Value nvarchar(100) NOT NULL,
+    PRIMARY KEY (UserProfileID, LawID));
+CREATE TABLE IrregularEmployee (
+    UserID int NOT NULL REFERENCES [User] (UserID),
+    [Date] datetime NOT NULL,
+    LawID int NOT NULL,
+    Status bit NULL,
+    PRIMARY KEY (UserID, [Date]));
+INSERT INTO Setting (SettingName, SettingValue, DefaultValue) VALUES
+    (N'DailyProcessType', N'0', N'0'), (N'IsDualTrafficDetectionAllowed', N'False', N'False'), (N'MaxDualTrafficDuration', N'0', N'0');
 GO

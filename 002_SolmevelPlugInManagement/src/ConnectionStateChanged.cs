@@ -50,7 +50,8 @@ namespace Solmevel.PlugInManagement
         ReadyToRun,
         UnautheraizedError,
         ConnectedWithoutDevice,
-        CouldNotConnect
+        CouldNotConnect,
+        Review
     }
 
     /// <summary>

@@ -153,9 +153,9 @@ namespace Minolin.Time.Silverlight.Commander
             {
                 // The request is sent only from the callback, after the user answers YES.
                 SolmevelMessageBox.Show(TextResource.Resources.ConfirmRemove, "",
-                    MessageBoxButtons.YESNO, r =>
+                    MessageBoxButtons.YesNo, r =>
                     {
-                        if (r == Solmevel.Silverlight.Controls.DialogResult.YES)
+                        if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                         {
                             uxBusyIndicator.Show(TextResource.Resources.Deleting);
                             // The selected file is passed as user state so the completion handler

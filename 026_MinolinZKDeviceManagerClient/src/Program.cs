@@ -1,5 +1,5 @@
 using Solmevel;
-using Solmevel.Extention;
+using static Solmevel.Extention;
 using Solmevel.ServiceProcess;
 using Minolin.Installer;
 using Minolin.ZK.DeviceManager.Client.Common.Ipc;
@@ -33,11 +33,13 @@ namespace Minolin.ZK.DeviceManager.Client
         private const string MutexName = @"Local\Minolin@1393ZkClientApp";
 
         private const string LogFileName = "Minolin.ZK.DeviceManager.Client";
-        private static Application App = null;
+        // WPF state lives in UiState: a static field of a WPF type would keep Program from loading where WPF is missing (the service under Mono).
+        private static Application App { get { return UiState.App; } set { UiState.App = value; } }
         private static NotifyIcon NotifyIcon = null;
         private static ContextMenuStrip ContextMenu = null;
         private static ResourceManager ResourceManager = null;
-        private static Minolin.ZK.DeviceManager.Client.UI.MainWindow CurrentWindow = null;
+        private static Minolin.ZK.DeviceManager.Client.UI.MainWindow CurrentWindow { get { return UiState.CurrentWindow; } set { UiState.CurrentWindow = value; } }
+        private static class UiState { internal static Application App; internal static Minolin.ZK.DeviceManager.Client.UI.MainWindow CurrentWindow; }
         /// <summary>
         /// Device traffic code mapped to entry or exit kind. It stays null until
         /// PopulateTrafficTypeLookup runs, so GetInOutMode must not be called before that.
@@ -156,46 +158,7 @@ namespace Minolin.ZK.DeviceManager.Client
                     // told about the new one, which is what raises OnNotifyNewInstance.
                     if (ProgramHelper.CheckForSingleInstanceAndNotify(MutexName))
                     {
-                        PopulateTrafficTypeLookup();
-                        ResourceManager = new ResourceManager("Minolin.ZK.DeviceManager.Client.g", System.Reflection.Assembly.GetEntryAssembly());
-
-                        App = new Application();
-                        App.Exit += App_Exit;
-                        // Closing the last window must not end the tray app. Only the Exit menu
-                        // item shuts it down.
-                        App.ShutdownMode = ShutdownMode.OnExplicitShutdown;
-                        // Theme resources are loaded by hand from compiled BAML, because App here
-                        // is a plain Application with no XAML of its own.
-                        using (UnmanagedMemoryStream stream = ResourceManager.GetStream("themes/resources.baml"))
-                        {
-                            System.Windows.Baml2006.Baml2006Reader x = new System.Windows.Baml2006.Baml2006Reader(stream);
-                            System.Xaml.XamlObjectWriter writer = new System.Xaml.XamlObjectWriter(x.SchemaContext);
-                            while (x.Read())
-                                writer.WriteNode(x);
-                            App.Resources = (ResourceDictionary)writer.Result;
-                        }
-
-                        Minolin.ZK.DeviceManager.Client.Common.ApplicationSettings.Instance.LoadData();
-                        PasswordWindow passWindow;
-                        // A null stored password means first run, so the window asks the user to
-                        // set one rather than check one.
-                        if (Minolin.ZK.DeviceManager.Client.Common.ApplicationSettings.Instance.Password == null)
-                        {
-                            passWindow = new PasswordWindow(PasswordWindowType.FirstTime);
-                        }
-                        else
-                        {
-                            passWindow = new PasswordWindow(PasswordWindowType.Authenticate);
-                        }
-                        var result = passWindow.ShowDialog();
-                        // A cancelled or closed password dialog gives false or null, and the
-                        // program then ends without a tray icon.
-                        if (result.HasValue && result.Value)
-                        {
-                            ProgramHelper.OnNotifyNewInstance += AppInterComm_OnNotify;
-                            InitializeNotifyIcon();
-                            App.Run();
-                        }
+                        RunApp();
                     }
                 }
                 else
@@ -215,6 +178,51 @@ namespace Minolin.ZK.DeviceManager.Client
                 return 0;
             }
             else return (int)exit1;
+        }
+
+        // The WPF start stands apart from Main, so Main runs where WPF cannot load (the service under Mono).
+        private static void RunApp()
+        {
+            PopulateTrafficTypeLookup();
+            ResourceManager = new ResourceManager("Minolin.ZK.DeviceManager.Client.g", System.Reflection.Assembly.GetEntryAssembly());
+
+            App = new Application();
+            App.Exit += App_Exit;
+            // Closing the last window must not end the tray app. Only the Exit menu
+            // item shuts it down.
+            App.ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            // Theme resources are loaded by hand from compiled BAML, because App here
+            // is a plain Application with no XAML of its own.
+            using (UnmanagedMemoryStream stream = ResourceManager.GetStream("themes/resources.baml"))
+            {
+                System.Windows.Baml2006.Baml2006Reader x = new System.Windows.Baml2006.Baml2006Reader(stream);
+                System.Xaml.XamlObjectWriter writer = new System.Xaml.XamlObjectWriter(x.SchemaContext);
+                while (x.Read())
+                    writer.WriteNode(x);
+                App.Resources = (ResourceDictionary)writer.Result;
+            }
+
+            Minolin.ZK.DeviceManager.Client.Common.ApplicationSettings.Instance.LoadData();
+            PasswordWindow passWindow;
+            // A null stored password means first run, so the window asks the user to
+            // set one rather than check one.
+            if (Minolin.ZK.DeviceManager.Client.Common.ApplicationSettings.Instance.Password == null)
+            {
+                passWindow = new PasswordWindow(PasswordWindowType.FirstTime);
+            }
+            else
+            {
+                passWindow = new PasswordWindow(PasswordWindowType.Authenticate);
+            }
+            var result = passWindow.ShowDialog();
+            // A cancelled or closed password dialog gives false or null, and the
+            // program then ends without a tray icon.
+            if (result.HasValue && result.Value)
+            {
+                ProgramHelper.OnNotifyNewInstance += AppInterComm_OnNotify;
+                InitializeNotifyIcon();
+                App.Run();
+            }
         }
 
         /// <summary>

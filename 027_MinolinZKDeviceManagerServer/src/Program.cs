@@ -25,12 +25,14 @@ namespace Minolin.ZK.DeviceManager.Server
 
         private const string MutexName = @"Local\Minolin@1393ZkServerApp";
         private const string LogFileName = "Minolin.ZK.DeviceManager.Server";
-        private static System.Windows.Application App = null;
+        // WPF state lives in UiState: a static field of a WPF type would keep Program from loading where WPF is missing (the service under Mono).
+        private static System.Windows.Application App { get { return UiState.App; } set { UiState.App = value; } }
 
         private static NotifyIcon NotifyIcon;
         private static ContextMenuStrip ContextMenu;
         private static ResourceManager ResourceManager;
-        private static MainWindow CurrentWindow;
+        private static MainWindow CurrentWindow { get { return UiState.CurrentWindow; } set { UiState.CurrentWindow = value; } }
+        private static class UiState { internal static System.Windows.Application App; internal static MainWindow CurrentWindow; }
         private static Dictionary<int, InOutMode> TrafficTypeLookup;
 
         internal static Logger Logger;
@@ -128,36 +130,7 @@ namespace Minolin.ZK.DeviceManager.Server
                     Logger.Prefix = "UI";
                     if (ProgramHelper.CheckForSingleInstanceAndNotify(MutexName))
                     {
-                        PopulateTrafficTypeLookup();
-                        ResourceManager = new ResourceManager("Minolin.ZK.DeviceManager.Server.g", System.Reflection.Assembly.GetEntryAssembly());
-                        App = new System.Windows.Application();
-                        App.Exit += App_Exit;
-                        App.ShutdownMode = ShutdownMode.OnExplicitShutdown;
-                        using (Stream stream = ResourceManager.GetStream("ui/themes/resources.baml"))
-                        {
-                            var reader = new Baml2006Reader(stream);
-                            var writer = new XamlObjectWriter(reader.SchemaContext);
-                            while (reader.Read())
-                                writer.WriteNode(reader);
-                            App.Resources = (ResourceDictionary)writer.Result;
-                        }
-                        ApplicationSettings.Instance.LoadData();
-                        Window window;
-                        if (ApplicationSettings.Instance.Password == null)
-                        {
-                            window = new PasswordWindow(PasswordWindowType.FirstTime);
-                        }
-                        else
-                        {
-                            window = new PasswordWindow(PasswordWindowType.Authenticate);
-                        }
-                        var ret = window.ShowDialog();
-                        if (ret.HasValue && ret.Value)
-                        {
-                            ProgramHelper.OnNotifyNewInstance += AppInterComm_OnNotify;
-                            InitializeNotifyIcon();
-                            App.Run();
-                        }
+                        RunApp();
                     }
                 }
                 else
@@ -171,6 +144,41 @@ namespace Minolin.ZK.DeviceManager.Server
             if (args.Any(n => n.ToLower() == "/installmode"))
                 return 0;
             return (int)installStatus;
+        }
+
+        // The WPF start stands apart from Main, so Main runs where WPF cannot load (the service under Mono).
+        static void RunApp()
+        {
+            PopulateTrafficTypeLookup();
+            ResourceManager = new ResourceManager("Minolin.ZK.DeviceManager.Server.g", System.Reflection.Assembly.GetEntryAssembly());
+            App = new System.Windows.Application();
+            App.Exit += App_Exit;
+            App.ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            using (Stream stream = ResourceManager.GetStream("ui/themes/resources.baml"))
+            {
+                var reader = new Baml2006Reader(stream);
+                var writer = new XamlObjectWriter(reader.SchemaContext);
+                while (reader.Read())
+                    writer.WriteNode(reader);
+                App.Resources = (ResourceDictionary)writer.Result;
+            }
+            ApplicationSettings.Instance.LoadData();
+            Window window;
+            if (ApplicationSettings.Instance.Password == null)
+            {
+                window = new PasswordWindow(PasswordWindowType.FirstTime);
+            }
+            else
+            {
+                window = new PasswordWindow(PasswordWindowType.Authenticate);
+            }
+            var ret = window.ShowDialog();
+            if (ret.HasValue && ret.Value)
+            {
+                ProgramHelper.OnNotifyNewInstance += AppInterComm_OnNotify;
+                InitializeNotifyIcon();
+                App.Run();
+            }
         }
 
         internal static void PopulateTrafficTypeLookup()

@@ -2,6 +2,7 @@ using Solmevel.PlugInManagement;
 using Minolin.DeviceConsole.Service.PlugIn;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Text;
 
@@ -87,6 +88,16 @@ namespace Minolin.DeviceConsole.PlugIn.CardSearchEngine
         }
 
         public override Version Version => new Version(1, 0, 0, 0);
+
+        public override string UniqueKey => GetType().FullName;
+
+        /// <summary>
+        /// This engine takes no parameters, so any parameter table passes with no results.
+        /// </summary>
+        public override void CheckParameter(DataTable parameterValues, out List<ParameterCheckResult> checkResults)
+        {
+            checkResults = new List<ParameterCheckResult>();
+        }
 
     }
 }

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using System.Linq;
 
 namespace Minolin.DeviceConsole.PlugIn.Suprema

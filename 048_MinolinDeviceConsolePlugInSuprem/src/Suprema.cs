@@ -6,6 +6,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using System.Linq;
 using DeviceInfo = Minolin.DeviceConsole.Service.PlugIn.DeviceInfo;
 
@@ -367,7 +368,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
                         {
                             // The image is fetched right after the scan, so it belongs to this
                             // capture.
-                            fp = prtDevice.ScanFingerprint(null, FingerprintTemplateIndex.One, FingerprintQuality.Med, FingerTemplateFormat.Suprema);
+                            fp = prtDevice.ScanFingerprint(null, FingerprintTemplateIndex.One, FingerprintQuality.QUALITY_STANDARD, FingerTemplateFormat.SUPREMA);
                             img = prtDevice.GetFingerprintImage();
                             // The raw first template is kept as state and not yet reported as
                             // identification data.
@@ -376,7 +377,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
                         }
                         else
                         {
-                            fp = prtDevice.ScanFingerprint(null, FingerprintTemplateIndex.Two, FingerprintQuality.Med, FingerTemplateFormat.Suprema);
+                            fp = prtDevice.ScanFingerprint(null, FingerprintTemplateIndex.Two, FingerprintQuality.QUALITY_STANDARD, FingerTemplateFormat.SUPREMA);
                             img = prtDevice.GetFingerprintImage();
 
                             // IdentificationData is filled only after the second scan, so a caller
@@ -485,7 +486,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
                     // User blobs live in unmanaged memory owned by this scope. Fingerprints, cards
                     // and faces are copied out with ToByte and conversion inside the loop, before
                     // the scope is disposed.
-                    using (var os = UnmanegedMemoryScope.Begin())
+                    using (var os = UnmanagedMemoryScope.Begin())
                     {
                         var users = prtDevice.GetUserInfo(employeeCodes.ToArray(), os);
                         foreach (var prvUser in users)
@@ -527,7 +528,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
                                 // Card numbers are widened to long and packed with
                                 // ConvertCardsToBinary. SetEmployee reverses this with
                                 // ConvertCardsFromBinaryLong.
-                                employee.IdentificationInfos.Add(new IdentificationInfo() { IdentificationType = DeviceIdentificationType.Card, IdentificationData = c.Select(n => (long)n).ToArray().ConvertCardsToBinary() });
+                                employee.IdentificationInfos.Add(new IdentificationInfo() { IdentificationType = DeviceIdentificationType.Card, IdentificationData = CommonUtility.ConvertCardsToBinary(c.Select(n => (long)n).ToArray()) });
                             }
                             var face = prvUser.GetFace();
                             if (face != null)
@@ -557,7 +558,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
             return Result.DeviceNotConnected;
         }
 
-        public override Result GetEmployeeSummaryInformations(Action<Employee> employeeReadyCallback)
+        public override Result GetEmployeeSummaryInformations(Action<Employee> employeeReadyCallback, bool moreDetail)
         {
             if (ConnectionState == ConnectionState.Connected)
             {
@@ -685,6 +686,15 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
         /// </summary>
         /// <param name="types">[out]supported data type from device</param>
         /// <returns>Indicates inner processing has succcessed or not</returns>
+        public override List<PlugInError> GetError(string culture)
+        {
+            return new List<PlugInError>();
+        }
+
+        public override void CleanError()
+        {
+        }
+
         public override Result GetSupportedStandardTrafficTypes(out List<TrafficType> types)
         {
             types = new List<TrafficType>();
@@ -783,7 +793,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
                     var users = new UserBlob[employee.Count];
                     // SetCard, SetFinger and SetFace allocate in this scope, so EnrolUser must run
                     // before the using block ends.
-                    using (var os = UnmanegedMemoryScope.Begin())
+                    using (var os = UnmanagedMemoryScope.Begin())
                     {
                         int i = 0;
                         foreach (var prvUser in employee)
@@ -881,7 +891,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
                             {
                                 // The inverse of the card packing in GetEmployees: each long is
                                 // turned into a Card through UInt64.
-                                users[i].SetCard(tmp.IdentificationData.ConvertCardsFromBinaryLong().Select(n => (Card)(UInt64)n).ToArray(), os);
+                                users[i].SetCard(CommonUtility.ConvertCardsFromBinaryLong(tmp.IdentificationData).Select(n => (Card)(UInt64)n).ToArray(), os);
                             }
                             var fp = prvUser.IdentificationInfos.FirstOrDefault(n => n.IdentificationType == DeviceIdentificationType.SupremaCompatible);
                             if (fp != null)

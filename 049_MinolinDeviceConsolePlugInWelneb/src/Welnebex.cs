@@ -85,6 +85,12 @@ namespace Minolin.DeviceConsole.PlugIn.Welnebex
 			return Result.OperationFailed;
 		}
 
+		public override Result GetSupportedStandardTrafficTypes(out List<TrafficType> types)
+		{
+			types = new List<TrafficType>();
+			return Result.OperationFailed;
+		}
+
 		public override Result GetEmployeeExtraPropartySchema(string culture, out SettingInfo extraProparty)
 		{
 			extraProparty = new SettingInfo();

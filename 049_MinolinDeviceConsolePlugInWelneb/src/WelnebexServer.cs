@@ -12,6 +12,8 @@ using System.IO;
 using System.Collections.Concurrent;
 using static Minolin.DeviceConsole.Service.PlugIn.CommonUtility;
 using Minolin.Sdk.Welnebex.Structure;
+using IdentificationMode = Minolin.DeviceConsole.Service.PlugIn.IdentificationMode;
+using SettingInfo = Minolin.Sdk.Welnebex.SettingInfo;
 
 namespace Minolin.DeviceConsole.PlugIn.Welnebex
 {

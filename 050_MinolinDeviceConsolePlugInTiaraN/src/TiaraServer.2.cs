@@ -278,7 +278,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew {
         /// code. Any value not listed returns 0, and callers on the verify paths treat 0 as not
         /// allowed.
         /// </summary>
-        protected int ConvertIdentificationType(int typeID, bool fromDevice) {
+        protected int ConvertIdentificationType(int typeID, bool fromDevice = false) {
             if (fromDevice) {
                 switch (typeID) {
                     // Several terminal codes share one internal code, so converting to the

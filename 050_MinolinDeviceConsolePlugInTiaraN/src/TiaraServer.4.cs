@@ -70,7 +70,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                     var ifCard = employee.IdentificationInfos.FirstOrDefault(n => n.IdentificationType == DeviceIdentificationType.Card);
                     if (ifCard != null)
                     {
-                        userInfo.Cards = ifCard.IdentificationData.ConvertCardsFromBinaryStrings().ToArray();
+                        userInfo.Cards = CommonUtility.ConvertCardsFromBinaryStrings(ifCard.IdentificationData).ToArray();
 
                         for (int i = 0; i < userInfo.Cards.Length; i++)
                         {

@@ -6,7 +6,6 @@ using MinolinTiara.Api;
 using MinolinTiara.Protocol;
 using MinolinTiara.Api.Models;
 using Minolin.DeviceConsole.Service.PlugIn;
-using Minolin.DeviceConsole.Service.Utilities;
 using System.Configuration;
 using MinolinTiara.Api.Helpers;
 

@@ -2,42 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solmevel.PlugInManagement;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using Minolin.DeviceConsole.Service.PlugIn;
-using Minolin.DeviceConsole.Service.PlugIn.CommonClass;
 using MinolinTiara.Api;
 using MinolinTiara.Api.Definition;
 using MinolinTiara.Api.Models;
 
 namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 {
-	/// <summary>
-	/// The category and parameter attributes describe this plug-in to the console; Port defaults to
-	/// 1883 and Timeout to 60 when no value is supplied.
-	/// </summary>
-	[Category(0, "Password", DeviceIdentificationType.Password)]
-	[Category(1, "Card", DeviceIdentificationType.Card)]
-	[PlugInParameter("DeviceName", typeof(string))]
-	[PlugInParameter("Port", typeof(ushort), DefaultValue = "1883")]
-	[PlugInParameter("Timeout", typeof(ushort), DefaultValue = "60")]
-	public abstract class TiaraServer : DevicePlugIn
+	public abstract partial class TiaraServer : DevicePlugIn
 	{
-		/// <summary>
-		/// Static, so every TiaraServer instance and subclass uses one manager; volatile, so a
-		/// reassignment made on one thread is seen by the others without a lock.
-		/// </summary>
-		protected static volatile TiaraServerManager TiaraServerManagerPrivate;
-
-		private string prvIP;
-		private int prvPort;
-		private string prvVersionDevice;
-		private string prvTerminalName;
-
-		protected string TerminalName => prvTerminalName;
-
-		public override Version Version => GetType().Assembly.GetName().Version;
-
-		internal TimeZoneInfo TimeZone { get; set; }
-
 		/// <summary>
 		/// Reads the terminal's full settings model, echoes the server settings to the console,
 		/// applies each known key from the setting dictionary, then writes the whole model back.

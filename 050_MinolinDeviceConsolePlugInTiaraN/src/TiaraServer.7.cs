@@ -8,7 +8,6 @@ using Minolin.Utility.Fingerprint.Union;
 using System.Collections.Concurrent;
 using MinolinTiara.Api;
 using MinolinTiara.Api.Models;
-using MinolinTiara.Protocol.Managers;
 using MinolinTiara.Protocol.Messaging.Tiara_V1;
 using MinolinTiara.Protocol;
 
@@ -16,6 +15,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 {
     using DateTime = System.DateTime;
     using Minolin.DeviceConsole.Service.PlugIn;
+    using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
     using System.Drawing;
     using System.IO;
     using Timer = System.Timers.Timer;

@@ -2,6 +2,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 {
     using Minolin.DeviceConsole.Service.PlugIn;
     using Solmevel.PlugInManagement;
+    using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -18,7 +19,6 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
     using Solmevel.Threading;
     using System.IO;
     using MinolinTiara.Protocol.Log;
-    using MinolinTiara.Protocol.Information;
     using MinolinTiara.Api.CallBacks;
     using System.Threading;
 
@@ -399,7 +399,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                     employee.FullName = string.Empty;
                 employee.EmployeeCode = tiaraEmployee.Id;
                 employee.IdentificationInfos = new List<IdentificationInfo>();
-                employee.IdentificationType = ConvertIdentificationType((int)tiaraEmployee.VerificationType, true);
+                employee.IdentificationType = (IdentificationMode)ConvertIdentificationType((int)tiaraEmployee.VerificationType, true);
                 // Only level 1 is taken as admin. A locked user is mapped to Inclusive = false.
                 if (tiaraEmployee.Level == 1)
                     employee.IsAdmin = true;

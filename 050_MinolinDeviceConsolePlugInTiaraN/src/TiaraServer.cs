@@ -8,24 +8,17 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using MinolinTiara.Api;
 using MinolinTiara.Api.Models;
-using MinolinTiara.Api.Commands;
 using Solmevel.PlugInManagement;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using MinolinTiara.Api.CallBacks;
-using MinolinTiara.Protocol.Models;
 using Solmevel.Localization;
 using System.Collections.Concurrent;
 using Minolin.Utility.Fingerprint.Union;
-using Minolin.Utility.Fingerprint.Union.BioInfoTemplate;
 using Minolin.DeviceConsole.Service.PlugIn;
 using System.Timers;
 
 namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 {
-    [Category(Minolin.DeviceConsole.Service.PlugIn.Category.Password, nameof(Minolin.DeviceConsole.Service.PlugIn.Category.Password), DeviceIdentificationType.OnlyPassword)]
-    [Category(Minolin.DeviceConsole.Service.PlugIn.Category.Card, nameof(Minolin.DeviceConsole.Service.PlugIn.Category.Card), DeviceIdentificationType.OnlyCard)]
-    [PlugInParameter("DeviceName", typeof(string))]
-    [PlugInParameter("Port", typeof(ushort), DefaultValue = "1883")]
-    [PlugInParameter("Timeout", typeof(ushort), DefaultValue = "60")]
     public abstract partial class TiaraServer : DevicePlugIn
     {
         public const int Delaytime = 5000;
@@ -465,7 +458,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                 UTCTime = new DateTime(ticks - ticks % TimeSpan.TicksPerSecond);
                 // A user id of 9999999999 is passed on as no user id. The MarkValue built from
                 // Valid and Id is what later marks this record on the terminal.
-                var arg = new TrafficAvailableEventArgs(tiaraServer, null, null, UTCTime.Value, (args.LiveTraffic.UserId == 9999999999 ? (long?)null : args.LiveTraffic.UserId), traffictype, functionkey, fingerImage, identificationMode, args.LiveTraffic.Valid, realTime: true, syncIdentifier: new MarkValue(args.LiveTraffic.Valid, args.LiveTraffic.Id));
+                var arg = new TrafficAvailableEventArgs(tiaraServer, null, null, UTCTime.Value, (args.LiveTraffic.UserId == 9999999999 ? (long?)null : args.LiveTraffic.UserId), traffictype, functionkey, fingerImage, identificationMode, args.LiveTraffic.Valid, isRealTime: true, Mark: new MarkValue(args.LiveTraffic.Valid, args.LiveTraffic.Id));
                 tiaraServer.OnTrafficReceived(arg);
                 // Counts the live records received. The count starts at 1 on the first record.
                 if (tiaraServer.prvMarkCount.HasValue)

@@ -45,6 +45,30 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
     [PlugInParameter("Timeout", typeof(ushort), DefaultValue = "60")]
     public abstract partial class TiaraServer : DevicePlugIn
     {
+        public override Result ExecuteDeviceCommand(string commandName, string commandData, out string commandOutput)
+        {
+            commandOutput = null;
+            return Result.NotSupported;
+        }
+
+        public override Result GetCustomTrafficTypes(out List<CustomTrafficType> customTraffics)
+        {
+            customTraffics = new List<CustomTrafficType>();
+            return Result.NotSupported;
+        }
+    }
+
+    /// <summary>
+    /// The category IDs the console's other plug-ins use for the same identification kinds.
+    /// </summary>
+    public enum DeviceCategory : uint
+    {
+        PasswordCategory = 0,
+        CardCategory = 1,
+        Virdi400TemplateFormatCategory = 2,
+        ISO500TemplateFormatCategory = 6,
+        ISO600TemplateFormatCategory = 7,
+        IdCardCategory = 12,
     }
     #endregion
 

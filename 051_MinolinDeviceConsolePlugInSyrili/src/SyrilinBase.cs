@@ -12,6 +12,7 @@ using System.Threading;
 
 using Solmevel;
 using Solmevel.PlugInManagement;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using Solmevel.Localization;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.PlugIn.SyrilinServer.Properties;
@@ -2615,6 +2616,12 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
         public override void CleanError()
         {
 
+        }
+
+        public override Result GetCustomTrafficTypes(out List<CustomTrafficType> customTraffics)
+        {
+            customTraffics = new List<CustomTrafficType>();
+            return Result.NotSupported;
         }
 
 

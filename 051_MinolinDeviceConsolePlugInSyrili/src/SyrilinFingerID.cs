@@ -147,6 +147,16 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 				}
 			}
 		}
+		/// <summary>
+		/// Gives each of the first count slots a usable ID of its own, as reading the slot does.
+		/// </summary>
+		public void CheckDuplicate(int count)
+		{
+			for (int i = 0; i < count && i < 10; i++)
+			{
+				var id = this[i];
+			}
+		}
 		private ulong prvFingerIDs = 0;
 		private ushort prvConflict = 0;
 		private ushort prvFill = 0;

@@ -132,7 +132,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 
                                     // If handling fails, the verification is cleared so a stale
                                     // user is not reused on the next request.
-                                    if (!prvRequest.HandleRequest())
+                                    if (!prvRequest.HandleRequest(ServerModeRequest.HandleType.User))
                                     {
                                         prvRequest.Verification = null;
 

@@ -115,7 +115,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 									prvRequest.Verification = new UserVerification(args.EmployeeCode, args.IdentificationMode);
 									// If handling fails, the verification is cleared so it does
 									// not carry over to the next request.
-									if (!prvRequest.HandleRequest())
+									if (!prvRequest.HandleRequest(ServerModeRequest.HandleType.User))
 									{
 										prvRequest.Verification = null;
 										prvRequest.SendTryAgain();

@@ -1,6 +1,7 @@
 using Solmevel;
 using Solmevel.Localization;
 using Solmevel.PlugInManagement;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using Minolin.DeviceConsole.PlugIn.SyrilinServer.Properties;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.Utility.Fingerprint.Union;
@@ -311,7 +312,22 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
             return Result.OK;
         }
 
-        public override Result GetEmployeeSummaryInformations(Action<Employee> employeeReadyCallback)
+        public override Result GetCustomTrafficTypes(out List<CustomTrafficType> customTraffics)
+        {
+            customTraffics = new List<CustomTrafficType>();
+            return Result.NotSupport;
+        }
+
+        public override List<PlugInError> GetError(string culture)
+        {
+            return new List<PlugInError>();
+        }
+
+        public override void CleanError()
+        {
+        }
+
+        public override Result GetEmployeeSummaryInformations(Action<Employee> employeeReadyCallback, bool moreDetail)
         {
             lock (this)
             {

@@ -16,6 +16,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 		/// </summary>
 		public virtual ushort PortConnection => 1000;
 
+		const int DisplayMessageTimeout = 2; // Second, as in SyrilinPlusUdp and SyrilinPlusTcp
+
 		public override void Connect()
 		{
 			// Runs on the thread pool so Connect returns before the terminal has answered.

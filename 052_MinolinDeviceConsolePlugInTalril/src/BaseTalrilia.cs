@@ -12,6 +12,7 @@ using Solmevel;
 using Solmevel.PlugInManagement;
 using Solmevel.Threading;
 using Minolin.DeviceConsole.Service.PlugIn;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using EmployeeEx = Minolin.DeviceConsole.Service.PlugIn.EmployeeExtraData;
 
 namespace Minolin.DeviceConsole.PlugIn.Talrilia
@@ -1088,6 +1089,12 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
 
         public override void CleanError()
         {
+        }
+
+        public override Result GetSupportedStandardTrafficTypes(out List<TrafficType> types)
+        {
+            types = new List<TrafficType>();
+            return Result.Unsupported;
         }
 
         public override Result GetSupportedIdentificationTypes(out List<DeviceIdentificationType> types)

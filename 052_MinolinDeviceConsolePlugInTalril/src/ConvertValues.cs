@@ -40,8 +40,8 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
         }
         
         /// <summary>
-        /// Several terminal verify codes share one console type. 0 to 9 map to Code, and 20 to 27
-        /// plus 50 map to Face.
+        /// Several terminal backup numbers share one console type. 0 to 9 map to Finger, 10 to
+        /// Password, 11 to Card, and 20 to 27 plus 50 map to Face.
         /// </summary>
         public static DeviceIdentificationType IdentificationType(this int ID)
         {
@@ -58,11 +58,11 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                 case 7:
                 case 8:
                 case 9:
-                    return DeviceIdentificationType.Code;
+                    return DeviceIdentificationType.Finger;
                 case 10:
-                    return DeviceIdentificationType.FingerPrint;
+                    return DeviceIdentificationType.Password;
                 case 11:
-                    return DeviceIdentificationType.Pass;
+                    return DeviceIdentificationType.Card;
                 case 12:
                     // 12 to 19 each name UnKnowen explicitly, which matches what the default
                     // branch already returns for them.

@@ -6,6 +6,7 @@ using Minolin.DeviceConsole.Service.PlugIn;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -449,7 +450,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                                     TrafficData.IdentificationInfos.Add(new IdentificationInfo { IdentificationType = DeviceIdentificationType.FingerPrint, IdentificationData = writeStream.ToArray() });
                                 }
                             if (card != null)
-                                TrafficData.IdentificationInfos.Add(new IdentificationInfo { IdentificationType = DeviceIdentificationType.Card, IdentificationData = new[] { card }.ConvertCardsToBinary() });
+                                TrafficData.IdentificationInfos.Add(new IdentificationInfo { IdentificationType = DeviceIdentificationType.Card, IdentificationData = CommonUtility.ConvertCardsToBinary(new[] { card }) });
                             if (faces.Count > 0)
                                 using (var writeStream = new MemoryStream())
                                 {
@@ -632,7 +633,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                     employeeCode = (int)employee.EmployeeCode + (int)Math.Pow(10, 8);
                     if (employee.IdentificationInfos.Any(n => n.IdentificationType == DeviceIdentificationType.Card))
                     {
-                        var cards = employee.IdentificationInfos.First(n => n.IdentificationType == DeviceIdentificationType.Card).IdentificationData.ConvertCardsFromBinaryStrings();
+                        var cards = CommonUtility.ConvertCardsFromBinaryStrings(employee.IdentificationInfos.First(n => n.IdentificationType == DeviceIdentificationType.Card).IdentificationData);
                         foreach (var card in cards)
                         {
                             if (int.TryParse(card, NumberStyles.HexNumber, null, out Card))

@@ -69,7 +69,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                 case BackupNumberType.Password:
                     return DeviceIdentificationType.Password;
                 case BackupNumberType.Card:
-                    return DeviceIdentificationType.SmartCard;
+                    return DeviceIdentificationType.Card;
                 case BackupNumberType.FACE:
                 case BackupNumberType.NewVertionFACE:
                     return DeviceIdentificationType.Face;

@@ -67,6 +67,12 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
             return Result.NotSupported;
         }
 
+        public override Result GetSupportedStandardTrafficTypes(out List<TrafficType> types)
+        {
+            types = new List<TrafficType>();
+            return Result.NotSupported;
+        }
+
         public override Result GetCustomTrafficTypes
         (out List<CustomTrafficType> customTraffics)
         {

@@ -281,6 +281,18 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
             return Result.UnSupported;
         }
 
+        public override Result GetSupportedStandardTrafficTypes(out List<TrafficType> types)
+        {
+            types = null;
+            return Result.UnSupported;
+        }
+
+        public override Result ConvertFileTraffic(byte[] treafficData, out List<TrafficLog> traffics)
+        {
+            traffics = null;
+            return Result.UnSupported;
+        }
+
         public override Result GetSupportedIdentificationTypes(out List<DeviceIdentificationType> types)
         {
             types = (from n in new DeviceIdentificationType[3]

@@ -14,7 +14,7 @@ using System.Net.NetworkInformation;
 using System.Text;
 using System.Threading;
 using zkemkeeper;
-using Message = Minolin.DeviceConsole.Service.PlugIn.Message;
+using ConnectionState = Solmevel.PlugInManagement.ConnectionState;
 using Result = Minolin.DeviceConsole.Service.PlugIn.Result;
 
 namespace Minolin.DeviceConsole.PlugIn.ZK
@@ -30,7 +30,7 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
     {
         protected const int BufferLenght = 128 * 1024;
         protected const int HourMillisecond = 3600000;
-        private static Dispatcher PrvDispather;
+        private static Dispatcher PrvDispather = Dispatcher.Create(ApartmentState.STA, ThreadPriority.Normal);
         private static ZKTService PrvZKPushSDK;
         private static ConcurrentDictionary<string, BaseDevice> PrvDevices;
         private CZKEM prvZK;
@@ -39,6 +39,19 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
         private Dictionary<long, Employee> prvEmployee;
         private string prvSerial;
         private DateTime? prvLastHeartBit;
+
+        /// <summary>
+        /// The COM object is created on the STA dispatcher thread that every CZKEM call runs on.
+        /// </summary>
+        public BaseDevice()
+        {
+            prvPing = new Ping();
+            PrvDispather.Invoke(() =>
+            {
+                prvZK = new CZKEM();
+                prvZK.OnEnrollFingerEx += OnEnrollFingerEx;
+            });
+        }
 
         private void OnEnrollFingerEx(string EnrollNumber, int FingerIndex, int ActionResult, int TemplateLength)
         {
@@ -1029,6 +1042,12 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
 
         public override Minolin.DeviceConsole.Service.PlugIn.Result DisplayMessage(string message)
         {
+            return Result.NotSupported;
+        }
+
+        public override Result GetSupportedStandardTrafficTypes(out List<TrafficType> types)
+        {
+            types = null;
             return Result.NotSupported;
         }
 

@@ -2,6 +2,7 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
 {
     using PushSDK;
     using Service.PlugIn;
+    using Result = Service.PlugIn.Result;
 
     public static class Convertors
     {

@@ -93,7 +93,7 @@ namespace Minolin.DeviceConsole.UI
             // tree already came from the passed template.
             if (this.prvCurrentAccessTempalate == null)
             {
-                this.prvClientSocket.GetAccessTemplateAsync(App.Token);
+                this.prvClientSocket.GetAccessTemplateAsync(App.Token, null, null, true);
                 this.uxBusyIndicator.Show();
             }
 
@@ -130,20 +130,20 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else if (e.Result == Result.Duplicate)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_DuplicatedName, Properties.Resources.Information,
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_DuplicatedName, Resource.Properties.Resources.Information,
                        MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                     this.uxBusyIndicator.Hide();
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Properties.Resources.Error,
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error,
                      MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                     this.uxBusyIndicator.Hide();
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_ConnectinonError, Properties.Resources.Error,
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
                  MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 this.uxBusyIndicator.Hide();
             }
@@ -163,23 +163,23 @@ namespace Minolin.DeviceConsole.UI
                         int id = (int)e.UserState;
                         // Re-reads the saved template so the caller's object gets the service's
                         // timestamp, name and details before the dialog closes.
-                        this.prvClientSocket.GetAccessTemplateAsync(App.Token, id, userState: id);
+                        this.prvClientSocket.GetAccessTemplateAsync(App.Token, id, null, true, id);
                     }
                 }
                 else if (e.Result == Result.Duplicate)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_DuplicatedName, Properties.Resources.Information,
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_DuplicatedName, Resource.Properties.Resources.Information,
                        MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Properties.Resources.Error,
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error,
                      MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_ConnectinonError, Properties.Resources.Error,
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
                  MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             // Hidden on every path, including the success path, which waits here for the follow-up
@@ -233,7 +233,7 @@ namespace Minolin.DeviceConsole.UI
                             }
                             else
                             {
-                                ExMessageBoxWpf.ShowMessageBox(this, "Access template window line 179", Properties.Resources.Error,
+                                ExMessageBoxWpf.ShowMessageBox(this, "Access template window line 179", Resource.Properties.Resources.Error,
                                         MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                             }
                         }
@@ -263,7 +263,7 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Properties.Resources.Error,
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error,
                      MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
                     // A failed initial load closes the dialog, because without a tree nothing can
@@ -280,7 +280,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_ConnectinonError, Properties.Resources.Error,
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
                  MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 if (e.UserState == null)
                 {
@@ -310,7 +310,7 @@ namespace Minolin.DeviceConsole.UI
             // A name made only of whitespace passes this check.
             if (string.IsNullOrEmpty(this.prvViewModel.AccessTemplateName))
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_CompleteData, Properties.Resources.Information,
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_CompleteData, Resource.Properties.Resources.Information,
                    MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
@@ -356,7 +356,7 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectOneAccess, Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneAccess, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
 
             }

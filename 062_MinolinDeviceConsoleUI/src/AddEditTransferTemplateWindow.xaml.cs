@@ -143,13 +143,13 @@ namespace Minolin.DeviceConsole.UI
                 else
                 {
                     //Show error
-                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
             }
             else
             {
                 //drop error
-                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
             // The busy indicator is hidden after every page, including pages that are not the
             // last.
@@ -213,20 +213,20 @@ namespace Minolin.DeviceConsole.UI
 
                     // Groups is replaced only after the whole tree is built, so the bound tree
                     // view gets a finished collection.
-                    prvViewModel.Groups = new ObservableCollection<ItemTreeEntity>();
+                    prvViewModel.Groups = new Solmevel.Presentation.ObservableCollection<ItemTreeEntity>();
                     prvViewModel.Groups.Add(Tree);
 
                 }
                 else
                 {
                     //Show error
-                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
             }
             else
             {
                 //drop error
-                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
             uxBusyIndicator.Hide();
         }
@@ -459,7 +459,7 @@ namespace Minolin.DeviceConsole.UI
 
                                 // A fresh collection replaces the old one, so switching tables
                                 // drops the previous mappings.
-                                prvViewModel.TransferTemplates = new ObservableCollection<AddEditTransferTemplateWindowDataView>();
+                                prvViewModel.TransferTemplates = new Solmevel.Presentation.ObservableCollection<AddEditTransferTemplateWindowDataView>();
 
                                 foreach (Tuple<string, string> t in tableNames)
                                 {
@@ -831,12 +831,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectJustOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectJustOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
             }
             else
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_CompleteData, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_CompleteData, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
         //------------------------------------------------------------------------------------------

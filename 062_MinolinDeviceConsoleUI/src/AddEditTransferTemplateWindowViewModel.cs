@@ -3,7 +3,6 @@ using Solmevel.Presentation;
 using Minolin.DeviceConsole.ClientSocket;
 using System.Collections.Generic;
 
-using System.Collections.ObjectModel;
 using System.Windows;
 
 namespace Minolin.DeviceConsole.UI

@@ -75,13 +75,13 @@ namespace Minolin.DeviceConsole.UI
                 else
                 {
                     uxBusyIndicator.Hide();
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 uxBusyIndicator.Hide();
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             
             }
         }
@@ -109,12 +109,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
             }
             uxBusyIndicator.Hide();
@@ -159,12 +159,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             uxBusyIndicator.Hide();
         }
@@ -185,12 +185,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
             }
             uxBusyIndicator.Hide();
@@ -296,7 +296,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Minolin.DeviceConsole.UI
         {
             if (prvViewModel.SelectedItemApplication != null)
             {
-                if (ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConfirmDeleteSelectedItems, Resource.Properties.Resources.Question, MessageBoxFaButtons.YesNo, MessageBoxFaIcon.LogQ) == MessageResult.Yes)
+                if (ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConfirmDeleteSelectedItems, Resource.Properties.Resources.Question, MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == MessageResult.Yes)
                 {
                     // The grid row is not removed here. RemoveCalbackCompleted removes it only
                     // after the service returns OK.
@@ -314,7 +314,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
         #endregion

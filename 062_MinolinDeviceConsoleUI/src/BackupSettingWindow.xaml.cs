@@ -50,7 +50,7 @@ namespace Minolin.DeviceConsole.UI
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
                         Minolin.DeviceConsole.Resource.Properties.Resources.Err_InvalidTime,
-                        Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                        Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
         }
@@ -76,14 +76,14 @@ namespace Minolin.DeviceConsole.UI
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
                         Helper.GetMessage(e.Result),
-                        Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                        Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 ExMessageBoxWpf.ShowMessageBox(this,
                     Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError,
-                    Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                    Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Minolin.DeviceConsole.UI
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
                         Helper.GetMessage(e.Result),
-                        Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                        Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                     try
                     {
                         this.DialogResult = false;
@@ -133,7 +133,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 ExMessageBoxWpf.ShowMessageBox(this,
                     Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError,
-                    Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                    Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 try
                 {
                     this.DialogResult = false;

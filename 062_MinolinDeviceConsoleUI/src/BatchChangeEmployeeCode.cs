@@ -1,5 +1,4 @@
 using Solmevel.Presentation;
-using System.Collections.ObjectModel;
 
 namespace Minolin.DeviceConsole.UI
 {

@@ -187,7 +187,7 @@ namespace Minolin.DeviceConsole.UI
                             {
                             if (prev != null && prev.Item.Code == item.Item.Code)
                                 {
-                                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.DuplicatePersonnelCode, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.DuplicatePersonnelCode, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                                 return;
                                 }
                             nextItem = null;
@@ -200,7 +200,7 @@ namespace Minolin.DeviceConsole.UI
                                     {
                                     if (nextItem != null && nextItem.Item.NewCode == nextItem2.Item.NewCode)
                                         {
-                                        ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.DuplicatePersonnelNewCode, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                                        ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.DuplicatePersonnelNewCode, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                                         return;
                                         }
                                     nextItem = nextItem2;
@@ -320,7 +320,7 @@ namespace Minolin.DeviceConsole.UI
                         worksheet.Cells[rowIndex, 2].Style.HorizontalAlignment = horizontalAlignment;
                         rowIndex++;
                         }
-                    excelPackage.SaveAs(saveFileDialog.FileName);
+                    excelPackage.SaveAs(new System.IO.FileInfo(saveFileDialog.FileName));
                     }
                 }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 
 using Minolin.DeviceConsole.ClientSocket;
@@ -43,7 +42,7 @@ namespace Minolin.DeviceConsole.UI
             prvClientSocket.GetEmployeeCompleted += CS_GetEmployeeCompleted;
 
             wn.BusyIndicatorShow();
-            Employees = new ObservableCollection<EmployeeDataView>(list.Select(n => new EmployeeDataView(n) { IsSelected = true }));
+            Employees = Helper.ToObservableCollection(list.Select(n => new EmployeeDataView(n) { IsSelected = true }));
 
             // First employee seeds the intersection; list must not be empty or First throws.
             List<DeviceIdentificationType> commonDeviceidentification = new List<DeviceIdentificationType>(list.First().IdentificationInfos.Select(n => n.IdentificationTypeID));
@@ -427,7 +426,7 @@ namespace Minolin.DeviceConsole.UI
             // Names and IDs come from the "IdentificationTypes" resource; each ID is compared to
             // the IdentificationType value, so the two must stay in step.
             List<NameIDPair> nameIdPairs =
-                     ResourceUtility.CreateNameIDPair(typeof(Resources), "IdentificationTypes", ExtractType.Before, '/', 1);
+                     ResourceUtility.CreateNameIDPair(typeof(Resources), "IdentificationTypes", ExtractType.Sequential, '/', 1);
             IdentificationModeFlag allIdent = IdentificationModeFlag.Card | IdentificationModeFlag.Password | IdentificationModeFlag.Fingerprint | IdentificationModeFlag.Face | IdentificationModeFlag.And;
             IdentificationModeFlag idenM = IdentificationModeFlag.None;
             foreach (var item in infos)

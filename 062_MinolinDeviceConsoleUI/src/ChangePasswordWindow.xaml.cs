@@ -62,7 +62,7 @@ namespace Minolin.DeviceConsole.UI
                 !string.IsNullOrEmpty(uxNewPassword.Password) && uxNewPassword.Password == uxConfirmPassword.Password)
             {
                 // The result arrives in prvClientSocket_ChangePasswordCompleted.
-                prvClientSocket.ChangePasswordAsync(App.Token, App.CurrentOperator.ID, uxCurrentPassword.Password,uxNewPassword.Password, App.CurrentOperator.Timestamp);
+                prvClientSocket.ChangePasswordAsync(App.Token, App.CurrentOperator.ID, uxCurrentPassword.Password,uxNewPassword.Password, App.CurrentOperator.Timestamp, null);
                 uxBusyIndecator.Show();
             }
             else

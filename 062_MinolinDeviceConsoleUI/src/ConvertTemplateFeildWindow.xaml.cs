@@ -18,14 +18,14 @@ namespace Minolin.DeviceConsole.UI
 		public ConvertTemplateFeildWindow()
 		{
 			InitializeComponent();
-			prvIdentificationTypes = ResourceUtility.CreateNameIDPair(typeof(Resource.Properties.Resources), "IdentificationTypes", order: 1);
+			prvIdentificationTypes = ResourceUtility.CreateNameIDPair(typeof(Resource.Properties.Resources), "IdentificationTypes", baseID: 1);
 
 			var identification = Enum.GetValues(typeof(IdentificationMode)).Cast<IdentificationMode>().ToList();
 			// Keep only entries whose ID is a defined IdentificationMode value; others never reach
 			// the grid.
 			prvIdentificationTypes = prvIdentificationTypes.Where(n => identification.Any(ss => ((int)ss) == n.ID)).ToList();
 
-			prvTrafficTypes = ResourceUtility.CreateNameIDPair(typeof(Resource.Properties.Resources), "TrafficTypes", order: 0);
+			prvTrafficTypes = ResourceUtility.CreateNameIDPair(typeof(Resource.Properties.Resources), "TrafficTypes", baseID: 0);
 
 			ViewModle = new ConvertTemplateFeildWindowViewModle();
 		}

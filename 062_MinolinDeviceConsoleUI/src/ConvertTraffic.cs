@@ -5,17 +5,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Solmevel.Localization;
 using System.IO;
-using Minolin.DeviceConsole.UI.Resources.Strings;
-using Minolin.Presentation.ViewModel;
 using Solmevel.Presentation;
-using Minolin.Presentation.Command;
-using Minolin.Presentation.Service;
 using Microsoft.Win32;
-using Minolin.DeviceConsole.Service.Common;
-using Minolin.DeviceConsole.UI.Resources.Images;
 using Minolin.Presentation;
 using System.Windows;
-using Minolin.DeviceConsole.UI.Common;
 
 namespace Minolin.DeviceConsole.UI
 {

@@ -96,6 +96,7 @@ namespace Minolin.DeviceConsole.UI
         Not = 32768,
     }
 
+#if DUPLICATE_STATEDEVICE // StateDevice is built from ObjectStateDevice.cs (the 18 members the device list uses).
     public enum StateDevice
     {
         /// <summary>
@@ -112,6 +113,7 @@ namespace Minolin.DeviceConsole.UI
         Informatin = 3
 
     }
+#endif
 
     public enum StateSE
     {

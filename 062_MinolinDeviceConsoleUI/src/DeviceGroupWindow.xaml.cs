@@ -92,14 +92,14 @@ namespace Minolin.DeviceConsole.UI {
                         if (gid.HasValue) {
                             // Searches the whole tree, children included; an ID not in the tree
                             // leaves no selection.
-                            prvViewModel.SeletedGroup = prvViewModel.Groups.Scan(n => n.Childnode, true).FirstOrDefault(n => n.ObjectID == gid);
+                            prvViewModel.SeletedGroup = ItemTreeEntity.GetTreeToList(prvViewModel.Groups).FirstOrDefault(n => n.ObjectID == gid);
                         } else {
                             prvViewModel.SeletedGroup = null;
                         }
                     }
                 }
                 else {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                     // Setting DialogResult throws if the window was not opened with ShowDialog;
                     // the catch keeps this error path from failing.
                     try {
@@ -109,7 +109,7 @@ namespace Minolin.DeviceConsole.UI {
                 }
             }
             else {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 try {
                     this.DialogResult = false;
                 } catch {
@@ -125,7 +125,7 @@ namespace Minolin.DeviceConsole.UI {
                 // even when some updates failed.
                 uxBusyIndicator.OnHiding((a) => {
                     if (prvHasError) {
-                        ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_DeviceGroupNotSet, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                        ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_DeviceGroupNotSet, Minolin.DeviceConsole.Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                     }
                     this.DialogResult = true;
                 });
@@ -141,7 +141,7 @@ namespace Minolin.DeviceConsole.UI {
                             uxBusyIndicator.Show();
                         }
                     } else {
-                        ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_AccessDenied, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                        ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_AccessDenied, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
                     }
                 } else if (App.CurrentOperator.HasNullAccess) {
                     foreach (var device in devices) {
@@ -149,10 +149,10 @@ namespace Minolin.DeviceConsole.UI {
                         uxBusyIndicator.Show();
                     }
                 } else {
-                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_AccessDenied, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_AccessDenied, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
                 }
             } else {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
         private void uxCancelButton_Click(object sender, RoutedEventArgs e) {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using Minolin.DeviceConsole.UI;
 using Minolin.DeviceConsole.ClientSocket;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Minolin.Presentation.Markup;
 using System.ComponentModel;
 using Minolin.Presentation.Controls;

@@ -1,12 +1,11 @@
 using Solmevel.PlugInManagement;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Solmevel.Presentation;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.Presentation.Markup;
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace Minolin.DeviceConsole.UI

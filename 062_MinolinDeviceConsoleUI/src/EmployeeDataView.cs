@@ -1,6 +1,5 @@
 using Solmevel.Presentation;
 using Minolin.DeviceConsole.UI;
-using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 

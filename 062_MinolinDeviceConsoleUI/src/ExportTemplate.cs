@@ -107,9 +107,9 @@ namespace Minolin.DeviceConsole.UI
 
          CustomTypes = new List<CustomType>();
          // IDs and names of the record types are taken from TrafficTypes counted from 0, and the
-         // code for each is looked up by the same ID in HexTrafficTypes counted from 1. If an ID
+         // code for each is looked up by the same ID in HexTrafficTypes (code/ID pairs). If an ID
          // has no code, First throws and the template cannot be built.
-         var hex = ResourceUtility.CreateNameIDPair(typeof(Resources), "HexTrafficTypes", ExtractType.Description, '/', 1);
+         var hex = ResourceUtility.CreateNameIDPair(typeof(Resources), "HexTrafficTypes", ExtractType.Custom, '/', 1);
          // Maps a record type ID to its code, starting from the default codes; it holds the same
          // values as CustomTypes but lets an ID be looked up directly.
          CustomTypesDictionary = new Dictionary<int, string>();

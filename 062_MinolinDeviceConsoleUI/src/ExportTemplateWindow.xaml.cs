@@ -22,7 +22,7 @@ namespace Minolin.DeviceConsole.UI
             InitializeComponent();
             // Every traffic type from the resources must already have a CustomType with the same
             // ID, or First throws InvalidOperationException.
-            foreach (NameIDPair item in ResourceUtility.CreateNameIDPair(typeof(Resources), "TrafficTypes", ExtractType.Property, separatorType: SeparatorType.Forward))
+            foreach (NameIDPair item in ResourceUtility.CreateNameIDPair(typeof(Resources), "TrafficTypes", ExtractType.Sequential, '/', 0))
             {
                 CustomType customType = ApplicationSettings.Instance.ExportTemplate.CustomTypes.First(n => n.ID == item.ID);
                 customType.TrafficTypeName = item.Name;

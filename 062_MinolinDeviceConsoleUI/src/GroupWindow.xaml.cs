@@ -1,4 +1,3 @@
-using Solmevel.Presentation.Control.Extension;
 using Minolin.Presentation.Controls;
 using System;
 using System.Collections.Generic;
@@ -9,9 +8,7 @@ using System.Windows.Documents;
 using System.Windows.Shapes;
 using Minolin.DeviceConsole.ClientSocket;
 using Solmevel.ServiceModel;
-using Solmevel.Presentation.Control;
 using Solmevel.Presentation;
-using Solmevel.Helpers;
 
 namespace Minolin.DeviceConsole.UI
 {

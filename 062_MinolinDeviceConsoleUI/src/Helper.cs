@@ -18,9 +18,12 @@ namespace Minolin.DeviceConsole.UI
         /// <summary>
         /// Copies the sequence. A null input throws.
         /// </summary>
-        public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> In)
+        public static Solmevel.Presentation.ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> In)
         {
-            return new ObservableCollection<T>(In);
+            var collection = new Solmevel.Presentation.ObservableCollection<T>();
+            foreach (var item in In)
+                collection.Add(item);
+            return collection;
         }
         /// <summary>
         /// Picks an insert position by searching with CompareTo. An empty collection inserts at

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -44,11 +43,11 @@ namespace Minolin.DeviceConsole.UI
             this.TimeFormats = new List<NameIDPair>() { new NameIDPair(1, "HH:mm:ss"), new NameIDPair(2, "HH:mm"), new NameIDPair(3, Resources.ToMinutes) };
             // Traffic type mappings start with an empty "from" text for every resource type. Saved
             // values are merged in by ID further down.
-            this.ImportTrafficTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "TrafficTypes", ExtractType.Property, separatorType: SeparatorType.Forward).Select(n=>new ImportTrafficType(){ ID = (TrafficType)n.ID , TrafficTypeName = n.Name}).ToObservableCollection();
-            this.ImportIdentificationTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "IdentificationTypes", ExtractType.Property, separatorType: SeparatorType.Forward).Select(n => new ImportIdentificationType() { ID = (IdentificationType)n.ID, IdentificationTypeName = n.Name }).ToObservableCollection();
-            this.RecordSeparatorTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "RecordSeparatorTypes", ExtractType.Property, separatorType: SeparatorType.Backward);
-            this.FieldSeparatorTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "FieldSeparatorTypes", ExtractType.Property, separatorType: SeparatorType.Backward);
-            this.FieldNames = ResourceUtility.CreateNameIDPair(typeof(Resources), "FieldNames", ExtractType.Property, separatorType: SeparatorType.Backward);
+            this.ImportTrafficTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "TrafficTypes", ExtractType.Sequential, '/', 0).Select(n=>new ImportTrafficType(){ ID = (TrafficType)n.ID , TrafficTypeName = n.Name}).ToObservableCollection();
+            this.ImportIdentificationTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "IdentificationTypes", ExtractType.Sequential, '/', 1).Select(n => new ImportIdentificationType() { ID = (IdentificationType)n.ID, IdentificationTypeName = n.Name }).ToObservableCollection();
+            this.RecordSeparatorTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "RecordSeparatorTypes", ExtractType.Sequential, '/', 1);
+            this.FieldSeparatorTypes = ResourceUtility.CreateNameIDPair(typeof(Resources), "FieldSeparatorTypes", ExtractType.Sequential, '/', 1);
+            this.FieldNames = ResourceUtility.CreateNameIDPair(typeof(Resources), "FieldNames", ExtractType.Sequential, '/', 1);
             // Drops the first identification type so it cannot be mapped. This throws if the
             // resource list is empty.
             this.ImportIdentificationTypes.RemoveAt(0);
@@ -60,7 +59,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 // Rows are rebuilt as ImportFieldItemEx with Remove wired in, so a row's delete
                 // action removes it from this collection.
-                this.Fields = new ObservableCollection<ImportFieldItem>(itfi.Fields.Select(n => new ImportFieldItemEx() { Field = new NameIDPair(n.Field.ID, n.Field.Name), CharCount = n.CharCount, Constant = n.Constant, LeftText = n.LeftText, RightText = n.RightText, RemoveItem = this.Remove }));
+                this.Fields = Helper.ToObservableCollection<ImportFieldItem>(itfi.Fields.Select(n => new ImportFieldItemEx() { Field = new NameIDPair(n.Field.ID, n.Field.Name), CharCount = n.CharCount, Constant = n.Constant, LeftText = n.LeftText, RightText = n.RightText, RemoveItem = this.Remove }));
             }
             else
             {

@@ -1,6 +1,5 @@
 using Minolin.Presentation.Markup;
 using System;
-using System.Collections.ObjectModel;
 using Solmevel;
 using Solmevel.Presentation;
 using Minolin.DeviceConsole.ClientSocket;
@@ -12,36 +11,37 @@ namespace Minolin.DeviceConsole.UI
     /// ways to locate or supply the field's value.
     /// </summary>
     [Serializable()]
+    [System.Runtime.Serialization.KnownType(typeof(NameIDPair))]
     public class ImportFieldItem : PresentationEntity
     {
         public NameIDPair Field
         {
             get { return GetValue<NameIDPair>(); }
-            set { SetValue<NameIDPair>(value); }
+            set { SetValue(value); }
         }
 
         public int CharCount
         {
             get { return GetValue<int>(); }
-            set { SetValue<int>(value); }
+            set { SetValue(value); }
         }
 
         public string LeftText
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
 
         public string RightText
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
 
         public string Constant
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
 
 
@@ -123,31 +123,31 @@ namespace Minolin.DeviceConsole.UI
         public NameIDPair RecordSeparatorTypeItem
         {
             get { return GetValue<NameIDPair>(); }
-            set { SetValue<NameIDPair>(value); }
+            set { SetValue(value); }
         }
 
         public NameIDPair FieldSeparatorTypeItem
         {
             get { return GetValue<NameIDPair>(); }
-            set { SetValue<NameIDPair>(value); }
+            set { SetValue(value); }
         }
         
         public NameIDPair DateFormatItem
         {
             get { return GetValue<NameIDPair>(); }
-            set { SetValue<NameIDPair>(value); }
+            set { SetValue(value); }
         }
                       
         public NameIDPair TimeFormatItem
         {
             get { return GetValue<NameIDPair>(); }
-            set { SetValue<NameIDPair>(value); }
+            set { SetValue(value); }
         }
 
         public bool IsGregorian
         {
             get { return GetValue<bool>(); }
-            set { SetValue<bool>(value); }
+            set { SetValue(value); }
         }
 
         /// <summary>
@@ -157,19 +157,19 @@ namespace Minolin.DeviceConsole.UI
         public ObservableCollection<ImportFieldItem> Fields
         {
             get { return GetValue<ObservableCollection<ImportFieldItem>>(); }
-            set { SetValue<ObservableCollection<ImportFieldItem>>(value); }
+            set { SetValue(value); }
         }
 
         public ObservableCollection<ImportTrafficType> ImportTrafficTypes
         {
             get { return GetValue<ObservableCollection<ImportTrafficType>>(); }
-            set { SetValue<ObservableCollection<ImportTrafficType>>(value); }
+            set { SetValue(value); }
         }
         
         public ObservableCollection<ImportIdentificationType> ImportIdentificationTypes
         {
             get { return GetValue<ObservableCollection<ImportIdentificationType>>(); }
-            set { SetValue<ObservableCollection<ImportIdentificationType>>(value); }
+            set { SetValue(value); }
         }
     }
 }

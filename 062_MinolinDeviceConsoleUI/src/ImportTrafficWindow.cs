@@ -24,19 +24,19 @@ namespace Minolin.DeviceConsole.UI
         public List<ClientSocket.Device> Devices
         {
             get { return GetValue<List<ClientSocket.Device>>(); }
-            set { SetValue<List<ClientSocket.Device>>(value); }
+            set { SetValue(value); }
         }
 
         public ClientSocket.Device SelectedDevice
         {
             get { return GetValue<ClientSocket.Device>(); }
-            set { SetValue<ClientSocket.Device>(value); }
+            set { SetValue(value); }
         }
 
         public string FileAddress
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
 
         public bool IsButtonOpenEnable
@@ -53,7 +53,7 @@ namespace Minolin.DeviceConsole.UI
         public bool ByFormat
         {
             get { return GetValue<bool>(); }
-            set { SetValue<bool>(value); }
+            set { SetValue(value); }
         }
     }
 
@@ -68,7 +68,7 @@ namespace Minolin.DeviceConsole.UI
         public string Description
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
     }
 
@@ -133,7 +133,7 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, e.Result.GetMessage(), ResourcePack.Error, Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), ResourcePack.Error, Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error);
                 }
             }
             else
@@ -180,7 +180,7 @@ namespace Minolin.DeviceConsole.UI
                     List<ExtraTrafficDateView> lvImports = prvViewModel.SubItems.Where(n => n.IsSelected).ToList();
                     for (int i = 0; i < lvImports.Count && i < e.Results.Count; i++)
                     {
-                        lvImports[i].Description = e.Results[i].GetMessage();
+                        lvImports[i].Description = Helper.GetMessage(e.Results[i]);
                     }
                     // The timer stops only on success. On an error or connection failure it keeps
                     // polling progress.
@@ -188,7 +188,7 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, e.Result.GetMessage(), ResourcePack.Error, Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), ResourcePack.Error, Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error);
                 }
             }
             else

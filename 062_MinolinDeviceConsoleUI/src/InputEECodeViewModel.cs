@@ -1,12 +1,10 @@
 using Solmevel;
 using Solmevel.Presentation;
-using Solmevel.Presentation.DataAccess;
 using Microsoft.Win32;
 using OfficeOpenXml;
 using Minolin.DeviceConsole.Resource.Properties;
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;

@@ -471,7 +471,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 if (e.Result == Result.Succeed)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Res.Err_Succeed, Res.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Success);
+                    ExMessageBoxWpf.ShowMessageBox(this, Res.Err_Succeed, Res.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
                 }
                 else
                 {

@@ -7,7 +7,6 @@ namespace Minolin.DeviceConsole.UI {
     using Minolin.DeviceConsole.Resource.Properties;
     using System;
     using System.Collections.Generic;
-    using System.Collections.ObjectModel;
     using System.ComponentModel;
     using System.Linq;
     using System.ServiceModel;
@@ -140,7 +139,7 @@ namespace Minolin.DeviceConsole.UI {
                 }
             }
             else {
-                ExMessageBoxWpf.ShowMessageBox(this.prvWindow, Resources.Err_ConnectinonError, Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this.prvWindow, Resources.Err_ConnectinonError, Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 this.prvWindow.uxBusyIndicator.Hide();
             }
         }
@@ -165,7 +164,7 @@ namespace Minolin.DeviceConsole.UI {
                         // Fetches by the single employee code. The result is cached only when
                         // exactly one match returns; otherwise the name stays Unknown and the next
                         // event for that code queries again.
-                        this.prvClientSocket.GetSummaryEmployees(App.Token, null, e.Traffic.EmployeeCode.Value, null, null, null, null, null, false, 0, ref Employees, ref count, ref includeMemo);
+                        this.prvClientSocket.GetSummaryEmployees(App.Token, null, e.Traffic.EmployeeCode.Value, null, null, null, null, null, false, 0, out Employees, out count, out includeMemo);
                         if (Employees != null && Employees.Count == 1) {
                             var emp = Employees.First();
                             // Add throws on a duplicate key. The ContainsKey check above keeps it
@@ -247,7 +246,7 @@ namespace Minolin.DeviceConsole.UI {
                 }
             }
             else {
-                ExMessageBoxWpf.ShowMessageBox(this.prvWindow, Resources.Err_ConnectinonError, Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this.prvWindow, Resources.Err_ConnectinonError, Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 this.prvWindow.uxBusyIndicator.Hide();
             }
         }
@@ -286,7 +285,7 @@ namespace Minolin.DeviceConsole.UI {
                 }
             }
             else {
-                ExMessageBoxWpf.ShowMessageBox(this.prvWindow, Resources.Err_ConnectinonError, Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this.prvWindow, Resources.Err_ConnectinonError, Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 this.prvWindow.uxBusyIndicator.Hide();
             }
         }

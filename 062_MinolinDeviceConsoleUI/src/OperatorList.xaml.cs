@@ -631,7 +631,7 @@ namespace Minolin.DeviceConsole.UI
         /// </summary>
         private void uxReceiveAll_Click(object sender, RoutedEventArgs e)
         {
-            prvClientSocket.GetOperatorsAsync(App.Token);
+            prvClientSocket.GetOperatorsAsync(App.Token, null, null, null, null, null, null);
             uxBusyIndicator.Show();
         }
 

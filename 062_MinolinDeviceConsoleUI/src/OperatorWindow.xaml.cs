@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Minolin.Presentation.Controls;
 using System.Collections.ObjectModel;
-using Minolin.DeviceConsole.UI.PlugIn;
 using Minolin.DeviceConsole.ClientSocket;
 using Solmevel.Presentation.Controls;
 
@@ -85,7 +84,7 @@ namespace Minolin.DeviceConsole.UI
         private void OperatorWindow_Loaded(object sender, RoutedEventArgs e)
         {
             //بدست آوردن گروه
-            prvClientSocket.GetGroupAsync(App.Token);
+            prvClientSocket.GetGroupAsync(App.Token, null, null, null, true);
 
             uxBusyIndicator.Show();
             prvViewModel.IsHasNullAccessEnable = App.CurrentOperator.HasNullAccess;
@@ -289,7 +288,7 @@ namespace Minolin.DeviceConsole.UI
                     // prvGroups keeps the full tree, so a search can swap in a filtered copy and
                     // clearing the search can restore the original.
                     prvGroups = prvViewModel.Groups;
-                    prvClientSocket.GetAccessTemplateAsync(App.Token);
+                    prvClientSocket.GetAccessTemplateAsync(App.Token, null, null, true);
                 }
                 else
                 {
@@ -407,7 +406,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, ErrString, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Informatin);
+                ExMessageBoxWpf.ShowMessageBox(this, ErrString, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
 

@@ -49,7 +49,7 @@ namespace Minolin.DeviceConsole.UI
             InitializeComponent();
             prvClientSocket = new ClientSocketClass(ApplicationSettings.Instance.ServiceCommunicationAddress, App.BindingOptions);
             prvViewModel = new PersonnelViewModel();
-            prvViewModel.Load(UserSetting.Instance);
+            prvViewModel.LoadObject(UserSetting.Instance);
             prvClientSocket.GetGroupCompleted += prvClientSocket_GetGroupCompleted;
             prvClientSocket.GetSummaryEmployeesCompleted += prvClientSocket_GetSummaryEmployeesCompleted;
             prvClientSocket.RemoveEmployeeCompleted += prvClientSocket_RemoveEmployeeCompleted;
@@ -64,8 +64,8 @@ namespace Minolin.DeviceConsole.UI
 
         private void PersonnelList_Loaded(object sender, RoutedEventArgs e)
         {
-            prvDeviceIdentificationTypeName = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Add, '/', 0);
-            prvIdentificationTypes = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "IdentificationTypes", ExtractType.Add, '/', 1);
+            prvDeviceIdentificationTypeName = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Sequential, '/', 0);
+            prvIdentificationTypes = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "IdentificationTypes", ExtractType.Sequential, '/', 1);
             // The first load fetches everything; returning to the control only reloads groups.
             if (IsCreate)
             {
@@ -143,12 +143,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
             }
             uxBusyIndicator.Hide();
         }
@@ -180,12 +180,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
             }
             uxBusyIndicator.Hide();
         }
@@ -233,7 +233,7 @@ namespace Minolin.DeviceConsole.UI
                     if (!prvShowMassage)
                     {
                         prvShowMassage = true;
-                        ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                        ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                     }
                     uxBusyIndicator.Hide();
                 }
@@ -243,7 +243,7 @@ namespace Minolin.DeviceConsole.UI
                 if (!prvShowMassage)
                 {
                     prvShowMassage = true;
-                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                 }
                 uxBusyIndicator.Hide();
             }
@@ -264,7 +264,7 @@ namespace Minolin.DeviceConsole.UI
                             // Holds the count of rows on this page, not a page count.
                             prvViewModel.CountOfPage = e.Employees.Count;
                             System.Collections.ObjectModel.ObservableCollection<ItemTreeEntity> datagroup = null;
-                            var ressorce = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Add);
+                            var ressorce = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Sequential);
                             if (prvViewModel.Groups != null)
                             {
                                 datagroup = ItemTreeEntity.GetTreeToList(prvViewModel.Groups);
@@ -366,7 +366,7 @@ namespace Minolin.DeviceConsole.UI
                             prvViewModel.IsLastPage = true;
                             prvViewModel.CountOfPage = 1;
                             System.Collections.ObjectModel.ObservableCollection<ItemTreeEntity> datagroup = null;
-                            var ressorce = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Add);
+                            var ressorce = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Sequential);
                             if (prvViewModel.Groups != null)
                             {
                                 datagroup = ItemTreeEntity.GetTreeToList(prvViewModel.Groups);
@@ -419,17 +419,17 @@ namespace Minolin.DeviceConsole.UI
                     {
                         // Every summary request from this control is expected to carry an
                         // ObjectStateSE.
-                        ExMessageBoxWpf.ShowMessageBox(this, "Search employee without ObjectStateSE", Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                        ExMessageBoxWpf.ShowMessageBox(this, "Search employee without ObjectStateSE", Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                     }
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
             }
             uxBusyIndicator.Hide();
         }
@@ -456,12 +456,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
             }
             uxBusyIndicator.Hide();
         }
@@ -511,12 +511,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.Close, MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_AddGroup, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.Close, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_AddGroup, Minolin.DeviceConsole.Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -583,7 +583,7 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_CompleteData, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_CompleteData, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
                     return;
                 }
             }
@@ -661,7 +661,7 @@ namespace Minolin.DeviceConsole.UI
                             {
                                 Massage += err.Value?.ToString() + "\n";
                             }
-                            ExMessageBoxWpf.ShowMessageBox(this, Massage, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.Close);
+                            ExMessageBoxWpf.ShowMessageBox(this, Massage, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
                         }
                     });
                     // One request per employee; the employee view goes as user state so the reply
@@ -675,7 +675,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
             }
         }
 
@@ -697,7 +697,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
             }
         }
 
@@ -758,7 +758,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
             }
         }
 
@@ -938,7 +938,7 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
             }
         }
 
@@ -1427,7 +1427,7 @@ namespace Minolin.DeviceConsole.UI
                             }
                             else
                             {
-                                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_CompleteData, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_CompleteData, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
                                 return;
                             }
                         }
@@ -1456,7 +1456,7 @@ namespace Minolin.DeviceConsole.UI
                     var ws = p.Workbook.Worksheets.Add("Employee");
                     Employee Emp = null;
                     var Column = 1;
-                    var ressorce = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Add);
+                    var ressorce = ResourceUtility.CreateNameIDPair(typeof(Minolin.DeviceConsole.Resource.Properties.Resources), "DeviceIdentificationType", ExtractType.Sequential);
                     // Column order here must match the case numbers in the row switch below.
                     foreach (var title in new List<String>() { "Code", "Full Name", "Active", "Admin Devices", "Groups", "Identification Type", "Database Identification Exist" })
                     {
@@ -1467,7 +1467,7 @@ namespace Minolin.DeviceConsole.UI
                         ws.Cells[1, Column].Style.Font.Color.SetColor(System.Drawing.Color.White);
                         // Widths are picked by header position: Code 20, Full Name 30, Active 15,
                         // Admin Devices 20, Groups 60 and the last two 30 each.
-                        ws.Columns[Column].Width = new List<int>() { 20, 30, 15, 20, 60, 30, 30 }[Column - 1];
+                        ws.Column(Column).Width = new List<int>() { 20, 30, 15, 20, 60, 30, 30 }[Column - 1];
                         Column++;
                     }
                     var Row = 2;
@@ -1615,7 +1615,7 @@ namespace Minolin.DeviceConsole.UI
                     }));
                     // Any failure in building or saving the workbook, including a locked target
                     // file, is only logged by the catch below.
-                    p.SaveAs(Name);
+                    p.SaveAs(new System.IO.FileInfo(Name));
                 }
             }
             catch (Exception ss)
@@ -1642,12 +1642,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectJustOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectJustOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.Close, Presentation.Controls.MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_SelectOneItem, Minolin.DeviceConsole.Resource.Properties.Resources.Information, Presentation.Controls.MessageBoxFaButtons.OK, Presentation.Controls.MessageBoxFaIcon.Warning);
             }
         }
 

@@ -2,7 +2,6 @@ using Solmevel.Presentation;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.DeviceConsole.Resource.Properties;
 using Minolin.Presentation.Markup;
-using System.Collections.ObjectModel;
 
 namespace Minolin.DeviceConsole.UI
 {

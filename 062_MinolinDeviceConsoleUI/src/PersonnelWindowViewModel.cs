@@ -5,7 +5,6 @@ using Minolin.DeviceConsole.UI.PlugIn;
 using Minolin.Presentation.Markup;
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
@@ -18,7 +17,7 @@ namespace Minolin.DeviceConsole.UI
         public PersonnelWindowViewModel()
         {
             IdentificationTypes = Helper.ToObservableCollection(ResourceUtility.CreateNameIDPair(typeof(Resource.Properties.Resources)
-                , "IdentificationTypes", ExtractType.Info, '/', 1));
+                , "IdentificationTypes", ExtractType.Sequential, '/', 1));
         }
 
         public String FullName
@@ -369,7 +368,7 @@ namespace Minolin.DeviceConsole.UI
 
         public ILocalDevice Device;
 
-        public List<IdentificationType> IdentificationTypes;
+        public List<PlugIn.IdentificationType> IdentificationTypes;
     }
 
     public class EventRequestArgs : EventArgs

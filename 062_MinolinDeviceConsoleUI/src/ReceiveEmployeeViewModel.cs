@@ -1,6 +1,5 @@
 using Solmevel;
 using Solmevel.Presentation;
-using System.Collections.ObjectModel;
 
 namespace Minolin.DeviceConsole.UI
 {

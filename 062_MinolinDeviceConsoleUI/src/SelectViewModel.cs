@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using Solmevel.Presentation.MessageBox;
 using Minolin.DeviceConsole.Resource.Properties;
 
 namespace Minolin.DeviceConsole.UI

@@ -97,7 +97,7 @@ namespace Minolin.DeviceConsole.UI
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
                         Helper.GetMessage(e.Result),
-                        Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                        Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                     // Setting DialogResult throws when the window was not opened with ShowDialog;
                     // the failure is ignored so the message still ends the flow.
                     try
@@ -114,7 +114,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 ExMessageBoxWpf.ShowMessageBox(this,
                     Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError,
-                    Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                    Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 try
                 {
                     this.DialogResult = false;

@@ -77,10 +77,10 @@ namespace Minolin.DeviceConsole.UI
                 if (prvViewModel.BackupScheduling == null)
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
-                      Properties.Resources.Err_InvalidTime,
-                      Properties.Resources.Error,
+                      Resource.Properties.Resources.Err_InvalidTime,
+                      Resource.Properties.Resources.Error,
                       Presentation.Controls.MessageBoxFaButtons.OK,
-                      Presentation.Controls.MessageBoxFaIcon.WarningShield);
+                      Presentation.Controls.MessageBoxFaIcon.Warning);
                 }
             }
 
@@ -89,10 +89,10 @@ namespace Minolin.DeviceConsole.UI
                 if (prvViewModel.TrafficDownloadScheduling == null)
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
-             Properties.Resources.Err_InvalidTime,
-             Properties.Resources.Error,
+             Resource.Properties.Resources.Err_InvalidTime,
+             Resource.Properties.Resources.Error,
              Presentation.Controls.MessageBoxFaButtons.OK,
-             Presentation.Controls.MessageBoxFaIcon.WarningShield);
+             Presentation.Controls.MessageBoxFaIcon.Warning);
                 }
             }
         }
@@ -113,18 +113,18 @@ namespace Minolin.DeviceConsole.UI
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
                           Helper.GetMessage(e.Result),
-                          Properties.Resources.Error,
+                          Resource.Properties.Resources.Error,
                           Presentation.Controls.MessageBoxFaButtons.OK,
-                          Presentation.Controls.MessageBoxFaIcon.WarningShield);
+                          Presentation.Controls.MessageBoxFaIcon.Warning);
                 }
             }
             else
             {
                 ExMessageBoxWpf.ShowMessageBox(this,
-                  Properties.Resources.Err_ConnectinonError,
-                  Properties.Resources.Error,
+                  Resource.Properties.Resources.Err_ConnectinonError,
+                  Resource.Properties.Resources.Error,
                   Presentation.Controls.MessageBoxFaButtons.OK,
-                  Presentation.Controls.MessageBoxFaIcon.WarningShield);
+                  Presentation.Controls.MessageBoxFaIcon.Warning);
             }
             this.uxBusyIndicator.Hide();
         }
@@ -146,18 +146,18 @@ namespace Minolin.DeviceConsole.UI
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
                       Helper.GetMessage(e.Result),
-                      Properties.Resources.Error,
+                      Resource.Properties.Resources.Error,
                       Presentation.Controls.MessageBoxFaButtons.OK,
-                      Presentation.Controls.MessageBoxFaIcon.WarningShield);
+                      Presentation.Controls.MessageBoxFaIcon.Warning);
                 }
             }
             else
             {
                 ExMessageBoxWpf.ShowMessageBox(this,
-                  Properties.Resources.Err_ConnectinonError,
-                  Properties.Resources.Error,
+                  Resource.Properties.Resources.Err_ConnectinonError,
+                  Resource.Properties.Resources.Error,
                   Presentation.Controls.MessageBoxFaButtons.OK,
-                  Presentation.Controls.MessageBoxFaIcon.WarningShield);
+                  Presentation.Controls.MessageBoxFaIcon.Warning);
             }
             this.uxBusyIndicator.Hide();
         }
@@ -212,9 +212,9 @@ namespace Minolin.DeviceConsole.UI
                 {
                     ExMessageBoxWpf.ShowMessageBox(this,
                         Helper.GetMessage(e.Result),
-                        Properties.Resources.Error,
+                        Resource.Properties.Resources.Error,
                         Presentation.Controls.MessageBoxFaButtons.OK,
-                        Presentation.Controls.MessageBoxFaIcon.WarningShield);
+                        Presentation.Controls.MessageBoxFaIcon.Warning);
                     // Setting DialogResult throws InvalidOperationException when the window was
                     // not opened with ShowDialog, so the error is swallowed.
                     try
@@ -227,10 +227,10 @@ namespace Minolin.DeviceConsole.UI
             else
             {
                 ExMessageBoxWpf.ShowMessageBox(this,
-                  Properties.Resources.Err_ConnectinonError,
-                  Properties.Resources.Error,
+                  Resource.Properties.Resources.Err_ConnectinonError,
+                  Resource.Properties.Resources.Error,
                   Presentation.Controls.MessageBoxFaButtons.OK,
-                  Presentation.Controls.MessageBoxFaIcon.WarningShield);
+                  Presentation.Controls.MessageBoxFaIcon.Warning);
                 try
                 {
                     this.DialogResult = false;

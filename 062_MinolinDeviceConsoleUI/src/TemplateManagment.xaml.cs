@@ -1,6 +1,5 @@
 using Solmevel.Presentation;
 using Solmevel.ServiceModel;
-using Minolin.DeviceConsole._Common;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.DeviceConsole.Resource;
 using Minolin.Presentation.Controls;
@@ -62,12 +61,12 @@ namespace Minolin.DeviceConsole.UI
                 {
                     // By the time this runs, the local list has already been changed by the add,
                     // edit, delete or status action. It is not rolled back here.
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_ConnectinonError, Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
             // The indicator is hidden whatever the outcome, so every path that shows it before a
@@ -91,17 +90,17 @@ namespace Minolin.DeviceConsole.UI
                             Table = n.TableName,
                             TemplateName = n.TempalateName,
                             TemplateTransffer = n,
-                            Status = n.IsEnable ? Properties.Resources.Active : Properties.Resources.IsNotActive
+                            Status = n.IsEnable ? Resource.Properties.Resources.Active : Resource.Properties.Resources.IsNotActive
                         }));
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_ConnectinonError, Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
             uxBusyIndicator.Hide();
@@ -147,12 +146,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_ConnectinonError, Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
             uxBusyIndicator.Hide();
@@ -189,7 +188,7 @@ namespace Minolin.DeviceConsole.UI
                     Table = window.TemplateTransffer.TableName,
                     TemplateName = window.TemplateTransffer.TempalateName,
                     TemplateTransffer = window.TemplateTransffer,
-                    Status = window.TemplateTransffer.IsEnable ? Properties.Resources.Active : Properties.Resources.IsNotActive
+                    Status = window.TemplateTransffer.IsEnable ? Resource.Properties.Resources.Active : Resource.Properties.Resources.IsNotActive
                 });
 
                 // The whole current list is sent, not just the added item. The server receives the
@@ -197,7 +196,7 @@ namespace Minolin.DeviceConsole.UI
                 var transferTemplates = prvViewModel.SubItems.Select(n => n.TemplateTransffer).ToList();
                 // The row is already in the grid before the server answers. A failed save shows a
                 // message but does not remove it.
-                prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates);
+                prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates, null);
             }
         }
 
@@ -208,7 +207,7 @@ namespace Minolin.DeviceConsole.UI
                 var selectedTempTransfers = prvViewModel.SubItems.Where(n => n.IsSelected).ToList();
                 if (selectedTempTransfers.Count > 0)
                 {
-                    var result = ExMessageBoxWpf.Show(Properties.Resources.Err_ConfirmDeleteSelectedItems, Properties.Resources.Question, MessageBoxFaButtons.OKCancel, MessageBoxFaIcon.Question);
+                    var result = ExMessageBoxWpf.Show(Resource.Properties.Resources.Err_ConfirmDeleteSelectedItems, Resource.Properties.Resources.Question, MessageBoxFaButtons.OKCancel, MessageBoxFaIcon.Question);
                     if (result == MessageResult.OK)
                     {
                         // Rows are removed locally before the server is asked to save. The list
@@ -219,17 +218,17 @@ namespace Minolin.DeviceConsole.UI
                         }
 
                         var transferTemplates = prvViewModel.SubItems.Select(n => n.TemplateTransffer).ToList();
-                        prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates);
+                        prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates, null);
                     }
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectOneItem, Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Info);
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectOneItem, Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Info);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
 
@@ -269,26 +268,26 @@ namespace Minolin.DeviceConsole.UI
                                 Table = window.TemplateTransffer.TableName,
                                 TemplateName = window.TemplateTransffer.TempalateName,
                                 TemplateTransffer = window.TemplateTransffer,
-                                Status = window.TemplateTransffer.IsEnable ? Properties.Resources.Active : Properties.Resources.IsNotActive
+                                Status = window.TemplateTransffer.IsEnable ? Resource.Properties.Resources.Active : Resource.Properties.Resources.IsNotActive
                             });
 
                             var transferTemplates = prvViewModel.SubItems.Select(n => n.TemplateTransffer).ToList();
-                            prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates);
+                            prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates, null);
                         }
                     }
                     else
                     {
-                        ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectOneItem);
+                        ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem);
                     }
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectJustOneItem);
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectJustOneItem);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectJustOneItem);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectJustOneItem);
             }
         }
 
@@ -307,20 +306,20 @@ namespace Minolin.DeviceConsole.UI
                         item.TemplateTransffer.IsEnable = !item.TemplateTransffer.IsEnable;
                         // Status is the text shown in the grid. It must be kept in step with
                         // IsEnable by hand, as in every place that builds a row.
-                        item.Status = item.TemplateTransffer.IsEnable ? Properties.Resources.Active : Properties.Resources.IsNotActive;
+                        item.Status = item.TemplateTransffer.IsEnable ? Resource.Properties.Resources.Active : Resource.Properties.Resources.IsNotActive;
                     }
 
                     var transferTemplates = prvViewModel.SubItems.Select(n => n.TemplateTransffer).ToList();
-                    prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates);
+                    prvClientSocket.SetTransferTemplatesAsync(App.Token, transferTemplates, null);
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectOneItem, Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Info);
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectOneItem, Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Info);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
 
@@ -334,7 +333,7 @@ namespace Minolin.DeviceConsole.UI
                 var transferTemplates = prvViewModel.SubItems.Where(n => n.IsSelected).Select(n => n.TemplateTransffer).ToList();
                 if (transferTemplates.Count > 0)
                 {
-                    prvClientSocket.RetransferTrafficsAsync(App.Token, window.ViewModel.DateFrom, window.ViewModel.DateTo, window.ViewModel.OnlyNonTransferredTraffic, transferTemplates);
+                    prvClientSocket.RetransferTrafficsAsync(App.Token, window.ViewModel.DateFrom, window.ViewModel.DateTo, window.ViewModel.OnlyNonTransferredTraffic, transferTemplates, null);
                     // The indicator is shown and polling starts right after the request is sent.
                     // The completion handler undoes both.
                     uxBusyIndicator.Show();
@@ -344,7 +343,7 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Properties.Resources.Err_SelectOneItem);
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem);
                 }
             }
         }

@@ -52,7 +52,7 @@ namespace Minolin.DeviceConsole.UI
             // The default date range runs from the first day of the current Shamsi month to now.
             prvViewModel = new TrafficViewModel() { IsDateEnabled = true, StartDate = new Solmevel.Localization.ShamsiDate(1, Solmevel.Localization.ShamsiDate.Today.Month, Solmevel.Localization.ShamsiDate.Today.Year).ToDateTime(), EndDate = DateTime.Now };
             prvViewModel.PropertyChanged += prvViewModel_PropertyChanged;
-            prvViewModel.Load(UserSetting.Instance);
+            prvViewModel.LoadObject(UserSetting.Instance);
             Loaded += TrafficList_Loaded;
 
             // One client serves the whole screen. All completion handlers below are wired to it
@@ -81,15 +81,15 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Resources.Error,
-                      MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Resource.Properties.Resources.Error,
+                      MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                     uxBusyIndicator.Hide();
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_ConnectinonError, Resources.Error,
-                      MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
+                      MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                 uxBusyIndicator.Hide();
             }
         }
@@ -136,19 +136,19 @@ namespace Minolin.DeviceConsole.UI
                             }
                         }
                     });
-                    prvClientSocket.GetDeviceTypeAsync(App.Token);
+                    prvClientSocket.GetDeviceTypeAsync(App.Token, null, null);
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Resources.Error,
-                      MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.ReturnedValue), Resource.Properties.Resources.Error,
+                      MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                     uxBusyIndicator.Hide();
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_ConnectinonError, Resources.Error,
-                      MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
+                      MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                 uxBusyIndicator.Hide();
             }
         }
@@ -187,15 +187,15 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resources.Error,
-                                                         MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error,
+                                                         MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                     uxBusyIndicator.Hide();
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_ConnectinonError, Resources.Error,
-                                              MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
+                                              MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                 uxBusyIndicator.Hide();
             }
 
@@ -212,9 +212,9 @@ namespace Minolin.DeviceConsole.UI
             uxBusyIndicator.Show();
             // The state carries (isFirstPage, pageNumber). The first page replaces the device
             // list, and later pages append to it.
-            prvClientSocket.GetDevicesAsync(App.Token, pageNumber: 1, state: Tuple.Create(true, 1));
+            prvClientSocket.GetDevicesAsync(App.Token, null, null, null, null, 1, Tuple.Create(true, 1));
             // TrafficTypes is a slash-separated list, indexed by the numeric traffic type.
-            prvTrafficTypes = Resources.TrafficTypes.Split('/');
+            prvTrafficTypes = Resource.Properties.Resources.TrafficTypes.Split('/');
         }
 
 
@@ -267,7 +267,7 @@ namespace Minolin.DeviceConsole.UI
                     // last page, the group load starts.
                     if (!e.IsLastPage)
                     {
-                        prvClientSocket.GetDevicesAsync(App.Token, pageNumber: state.Item2 + 1, state: Tuple.Create(false, state.Item2 + 1));
+                        prvClientSocket.GetDevicesAsync(App.Token, null, null, null, null, state.Item2 + 1, Tuple.Create(false, state.Item2 + 1));
                         uxBusyIndicator.Show();
                     }
                     else
@@ -278,15 +278,15 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resources.Error,
-                                                         MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error,
+                                                         MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                     uxBusyIndicator.Hide();
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_ConnectinonError, Resources.Error,
-                                              MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
+                                              MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                 uxBusyIndicator.Hide();
             }
         }
@@ -320,8 +320,8 @@ namespace Minolin.DeviceConsole.UI
                                 // 08:00:59.6 shows as 08:01:00.
                                 td.Time = TimeSpan.FromSeconds(Math.Round(t.TrafficDate.TimeOfDay.TotalSeconds));
                                 var dev = prvViewModel.Devices.FirstOrDefault(n => n.ID == t.DeviceID);
-                                td.DeviceName = dev != null ? dev.Name : Resources.Unknown;
-                                td.DeviceTypeName = Resources.Unknown;
+                                td.DeviceName = dev != null ? dev.Name : Resource.Properties.Resources.Unknown;
+                                td.DeviceTypeName = Resource.Properties.Resources.Unknown;
                                 if (dev != null)
                                 {
                                     var TypeName = prvDeviceTypes.FirstOrDefault(n => n.ID == dev.TypeID);
@@ -331,7 +331,7 @@ namespace Minolin.DeviceConsole.UI
                                     }
                                 }
                                 td.PersonnelCode = t.EmployeeCode;
-                                td.TrafficType = t.TrafficType.HasValue ? prvTrafficTypes[(int)t.TrafficType.Value] : Resources.Unknown;
+                                td.TrafficType = t.TrafficType.HasValue ? prvTrafficTypes[(int)t.TrafficType.Value] : Resource.Properties.Resources.Unknown;
                                 // TrafficType.Value is read unconditionally, so a null traffic
                                 // type throws here even though the line above handles it.
                                 td.TrafficTypeID = (int)t.TrafficType.Value;
@@ -377,7 +377,7 @@ namespace Minolin.DeviceConsole.UI
                                 td.PersonnelCode = t.EmployeeCode;
                                 td.TrafficTypeID = (int)t.TrafficType.Value;
                                 td.TrafficCode = t.CustomTrafficTypeCode;
-                                td.DeviceName = prvViewModel.Devices.Any(n => n.ID == t.DeviceID) ? prvViewModel.Devices.First(n => n.ID == t.DeviceID).Name : Resources.Unknown;
+                                td.DeviceName = prvViewModel.Devices.Any(n => n.ID == t.DeviceID) ? prvViewModel.Devices.First(n => n.ID == t.DeviceID).Name : Resource.Properties.Resources.Unknown;
                                 td.DeviceID = t.DeviceID;
                                 td.FullName = t.FullName;
                                 td.IdentificationType = t.IdentificationType.HasValue ? ressorce.First(n => n.ID == (int)t.IdentificationType.Value).Name : "";
@@ -400,15 +400,15 @@ namespace Minolin.DeviceConsole.UI
                 else
                 {
                     uxBusyIndicator.Hide();
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resources.Error,
-                                                   MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error,
+                                                   MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                 }
             }
             else
             {
                 uxBusyIndicator.Hide();
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_ConnectinonError, Resources.Error,
-                                              MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error,
+                                              MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
             }
         }
 
@@ -428,7 +428,7 @@ namespace Minolin.DeviceConsole.UI
             prvViewModel.SubItems.Clear();
 
             uxBusyIndicator.Show();
-            prvClientSocket.GetDevicesAsync(App.Token, pageNumber: 1, state: Tuple.Create(true, 1));
+            prvClientSocket.GetDevicesAsync(App.Token, null, null, null, null, 1, Tuple.Create(true, 1));
 
         }
 
@@ -442,7 +442,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 if (prvViewModel.StartDate == null || prvViewModel.EndDate == null || prvViewModel.StartDate > prvViewModel.EndDate)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_InvalidDate, Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_InvalidDate, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                     return;
                 }
             }
@@ -450,7 +450,7 @@ namespace Minolin.DeviceConsole.UI
             // may still hold values out of range.
             if (prvViewModel.EndDate != null && prvViewModel.EndDate.Value.Year < 1800 || prvViewModel.StartDate != null && prvViewModel.StartDate.Value.Year < 1800)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_InvalidDate, Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Stop);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_InvalidDate, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
                 return;
             }
             if (prvViewModel.IsDateEnabled)
@@ -500,7 +500,7 @@ namespace Minolin.DeviceConsole.UI
         {
             if (prvViewModel.SubItems.Any(n => n.IsSelected))
             {
-                if (ExMessageBoxWpf.Show(Resources.Err_ConfirmDeleteSelectedItems, Resources.Question, MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == Minolin.Presentation.Controls.MessageResult.Yes)
+                if (ExMessageBoxWpf.Show(Resource.Properties.Resources.Err_ConfirmDeleteSelectedItems, Resource.Properties.Resources.Question, MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == Minolin.Presentation.Controls.MessageResult.Yes)
                 {
                     uxBusyIndicator.Show();
                     // Only the first selected row is sent. The completion handler then deletes the
@@ -511,8 +511,8 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_SelectOneItem, Resources.Information,
-                                               MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information,
+                                               MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Minolin.DeviceConsole.UI
         {
             if (prvViewModel.SubItems.Count > 0)
             {
-                if (ExMessageBoxWpf.Show(Resources.Err_ConfirmDeleteSearchedAllPages, Resources.Question, MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == Minolin.Presentation.Controls.MessageResult.Yes)
+                if (ExMessageBoxWpf.Show(Resource.Properties.Resources.Err_ConfirmDeleteSearchedAllPages, Resource.Properties.Resources.Question, MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == Minolin.Presentation.Controls.MessageResult.Yes)
                 {
                     uxBusyIndicator.Show();
                     // This deletes everything matching the last search, across all pages, not just
@@ -530,8 +530,8 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_SearchItems, Resources.Information,
-                                               MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SearchItems, Resource.Properties.Resources.Information,
+                                               MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
 
         }
@@ -573,8 +573,8 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_SelectOneItem, Resources.Information,
-                                               MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectOneItem, Resource.Properties.Resources.Information,
+                                               MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
 
@@ -629,8 +629,8 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_SearchItems, Resources.Information,
-                                               MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SearchItems, Resource.Properties.Resources.Information,
+                                               MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
         }
 
@@ -941,7 +941,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 uxBusyIndicator.Hide();
                 uxBusyIndicator.Progress = null;
-                ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_Succeed);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_Succeed);
 
             }), null);
 
@@ -1167,11 +1167,11 @@ namespace Minolin.DeviceConsole.UI
                     {
                         uxBusyIndicator.Hide();
                         uxBusyIndicator.Progress = null;
-                        ExMessageBoxWpf.ShowMessageBox(this, Resources.Err_Succeed);
+                        ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_Succeed);
 
                     }), null);
 
-                    excelPackage.SaveAs(fileName);
+                    excelPackage.SaveAs(new System.IO.FileInfo(fileName));
                 }
             }
             catch (Exception ex)
@@ -1212,7 +1212,7 @@ namespace Minolin.DeviceConsole.UI
             // This fetches only non-transferred traffic with no other filters. It bypasses the
             // stored search fields, so Next and Back then page with the last Search criteria
             // instead.
-            prvClientSocket.GetTrafficLogsAsync(App.Token, pageNumber: prvViewModel.Page, onlyNonTransferredTraffic: true);
+            prvClientSocket.GetTrafficLogsAsync(App.Token, null, null, null, null, true, null, prvViewModel.Page);
         }
     }
 

@@ -45,19 +45,19 @@ namespace Minolin.DeviceConsole.UI
                 if (e.Result == ClientSocket.Result.Succeed)
                 {
                     // One key per card sector, kept in sector order and passed as-is to WriteCard.
-                    prvViewModel.Keys = e.CardPattern.Sectors.Select(n => new SmartCardKey () { KeyType = n.KeyType, Value =n.KeyValue}).ToList();
+                    prvViewModel.Keys = e.CardPattern.Sectors.Select(n => new PlugIn.SmartCardKey () { KeyType = n.KeyType, Value =n.KeyValue}).ToList();
                     uxBusyIndicator.Hide();
                 }
                 else
                 {
                     uxBusyIndicator.Hide();
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 uxBusyIndicator.Hide();
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -128,12 +128,12 @@ namespace Minolin.DeviceConsole.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
             // The indicator is hidden on every path, success or failure.
@@ -171,7 +171,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 if (prvViewModel.SelectedDevice == null)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectDevice, Resource.Properties.Resources.Information, MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                    ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectDevice, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
                 }
             }
         }
@@ -265,13 +265,13 @@ namespace Minolin.DeviceConsole.UI
         public Employee Employee
         {
             get { return GetValue<Employee>(); }
-            set { SetValue<Employee>(value); }
+            set { SetValue(value); }
         }
 
         public string EmployeeFullName
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
 
         public int MaximumSelectable
@@ -283,26 +283,26 @@ namespace Minolin.DeviceConsole.UI
         public int NumberOfSelected
         {
             get { return GetValue<int>(); }
-            set { SetValue<int>(value); }
+            set { SetValue(value); }
         }
 
         public List<Finger> Fingers
         {
             get { return GetValue<List<Finger>>(); }
-            set { SetValue<List<Finger>>(value); }
+            set { SetValue(value); }
         }
 
         public ObservableCollection<PlugInViewModel> PlugIns
         {
             get { return GetValue<ObservableCollection<PlugInViewModel>>(); }
-            set { SetValue<ObservableCollection<PlugInViewModel>>(value); }
+            set { SetValue(value); }
 
         }
 
         public ObservableCollection<PlugInDevice> Devices
         {
             get { return GetValue<ObservableCollection<PlugInDevice>>(); }
-            set { SetValue<ObservableCollection<PlugInDevice>>(value); }
+            set { SetValue(value); }
         }
 
         public bool IsPlugInEnable
@@ -325,19 +325,19 @@ namespace Minolin.DeviceConsole.UI
         public bool IsNextEnable
         {
             get { return GetValue<bool>(); }
-            set { SetValue<bool>(value); }
+            set { SetValue(value); }
         }
 
         public PlugInViewModel SelectedPlugIn
         {
             get { return GetValue<PlugInViewModel>(); }
-            set { SetValue<PlugInViewModel>(value); }
+            set { SetValue(value); }
         }
 
         public PlugInDevice SelectedDevice
         {
             get { return GetValue<PlugInDevice>(); }
-            set { SetValue<PlugInDevice>(value); }
+            set { SetValue(value); }
         }
 
 
@@ -354,7 +354,7 @@ namespace Minolin.DeviceConsole.UI
                     this.EmployeeFullName = this.Employee.FullName;
                     List<LocalDeviceKey> localDeviceKeys;
                     SelectedPlugIn.PlugIn.QueryDevices(out localDeviceKeys);
-                    var identification = Employee.IdentificationInfos.Where(n => n.IdentificationTypeID == DeviceIdentificationType.Fingerprint).Select(n => new PlugIn.IdentificationInfo() { IdentificationType = n.IdentificationTypeID, IdentificationData = n.IdentificationData }).FirstOrDefault();
+                    var identification = Employee.IdentificationInfos.Where(n => n.IdentificationTypeID == DeviceIdentificationType.Fingerprint).Select(n => new PlugIn.IdentificationInfo() { IdentificationType = PlugIn.IdentificationType.Fingerprint, IdentificationData = n.IdentificationData }).FirstOrDefault();
                     if (identification != null)
                     {
                         byte[][] fingerString;
@@ -407,7 +407,7 @@ namespace Minolin.DeviceConsole.UI
         public byte[] Template
         {
             get { return GetValue<byte[]>(); }
-            set { SetValue<byte[]>(value); }
+            set { SetValue(value); }
         }
 
         public Brush Brush
@@ -447,7 +447,7 @@ namespace Minolin.DeviceConsole.UI
 
             set
             {
-                SetValue<Visibility>(value);
+                SetValue(value);
             }
         }
     }
@@ -457,7 +457,7 @@ namespace Minolin.DeviceConsole.UI
         public string PlugInName
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
 
         public ILocalWriteCardFinger PlugIn { get; set; }
@@ -468,7 +468,7 @@ namespace Minolin.DeviceConsole.UI
         public string DeviceName
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
         public LocalDeviceKey LocalDevice { get; set; }
     }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using Minolin.Time.Process.ProcessDataSetTableAdapters;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 
 namespace Minolin.Time.Process
 {

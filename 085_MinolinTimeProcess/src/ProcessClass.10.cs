@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Minolin.Time.Members;
 using System.Data.SqlClient;
 using Minolin.Time.Process.ProcessDataSetTableAdapters;
-using Minolin.Common.Utility;
-using Minolin.Time.Process.Results;
-using Shifting = Minolin.Time.Process.Results.Shifting;
-using DayResult = Minolin.Time.Process.Results.DayResult;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 using Solmevel;
 using Minolin.Time.Log;
 
@@ -120,7 +115,7 @@ namespace Minolin.Time.Process
                             // continue skips every later group for this segment, and it also skips
                             // the itemStart advance at the end of the loop. Later segments of the
                             // same item then get an earlier start.
-                            Logger.AddLog(string.Format("Unprediceted State 1 with userid {0} day {1} and subject law {2} and request code {3}", userID, item.OccuredItem.Start, item.SubjectLaw, item.RequestCode), LoggingLevel.Debug);
+                            Framework.Result.Logger.AddLog(string.Format("Unprediceted State 1 with userid {0} day {1} and subject law {2} and request code {3}", userID, item.OccuredItem.Start, item.SubjectLaw, item.RequestCode), LoggingLevel.Debug);
                             continue;
                         }
                     }
@@ -152,7 +147,7 @@ namespace Minolin.Time.Process
                         }
                         else
                         {
-                            Logger.AddLog(string.Format("Unprediceted State 2 with userid {0} day {1} and subject law {2} and request code {3}", userID, item.OccuredItem.Start, item.SubjectLaw, item.RequestCode), LoggingLevel.Debug);
+                            Framework.Result.Logger.AddLog(string.Format("Unprediceted State 2 with userid {0} day {1} and subject law {2} and request code {3}", userID, item.OccuredItem.Start, item.SubjectLaw, item.RequestCode), LoggingLevel.Debug);
                             // As in state 1, this continue skips the remaining groups and the
                             // itemStart advance for this segment.
                             continue;

@@ -54,7 +54,7 @@ namespace Minolin.Time.Process
                 // pStart and pEnd are passed by ref and may be widened by ProcessShifts, which is
                 // why later comparisons use them rather than start and end.
                 processedShifts = ProcessShifts(userID, ref pStart, ref pEnd, shifts[0].ShiftTypeID, employmentDate == pStart || shifts[0].ProcessedStartd == pStart,
-                    shifts[0].ProcessedEnd == pEnd);
+                    shifts[0].ProcessedEnd == pEnd, true);
             }
             else
             {
@@ -83,7 +83,7 @@ namespace Minolin.Time.Process
                         appendToPrevious = true;
                         appendToNext = true;
                     }
-                    processedShifts.AddRange(ProcessShifts(userID, ref pStart, ref pEnd, shifts[i].ShiftTypeID, appendToPrevious, appendToNext));
+                    processedShifts.AddRange(ProcessShifts(userID, ref pStart, ref pEnd, shifts[i].ShiftTypeID, appendToPrevious, appendToNext, true));
                 }
             }
             // With one shift the items come straight from it. With several, CheckShiftItems
@@ -107,7 +107,7 @@ namespace Minolin.Time.Process
 
 
             var workGroups = ProcessWorkGroups(userID, pShiftItems[0].ProcessedStart.Date, end);
-            var calendarDays = ProcessCalendarDays(workGroups);
+            var calendarDays = ProcessCalendarDays(workGroups, null, userID, setting);
             // Two separate enumerators walk the same calendar days. One is used by the
             // flexible-hours step and the other by work-item processing, so each advances
             // independently.
@@ -194,7 +194,7 @@ namespace Minolin.Time.Process
                 if (groups.Count == 1)
                 {
                     List<ProcessedShift> processedShifts;
-                    processedShifts = ProcessShifts(userID, ref start, ref end, groups[0].Key);
+                    processedShifts = ProcessShifts(userID, ref start, ref end, groups[0].Key, true, true, true);
                     pShiftItems = GetProcessedShiftItems(processedShifts, presentDate, presentDate.AddDays(1), false, false);
                 }
                 else if (groups.Count == 2)
@@ -204,7 +204,7 @@ namespace Minolin.Time.Process
                     {
                         p.Remove(groups[1].First());
 
-                        var processedShifts = ProcessShifts(userID, ref start, ref end, pShift.ShiftTypeID, false, true);
+                        var processedShifts = ProcessShifts(userID, ref start, ref end, pShift.ShiftTypeID, false, true, true);
                         pShiftItems = GetProcessedShiftItems(processedShifts, presentDate, end, false, true);
                     }
                     else
@@ -212,7 +212,7 @@ namespace Minolin.Time.Process
                         pShift = groups[1].FirstOrDefault(n => n.ProcessedStart <= presentDate && n.ProcessedEnd >= presentDate);
                         p.Remove(groups[0].First());
 
-                        var processedShifts = ProcessShifts(userID, ref start, ref end, pShift.ShiftTypeID, true, false);
+                        var processedShifts = ProcessShifts(userID, ref start, ref end, pShift.ShiftTypeID, true, false, true);
                         pShiftItems = GetProcessedShiftItems(processedShifts, presentDate, end, true, false);
                     }
                 }
@@ -223,7 +223,7 @@ namespace Minolin.Time.Process
                     // so that the positions do not shift.
                     p.RemoveAt(2);
                     p.RemoveAt(0);
-                    var processedShifts = ProcessShifts(userID, ref start, ref end, p[0].ShiftTypeID, true, true);
+                    var processedShifts = ProcessShifts(userID, ref start, ref end, p[0].ShiftTypeID, true, true, true);
                     pShiftItems = GetProcessedShiftItems(processedShifts, presentDate, end, true, true);
 
                 }
@@ -324,7 +324,7 @@ namespace Minolin.Time.Process
             }
 
 
-            var calendarDays = ProcessCalendarDays(workGroups);
+            var calendarDays = ProcessCalendarDays(workGroups, null, userID, null);
             var calendarEnumerator = calendarDays.GetEnumerator(); //workItems
             calendarEnumerator.MoveNext();
 

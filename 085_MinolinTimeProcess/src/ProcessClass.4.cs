@@ -55,7 +55,7 @@ namespace Minolin.Time.Process
 
             // Without rule 570, only the count matters: an odd number of punches can't pair into
             // in/out and is invalid.
-            if (!shiftItem.LawProfile.Detail[570])
+            if (!(bool)shiftItem.LawProfile.Detail[570])
             {
                 // 570	قانون کارت زن
 
@@ -68,7 +68,7 @@ namespace Minolin.Time.Process
             {
                 // With rule 575, validity depends on position alone. Even positions must be
                 // entries and odd positions must be exits.
-                if (shiftItem.LawProfile.Detail[575])
+                if ((bool)shiftItem.LawProfile.Detail[575])
                 {
                     // 575	با شروع کار فردا ارزش تعریفی متن زیر پاک شود.
 
@@ -172,7 +172,7 @@ namespace Minolin.Time.Process
                     {
                         // 366	در تعطیلات رسمی حداقل حالت در برنامه گروه کار خاموش باشد
                         // در این حالت کارکرد تعطیل محاسبه شود.
-                        if (lawProfile != null && lawProfile.Detail[366])
+                        if (lawProfile != null && (bool)lawProfile.Detail[366])
                         {
                             mustBeNulled = true;
                         }
@@ -182,7 +182,7 @@ namespace Minolin.Time.Process
                         // در شیفت نوبتکاری کارکرد محاسبه می شود
                         mustBeNulled = true;
                     }
-                    else if (workGroupType == WorkType.Mandatory && lawProfile.Detail[143])
+                    else if (workGroupType == WorkType.Mandatory && (bool)lawProfile.Detail[143])
                     {
                         // 143 ثبت کارکرد اجباری در تقویم
                         // در تعطیلات رسمی درصورت ثبت ایام اجباری نمی تواند کارکرد در تعطیلی ثبت شود
@@ -195,7 +195,7 @@ namespace Minolin.Time.Process
                     {
                         // 	356	در تعطیلات گشتی حداقل حالت در برنامه گروه کار خاموش باشد
                         // در این حالت کارکرد تعطیل محاسبه شود.
-                        if (lawProfile != null && lawProfile.Detail[356])
+                        if (lawProfile != null && (bool)lawProfile.Detail[356])
                         {
                             mustBeNulled = true;
                         }
@@ -205,7 +205,7 @@ namespace Minolin.Time.Process
                         // در شیفت نوبتکاری کارکرد محاسبه می شود
                         mustBeNulled = true;
                     }
-                    else if (workGroupType == WorkType.Mandatory && lawProfile.Detail[143])
+                    else if (workGroupType == WorkType.Mandatory && (bool)lawProfile.Detail[143])
                     {
                         // 143 ثبت کارکرد اجباری در تقویم
                         // در تعطیلات گشتی درصورت ثبت ایام اجباری نمی تواند کارکرد در تعطیلی ثبت شود
@@ -218,7 +218,7 @@ namespace Minolin.Time.Process
                     {
                         //376	در تعطیلات غیر رسمی حداقل حالت در برنامه گروه کار خاموش باشد
                         // در این حالت کارکرد تعطیل محاسبه شود.
-                        if (lawProfile != null && lawProfile.Detail[376])
+                        if (lawProfile != null && (bool)lawProfile.Detail[376])
                         {
                             mustBeNulled = true;
                         }
@@ -228,7 +228,7 @@ namespace Minolin.Time.Process
                         // در شیفت نوبتکاری کارکرد محاسبه می شود
                         mustBeNulled = true;
                     }
-                    else if (workGroupType == WorkType.Mandatory && lawProfile.Detail[143])
+                    else if (workGroupType == WorkType.Mandatory && (bool)lawProfile.Detail[143])
                     {
                         // 143 ثبت کارکرد اجباری در تقویم
                         // در تعطیلات غیر رسمی درصورت ثبت ایام اجباری نمی تواند کارکرد در تعطیلی ثبت شود

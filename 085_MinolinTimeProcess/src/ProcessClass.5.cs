@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Minolin.Time.Process
 {
-    public static class ProcessClass
+    public static partial class ProcessClass
     {
         public static List<LawProfile> ProcessLaws(int userID, List<ProcessedWorkGroup> workGroups, LawUtility lawUtility,
             Settings settings)

@@ -1,10 +1,9 @@
-using Minolin.Common.Model;
 using Solmevel;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 
 namespace Minolin.Time.Process
 {
@@ -620,7 +619,7 @@ namespace Minolin.Time.Process
 
                                     if (current.ShiftItem.DayItem == null)
                                     {
-                                        Logger.AddLog("DayItem IS NULL " + current.ShiftItem.ProcessedStart);
+                                        Framework.Result.Logger.AddLog("DayItem IS NULL " + current.ShiftItem.ProcessedStart);
                                     }
                                     else
                                     {

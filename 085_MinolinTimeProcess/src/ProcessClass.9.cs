@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Minolin.Utility;
-using Minolin.Time.DataLayer;
 
 namespace Minolin.Time.Process
 {

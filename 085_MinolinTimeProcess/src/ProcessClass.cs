@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using Minolin.Common;
-using Minolin.Time.DataSets.TimeDataSetTableAdapters;
 
 namespace Minolin.Time.Process
 {

@@ -43,7 +43,7 @@ namespace Minolin.Time.Process
             prvResults.Clear();
         }
 
-        public AppliedOccuredItem Add(ProcessResultType result, ExtraWorkType ex, int? law)
+        public AppliedOccuredItem Add(ProcessResultType result, ExtraWorkType ex, int? law = null)
         {
             // The new slice takes the whole occurrence span; Split later carves pieces out of it.
             AppliedOccuredItem ret = new AppliedOccuredItem(this) { ProcessedValue = End - Start, ProcessResultType = result, ExtraWorkType = ex, SubjectLaw = law };

@@ -1,5 +1,5 @@
 using Solmevel;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,5 +13,10 @@ namespace Minolin.Time.Process
             this.Reason = reason;
             this.Value = value;
         }
+
+        public ValidationInfo(InvalidReason reason)
+            : this(reason, 0)
+        {
+        }
     }
 }

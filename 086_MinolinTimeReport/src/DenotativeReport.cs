@@ -1,9 +1,6 @@
 using Minolin.Time.Report.Abstract;
-using Minolin.Time.Report.Model;
 using Minolin.Time.Framework;
-using Minolin.Time.Framework.VCB;
 using Minolin.Time.Process;
-using Minolin.Time.Process.VCB;
 namespace Minolin.Time.Report
 {
     public partial class DenotativeReport

@@ -1,4 +1,3 @@
-using Solmevel.Globality;
 using Solmevel.Localization;
 using Minolin.Time.Framework;
 using Minolin.Time.General;

@@ -1,5 +1,5 @@
 using Solmevel;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 using Minolin.Time.General;
 using Minolin.Time.Process;
 using Minolin.Time.Setting;
@@ -19,7 +19,7 @@ namespace Minolin.Time.Request
         /// one-item list whose RequestID is -1 and Comment is "Nan", so callers must test for that
         /// marker rather than expect an empty list or a throw.
         /// </summary>
-        public static List<Framework.Result.RequestData> GetRequestData(byte? category, int? requestSubTypeID, string targetPersonelCode, string requesterPersonelCode, int? targetWorkGroupID,
+        public static List<RequestData> GetRequestData(byte? category, int? requestSubTypeID, string targetPersonelCode, string requesterPersonelCode, int? targetWorkGroupID,
            int? targetOfficeID, DateTime? startDate, DateTime? endDate, byte state, bool isVerify, bool hasAllChild, int actorID)
         {
             RequestDataSetTableAdapters.RequestDataTableAdapter adapter = new RequestDataSetTableAdapters.RequestDataTableAdapter();
@@ -421,14 +421,14 @@ namespace Minolin.Time.Request
                         data.RequestStatus = row.IsStatusNull() ? (bool?)null : row.Status;
                         data.VerifyDate = row.IsRequestVerifyDateNull() ? (DateTime?)null : row.RequestVerifyDate;
                         data.VerifyDescription = row.IsRequestVerifyDescriptionNull() ? string.Empty : row.RequestVerifyDescription;
-                        data.ReferDatas = adapter1.GetReferData(row.RequestID).Select(m => new Framework.Result.ReferData()
+                        data.ReferDatas = adapter1.GetReferData(row.RequestID).Select(m => new ReferData()
                         {
                             RefereeName = m.RefereeName,
                             Description = m.IsMessageNull() ? null : m.Message,
                             ReferDate = m.ReferDateTime
                         }).ToList();
                         // Target data is looked up as of today, not as of the request date.
-                        data.RequestTargets = adapter2.GetRequestTargetData(row.RequestID, DateTime.Today).Select(m => new Framework.Result.RequestTargetData()
+                        data.RequestTargets = adapter2.GetRequestTargetData(row.RequestID, DateTime.Today).Select(m => new RequestTargetData()
                         {
                             FullName = m.FullName,
                             Office = m.Office,

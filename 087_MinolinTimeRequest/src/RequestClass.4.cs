@@ -1,6 +1,5 @@
-using Minolin.Time.Exceptions;
 using Minolin.Time.Framework;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 using Minolin.Time.Log;
 using Minolin.Time.Process;
 using Minolin.Time.Request.RequestDataSetTableAdapters;
@@ -561,7 +560,7 @@ namespace Minolin.Time.Request
                         // when the exception is classified as a SQL exception.
                         sqlTransaction.Rollback();
                         bool sqlException = false;
-                        Utility.SetResultByException(result, Entity.Request, ex, ref sqlException);
+                        Utility.SetResultByException(result, Entity.Request, ex, out sqlException);
                         if (sqlException)
                             LogClass.AddLog(actorID, LogAction.AddRequestFailed, Entity.Request);
                     }

@@ -1,7 +1,7 @@
 namespace Minolin.Time.Request
 {
     using Solmevel;
-    using Minolin.Time.Framework.Result;
+    using static Minolin.Time.Framework.Result;
     using Minolin.Time.Process;
     using Minolin.Time.Request.RequestDataSetTableAdapters;
     using Minolin.Time.Setting;
@@ -83,7 +83,7 @@ namespace Minolin.Time.Request
                     if (i == 0)
                     {
                         intervals =
-                            ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, firstSpecial)
+                            ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, firstSpecial, true, true)
                                 .SelectMany(n => ProcessClass.GetProcessedShiftItems(n))
                                 .ToList();
                     }
@@ -92,14 +92,14 @@ namespace Minolin.Time.Request
                         // The last run always passes true, followed by lastSpecial, to
                         // ProcessShifts.
                         intervals =
-                            ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, true, lastSpecial)
+                            ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, true, lastSpecial, true)
                                 .SelectMany(n => ProcessClass.GetProcessedShiftItems(n))
                                 .ToList();
                     }
                     else
                     {
                         intervals =
-                            ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID)
+                            ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, true, true, true)
                                 .SelectMany(n => ProcessClass.GetProcessedShiftItems(n))
                                 .ToList();
                     }
@@ -120,7 +120,7 @@ namespace Minolin.Time.Request
                     // 00:00 the next day spans only one.
                     List<ProcessedWorkGroup> p_groups = ProcessClass.ProcessWorkGroups(userID, fInterval.ProcessedStart.Date, lastInterval.ProcessedEnd.TimeOfDay == TimeSpan.Zero ? lastInterval.ProcessedEnd : lastInterval.ProcessedEnd.Date.AddDays(1));
                     List<UserEmploymentStatusInterval> p_employmentStatuses = ProcessClass.ProcessEmploymentStatuses(userID, fInterval.ProcessedStart.Date, lastInterval.ProcessedEnd.TimeOfDay == TimeSpan.Zero ? lastInterval.ProcessedEnd : lastInterval.ProcessedEnd.Date.AddDays(1));
-                    List<CalendarDayItem> p_calendarDays = ProcessClass.ProcessCalendarDays(p_groups, p_employmentStatuses, userID);
+                    List<CalendarDayItem> p_calendarDays = ProcessClass.ProcessCalendarDays(p_groups, p_employmentStatuses, userID, new Settings(userID));
                     LawUtility p_utilization = new LawUtility(LawType.Daily);
                     // Requests are loaded for the full start to end range, not for the window of
                     // this run.
@@ -233,21 +233,21 @@ namespace Minolin.Time.Request
                 if (i == 0)
                 {
                     intervals =
-                        ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, firstSpecial)
+                        ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, firstSpecial, true, true)
                             .SelectMany(n => ProcessClass.GetProcessedShiftItems(n))
                             .ToList();
                 }
                 else if (i == samegroups.Count - 1)
                 {
                     intervals =
-                        ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, true, lastSpecial)
+                        ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, true, lastSpecial, true)
                             .SelectMany(n => ProcessClass.GetProcessedShiftItems(n))
                             .ToList();
                 }
                 else
                 {
                     intervals =
-                        ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID)
+                        ProcessClass.ProcessShifts(userID, ref stt, ref end1, shiftItem.ShiftTypeID, true, true, true)
                             .SelectMany(n => ProcessClass.GetProcessedShiftItems(n))
                             .ToList();
                 }
@@ -260,7 +260,7 @@ namespace Minolin.Time.Request
                 var lastInterval = intervals[intervals.Count - 1];
                 List<ProcessedWorkGroup> p_groups = ProcessClass.ProcessWorkGroups(userID, fInterval.ProcessedStart.Date, lastInterval.ProcessedEnd.TimeOfDay == TimeSpan.Zero ? lastInterval.ProcessedEnd : lastInterval.ProcessedEnd.Date.AddDays(1));
                 List<UserEmploymentStatusInterval> p_employmentStatuses = ProcessClass.ProcessEmploymentStatuses(userID, fInterval.ProcessedStart.Date, lastInterval.ProcessedEnd.TimeOfDay == TimeSpan.Zero ? lastInterval.ProcessedEnd : lastInterval.ProcessedEnd.Date.AddDays(1));
-                List<CalendarDayItem> p_calendarDays = ProcessClass.ProcessCalendarDays(p_groups, p_employmentStatuses, userID);
+                List<CalendarDayItem> p_calendarDays = ProcessClass.ProcessCalendarDays(p_groups, p_employmentStatuses, userID, new Settings(userID));
                 LawUtility p_utilization = new LawUtility(LawType.Daily);
                 List<ProcessedRequest> p_request = ProcessClass.ProcessRequests(userID, start, end, p_utilization);
                 List<LawProfile> laws = ProcessClass.ProcessLaws(userID, p_groups, p_utilization, new Settings(userID));

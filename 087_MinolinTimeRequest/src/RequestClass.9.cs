@@ -2,7 +2,7 @@ using Minolin.Time.Framework;
 using Minolin.Time.Process;
 using System;
 using System.Linq;
-using static Minolin.Time.Framework.RequestType;
+using static Minolin.Time.Process.RequestType;
 
 namespace Minolin.Time.Request
 {

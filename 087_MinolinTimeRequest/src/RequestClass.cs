@@ -9,7 +9,7 @@ using Solmevel.Localization;
 using Minolin.Time.Process;
 using Minolin.Time.Request.RequestDataSetTableAdapters;
 using Minolin.Time.General;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 using Minolin.Time.Setting;
 
 #endregion

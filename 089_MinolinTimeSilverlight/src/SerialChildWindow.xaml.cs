@@ -8,6 +8,7 @@ using Minolin.Time.Silverlight.General.ActivationServiceReference;
 using Minolin.Time.Silverlight.General.GeneralServiceReference;
 using Minolin.Time.TextResource;
 using Minolin.Time.Silverlight.General;
+using GetActivationCodeCompletedEventArgs = Minolin.Time.Silverlight.General.ActivationServiceReference.GetActivationCodeCompletedEventArgs;
 
 namespace Minolin.Time.Silverlight
 {

@@ -6,7 +6,6 @@ using Solmevel.Silverlight;
 using Solmevel.Silverlight.Controls;
 using Minolin.Time.Silverlight.General.GeneralServiceReference;
 using Minolin.Time.Silverlight.General;
-using Minolin.Time.Silverlight.General.RuleServiceReference;
 using Minolin.Time.TextResource;
 
 namespace Minolin.Time.Silverlight.Device

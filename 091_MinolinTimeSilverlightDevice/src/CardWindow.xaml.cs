@@ -6,7 +6,6 @@ using Solmevel.Silverlight;
 using Solmevel.Silverlight.Controls;
 using Minolin.Time.Silverlight.General.GeneralServiceReference;
 using Minolin.Time.Silverlight.General;
-using Minolin.Time.Silverlight.General.CardServiceReference;
 using Minolin.Time.Silverlight.General.OrganizationServiceReference;
 
 namespace Minolin.Time.Silverlight.Device

@@ -221,7 +221,7 @@ namespace Minolin.Time.Silverlight.Device
                 else
                 {
                     prvViewModel = new DeviceModelView(e.Result);
-                    prvViewModel.PropertyChanged += new PropertyChangedEventHandler(prvModelView_PropertyChanged);
+                    ((INotifyPropertyChanged)prvViewModel).PropertyChanged += new PropertyChangedEventHandler(prvModelView_PropertyChanged);
                     // The busy indicator stays up because the device-type load continues the
                     // chain. GetDeviceTypesCompleted hides it, and the early return skips the Hide
                     // below.
@@ -251,7 +251,7 @@ namespace Minolin.Time.Silverlight.Device
             {
                 prvDeviceServiceClient.GetDeviceTypesAsync(GlobalData.CurrentUser.Token);
                 prvViewModel = new DeviceModelView();
-                prvViewModel.PropertyChanged += new PropertyChangedEventHandler(prvModelView_PropertyChanged);
+                ((INotifyPropertyChanged)prvViewModel).PropertyChanged += new PropertyChangedEventHandler(prvModelView_PropertyChanged);
                 this.DataContext = prvViewModel;
                 // This runs after the PropertyChanged handler is attached, so the zone list gets
                 // filtered for the default organization. It assumes at least one authorized
@@ -299,8 +299,8 @@ namespace Minolin.Time.Silverlight.Device
                     }
                     else if (item.ParameterName.ToLower() == "ipaddress" || item.ParameterName.ToLower() == "ip")
                     {
-                        IPv4 vParsedValue;
-                        if (IPv4.TryParse(item.ParameterValue, out vParsedValue) && vParsedValue.IsValidForNodeAssignment)
+                        Solmevel.IPv4 vParsedValue;
+                        if (Solmevel.IPv4.TryParse(item.ParameterValue, out vParsedValue) && vParsedValue.IsValidForNodeAssignment)
                         {
                             item.ParameterValue = vParsedValue.ToString();
                         }

@@ -28,7 +28,7 @@ namespace Minolin.Time.Silverlight.Organization
         public AnnouncementViewModel()
         {
 
-            var temp = ResourceUtility.CreateNameIDPair(null,
+            var temp = ResourceUtility.CreateNameIDPair((DependencyObject)null,
                 "AnnouncementTypes", 2);
 
             if (GlobalData.CurrentUser.RoleID == 2 || GlobalData.CurrentUser.RoleID == 3)
@@ -67,7 +67,7 @@ namespace Minolin.Time.Silverlight.Organization
             this.EndDate = info.EndDate;
             this.Content = otherInfo.Content;
 
-            var temp = ResourceUtility.CreateNameIDPair(null,
+            var temp = ResourceUtility.CreateNameIDPair((DependencyObject)null,
                 "AnnouncementTypes", 2);
 
             if (GlobalData.CurrentUser.RoleID == 2 || GlobalData.CurrentUser.RoleID == 3)

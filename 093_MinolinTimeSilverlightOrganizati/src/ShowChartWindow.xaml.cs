@@ -7,6 +7,7 @@ using System.Windows.Media;
 using Minolin.Time.Silverlight.General;
 using Minolin.Time.Silverlight.General.OrganizationServiceReference;
 using System.Linq;
+using CompositeTransform = System.Windows.Media.ScaleTransform;
 
 namespace Minolin.Time.Silverlight.Organization
 {
@@ -114,7 +115,7 @@ namespace Minolin.Time.Silverlight.Organization
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            if (e.Key == Key.Shift)
+            if (e.Key == Key.LeftShift || e.Key == Key.RightShift)
             {
                 prvIsShiftDown = true;
             }
@@ -124,7 +125,7 @@ namespace Minolin.Time.Silverlight.Organization
 
         protected override void OnKeyUp(KeyEventArgs e)
         {
-            if (e.Key == Key.Shift)
+            if (e.Key == Key.LeftShift || e.Key == Key.RightShift)
             {
                 prvIsShiftDown = false;
             }
@@ -151,7 +152,7 @@ namespace Minolin.Time.Silverlight.Organization
         {
             if (uxPanel.Cursor != Cursors.Hand)
             {
-                uxPanel.Cursor = Cursors.Stylus;
+                uxPanel.Cursor = Cursors.Pen;
                 this.Cursor = Cursors.Arrow;
             }
             if (prvIsLeftDown == true)

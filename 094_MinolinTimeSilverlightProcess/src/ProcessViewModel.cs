@@ -38,7 +38,7 @@ namespace Minolin.Time.Silverlight.Process
 				Select = ((ProcessStartDate < n.EmploymentEndDate) && (n.FromDate != null)),
 				IsEnabled = ProcessStartDate < n.EmploymentEndDate,
 				FromDate = n.FromDate,
-				EmploymentEndDate = n.EmploymentEndDate,
+				EmploymentEndDate = n.EmploymentEndDate.Value,
 				DoneVisibility = Visibility.Collapsed,
 				InProgressVisibility = Visibility.Collapsed
 				,

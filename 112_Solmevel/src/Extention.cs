@@ -143,6 +143,17 @@ namespace Solmevel
             return remove.Count;
         }
 
+        /// <summary>
+        /// Removes every item that matches the predicate from the list and returns the removed items.
+        /// </summary>
+        public static List<T> RemoveBy<T>(this List<T> list, Func<T, bool> predicate)
+        {
+            var remove = list.Where(predicate).ToList();
+            foreach (var item in remove)
+                list.Remove(item);
+            return remove;
+        }
+
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source)

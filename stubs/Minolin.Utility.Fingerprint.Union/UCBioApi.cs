@@ -18,10 +18,23 @@ namespace Minolin.Utility.Fingerprint.Union
         ISO_600 = 2,
 
         UNION = UNION_400,
+        Union = UNION_400,
+        RAW = 3,
+        ISOFull = 4,
+        ISO19784_1_2005 = ISO_500,
+        ISO19794_2_2005 = ISO_600,
         ISO_19784_1_500 = ISO_500,
         ISO5 = ISO_500,
         ISO_19784_1_600 = ISO_600,
         ISO6 = ISO_600,
+    }
+
+    /// <summary>Bytes of one template in each format.</summary>
+    public enum TemplateSize
+    {
+        size400 = 400,
+        size500 = 500,
+        size600 = 600,
     }
 
     /// <summary>The share of equal template bytes two fingers need to match, in tenths.</summary>
@@ -35,6 +48,7 @@ namespace Minolin.Utility.Fingerprint.Union
     public enum FingerID : byte
     {
         Unknown = 0,
+        UNKNAWN = Unknown,
     }
 
     public enum ApiReturn
@@ -49,6 +63,13 @@ namespace Minolin.Utility.Fingerprint.Union
     {
         public FingerID FingerID { get; set; }
         public byte[] Template { get; set; }
+
+        /// <summary>The finger's template cut into its samples, in order.</summary>
+        public TemplateInfo[] GetTemplateInfoes(int samplesPerFinger)
+        {
+            int length = Template.Length / Math.Max(samplesPerFinger, 1);
+            return Enumerable.Range(0, Math.Max(samplesPerFinger, 1)).Select(n => new TemplateInfo(Template.Skip(n * length).Take(length).ToArray())).ToArray();
+        }
     }
 
     /// <summary>Fingers of one person as the API holds them for conversion and matching.</summary>
@@ -59,10 +80,25 @@ namespace Minolin.Utility.Fingerprint.Union
         public List<byte[]> Images { get; } = new List<byte[]>();
     }
 
+    public class TemplateInfo
+    {
+        readonly byte[] prvData;
+
+        public TemplateInfo(byte[] data)
+        {
+            prvData = data;
+        }
+
+        public byte[] GetData() => prvData;
+    }
+
     /// <summary>Fingers of one record in the exchange form.</summary>
     public class ExportData
     {
         internal readonly List<FingerBlock> Fingers = new List<FingerBlock>();
+
+        public int FingerNumber => Fingers.Count;
+        public int SamplesPerFinger { get; set; } = 1;
 
         public FingerBlock[] GetFingerInfo()
         {
@@ -137,6 +173,29 @@ namespace Minolin.Utility.Fingerprint.Union
             data.Fingers.AddRange(data1.Fingers.Concat(data2.Fingers));
             data.Images.AddRange(data1.Images.Concat(data2.Images));
             return data;
+        }
+
+        public FingerprintData ConvertToFingerprintData(ExportData export)
+        {
+            var data = new FingerprintData();
+            data.Fingers.AddRange(export.Fingers);
+            return data;
+        }
+
+        /// <summary>A raw template of one finger in the given format as an export record.</summary>
+        public static ExportData ConvertToExportData(byte[] template, TemplateFormat format, FingerID fingerID, UnmanegedMemoryScope scope)
+        {
+            var export = new ExportData();
+            export.Fingers.Add(new FingerBlock { FingerID = fingerID, Template = template });
+            return export;
+        }
+
+        /// <summary>Two raw captures of one finger as one export record.</summary>
+        public static ExportData ConvertToExportData(byte[] template1, byte[] template2, TemplateFormat format, FingerID fingerID, UnmanegedMemoryScope scope)
+        {
+            var export = ConvertToExportData(template1, format, fingerID, scope);
+            export.Fingers.Add(new FingerBlock { FingerID = fingerID, Template = template2 });
+            return export;
         }
 
         public static ExportData ConvertToExportData(byte[] record, UnmanegedMemoryScope scope)

@@ -14,7 +14,7 @@ namespace zkemkeeper
     public delegate void _IZKEMEvents_OnAttTransactionExEventHandler(string EnrollNumber, int IsInValid, int AttState, int VerifyMethod, int Year, int Month, int Day, int Hour, int Minute, int Second, int WorkCode);
 
     [System.Runtime.InteropServices.Guid("00853A19-BD51-419B-9269-2DABE57EB61F")]
-    public class CZKEM
+    public partial class CZKEM
     {
         Terminal prvTerminal;
         int prvEventMask;

@@ -28,7 +28,7 @@ public struct ShamsiDate
     /// <summary>
     /// The day of the Persian week, 0 being Saturday.
     /// </summary>
-    public int DayOfWeek => ((int)prvDate.DayOfWeek + 1) % 7;
+    public int DayOfWeek => prvDate.DayOfWeek;
 
     public static ShamsiDate Today => new(Solmevel.Localization.ShamsiDate.Today);
 

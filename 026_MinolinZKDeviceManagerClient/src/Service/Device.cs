@@ -54,6 +54,15 @@ namespace Minolin.ZK.DeviceManager.Client.Service
         {
         }
 
+        /// <summary>
+        /// Stops the connection checks and shuts the dispatcher down, which disconnects the device.
+        /// </summary>
+        public void Stop()
+        {
+            this.prvTimer.Change(Timeout.Infinite, Timeout.Infinite);
+            this.prvDispatcher?.Stop(true);
+        }
+
         public void Start()
         {
             // The COM device object is created inside the dispatcher's STA thread so that every
@@ -64,7 +73,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                 this.prvZkDevice = new zkemkeeper.CZKEM();
                 this.prvZkDevice.OnAttTransactionEx += PrvZkDevice_OnAttTransactionEx;
                 this.ConnectionState = Common.ConnectionState.Connecting;
-                if (this.prvZkDevice.Connect_Net(this.Device.IPAddress, this.Device.Port))
+                if (this.prvZkDevice.Connect_Net(this.Device.IPAddress.ToString(), this.Device.Port.Value))
                 {
                     this.ConnectionState = Common.ConnectionState.Connected;
                 }
@@ -336,10 +345,10 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                             result = Common.Ipc.OperationResult.Success;
 
                             // Any record that failed to convert turns the whole result into
-                            // InvalidData, even though the loop went on to the end.
+                            // DataError, even though the loop went on to the end.
                             if (dataErrorFlag)
                             {
-                                result = Common.Ipc.OperationResult.InvalidData;
+                                result = Common.Ipc.OperationResult.DataError;
                             }
                         }
                         else

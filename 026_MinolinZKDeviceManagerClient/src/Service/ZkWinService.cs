@@ -504,10 +504,10 @@ namespace Minolin.ZK.DeviceManager.Client.Service
 					}
 					else
 					{
-						// Setting Day to 1 first keeps the month and year edits below from forming
-						// a day that does not exist in the target month.
+						// Day 1 first keeps the month and year found below from forming a day that
+						// does not exist in the target month.
 						byte today = shnext.Day;
-						shnext.Day = 1;
+						shnext = new Solmevel.Localization.ShamsiDate(1, shnext.Month, shnext.Year);
 						byte newmonth = shnext.Month;
 						ushort newyear = shnext.Year;
 						if (ApplicationSettings.Instance.MonthPeriod.Any(n => n.Value && n.Index > today))
@@ -525,9 +525,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
 									newyear++;
 								}
 							}
-							shnext.Year = newyear;
-							shnext.Month = newmonth;
-							shnext.Day = (byte)ai.Index;
+							shnext = new Solmevel.Localization.ShamsiDate((byte)ai.Index, newmonth, newyear);
 						}
 						else
 						{
@@ -547,9 +545,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
 									newyear++;
 								}
 							}
-							shnext.Year = newyear;
-							shnext.Month = newmonth;
-							shnext.Day = (byte)ai.Index;
+							shnext = new Solmevel.Localization.ShamsiDate((byte)ai.Index, newmonth, newyear);
 						}
 						// The target month day is turned back into a Gregorian date, and the
 						// earliest time of day is added to it.
@@ -676,7 +672,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
 			return Task.FromResult(res);
 		}
 
-		Task<Ipc.OperationResultData> IZkWcfService.SetDeviceDateTime(int deviceID, DateTime dateTime)
+		Task<OperationResultData> IZkWcfService.SetDeviceDateTime(int deviceID, DateTime dateTime)
 		{
 			DeviceItem item = prvDevices.FirstOrDefault(n => n.Device.DeviceID == deviceID);
 			OperationResultData res = new OperationResultData();

@@ -63,7 +63,7 @@ namespace Minolin.ZK.DeviceManager.Client.UI
                     {
                         prvViewModel.NewDate = prvViewModel.NewDate.Value.AddYears(1300);
                     }
-                    newDate = prvViewModel.NewDate.Value + prvViewModel.NewTime.Value;
+                    newDate = prvViewModel.NewDate.Value + new TimeSpan(prvViewModel.NewTime.Value.Hours, prvViewModel.NewTime.Value.Minutes, prvViewModel.NewTime.Value.Seconds);
                 }
             }
             if (newDate.HasValue)

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using Minolin.ZK.DeviceManager.Client.Common;
+using Solmevel;
 using Minolin.ZK.DeviceManager.Client.Common.Ipc;
 using Minolin.ZK.DeviceManager.Client.Properties;
 

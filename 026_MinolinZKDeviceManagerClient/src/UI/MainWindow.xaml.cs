@@ -403,7 +403,7 @@ namespace Minolin.ZK.DeviceManager.Client.UI
                 GetDeviceLogsResultData data = null;
                 try
                 {
-                    data = await prvWcfClient.ClientChannel.GetDeviceLogs(item.DeviceID);
+                    data = await prvWcfClient.ClientChannel.GetDeviceLogs(item.DeviceID, null, null);
                     if (data.Result != OperationResult.Success)
                     {
                         Program.Logger.AddLog(string.Format("Get Device Log result for device '{0}' is '{1}'",

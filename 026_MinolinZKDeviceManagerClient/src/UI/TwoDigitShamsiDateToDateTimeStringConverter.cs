@@ -37,7 +37,7 @@ namespace Minolin.ZK.DeviceManager.Client.UI
 				// Two-digit years are read as 13xx: 99 becomes 1399.
 				if (d.Year < 100)
 				{
-					d.Year += 1300;
+					d = new ShamsiDate(d.Day, d.Month, (ushort)(d.Year + 1300));
 				}
 				return d.ToDateTime();
 			}

@@ -217,7 +217,7 @@ namespace Minolin.ZK.DeviceManager.Server.Common
                         // from 2 upward, though never day 1. A flagged day that comes earlier than
                         // today in the current month can therefore be chosen, which would place
                         // the next run in the past.
-                        shamsiDate.Day = 1;
+                        shamsiDate = new ShamsiDate(1, shamsiDate.Month, shamsiDate.Year);
                         var sMonth = shamsiDate.Month;
                         var sYear = shamsiDate.Year;
                         if (Instance.MonthPeriod.Any(n => n.Value && n.Index > shamsiDate.Day))
@@ -235,7 +235,7 @@ namespace Minolin.ZK.DeviceManager.Server.Common
                                     sYear++;
                                 }
                             }
-                            shamsiDate.Day = data.Index;
+                            shamsiDate = new ShamsiDate((byte)data.Index, shamsiDate.Month, shamsiDate.Year);
                         }
                         else
                         {
@@ -255,9 +255,7 @@ namespace Minolin.ZK.DeviceManager.Server.Common
                                     sYear++;
                                 }
                             }
-                            shamsiDate.Year = sYear;
-                            shamsiDate.Month = sMonth;
-                            shamsiDate.Day = data.Index;
+                            shamsiDate = new ShamsiDate((byte)data.Index, sMonth, sYear);
                         }
                         next = shamsiDate.ToDateTime() + Instance.TimesOfTheDay.Min();
                     }

@@ -99,7 +99,7 @@ namespace Minolin.ZK.DeviceManager.Server.Service
 				{
 					try
 					{
-						this.prvZKTService = new ZKTService("http://" + ApplicationSettings.Instance.ServerIP.Value.ToString() + ":" + ApplicationSettings.Instance.ServerPort.ToString());
+						this.prvZKTService = new ZKTService("http://" + ApplicationSettings.Instance.ServerIP.Value.ToString() + ":" + ApplicationSettings.Instance.ServerPort.ToString(), null);
 						this.prvZKTService.ConfigInfoRequired += this.ZKTService_ConfigInfoRequired;
 						this.prvZKTService.CommandRequired += this.ZKTService_CommandRequired;
 						this.prvZKTService.CommandResult += this.ZKTService_CommandResult;
@@ -162,7 +162,7 @@ namespace Minolin.ZK.DeviceManager.Server.Service
 		{
 			if (this.prvDevices.ContainsKey(e.SerialNumber))
 			{
-				this.prvDevices[e.SerialNumber].IPAddress = e.IPAddress;
+				this.prvDevices[e.SerialNumber].IPAddress = Solmevel.IPv4.Parse(e.IPAddress.ToString());
 			}
 		}
 

@@ -1,5 +1,5 @@
 using Solmevel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceModel;
 using Minolin.ZK.DeviceManager.Server.Common.Ipc;
 using Minolin.ZK.DeviceManager.Server.Properties;

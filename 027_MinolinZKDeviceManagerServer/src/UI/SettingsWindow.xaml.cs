@@ -7,7 +7,6 @@ namespace Minolin.ZK.DeviceManager.Server.UI
     using System.Windows.Controls;
     using System.Windows.Data;
     using Solmevel;
-    using Solmevel.Presentation;
     using Solmevel.Presentation.Converters;
     using Solmevel.Presentation.Controls;
     using Solmevel.Presentation.Markup;

@@ -140,13 +140,12 @@ namespace Minolin.DeviceConsole.UI.Installer
                     Name = Resources.DeviceCode
                 });
                 this.ExportTemplate.CustomTypes = new List<CustomType>();
-                // Per-traffic-type default codes: hex-parsed from HexTrafficTypes, split on '/',
-                // using index 1.
-                var trafficType = ResourceUtility.CreateNameIDPair(typeof(Resources), "HexTrafficTypes", ExtractType.HexParse, '/', 1);
+                // Per-traffic-type default codes: read from HexTrafficTypes as code/ID pairs split on '/'.
+                var trafficType = ResourceUtility.CreateNameIDPair(typeof(Resources), "HexTrafficTypes", ExtractType.Custom, '/', 1);
                 this.ExportTemplate.CustomTypesDictionary = new Dictionary<int, string>();
                 // Every ID in TrafficTypes needs a match in HexTrafficTypes, otherwise First
                 // throws; a duplicate ID makes the dictionary Add throw.
-                foreach (var item in ResourceUtility.CreateNameIDPair(typeof(Resources), "TrafficTypes", ExtractType.Parse, '/', 0))
+                foreach (var item in ResourceUtility.CreateNameIDPair(typeof(Resources), "TrafficTypes", ExtractType.Sequential, '/', 0))
                 {
                     var defaultValue = trafficType.First(n => n.ID == item.ID).Name;
                     this.ExportTemplate.CustomTypes.Add(new CustomType { TrafficTypeName = item.Name, ID = item.ID, DefaultValue = defaultValue });

@@ -1,7 +1,5 @@
 using Minolin.Time.Report.Abstract;
 using Minolin.Time.Framework;
-using Minolin.Time.Framework.VCB;
-using Minolin.Time.Report.Classes;
 namespace Minolin.Time.Report.Abstract
 {
     public abstract class AbstractProcess

@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Data.Common;
 using System.Data.SqlClient;
 using System.Globalization;
 
@@ -24,6 +26,35 @@ namespace Solmevel.OptionsManagement
         /// </summary>
         protected abstract string ValueParameterName { get; }
 
+        /// <summary>
+        /// The caller's own connection, made by InitializeConnection; while it is open the options
+        /// are read and written through it, inside Transaction when one is set.
+        /// </summary>
+        public DbConnection Connection { get; private set; }
+
+        public SqlTransaction Transaction { get; set; }
+
+        public void InitializeConnection()
+        {
+            Connection = new SqlConnection(GetConnectionString());
+        }
+
+        private T Run<T>(string sql, Func<SqlCommand, T> action)
+        {
+            var own = Connection as SqlConnection;
+            if (own != null && own.State == ConnectionState.Open)
+            {
+                using (var command = new SqlCommand(sql, own, Transaction))
+                    return action(command);
+            }
+            using (var connection = new SqlConnection(GetConnectionString()))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                return action(command);
+            }
+        }
+
         private static string Quote(string identifier)
         {
             return "[" + identifier.Replace("]", "]]") + "]";
@@ -34,17 +65,14 @@ namespace Solmevel.OptionsManagement
         /// </summary>
         protected T GetOption<T>(string name)
         {
-            using (var connection = new SqlConnection(GetConnectionString()))
-            using (var command = connection.CreateCommand())
+            return Run("SELECT " + Quote(ValueParameterName) + " FROM " + Quote(TableName) + " WHERE " + Quote(NameParameterName) + " = @name", command =>
             {
-                command.CommandText = "SELECT " + Quote(ValueParameterName) + " FROM " + Quote(TableName) + " WHERE " + Quote(NameParameterName) + " = @name";
                 command.Parameters.AddWithValue("@name", name);
-                connection.Open();
                 var value = command.ExecuteScalar();
                 if (value == null || value is DBNull)
                     return default(T);
                 return (T)value.ChangeTypeTo(typeof(T), CultureInfo.InvariantCulture);
-            }
+            });
         }
 
         /// <summary>
@@ -53,16 +81,13 @@ namespace Solmevel.OptionsManagement
         protected void SetOption(string name, object value)
         {
             var text = value == null ? (object)DBNull.Value : value.ChangeTypeTo(typeof(string), CultureInfo.InvariantCulture);
-            using (var connection = new SqlConnection(GetConnectionString()))
-            using (var command = connection.CreateCommand())
+            Run("UPDATE " + Quote(TableName) + " SET " + Quote(ValueParameterName) + " = @value WHERE " + Quote(NameParameterName) + " = @name;"
+                + " IF @@ROWCOUNT = 0 INSERT INTO " + Quote(TableName) + " (" + Quote(NameParameterName) + ", " + Quote(ValueParameterName) + ") VALUES (@name, @value);", command =>
             {
-                command.CommandText = "UPDATE " + Quote(TableName) + " SET " + Quote(ValueParameterName) + " = @value WHERE " + Quote(NameParameterName) + " = @name;"
-                    + " IF @@ROWCOUNT = 0 INSERT INTO " + Quote(TableName) + " (" + Quote(NameParameterName) + ", " + Quote(ValueParameterName) + ") VALUES (@name, @value);";
                 command.Parameters.AddWithValue("@name", name);
                 command.Parameters.AddWithValue("@value", text);
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
+                return command.ExecuteNonQuery();
+            });
         }
     }
 }

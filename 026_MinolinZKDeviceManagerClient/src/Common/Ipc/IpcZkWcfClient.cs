@@ -1,4 +1,3 @@
-using Solmevel.Diagnostics;
 using Solmevel.Presentation;
 using Solmevel.ServiceModel;
 using System.ServiceModel;

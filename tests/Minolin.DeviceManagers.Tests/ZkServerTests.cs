@@ -1,0 +1,125 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Minolin.ZK.DeviceManager.Server.Common;
+using Minolin.ZK.DeviceManager.Server.Common.Ipc;
+using Minolin.ZK.DeviceManager.Server.Service;
+using DeviceData = Minolin.ZK.DeviceManager.Server.UI.Model.DeviceData;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Minolin.DeviceManagers.Tests
+{
+    /// <summary>
+    /// 027's push server on a loopback port, joined to the service's handlers as ZkWinService.OnStart joins them.
+    /// </summary>
+    public class ZkServerTests : IDisposable
+    {
+        private readonly ZKTService prvServer;
+        private readonly ZkWinService prvService;
+        private readonly HttpClient prvClient;
+        private readonly string prvAddress;
+
+        public ZkServerTests()
+        {
+            var program = typeof(ZkWinService).Assembly.GetType("Minolin.ZK.DeviceManager.Server.Program");
+            program.GetField("Logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Solmevel.Logger("Minolin.ZK.DeviceManager.Server"));
+            // No device is registered here: the settings' device entity (UI.Model.DeviceData) holds a WPF
+            // Visibility, which does not load under Mono.
+            ApplicationSettings.Instance.LoadData();
+            prvService = new ZkWinService();
+            prvService.UpdateDevices().Wait();
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            prvAddress = "http://127.0.0.1:" + port;
+            prvServer = new ZKTService(prvAddress, null);
+            foreach (var name in new[] { "ConfigInfoRequired", "CommandRequired", "CommandResult", "AttendanceDataAvailable", "DeviceInfo" })
+            {
+                var e = typeof(ZKTService).GetEvent(name);
+                e.AddEventHandler(prvServer, Delegate.CreateDelegate(e.EventHandlerType, prvService, "ZKTService_" + name));
+            }
+            prvServer.Open();
+            prvClient = new HttpClient();
+        }
+
+        public void Dispose()
+        {
+            prvClient.Dispose();
+            prvServer.Close();
+        }
+
+        private async Task<(HttpStatusCode, string)> Send(HttpMethod method, string path, string body = null)
+        {
+            var request = new HttpRequestMessage(method, prvAddress + path);
+            if (body != null)
+                request.Content = new StringContent(body, Encoding.ASCII, "text/plain");
+            var response = await prvClient.SendAsync(request);
+            return (response.StatusCode, await response.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
+        public async Task AttendanceUploadIsParsedAndAcknowledged()
+        {
+            var server = new ZKTService(prvAddress + "/upload", null);
+            AttendanceData[] received = null;
+            string serial = null;
+            server.AttendanceDataAvailable += (s, e) => { serial = e.SerialNumber; received = e.Data; };
+            server.Open();
+            try
+            {
+                var (status, text) = await Send(HttpMethod.Post, "/upload/iclock/cdata?SN=SN1&table=ATTLOG&Stamp=9999",
+                    "1001\t2024-03-07 08:14:37\t0\t1\t0\n1002\t2024-03-07 17:02:00\t1\t4\t0\n");
+
+                Assert.Equal(HttpStatusCode.OK, status);
+                Assert.Equal("OK", text);
+                Assert.Equal("SN1", serial);
+                Assert.Equal(2, received.Length);
+                var log = prvService.ConvertToAttendanceLog(received[1], 1);
+                Assert.Equal(1002, log.UserID);
+                Assert.Equal(new DateTime(2024, 3, 7, 17, 2, 0), log.DateTime);
+                Assert.Equal(InOutMode.CheckOut, log.InOutMode);
+                Assert.Equal(VerifyMode.FaceAndFingerprintAndPassword, log.VerifyMode);
+                Assert.Equal(VerifyMode.Fingerprint, prvService.ConvertToAttendanceLog(received[0], 1).VerifyMode);
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        [Fact]
+        public async Task UnknownTableIsAcknowledgedWithoutData()
+        {
+            var (status, text) = await Send(HttpMethod.Post, "/iclock/cdata?SN=SN1&table=NOSUCH&Stamp=1", "x\n");
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            Assert.Equal("OK", text);
+        }
+
+        [Fact]
+        public async Task UnregisteredDeviceIsRefused()
+        {
+            var (upload, _) = await Send(HttpMethod.Post, "/iclock/cdata?SN=OTHER&table=ATTLOG&Stamp=1", "1\t2024-03-07 08:00:00\t0\t1\t0\n");
+            var (options, _) = await Send(HttpMethod.Get, "/iclock/cdata?SN=OTHER&options=all&pushver=2.4.1&language=69");
+
+            Assert.Equal(HttpStatusCode.Unauthorized, upload);
+            Assert.Equal(HttpStatusCode.Unauthorized, options);
+        }
+
+        [Fact]
+        public async Task ClearLogsOnAnUnknownDeviceIsNotConnected()
+        {
+            Assert.Equal(OperationResult.NotConnected, (await prvService.ClearLogs(7)).Result);
+        }
+    }
+}
