@@ -9,7 +9,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Browser;
 using System.ComponentModel;
-using System.Net.Browser;
 using Solmevel.Silverlight;
 using Solmevel.Silverlight.Controls;
 using Solmevel.Silverlight.Localization;
@@ -77,7 +76,7 @@ namespace Minolin.Time.Silverlight.Report
 
         private void ChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            uxBusyIndicator.Show(Resources.LoadingData);
+            uxBusyIndicator.Show(TextResource.Resources.LoadingData);
             // The busy indicator is hidden in the completion handler on both success and error.
             prvReportClient.GetReportTemplateInfoByReportAsync(GlobalData.CurrentUser.Token, prvReportID);
         }
@@ -94,23 +93,23 @@ namespace Minolin.Time.Silverlight.Report
             // below always requires an organization.
             if (string.IsNullOrEmpty(prvViewModel.PersonelCode) && prvViewModel.SelectedOrganization == null)
             {
-                lErrors.Add(Resources.PleaseSelectOrganization);
+                lErrors.Add(TextResource.Resources.PleaseSelectOrganization);
             }
 
             if (prvViewModel.SelectedReportTemplate == null)
             {
-                lErrors.Add(Resources.PleaseSelectReportTemplate);
+                lErrors.Add(TextResource.Resources.PleaseSelectReportTemplate);
             }
 
             // Both dates are required. Equal dates pass, and only an end before the start is
             // rejected.
             if (prvViewModel.FromDate == null || prvViewModel.ToDate == null)
             {
-                lErrors.Add(Resources.PleaseEnterDate);
+                lErrors.Add(TextResource.Resources.PleaseEnterDate);
             }
             else if (prvViewModel.ToDate.Value < prvViewModel.FromDate.Value)
             {
-                lErrors.Add(Resources.StartDateShouldBeLessThanEndDate);
+                lErrors.Add(TextResource.Resources.StartDateShouldBeLessThanEndDate);
             }
 
             if (lErrors.Count > 0)
@@ -281,21 +280,21 @@ namespace Minolin.Time.Silverlight.Report
 
             if (prvViewModel.SelectedOrganization == null)
             {
-                lErrors.Add(Resources.PleaseSelectOrganization);
+                lErrors.Add(TextResource.Resources.PleaseSelectOrganization);
             }
 
             if (prvViewModel.SelectedReportTemplate == null)
             {
-                lErrors.Add(Resources.PleaseSelectReportTemplate);
+                lErrors.Add(TextResource.Resources.PleaseSelectReportTemplate);
             }
 
             if (prvViewModel.FromDate == null || prvViewModel.ToDate == null)
             {
-                lErrors.Add(Resources.PleaseEnterDate);
+                lErrors.Add(TextResource.Resources.PleaseEnterDate);
             }
             else if (prvViewModel.ToDate.Value < prvViewModel.FromDate.Value)
             {
-                lErrors.Add(Resources.StartDateShouldBeLessThanEndDate);
+                lErrors.Add(TextResource.Resources.StartDateShouldBeLessThanEndDate);
             }
 
             if (lErrors.Count > 0)
@@ -377,7 +376,7 @@ namespace Minolin.Time.Silverlight.Report
                 // fetch, so it is shown as an error and never offered as a template.
                 if (e.Result.Count == 1 && e.Result[0].ReportTemplateID == -1)
                 {
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                 }
                 else
                 {
@@ -394,7 +393,7 @@ namespace Minolin.Time.Silverlight.Report
             {
                 // A transport or service fault leaves the template list empty, and the user can
                 // only cancel.
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
             }
         }
 

@@ -9,7 +9,6 @@ namespace Minolin.Time.Silverlight.Report
     using System.Windows.Ink;
     using System.Windows.Media.Animation;
     using System.Windows.Browser;
-    using System.Windows.Messaging;
     using Solmevel.Silverlight;
     using Solmevel.Silverlight.Controls;
     using Minolin.Time.Silverlight.Controls;

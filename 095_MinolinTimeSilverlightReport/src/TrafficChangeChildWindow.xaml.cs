@@ -10,7 +10,6 @@ namespace Minolin.Time.Silverlight.Report
     using Minolin.Time.Silverlight.General;
     using Minolin.Time.Silverlight.General.ReportServiceReference;
     using Minolin.Time.Silverlight.Controls;
-    using Minolin.Time.Silverlight.General.SolmevelUserService;
     using Minolin.Time.Silverlight.General.WorkGroupServiceReference;
     using Minolin.Time.Silverlight.General.OrganizationServiceReference;
     using Minolin.Time.Silverlight.General.UserServiceReference;

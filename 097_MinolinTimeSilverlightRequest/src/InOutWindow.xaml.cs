@@ -5,7 +5,7 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 using Solmevel.Silverlight.Controls;
-using Solmevel.Silverlight.Extension;
+using static Solmevel.Silverlight.Extension;
 using Minolin.Time.Silverlight.General.UserServiceReference;
 using Minolin.Time.Silverlight.General.RequestServiceReference;
 using Minolin.Time.Silverlight.General.ReportServiceReference;

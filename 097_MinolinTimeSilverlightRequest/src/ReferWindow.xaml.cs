@@ -6,7 +6,7 @@ using Minolin.Time.TextResource;
 using Minolin.Time.Silverlight.General;
 using Minolin.Time.Silverlight.General.RequestServiceReference;
 using Minolin.Time.Silverlight.General.UserServiceReference;
-using Solmevel.Silverlight.Extension;
+using static Solmevel.Silverlight.Extension;
 
 namespace Minolin.Time.Silverlight.Request
 {

@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using Solmevel.Silverlight;
-using Solmevel.Silverlight.Extension;
+using static Solmevel.Silverlight.Extension;
 using Solmevel.Silverlight.Controls;
 using System.Windows;
 using Minolin.Time.Silverlight.General.RequestServiceReference;

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Minolin.Time.Silverlight.General;
-using Minolin.Time.General;
 using Minolin.Time.Silverlight.General.RequestServiceReference;
 using Solmevel.Silverlight.Controls;
 using System.Collections.ObjectModel;

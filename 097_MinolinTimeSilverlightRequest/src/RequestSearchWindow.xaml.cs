@@ -13,8 +13,6 @@ using Solmevel.Silverlight.Localization;
 using Solmevel.Silverlight.Controls;
 using System.ComponentModel;
 using Solmevel.Silverlight.Markup;
-using Solmevel.Silverlight.Util;
-using Solmevel.Silverlight.Util.Synchronization;
 using Minolin.Time.Silverlight.General;
 using Minolin.Time.Silverlight.General.UserServiceReference;
 using Minolin.Time.Silverlight.General.RequestServiceReference;

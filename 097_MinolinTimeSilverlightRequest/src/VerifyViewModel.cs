@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 
 using Solmevel.Silverlight;
-using Solmevel.Silverlight.Messages;
 using Solmevel.Silverlight.Markup;
 using Solmevel.Silverlight.Localization;
 

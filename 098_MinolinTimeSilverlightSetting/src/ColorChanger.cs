@@ -112,7 +112,7 @@ namespace Minolin.Time.Silverlight.Setting
             {
                 // A new brush is parsed from XAML on every read; the hex text is always six valid
                 // digits, so the markup stays well formed.
-                return (LinearGradientBrush)XamlReader.Load(@"<LinearGradientBrush xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" EndPoint=""1,0.5"" StartPoint=""0,0.5"">
+                return (LinearGradientBrush)XamlReader.Parse(@"<LinearGradientBrush xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" EndPoint=""1,0.5"" StartPoint=""0,0.5"">
                                   <GradientStop Color=""#FF00" + G.ToString("X2") + B.ToString("X2") + @""" Offset=""0"" />
                 				  <GradientStop Color=""#FFFF" + G.ToString("X2") + B.ToString("X2") + @""" Offset=""1"" />
                                 </LinearGradientBrush>");
@@ -123,7 +123,7 @@ namespace Minolin.Time.Silverlight.Setting
         {
             get
             {
-                return (LinearGradientBrush)XamlReader.Load(@"<LinearGradientBrush xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" EndPoint=""1,0.5"" StartPoint=""0,0.5"">
+                return (LinearGradientBrush)XamlReader.Parse(@"<LinearGradientBrush xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" EndPoint=""1,0.5"" StartPoint=""0,0.5"">
                                   <GradientStop Color=""#FF" + R.ToString("X2") + @"00" + B.ToString("X2") + @""" Offset=""0"" />
 				                  <GradientStop Color=""#FF" + R.ToString("X2") + @"FF" + B.ToString("X2") + @""" Offset=""1"" />
                                 </LinearGradientBrush>");
@@ -134,7 +134,7 @@ namespace Minolin.Time.Silverlight.Setting
         {
             get
             {
-                return (LinearGradientBrush)XamlReader.Load(@"<LinearGradientBrush xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" EndPoint=""1,0.5"" StartPoint=""0,0.5"">
+                return (LinearGradientBrush)XamlReader.Parse(@"<LinearGradientBrush xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" EndPoint=""1,0.5"" StartPoint=""0,0.5"">
                                   <GradientStop Color=""#FF" + R.ToString("X2") + G.ToString("X2") + @"00"" Offset=""0"" />
                                   <GradientStop Color=""#FF" + R.ToString("X2") + G.ToString("X2") + @"FF"" Offset=""1"" />
                                 </LinearGradientBrush>");

@@ -76,10 +76,10 @@ namespace Minolin.Time.Silverlight.Setting
                     this.DialogResult = true;
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         private void prvGeneralClient_AddMissionLawCompleted(object sender, AddMissionLawCompletedEventArgs e)
@@ -116,32 +116,32 @@ namespace Minolin.Time.Silverlight.Setting
                     this.DialogResult = true;
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
         {
             // The illegal-keyword pattern comes from the localised resources, so it can change
             // with the language.
-            Regex r = new Regex(Resources.IllegalKeywords);
+            Regex r = new Regex(TextResource.Resources.IllegalKeywords);
             List<string> validationSummaryList = new List<string>();
             if (MissionLawItem.Title == null || MissionLawItem.Title.Trim() == string.Empty)
-                validationSummaryList.Add(Resources.PleaseEnterTitle);
+                validationSummaryList.Add(TextResource.Resources.PleaseEnterTitle);
             else
             {
                 // Stores the trimmed title before the keyword check so that leading or trailing
                 // spaces do not affect the match.
                 MissionLawItem.Title = MissionLawItem.Title.Trim();
                 if (r.IsMatch(MissionLawItem.Title))
-                    validationSummaryList.Add(Resources.NotIllegalKeywordsDueToUsed);
+                    validationSummaryList.Add(TextResource.Resources.NotIllegalKeywordsDueToUsed);
             }
 
             // A ParentID of 0 means no mission type has been chosen.
             if (MissionLawItem.ParentID == 0)
-                validationSummaryList.Add(Resources.PleaseSelectMissionType);
+                validationSummaryList.Add(TextResource.Resources.PleaseSelectMissionType);
 
             if (validationSummaryList.Count > 0)
                 uxValidationSummary.Show(validationSummaryList.ToArray());
@@ -156,14 +156,14 @@ namespace Minolin.Time.Silverlight.Setting
                     if(!MissionLawItem.IsHourlyMission)
                         MissionLawItem.Items.RemoveBy(n=>n.ParentID == null);
                     MissionLawItem.Items[0].IsIrregular = false;
-                    uxBusyIndicator.Show(Resources.Inserting, 1);   
+                    uxBusyIndicator.Show(TextResource.Resources.Inserting, 1);   
                     // The items are copied into a new collection for the proxy call; the dialog
                     // stays open until the completed handler sets DialogResult.
                     prvGeneralClient.AddMissionLawAsync(GlobalData.CurrentUser.Token, new System.Collections.ObjectModel.ObservableCollection<Law>(MissionLawItem.Items), GlobalData.CurrentUser.UserID);
                 }
                 else
                 {
-                    uxBusyIndicator.Show(Resources.Updating, 1);
+                    uxBusyIndicator.Show(TextResource.Resources.Updating, 1);
                     prvGeneralClient.EditMissionLawAsync(GlobalData.CurrentUser.Token, new System.Collections.ObjectModel.ObservableCollection<Law>(MissionLawItem.Items), GlobalData.CurrentUser.UserID);
                 }
             }

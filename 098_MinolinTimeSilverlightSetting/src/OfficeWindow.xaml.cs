@@ -17,7 +17,7 @@ namespace Minolin.Time.Silverlight.Setting
         /// the dialog returns true.
         /// </summary>
         public OfficeUsedCountInfo OfficeInfo;
-        public OfficeWindow(OfficeUsedCountInfo officeInfo)
+        public OfficeWindow(OfficeUsedCountInfo officeInfo = null)
         {
             InitializeComponent();
 
@@ -64,10 +64,10 @@ namespace Minolin.Time.Silverlight.Setting
                     this.DialogResult = true;
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         void prvOrganizationOffice_AddOfficeCompleted(object sender, AddOfficeCompletedEventArgs e)
@@ -83,26 +83,26 @@ namespace Minolin.Time.Silverlight.Setting
                     this.DialogResult = true;
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
         {
             List<string> validationSummaryList = new List<string>();
             if (OfficeInfo.OfficeName == null || OfficeInfo.OfficeName.Trim() == string.Empty)
-                validationSummaryList.Add(Resources.PleaseEnterName);
+                validationSummaryList.Add(TextResource.Resources.PleaseEnterName);
             else
                 OfficeInfo.OfficeName = OfficeInfo.OfficeName.Trim();
 
             // An ID of 0 in either combo box means nothing has been selected.
             if (OfficeInfo.OrganizationID == 0)
-                validationSummaryList.Add(Resources.PleaseSelectOrganization);
+                validationSummaryList.Add(TextResource.Resources.PleaseSelectOrganization);
 
             if (OfficeInfo.ZoneID == 0)
-                validationSummaryList.Add(Resources.PleaseSelectZone);
+                validationSummaryList.Add(TextResource.Resources.PleaseSelectZone);
 
             if (validationSummaryList.Count > 0)
                 uxValidationSummary.Show(validationSummaryList.ToArray());
@@ -123,12 +123,12 @@ namespace Minolin.Time.Silverlight.Setting
                 // other value is sent as an edit.
                 if (OfficeInfo.OfficeID == 0)
                 {
-                    uxBusyIndicator.Show(Resources.Inserting, 1);
+                    uxBusyIndicator.Show(TextResource.Resources.Inserting, 1);
                     prvOrganizationOffice.AddOfficeAsync(GlobalData.CurrentUser.Token, office, GlobalData.CurrentUser.UserID);
                 }
                 else
                 {
-                    uxBusyIndicator.Show(Resources.Updating, 1);
+                    uxBusyIndicator.Show(TextResource.Resources.Updating, 1);
                     prvOrganizationOffice.EditOfficeAsync(GlobalData.CurrentUser.Token, office, GlobalData.CurrentUser.UserID);
                 }
             }

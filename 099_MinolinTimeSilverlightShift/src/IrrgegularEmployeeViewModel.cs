@@ -2,7 +2,6 @@ using Solmevel.Silverlight;
 using System;
 using System.Collections.ObjectModel;
 using Solmevel.Silverlight.Controls;
-using Minolin.Time.Silverlight.General.Shift;
 using Minolin.Time.TextResource;
 using System.ComponentModel.DataAnnotations;
 

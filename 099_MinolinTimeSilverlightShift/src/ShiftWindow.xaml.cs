@@ -7,7 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using Solmevel.Silverlight.Extension;
+using static Solmevel.Silverlight.Extension;
 using Solmevel.Silverlight.Controls;
 using Solmevel.Silverlight.Localization;
 using Minolin.Time.Silverlight.Controls;

@@ -86,11 +86,11 @@ namespace Minolin.Time.Silverlight.Shift
                 Tuple<bool, UserShift> state = e.UserState as Tuple<bool, UserShift>;
                 // A null result means the start date is before the work group's start date.
                 if (e.Result == null)
-                    SolmevelMessageBox.Show(Resources.AssignUserShiftStartDateMustBeAfterWorkGroupStartDate);
+                    SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftStartDateMustBeAfterWorkGroupStartDate);
                 else if (e.Result.Count == 1 && e.Result[0].Year == 1)
-                    SolmevelMessageBox.Show(Resources.CanNotAssignShiftToNonUniformShiftTypeWorkgroupRange);
+                    SolmevelMessageBox.Show(TextResource.Resources.CanNotAssignShiftToNonUniformShiftTypeWorkgroupRange);
                 else if (e.Result.Count > 0)
-                    SolmevelMessageBox.Show(Resources.UserShiftDutyDaysInHoliday, Resources.Warning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, r =>
+                    SolmevelMessageBox.Show(TextResource.Resources.UserShiftDutyDaysInHoliday, TextResource.Resources.Warning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, r =>
                         {
                             if (r == DialogResult.Yes)
                             {
@@ -100,7 +100,7 @@ namespace Minolin.Time.Silverlight.Shift
                                     prvShiftClient.EditUserShiftAsync(GlobalData.CurrentUser.Token, prvUserShift, prvUserID, prvOldStartDate);
                                 else
                                 {
-                                    uxBusyIndicator.Show(Resources.LoadingData);
+                                    uxBusyIndicator.Show(TextResource.Resources.LoadingData);
                                     prvShiftClient.AddUserShiftAsync(GlobalData.CurrentUser.Token, prvUserShift, prvUserID, state.Item2);
                                 }
                             }
@@ -111,7 +111,7 @@ namespace Minolin.Time.Silverlight.Shift
                         prvShiftClient.EditUserShiftAsync(GlobalData.CurrentUser.Token, prvUserShift, prvUserID, prvOldStartDate);
                     else
                     {
-                        uxBusyIndicator.Show(Resources.LoadingData);
+                        uxBusyIndicator.Show(TextResource.Resources.LoadingData);
                         prvShiftClient.AddUserShiftAsync(GlobalData.CurrentUser.Token, prvUserShift, prvUserID, state.Item2);
                     }
                 }
@@ -119,7 +119,7 @@ namespace Minolin.Time.Silverlight.Shift
             else
             {
                 SolmevelMessageBox.Show(e.Error.Message);
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
             }
         }
         private void prvShiftClient_RemoveUserShiftCompleted(object sender, RemoveUserShiftCompletedEventArgs e)
@@ -160,10 +160,10 @@ namespace Minolin.Time.Silverlight.Shift
                     }
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
         private void prvShiftClient_EditUserShiftCompleted(object sender, EditUserShiftCompletedEventArgs e)
         {
@@ -210,10 +210,10 @@ namespace Minolin.Time.Silverlight.Shift
                     ResetMode();
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
         private void prvShiftClient_AddUserShiftCompleted(object sender, AddUserShiftCompletedEventArgs e)
         {
@@ -260,14 +260,14 @@ namespace Minolin.Time.Silverlight.Shift
                     // EndDate may have been filled in by ApplyAdd, so it is cleared again after a
                     // failed add.
                     prvUserShift.EndDate = null;
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
                 }
             }
             else
             {
                 SolmevelMessageBox.Show(e.Error.Message);
                 prvUserShift.EndDate = null;
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
             }
         }
         private void prvShiftClient_GetUserShiftsCompleted(object sender, GetUserShiftsCompletedEventArgs e)
@@ -277,7 +277,7 @@ namespace Minolin.Time.Silverlight.Shift
             {
                 // The service signals a fetch failure with a single item whose ShiftID is -1.
                 if (e.Result.Count == 1 && e.Result[0].ShiftID == -1)
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                 else
                 {
                     prvUserShiftGridSource = (e.Result == null ? null : e.Result);
@@ -285,7 +285,7 @@ namespace Minolin.Time.Silverlight.Shift
                 }
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
         private void prvShiftClient_GetOrganizationShiftInfosCompleted(object sender, GetOrganizationShiftInfosCompletedEventArgs e)
         {
@@ -294,7 +294,7 @@ namespace Minolin.Time.Silverlight.Shift
             {
                 // Same -1 sentinel as in GetUserShiftsCompleted.
                 if (e.Result.Count == 1 && e.Result[0].ShiftID == -1)
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                 else
                 {
                     // Only shifts used by at least one work group that the current user is
@@ -306,7 +306,7 @@ namespace Minolin.Time.Silverlight.Shift
                 }
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         private void uxUserSearchControl_UserIDChanged(object sender, ResultEventArgs e)
@@ -317,22 +317,22 @@ namespace Minolin.Time.Silverlight.Shift
                 {
                     uxUserShiftDataGrid.ItemsSource = null;
                     ChangeFormState(false);
-                    SolmevelMessageBox.Show(Resources.UserIsNotInService);
+                    SolmevelMessageBox.Show(TextResource.Resources.UserIsNotInService);
                 }
                 else
                 {
                     // The current user with a RoleID below 4 may not change their own shifts.
                     if (e.UserInfo.PersonelCode == GlobalData.CurrentUser.PersonelCode
                         && e.UserInfo.RoleID < 4)
-                        SolmevelMessageBox.Show(Resources.CannotChangeSelfShift);
+                        SolmevelMessageBox.Show(TextResource.Resources.CannotChangeSelfShift);
                     else if (GlobalData.AuthorizedWorkGroups.First(n => n.WorkGroupID == e.UserInfo.WorkGroupID.Value).ShiftTypeID == 3)
-                        SolmevelMessageBox.Show(Resources.CannotAssignShiftToUniformWorkGroups);
+                        SolmevelMessageBox.Show(TextResource.Resources.CannotAssignShiftToUniformWorkGroups);
                     else
                     {
 
                         ChangeFormState(true);
                         // Two requests follow, and each completion handler calls Hide.
-                        uxBusyIndicator.Show(Resources.LoadingData, 2);
+                        uxBusyIndicator.Show(TextResource.Resources.LoadingData, 2);
                         prvUserID = e.UserInfo.UserID;
                         // Kept for ValidateForm, which rejects start dates before employment
                         // began.
@@ -361,7 +361,7 @@ namespace Minolin.Time.Silverlight.Shift
             uxShiftComboBox.IsEnabled = uxStartDateBox.IsEnabled = true;
             // A non-null Tag makes the next click save.
             uxEditButton.Tag = true;
-            uxEditButton.Content = Resources.Save;
+            uxEditButton.Content = TextResource.Resources.Save;
         }
         private void ResetMode()
         {
@@ -389,8 +389,8 @@ namespace Minolin.Time.Silverlight.Shift
             uxShiftComboBox.IsEnabled = false;
             // A null Tag means the next click on Add or Edit enters its mode instead of saving.
             uxEditButton.Tag = uxAddButton.Tag = null;
-            uxEditButton.Content = Resources.Edit;
-            uxAddButton.Content = Resources.New;
+            uxEditButton.Content = TextResource.Resources.Edit;
+            uxAddButton.Content = TextResource.Resources.New;
         }
         private void EnableAddMode()
         {
@@ -400,13 +400,13 @@ namespace Minolin.Time.Silverlight.Shift
             uxUserSearchControl.IsEnabled = false;
             uxAddButton.Tag = true;
             uxIsTemporaryCheckBox.IsEnabled = uxStartDateBox.IsEnabled = uxShiftComboBox.IsEnabled = true;
-            uxAddButton.Content = Resources.Save;
+            uxAddButton.Content = TextResource.Resources.Save;
         }
 
         private void uxAddButton_Click(object sender, RoutedEventArgs e)
         {
             if (uxUserSearchControl.UserInfo == null)
-                SolmevelMessageBox.Show( Resources.PleaseSearchTheUser);
+                SolmevelMessageBox.Show( TextResource.Resources.PleaseSearchTheUser);
             else if (uxAddButton.Tag == null)
                 EnableAddMode();
             else
@@ -415,7 +415,7 @@ namespace Minolin.Time.Silverlight.Shift
                     {
                         if (prvShiftInfos.First(n => n.ShiftID == prvUserShift.ShiftID).ShiftMode == 0)
                             if (prvUserShift.StartDate.Value.DayOfWeek != DayOfWeek.Saturday)
-                                SolmevelMessageBox.Show(Resources.AssignUserShiftWeeklyDateInvalid, Resources.Warning, MessageBoxButtons.YesNoCancel,
+                                SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.YesNoCancel,
                                     r =>
                                     {
                                         if (r == DialogResult.Yes)
@@ -436,7 +436,7 @@ namespace Minolin.Time.Silverlight.Shift
                                             prvUserShift.StartDate = prvUserShift.StartDate.Value.AddDays(-(int)prvUserShift.StartDate.Value.DayOfWeek - 1);
                                             if (prvUserShiftGridSource.Any(n => n.StartDate == prvUserShift.StartDate.Value &&
                                                 !n.IsTemporary && n.UserShiftID != prvUserShift.UserShiftID))
-                                                uxValidationSummary.Show(Resources.OverlapInDateValues);
+                                                uxValidationSummary.Show(TextResource.Resources.OverlapInDateValues);
                                             else
                                                 ApplyAdd();
                                         }
@@ -451,7 +451,7 @@ namespace Minolin.Time.Silverlight.Shift
         private void uxEditButton_Click(object sender, RoutedEventArgs e)
         {
             if (uxUserSearchControl.UserInfo == null)
-                SolmevelMessageBox.Show(Resources.PleaseSearchTheUser);
+                SolmevelMessageBox.Show(TextResource.Resources.PleaseSearchTheUser);
             else if (uxEditButton.Tag == null)
             {
                 if (uxUserShiftDataGrid.SelectedItems.Count > 0)
@@ -474,10 +474,10 @@ namespace Minolin.Time.Silverlight.Shift
                         EnableEditMode();
                     }
                     else
-                        SolmevelMessageBox.Show(Resources.NotAccessAccordingToRole);
+                        SolmevelMessageBox.Show(TextResource.Resources.NotAccessAccordingToRole);
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.PleaseSelectTheItem);
+                    SolmevelMessageBox.Show(TextResource.Resources.PleaseSelectTheItem);
             }
             else
             {
@@ -485,7 +485,7 @@ namespace Minolin.Time.Silverlight.Shift
                 {
                     if (prvShiftInfos.First(n => n.ShiftID == prvUserShift.ShiftID).ShiftMode == 0)
                         if (prvUserShift.StartDate.Value.DayOfWeek != DayOfWeek.Saturday)
-                            SolmevelMessageBox.Show(Resources.AssignUserShiftWeeklyDateInvalid, Resources.Warning, MessageBoxButtons.YesNoCancel,
+                            SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.YesNoCancel,
                                  r =>
                                  {
                                      if (r == DialogResult.Yes)
@@ -503,7 +503,7 @@ namespace Minolin.Time.Silverlight.Shift
                                          prvUserShift.StartDate = prvUserShift.StartDate.Value.AddDays(-(int)prvUserShift.StartDate.Value.DayOfWeek - 1);
                                          if (prvUserShiftGridSource.Any(n => n.StartDate == prvUserShift.StartDate.Value &&
                                              !n.IsTemporary && n.UserShiftID != prvUserShift.UserShiftID))
-                                             uxValidationSummary.Show(Resources.OverlapInDateValues);
+                                             uxValidationSummary.Show(TextResource.Resources.OverlapInDateValues);
                                          else
                                              ApplyEdit();
                                      }
@@ -518,21 +518,21 @@ namespace Minolin.Time.Silverlight.Shift
         private void uxRemoveButton_Click(object sender, RoutedEventArgs e)
         {
             if (uxUserSearchControl.UserInfo == null)
-                SolmevelMessageBox.Show(Resources.PleaseSearchTheUser);
+                SolmevelMessageBox.Show(TextResource.Resources.PleaseSearchTheUser);
             else if (uxUserShiftDataGrid.SelectedItems.Count > 0)
             {
-                SolmevelMessageBox.Show( Resources.ConfirmRemove, Resources.Warning, MessageBoxButtons.YesNo, r =>
+                SolmevelMessageBox.Show( TextResource.Resources.ConfirmRemove, TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
                 {
                     if (r == DialogResult.Yes)
                     {
                         UserShift userShift = uxUserShiftDataGrid.SelectedItem as UserShift;
-                        uxBusyIndicator.Show( Resources.Removing);
+                        uxBusyIndicator.Show( TextResource.Resources.Removing);
                         prvShiftClient.RemoveUserShiftAsync(GlobalData.CurrentUser.Token, userShift, prvUserID, userShift);
                     }
                 });
             }
             else
-                SolmevelMessageBox.Show( Resources.PleaseSelectTheItem);
+                SolmevelMessageBox.Show( TextResource.Resources.PleaseSelectTheItem);
         }
         private void uxCancelButton_Click(object sender, RoutedEventArgs e)
         {
@@ -550,29 +550,29 @@ namespace Minolin.Time.Silverlight.Shift
 
             //1
             if (!prvUserShift.ShiftID.HasValue)
-                errors.Add(Resources.PleaseSelectShift);
+                errors.Add(TextResource.Resources.PleaseSelectShift);
             //2
             if (!prvUserShift.StartDate.HasValue)
-                errors.Add(Resources.PleaseEnterStartDate);
+                errors.Add(TextResource.Resources.PleaseEnterStartDate);
             else
                 //5
                 if (prvUserShift.StartDate.Value < prvEmploymentStartDate)
-                    errors.Add(Resources.UserShiftStartDateIsLessThanUserEmploymentStartDate);
+                    errors.Add(TextResource.Resources.UserShiftStartDateIsLessThanUserEmploymentStartDate);
                 //3
                 else if (prvUserShiftGridSource.Any(n => n.StartDate == prvUserShift.StartDate.Value &&
                                                          !n.IsTemporary &&
                                                          n.UserShiftID != prvUserShift.UserShiftID))
-                    errors.Add(Resources.OverlapInDateValues);
+                    errors.Add(TextResource.Resources.OverlapInDateValues);
             //4
             if (prvUserShift.IsTemporary)
                 if (!prvUserShift.EndDate.HasValue)
-                    errors.Add(Resources.PleaseEnterEndDate);
+                    errors.Add(TextResource.Resources.PleaseEnterEndDate);
                 else if (prvUserShift.StartDate.HasValue &&
                          prvUserShiftGridSource.Any(n => n.IsTemporary && n.UserShiftID != prvUserShift.UserShiftID && n.EndDate >= prvUserShift.StartDate && n.StartDate <= prvUserShift.EndDate))
-                    errors.Add(Resources.OverlapInDateValues);
+                    errors.Add(TextResource.Resources.OverlapInDateValues);
             //5
             if (prvUserShift.IsTemporary && prvUserShift.EndDate != null && prvUserShift.StartDate != null && prvUserShift.StartDate >= prvUserShift.EndDate)
-                errors.Add(Resources.InvalidRengeDate);
+                errors.Add(TextResource.Resources.InvalidRengeDate);
 
             if (errors.Count > 0)
                 uxValidationSummary.Show(errors.ToArray());
@@ -613,7 +613,7 @@ namespace Minolin.Time.Silverlight.Shift
                     prvUserShift.EndDate = endDate;
                 }
             }
-            uxBusyIndicator.Show(Resources.Inserting);
+            uxBusyIndicator.Show(TextResource.Resources.Inserting);
 
             // ApplyAdd only checks with the service. The actual add is started in
             // ValidateUserAssignShiftCompleted.
@@ -635,7 +635,7 @@ namespace Minolin.Time.Silverlight.Shift
         }
         private void ApplyEdit()
         {
-            uxBusyIndicator.Show(Resources.Updating);
+            uxBusyIndicator.Show(TextResource.Resources.Updating);
 
             // The edit is likewise only validated here. EditUserShiftAsync runs after the service
             // replies.

@@ -29,7 +29,7 @@ namespace Minolin.Time.Silverlight.User
         public ExtendedUser(ObservableCollection<Country> countries)
         {
             this.Countries = countries;
-            List<NameIDPair> roles = ResourceUtility.CreateNameIDPair(null, "RoleTypes").ToList();
+            List<NameIDPair> roles = ResourceUtility.CreateNameIDPair((Type)null, "RoleTypes").ToList();
 
             // This trims the roles the signed-in user may assign. Role 1 may assign none, roles 2
             // and 3 may assign only role 1, and role 4 may assign all but role 4. Any other role
@@ -175,7 +175,7 @@ namespace Minolin.Time.Silverlight.User
             this.FilteredWorkGroups = GlobalData.AuthorizedWorkGroups.Where(n => n.OrganizationID == organizationID).ToList();
             this.FilteredTransportServices = GlobalData.AuthorizedTransportServices.Where(n => n.OrganizationID == organizationID).ToList();
             this.FilteredTitles = GlobalData.AuthorizedTitles.Where(n => n.OrganizationID == organizationID).ToList();
-            List<NameIDPair> roles = ResourceUtility.CreateNameIDPair(null, "RoleTypes").ToList();
+            List<NameIDPair> roles = ResourceUtility.CreateNameIDPair((Type)null, "RoleTypes").ToList();
             // prvAllTargets is null here when RoleID is 1. The handler sets it that way, so no
             // selection is marked.
             if (prvAllTargets != null)

@@ -13,7 +13,7 @@ namespace Minolin.Time.Silverlight.User
         /// One client per dialog, created with the window, so the completion handler wired in the
         /// constructor is attached exactly once.
         /// </summary>
-        UserServiceReference.UserServiceClient prvUserService = new General.UserServiceReference.UserServiceClient();
+        General.UserServiceReference.UserServiceClient prvUserService = new General.UserServiceReference.UserServiceClient();
        
         public RestoreEmployee()
         {

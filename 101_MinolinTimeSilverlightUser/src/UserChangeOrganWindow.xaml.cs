@@ -124,10 +124,10 @@ namespace Minolin.Time.Silverlight.User
                     this.DialogResult = true;
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace Minolin.Time.Silverlight.User
                 // IsEnabled feeds HasValidOrganization and HasValidZone, so disabling it also
                 // invalidates those flags.
                 prvUserOrganization.IsEnabled = false;
-                SolmevelMessageBox.Show(Resources.UserIsNotInService);
+                SolmevelMessageBox.Show(TextResource.Resources.UserIsNotInService);
                 return;
             }
             else
@@ -154,7 +154,7 @@ namespace Minolin.Time.Silverlight.User
             // not UserID.
             if (e.UserInfo.PersonelCode == GlobalData.CurrentUser.PersonelCode && e.UserInfo.RoleID < 4)
             {
-                SolmevelMessageBox.Show(Resources.CannotChangeSelfOrganization);
+                SolmevelMessageBox.Show(TextResource.Resources.CannotChangeSelfOrganization);
                 return;
             }
             else

@@ -37,10 +37,10 @@ namespace Minolin.Time.Silverlight.User
                     this.DialogResult = true;
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
@@ -55,12 +55,12 @@ namespace Minolin.Time.Silverlight.User
             // themselves up.
             if (this.UserID == 0)
             {
-                errorMessages.Add(Resources.SearchDontHaveResult);
+                errorMessages.Add(TextResource.Resources.SearchDontHaveResult);
             }
 
             if (this.uxActivationTypeComboBox.SelectedIndex == -1)
             {
-                errorMessages.Add(Resources.PleaseSelectTheItem);
+                errorMessages.Add(TextResource.Resources.PleaseSelectTheItem);
             }
             else
             {
@@ -70,7 +70,7 @@ namespace Minolin.Time.Silverlight.User
                 // no-op.
                 if (activationType == this.StatusID)
                 {
-                    errorMessages.Add(Resources.SelectedStatusIsCurrentStatus);
+                    errorMessages.Add(TextResource.Resources.SelectedStatusIsCurrentStatus);
                 }
             }
 
@@ -81,7 +81,7 @@ namespace Minolin.Time.Silverlight.User
                 return;
             }
 
-            uxBusyIndicator.Show(Resources.Updating, 1);
+            uxBusyIndicator.Show(TextResource.Resources.Updating, 1);
 
             // activationType is passed as both the status and the user state, which the completion
             // handler reads back as StatusID.
@@ -101,7 +101,7 @@ namespace Minolin.Time.Silverlight.User
                 // blocking a new choice.
                 if(e.UserInfo.UserID == GlobalData.CurrentUser.UserID)
                 {
-                    SolmevelMessageBox.Show(Resources.CannotChagneSelfStatus);
+                    SolmevelMessageBox.Show(TextResource.Resources.CannotChagneSelfStatus);
                     uxActivationTypeComboBox.IsEnabled = false;
                 }
                 else
