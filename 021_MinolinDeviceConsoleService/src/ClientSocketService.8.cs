@@ -6,12 +6,6 @@ namespace Minolin.DeviceConsole.Service
     /// <summary>The backing fields of the events whose add/remove accessors ClientSocketService.3-.5 write.</summary>
     public partial class ClientSocketService
     {
-        /// <summary>The context of the request being handled (handlers run on the request thread).</summary>
-        public OperationContext OperationContext
-        {
-            get { return System.ServiceModel.OperationContext.Current; }
-        }
-
         private EventHandler<OnAddCallbackEventArgs> prvOnAddCallback;
         private EventHandler<OnAddEmployeeEventArgs> prvOnAddEmployee;
         private EventHandler<OnAddOperatorEventArgs> prvOnAddOperator;

@@ -12,12 +12,6 @@ namespace Minolin.CreditManagement.Service
     // handler left in the args.
     public partial class ClientSocketService : WcfSingletonService<IClientSocket, BasicHttpBinding>, IClientSocket
     {
-        /// <summary>The context of the call being served (the handlers log its client address).</summary>
-        public OperationContext OperationContext
-        {
-            get { return OperationContext.Current; }
-        }
-
         #region AddCard
         public event EventHandler<OnAddCardEventArgs> OnAddCard
         {

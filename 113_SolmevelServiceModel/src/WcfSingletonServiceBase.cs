@@ -43,6 +43,12 @@ namespace Solmevel.ServiceModel
         public event EventHandler Closed;
         public event EventHandler Faulted;
 
+        /// <summary>The context of the call being served (handlers run on the request thread).</summary>
+        public OperationContext OperationContext
+        {
+            get { return System.ServiceModel.OperationContext.Current; }
+        }
+
         protected TContract Channel
         {
             get
