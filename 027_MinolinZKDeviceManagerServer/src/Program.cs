@@ -17,6 +17,8 @@ using System.Windows.Baml2006;
 using System.Windows.Forms;
 using System.Xaml;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Minolin.Welnebex.DeviceManager.Server")]
+
 namespace Minolin.ZK.DeviceManager.Server
 {
     static class Program

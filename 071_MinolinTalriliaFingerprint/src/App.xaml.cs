@@ -1,5 +1,4 @@
 using Solmevel;
-using Minolin.Talrilia.Fingerprint.Crypto;
 using Minolin.Talrilia.Fingerprint.IPC;
 using Minolin.Talrilia.Fingerprint.Properties;
 using System;

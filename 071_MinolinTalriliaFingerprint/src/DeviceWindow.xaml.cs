@@ -2,7 +2,6 @@ using Solmevel;
 using Solmevel.Presentation;
 using Minolin.Presentation.Controls;
 using Minolin.Talrilia.Fingerprint.IPC;
-using Minolin.Talrilia.Fingerprint.IPC.FPD;
 using Minolin.Talrilia.Fingerprint.Properties;
 using System.Data.Common;
 using System.Windows;

@@ -864,7 +864,7 @@ namespace Minolin.Talrilia.Fingerprint
                                         {
                                             traffic.DateTime = dt;
                                             traffic.DeviceID = (uint)savedDeviceID;
-                                            traffic.TrafficType = Program.GetInOutMode(savedTrafficTypeCode);
+                                            traffic.TrafficType = Program.GetInOutMode(arr[4]);
                                             traffic.TrafficTypeCode = savedTrafficTypeCode;
                                             traffic.PersonelCode = savedPersonelCode;
                                         }
@@ -977,7 +977,7 @@ namespace Minolin.Talrilia.Fingerprint
                                                 DeviceID = (uint)savedDeviceID,
                                                 DateTime = dt,
                                                 PersonelCode = savedPersonelCode,
-                                                TrafficType = Program.GetInOutMode(savedTrafficTypeCode),
+                                                TrafficType = Program.GetInOutMode(arr[4]),
                                                 TrafficTypeCode = savedTrafficTypeCode
                                             }));
                                         }

@@ -11,7 +11,9 @@ namespace Minolin.Talrilia.Fingerprint
 {
     public static class Program
     {
-        public static App App;
+        // WPF state lives in UiState: a static field of a WPF type would keep Program from loading where WPF is missing (the service under Mono).
+        public static App App { get { return UiState.App; } set { UiState.App = value; } }
+        private static class UiState { internal static App App; }
         static Dictionary<int, IPC.TrafficType> TrafficTypeLookup;
         public static readonly Solmevel.Logger Logger = new Solmevel.Logger();
         public static readonly string AppKey = "eroitybmoitjghyheewfr";
@@ -31,6 +33,16 @@ namespace Minolin.Talrilia.Fingerprint
 
             exitcode = InstallHelper.MakeSelfInstallableWithStatus<MinolinTalriliaFingerprintService>(args, Logger, "Calvitro TFinger Device Service", ServiceStartMode.Automatic, ServiceAccount.LocalSystem);
             if (exitcode == InstallHelper.ExitCode.ServiceRun)
+                RunInteractive(args);
+
+            // Convert status
+            //
+            return args.Any(n => n.ToLower() == "/installer") ? 0 : (int)exitcode;
+        }
+
+        // The interactive start (WPF) stands apart from Main, so Main runs where WPF cannot load (the service under Mono).
+        static void RunInteractive(string[] args)
+        {
             {
                 if (args.Any(n => n.ToLower() == "/td"))
                 {
@@ -58,10 +70,6 @@ namespace Minolin.Talrilia.Fingerprint
                     }
                 }
             }
-
-            // Convert status
-            //
-            return args.Any(n => n.ToLower() == "/installer") ? 0 : (int)exitcode;
         }
 
         static void ProgramHelper_OnNotifyNewInstance(object sender, Solmevel.OnNotifyEventArgs e)

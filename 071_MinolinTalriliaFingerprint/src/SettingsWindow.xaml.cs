@@ -1,17 +1,15 @@
 using Solmevel;
 using Solmevel.Presentation;
 using Minolin.Presentation.Controls;
-using Minolin.Talrilia.CommonObjects;
 using Minolin.Talrilia.Fingerprint.IPC;
 using Minolin.Talrilia.Fingerprint.Properties;
-using Minolin.Talrilia.ProgramHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceProcess;
 using System.Windows;
 using System.Windows.Threading;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.ServiceProcess;
 
 namespace Minolin.Talrilia.Fingerprint {

@@ -1,7 +1,8 @@
-// Stand-in for FP_CLOCK, the COM object of the Talrilia clock OCX (FP_CLOCKLib), for the 052 plug-ins.
+// Stand-in for FP_CLOCK, the COM object of the Talrilia clock OCX (FP_CLOCKLib), for the 052 plug-ins
+// and, through the AxFP_CLOCK stand-in, for 071.
 // It holds no protocol: SetIPAddress and OpenCommPort join the plain in-memory terminal kept for that
 // address, the calls answer from it, and Terminal.Punch plays someone clocking at it. Only the
-// members that the plug-ins call are here.
+// members that the plug-ins and 071 call are here.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,6 +126,41 @@ namespace FP_CLOCKLib
             dwYear = r.Time.Year; dwMonth = r.Time.Month; dwDay = r.Time.Day;
             dwHour = r.Time.Hour; dwMinute = r.Time.Minute; dwSecond = r.Time.Second;
             return Succeeded(true);
+        }
+
+        /// <summary>
+        /// When set, ReadGeneralLogData marks the records it takes as read.
+        /// </summary>
+        public bool ReadMark { get; set; }
+
+        /// <summary>
+        /// Takes a copy of the records not yet read for GetGeneralLogDataWithSecond.
+        /// </summary>
+        public bool ReadGeneralLogData(int dwMachineNumber)
+        {
+            if (!Succeeded(prvTerminal != null))
+                return false;
+            lock (prvTerminal)
+            {
+                prvLogs = new Queue<Terminal.Record>(prvTerminal.Log.Where(r => !r.Read));
+                if (ReadMark)
+                    foreach (var r in prvLogs)
+                        r.Read = true;
+            }
+            return true;
+        }
+
+        public bool GetGeneralLogDataWithSecond(int dwMachineNumber, ref int dwTMachineNumber, ref int dwEnrollNumber, ref int dwEMachineNumber, ref int dwVerifyMode, ref int dwWorkCode, ref int dwInOutMode, ref int dwYear, ref int dwMonth, ref int dwDay, ref int dwHour, ref int dwMinute, ref int dwSecond)
+        {
+            return GetAllGLogDataWithSecond(dwMachineNumber, ref dwTMachineNumber, ref dwEnrollNumber, ref dwEMachineNumber, ref dwVerifyMode, ref dwWorkCode, ref dwInOutMode, ref dwYear, ref dwMonth, ref dwDay, ref dwHour, ref dwMinute, ref dwSecond);
+        }
+
+        public bool EmptyGeneralLogData(int dwMachineNumber)
+        {
+            if (prvTerminal != null)
+                lock (prvTerminal)
+                    prvTerminal.Log.Clear();
+            return Succeeded(prvTerminal != null);
         }
 
         /// <summary>
@@ -287,6 +323,7 @@ namespace FP_CLOCKLib
         {
             public int EnrollNumber, VerifyMode, InOutMode;
             public DateTime Time;
+            public bool Read;
         }
 
         public class Backup

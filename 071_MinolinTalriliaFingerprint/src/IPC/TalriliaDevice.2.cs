@@ -36,7 +36,9 @@ namespace Minolin.Talrilia.Fingerprint.IPC
         Mission,
         Vacation,
         ServiceDelay,
-        Custom
+        Custom,
+        AccessDenied,
+        Nothing
     }
     /// <summary>
     /// Each named value clears one bit of 0xFF, so Unknown has every bit set.

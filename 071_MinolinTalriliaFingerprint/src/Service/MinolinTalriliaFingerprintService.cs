@@ -1,7 +1,4 @@
 using Solmevel;
-using Solmevel.Json;
-using Solmevel.LogService.Ipc;
-using Solmevel.Mathematics;
 using Solmevel.Threading;
 using Minolin.Talrilia.Fingerprint.IPC;
 using Minolin.Talrilia.Fingerprint.Properties;

@@ -1,7 +1,6 @@
 using AxFP_CLOCKLib;
 using AxFPCLOCK_SVRLib;
 using Solmevel;
-using Solmevel.Mathematics;
 using Minolin.Talrilia.Fingerprint.IPC;
 using System;
 using System.Windows.Forms;
