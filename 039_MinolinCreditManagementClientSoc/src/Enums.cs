@@ -435,6 +435,8 @@ namespace Minolin.CreditManagement.ClientSocket
         SpecificDays,
         [EnumMember]
         DestinationExpiration,
+        // 044's name for OriginExpiration.
+        OriginExpirationTransfer = OriginExpiration,
     }
 
     /// <summary>

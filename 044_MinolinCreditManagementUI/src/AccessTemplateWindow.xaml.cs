@@ -98,7 +98,7 @@ namespace Minolin.CreditManagement.UI
                         this,
                         App.GetMessage(e.Result),
                         "خطا",
-                        MessageBoxFaButtons.Ok,
+                        MessageBoxFaButtons.OK,
                         MessageBoxFaIcon.Error);
             }
             else
@@ -108,7 +108,7 @@ namespace Minolin.CreditManagement.UI
                                    this,
                                    App.GetMessage(null),
                                    "خطا",
-                                   MessageBoxFaButtons.Ok,
+                                   MessageBoxFaButtons.OK,
                                    MessageBoxFaIcon.Error);
             }
         }
@@ -143,7 +143,7 @@ namespace Minolin.CreditManagement.UI
                         this,
                         App.GetMessage(e.Result),
                         "خطا",
-                        MessageBoxFaButtons.Ok,
+                        MessageBoxFaButtons.OK,
                         MessageBoxFaIcon.Error);
             }
             else
@@ -153,7 +153,7 @@ namespace Minolin.CreditManagement.UI
                                    this,
                                    App.GetMessage(null),
                                    "خطا",
-                                   MessageBoxFaButtons.Ok,
+                                   MessageBoxFaButtons.OK,
                                    MessageBoxFaIcon.Error);
             }
         }
@@ -185,14 +185,14 @@ namespace Minolin.CreditManagement.UI
                    this,
                    "لطفا نام را وارد نمایید",
                    "",
-                   MessageBoxFaButtons.Ok,
+                   MessageBoxFaButtons.OK,
                    MessageBoxFaIcon.Warning);
             else if (ViewModel.HasGranted == false)
                 ExMessageBoxWpf.ShowMessageBox(
                    this,
                    "لطفا یک دسترسی را انتخاب نمایید",
                    "",
-                   MessageBoxFaButtons.Ok,
+                   MessageBoxFaButtons.OK,
                    MessageBoxFaIcon.Warning);
             else if (ViewModel.OriginalAccessTemplate == null)
             {

@@ -41,7 +41,7 @@ namespace Minolin.CreditManagement.UI
 			InitializeComponent();
 		}
 
-		public static string GetMessage(Result? result)
+		public static string GetMessage(Result? result = null)
 		{
 			string message;
 			if (!result.HasValue)

@@ -188,7 +188,7 @@ namespace Minolin.CreditManagement.UI
                     BuffetDesktopWindow.ComPort.Open();
                     return;
                 }
-                prvClientSocket.GetCardsAsync(token: App.Token, cardFaceSerialNumber: serialNumber);
+                prvClientSocket.GetCardsAsync(token: App.Token, serialNumber: serialNumber);
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace Minolin.CreditManagement.UI
                         this,
                         "شما مجوز استفاده از بوفه را خریداری نکرده اید.",
                         "آگاهی",
-                        MessageBoxFaButtons.Ok,
+                        MessageBoxFaButtons.OK,
                         MessageBoxFaIcon.Warning);
                     TabControlHelper.CloseTab(this);
                 }
@@ -58,7 +58,7 @@ namespace Minolin.CreditManagement.UI
                        this,
                        App.GetMessage(result),
                        "خطا",
-                       MessageBoxFaButtons.Ok,
+                       MessageBoxFaButtons.OK,
                        MessageBoxFaIcon.Error);
                     TabControlHelper.CloseTab(this);
                 }
@@ -72,7 +72,7 @@ namespace Minolin.CreditManagement.UI
                        this,
                        "خطا در کنترل مجوز استفاده از بوفه رخ داده است.",
                        "خطا",
-                       MessageBoxFaButtons.Ok,
+                       MessageBoxFaButtons.OK,
                        MessageBoxFaIcon.Error);
                 Program.Logger.AddLog($"BuffetDesktopWindow_Loaded-CheckBuffetLicense- {ex}");
                 TabControlHelper.CloseTab(this);

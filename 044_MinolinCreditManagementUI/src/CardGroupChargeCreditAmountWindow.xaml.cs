@@ -27,7 +27,7 @@ namespace Minolin.CreditManagement.UI
         {
             if (prvViewModel.Amount == null)
             {
-                Solmevel.Presentation.Controls.ExMessageBoxWpf.Show("لطفا مبلغ شارژ را وارد نمایید", "", Solmevel.Presentation.Controls.MessageBoxFaButtons.OK, Solmevel.Presentation.Controls.MessageBoxFaIcon.Warning, GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا مبلغ شارژ را وارد نمایید", "", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, GetWindow(this));
                 return;
             }
             DialogResult = true;

@@ -1,5 +1,5 @@
 using Solmevel;
-using Solmevel.ProgramHelper;
+using static Solmevel.ProgramHelper;
 using Solmevel.Presentation;
 using Minolin.Presentation.Controls;
 using Minolin.CreditManagement.ClientSocket;
@@ -59,7 +59,7 @@ namespace Minolin.CreditManagement.UI
             if (string.IsNullOrEmpty(LocalSetting.Instance.RFReaderPort) &&
                 LocalSetting.Instance.DefaultReaderID == null)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا از طریق تنظیمات، کارتخوان پیش فرض یا پورت مربوط به کارتخوان RF را انتخاب نمایید.", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا از طریق تنظیمات، کارتخوان پیش فرض یا پورت مربوط به کارتخوان RF را انتخاب نمایید.", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             }
             else
             {
@@ -80,7 +80,7 @@ namespace Minolin.CreditManagement.UI
         {
             if (e.ReturnValue != Result.Success)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.ReturnValue), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.ReturnValue), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 return;
             }
         }
@@ -111,13 +111,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_SetCardsGroup", e.Error, LoggingLevel.Info);
-                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
         }
 
@@ -136,13 +136,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_CardChangeStatus", e.Error, LoggingLevel.Info);
-                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
         }
 
@@ -174,13 +174,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_RemoveCard", e.Error, LoggingLevel.Info);
-                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
         }
 
@@ -201,13 +201,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetCards", e.Error, LoggingLevel.Info);
-                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
         }
 
@@ -224,13 +224,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetGroups", e.Error, LoggingLevel.Info);
-                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                ExMessageBoxWpf.Show(App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
         }
 
@@ -264,7 +264,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.Show("لطفا کارتی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا کارتی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
         }
 
@@ -283,7 +283,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.Show("لطفا کارتی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا کارتی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
         }
 
@@ -315,7 +315,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.Show("لطفا کارت و یا کارت هایی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا کارت و یا کارت هایی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
         }
 
@@ -330,15 +330,15 @@ namespace Minolin.CreditManagement.UI
             int? prvGroupID = null;
             if (prvViewModel.CardSerialNumberCheckBox == true && prvViewModel.CardSerialNumberComboBox < 0)
             {
-                ExMessageBoxWpf.Show("لطفا شرط مربوط به شماره کارت را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا شرط مربوط به شماره کارت را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
             else if (prvViewModel.CardSerialNumberCheckBox == true && (prvViewModel.CardSerialNumber == null || prvViewModel.CardSerialNumber.Trim() == string.Empty))
             {
-                ExMessageBoxWpf.Show("لطفا شماره سریال کارت را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا شماره سریال کارت را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
             else if (prvViewModel.GroupCheckBox == true && prvViewModel.SelectedGroup == null)
             {
-                ExMessageBoxWpf.Show("لطفا گروهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا گروهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
             else
             {
@@ -394,12 +394,12 @@ namespace Minolin.CreditManagement.UI
         {
             if (prvViewModel.Cards == null || prvViewModel.Cards.Count == 0)
             {
-                ExMessageBoxWpf.Show("لیست جستجو خالی است، لطفا ابتدا کارتهای مورد نظر خود را جستجو نمایید و پس از انتخاب موارد مورد نظر دکمه تمدید را کلیک کنید.", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لیست جستجو خالی است، لطفا ابتدا کارتهای مورد نظر خود را جستجو نمایید و پس از انتخاب موارد مورد نظر دکمه تمدید را کلیک کنید.", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
                 return;
             }
             if (prvViewModel.SelectedCards.Count == 0)
             {
-                ExMessageBoxWpf.Show(" لطفا پس از انتخاب کارتهای مورد نظر دکمه تمدید را کلیک کنید.", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show(" لطفا پس از انتخاب کارتهای مورد نظر دکمه تمدید را کلیک کنید.", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
                 return;
             }
 
@@ -495,12 +495,12 @@ namespace Minolin.CreditManagement.UI
         {
             if (prvViewModel.Cards == null || prvViewModel.Cards.Count == 0)
             {
-                ExMessageBoxWpf.Show("لیست جستجو خالی است، لطفا ابتدا کارتهای مورد نظر خود را جستجو نمایید و پس از انتخاب موارد مورد نظر دکمه شارژ گروهی را کلید کنید.", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لیست جستجو خالی است، لطفا ابتدا کارتهای مورد نظر خود را جستجو نمایید و پس از انتخاب موارد مورد نظر دکمه شارژ گروهی را کلید کنید.", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
                 return;
             }
             if (prvViewModel.SelectedCards.Count == 0)
             {
-                ExMessageBoxWpf.Show(" لطفا پس از انتخاب کارتهای مورد نظر دکمه شارژ گروهی را کلیک کنید.", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information, Window.GetWindow(this));
+                ExMessageBoxWpf.Show(" لطفا پس از انتخاب کارتهای مورد نظر دکمه شارژ گروهی را کلیک کنید.", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
                 return;
             }
             var prvWindow = new CardGroupChargeCreditAmountWindow();

@@ -1,5 +1,4 @@
 using Minolin.CreditManagement.ClientSocket;
-using Minolin.CreditManagement.ClientSocket.ClassExtentions;
 using Minolin.CreditManagement.UI.Properties;
 using Minolin.Presentation.Controls;
 using Stimulsoft.Report;
@@ -115,20 +114,20 @@ namespace Minolin.CreditManagement.UI
                     {
                         this.uxBusyIndicator.Hide();
                         Program.Logger.AddLog("Error in GetCardTransactionReportCompleted" + e.Result);
-                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex),"خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error,Window.GetWindow(this));
+                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex),"خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error,Window.GetWindow(this));
                     }
                 }
                 else
                 {
                     this.uxBusyIndicator.Hide();
                     Program.Logger.AddLog("Error in prvClientSocket_GetCardTransactionReportCompleted" + e.Result);
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 this.uxBusyIndicator.Hide();
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -145,12 +144,12 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -168,7 +167,7 @@ namespace Minolin.CreditManagement.UI
             // This is checked only when both dates are set. Equal dates pass.
             if (prvViewModel.FromDate != null && prvViewModel.ToDate != null && prvViewModel.FromDate > prvViewModel.ToDate)
             {
-                ExMessageBoxWpf.Show("لطفا تاریخ ابتدایی را کوچکتر از تاریخ انتهایی انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning, this);
+                ExMessageBoxWpf.Show("لطفا تاریخ ابتدایی را کوچکتر از تاریخ انتهایی انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, this);
             }
             else
             {
@@ -189,7 +188,7 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, "لطفا یک کارت را انتخاب کنید.", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Hand);
+                    ExMessageBoxWpf.ShowMessageBox(this, "لطفا یک کارت را انتخاب کنید.", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Hand);
                 }
             }
         }

@@ -9,7 +9,6 @@ using Solmevel.ServiceModel;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.Presentation.Controls;
 using Minolin.CreditManagement.UI.UserControls;
-using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Minolin.CreditManagement.UI.Properties;
 
@@ -222,7 +221,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا یک کارت را انتخاب کنید.", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Info);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا یک کارت را انتخاب کنید.", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
 
             }
 

@@ -122,7 +122,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.ReturnValue), "", MessageBoxFaButtons.Close, MessageBoxFaIcon.XSymb);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.ReturnValue), "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
 
@@ -234,7 +234,7 @@ namespace Minolin.CreditManagement.UI
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_AddCard", e.Error, Solmevel.LoggingLevel.Normal);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Close, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -250,13 +250,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Close, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetGroups", e.Error, Solmevel.LoggingLevel.Normal);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Close, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
         }
@@ -267,7 +267,7 @@ namespace Minolin.CreditManagement.UI
             // Reading needs either an RF port or a default service reader.
             if (string.IsNullOrEmpty(LocalSetting.Instance.RFReaderPort) && !LocalSetting.Instance.DefaultReaderID.HasValue)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا از طریق تنظیمات، کارتخوان پیش فرض یا پورت مربوط به کارتخوان RF را انتخاب نمایید.", "خطا", MessageBoxFaButtons.Close, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا از طریق تنظیمات، کارتخوان پیش فرض یا پورت مربوط به کارتخوان RF را انتخاب نمایید.", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
             else
             {
@@ -288,7 +288,7 @@ namespace Minolin.CreditManagement.UI
 
                 if (prvRFReaderIsNotConnected && !LocalSetting.Instance.DefaultReaderID.HasValue)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, "کارتخوان RF متصل نمی باشد؛ لطفا از طریق تنظیمات، کارتخوان پیش فرض خود را انتخاب نمایید.", "خطا", MessageBoxFaButtons.Close, MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, "کارتخوان RF متصل نمی باشد؛ لطفا از طریق تنظیمات، کارتخوان پیش فرض خود را انتخاب نمایید.", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
                 else if (prvViewModel.End)
                 {
@@ -307,7 +307,7 @@ namespace Minolin.CreditManagement.UI
                     catch (Exception ex)
                     {
                         Program.Logger.AddLog("Error in uxStartEndButton", ex, Solmevel.LoggingLevel.Normal);
-                        ExMessageBoxWpf.ShowMessageBox(this, "مشکل در برقراری ارتباط با کارتخوان", "هشدار", MessageBoxFaButtons.Close, MessageBoxFaIcon.Warning);
+                        ExMessageBoxWpf.ShowMessageBox(this, "مشکل در برقراری ارتباط با کارتخوان", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                     }
 
 
@@ -342,7 +342,7 @@ namespace Minolin.CreditManagement.UI
         {
             if (prvViewModel.SerialNumbers.Count == 0)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "حداقل یک کارت را به کارتخوان نزدیک نمایید", "هشدار", MessageBoxFaButtons.Close, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "حداقل یک کارت را به کارتخوان نزدیک نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
             else
             {

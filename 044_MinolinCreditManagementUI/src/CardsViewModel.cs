@@ -2,7 +2,7 @@ using System;
 
 namespace Minolin.CreditManagement.UI
 {
-    public class CardsViewModel : Solmevel.DataEntity
+    public class CardsViewModel : Solmevel.Presentation.PresentationEntity
     {
         /// <summary>
         /// A null card is allowed; only a non-null card is passed to LoadObject.

@@ -86,7 +86,7 @@ namespace Minolin.CreditManagement.UI
                 // charge untouched. "C0" with an empty currency symbol gives grouped digits and no
                 // decimals, e.g. 1500000 shows as "1,500,000".
                 if (ExMessageBoxWpf.ShowMessageBox(this, "آیا از لغو شارژ با مبلغ:  " + prvViewModel.SelectedCharge.Amount.ToString("C0", new NumberFormatInfo() { CurrencySymbol = "" })
-                    + " ریال در تاریخ:  " + ShamsiDate.FromGregorian(prvViewModel.SelectedCharge.DateTime) + " اطمینان دارید؟", "هشدار", MessageBoxFaButtons.YesNoCencel, MessageBoxFaIcon.Question)==MessageResult.Yes)
+                    + " ریال در تاریخ:  " + ShamsiDate.FromGregorian(prvViewModel.SelectedCharge.DateTime) + " اطمینان دارید؟", "هشدار", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question)==MessageResult.Yes)
                 {
                     uxBusyIndicator.Show();
                     prvClientSocket.RevokeCreditExtentionAsync(App.Token, prvViewModel.SelectedCharge.ID);

@@ -77,19 +77,19 @@ namespace Minolin.CreditManagement.UI
                             msgResult = MessageResult.Yes;
                             break;
                         case 1:
-                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد، آیا ادامه میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.QuestionMark, this);
+                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد، آیا ادامه میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this);
                             break;
                         case 2:
-                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد، آیا ادامه میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.QuestionMark, this);
+                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد، آیا ادامه میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this);
                             break;
                         case 3:
-                            msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.QuestionMark, this);
+                            msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this);
                             break;
-                        case 4: msgResult = ExMessageBoxWpf.Show("کارت دارای اعتبار زمانی محدود است که تاریخ انقضای آن از اولین استفاده شروع میشود. در صورتیکه شارژ جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ جدید، از لحظه ی شارژ شروع میشود.آیا تایید میکنید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.QuestionMark, this);
+                        case 4: msgResult = ExMessageBoxWpf.Show("کارت دارای اعتبار زمانی محدود است که تاریخ انقضای آن از اولین استفاده شروع میشود. در صورتیکه شارژ جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ جدید، از لحظه ی شارژ شروع میشود.آیا تایید میکنید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this);
                             break;
-                        case 5: msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.QuestionMark, this);
+                        case 5: msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this);
                             break;
-                        case 6: msgResult = ExMessageBoxWpf.Show(@"کارت دارای اعتبار زمانی محدود است که در تاریخ انقضای مربوطه منقضی میگردد. در صورتیکه شارژ جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ جدید، از اولین استفاده شروع میشود.آیا تایید میکنید", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.QuestionMark, this);
+                        case 6: msgResult = ExMessageBoxWpf.Show(@"کارت دارای اعتبار زمانی محدود است که در تاریخ انقضای مربوطه منقضی میگردد. در صورتیکه شارژ جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ جدید، از اولین استفاده شروع میشود.آیا تایید میکنید", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this);
                             break;
                         default: Program.Logger.AddLog("In CheckCardCreditExtentionCompleted CheckResult Out Of renge", LoggingLevel.Error);
                             MessageBox.Show("In CheckCardCreditExtentionCompleted CheckResult Out Of renge");
@@ -137,24 +137,24 @@ namespace Minolin.CreditManagement.UI
                             msgResult = MessageResult.Yes;
                             break;
                         case 1:
-                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد،آیا تایید میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.QuestionMark, this);
+                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد،آیا تایید میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question, this);
                             break;
                         case 2:
-                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد،آیا تایید میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.QuestionMark, this);
+                            msgResult = ExMessageBoxWpf.Show("در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید دارای محدویت زمانی خواهند شد،آیا تایید میدهید؟ ", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question, this);
                             break;
                         case 3:
-                            msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند، آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.QuestionMark, this);
+                            msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند، آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question, this);
                             break;
-                        case 4: msgResult = ExMessageBoxWpf.Show("کارت دارای اعتبار زمانی محدود است که تاریخ انقضای آن از اولین استفاده شروع میشود. در صورتیکه شارژ هدیه جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ جدید، از لحظه ی شارژ هدیه شروع میشود،آیا تایید میکنید؟  ", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.QuestionMark, this);
+                        case 4: msgResult = ExMessageBoxWpf.Show("کارت دارای اعتبار زمانی محدود است که تاریخ انقضای آن از اولین استفاده شروع میشود. در صورتیکه شارژ هدیه جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ جدید، از لحظه ی شارژ هدیه شروع میشود،آیا تایید میکنید؟  ", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question, this);
                             break;
-                        case 5: msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند، آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.QuestionMark, this);
+                        case 5: msgResult = ExMessageBoxWpf.Show("کارت  دارای اعتبار زمانی محدود است . در صورتیکه شارژ هدیه جدید ثبت گردد مجموع مبالغ قبلی و جدید بدون محدودیت زمانی قابل استفاده میباشند، آیا تایید میکنید؟", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question, this);
                             break;
-                        case 6: msgResult = ExMessageBoxWpf.Show(@"کارت دارای اعتبار زمانی محدود است که در تاریخ انقضای مربوطه منقضی میگردد. در صورتیکه شارژ هدیه جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ هدیه جدید، از اولین استفاده شروع میشود،آیا تایید می کنید", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.QuestionMark, this);
+                        case 6: msgResult = ExMessageBoxWpf.Show(@"کارت دارای اعتبار زمانی محدود است که در تاریخ انقضای مربوطه منقضی میگردد. در صورتیکه شارژ هدیه جدید ثبت شود، تاریخ انقضای مجموع اعتبار موجود در کارت و شارژ هدیه جدید، از اولین استفاده شروع میشود،آیا تایید می کنید", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question, this);
                             break;
                         // CheckResult 7 means no gift applies to this amount. Answering Yes still
                         // passes e.GiftAmount and the gift dates to the charge.
                         case 7:
-                            msgResult = ExMessageBoxWpf.Show("برای این مبلغ شارژ اعتبار هدیه در نظر گرفته نمی شود، آیا تایید می کنید؟", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.QuestionMark_bg, this);
+                            msgResult = ExMessageBoxWpf.Show("برای این مبلغ شارژ اعتبار هدیه در نظر گرفته نمی شود، آیا تایید می کنید؟", "اطلاعیه", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question, this);
                             break;
                         default: Program.Logger.AddLog("In CheckCardCreditExtentionCompleted CheckResult Out Of renge", LoggingLevel.Error);
                             throw new IndexOutOfRangeException("In CheckCardCreditExtentionCompleted CheckResult Out Of renge");
@@ -306,11 +306,11 @@ namespace Minolin.CreditManagement.UI
         {
             if (prvViewModel.CardID == null)
             {
-                ExMessageBoxWpf.Show("لطفا کارت خود را از طریق جستجو و یا کارتخوان وارد نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Info, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا کارت خود را از طریق جستجو و یا کارتخوان وارد نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
             else if (prvViewModel.Amount == null)
             {
-                ExMessageBoxWpf.Show("لطفا مبلغ شارژ را وارد نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Info, Window.GetWindow(this));
+                ExMessageBoxWpf.Show("لطفا مبلغ شارژ را وارد نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information, Window.GetWindow(this));
             }
             else
             {

@@ -62,12 +62,12 @@ namespace Minolin.CreditManagement.UI
                 if (e.Result == Result.Done)
                     prvViewModel.Items = e.Items;
                 else
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetDeviceItems", e.Error, LoggingLevel.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -98,12 +98,12 @@ namespace Minolin.CreditManagement.UI
                     }
                 }
                 else
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_RemoveDevice", e.Error, LoggingLevel.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -120,12 +120,12 @@ namespace Minolin.CreditManagement.UI
                     prvViewModel.Items = null;
                 }
                 else
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetDevices", e.Error, LoggingLevel.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -138,12 +138,12 @@ namespace Minolin.CreditManagement.UI
                 if (e.Result == Result.Done)
                     prvViewModel.DeviceTypes = e.DeviceTypes.ToObservableCollection();
                 else
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetDeviceTypes", e.Error, LoggingLevel.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -172,7 +172,7 @@ namespace Minolin.CreditManagement.UI
                 }
             }
             else
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا دستگاهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا دستگاهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
 
         }
 
@@ -190,7 +190,7 @@ namespace Minolin.CreditManagement.UI
                 }
             }
             else
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا دستگاهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا دستگاهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
         }
 
         private void uxSearchButton_Click(object sender, RoutedEventArgs e)
@@ -203,14 +203,14 @@ namespace Minolin.CreditManagement.UI
             // only when every ticked filter is complete, and unticked filters stay null.
             if (prvViewModel.DeviceNameCheckBox && prvViewModel.DeviceNameComboBox < 0)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط مربوط به جستجوی نام دستگاه را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط مربوط به جستجوی نام دستگاه را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
             // Whitespace-only names are rejected here, but the untrimmed text goes into the
             // pattern. For example, " ab" with index 0 gives "% ab%".
             if (prvViewModel.DeviceNameCheckBox && (prvViewModel.DeviceName == null || prvViewModel.DeviceName.Trim() == string.Empty))
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا نام دستگاه را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا نام دستگاه را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
 
@@ -235,7 +235,7 @@ namespace Minolin.CreditManagement.UI
 
             if (prvViewModel.IPCheckBox && (prvViewModel.IP == null || prvViewModel.IP.Trim() == string.Empty))
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا شماره آی پی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا شماره آی پی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
             if (prvViewModel.IPCheckBox && (prvViewModel.IP != null))
@@ -245,7 +245,7 @@ namespace Minolin.CreditManagement.UI
 
             if (prvViewModel.DeviceTypeCheckBox && prvViewModel.SelectedDeviceType == null)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا نوع دستگاه را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا نوع دستگاه را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
             if (prvViewModel.DeviceTypeCheckBox && prvViewModel.SelectedDeviceType != null)

@@ -63,12 +63,12 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.Show(App.GetMessage(e.ReturnedValue), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.Show(App.GetMessage(e.ReturnedValue), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.Show(App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.Show(App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -90,17 +90,17 @@ namespace Minolin.CreditManagement.UI
 
                 else if (e.ReturnedValue == Result.TimeOutShouldBeBiggerThanEntryTime)
                 {
-                    ExMessageBoxWpf.Show("تاریخ یا ساعت خروج کوچک تر از تاریخ یا ساعت ورود است!", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.Show("تاریخ یا ساعت خروج کوچک تر از تاریخ یا ساعت ورود است!", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
 
                 else
                 {
-                    ExMessageBoxWpf.Show(App.GetMessage(e.ReturnedValue), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.Show(App.GetMessage(e.ReturnedValue), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
-                ExMessageBoxWpf.Show(App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.Show(App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         #endregion
@@ -128,7 +128,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.Show("شما باید یک تردد را انتخاب کنید!", "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning,
+                ExMessageBoxWpf.Show("شما باید یک تردد را انتخاب کنید!", "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning,
                                     this.prvDisplayIncompleteTrafficWindow);
             }
         }
@@ -140,13 +140,13 @@ namespace Minolin.CreditManagement.UI
             if (this.DateSearchCheckBox && !this.FromDate.HasValue && !this.ToDate.HasValue)
             {
                 ExMessageBoxWpf.Show("لطفا تاریخ را مشخص نمایید، در غیر این صورت چکباکس را از حالت انتخاب خارج نمایید.",
-                                                                "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning, this.prvDisplayIncompleteTrafficWindow);
+                                                                "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, this.prvDisplayIncompleteTrafficWindow);
             }
 
             else if (this.DateSearchCheckBox && !this.FromDate.HasValue && this.ToDate.HasValue)
             {
                 ExMessageBoxWpf.Show("در صورت تعیین تاریخ انتها، باید تاریخ ابتدا را نیز مشخص نمایید!",
-                                                                "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning, this.prvDisplayIncompleteTrafficWindow);
+                                                                "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, this.prvDisplayIncompleteTrafficWindow);
             }
 
             else

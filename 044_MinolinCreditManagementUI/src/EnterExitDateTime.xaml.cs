@@ -72,7 +72,7 @@ namespace Minolin.CreditManagement.UI
                 { this.prvEnterExitDateTimeWindow.Close(); }
                 else
                 {
-                    ExMessageBoxWpf.Show("لطفا ساعت خروج را تعیین نمایید.", "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning, 
+                    ExMessageBoxWpf.Show("لطفا ساعت خروج را تعیین نمایید.", "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, 
                                             this.prvEnterExitDateTimeWindow);
                 }
                     

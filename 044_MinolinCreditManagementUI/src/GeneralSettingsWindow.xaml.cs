@@ -9,7 +9,7 @@ using Solmevel.Presentation.Controls;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.CreditManagement.UI.Classes;
 using Minolin.Presentation.Controls;
-using Solmevel.Extention;
+using static Solmevel.Extention;
 
 namespace Minolin.CreditManagement.UI
 {
@@ -43,7 +43,7 @@ namespace Minolin.CreditManagement.UI
 
             this.DataContext = this.prvViewModel;
 
-            ShamsiDatePicker date = new ShamsiDatePicker();
+            DateBox date = new DateBox();
 
             date.Date = DateTime.Now;
 

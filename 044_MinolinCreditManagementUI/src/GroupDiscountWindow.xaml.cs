@@ -157,6 +157,7 @@ namespace Minolin.CreditManagement.UI
                             GroupID = n.ID,
                             Name = n.Name.Trim()
                         }).ToList();
+                    CardGroupConverter.Default.Groups = prvGroupDiscountViewModel.CardGroups;
 
                     // Requested only here because the discount handler walks both CardGroups and
                     // ItemGroups.

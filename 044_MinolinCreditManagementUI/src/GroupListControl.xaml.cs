@@ -72,7 +72,7 @@ namespace Minolin.CreditManagement.UI
                     else
                     {
                         this.uxBusyIndicator.Show();
-                        this.prvClientSocket.GetCardsAsync(App.Token, GroupID: this.prvViewModel.SelectedGroup.ID);
+                        this.prvClientSocket.GetCardsAsync(App.Token, groupID: this.prvViewModel.SelectedGroup.ID);
                     }
                 }
             }

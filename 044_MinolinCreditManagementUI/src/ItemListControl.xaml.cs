@@ -100,7 +100,7 @@ public partial class ItemListControl : UserControl
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         else
@@ -108,7 +108,7 @@ public partial class ItemListControl : UserControl
             // Transport errors are logged with their exception. The user sees only the generic
             // message.
             Program.Logger.AddLog("Error in prvClientSocket_RemoveItem", e.Error);
-            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
         }
     }
     #endregion
@@ -138,13 +138,13 @@ public partial class ItemListControl : UserControl
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         else
         {
             Program.Logger.AddLog("Error in prvClientSocket_SetItemsGroup", e.Error);
-            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
         }
     }
     #endregion
@@ -162,13 +162,13 @@ public partial class ItemListControl : UserControl
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         else
         {
             Program.Logger.AddLog("Error in prvClientSocket_GetGroups", e.Error);
-            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
         }
     }
     #endregion
@@ -186,13 +186,13 @@ public partial class ItemListControl : UserControl
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         else
         {
             Program.Logger.AddLog("Error in prvClientSocket_ItemChangeStatus", e.Error);
-            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
         }
     }
     #endregion
@@ -209,13 +209,13 @@ public partial class ItemListControl : UserControl
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         else
         {
             Program.Logger.AddLog("Error in prvClientSocket_GetItems", e.Error);
-            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+            ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
         }
     }
     #endregion
@@ -293,7 +293,7 @@ public partial class ItemListControl : UserControl
         }
         else
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتمی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتمی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
         }
     }
     #endregion
@@ -314,7 +314,7 @@ public partial class ItemListControl : UserControl
         }
         else
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتمی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتمی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
         }
     }
     #endregion
@@ -341,7 +341,7 @@ public partial class ItemListControl : UserControl
         }
         else
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتمی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتمی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
         }
     }
     #endregion
@@ -375,7 +375,7 @@ public partial class ItemListControl : UserControl
         }
         else
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتم و یا آیتم هایی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا آیتم و یا آیتم هایی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
         }
     }
     #endregion
@@ -396,42 +396,42 @@ public partial class ItemListControl : UserControl
         // come before the range-order check, so .Value is only read once both bounds exist.
         if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox < 0)
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط مدت را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط مدت را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox == 0 && (!prvViewModel.FromDuration.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox == 1 && (!prvViewModel.FromDuration.HasValue) && (!prvViewModel.ToDuration.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت شروع و پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت شروع و پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox == 1 && (!prvViewModel.FromDuration.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت شروع را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت شروع را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox == 1 && (!prvViewModel.ToDuration.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox == 2 && (!prvViewModel.ToDuration.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت انتهایی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت انتهایی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox == 3 && (!prvViewModel.FromDuration.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت ابتدایی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت ابتدایی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.DurationCheckBox && prvViewModel.DurationComboBox == 1 && prvViewModel.FromDuration.HasValue && prvViewModel.ToDuration.HasValue && prvViewModel.FromDuration.Value > prvViewModel.ToDuration.Value)
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت ابتدایی را کوچکتر از مدت انتهایی قرار دهید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مدت ابتدایی را کوچکتر از مدت انتهایی قرار دهید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         
@@ -460,42 +460,42 @@ public partial class ItemListControl : UserControl
         #region Amount
         if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox < 0)
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط مبلغ را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط مبلغ را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox == 0 && (!prvViewModel.FromAmount.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox == 1 && (!prvViewModel.FromAmount.HasValue) && (!prvViewModel.ToAmount.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع و پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع و پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox == 1 && (!prvViewModel.FromAmount.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox == 1 && (!prvViewModel.ToAmount.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox == 2 && (!prvViewModel.ToAmount.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ پایانی را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox == 3 && (!prvViewModel.FromAmount.HasValue))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.AmountCheckBox && prvViewModel.AmountComboBox == 1 && prvViewModel.FromAmount.HasValue && prvViewModel.ToAmount.HasValue && prvViewModel.FromAmount.Value > prvViewModel.ToAmount.Value)
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع را کوچکتر از مبلغ پایانی قرار دهید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا مبلغ شروع را کوچکتر از مبلغ پایانی قرار دهید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
 
@@ -526,12 +526,12 @@ public partial class ItemListControl : UserControl
         #region Name
         if (prvViewModel.NameCheckBox && prvViewModel.NameComboBox < 0)
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط نام آیتم را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا شرط نام آیتم را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
         else if (prvViewModel.NameCheckBox && (prvViewModel.Name == null || prvViewModel.Name.Trim() == string.Empty))
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا نام آیتم را وارد نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا نام آیتم را وارد نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
 
@@ -557,7 +557,7 @@ public partial class ItemListControl : UserControl
         #region Group
         if (prvViewModel.GroupCheckBox && prvViewModel.SelectedGroup == null)
         {
-            ExMessageBoxWpf.ShowMessageBox(this, "لطفا گروهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+            ExMessageBoxWpf.ShowMessageBox(this, "لطفا گروهی را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
             return;
         }
 

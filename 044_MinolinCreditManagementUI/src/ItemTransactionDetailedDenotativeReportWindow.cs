@@ -1,4 +1,5 @@
 using Solmevel.Presentation.Controls;
+using Minolin.Presentation.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Solmevel;
 using Minolin.CreditManagement.ClientSocket;
 using Solmevel.Presentation.Controls;
 using Solmevel.ServiceModel;
-using Minolin.CreditManagement.ClientSocket.Properties;
 
 namespace Minolin.CreditManagement.UI
 { /// <summary>
@@ -96,12 +95,12 @@ namespace Minolin.CreditManagement.UI
                     prvViewModel.Logs = e.Logs;
                 }
                 else
-                    Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetLogs", e.Error, LoggingLevel.Inform);
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
         }
 
@@ -119,12 +118,12 @@ namespace Minolin.CreditManagement.UI
                     prvViewModel.Users = e.Users;
                 }
                 else
-                    Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.Result), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetUsers", e.Error, LoggingLevel.Inform);
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(), "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(this));
             }
         }
 
@@ -143,7 +142,7 @@ namespace Minolin.CreditManagement.UI
             int? tmpActionID = null;
             if (prvViewModel.UserNameCheckBox && prvViewModel.SelectedUser == null)
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا کاربری را انتخاب نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا کاربری را انتخاب نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
                 return;
             }
             else if (prvViewModel.UserNameCheckBox && prvViewModel.SelectedUser != null)
@@ -156,18 +155,18 @@ namespace Minolin.CreditManagement.UI
                 prvViewModel.FromDate == null ||
                 prvViewModel.ToDate == null))
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا فیلدهای مربوط به تاریخ را تکمیل نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا فیلدهای مربوط به تاریخ را تکمیل نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
                 return;
             }
             else if (prvViewModel.DateTimeCheckBox && prvViewModel.FromDate!=null && prvViewModel.ToDate !=null && prvViewModel.ToDate.Value < prvViewModel.FromDate.Value) { 
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا تاریخ انتهایی را بزرگتر یا مساوی تاریخ ابتدایی وارد نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا تاریخ انتهایی را بزرگتر یا مساوی تاریخ ابتدایی وارد نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
                 return;
             }
             }
             else if (prvViewModel.FromDate != null && prvViewModel.ToDate != null && (prvViewModel.FromDate.Value.Year < 1621 || prvViewModel.ToDate.Value.Year < 1621))
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا سال را به صورت عدد چهار رقمی وارد نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا سال را به صورت عدد چهار رقمی وارد نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
                 return;
             }
             // The .Value reads cannot throw here. With DateTimeCheckBox on, the check above has
@@ -179,7 +178,7 @@ namespace Minolin.CreditManagement.UI
             }
             if (prvViewModel.EntityCheckBox && prvViewModel.SelectedEntity == null)
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا نوع داده را انتخاب نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا نوع داده را انتخاب نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
                 return;
             }
             else if (prvViewModel.EntityCheckBox && prvViewModel.SelectedEntity != null)
@@ -188,7 +187,7 @@ namespace Minolin.CreditManagement.UI
             }
             if (prvViewModel.ActionCheckBox && prvViewModel.SelectedAction == null)
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا نوع فعالیت را انتخاب نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا نوع فعالیت را انتخاب نمایید", "هشدار", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
                 return;
             }
             else if (prvViewModel.ActionCheckBox && prvViewModel.SelectedAction != null)

@@ -6,6 +6,8 @@ using Minolin.CreditManagement.ClientSocket;
 using Solmevel.Presentation;
 using System.ComponentModel.DataAnnotations;
 using Solmevel.Presentation.Controls;
+using Minolin.Presentation.Controls;
+using Solmevel;
 using Solmevel.ServiceModel;
 using System.ServiceModel;
 namespace Minolin.CreditManagement.UI
@@ -43,20 +45,20 @@ namespace Minolin.CreditManagement.UI
                 if (result == Result.BuffetLicnseMissing)
                 {
                     ExMessageBoxWpf.ShowMessageBox(this, "شما مجوز استفاده از بوفه را خریداری نکرده اید.",
-                        "آگاهی", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Information);
+                        "آگاهی", MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
                     this.Close();
                 }
                 else if (result != Result.Succeed)
                 {
                     ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(result),
-                        "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                        "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                     this.Close();
                 }
             }
             catch (Exception err)
             {
                 ExMessageBoxWpf.ShowMessageBox(this, "خطا در کنترل مجوز استفاده از بوفه رخ داده است.",
-                    "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 Program.Logger.AddLog($"NewBuffetItemWindow_Loaded-CheckBuffetLicense- {err}", LoggingLevel.Inform);
                 this.Close();
             }
@@ -188,7 +190,7 @@ namespace Minolin.CreditManagement.UI
                     {
                         Program.Logger.AddLog("Error in PrvClientSocket_EditBuffetItemCompleted " + e.Result, LoggingLevel.Inform);
                         ExMessageBoxWpf.ShowMessageBox(prvNewBuffetItemWindow,
-                            App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok,
+                            App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK,
                             MessageBoxFaIcon.Error);
                     }
             }
@@ -196,7 +198,7 @@ namespace Minolin.CreditManagement.UI
             {
                 Program.Logger.AddLog("Error in PrvClientSocket_EditBuffetItemCompleted", e.Error, LoggingLevel.Inform);
                 ExMessageBoxWpf.ShowMessageBox(prvNewBuffetItemWindow,
-                    App.GetMessage(), "خطا", MessageBoxFaButtons.Ok,
+                    App.GetMessage(), "خطا", MessageBoxFaButtons.OK,
                     MessageBoxFaIcon.Error);
             }
         }
@@ -224,7 +226,7 @@ namespace Minolin.CreditManagement.UI
                 {
                     Program.Logger.AddLog("Error in PrvClientSocket_AddBuffetItemCompleted " + e.Result, LoggingLevel.Inform);
                     ExMessageBoxWpf.ShowMessageBox(prvNewBuffetItemWindow,
-                        App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok,
+                        App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK,
                         MessageBoxFaIcon.Error);
                 }
                     
@@ -233,7 +235,7 @@ namespace Minolin.CreditManagement.UI
             {
                 Program.Logger.AddLog("Error in PrvClientSocket_AddBuffetItemCompleted", e.Error, LoggingLevel.Inform);
                 ExMessageBoxWpf.ShowMessageBox(prvNewBuffetItemWindow,
-                    App.GetMessage(), "خطا", MessageBoxFaButtons.Ok,
+                    App.GetMessage(), "خطا", MessageBoxFaButtons.OK,
                     MessageBoxFaIcon.Error);
             }
         }
@@ -254,14 +256,14 @@ namespace Minolin.CreditManagement.UI
             {
 
                 ExMessageBoxWpf.ShowMessageBox(prvNewBuffetItemWindow, "نام آیتم بوفه نمی تواند بدون مقدار باشد.",
-                 "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                 "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
 
             if (this.Price == 0)
             {
                 ExMessageBoxWpf.ShowMessageBox(prvNewBuffetItemWindow, "قیمت آیتم بوفه نمی تواند بدون مقدار باشد.",
-                 "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                 "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
             // The form values are copied into prvBuffetItem before the call. The edit path passes

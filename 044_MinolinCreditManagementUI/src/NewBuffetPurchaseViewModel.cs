@@ -107,13 +107,13 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     Program.Logger.AddLog($"Error in PrvClientSocket_EditBuffetPurchaseTransactionCompleted {e.Result}", LoggingLevel.Normal);
-                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, "خطا در پرینت فاکتور رخ داده است!", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, "خطا در پرینت فاکتور رخ داده است!", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog($"Error in PrvClientSocket_EditBuffetPurchaseTransactionCompleted", e.Error, LoggingLevel.Normal);
-                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, "خطا در پرینت فاکتور رخ داده است!", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, "خطا در پرینت فاکتور رخ داده است!", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -168,13 +168,13 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     Program.Logger.AddLog($"Error in PrvClientSocket_GetPurchaseTransactionDetailsListCompleted {e.Result}", LoggingLevel.Normal);
-                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog($"Error in PrvClientSocket_GetPurchaseTransactionDetailsListCompleted", e.Error, LoggingLevel.Normal);
-                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -201,14 +201,14 @@ namespace Minolin.CreditManagement.UI
                 {
                     prvNewBuffetPurchaseWindow.uxBusyIndicator.Hide();
                     Program.Logger.AddLog($"Error in PrvClientSocket_InsertBuffetPurchaseTransactionCompleted {e.Result}", LoggingLevel.Normal);
-                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 prvNewBuffetPurchaseWindow.uxBusyIndicator.Hide();
                 Program.Logger.AddLog($"Error in PrvClientSocket_InsertBuffetPurchaseTransactionCompleted", e.Error, LoggingLevel.Normal);
-                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -263,35 +263,35 @@ namespace Minolin.CreditManagement.UI
                     // is shown.
                     prvNewBuffetPurchaseWindow.uxBusyIndicator.Hide();
                     Program.Logger.AddLog($"Error in PrvClientSocket_EditBuffetPurchaseTransactionCompleted {e.Result}", LoggingLevel.Normal);
-                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
                 }
                 else if (e.Result == Result.UnknownError)
                 {
                     prvNewBuffetPurchaseWindow.uxBusyIndicator.Hide();
                     Program.Logger.AddLog($"Error in PrvClientSocket_EditBuffetPurchaseTransactionCompleted {e.Result}", LoggingLevel.Normal);
-                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
                 }
                 else if (e.Result == Result.BeginCashierNotFound)
                 {
                     prvNewBuffetPurchaseWindow.uxBusyIndicator.Hide();
                     Program.Logger.AddLog($"Error in PrvClientSocket_EditBuffetPurchaseTransactionCompleted {e.Result}", LoggingLevel.Normal);
-                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
                 }
                 else
                 {
                     prvNewBuffetPurchaseWindow.uxBusyIndicator.Hide();
                     Program.Logger.AddLog($"Error in PrvClientSocket_EditBuffetPurchaseTransactionCompleted {e.Result}", LoggingLevel.Normal);
-                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 prvNewBuffetPurchaseWindow.uxBusyIndicator.Hide();
                 Program.Logger.AddLog($"Error in PrvClientSocket_EditBuffetPurchaseTransactionCompleted", e.Error, LoggingLevel.Normal);
-                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -318,12 +318,12 @@ namespace Minolin.CreditManagement.UI
             var result = prvClientSocket.GetBuffetPurchaseTransactionsBySerialNumber(App.Token, SerialNumber, out BuffetPurchaseFactor buffetPurchaseFactor, out List<BuffetPurchaseDetail> buffetPurchaseDetails);
             if (result != Result.OK)
             {
-                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
             }
             else if (buffetPurchaseFactor == null)
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("هیچ تراکنشی پیدا نشد!", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, prvNewBuffetPurchaseWindow);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("هیچ تراکنشی پیدا نشد!", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, prvNewBuffetPurchaseWindow);
             }
             else
             {
@@ -361,7 +361,7 @@ namespace Minolin.CreditManagement.UI
         {
             if (PurchasedItems.Count == 0)
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لیست آیتم های خریداری شده خالی است!", "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning, prvNewBuffetPurchaseWindow);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لیست آیتم های خریداری شده خالی است!", "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, prvNewBuffetPurchaseWindow);
 
                 return;
             }
@@ -379,7 +379,7 @@ namespace Minolin.CreditManagement.UI
 
             if (PurchasedItems.Any(n => n.ItemCount == 0))
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("تعداد آیتم خریداری شده نمی تواند صفر باشد!", "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning, prvNewBuffetPurchaseWindow);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("تعداد آیتم خریداری شده نمی تواند صفر باشد!", "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, prvNewBuffetPurchaseWindow);
                 return;
             }
 
@@ -449,11 +449,11 @@ namespace Minolin.CreditManagement.UI
             var result = prvClientSocket.GetBuffetPurchaseTransactionsBySerialNumber(App.Token, SerialNumber, out BuffetPurchaseFactor buffetPurchaseFactor, out List<BuffetPurchaseDetail> buffetPurchaseDetails);
             if (result != Result.OK)
             {
-                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(prvNewBuffetPurchaseWindow, App.GetMessage(result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             else if (buffetPurchaseFactor == null)
             {
-                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("هیچ تراکنشی پیدا نشد!", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error, prvNewBuffetPurchaseWindow);
+                Minolin.Presentation.Controls.ExMessageBoxWpf.Show("هیچ تراکنشی پیدا نشد!", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, prvNewBuffetPurchaseWindow);
             }
             else if (LocalSetting.Instance.DefaultPrinterID != null)
             {
@@ -493,7 +493,7 @@ namespace Minolin.CreditManagement.UI
                     {
                         prvNewBuffetPurchaseWindow.Dispatcher.BeginInvoke(new Action(() =>
                         {
-                            Minolin.Presentation.Controls.ExMessageBoxWpf.Show("شما قبلا این آیتم را انتخاب کرده اید!", "اخطار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning, prvNewBuffetPurchaseWindow);
+                            Minolin.Presentation.Controls.ExMessageBoxWpf.Show("شما قبلا این آیتم را انتخاب کرده اید!", "اخطار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, prvNewBuffetPurchaseWindow);
                             SelectedPurchaseItem.SelectedListBoxItem = null;
                             SelectedPurchaseItem.SearchText = "";
                         }));

@@ -48,14 +48,14 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا",
-                        MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                        MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetCustomers", e.Error);
                 ExMessageBoxWpf.ShowMessageBox(this, "خطای ارتباط با سرویس", "خطا",
-                                    MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                                    MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -73,14 +73,14 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا",
-                        MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                        MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_RefundCard", e.Error);
                 ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا",
-                                    MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                                    MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
 
@@ -89,12 +89,12 @@ namespace Minolin.CreditManagement.UI
             // CardID stays null until a card is read or found.
             if (prvViewModel.CardID == null)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کارت خود را از طریق کارتخوان و یا جستجو وارد نمایید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کارت خود را از طریق کارتخوان و یا جستجو وارد نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
             else if (!prvViewModel.CardInfo.Status)
             {
                 // Inactive cards are refused here, before any server call.
-                ExMessageBoxWpf.ShowMessageBox(this, "شما نمی توانید کارت غیر فعالی را که در تخصیص مشتری است،استرداد نمایید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "شما نمی توانید کارت غیر فعالی را که در تخصیص مشتری است،استرداد نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
             else
             {

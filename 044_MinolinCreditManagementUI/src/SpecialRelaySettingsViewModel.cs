@@ -57,17 +57,17 @@ namespace Minolin.CreditManagement.UI
         public ItemCardsViewModel SelectedItemCard
         {
             get { return GetValue<ItemCardsViewModel>(); }
-            set { SetValue<ItemCardsViewModel>(value); }
+            set { SetValue(value); }
         }
         public Solmevel.Presentation.ObservableCollection<ItemCardsViewModel> ItemCardsList
         {
             get { return GetValue<Solmevel.Presentation.ObservableCollection<ItemCardsViewModel>>(); }
-            set { SetValue<Solmevel.Presentation.ObservableCollection<ItemCardsViewModel>>(value); }
+            set { SetValue(value); }
         }
         public Solmevel.Presentation.ObservableCollection<RelayDetailsViewModel> RelayDetailsList
         {
             get { return GetValue<Solmevel.Presentation.ObservableCollection<RelayDetailsViewModel>>(); }
-            set { SetValue<Solmevel.Presentation.ObservableCollection<RelayDetailsViewModel>>(value); }
+            set { SetValue(value); }
         }
         public List<ItemCardsDataModel> outItemCards { get; set; }
         public int RelayId
@@ -78,7 +78,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<int>(value);
+                SetValue(value);
             }
         }
         public byte RelayIndex
@@ -89,7 +89,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<byte>(value);
+                SetValue(value);
             }
         }
         public string Alias
@@ -100,7 +100,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<string>(value);
+                SetValue(value);
             }
         }
         public string DeviceName
@@ -111,7 +111,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<string>(value);
+                SetValue(value);
             }
         }
         public bool NameIsChecked
@@ -122,7 +122,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<bool>(value);
+                SetValue(value);
             }
         }
         public bool StatusIsChecked
@@ -133,7 +133,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<bool>(value);
+                SetValue(value);
             }
         }
         public int SelectedCondition
@@ -144,7 +144,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<int>(value);
+                SetValue(value);
             }
         }
         public string RelayName
@@ -155,7 +155,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<string>(value);
+                SetValue(value);
             }
         }
         public bool Free
@@ -166,7 +166,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<bool>(value);
+                SetValue(value);
             }
         }
         public bool NotFree
@@ -177,7 +177,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<bool>(value);
+                SetValue(value);
             }
         }
         public bool RelayChecked
@@ -188,7 +188,7 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<bool>(value);
+                SetValue(value);
             }
         }
         public Solmevel.Presentation.ObservableCollection<RelayDetailsViewModel> SelectedRelays
@@ -199,13 +199,13 @@ namespace Minolin.CreditManagement.UI
             }
             set
             {
-                SetValue<Solmevel.Presentation.ObservableCollection<RelayDetailsViewModel>>(value);
+                SetValue(value);
             }
         }
         public string WindowTitle
         {
             get { return GetValue<string>(); }
-            set { SetValue<string>(value); }
+            set { SetValue(value); }
         }
         /// <summary>
         /// Wires the completion handlers and starts the first device load. pageLoadNotCompleted is
@@ -260,14 +260,14 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.ReturnedValue),
-                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
                 }
             }
             else
             {
                 Program.Logger.AddLog("prvClientSocket_GetRelayDetails", e.Error);
                 Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(),
-               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
             }
         }
 
@@ -293,14 +293,14 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.Result),
-                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
                 }
             }
             else
             {
                 Program.Logger.AddLog("prvClientSocket_GetRelayDetailsByRelayId", e.Error);
                 Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(),
-               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
             }
         }
 
@@ -329,14 +329,14 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.ReturnedValue),
-                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
                 }
             }
             else
             {
                 Program.Logger.AddLog("prvClientSocket_GetItemCardsByRelayId", e.Error);
                 Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(),
-               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
             }
         }
 
@@ -798,14 +798,14 @@ namespace Minolin.CreditManagement.UI
                 else
                 {
                     Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.Result),
-                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+                           "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
                 }
             }
             else
             {
                 Program.Logger.AddLog("prvClientSocket_GetDevices", e.Error);
                 Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(),
-               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.Ok, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+               "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
             }
         }
         /// <summary>

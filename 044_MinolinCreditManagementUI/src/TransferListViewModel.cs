@@ -2,12 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Solmevel;
-using Solmevel.Presentation;
 using System.Linq.Expressions;
 using System.Windows.Media.Animation;
 using Solmevel.ServiceModel;
 using System.ServiceModel;
-using Solmevel.Resources;
 using System.Collections.ObjectModel;
 using Minolin.CreditManagement.ClientSocket;
 

@@ -1,5 +1,5 @@
 using Solmevel;
-using Solmevel.Extention;
+using static Solmevel.Extention;
 using Solmevel.Localization;
 using Solmevel.ServiceModel;
 using Minolin.CreditManagement.ClientSocket;

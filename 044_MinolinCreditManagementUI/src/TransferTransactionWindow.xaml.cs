@@ -1,8 +1,5 @@
 using Solmevel;
-using Solmevel.Presentation.Imaging;
 using Solmevel.ServiceModel;
-using Solmevel.Validation.Prototype;
-using Solmevel.Validation.ViewModel;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.CreditManagement.UI.UserControls;
 using Minolin.Presentation.Controls;
@@ -107,7 +104,7 @@ namespace Minolin.CreditManagement.UI
                         // expiry notice, nothing is transferred.
                         lcheckResult = (e.CheckResult & ~8);
 
-                        if (ExMessageBoxWpf.ShowMessageBox(this, "تاریخ انقضای کارت مبدا از اولین استفاده شروع می شود، در صورتیکه تراکنش انتقال ثبت شود، تاریخ انقضای شارژ انتقالی از لحظه ی ثبت تراکنش شروع می شود. آیا تایید میکنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Confirmation) == MessageResult.No)
+                        if (ExMessageBoxWpf.ShowMessageBox(this, "تاریخ انقضای کارت مبدا از اولین استفاده شروع می شود، در صورتیکه تراکنش انتقال ثبت شود، تاریخ انقضای شارژ انتقالی از لحظه ی ثبت تراکنش شروع می شود. آیا تایید میکنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == MessageResult.No)
                         {
                             return;
                         }
@@ -135,7 +132,7 @@ namespace Minolin.CreditManagement.UI
                     else if (lcheckResult == 5)
                     {
 
-                        if (ExMessageBoxWpf.ShowMessageBox(this, "اعتبار زمانی اعتبار انتقالی جدید محدود است و اعتبار انتقالی موجود در کارت مقصد، نامحدود است. در صورتیکه شارژ انتقالی جدید ثبت شود اعتبار انتقالی موجود در کارت مقصد نیز محدود می شود.آیا تایید می کنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Confirmation, this) == MessageResult.Yes)
+                        if (ExMessageBoxWpf.ShowMessageBox(this, "اعتبار زمانی اعتبار انتقالی جدید محدود است و اعتبار انتقالی موجود در کارت مقصد، نامحدود است. در صورتیکه شارژ انتقالی جدید ثبت شود اعتبار انتقالی موجود در کارت مقصد نیز محدود می شود.آیا تایید می کنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this) == MessageResult.Yes)
                         {
                             // The expiry date passed on is the one the server returned with the
                             // check, not one computed here.
@@ -144,14 +141,14 @@ namespace Minolin.CreditManagement.UI
                     }
                     else if (lcheckResult == 6)
                     {
-                        if (ExMessageBoxWpf.ShowMessageBox(this, "اعتبار زمانی اعتبار انتقالی جدید، نامحدود است و اعتبار انتقالی موجود در کارت مقصد محدود است. در صورتیکه شارژ انتقالی جدید ثبت شود، انقضای اعتبار انتقالی موجود در کارت مقصد، تغییری نمی کند. آیا تایید می کند؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Confirmation, this) == MessageResult.Yes)
+                        if (ExMessageBoxWpf.ShowMessageBox(this, "اعتبار زمانی اعتبار انتقالی جدید، نامحدود است و اعتبار انتقالی موجود در کارت مقصد محدود است. در صورتیکه شارژ انتقالی جدید ثبت شود، انقضای اعتبار انتقالی موجود در کارت مقصد، تغییری نمی کند. آیا تایید می کند؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this) == MessageResult.Yes)
                         {
                             prvClientSocket.CreditTransferAsync(App.Token, prvViewModel.FromCardID.Value, prvViewModel.ToCardID.Value, prvViewModel.Amount.Value, e.TransferExpireDate);
                         }
                     }
                     else if (lcheckResult == 7)
                     {
-                        if (ExMessageBoxWpf.ShowMessageBox(this, "کارت مبدا دارای اعتبار زمانی محدود است، اعتبار زمانی اعتبار انتقالی بر اساس اعتبار زمانی مقصدمحاسبه میگردد، در صورت ثبت تراکنش، اعتبار انتقالی بصورت نامحدود قابل استفاده خواهد بود آیا تایید میکنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Confirmation, this) == MessageResult.Yes)
+                        if (ExMessageBoxWpf.ShowMessageBox(this, "کارت مبدا دارای اعتبار زمانی محدود است، اعتبار زمانی اعتبار انتقالی بر اساس اعتبار زمانی مقصدمحاسبه میگردد، در صورت ثبت تراکنش، اعتبار انتقالی بصورت نامحدود قابل استفاده خواهد بود آیا تایید میکنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this) == MessageResult.Yes)
                         {
                             prvClientSocket.CreditTransferAsync(App.Token, prvViewModel.FromCardID.Value, prvViewModel.ToCardID.Value, prvViewModel.Amount.Value, e.TransferExpireDate);
                         }

@@ -1,6 +1,5 @@
 using Solmevel;
 using Solmevel.ServiceModel;
-using Solmevel.ServiceModel.WebControl;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.Presentation.Controls;
 using System;

@@ -1,5 +1,5 @@
 using Solmevel;
-using Solmevel.Extention;
+using static Solmevel.Extention;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.Presentation.Controls;
 using System.Linq;
@@ -50,7 +50,7 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
@@ -58,7 +58,7 @@ namespace Minolin.CreditManagement.UI
                 Program.Logger.AddLog("prvClientSocket_UserResetPassword", e.Error);
                 // Transport failures are logged with the exception, and a generic message is shown
                 // through GetMessage(null).
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         void prvClientSocket_RevokeSettlementCompleted(object sender, ClientSocketClass.RevokeSettlementCompletedEventArgs e)
@@ -70,20 +70,20 @@ namespace Minolin.CreditManagement.UI
                 // GetMessage.
                 if (e.Result == Result.AlreadyUserIsNotSettle)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, "تسویه حسابی برای این کاربر وجود ندارد", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Hand);
+                    ExMessageBoxWpf.ShowMessageBox(this, "تسویه حسابی برای این کاربر وجود ندارد", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Hand);
                 }
                 else if (e.Result == Result.Success)
                 {
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_RevokeSettlement", e.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         void prvClientSocket_UserChangeStatusCompleted(object sender, ClientSocketClass.UserChangeStatusCompletedEventArgs e)
@@ -101,13 +101,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_UserChangeStatus", e.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         void prvClientSocket_GetAccessTemplatesCompleted(object sender, ClientSocketClass.GetAccessTemplatesCompletedEventArgs e)
@@ -123,13 +123,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetAccessTemplates", e.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         void prvClientSocket_GetUsersCompleted(object sender, ClientSocketClass.GetUsersCompletedEventArgs e)
@@ -144,13 +144,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_GetUsers", e.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
         }
         void prvClientSocket_RemoveUserCompleted(object sender, ClientSocketClass.RemoveUserCompletedEventArgs e)
@@ -188,13 +188,13 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
             }
             else
             {
                 Program.Logger.AddLog("Error in prvClientSocket_RemoveUser", e.Error);
-                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(null), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
 
             }
         }
@@ -236,7 +236,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -249,7 +249,7 @@ namespace Minolin.CreditManagement.UI
                 // about their own account.
                 if (prvViewModel.SelectedUser.ID == App.CurrentUser.ID)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, "شما نمی توانید خودتان را غیرفعال نمایید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Hand);
+                    ExMessageBoxWpf.ShowMessageBox(this, "شما نمی توانید خودتان را غیرفعال نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Hand);
                     return;
                 }
                 // A null Status counts as inactive. Only deactivating asks for confirmation;
@@ -277,7 +277,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -317,7 +317,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -339,7 +339,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -351,7 +351,7 @@ namespace Minolin.CreditManagement.UI
                 // confirmation.
                 if (prvViewModel.SelectedUser.ID == App.CurrentUser.ID)
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, "شما دسترسی به بازنویسی رمز عبور خود را ندارید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, "شما دسترسی به بازنویسی رمز عبور خود را ندارید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                     return;
                 }
                 if (ExMessageBoxWpf.ShowMessageBox(
@@ -367,7 +367,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -381,7 +381,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا کاربری را انتخاب نمایید", "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
             }
         }
 
@@ -400,22 +400,22 @@ namespace Minolin.CreditManagement.UI
             // input never reaches the server.
             if (prvViewModel.FirstNameCheckBox && ((prvViewModel.FirstNameComboBox < 0 || prvViewModel.FirstName == null) || prvViewModel.FirstName.Trim() == string.Empty))
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به نام را تکمیل نمایید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به نام را تکمیل نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
             if (prvViewModel.LastNameCheckBox && ((prvViewModel.LastNameComboBox < 0 || prvViewModel.LastName == null) || prvViewModel.LastName.Trim() == string.Empty))
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به نام خانوادگی را تکمیل نمایید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به نام خانوادگی را تکمیل نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
             if (prvViewModel.UserNameCheckBox && ((prvViewModel.UserNameComboBox < 0 || prvViewModel.UserName == null) || prvViewModel.UserName.Trim() == string.Empty))
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به نام کاربری را تکمیل نمایید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به نام کاربری را تکمیل نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
             if (prvViewModel.AccessTemplateCheckBox && prvViewModel.SelectedAccessTemplate == null)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به سطح دسترسی را تکمیل نمایید", "", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا فیلدهای مربوط به سطح دسترسی را تکمیل نمایید", "", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 return;
             }
 

@@ -1,4 +1,3 @@
-using Solmevel.Application.Data;
 using Minolin.CreditManagement.ClientSocket;
 using System;
 using System.Windows;

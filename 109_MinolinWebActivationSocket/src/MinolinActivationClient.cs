@@ -10,7 +10,12 @@ namespace Minolin.Web.Activation.Socket
     {
         private const String ClientAddress = "http://activation.example/ActivationService.svc";
 
-        public MinolinActivationClient() : base(ClientAddress) { }
+        /// <summary>
+        /// The activation service's address: appSetting ActivationServiceAddress, else the maker's.
+        /// </summary>
+        internal static readonly String Address = System.Configuration.ConfigurationManager.AppSettings["ActivationServiceAddress"] ?? ClientAddress;
+
+        public MinolinActivationClient() : base(Address) { }
 
         public MinolinActivationClient(String address) : base(address) { }
 

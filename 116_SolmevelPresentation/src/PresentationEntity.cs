@@ -19,7 +19,7 @@ namespace Solmevel.Presentation
     /// property changes to OnSubPropertyChanged;</item>
     /// <item>while DisablePropertyChanged is in force, still tells the listeners (the views) of each change but
     /// skips the OnPropertyChanged overrides, so a handler that sets other properties does not re-enter itself;</item>
-    /// <item>offers a Command for views; executing it calls OnExecuteCommand, whose base hands the parameter to
+    /// <item>offers a Command for views; executing it calls OnExecuteCommand, whose base runs the parameterless method the parameter names, or else hands the parameter to
     /// the Solmevel ObservableCollection holding the entity ("Command:Remove" removes it from there);</item>
     /// <item>copies the values of same-named properties from and to other objects (LoadObject, SaveToObject, Load).</item>
     /// </list>
@@ -89,6 +89,14 @@ namespace Solmevel.Presentation
 
         protected virtual void OnExecuteCommand(object parameters)
         {
+            // A parameter that names a parameterless method of the view model runs it (the methods of its "Commands" region).
+            var name = parameters as string;
+            var method = name == null ? null : GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (method != null)
+            {
+                method.Invoke(this, null);
+                return;
+            }
             var handler = CommandExecuted;
             if (handler != null)
                 handler(this, new ItemCommandExecuteEventArgs(parameters));

@@ -154,7 +154,7 @@ namespace Minolin.CreditManagement.UI.UserControls
             // dialog is not opened.
             if (string.IsNullOrEmpty(LocalSetting.Instance.RFReaderPort) && LocalSetting.Instance.DefaultReaderID == null)
             {
-                ExMessageBoxWpf.ShowMessageBox(this, "لطفا از طریق تنظیمات، کارتخوان پیش فرض یا پورت مربوط به کارتخوان RF را انتخاب نمایید.", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                ExMessageBoxWpf.ShowMessageBox(this, "لطفا از طریق تنظیمات، کارتخوان پیش فرض یا پورت مربوط به کارتخوان RF را انتخاب نمایید.", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
             else
             {
@@ -191,7 +191,7 @@ namespace Minolin.CreditManagement.UI.UserControls
         {
            // The ID doubles as userState. Each filter is passed as null when unset and negated
            // otherwise, e.g. ShowDisableCard = false sends showDisable: true.
-           this.prvClientSocket.GetCardsAsync(App.Token,ID:ID, showDisable: this.ShowDisableCard == null ? null : (bool?)!this.ShowDisableCard, showAssign: this.ShowAssignCard == null ? null : (bool?)!this.ShowAssignCard, userState: ID);
+           this.prvClientSocket.GetCardsAsync(App.Token,cardID:ID, status: this.ShowDisableCard == null ? null : (bool?)!this.ShowDisableCard, isAssigned: this.ShowAssignCard == null ? null : (bool?)!this.ShowAssignCard, userState: ID);
         }
 
       

@@ -37,7 +37,7 @@ namespace Minolin.CreditManagement.UI.UserControls
         private EventHandler prvCardDataReceived;
         private bool prvRFReaderIsNotConnected;
         #endregion
-        public ReadFormCardReaderWindow(CardUserControl cardcontrol,bool? showdisablecard,bool? showassigncard)
+        public ReadFormCardReaderWindow(CardUserControl cardcontrol,bool? showdisablecard = null,bool? showassigncard = null)
         {
             this.InitializeComponent();
             this.prvShowAssignCard = showassigncard;
@@ -109,14 +109,14 @@ namespace Minolin.CreditManagement.UI.UserControls
                 catch(Exception ex)
                 {
                     Program.Logger.AddLog("ReaderFormCard-Window_Loaded- Opening ComPort",ex,LoggingLevel.Error);
-                    ExMessageBoxWpf.ShowMessageBox(this, "لطفا در صورت باز بودن تب میز کار بوفه ابتدا آن را ببندید." , "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                    ExMessageBoxWpf.ShowMessageBox(this, "لطفا در صورت باز بودن تب میز کار بوفه ابتدا آن را ببندید." , "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                     this.prvRFReaderIsNotConnected = true;
                 }
                 if (this.prvRFReaderIsNotConnected)
                 {
                         if (LocalSetting.Instance.DefaultReaderID == null)
                         {
-                            ExMessageBoxWpf.ShowMessageBox(this, "کارتخوان RF متصل نمی باشد؛ لطفا از طریق تنظیمات، کارتخوان پیش فرض خود را انتخاب نمایید.", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Error);
+                            ExMessageBoxWpf.ShowMessageBox(this, "کارتخوان RF متصل نمی باشد؛ لطفا از طریق تنظیمات، کارتخوان پیش فرض خود را انتخاب نمایید.", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                             this.Close();
                         }
                         // The callback host receives card reads from the server-side reader and
@@ -161,12 +161,12 @@ namespace Minolin.CreditManagement.UI.UserControls
                     }
                     else
                     {
-                        ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                        ExMessageBoxWpf.ShowMessageBox(this, App.GetMessage(e.Result), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                     }
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, "خطای ارتباط با سرویس", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, "خطای ارتباط با سرویس", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
 
                 }
             }
@@ -188,11 +188,11 @@ namespace Minolin.CreditManagement.UI.UserControls
                 {
                     // A reader callback starts a lookup by serial with the same filter handling as
                     // CardUserControl; a non-Ok result only shows a warning.
-                    this.prvClientSocket.GetCardsAsync(App.Token,showDisable: this.prvShowDisableCard == null ? null : (bool?)!this.prvShowDisableCard, showAssign: this.prvShowAssignCard == null ? null : (bool?)!this.prvShowAssignCard, serialNumber: e.SerialNumber); ;
+                    this.prvClientSocket.GetCardsAsync(App.Token,status: this.prvShowDisableCard == null ? null : (bool?)!this.prvShowDisableCard, isAssigned: this.prvShowAssignCard == null ? null : (bool?)!this.prvShowAssignCard, serialNumber: e.SerialNumber); ;
                 }
                 else
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this,App.GetMessage(e.ReturnValue), "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this,App.GetMessage(e.ReturnValue), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 }
             }
             catch(Exception ex)
@@ -225,14 +225,14 @@ namespace Minolin.CreditManagement.UI.UserControls
 
                 this.Dispatcher.Invoke(() =>
                 {
-                    ExMessageBoxWpf.ShowMessageBox(this, "لطفا دوباره تلاش کنید.", "خطا", MessageBoxFaButtons.Ok, MessageBoxFaIcon.Warning);
+                    ExMessageBoxWpf.ShowMessageBox(this, "لطفا دوباره تلاش کنید.", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
                 });
                 return;
             }
 
             this.Dispatcher.Invoke(() =>
             {
-                this.prvClientSocket.GetCardsAsync(App.Token,serialNumber: serial, showDisable: this.prvShowDisableCard == null ? null : (bool?)!this.prvShowDisableCard, showAssign: this.prvShowAssignCard == null ? null : (bool?)!this.prvShowAssignCard);
+                this.prvClientSocket.GetCardsAsync(App.Token,serialNumber: serial, status: this.prvShowDisableCard == null ? null : (bool?)!this.prvShowDisableCard, isAssigned: this.prvShowAssignCard == null ? null : (bool?)!this.prvShowAssignCard);
             });
         }
 

@@ -425,6 +425,12 @@ namespace Minolin.Time.Web.Web_Clients
         /// </summary>
         [System.Runtime.Serialization.EnumMemberAttribute()]
         CannotUpdateHistory,
+        
+        /// <summary>
+        /// The answer of 102's SignIn to a wrong captcha.
+        /// </summary>
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        validationWrong,
     }
     
     /// <summary>

@@ -10,7 +10,7 @@ namespace Minolin.Time.Web.Web_Services
     public class ResourceUtility
     {
         private static Dictionary<string, List<NameIDPair>> NameIDPairs = new Dictionary<string, List<NameIDPair>>();
-        public static List<NameIDPair> RetrieveNameIDPair(string resourceName, ExtractType extractType)
+        public static List<NameIDPair> RetrieveNameIDPair(string resourceName, ExtractType extractType = ExtractType.Sequential)
         {
             if (NameIDPairs.ContainsKey(resourceName)) return NameIDPairs[resourceName];
 

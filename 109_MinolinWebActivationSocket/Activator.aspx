@@ -1,0 +1,1 @@
+<%@ Page Language="C#" EnableSessionState="True" Inherits="Minolin.Web.Activation.Socket.Activator" %>
