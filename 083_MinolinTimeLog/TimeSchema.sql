@@ -438,3 +438,103 @@ CREATE TABLE IrregularEmployee (
 INSERT INTO Setting (SettingName, SettingValue, DefaultValue) VALUES
     (N'DailyProcessType', N'0', N'0'), (N'IsDualTrafficDetectionAllowed', N'False', N'False'), (N'MaxDualTrafficDuration', N'0', N'0');
 GO
+-- report templates (086): a template lists its columns in ReportTemplateDetail (a row without a
+-- ReportOutputID is an empty export column); its export settings share its ID
+CREATE TABLE Report (
+    ReportID int PRIMARY KEY,
+    ReportName nvarchar(200) NOT NULL);
+CREATE TABLE ReportTemplate (
+    ReportTemplateID int IDENTITY(1,1) PRIMARY KEY,
+    ReportTemplateName nvarchar(200) NOT NULL,
+    ReportID int NOT NULL REFERENCES Report (ReportID),
+    UserID int NOT NULL REFERENCES [User] (UserID),
+    IsPortrait bit NOT NULL DEFAULT 1,
+    ShowTrafficType bit NOT NULL DEFAULT 0);
+CREATE TABLE ExportTemplate (
+    ExportTemplateID int PRIMARY KEY REFERENCES ReportTemplate (ReportTemplateID) ON DELETE CASCADE,
+    FieldSeparator nvarchar(10) NULL,
+    RecordSeparator nvarchar(10) NULL,
+    PaddingChar nvarchar(1) NULL,
+    PaddingType bit NULL,
+    DateFormatTypeID tinyint NULL,
+    TimeFormatTypeID tinyint NULL);
+GO
+ALTER TABLE ReportTemplateDetail ALTER COLUMN ReportOutputID int NULL;
+ALTER TABLE ReportTemplateDetail ADD
+    ReportTemplateID int NULL REFERENCES ReportTemplate (ReportTemplateID) ON DELETE CASCADE,
+    Sequence tinyint NOT NULL DEFAULT 0,
+    Width float NOT NULL DEFAULT 0,
+    Size float NOT NULL DEFAULT 0,
+    Mandatory bit NOT NULL DEFAULT 0,
+    IsSorted bit NOT NULL DEFAULT 0,
+    IsDescend bit NOT NULL DEFAULT 0,
+    IsVerticalColumn bit NOT NULL DEFAULT 0,
+    FieldWidth tinyint NULL,
+    IsExport bit NOT NULL DEFAULT 1,
+    WithoutZeroValue bit NOT NULL DEFAULT 0;
+GO
+-- the user part (114): rights (Access, ParentID for a right under another), rights templates
+-- (a person holds the rights their template grants, in UserAccess), personal data, record
+-- version for concurrent edits, the end of a personal law profile
+CREATE TABLE Access (
+    AccessID int PRIMARY KEY,
+    AccessName nvarchar(200) NOT NULL,
+    ParentID int NULL REFERENCES Access (AccessID));
+CREATE TABLE AccessTemplate (
+    AccessTemplateID int IDENTITY(1,1) PRIMARY KEY,
+    AccessTemplateName nvarchar(200) NOT NULL,
+    OrganizationID tinyint NOT NULL DEFAULT 0,
+    Status bit NOT NULL DEFAULT 1);
+CREATE TABLE AccessTemplateDetail (
+    AccessTemplateID int NOT NULL REFERENCES AccessTemplate (AccessTemplateID),
+    AccessID int NOT NULL REFERENCES Access (AccessID),
+    IsGranted bit NOT NULL,
+    PRIMARY KEY (AccessTemplateID, AccessID));
+GO
+ALTER TABLE [User] ADD
+    AccessTemplateID int NULL REFERENCES AccessTemplate (AccessTemplateID),
+    FatherName nvarchar(100) NULL,
+    BirthDate date NULL,
+    Gender bit NULL,
+    MaritalStatusID tinyint NULL,
+    BodyStatusID tinyint NULL,
+    EducationLevelID tinyint NULL,
+    CountryID tinyint NULL REFERENCES Country (CountryID),
+    ProvinceID int NULL REFERENCES Province (ProvinceID),
+    CityID int NULL REFERENCES City (CityID),
+    Address nvarchar(500) NULL,
+    HomePhone nvarchar(20) NULL,
+    CellPhone nvarchar(20) NULL,
+    EmergencyPhone nvarchar(20) NULL,
+    Email nvarchar(100) NULL,
+    BankAccount nvarchar(50) NULL,
+    ConcurrencyData rowversion;
+ALTER TABLE UserProfile ADD ExpireDate date NULL;
+GO
+-- the reports the client offers (086 ReportClass: 2 and 7 cardex, 5 denotative)
+INSERT INTO Report (ReportID, ReportName) VALUES
+    (1, N'Personnel'), (2, N'Cardex'), (3, N'Log'), (5, N'Denotative'), (6, N'Group'), (7, N'Monthly'), (8, N'Request'), (93, N'Traffic change');
+GO
+-- request workflow (087): TargetID is the user a pending request waits for, VerifierID who decided
+-- or last referred it, IsRefered whether it reached TargetID by a refer; ObjectID is the punch a
+-- traffic request (LawTypeID 1) works on; refers in RequestRefer; punches a request wrote carry it
+ALTER TABLE Request ALTER COLUMN StartDate datetime NULL;
+ALTER TABLE Request ADD
+    ObjectID bigint NULL,
+    Comments nvarchar(max) NULL,
+    IsGroup bit NOT NULL DEFAULT 0,
+    TargetID int NULL REFERENCES [User] (UserID),
+    Attachment varbinary(max) NULL,
+    VerifierID int NULL REFERENCES [User] (UserID),
+    VerifyDescription nvarchar(max) NULL,
+    IsRefered bit NOT NULL DEFAULT 0,
+    ConcurrencyData rowversion;
+CREATE TABLE RequestRefer (
+    RequestReferID int IDENTITY(1,1) PRIMARY KEY,
+    RequestID int NOT NULL REFERENCES Request (RequestID) ON DELETE CASCADE,
+    ReferrerID int NOT NULL REFERENCES [User] (UserID),
+    RefereeID int NOT NULL REFERENCES [User] (UserID),
+    ReferDateTime datetime NOT NULL,
+    Message nvarchar(max) NULL);
+ALTER TABLE Traffic ADD RequestID int NULL;
+GO

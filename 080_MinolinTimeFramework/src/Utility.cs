@@ -24,6 +24,16 @@ namespace Minolin.Time.Framework
         }
 
         /// <summary>
+        /// As the four-argument form; errorNumber is the SQL Server error number, 0 for any other exception.
+        /// </summary>
+        public static void SetResultByException(this Result result, Entity? entity, Exception ex, out bool isLogable, out int errorNumber)
+        {
+            SetResultByException(result, entity, ex, out isLogable);
+            var sql = ex as SqlException;
+            errorNumber = sql == null ? 0 : sql.Number;
+        }
+
+        /// <summary>
         /// Marks the result failed with the error the exception stands for. isLogable tells whether
         /// the database was reached, so that the caller can write its failure to the audit log.
         /// </summary>

@@ -536,17 +536,17 @@ namespace Minolin.Time.Process.ProcessDataSetTableAdapters
 
         public ProcessDataSet.RequestDataTable GetNonRejectedTrafficRequests(int userID, int requestSubTypeID, DateTime end, DateTime start)
         {
-            return Fill(new ProcessDataSet.RequestDataTable(), "SELECT r.StartDate, r.EndDate, r.LawSubTypeID AS RequestSubTypeID, r.LawTypeID AS RequestTypeID, ISNULL(r.VerifyDate, r.RequestDate) AS RequestVerifyDate, r.RequestID FROM Request r JOIN RequestUserDetail d ON d.RequestID = r.RequestID AND d.Selected = 1 WHERE d.UserID = @UserID AND r.LawTypeID = 4 AND r.LawSubTypeID = @RequestSubTypeID AND (r.Status IS NULL OR r.Status = 1) AND r.StartDate >= @Start AND r.StartDate < @End", "@UserID", userID, "@RequestSubTypeID", requestSubTypeID, "@End", end, "@Start", start);
+            return Fill(new ProcessDataSet.RequestDataTable(), "SELECT r.StartDate, r.EndDate, r.LawSubTypeID AS RequestSubTypeID, r.LawTypeID AS RequestTypeID, ISNULL(r.VerifyDate, r.RequestDate) AS RequestVerifyDate, r.RequestID FROM Request r JOIN RequestUserDetail d ON d.RequestID = r.RequestID AND d.Selected = 1 WHERE d.UserID = @UserID AND r.LawTypeID = 1 AND r.LawSubTypeID = @RequestSubTypeID AND (r.Status IS NULL OR r.Status = 1) AND r.StartDate >= @Start AND r.StartDate < @End", "@UserID", userID, "@RequestSubTypeID", requestSubTypeID, "@End", end, "@Start", start);
         }
 
         public ProcessDataSet.RequestDataTable GetTrafficRequests(int userID, DateTime date)
         {
-            return Fill(new ProcessDataSet.RequestDataTable(), "SELECT r.StartDate, r.EndDate, r.LawSubTypeID AS RequestSubTypeID, r.LawTypeID AS RequestTypeID, ISNULL(r.VerifyDate, r.RequestDate) AS RequestVerifyDate, r.RequestID FROM Request r JOIN RequestUserDetail d ON d.RequestID = r.RequestID AND d.Selected = 1 WHERE d.UserID = @UserID AND r.LawTypeID = 4 AND r.StartDate >= @Date", "@UserID", userID, "@Date", date);
+            return Fill(new ProcessDataSet.RequestDataTable(), "SELECT r.StartDate, r.EndDate, r.LawSubTypeID AS RequestSubTypeID, r.LawTypeID AS RequestTypeID, ISNULL(r.VerifyDate, r.RequestDate) AS RequestVerifyDate, r.RequestID FROM Request r JOIN RequestUserDetail d ON d.RequestID = r.RequestID AND d.Selected = 1 WHERE d.UserID = @UserID AND r.LawTypeID = 1 AND r.StartDate >= @Date", "@UserID", userID, "@Date", date);
         }
 
         public int? GetUserInVacationMission(DateTime date, int userID)
         {
-            return Scalar<int?>("SELECT TOP 1 r.LawTypeID FROM Request r JOIN RequestUserDetail d ON d.RequestID = r.RequestID AND d.Selected = 1 WHERE d.UserID = @UserID AND r.Status = 1 AND r.LawTypeID IN (1, 2) AND r.StartDate <= @Date AND r.EndDate > @Date", "@Date", date, "@UserID", userID);
+            return Scalar<int?>("SELECT TOP 1 r.LawTypeID FROM Request r JOIN RequestUserDetail d ON d.RequestID = r.RequestID AND d.Selected = 1 WHERE d.UserID = @UserID AND r.Status = 1 AND r.LawTypeID IN (2, 3) AND r.StartDate <= @Date AND r.EndDate > @Date", "@Date", date, "@UserID", userID);
         }
 
         public int? GetTotalValue(int userID, int requestSubTypeID, DateTime start)

@@ -104,17 +104,18 @@ namespace Minolin.Time.Process
     }
 
     /// <summary>
-    /// RequestTypeID of a request.
+    /// RequestTypeID of a request: the top-level types 087's GetRequestTypes lists (traffic 1,
+    /// mission 2, vacation 3, over 4, ...; 7 and 8 are the client's other vacations and missions).
     /// </summary>
     public enum RequestType : byte
     {
         Normal = 0,
-        Vacation = 1,
+        Traffic = 1,
         Mission = 2,
-        Overtime = 3,
+        Vacation = 3,
+        Overtime = 4,
         Over = Overtime,
         Extra = Overtime,
-        Traffic = 4,
         SpendCorrective = 5,
         Group = 6,
         DailyVacation = 7,
@@ -219,6 +220,9 @@ namespace Minolin.Time.Process
         ReferedRequest = 1,
         Warning = 2,
         Error = 3,
+        // The names 087's UpdateRequest reads: a refused clash and one that only warns.
+        withRequest = Error,
+        withTraffic = Warning,
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace Minolin.Time.Report
         public class DailyOccuredItemsDataTable : TypedTable<DailyOccuredItemsRow>
         {
             public DailyOccuredItemsDataTable()
-                : base("DailyOccuredItems", "InfoID", typeof(int), "SpecialTimeID", typeof(int), "HolidayTypeID", typeof(byte), "Length", typeof(int), "Coefficient", typeof(double))
+                : base("DailyOccuredItems", "InfoID", typeof(int), "SpecialTimeID", typeof(int), "HolidayTypeID", typeof(byte), "Length", typeof(int), "Coefficient", typeof(double), "Date", typeof(DateTime))
             {
             }
         }
@@ -25,6 +25,7 @@ namespace Minolin.Time.Report
             public byte HolidayTypeID { get { return Get<byte>("HolidayTypeID"); } set { Set("HolidayTypeID", value); } }
             public int Length { get { return Get<int>("Length"); } set { Set("Length", value); } }
             public double Coefficient { get { return Get<double>("Coefficient"); } set { Set("Coefficient", value); } }
+            public DateTime Date { get { return Get<DateTime>("Date"); } set { Set("Date", value); } }
             public bool IsSpecialTimeIDNull() { return IsNull("SpecialTimeID"); }
             public bool IsHolidayTypeIDNull() { return IsNull("HolidayTypeID"); }
         }
@@ -32,7 +33,8 @@ namespace Minolin.Time.Report
         public class ReportTemplateDetailDataTable : TypedTable<ReportTemplateDetailRow>
         {
             public ReportTemplateDetailDataTable()
-                : base("ReportTemplateDetail", "Sequence", typeof(int), "ColumnName", typeof(string), "OutputID", typeof(int), "IsExport", typeof(bool), "WithoutZeroValue", typeof(bool))
+                : base("ReportTemplateDetail", "Sequence", typeof(int), "ColumnName", typeof(string), "OutputID", typeof(int), "IsExport", typeof(bool), "WithoutZeroValue", typeof(bool),
+                      "Caption", typeof(string), "Width", typeof(double), "Size", typeof(double), "Format", typeof(byte), "IsVerticalColumn", typeof(bool), "IsSorted", typeof(bool), "IsDescend", typeof(bool), "FieldWidth", typeof(byte))
             {
             }
         }
@@ -45,7 +47,18 @@ namespace Minolin.Time.Report
             public int OutputID { get { return Get<int>("OutputID"); } set { Set("OutputID", value); } }
             public bool IsExport { get { return Get<bool>("IsExport"); } set { Set("IsExport", value); } }
             public bool WithoutZeroValue { get { return Get<bool>("WithoutZeroValue"); } set { Set("WithoutZeroValue", value); } }
+            public string Caption { get { return Get<string>("Caption"); } set { Set("Caption", value); } }
+            public double Width { get { return Get<double>("Width"); } set { Set("Width", value); } }
+            public double Size { get { return Get<double>("Size"); } set { Set("Size", value); } }
+            public byte Format { get { return Get<byte>("Format"); } set { Set("Format", value); } }
+            public bool IsVerticalColumn { get { return Get<bool>("IsVerticalColumn"); } set { Set("IsVerticalColumn", value); } }
+            public bool IsSorted { get { return Get<bool>("IsSorted"); } set { Set("IsSorted", value); } }
+            public bool IsDescend { get { return Get<bool>("IsDescend"); } set { Set("IsDescend", value); } }
+            public byte FieldWidth { get { return Get<byte>("FieldWidth"); } set { Set("FieldWidth", value); } }
             public bool IsOutputIDNull() { return IsNull("OutputID"); }
+            public bool IsCaptionNull() { return IsNull("Caption"); }
+            public bool IsFormatNull() { return IsNull("Format"); }
+            public bool IsFieldWidthNull() { return IsNull("FieldWidth"); }
         }
 
         public class UserDataTable : TypedTable<UserRow>
@@ -92,6 +105,115 @@ namespace Minolin.Time.Report
             public int TotalVacation { get { return Get<int>("TotalVacation"); } set { Set("TotalVacation", value); } }
         }
 
+        public class TrafficDateDataTable : TypedTable<TrafficDateRow>
+        {
+            public TrafficDateDataTable()
+                : base("TrafficDate", "Date", typeof(DateTime), "TrafficTypeID", typeof(byte))
+            {
+            }
+        }
+
+        public class TrafficDateRow : TypedRow
+        {
+            public TrafficDateRow(DataRowBuilder builder) : base(builder) { }
+            public DateTime Date { get { return Get<DateTime>("Date"); } set { Set("Date", value); } }
+            public byte TrafficTypeID { get { return Get<byte>("TrafficTypeID"); } set { Set("TrafficTypeID", value); } }
+        }
+
+        public class ReportDataTable : TypedTable<ReportRow>
+        {
+            public ReportDataTable()
+                : base("Report", "ReportID", typeof(int), "ReportName", typeof(string))
+            {
+            }
+        }
+
+        public class ReportRow : TypedRow
+        {
+            public ReportRow(DataRowBuilder builder) : base(builder) { }
+            public int ReportID { get { return Get<int>("ReportID"); } set { Set("ReportID", value); } }
+            public string ReportName { get { return Get<string>("ReportName"); } set { Set("ReportName", value); } }
+        }
+
+        public class ReportTemplateDataTable : TypedTable<ReportTemplateRow>
+        {
+            public ReportTemplateDataTable()
+                : base("ReportTemplate", "ReportTemplateID", typeof(int), "ReportTemplateName", typeof(string), "ReportID", typeof(int), "UserID", typeof(int), "IsPortrait", typeof(bool), "ShowTrafficType", typeof(bool), "Count", typeof(int))
+            {
+            }
+        }
+
+        public class ReportTemplateRow : TypedRow
+        {
+            public ReportTemplateRow(DataRowBuilder builder) : base(builder) { }
+            public int ReportTemplateID { get { return Get<int>("ReportTemplateID"); } set { Set("ReportTemplateID", value); } }
+            public string ReportTemplateName { get { return Get<string>("ReportTemplateName"); } set { Set("ReportTemplateName", value); } }
+            public int ReportID { get { return Get<int>("ReportID"); } set { Set("ReportID", value); } }
+            public int UserID { get { return Get<int>("UserID"); } set { Set("UserID", value); } }
+            public bool IsPortrait { get { return Get<bool>("IsPortrait"); } set { Set("IsPortrait", value); } }
+            public bool ShowTrafficType { get { return Get<bool>("ShowTrafficType"); } set { Set("ShowTrafficType", value); } }
+            public int Count { get { return Get<int>("Count"); } set { Set("Count", value); } }
+        }
+
+        public class TemplateOutputDataTable : TypedTable<TemplateOutputRow>
+        {
+            public TemplateOutputDataTable()
+                : base("TemplateOutput", "ReportOutputID", typeof(int), "OutputCaption", typeof(string), "OutputID", typeof(int), "Sequence", typeof(byte), "Width", typeof(double), "Size", typeof(double),
+                      "Mandatory", typeof(bool), "IsSorted", typeof(bool), "IsDescend", typeof(bool), "IsVerticalColumn", typeof(bool), "FieldWidth", typeof(byte), "IsExport", typeof(bool), "WithoutZeroValue", typeof(bool), "OutputTypeID", typeof(int))
+            {
+            }
+        }
+
+        public class TemplateOutputRow : TypedRow
+        {
+            public TemplateOutputRow(DataRowBuilder builder) : base(builder) { }
+            public int ReportOutputID { get { return Get<int>("ReportOutputID"); } set { Set("ReportOutputID", value); } }
+            public string OutputCaption { get { return Get<string>("OutputCaption"); } set { Set("OutputCaption", value); } }
+            public int OutputID { get { return Get<int>("OutputID"); } set { Set("OutputID", value); } }
+            public byte Sequence { get { return Get<byte>("Sequence"); } set { Set("Sequence", value); } }
+            public double Width { get { return Get<double>("Width"); } set { Set("Width", value); } }
+            public double Size { get { return Get<double>("Size"); } set { Set("Size", value); } }
+            public bool Mandatory { get { return Get<bool>("Mandatory"); } set { Set("Mandatory", value); } }
+            public bool IsSorted { get { return Get<bool>("IsSorted"); } set { Set("IsSorted", value); } }
+            public bool IsDescend { get { return Get<bool>("IsDescend"); } set { Set("IsDescend", value); } }
+            public bool IsVerticalColumn { get { return Get<bool>("IsVerticalColumn"); } set { Set("IsVerticalColumn", value); } }
+            public byte FieldWidth { get { return Get<byte>("FieldWidth"); } set { Set("FieldWidth", value); } }
+            public bool IsExport { get { return Get<bool>("IsExport"); } set { Set("IsExport", value); } }
+            public bool WithoutZeroValue { get { return Get<bool>("WithoutZeroValue"); } set { Set("WithoutZeroValue", value); } }
+            public int OutputTypeID { get { return Get<int>("OutputTypeID"); } set { Set("OutputTypeID", value); } }
+            public bool IsReportOutputIDNull() { return IsNull("ReportOutputID"); }
+            public bool IsOutputCaptionNull() { return IsNull("OutputCaption"); }
+            public bool IsOutputIDNull() { return IsNull("OutputID"); }
+            public bool IsFieldWidthNull() { return IsNull("FieldWidth"); }
+            public bool IsOutputTypeIDNull() { return IsNull("OutputTypeID"); }
+        }
+
+        public class ExportTemplateDataTable : TypedTable<ExportTemplateRow>
+        {
+            public ExportTemplateDataTable()
+                : base("ExportTemplate", "ExportTemplateID", typeof(int), "FieldSeparator", typeof(string), "RecordSeparator", typeof(string), "PaddingChar", typeof(string), "PaddingType", typeof(bool), "DateFormatTypeID", typeof(byte), "TimeFormatTypeID", typeof(byte))
+            {
+            }
+        }
+
+        public class ExportTemplateRow : TypedRow
+        {
+            public ExportTemplateRow(DataRowBuilder builder) : base(builder) { }
+            public int ExportTemplateID { get { return Get<int>("ExportTemplateID"); } set { Set("ExportTemplateID", value); } }
+            public string FieldSeparator { get { return Get<string>("FieldSeparator"); } set { Set("FieldSeparator", value); } }
+            public string RecordSeparator { get { return Get<string>("RecordSeparator"); } set { Set("RecordSeparator", value); } }
+            public string PaddingChar { get { return Get<string>("PaddingChar"); } set { Set("PaddingChar", value); } }
+            public bool PaddingType { get { return Get<bool>("PaddingType"); } set { Set("PaddingType", value); } }
+            public byte DateFormatTypeID { get { return Get<byte>("DateFormatTypeID"); } set { Set("DateFormatTypeID", value); } }
+            public byte TimeFormatTypeID { get { return Get<byte>("TimeFormatTypeID"); } set { Set("TimeFormatTypeID", value); } }
+            public bool IsFieldSeparatorNull() { return IsNull("FieldSeparator"); }
+            public bool IsRecordSeparatorNull() { return IsNull("RecordSeparator"); }
+            public bool IsPaddingCharNull() { return IsNull("PaddingChar"); }
+            public bool IsPaddingTypeNull() { return IsNull("PaddingType"); }
+            public bool IsDateFormatTypeIDNull() { return IsNull("DateFormatTypeID"); }
+            public bool IsTimeFormatTypeIDNull() { return IsNull("TimeFormatTypeID"); }
+        }
+
     }
 }
 
@@ -116,6 +238,14 @@ namespace Minolin.Time.Report.ReportDataSetTableAdapters
 
     }
 
+    public class ReportUserTableAdapter : TableAdapterBase
+    {
+        public ReportDataSet.UserDataTable GetUsersByOrganizationID(byte organizationID)
+        {
+            return Fill(new ReportDataSet.UserDataTable(), "SELECT u.UserID, u.PersonelCode, u.FirstName, u.LastName, NULL AS CardLabel, NULL AS WorkGroupName, o.OfficeName FROM [User] u JOIN Office o ON o.OfficeID = u.OfficeID WHERE u.IsDeleted = 0 AND o.OrganizationID = @OrganizationID ORDER BY u.PersonelCode", "@OrganizationID", organizationID);
+        }
+    }
+
     public class UserDailyInfoTableAdapter : TableAdapterBase
     {
         public ReportDataSet.UserDailyInfoDataTable GetUserDailyInfos(DateTime? fromDate, DateTime? toDate, int userID)
@@ -129,7 +259,7 @@ namespace Minolin.Time.Report.ReportDataSetTableAdapters
     {
         public ReportDataSet.DailyOccuredItemsDataTable GetUserOccuredInfos(DateTime? fromDate, DateTime? toDate, int userID)
         {
-            return Fill(new ReportDataSet.DailyOccuredItemsDataTable(), "SELECT SubjectCode AS InfoID, SpecialTimeID, HolidayTypeID, OccuredValue AS Length, Coefficient FROM DailyOccuredItems WHERE UserID = @UserID AND (@FromDate IS NULL OR [Date] >= @FromDate) AND (@ToDate IS NULL OR [Date] < DATEADD(day, 1, @ToDate))", "@FromDate", fromDate, "@ToDate", toDate, "@UserID", userID);
+            return Fill(new ReportDataSet.DailyOccuredItemsDataTable(), "SELECT SubjectCode AS InfoID, SpecialTimeID, HolidayTypeID, OccuredValue AS Length, Coefficient, [Date] FROM DailyOccuredItems WHERE UserID = @UserID AND (@FromDate IS NULL OR [Date] >= @FromDate) AND (@ToDate IS NULL OR [Date] < DATEADD(day, 1, @ToDate))", "@FromDate", fromDate, "@ToDate", toDate, "@UserID", userID);
         }
 
     }
@@ -140,6 +270,123 @@ namespace Minolin.Time.Report.ReportDataSetTableAdapters
 
     public class TrafficDateTableAdapter : TableAdapterBase
     {
+        public ReportDataSet.TrafficDateDataTable GetTrafficDates(DateTime? fromDate, DateTime? toDate, int userID)
+        {
+            return Fill(new ReportDataSet.TrafficDateDataTable(), "SELECT [Date], TrafficTypeID FROM Traffic WHERE UserID = @UserID AND IsDeleted = 0 AND (@FromDate IS NULL OR [Date] >= @FromDate) AND (@ToDate IS NULL OR [Date] < DATEADD(day, 1, @ToDate)) ORDER BY [Date]", "@FromDate", fromDate, "@ToDate", toDate, "@UserID", userID);
+        }
+    }
+
+    public class ReportTableAdapter : TableAdapterBase
+    {
+        public ReportDataSet.ReportDataTable GetReports()
+        {
+            return Fill(new ReportDataSet.ReportDataTable(), "SELECT ReportID, ReportName FROM Report ORDER BY ReportID");
+        }
+    }
+
+    public class ReportTemplateTableAdapter : TableAdapterBase
+    {
+        private const string SelectTemplates = "SELECT t.ReportTemplateID, t.ReportTemplateName, t.ReportID, t.UserID, t.IsPortrait, t.ShowTrafficType, (SELECT COUNT(*) FROM ReportTemplateDetail d WHERE d.ReportTemplateID = t.ReportTemplateID) AS [Count] FROM ReportTemplate t";
+
+        public ReportDataSet.ReportTemplateDataTable GetReportTemplates()
+        {
+            return Fill(new ReportDataSet.ReportTemplateDataTable(), SelectTemplates + " ORDER BY t.ReportTemplateName");
+        }
+
+        public ReportDataSet.ReportTemplateDataTable GetReportTemplatesByReportID(int reportID)
+        {
+            return Fill(new ReportDataSet.ReportTemplateDataTable(), SelectTemplates + " WHERE t.ReportID = @ReportID ORDER BY t.ReportTemplateName", "@ReportID", reportID);
+        }
+
+        public ReportDataSet.ReportTemplateDataTable GetReportTemplate(int reportTemplateID)
+        {
+            return Fill(new ReportDataSet.ReportTemplateDataTable(), SelectTemplates + " WHERE t.ReportTemplateID = @ReportTemplateID", "@ReportTemplateID", reportTemplateID);
+        }
+
+        public int InsertReportTemplate(string reportTemplateName, int reportID, int userID, bool isPortrait, bool showTrafficType)
+        {
+            return Scalar<int>("INSERT INTO ReportTemplate (ReportTemplateName, ReportID, UserID, IsPortrait, ShowTrafficType) VALUES (@Name, @ReportID, @UserID, @IsPortrait, @ShowTrafficType); SELECT CAST(SCOPE_IDENTITY() AS int)",
+                "@Name", reportTemplateName, "@ReportID", reportID, "@UserID", userID, "@IsPortrait", isPortrait, "@ShowTrafficType", showTrafficType);
+        }
+
+        public int UpdateReportTemplate(string reportTemplateName, bool isPortrait, bool showTrafficType, int reportTemplateID)
+        {
+            return Execute("UPDATE ReportTemplate SET ReportTemplateName = @Name, IsPortrait = @IsPortrait, ShowTrafficType = @ShowTrafficType WHERE ReportTemplateID = @ReportTemplateID",
+                "@Name", reportTemplateName, "@IsPortrait", isPortrait, "@ShowTrafficType", showTrafficType, "@ReportTemplateID", reportTemplateID);
+        }
+
+        public int DeleteReportTemplate(int reportTemplateID)
+        {
+            return Execute("DELETE FROM ReportTemplate WHERE ReportTemplateID = @ReportTemplateID", "@ReportTemplateID", reportTemplateID);
+        }
+
+        public int GetReportTemplateDuplicate(string reportTemplateName, int reportID, int reportTemplateID)
+        {
+            return Scalar<int>("SELECT COUNT(*) FROM ReportTemplate WHERE ReportTemplateName = @Name AND ReportID = @ReportID AND ReportTemplateID <> @ReportTemplateID",
+                "@Name", reportTemplateName, "@ReportID", reportID, "@ReportTemplateID", reportTemplateID);
+        }
+    }
+
+    public class ReportTemplateDetailTableAdapter : TableAdapterBase
+    {
+        public ReportDataSet.ReportTemplateDetailDataTable GetReportTemplateDetails(int reportTemplateID)
+        {
+            return Fill(new ReportDataSet.ReportTemplateDetailDataTable(), "SELECT d.Sequence, ro.FieldName AS ColumnName, ro.OutputID, d.IsExport, d.WithoutZeroValue, COALESCE(NULLIF(ro.Caption, N''), o.OutputName) AS Caption, d.Width, d.Size, ro.Format, d.IsVerticalColumn, d.IsSorted, d.IsDescend, d.FieldWidth FROM ReportTemplateDetail d LEFT JOIN ReportOutput ro ON ro.ReportOutputID = d.ReportOutputID LEFT JOIN [Output] o ON o.OutputID = ro.OutputID WHERE d.ReportTemplateID = @ReportTemplateID ORDER BY d.Sequence",
+                "@ReportTemplateID", reportTemplateID);
+        }
+
+        public int InsertReportTemplateDetail(int reportTemplateID, int? reportOutputID, byte sequence, double width, double size, bool mandatory, bool isSorted, bool isDescend, bool isVerticalColumn, byte? fieldWidth, bool isExport, bool withoutZeroValue)
+        {
+            return Execute("INSERT INTO ReportTemplateDetail (ReportTemplateID, ReportOutputID, Sequence, Width, Size, Mandatory, IsSorted, IsDescend, IsVerticalColumn, FieldWidth, IsExport, WithoutZeroValue) VALUES (@ReportTemplateID, @ReportOutputID, @Sequence, @Width, @Size, @Mandatory, @IsSorted, @IsDescend, @IsVerticalColumn, @FieldWidth, @IsExport, @WithoutZeroValue)",
+                "@ReportTemplateID", reportTemplateID, "@ReportOutputID", reportOutputID, "@Sequence", sequence, "@Width", width, "@Size", size, "@Mandatory", mandatory, "@IsSorted", isSorted,
+                "@IsDescend", isDescend, "@IsVerticalColumn", isVerticalColumn, "@FieldWidth", fieldWidth, "@IsExport", isExport, "@WithoutZeroValue", withoutZeroValue);
+        }
+
+        public int DeleteReportTemplateDetails(int reportTemplateID)
+        {
+            return Execute("DELETE FROM ReportTemplateDetail WHERE ReportTemplateID = @ReportTemplateID", "@ReportTemplateID", reportTemplateID);
+        }
+    }
+
+    public class TemplateOutputTableAdapter : TableAdapterBase
+    {
+        private const string SelectOutputs = "SELECT {0}, COALESCE(NULLIF(ro.Caption, N''), o.OutputName) AS OutputCaption, ro.OutputID, {1}, o.UnitTypeID AS OutputTypeID FROM {2} LEFT JOIN [Output] o ON o.OutputID = ro.OutputID";
+
+        public ReportDataSet.TemplateOutputDataTable GetTemplateOutputs(int reportTemplateID)
+        {
+            return Fill(new ReportDataSet.TemplateOutputDataTable(), string.Format(SelectOutputs, "d.ReportOutputID",
+                "d.Sequence, d.Width, d.Size, d.Mandatory, d.IsSorted, d.IsDescend, d.IsVerticalColumn, d.FieldWidth, d.IsExport, d.WithoutZeroValue",
+                "ReportTemplateDetail d LEFT JOIN ReportOutput ro ON ro.ReportOutputID = d.ReportOutputID") + " WHERE d.ReportTemplateID = @ReportTemplateID ORDER BY d.Sequence", "@ReportTemplateID", reportTemplateID);
+        }
+
+        /// <summary>
+        /// The visible outputs a report offers (ReportOutput.ReportTypeID holds the report ID).
+        /// </summary>
+        public ReportDataSet.TemplateOutputDataTable GetReportOutputs(int reportID)
+        {
+            return Fill(new ReportDataSet.TemplateOutputDataTable(), string.Format(SelectOutputs, "ro.ReportOutputID",
+                "CAST(0 AS tinyint) AS Sequence, CAST(ro.Width AS float) AS Width, CAST(0 AS float) AS Size, CAST(0 AS bit) AS Mandatory, CAST(0 AS bit) AS IsSorted, CAST(0 AS bit) AS IsDescend, CAST(0 AS bit) AS IsVerticalColumn, NULL AS FieldWidth, CAST(1 AS bit) AS IsExport, CAST(0 AS bit) AS WithoutZeroValue",
+                "ReportOutput ro") + " WHERE ro.ReportTypeID = @ReportID AND ro.IsVisible = 1 ORDER BY ro.ReportOutputID", "@ReportID", reportID);
+        }
+    }
+
+    public class ExportTemplateTableAdapter : TableAdapterBase
+    {
+        public ReportDataSet.ExportTemplateDataTable GetExportTemplate(int exportTemplateID)
+        {
+            return Fill(new ReportDataSet.ExportTemplateDataTable(), "SELECT ExportTemplateID, FieldSeparator, RecordSeparator, PaddingChar, PaddingType, DateFormatTypeID, TimeFormatTypeID FROM ExportTemplate WHERE ExportTemplateID = @ID", "@ID", exportTemplateID);
+        }
+
+        public int InsertExportTemplate(int exportTemplateID, string fieldSeparator, string recordSeparator, string paddingChar, bool? paddingType, byte? dateFormatTypeID, byte? timeFormatTypeID)
+        {
+            return Execute("INSERT INTO ExportTemplate (ExportTemplateID, FieldSeparator, RecordSeparator, PaddingChar, PaddingType, DateFormatTypeID, TimeFormatTypeID) VALUES (@ID, @FieldSeparator, @RecordSeparator, @PaddingChar, @PaddingType, @DateFormatTypeID, @TimeFormatTypeID)",
+                "@ID", exportTemplateID, "@FieldSeparator", fieldSeparator, "@RecordSeparator", recordSeparator, "@PaddingChar", paddingChar, "@PaddingType", paddingType, "@DateFormatTypeID", dateFormatTypeID, "@TimeFormatTypeID", timeFormatTypeID);
+        }
+
+        public int DeleteExportTemplate(int exportTemplateID)
+        {
+            return Execute("DELETE FROM ExportTemplate WHERE ExportTemplateID = @ID", "@ID", exportTemplateID);
+        }
     }
 
 }

@@ -18,6 +18,91 @@ namespace Minolin.Time.Report
    public static class ShiftItemReport
    {
       /// <summary>
+      /// The denotative (day by day) report: one row per person and processed day in the
+      /// conditions' range (OutputID 1 day type, 2 position, 3 zone, 4 office, 5 from, 6 to,
+      /// 7 personnel code, 8 whether occurrences keep their coefficients), for the people the
+      /// actor's role may see.
+      /// </summary>
+      public static DataTable GetDataTable(ReportDataSet.ReportTemplateDetailDataTable profile, List<ReportCondition> conditions,
+         ExportTemplate ex, string uiCulture, bool isGregorian, int actorID, out bool hasInvalidProcess)
+      {
+         hasInvalidProcess = false;
+         var isExport = ex != null;
+         var dayType = ReportClass.GetConditionValue(conditions, 1) != null ? Convert.ToByte(ReportClass.GetConditionValue(conditions, 1)) : (byte?)null;
+         var fromDate = (DateTime?)ReportClass.GetConditionValue(conditions, 5);
+         var toDate = (DateTime?)ReportClass.GetConditionValue(conditions, 6);
+         var personelCode = ReportClass.GetConditionValue(conditions, 7);
+         var confirmCoef = ReportClass.GetConditionValue(conditions, 8) as bool? ?? false;
+         var personelCodeStr = personelCode == null ? null : long.Parse(personelCode.ToString()).ToString($"D{TimeSettings.Instance.MaxPersonelCodeLength}");
+
+         var users = ReportClass.GetUsers(dayType, (int?)ReportClass.GetConditionValue(conditions, 2), (int?)ReportClass.GetConditionValue(conditions, 4),
+            (int?)ReportClass.GetConditionValue(conditions, 3), personelCodeStr, fromDate, actorID);
+         var lawUtility = new LawUtility(LawType.General);
+         var dailyAdapter = new ReportDataSetTableAdapters.UserDailyInfoTableAdapter();
+         var occuredAdapter = new ReportDataSetTableAdapters.DailyOccuredItemsTableAdapter();
+         var trafficAdapter = new ReportDataSetTableAdapters.TrafficDateTableAdapter();
+
+         var retval = CreateDataTable(profile, isExport);
+         foreach (var user in users)
+         {
+            var dailies = dailyAdapter.GetUserDailyInfos(fromDate, toDate, user.UserID);
+            if (dailies.Count == 0)
+               continue;
+            hasInvalidProcess |= dailies.Any(n => !n.IsValid);
+            var occureds = occuredAdapter.GetUserOccuredInfos(fromDate, toDate, user.UserID).ToList();
+            if (!confirmCoef)
+               occureds.ForEach(n => n.Coefficient = 1);
+            AddUserRows(retval, profile, isExport, isGregorian, uiCulture, lawUtility, user, dailies, occureds,
+               trafficAdapter.GetTrafficDates(fromDate, toDate, user.UserID));
+         }
+         return retval;
+      }
+
+      /// <summary>
+      /// The report's columns in sequence order (output 1, the day type condition, is none); on
+      /// screen also UserID and DayStatusID, in export a placeholder A5000, A5001, ... for each
+      /// template row without an output.
+      /// </summary>
+      public static DataTable CreateDataTable(ReportDataSet.ReportTemplateDetailDataTable profile, bool isExport)
+      {
+         var retval = new DataTable();
+         var colNum = 5000;
+         foreach (var m in profile.OrderBy(n => n.Sequence).Where(n => isExport ? (n.IsOutputIDNull() || (n.OutputID != 1 && n.IsExport)) : (!n.IsOutputIDNull() && n.OutputID != 1)))
+            retval.Columns.Add(m.IsOutputIDNull() ? $"A{colNum++}" : m.ColumnName, typeof(object));
+         if (!isExport)
+         {
+            retval.Columns.Add("UserID", typeof(int));
+            retval.Columns.Add("DayStatusID", typeof(byte));
+         }
+         return retval;
+      }
+
+      /// <summary>
+      /// Adds one row per daily record of the user, each filled from that day's occurrences and
+      /// traffics. A row whose WithoutZeroValue columns all read "0" is left out.
+      /// </summary>
+      public static void AddUserRows(DataTable table, ReportDataSet.ReportTemplateDetailDataTable profile, bool isExport, bool isGregorian,
+         string uiCulture, LawUtility lawUtility, ReportDataSet.UserRow user, IEnumerable<ReportDataSet.UserDailyInfoRow> dailies,
+         List<ReportDataSet.DailyOccuredItemsRow> occureds, IEnumerable<ReportDataSet.TrafficDateRow> trafficDates)
+      {
+         var shf = new ShamsiDateFormatter();
+         var columns = profile.Where(n => !n.IsOutputIDNull() && n.OutputID != 1 && (!isExport || n.IsExport));
+         foreach (var daily in dailies.OrderBy(n => n.Date))
+         {
+            var day = daily.Date.Date;
+            var traffics = trafficDates.Where(n => n.Date.Date == day).OrderBy(n => n.Date).Select(n => Tuple.Create(n.Date, n.TrafficTypeID)).ToList();
+            var row = table.NewRow();
+            if (!isExport)
+               row["UserID"] = user.UserID;
+            row.ProcessDenotativeDataRow(daily.DayStatus, lawUtility, shf, isExport, isGregorian, uiCulture, traffics, user, columns, daily,
+               occureds.Where(n => n.Date.Date == day).ToList());
+            if (columns.Any(n => n.WithoutZeroValue) && columns.All(n => !n.WithoutZeroValue || row[n.ColumnName].ToString() == "0"))
+               continue;
+            table.Rows.Add(row);
+         }
+      }
+
+      /// <summary>
       /// Fills one report row for a single person and day. It walks the profile's column
       /// definitions and writes each configured OutputID into its named column. Traffics are
       /// indexed by position. dailyOccureds must be this day's occurrences, since every sum runs

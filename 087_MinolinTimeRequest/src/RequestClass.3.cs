@@ -396,13 +396,13 @@ namespace Minolin.Time.Request
                         // vacation as OtherDailyMissionRequest. The pairing is crossed, so
                         // downstream code that switches on RequestTypeID depends on this exact
                         // mapping.
-                        if (row.RequestTypeID == (int)RequestType.Hourly && (workhourLawUtility.IsOtherDailyMision(row.RequestSubTypeID) || workhourLawUtility.IsOtherHourlyMission(row.RequestSubTypeID)))
+                        if (row.RequestTypeID == (int)Process.RequestType.Hourly && (workhourLawUtility.IsOtherDailyMision(row.RequestSubTypeID) || workhourLawUtility.IsOtherHourlyMission(row.RequestSubTypeID)))
                         {
-                            data.RequestTypeID = (int)RequestType.OtherDailyVacationRequest;
+                            data.RequestTypeID = (int)Process.RequestType.OtherDailyVacationRequest;
                         }
-                        else if (row.RequestTypeID == (int)RequestType.Daily && (workhourLawUtility.IsOtherDailyVacation(row.RequestSubTypeID) || workhourLawUtility.IsOtherHourlyVacation(row.RequestSubTypeID)))
+                        else if (row.RequestTypeID == (int)Process.RequestType.Daily && (workhourLawUtility.IsOtherDailyVacation(row.RequestSubTypeID) || workhourLawUtility.IsOtherHourlyVacation(row.RequestSubTypeID)))
                         {
-                            data.RequestTypeID = (int)RequestType.OtherDailyMissionRequest;
+                            data.RequestTypeID = (int)Process.RequestType.OtherDailyMissionRequest;
                         }
                         else
                         {
@@ -502,7 +502,7 @@ namespace Minolin.Time.Request
             }
             catch (Exception ex)
             {
-                Logger.AddLog("GetRequestData :", ex, LoggingLevel.Fatal);
+                Framework.Result.Logger.AddLog("GetRequestData :", ex, LoggingLevel.Fatal);
                 list = new List<RequestData>();
                 list.Add(new RequestData()
                 {

@@ -130,7 +130,7 @@ namespace Minolin.Time.Request
                             StartDate = (!requestDataInfoRow.IsStartDateNull()) ? new DateTime?(requestDataInfoRow.StartDate) : null,
                             RequestDate = requestDataInfoRow.RequestDate,
                             RequestID = requestDataInfoRow.RequestID,
-                            RequestTypeID = (requestDataInfoRow.RequestTypeID == (byte)RequestType.Mission && (lawUtility.IsDailyMission(requestDataInfoRow.RequestSubTypeID) || lawUtility.IsHourlyMission(requestDataInfoRow.RequestSubTypeID))) ? ((byte)RequestType.DailyMission) : ((requestDataInfoRow.RequestTypeID == (byte)RequestType.Vacation && (lawUtility.IsDailyVacation(requestDataInfoRow.RequestSubTypeID) || lawUtility.IsHourlyVacation(requestDataInfoRow.RequestSubTypeID))) ? ((byte)RequestType.DailyVacation) : (requestDataInfoRow.RequestTypeID)),
+                            RequestTypeID = (requestDataInfoRow.RequestTypeID == (byte)Process.RequestType.Mission && (lawUtility.IsDailyMission(requestDataInfoRow.RequestSubTypeID) || lawUtility.IsHourlyMission(requestDataInfoRow.RequestSubTypeID))) ? ((byte)Process.RequestType.DailyMission) : ((requestDataInfoRow.RequestTypeID == (byte)Process.RequestType.Vacation && (lawUtility.IsDailyVacation(requestDataInfoRow.RequestSubTypeID) || lawUtility.IsHourlyVacation(requestDataInfoRow.RequestSubTypeID))) ? ((byte)Process.RequestType.DailyVacation) : (requestDataInfoRow.RequestTypeID)),
                             RequestSubTypeID = requestDataInfoRow.RequestSubTypeID,
                             FullName = requestDataInfoRow.FullName,
                             PersonelCode = requestDataInfoRow.PersonelCode
@@ -187,10 +187,10 @@ namespace Minolin.Time.Request
                 requestData.RequestID = requestDataRow.RequestID;
                 // Uses the same daily/hourly type mapping as GetRequestDataInfos, so the list and
                 // detail views agree on the type.
-                requestData.RequestTypeID = (requestDataRow.RequestTypeID == (byte)RequestType.Mission && (lawUtility.IsDailyMission(requestDataRow.RequestSubTypeID) || lawUtility.IsHourlyMission(requestDataRow.RequestSubTypeID)))
-                    ? (byte)RequestType.DailyMission : (
-                    (requestDataRow.RequestTypeID == (byte)RequestType.Vacation && (lawUtility.IsDailyVacation(requestDataRow.RequestSubTypeID) || lawUtility.IsHourlyVacation(requestDataRow.RequestSubTypeID)))
-                    ? (byte)RequestType.DailyVacation : requestDataRow.RequestTypeID);
+                requestData.RequestTypeID = (requestDataRow.RequestTypeID == (byte)Process.RequestType.Mission && (lawUtility.IsDailyMission(requestDataRow.RequestSubTypeID) || lawUtility.IsHourlyMission(requestDataRow.RequestSubTypeID)))
+                    ? (byte)Process.RequestType.DailyMission : (
+                    (requestDataRow.RequestTypeID == (byte)Process.RequestType.Vacation && (lawUtility.IsDailyVacation(requestDataRow.RequestSubTypeID) || lawUtility.IsHourlyVacation(requestDataRow.RequestSubTypeID)))
+                    ? (byte)Process.RequestType.DailyVacation : requestDataRow.RequestTypeID);
                 requestData.RequestSubTypeID = requestDataRow.RequestSubTypeID;
                 requestData.TrafficDate = (requestDataRow.IsTrafficDateNull()) ? new DateTime?() : requestDataRow.TrafficDate;
                 requestData.TrafficTypeID = (requestDataRow.IsTrafficeTypeIDNull()) ? new byte?() : requestDataRow.TrafficeTypeID;
@@ -272,17 +272,17 @@ namespace Minolin.Time.Request
                 bool userRight = true;
                 // Request types not listed here need no specific right and pass with userRight
                 // still true.
-                if (request.RequestTypeID == (byte)RequestType.Mission)
+                if (request.RequestTypeID == (byte)Process.RequestType.Mission)
                     userRight = UserUtil.HasGrantAccess(actorID, Action.AddRequestMission);
-                else if (request.RequestTypeID == (byte)RequestType.Extra)
+                else if (request.RequestTypeID == (byte)Process.RequestType.Extra)
                     userRight = UserUtil.HasGrantAccess(actorID, Action.AddRequestExtra);
-                else if (request.RequestTypeID == (byte)RequestType.Vacation)
+                else if (request.RequestTypeID == (byte)Process.RequestType.Vacation)
                     userRight = UserUtil.HasGrantAccess(actorID, Action.AddRequestVacation);
-                else if (request.RequestTypeID == (byte)RequestType.Sickness)
+                else if (request.RequestTypeID == (byte)Process.RequestType.Sickness)
                     userRight = UserUtil.HasGrantAccess(actorID, Action.AddRequestSickness);
-                else if (request.RequestTypeID == (byte)RequestType.DailyVacation)
+                else if (request.RequestTypeID == (byte)Process.RequestType.DailyVacation)
                     userRight = UserUtil.HasGrantAccess(actorID, Action.AddRequestDailyVacation);
-                else if (request.RequestTypeID == (byte)RequestType.DailyMission)
+                else if (request.RequestTypeID == (byte)Process.RequestType.DailyMission)
                     userRight = UserUtil.HasGrantAccess(actorID, Action.AddRequestDailyMission);
 
                 if (userRight)
@@ -402,14 +402,14 @@ namespace Minolin.Time.Request
 
                                     // Daily types are stored under their base type. This reverses
                                     // the mapping applied when requests are read.
-                                    if (request.RequestTypeID == (byte)RequestType.DailyMission)
+                                    if (request.RequestTypeID == (byte)Process.RequestType.DailyMission)
                                     {
-                                        request.RequestTypeID = (byte)RequestType.Mission;
+                                        request.RequestTypeID = (byte)Process.RequestType.Mission;
                                     }
                                     else
-                                    if (request.RequestTypeID == (byte)RequestType.DailyVacation)
+                                    if (request.RequestTypeID == (byte)Process.RequestType.DailyVacation)
                                     {
-                                        request.RequestTypeID = (byte)RequestType.Vacation;
+                                        request.RequestTypeID = (byte)Process.RequestType.Vacation;
                                     }
                                     // Outside verifier-choice mode, the verifier is always the
                                     // first target's upper-position user. In that mode the

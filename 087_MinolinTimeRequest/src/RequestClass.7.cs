@@ -139,10 +139,10 @@ namespace Minolin.Time.Request
                         TrafficShiftItem newitem = new TrafficShiftItem();
                         newitem.EndDate = item.ProcessedEnd;
                         newitem.StartDate = item.ProcessedStart;
-                        // Only work items with a positive WorkTypeID are copied. A missing ItemID
-                        // becomes 0.
-                        newitem.WorkItems = item.WorkItems.Where(m => m.WorkTypeID.HasValue && m.WorkTypeID.Value > 0).Select(n => new TrafficWorkItem() { EndDate = n.EndDate, StartDate = n.StartDate, WorkTypeID = n.WorkTypeID.Value, ItemID = n.ItemID.GetValueOrDefault() }).ToList();
-                        newitem.Traffics = item.Traffics.Select(n => new TrafficInfo() { EndTime = n.EndTime, StartTime = n.StartTime, TrafficLogTypeID = n.TrafficLogTypeID, TrafficLogTypeName = n.TrafficLogTypeName, TrafficTypeID = n.TrafficTypeID }).ToList();
+                        // Only work items with a positive WorkTypeID are copied; each punch
+                        // becomes one entry with its time and kind.
+                        newitem.WorkItems = item.WorkItems.Where(m => m.WorkTypeID.HasValue && m.WorkTypeID.Value > 0).Select(n => new TrafficWorkItem() { EndDate = n.ProcessedEnd, StartDate = n.ProcessedStart, WorkTypeID = (byte)n.WorkTypeID.Value }).ToList();
+                        newitem.Traffics = item.Traffics.Select(n => new TrafficInfo() { StartDate = n.TrafficDate, StartTypeID = (byte)n.TrafficTypeID, TrafficTypeID = (byte)n.TrafficTypeID }).ToList();
                         res.Add(newitem);
                     }
                 }
@@ -152,7 +152,7 @@ namespace Minolin.Time.Request
             {
                 // Any failure is logged and gives an empty list, so callers cannot tell an error
                 // apart from a range with no shifts.
-                Logger.AddLog("GetTrafficShiftItems :", ex, Solmevel.LoggingLevel.Error);
+                Framework.Result.Logger.AddLog("GetTrafficShiftItems :", ex, Solmevel.LoggingLevel.Error);
                 return new List<TrafficShiftItem>();
             }
 
@@ -275,7 +275,7 @@ namespace Minolin.Time.Request
                     ProcessClass.CheckTrafficValidity(shiftIntervalItem, sett);
                     // Traffic entries from every interval of every run are concatenated in
                     // processing order.
-                    traffics.AddRange(shiftIntervalItem.Traffics.Select(n => new TrafficInfo() { EndTime = n.EndTime, StartTime = n.StartTime, TrafficLogTypeID = n.TrafficLogTypeID, TrafficLogTypeName = n.TrafficLogTypeName, TrafficTypeID = n.TrafficTypeID }).ToList());
+                    traffics.AddRange(shiftIntervalItem.Traffics.Select(n => new TrafficInfo() { StartDate = n.TrafficDate, StartTypeID = (byte)n.TrafficTypeID, TrafficTypeID = (byte)n.TrafficTypeID }).ToList());
                 }
             }
 
@@ -305,7 +305,7 @@ namespace Minolin.Time.Request
             }
             catch (Exception ex)
             {
-                Logger.AddLog("GetUsersInVacationMission :", ex, Solmevel.LoggingLevel.Error);
+                Framework.Result.Logger.AddLog("GetUsersInVacationMission :", ex, Solmevel.LoggingLevel.Error);
                 // On failure InVacationCount is set to -1 as an error marker. The other fields
                 // keep whatever was filled in before the exception.
                 res.InVacationCount = -1;
@@ -367,7 +367,7 @@ namespace Minolin.Time.Request
             }
             catch (Exception ex)
             {
-                Logger.AddLog("GetTraffics :", ex, Solmevel.LoggingLevel.Error);
+                Framework.Result.Logger.AddLog("GetTraffics :", ex, Solmevel.LoggingLevel.Error);
                 // Returns null on failure, unlike the traffic methods, which return an empty list.
                 return null;
             }
@@ -409,7 +409,7 @@ namespace Minolin.Time.Request
             }
             catch (Exception ex)
             {
-                Logger.AddLog("GetParentTargets :", ex, Solmevel.LoggingLevel.Error);
+                Framework.Result.Logger.AddLog("GetParentTargets :", ex, Solmevel.LoggingLevel.Error);
                 // Returns null on failure.
                 return null;
             }
@@ -431,7 +431,7 @@ namespace Minolin.Time.Request
             }
             catch (Exception ex)
             {
-                Logger.AddLog("GetRequestAttachment :", ex, Solmevel.LoggingLevel.Error);
+                Framework.Result.Logger.AddLog("GetRequestAttachment :", ex, Solmevel.LoggingLevel.Error);
             }
             // The result is null when the query fails and otherwise whatever the adapter returned,
             // so callers must handle null.

@@ -624,7 +624,7 @@ namespace Minolin.Time.Request
             {
                 // The types added before the failure stay in the list, and a sentinel type 255
                 // named "NAN" is appended after them.
-                Logger.AddLog("GetRequestTypes :", ex, LoggingLevel.General);
+                Framework.Result.Logger.AddLog("GetRequestTypes :", ex, LoggingLevel.General);
                 requestTypes.Add(new RequestType {RequestTypeID = 255, RequestTypeName = "NAN"});
             }
             return requestTypes;
@@ -810,7 +810,7 @@ namespace Minolin.Time.Request
             {
                 // The entries added before the failure are kept, and a sentinel category 255 with
                 // count 0 is appended after them, so the list can be partial.
-                Logger.AddLog("GetRequestCategories :", ex, LoggingLevel.General);
+                Framework.Result.Logger.AddLog("GetRequestCategories :", ex, LoggingLevel.General);
                 requestCategories.Add(new RequestCategory {RequestCategoryID = 255, RequestCount = 0});
             }
 
@@ -1027,7 +1027,7 @@ namespace Minolin.Time.Request
             {
                 // On any failure the rows built so far are kept, and a sentinel with RequestID -1
                 // is appended so callers can tell the list is not complete.
-                Logger.AddLog("GetRequestsByCategory :", ex, LoggingLevel.General);
+                Framework.Result.Logger.AddLog("GetRequestsByCategory :", ex, LoggingLevel.General);
                 requests.Add(new RequestInfo { RequestID = -1 });
             }
             return requests;

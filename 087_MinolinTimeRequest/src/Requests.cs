@@ -107,6 +107,13 @@ namespace Minolin.Time.Request
 
     public class RequestCategory
     {
+        /// <summary>
+        /// The two cartable categories of requests waiting for the user: not referred (3) and
+        /// referred to them (4).
+        /// </summary>
+        public const byte MonthlyLeave = 3;
+        public const byte WeeklyLeave = 4;
+
         public byte RequestCategoryID { get; set; }
         public int RequestCount { get; set; }
     }
@@ -137,6 +144,18 @@ namespace Minolin.Time.Request
 
     public class Request
     {
+        /// <summary>
+        /// RequestTypeID values GetRequest maps: other vacations and missions are reported as 7
+        /// and 8, the parents the client gives them (law type + 6).
+        /// </summary>
+        public enum RequestType : byte
+        {
+            Mission = 2,
+            Vacation = 3,
+            OfficialVacation = 7,
+            MissionAdm = 8,
+        }
+
         public int RequestID { get; set; }
         public byte RequestTypeID { get; set; }
         public int RequesterID { get; set; }

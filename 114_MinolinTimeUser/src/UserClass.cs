@@ -13,7 +13,7 @@ namespace Minolin.Time.User
     /// Signs people in and out and tells who a personnel code is. A session is a random token
     /// stored on the user; UserUtil.ValidateToken checks it against LastCheckIn.
     /// </summary>
-    public static class UserClass
+    public static partial class UserClass
     {
         private static readonly RandomNumberGenerator TokenSource = RandomNumberGenerator.Create();
 

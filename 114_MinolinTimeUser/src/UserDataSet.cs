@@ -5,7 +5,7 @@ using System.Data.SqlTypes;
 
 namespace Minolin.Time.User
 {
-    public class UserDataSet : DataSet
+    public partial class UserDataSet : DataSet
     {
         public class UserDataTable : TypedTable<UserRow>
         {

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Runtime.Serialization;
+using Minolin.Time.Process;
+using Minolin.Time.Report;
+using Xunit;
+
+namespace Minolin.Time.Tests
+{
+    /// <summary>
+    /// The denotative report (086 ShiftItemReport) filled from typed rows built in memory, as
+    /// ReportClass.GetReport fills it from the database.
+    /// </summary>
+    public class ReportTests
+    {
+        private static readonly DateTime Day = new DateTime(2024, 5, 4);
+
+        private static LawUtility Laws()
+        {
+            var laws = (LawUtility)FormatterServices.GetUninitializedObject(typeof(LawUtility));
+            typeof(LawUtility).GetField("DailyVacation").SetValue(laws, new Dictionary<int, byte>());
+            typeof(LawUtility).GetField("HourlyVacation").SetValue(laws, new Dictionary<int, byte>());
+            typeof(LawUtility).GetField("DailyMissions").SetValue(laws, new List<int>());
+            typeof(LawUtility).GetField("HourlyMissions").SetValue(laws, new List<int>());
+            return laws;
+        }
+
+        private static ReportDataSet.ReportTemplateDetailDataTable Profile(bool withoutZeroLack)
+        {
+            var profile = new ReportDataSet.ReportTemplateDetailDataTable();
+            var columns = new[] { Tuple.Create(1, "DayType"), Tuple.Create(10, "Date"), Tuple.Create(12, "PersonelCode"), Tuple.Create(15, "Status"),
+                Tuple.Create(204, "In"), Tuple.Create(205, "Out"), Tuple.Create(150, "Overtime"), Tuple.Create(272, "Lack") };
+            for (int i = 0; i < columns.Length; i++)
+            {
+                var row = profile.NewTypedRow();
+                row.Sequence = i;
+                row.OutputID = columns[i].Item1;
+                row.ColumnName = columns[i].Item2;
+                row.IsExport = true;
+                row.WithoutZeroValue = withoutZeroLack && columns[i].Item1 == 272;
+                profile.Rows.Add(row);
+            }
+            return profile;
+        }
+
+        private static DataTable Fill(bool withoutZeroLack)
+        {
+            var profile = Profile(withoutZeroLack);
+            var users = new ReportDataSet.UserDataTable();
+            var user = users.NewTypedRow();
+            user.UserID = 7;
+            user.PersonelCode = "000042";
+            users.Rows.Add(user);
+
+            var dailies = new ReportDataSet.UserDailyInfoDataTable();
+            foreach (var d in new[] { Tuple.Create(Day, (byte)1, 0, 30), Tuple.Create(Day.AddDays(1), (byte)5, 60, 0) })
+            {
+                var daily = dailies.NewTypedRow();
+                daily.Date = d.Item1;
+                daily.DayStatus = d.Item2;
+                daily.DayStatusID = d.Item3;
+                daily.IsValid = true;
+                daily.TotalLack = d.Item4;
+                daily.TotalLackCoef = 1;
+                dailies.Rows.Add(daily);
+            }
+
+            var occureds = new ReportDataSet.DailyOccuredItemsDataTable();
+            var item = occureds.NewTypedRow();
+            item.InfoID = -6530;
+            item.Length = 45;
+            item.Coefficient = 2;
+            item.Date = Day.AddHours(17);
+            occureds.Rows.Add(item);
+
+            var traffics = new ReportDataSet.TrafficDateDataTable();
+            foreach (var t in new[] { Tuple.Create(Day.AddHours(16.5), (byte)2), Tuple.Create(Day.AddHours(7.75), (byte)1) })
+            {
+                var traffic = traffics.NewTypedRow();
+                traffic.Date = t.Item1;
+                traffic.TrafficTypeID = t.Item2;
+                traffics.Rows.Add(traffic);
+            }
+
+            var table = ShiftItemReport.CreateDataTable(profile, false);
+            ShiftItemReport.AddUserRows(table, profile, false, true, "en-US", Laws(), user, dailies, occureds.ToList(), traffics);
+            return table;
+        }
+
+        [Fact]
+        public void DenotativeReportHasOneRowPerDayFromThatDaysRows()
+        {
+            var table = Fill(false);
+
+            Assert.False(table.Columns.Contains("DayType"));
+            Assert.Equal(2, table.Rows.Count);
+            var first = table.Rows[0];
+            Assert.Equal(Day.ToString("yy/MM/dd"), first["Date"]);
+            Assert.Equal("000042", first["PersonelCode"]);
+            Assert.Equal(7, first["UserID"]);
+            Assert.Equal("07:45;1", first["In"]);
+            Assert.Equal("16:30;2", first["Out"]);
+            Assert.Equal("90", first["Overtime"]);
+            Assert.Equal("30", first["Lack"]);
+
+            // The second day has no punches or occurrences of its own; a leave day (5) shows its
+            // finer status.
+            var second = table.Rows[1];
+            Assert.Equal(DBNull.Value, second["In"]);
+            Assert.Equal("0", second["Overtime"]);
+            Assert.Equal(60, second["Status"]);
+        }
+
+        [Fact]
+        public void DayWhoseWithoutZeroColumnsAreZeroIsLeftOut()
+        {
+            var table = Fill(true);
+
+            Assert.Equal(1, table.Rows.Count);
+            Assert.Equal("30", table.Rows[0]["Lack"]);
+        }
+    }
+}
