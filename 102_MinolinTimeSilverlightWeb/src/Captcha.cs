@@ -1,6 +1,7 @@
-using Solmevel;
+using static Solmevel.Extention;
+using LoggingLevel = Solmevel.LoggingLevel;
 using Solmevel.Web;
-using Minolin.Time.Framework.Result;
+using static Minolin.Time.Framework.Result;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -41,31 +41,31 @@ namespace Minolin.Time.Silverlight.Web
                 case CustomerRequestType.HourlyNosalaryVacation:
                 case CustomerRequestType.SickLeave:
                 case CustomerRequestType.OtherVacation:
-                    reqest.RequestTypeID = (byte)RequestType.Vacation;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Vacation;
                     reqest.EndDate = request.EndDate.Value;
                     reqest.StartDate = request.StartDate.Value;
                     break;
                 case CustomerRequestType.OtherMission:
                 case CustomerRequestType.DailyMission:
                 case CustomerRequestType.HourlyMission:
-                    reqest.RequestTypeID = (byte)RequestType.Mission;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Mission;
                     reqest.StartDate = request.StartDate.Value;
                     reqest.EndDate = request.EndDate.Value;
                     break;
                 case CustomerRequestType.AddTraffic:
-                    reqest.RequestTypeID = (byte)RequestType.Traffic;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Traffic;
                     reqest.ObjectID = request.TrafficTypeID;
                     reqest.StartDate = request.StartDate.Value;
                     reqest.EndDate = request.StartDate.Value.Date.AddDays(1);
                     break;
                 case CustomerRequestType.RemoveTraffic:
-                    reqest.RequestTypeID = (byte)RequestType.Traffic;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Traffic;
                     reqest.ObjectID = (int)request.TrafficID;
                     reqest.StartDate = request.StartDate.Value;
                     reqest.EndDate = request.StartDate.Value;
                     break;
                 case CustomerRequestType.PunitiveLowtimework:
-                    reqest.RequestTypeID = (byte)RequestType.SpendCorrective;
+                    reqest.RequestTypeID = (byte)Process.RequestType.SpendCorrective;
                     int tmp = request.TargetUserID;
                     byte? mon = request.Month;
                     DateTime d1, d2;
@@ -75,7 +75,7 @@ namespace Minolin.Time.Silverlight.Web
                     reqest.ObjectID = request.Year.Value;
                     break;
                 case CustomerRequestType.IncentiveVacation:
-                    reqest.RequestTypeID = (byte)RequestType.Vacation;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Vacation;
                     int temp = request.TargetUserID;
                     mon = request.Month;
                     DateTime d3, d4;
@@ -85,7 +85,7 @@ namespace Minolin.Time.Silverlight.Web
                     reqest.ObjectID = request.Year.Value;
                     break;
                 case CustomerRequestType.IncentiveOvertime:
-                    reqest.RequestTypeID = (byte)RequestType.Overtime;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Overtime;
                     int temp1 = request.TargetUserID;
                     mon = request.Month;
                     DateTime d5, d6;
@@ -95,7 +95,7 @@ namespace Minolin.Time.Silverlight.Web
                     reqest.ObjectID = request.Year.Value;
                     break;
                 case CustomerRequestType.OverTime:
-                    reqest.RequestTypeID = (byte)RequestType.Overtime;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Overtime;
                     reqest.EndDate = request.EndDate.Value;
                     reqest.StartDate = request.StartDate;
                     break;
@@ -139,31 +139,31 @@ namespace Minolin.Time.Silverlight.Web
                 case CustomerRequestType.HourlyNosalaryVacation:
                 case CustomerRequestType.SickLeave:
                 case CustomerRequestType.OtherVacation:
-                    reqest.RequestTypeID = (byte)RequestType.Vacation;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Vacation;
                     reqest.EndDate = request.EndDate.Value;
                     reqest.StartDate = request.StartDate.Value;
                     break;
                 case CustomerRequestType.OtherMission:
                 case CustomerRequestType.DailyMission:
                 case CustomerRequestType.HourlyMission:
-                    reqest.RequestTypeID = (byte)RequestType.Mission;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Mission;
                     reqest.StartDate = request.StartDate.Value;
                     reqest.EndDate = request.EndDate.Value;
                     break;
                 case CustomerRequestType.AddTraffic:
-                    reqest.RequestTypeID = (byte)RequestType.Traffic;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Traffic;
                     reqest.ObjectID = request.TrafficTypeID;
                     reqest.StartDate = request.StartDate.Value;
                     reqest.EndDate = request.StartDate.Value.Date.AddDays(1);
                     break;
                 case CustomerRequestType.RemoveTraffic:
-                    reqest.RequestTypeID = (byte)RequestType.Traffic;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Traffic;
                     reqest.ObjectID = (int)request.TrafficID;
                     reqest.StartDate = request.StartDate.Value;
                     reqest.EndDate = request.StartDate.Value;
                     break;
                 case CustomerRequestType.PunitiveLowtimework:
-                    reqest.RequestTypeID = (byte)RequestType.SpendCorrective;
+                    reqest.RequestTypeID = (byte)Process.RequestType.SpendCorrective;
                     int tmp = request.TargetUserID;
                     byte? mon = request.Month;
                     DateTime d1, d2;
@@ -173,7 +173,7 @@ namespace Minolin.Time.Silverlight.Web
                     reqest.ObjectID = request.Year.Value;
                     break;
                 case CustomerRequestType.IncentiveVacation:
-                    reqest.RequestTypeID = (byte)RequestType.Vacation;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Vacation;
                     int temp = request.TargetUserID;
                     mon = request.Month;
                     DateTime d3, d4;
@@ -183,7 +183,7 @@ namespace Minolin.Time.Silverlight.Web
                     reqest.ObjectID = request.Year.Value;
                     break;
                 case CustomerRequestType.IncentiveOvertime:
-                    reqest.RequestTypeID = (byte)RequestType.Overtime;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Overtime;
                     int temp1 = request.TargetUserID;
                     mon = request.Month;
                     DateTime d5, d6;
@@ -193,7 +193,7 @@ namespace Minolin.Time.Silverlight.Web
                     reqest.ObjectID = request.Year.Value;
                     break;
                 case CustomerRequestType.OverTime:
-                    reqest.RequestTypeID = (byte)RequestType.Overtime;
+                    reqest.RequestTypeID = (byte)Process.RequestType.Overtime;
                     reqest.EndDate = request.EndDate.Value;
                     reqest.StartDate = request.StartDate;
                     break;
@@ -270,7 +270,7 @@ namespace Minolin.Time.Silverlight.Web
         }
 
         [OperationContractAttribute()]
-        public List<Traffic> GetTraffics(int userID, DateTime startDate, DateTime endDate)
+        public List<Request.Traffic> GetTraffics(int userID, DateTime startDate, DateTime endDate)
         {
             return RequestClass.GetTraffics(userID, startDate, endDate);
         }

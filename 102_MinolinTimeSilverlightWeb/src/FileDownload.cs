@@ -121,7 +121,7 @@ namespace Minolin.Time.Silverlight.Web
             }
             if (FileType == Silverlight.Web.FileType.TXT)
             {
-                Report.Report report = ReportClass.GetReport(ExportTemplateID, GetConditions, true, UICulture, false, ReportTypeID, ActorID);
+                Minolin.Time.Report.Report report = ReportClass.GetReport(ExportTemplateID, GetConditions, true, UICulture, false, ReportTypeID, ActorID);
                 StringBuilder builder = new StringBuilder();                
                 if (report.Data != null)
                 {
@@ -221,7 +221,7 @@ namespace Minolin.Time.Silverlight.Web
                 using (ExcelPackage pack = new ExcelPackage())
                 {
                     var sheet = pack.Workbook.Worksheets.Add("Sheet1");
-                    Report.Report report = ReportClass.GetReport(ExportTemplateID, GetConditions, true, UICulture, false, ReportTypeID, ActorID);
+                    Minolin.Time.Report.Report report = ReportClass.GetReport(ExportTemplateID, GetConditions, true, UICulture, false, ReportTypeID, ActorID);
                     StringBuilder builder = new StringBuilder();
                     if (report.Data != null)
                     {

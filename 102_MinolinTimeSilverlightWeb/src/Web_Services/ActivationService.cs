@@ -18,7 +18,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services {
             Time.Framework.Result result = new Time.Framework.Result();
             try {
                 string serialNoTwo = null;
-                Client.Definition.Result serviceResult = new MinolinActivationService().GetSerialNoTwo(serial, ref serialNoTwo);
+                Client.Definition.Result serviceResult = new MinolinActivationService().GetSerialNoTwo(serial, out serialNoTwo);
                 if (serviceResult != Client.Definition.Result.Success) {
                     result.Value = serviceResult.ToString();
                 }
@@ -41,7 +41,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services {
             Time.Framework.Result result = new Time.Framework.Result();
             try {
                 string activationCode = null;
-                Client.Definition.Result serviceResult = new MinolinActivationService().GetActivationCode(serial, ref activationCode);
+                Client.Definition.Result serviceResult = new MinolinActivationService().GetActivationCode(serial, out activationCode);
                 if (serviceResult != Client.Definition.Result.Success) {
                     result.Value = serviceResult.ToString();
                 }

@@ -23,7 +23,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services {
         public void TrafficReceived(DeviceConsole.ClientSocket.Traffic traffic) {
             try {
                 if (traffic.IsValid && traffic.EmployeeCode != null && DeviceID != null) {
-                    UserIdentity identity = UserClass.GetUserIdentity(traffic.EmployeeCode.ToString());
+                    User.UserIdentity identity = UserClass.GetUserIdentity(traffic.EmployeeCode.ToString());
                     Device.DeviceTraffic deviceTraffic = DeviceClass.GetDeviceTraffic(DeviceID.Value);
                     TrafficCallbackData ti = new TrafficCallbackData {
                         DeviceName = deviceTraffic.DeviceName,

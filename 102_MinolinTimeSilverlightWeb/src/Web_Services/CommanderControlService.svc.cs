@@ -8,21 +8,16 @@ using Minolin.Time.Device;
 using Minolin.Time.Framework;
 using Minolin.Time.Setting;
 using Solmevel;
-using Solmevel.Utility;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.ServiceModel.Activation;
 using Minolin.Client.Definition;
 using Minolin.Time.Organization;
 using Minolin.Time.User;
-using Stimulsoft.Report;
 using Minolin.Time.General;
-using Solmevel.DB;
-using Minolin.Time.Device.Service.Definitions;
 using Minolin.Activation.Helper;
 using Minolin.Time.Process;
 using System.Collections.Concurrent;
-using Minolin.Time.Device.Services;
 using Minolin.Time.Commander.Socket;
 using Minolin.Time.Request;
 using Minolin.Time.Traffic;
@@ -99,6 +94,27 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         private static bool TrafficAbilityChecked = false;
 
+        /// <summary>
+        /// The nightly job: under the same licence gate as Process, reads the devices' traffic logs
+        /// into the database and reprocesses the users (WinServiceTargetService.UpdateDeviceTraffic).
+        /// </summary>
+        public void AutoTraffic()
+        {
+            Logger.AddLog("In AutoTraffic Commander");
+            if (GlobalData.ProductAbilities == null || !GlobalData.ProductAbilities[7])
+            {
+                if (!TrafficAbilityChecked)
+                {
+                    Logger.AddLog("Traffic ability not allowed");
+                    TrafficAbilityChecked = true;
+                }
+            }
+            else
+            {
+                new WinServiceTargetService().UpdateDeviceTraffic();
+            }
+        }
+
         public void ProcessTraffic()
         {
             var today = DateTime.Today;
@@ -130,7 +146,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                             // after that start.
                             if (i == 0 && (userTraffic[i].TrafficeTypeID == 4 || userTraffic[i].TrafficeTypeID == 5))
                             {
-                                var firstWork = processedShiftItems[0].WorkItems.FirstOrDefault(n => n.WorkTypeID == WorkType.DutyPeriod);
+                                var firstWork = processedShiftItems[0].WorkItems.FirstOrDefault(n => n.WorkTypeID == Minolin.Time.Process.WorkType.DutyPeriod);
                                 if (firstWork != null && (userTraffic[i].Date - firstWork.ProcessedStart).TotalMinutes > 0)
                                 {
                                     // Type 4 maps to request type 3 with subtype 30, and type 5
@@ -159,7 +175,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                             {
                                 // This is the last duty period of the first processed shift only.
                                 // It is used just when no later traffic exists on the same day.
-                                var lastWork = processedShiftItems[0].WorkItems.LastOrDefault(n => n.WorkTypeID == WorkType.DutyPeriod);
+                                var lastWork = processedShiftItems[0].WorkItems.LastOrDefault(n => n.WorkTypeID == Minolin.Time.Process.WorkType.DutyPeriod);
                                 if (userTraffic.Count > (i + 1))
                                 {
                                     // The span is closed by the next traffic only when that

@@ -110,7 +110,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         [MethodID(12)]
         [OperationContract]
-        public List<DeviceInfo> GetDeviceInfosByZoneID(byte[] token, int zoneID)
+        public List<Device.DeviceInfo> GetDeviceInfosByZoneID(byte[] token, int zoneID)
         {
             return GlobalClass.RunWithCheck(delegate (int userID)
             {
@@ -120,7 +120,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         [MethodID(13)]
         [OperationContract]
-        public List<DeviceParameter> GetDeviceParameters(byte[] token, int deviceTypeID)
+        public List<Device.DeviceParameter> GetDeviceParameters(byte[] token, int deviceTypeID)
         {
             return GlobalClass.RunWithCheck(delegate (int userID)
             {
@@ -218,7 +218,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                                 catch (Exception ex)
                                 {
                                     result.IsSucceeded = false;
-                                    Utility.SetResultByException(result, Entity.Traffic, ex, ref openHandled);
+                                    Utility.SetResultByException(result, Entity.Traffic, ex, out openHandled);
                                     return result;
                                 }
                                 try
@@ -285,7 +285,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                                 catch (Exception ex)
                                 {
                                     result.IsSucceeded = false;
-                                    Utility.SetResultByException(result, Entity.Traffic, ex, ref processHandled);
+                                    Utility.SetResultByException(result, Entity.Traffic, ex, out processHandled);
                                     Result.Logger.AddLog(MethodBase.GetCurrentMethod().Name, ex);
                                     return result;
                                 }
@@ -369,7 +369,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                         catch (Exception ex)
                         {
                             mainResult.IsSucceeded = false;
-                            Utility.SetResultByException(mainResult, Entity.Traffic, ex, ref openHandled);
+                            Utility.SetResultByException(mainResult, Entity.Traffic, ex, out openHandled);
                             return mainResult;
                         }
                         int trafficCount = 0;
@@ -452,7 +452,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                         catch (Exception ex)
                         {
                             mainResult.IsSucceeded = false;
-                            Utility.SetResultByException(mainResult, Entity.Traffic, ex, ref processHandled);
+                            Utility.SetResultByException(mainResult, Entity.Traffic, ex, out processHandled);
                             Result.Logger.AddLog(MethodBase.GetCurrentMethod().Name, ex);
                             return mainResult;
                         }

@@ -1,7 +1,6 @@
 namespace Minolin.Time.Silverlight.Web.Web_Services
 {
     using Solmevel;
-    using Solmevel.Linq.Attribute;
     using Solmevel.ServiceModel;
     using Minolin.Time.Framework;
     using Minolin.Time.General;
@@ -73,7 +72,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         [MethodID(132)]
         [OperationContract]
-        public Result UpdateRequest(byte[] token, Request.Request request, bool confirmed)
+        public Result UpdateRequest(byte[] token, Minolin.Time.Request.Request request, bool confirmed)
         {
             return GlobalClass.RunWithCheck(
                       (userID) =>
@@ -84,7 +83,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         [MethodID(133)]
         [OperationContract]
-        public Result AddRequest(byte[] token, Request.Request request, bool confirmed)
+        public Result AddRequest(byte[] token, Minolin.Time.Request.Request request, bool confirmed)
         {
             return GlobalClass.RunWithCheck(
                       (userID) =>
@@ -106,7 +105,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         [MethodID(135)]
         [OperationContract]
-        public Request.Request GetRequest(byte[] token, int requestID)
+        public Minolin.Time.Request.Request GetRequest(byte[] token, int requestID)
         {
             return GlobalClass.RunWithCheck(
                       (userID) =>
@@ -117,7 +116,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         [MethodID(136)]
         [OperationContract]
-        public List<Request.Traffic> GetTraffics(byte[] token, int userID, DateTime date)
+        public List<Minolin.Time.Request.Traffic> GetTraffics(byte[] token, int userID, DateTime date)
         {
             var date2 = date.Date;
             return GlobalClass.RunWithCheck(

@@ -5,11 +5,9 @@ using System.ServiceModel;
 using Minolin.Time.Framework;
 using Minolin.Time.User;
 using Minolin.Time.General;
-using Minolin.DeviceConsole.ClientSocket;
 using Minolin.Time.Setting;
 using Solmevel.ServiceModel;
 using System.ServiceModel.Activation;
-using Minolin.Time.Shift;
 
 namespace Minolin.Time.Silverlight.Web.Web_Services
 {
@@ -542,7 +540,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
         }
 
         [OperationContract]
-        public UserIdentity GetUserIdentity(byte[] token, string personnelCode)
+        public User.UserIdentity GetUserIdentity(byte[] token, string personnelCode)
         {
             return GlobalClass.RunWithCheck(
                 userID => UserClass.GetUserIdentity(personnelCode),

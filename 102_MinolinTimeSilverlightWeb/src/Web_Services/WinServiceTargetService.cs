@@ -130,7 +130,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
             return result;
         }
 
-        public List<DeviceInfo> GetActiveDevices()
+        public List<Device.Service.DeviceInfo> GetActiveDevices()
         {
             return DeviceClass.GetActiveDevices();
         }
