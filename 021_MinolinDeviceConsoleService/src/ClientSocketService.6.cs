@@ -235,7 +235,7 @@ namespace Minolin.DeviceConsole.Service
         /// <summary>
         /// IsConnect comes from the caller; DeviceInfo is filled by the handler.
         /// </summary>
-        public class OnGetDeviceInfoEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetDeviceInfoEventArgs : ServiceHostOperationEventArgs
         {
             public OnGetDeviceInfoEventArgs(MethodBase method, byte[] token, int deviceID, bool isConnect) : base(method, token)
             {
@@ -286,7 +286,7 @@ namespace Minolin.DeviceConsole.Service
         /// Handler data for pushing changes to one device; Errors is the per-employee list a
         /// handler may report back.
         /// </summary>
-        public class OnUpdateDeviceEventArgs : ServiceHostOperationEventArgs
+        public partial class OnUpdateDeviceEventArgs : ServiceHostOperationEventArgs
         {
             public OnUpdateDeviceEventArgs(MethodBase method, byte[] token, int deviceID) : base(method, token)
             {
@@ -295,7 +295,7 @@ namespace Minolin.DeviceConsole.Service
             public int DeviceID { get; private set; }
             public List<UpdateEmployeeDevice> Errors { get; set; }
         }
-        public class OnOverwriteDeviceEventArgs : ServiceHostOperationEventArgs
+        public partial class OnOverwriteDeviceEventArgs : ServiceHostOperationEventArgs
         {
             public OnOverwriteDeviceEventArgs(MethodBase method, byte[] token, int deviceID) : base(method, token)
             {
@@ -307,7 +307,7 @@ namespace Minolin.DeviceConsole.Service
         /// <summary>
         /// MoreDetail is a caller flag; Employees is filled by the handler.
         /// </summary>
-        public class OnGetDeviceCurrentEmployeeEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetDeviceCurrentEmployeeEventArgs : ServiceHostOperationEventArgs
         {
             public OnGetDeviceCurrentEmployeeEventArgs(MethodBase method, byte[] token, int deviceID, bool moreDetail) 
                 : base(method, token)
@@ -335,7 +335,7 @@ namespace Minolin.DeviceConsole.Service
         /// SettingRequest lists the keys asked for; Specials is the key/value result set by the
         /// handler.
         /// </summary>
-        public class OnGetDeviceExtraSettingEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetDeviceExtraSettingEventArgs : ServiceHostOperationEventArgs
         {
             public OnGetDeviceExtraSettingEventArgs(MethodBase method, byte[] token, int deviceID, List<string> settingRequest) : base(method, token)
             {
@@ -351,7 +351,7 @@ namespace Minolin.DeviceConsole.Service
         /// Here Specials is the input, fixed at construction, unlike the settable result of the
         /// same name in the getter's event data.
         /// </summary>
-        public class OnSetDeviceExtraSettingEventArgs : ServiceHostOperationEventArgs
+        public partial class OnSetDeviceExtraSettingEventArgs : ServiceHostOperationEventArgs
         {
             public OnSetDeviceExtraSettingEventArgs(MethodBase method, byte[] token
                 ,int deviceID, Dictionary<string, string> specials) : base(method, token)
@@ -433,7 +433,7 @@ namespace Minolin.DeviceConsole.Service
         /// OverwriteConflict and OnlyAdded are caller flags passed through unchanged;
         /// ConflictedEmployeeInfos is the handler's result.
         /// </summary>
-        public class OnRetrieveEmployeeInfosEventArgs: ServiceHostOperationEventArgs
+        public partial class OnRetrieveEmployeeInfosEventArgs: ServiceHostOperationEventArgs
         {
             public OnRetrieveEmployeeInfosEventArgs(MethodBase method, byte[] token, int deviceID, bool overwriteConflict
                 , bool onlyAdded) : base(method, token)
@@ -520,7 +520,7 @@ namespace Minolin.DeviceConsole.Service
         /// Starts a firmware update on several devices at once; resultUpdate collects the handler's
         /// outcome per device.
         /// </summary>
-        public class OnUpdateFirmWareEventArgs : ServiceHostOperationEventArgs
+        public partial class OnUpdateFirmWareEventArgs : ServiceHostOperationEventArgs
         {
             public OnUpdateFirmWareEventArgs(MethodBase method, byte[] token, List<int> deviceIDs) : base(method, token)
             {

@@ -29,7 +29,7 @@ namespace Minolin.DeviceConsole.Service
         /// Carries one employee and one target device to the handler. Both IDs are fixed at
         /// construction and cannot change while handlers run.
         /// </summary>
-        public class OnSendEmployeeToDeviceEventArgs : ServiceHostOperationEventArgs
+        public partial class OnSendEmployeeToDeviceEventArgs : ServiceHostOperationEventArgs
         {
             public OnSendEmployeeToDeviceEventArgs(MethodBase method, byte[] token, int employeeID, int deviceID) : base(method, token)
             {
@@ -40,7 +40,7 @@ namespace Minolin.DeviceConsole.Service
             public int deviceID { get; private set; }
         }
 
-        public class OnDeleteEmployeeFromDeviceEventArgs : ServiceHostOperationEventArgs
+        public partial class OnDeleteEmployeeFromDeviceEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// The employee can be identified by ID or by code, so both are nullable. The device ID
@@ -78,7 +78,7 @@ namespace Minolin.DeviceConsole.Service
             public SettingInfo SettingSchema { get; set; }
         }
 
-        public class OnGetEmployeeInfoFromDeviceEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetEmployeeInfoFromDeviceEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// The device is addressed by ID and the employee by code, not by employee ID. The
@@ -121,7 +121,7 @@ namespace Minolin.DeviceConsole.Service
             public CardPattern CardPattern { get; private set; }
         }
 
-        public class OnGetEmployeeEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetEmployeeEventArgs : ServiceHostOperationEventArgs
         {
             public OnGetEmployeeEventArgs(MethodBase method, byte[] token, int employeeID) : base(method, token)
             {
@@ -137,7 +137,7 @@ namespace Minolin.DeviceConsole.Service
         /// Search request for employees, served one page at a time. Every nullable input is a
         /// criterion the caller may leave unset.
         /// </summary>
-        public class OnGetSummaryEmployeesEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetSummaryEmployeesEventArgs : ServiceHostOperationEventArgs
         {
             public OnGetSummaryEmployeesEventArgs(MethodBase method, byte[] token, int? id, long? employeeCode, int? groupID, String fullName, IdentificationType? identificationType, DeviceIdentificationType? deviceIdentificationType, int? categoryID, bool justAdmin, int page) : base(method, token)
             {
@@ -180,7 +180,7 @@ namespace Minolin.DeviceConsole.Service
             public bool IsLastPage { get; set; }
         }
 
-        public class OnAddEmployeeEventArgs : ServiceHostOperationEventArgs
+        public partial class OnAddEmployeeEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// Employee has a public setter here, unlike the remove and edit variants, so a handler
@@ -193,7 +193,7 @@ namespace Minolin.DeviceConsole.Service
             public Employee Employee { get; set; }
         }
 
-        public class OnEditEmployeeEventArgs : ServiceHostOperationEventArgs
+        public partial class OnEditEmployeeEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// Both the stored and the edited employee are passed, so a handler can compare them
@@ -736,7 +736,7 @@ namespace Minolin.DeviceConsole.Service
             public int DeviceID { get; private set; }
         }
 
-        public class OnExecuteDeviceExtraCommandsEventArgs : ServiceHostOperationEventArgs
+        public partial class OnExecuteDeviceExtraCommandsEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// Runs the device command given by Name with a free-form string input. The handler
@@ -790,7 +790,7 @@ namespace Minolin.DeviceConsole.Service
         }
 
 
-        public class OnGetGeneralSettingEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetGeneralSettingEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// Addressed by device ID. The handler fills Setting.
@@ -821,7 +821,7 @@ namespace Minolin.DeviceConsole.Service
             public DeviceSetting Setting { get; private set; }
         }
 
-        public class OnGetSupportedIdentificationTypesEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetSupportedIdentificationTypesEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// Keyed by device type ID. The handler returns the supported identification types in
@@ -837,7 +837,7 @@ namespace Minolin.DeviceConsole.Service
         }
 
 
-        public class OnGetCustomTrafficTypesEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetCustomTrafficTypesEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// The handler returns the custom traffic type IDs for the device type in CustomIDs.
@@ -851,7 +851,7 @@ namespace Minolin.DeviceConsole.Service
             public List<int> CustomIDs { get; set; }
         }
 
-        public class OnGetSupportedStandardTrafficTypesEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetSupportedStandardTrafficTypesEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
             /// The handler returns the standard traffic types the device type supports in

@@ -47,7 +47,7 @@ namespace Minolin.DeviceConsole.Service
         /// handler tell which chunk this is and when the file is complete. Traffics and Result are
         /// left for the handler to fill in.
         /// </summary>
-        public class OnConvertFileTrafficEventArgs : ServiceHostOperationEventArgs
+        public partial class OnConvertFileTrafficEventArgs : ServiceHostOperationEventArgs
         {
             public OnConvertFileTrafficEventArgs(MethodBase method, byte[] token, byte[] file, int maxPart, int part, int deviceID)
                 : base(method, token)
@@ -103,7 +103,7 @@ namespace Minolin.DeviceConsole.Service
         /// IdentificationInfo is the handler's output. The other values describe the terminal
         /// request as it was received.
         /// </summary>
-        public class OnGetIdentificationFromTerminalEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetIdentificationFromTerminalEventArgs : ServiceHostOperationEventArgs
         {
             public OnGetIdentificationFromTerminalEventArgs(MethodBase method, byte[] token, int deviceID, long employeeCode, byte fingerID, byte[] stateData, DeviceIdentificationType idenType)
                 : base(method, token)
@@ -125,7 +125,7 @@ namespace Minolin.DeviceConsole.Service
         /// A null IdentificationType means no identification type was given. The handler fills
         /// devices with the result.
         /// </summary>
-        public class OnGetDeviceByCategotyEventArgs : ServiceHostOperationEventArgs
+        public partial class OnGetDeviceByCategotyEventArgs : ServiceHostOperationEventArgs
         {
             public OnGetDeviceByCategotyEventArgs(MethodBase method, byte[] token, int categoryID, DeviceIdentificationType? identificationType)
                 : base(method, token)

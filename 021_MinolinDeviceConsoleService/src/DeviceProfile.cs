@@ -68,6 +68,12 @@ namespace Minolin.DeviceConsole.Service
             return Result.Busy;
         }
 
+        /// <summary>The same guard for device calls that give nothing back (ending an operation).</summary>
+        public void RunSafe(System.Action action)
+        {
+            RunSafe(() => { action(); return (object[])null; });
+        }
+
         private int prvIsAquired;
 
         public int? DeviceCustomID { get; set; }

@@ -563,7 +563,7 @@ namespace Minolin.DeviceConsole.Service
                           var result2 = prvPlugIns[e.DeviceID].Device.ReadTrafficRegistry(address);
                           if (result2 == PlugIn.Result.Successful)
                           {
-                              device = prvPlugIns[e.DeviceID].Device.DeviceInfo.Device;
+                              device = (Device)prvPlugIns[e.DeviceID].Device.DeviceInfo.Device;
                           }
 
                           return result2 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
@@ -637,7 +637,7 @@ namespace Minolin.DeviceConsole.Service
 
                      try
                      {
-                         List<EmployeeInfo> employees = null;
+                         List<PlugIn.Employee> employees = null;
                          var result1 = prvPlugIns[e.DeviceID].RunSafe(() =>
                          {
                              return prvPlugIns[e.DeviceID].Device.RetrieveEmployeeInfos(out employees);
@@ -711,7 +711,7 @@ namespace Minolin.DeviceConsole.Service
                                  var deviceParameterAdapter = new ServiceDataSetTableAdapters.DeviceParameterTableAdapter();
                                  var tuple = dtAdapter.AddDevice(
                                          e.DeviceSerial,
-                                         Convert.ToInt32(new ServiceDataSetTableAdapters.TypeTableAdapter().GetTypeID(PlugIn.DeviceTypeName).Value),
+                                         Convert.ToInt32(new ServiceDataSetTableAdapters.TypeTableAdapter().GetTypeID(prvPlugIns[e.DeviceID].PlugInKey).Value),
                                          e.Name,
                                          e.GroupID,
                                          e.RealTimeTraffic,
@@ -937,7 +937,7 @@ namespace Minolin.DeviceConsole.Service
                          }
                      });
 
-                     e.DeviceInfo = (List<SystemInformation>)dr[1];
+                     e.SystemInformations = (List<SystemInformation>)dr[1];
                      return (ClientSocket.Result)dr[0];
                  }
                   , e, false);

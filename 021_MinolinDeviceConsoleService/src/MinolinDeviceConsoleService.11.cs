@@ -17,6 +17,7 @@ using DeviceType = Minolin.DeviceConsole.ClientSocket.DeviceType;
 
 using Result = Minolin.DeviceConsole.ClientSocket.Result;
 using DeviceIdentificationType = Minolin.DeviceConsole.ClientSocket.DeviceIdentificationType;
+using CustomTrafficType = Minolin.DeviceConsole.ClientSocket.CustomTrafficType;
 using Entity = Minolin.DeviceConsole.DbOperation.Entity;
 using Action = Minolin.DeviceConsole.DbOperation.Action;
 namespace Minolin.DeviceConsole.Service
@@ -51,20 +52,13 @@ namespace Minolin.DeviceConsole.Service
                     }
                     ).ToList();
 
-                    // Every category receives the attributes of every loaded plug-in, with
-                    // CategoryID taken from the category rather than from the attribute.
+                    // Every category receives the identification types of every loaded plug-in
+                    // category.
                     e.Categories.ForEach(n =>
                     {
                         prvPlugInAttributes.ForEach(k => k.Value.ForEach(f =>
                         {
-                            n.IdentificationTypes.Add(new DeviceIdentificationType
-                            {
-                                CategoryID = n.CategotyID,
-                                TypeID = f.TypeID,
-                                Description = f.Description,
-                                ID = f.ID,
-                                Taste = (int)f.Taste,
-                            });
+                            n.IdentificationTypes.AddRange(f.IdentificationTypes.Select(t => (DeviceIdentificationType)(int)t));
                         }));
                     });
                 }
@@ -96,13 +90,13 @@ namespace Minolin.DeviceConsole.Service
                         return;
 
                     prvPlugInAttributes[n.PlugInKey].ForEach(k =>
-                        n.StandardTrafficTypes.AddTypeClone(new StandardTrafficType
+                        n.StandardTrafficTypes.Add(new StandardTrafficType
                         {
                             TypeID = (int)k.ValueType,
                             Taste = (int)k.Taste,
                             Description = k.Description,
                             ID = k.ID,
-                            CategoryID = MappingCategories[k.Category],
+                            CategoryID = k.ID,
 
                         })
                     );
@@ -541,15 +535,7 @@ private void prvClientSocketService_OnSetDeviceGroup(object sender, ClientSocket
                         return;
 
                     prvPlugInAttributes[n.PlugInKey].ForEach(k =>
-                        n.IdentificationTypes.AddTypeClone(new DeviceIdentificationType
-                        {
-                            TypeID = (int)k.ValueType,
-                            Taste = (int)k.Taste,
-                            Description = k.Description,
-                            ID = k.ID,
-                            CategoryID = MappingCategories[k.Category],
-
-                        })
+                        n.IdentificationTypes.AddRange(k.IdentificationTypes.Select(t => (DeviceIdentificationType)(int)t))
                     );
                 });
 
@@ -571,12 +557,12 @@ private void prvClientSocketService_OnSetDeviceGroup(object sender, ClientSocket
                         return;
 
                     prvPlugInAttributes[n.PlugInKey]
-                        .ForEach(k => n.CustomTrafficTypes.AddTypeClone(new CustomTrafficType
+                        .ForEach(k => n.CustomTrafficTypes.Add(new CustomTrafficType
                                                         {
                             TypeID = (int)k.ValueType,
                             Description = k.Description,
                             ID = k.ID,
-                            CategoryID = MappingCategories[k.Category],
+                            CategoryID = k.ID,
 
                         })
                     );

@@ -362,7 +362,7 @@ namespace Minolin.DeviceConsole.Service
                         transaction.Rollback();
                         return Result.GroupAccessDenied;
                     }
-                    if((e.OriginalEmployee == null) || string.Compare(e.OriginalEmployee.Code, e.Employee.Code) != 0)
+                    if((e.OriginalEmployee == null) || e.OriginalEmployee.Code != e.Employee.Code)
                     {
                         if (employeeTableAdapter.SearchEmployeeByCode(e.Employee.Code).Count > 0)
                         {

@@ -140,8 +140,8 @@ namespace Minolin.DeviceConsole.Service
 								e.Password = row.Password;
 							e.AccessGroups = new List<EmployeeAccessGroup>();
 
-							List<Entity> parents = AccessGroupHelper.GetAccessGroupParent(connection, row.AccessGroupID, null);
-							foreach (AccessGroupRow accessGroupRow in new AccessGroupTableAdapter().GetAccessGroupRowByIdAccessGroup(row.AccessGroupID))
+							List<EntityName> parents = AccessGroupHelper.GetAccessGroupParent(connection, row.AccessGroupID, null);
+							foreach (ServiceDataSet.AccessGroupRow accessGroupRow in new AccessGroupTableAdapter().GetAccessGroupRowByIdAccessGroup(row.AccessGroupID))
 							{
 
 								AccessGroup accessGroup = new AccessGroup()
@@ -149,7 +149,7 @@ namespace Minolin.DeviceConsole.Service
 									AccessGroupID = accessGroupRow.AccessGroupID,
 									AccessGroupName = accessGroupRow.Name
 								};
-								foreach (Entity item in parents)
+								foreach (EntityName item in parents)
 								{
 									accessGroup.AccessGroupParents.Add(new EntityName()
 									{

@@ -75,7 +75,7 @@ internal static class Program
                     {
                         System.Windows.Forms.Application.EnableVisualStyles();
                         System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-                        new Configuration().ShowDialog();
+                        ShowConfiguration();
                     }
                 }
             }
@@ -130,7 +130,7 @@ internal static class Program
                             System.Threading.Thread.CurrentThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;
                             System.Windows.Forms.Application.EnableVisualStyles();
                             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-                            new Configuration().ShowDialog();
+                            ShowConfiguration();
                         }
                     }
                 }
@@ -139,6 +139,14 @@ internal static class Program
         }
 
         return 0;
+    }
+
+    // Apart from Main, so that a start without /c (a service under mono-service, where there is
+    // no WPF) never loads the WPF window's assembly.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    static void ShowConfiguration()
+    {
+        new Configuration().ShowDialog();
     }
 
     private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)

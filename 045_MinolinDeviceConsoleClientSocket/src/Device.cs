@@ -69,5 +69,9 @@ namespace Minolin.DeviceConsole.ClientSocket
 
         [DataMember]
         public DateTime? LastTimeDisonnected { get; set; }
+
+        /// <summary>Traffic parameters the device's traffic registry holds (021's download handler).</summary>
+        [DataMember]
+        public List<DeviceTraffic> Traffics { get; set; }
     }
 }

@@ -25,5 +25,13 @@ namespace Minolin.DeviceConsole.ClientSocket
 
         [DataMember]
         public List<PlugInParameter> Parameteres { get; set; }
+
+        // What the device type's plug-in supports (021's supported-types handlers fill these).
+        [DataMember]
+        public List<DeviceIdentificationType> IdentificationTypes { get; set; }
+        [DataMember]
+        public List<StandardTrafficType> StandardTrafficTypes { get; set; }
+        [DataMember]
+        public List<CustomTrafficType> CustomTrafficTypes { get; set; }
     }
 }

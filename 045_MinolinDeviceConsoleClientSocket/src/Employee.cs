@@ -1,6 +1,7 @@
 using Solmevel;
 using Solmevel.ServiceModel;
 using Solmevel.ServiceModel.Host;
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
@@ -61,5 +62,23 @@ namespace Minolin.DeviceConsole.ClientSocket
         /// </summary>
         [DataMember]
         public byte[] Timestamp { get; set; }
+
+        // The card-terminal employee record the service's employee handlers (021) read and write.
+        [DataMember] public int EmployeeID { get; set; }
+        [DataMember] public string CustomerEmployeeID { get; set; }
+        [DataMember] public byte[] Photo { get; set; }
+        [DataMember] public int Permission { get; set; }
+        [DataMember] public DateTime? StartValidation { get; set; }
+        [DataMember] public DateTime? EndValidation { get; set; }
+        [DataMember] public bool IsUserTemporal { get; set; }
+        [DataMember] public int UserPrivilege { get; set; }
+        [DataMember] public string FristName { get; set; }
+        [DataMember] public string MidName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string CardNumber { get; set; }
+        [DataMember] public int AccessLevel { get; set; }
+        [DataMember] public DateTime? ActiveDate { get; set; }
+        [DataMember] public DateTime? ExpireDate { get; set; }
+        [DataMember] public int? MaxUseCount { get; set; }
     }
 }

@@ -938,6 +938,15 @@ namespace Minolin.DeviceConsole.ClientSocket
         PasswordThenFingerprint = 434,
         [EnumMember]
         RfidOrPassword = 435,
+        // Modes the service (021) maps to flags of their own, apart from the look-alike names.
+        [EnumMember]
+        Card_And_Password_And_Face_And = 436,
+        [EnumMember]
+        Face_And_Card = 437,
+        [EnumMember]
+        Password_And_Fingerprint_And_Face_And = 438,
+        [EnumMember]
+        Card_And_Fingerprint_And_Face_And = 439,
         NONE = Unknown,
         CardOnly = Card,
         Card_And = Card,
@@ -1000,7 +1009,6 @@ namespace Minolin.DeviceConsole.ClientSocket
         CardThenFace = CardAndFace,
         Card_And_Face = CardAndFace,
         FaceAndCard = CardAndFace,
-        Face_And_Card = CardAndFace,
         FingerOrPassword = PasswordOrFingerprint,
         FingerPrintORPass = PasswordOrFingerprint,
         Fingerprint_Or_Password = PasswordOrFingerprint,
@@ -1056,11 +1064,9 @@ namespace Minolin.DeviceConsole.ClientSocket
         FaceOrPwOrRf = CardOrPasswordOrFace,
         CardThenPasswordOrFace = CardAndPasswordOrFace,
         Card_And_Password_And_Face = CardAndPasswordAndFace,
-        Card_And_Password_And_Face_And = CardAndPasswordAndFace,
         Fingerprint_Or_Face_Or_Password = PasswordOrFingerprintOrFace,
         PasswordAndFingerAndFace = PasswordAndFingerprintAndFace,
         Password_And_Fingerprint_And_Face = PasswordAndFingerprintAndFace,
-        Password_And_Fingerprint_And_Face_And = PasswordAndFingerprintAndFace,
         PasswordThenFingerprintOrFace = PasswordAndFingerprintOrFace,
         Password_And_Fingerprint_OrFace = PasswordAndFingerprintOrFace,
         Password_And_Face_OrFingerprint = PasswordAndFaceOrFingerprint,
@@ -1072,7 +1078,6 @@ namespace Minolin.DeviceConsole.ClientSocket
         CardAndFingerAndFace = CardAndFingerprintAndFace,
         CardThenFingerprintThenFace = CardAndFingerprintAndFace,
         Card_And_Fingerprint_And_Face = CardAndFingerprintAndFace,
-        Card_And_Fingerprint_And_Face_And = CardAndFingerprintAndFace,
         CardOrFingerprintOrPasswordOrFace = CardOrPasswordOrFingerprintOrFace,
         Card_Or_Password_Or_Fingerprint_Or_Face = CardOrPasswordOrFingerprintOrFace,
         FinderOrCardOrFaceOrPassword = CardOrPasswordOrFingerprintOrFace,
@@ -1111,6 +1116,9 @@ namespace Minolin.DeviceConsole.ClientSocket
     {
         [EnumMember]
         Custom = 0,
+        // The names 102 gives the unset value.
+        NotSet = Custom,
+        Free = Custom,
         [EnumMember]
         General = 1,
         [EnumMember]

@@ -53,5 +53,14 @@ namespace Minolin.DeviceConsole.ClientSocket
 
         [DataMember]
         public bool IsTransferred { get; set; }
+
+        // The log-list form of a traffic entry (021's traffic log handlers).
+        [DataMember] public int? TrafficID { get; set; }
+        [DataMember] public string DeviceName { get; set; }
+        [DataMember] public string DeviceTypeKey { get; set; }
+        [DataMember] public IdentificationType? IdentificationMode { get; set; }
+        [DataMember] public bool Inclusive { get; set; }
+        [DataMember] public TrafficState? TrafficState { get; set; }
+        [DataMember] public string UserFullName { get; set; }
     }
 }

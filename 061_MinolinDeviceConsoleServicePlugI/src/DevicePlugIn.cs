@@ -300,6 +300,27 @@ namespace Minolin.DeviceConsole.Service.PlugIn
 
         public abstract void CleanError();
 
+        // The device operations of IDevicePlugIn that only some devices have: by default a plug-in
+        // reports them as not supported (and has no current employee, settings or information).
+        public virtual Result ClearEmployees() { return Result.NotSupported; }
+        public virtual Result ClearLogs() { return Result.NotSupported; }
+        public virtual Employee CurrentEmployee { get { return null; } }
+        public virtual DeviceInfo DeviceInfo { get { return null; } }
+        public virtual Result ExecuteExtraCommands(int commandID) { return Result.NotSupported; }
+        public virtual Dictionary<string, ExtraSettingInfo> ExtraSettings { get { return new Dictionary<string, ExtraSettingInfo>(); } }
+        public virtual Result FormatDevice() { return FormatMemory(); }
+        public virtual Result GetEmployeesInfo(int employeeID, string culture, out SettingInfo info) { info = null; return Result.NotSupported; }
+        public virtual Result Import(long size, int total, int part, string fileName, byte[] data) { return Result.NotSupported; }
+        public virtual Result ReadCardID(out uint cardID) { cardID = 0; return Result.NotSupported; }
+        public virtual Result ReadEMployee(out Employee employee, bool writeCard, bool seeIDFromDevice, long? cardNumber) { employee = null; return Result.NotSupported; }
+        public virtual Result ReadTrafficRegistry(string folder) { return Result.NotSupported; }
+        public virtual Result RetrieveEmployeeInfos(out List<Employee> employees) { employees = new List<Employee>(); return Result.NotSupported; }
+        public virtual Dictionary<string, string> SystenlInformation { get { return null; } }
+        public virtual Result Update() { return Result.NotSupported; }
+        public virtual Result SendEMployee(Employee employee, bool writeCard, bool toDestinationDevice, long? cardNumber) { return SetEmployee(true, employee); }
+        public virtual Result DeleteEmployee(bool writeCard, long? cardNumber) { return Result.NotSupported; }
+        public virtual Result UpdateFirmWare(long size, int totalPart, int part, string fileName, byte[] file) { return Result.NotSupported; }
+
         /// <summary>
         /// Sends an informational message to the host, as the device plug-ins report their steps.
         /// </summary>

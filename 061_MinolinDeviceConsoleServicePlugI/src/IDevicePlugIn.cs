@@ -242,5 +242,24 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         /// If you want system to call Event TrafficReceived of plugin for updating device time periodically 
         /// </summary>
         bool UpdatedDeviceTimePeriodically { get; set; }
+        // Operations of the service's device handlers (021); DevicePlugIn gives each a default body.
+        Result ClearEmployees();
+        Result ClearLogs();
+        Employee CurrentEmployee { get; }
+        DeviceInfo DeviceInfo { get; }
+        Result ExecuteExtraCommands(int commandID);
+        Dictionary<string, ExtraSettingInfo> ExtraSettings { get; }
+        Result FormatDevice();
+        Result GetEmployeesInfo(int employeeID, string culture, out SettingInfo info);
+        Result Import(long size, int total, int part, string fileName, byte[] data);
+        Result ReadCardID(out uint cardID);
+        Result ReadEMployee(out Employee employee, bool writeCard, bool seeIDFromDevice, long? cardNumber);
+        Result ReadTrafficRegistry(string folder);
+        Result RetrieveEmployeeInfos(out List<Employee> employees);
+        Dictionary<string, string> SystenlInformation { get; }
+        Result Update();
+        Result SendEMployee(Employee employee, bool writeCard, bool toDestinationDevice, long? cardNumber);
+        Result DeleteEmployee(bool writeCard, long? cardNumber);
+        Result UpdateFirmWare(long size, int totalPart, int part, string fileName, byte[] file);
     }
 }

@@ -94,5 +94,12 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         /// Gets or sets extra data for a employee.
         /// </summary>
         public List<EmployeeExtraData> EmployeeExtraDatas;
+
+        // Card-terminal data the service's send/read handlers (021) pass on.
+        public string CustomerEmployeeID { get; set; }
+        public byte[] Photo { get; set; }
+        public int Permission { get; set; }
+        public DateTime? StartValidation { get; set; }
+        public DateTime? EndValidation { get; set; }
     }
 }

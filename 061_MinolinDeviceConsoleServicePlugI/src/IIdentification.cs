@@ -16,6 +16,9 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         public string IP;
 
         public ushort Port;
+
+        /// <summary>The device record (the contract's Device) a plug-in read with its traffic registry.</summary>
+        public object Device;
     }
 
     /// <summary>

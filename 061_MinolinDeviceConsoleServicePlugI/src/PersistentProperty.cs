@@ -94,6 +94,10 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         /// Gets or sets the identification tpyes that device supports for identification.
         /// </summary>
         public DeviceIdentificationType[] IdentificationTypes { get; set; }
+
+        // The attribute form the service (021) reports supported types from.
+        public int Taste { get; set; }
+        public int ValueType { get; set; }
     }
 
     /// <summary>

@@ -13,6 +13,9 @@ namespace Minolin.DeviceConsole.Service
         public partial class AccessGroupRow : TypedRow
         {
             public AccessGroupRow(DataRowBuilder builder) : base(builder) { }
+            public int AccessGroupID { get => F<int>(); set => S(value); }
+            public string Name { get => F<string>(); set => S(value); }
+            public int? ParentID { get => F<int?>(); set => S(value); }
         }
 
         public class AccessTemplateDataTable : TypedTable<AccessTemplateRow> { }
@@ -131,13 +134,13 @@ namespace Minolin.DeviceConsole.Service
             public long Code { get => F<long>(); set => S(value); }
             public int DeviceID { get => F<int>(); set => S(value); }
             public string DeviceName { get => F<string>(); set => S(value); }
-            public int DeviceType { get => F<int>(); set => S(value); }
+            public string DeviceType { get => F<string>(); set => S(value); }
             public string FullName { get => F<string>(); set => S(value); }
             public int ID { get => F<int>(); set => S(value); }
             public int IdentificationType { get => F<int>(); set => S(value); }
             public bool Inclusive { get => F<bool>(); set => S(value); }
             public DateTime LogDate { get => F<DateTime>(); set => S(value); }
-            public string State { get => F<string>(); set => S(value); }
+            public int State { get => F<int>(); set => S(value); }
             public bool IsDeviceNameNull() => IsNull("DeviceName");
             public bool IsDeviceTypeNull() => IsNull("DeviceType");
             public bool IsFullNameNull() => IsNull("FullName");
@@ -277,7 +280,7 @@ namespace Minolin.DeviceConsole.Service
             public EmployeeSettingRow(DataRowBuilder builder) : base(builder) { }
             public int Order { get => F<int>(); set => S(value); }
             public int RowOrder { get => F<int>(); set => S(value); }
-            public int UniqueDeviceType { get => F<int>(); set => S(value); }
+            public string UniqueDeviceType { get => F<string>(); set => S(value); }
         }
 
         public class GeneralUserAccessDataTable : TypedTable<GeneralUserAccessRow> { }
@@ -286,6 +289,8 @@ namespace Minolin.DeviceConsole.Service
         {
             public GeneralUserAccessRow(DataRowBuilder builder) : base(builder) { }
             public int DeviceID { get => F<int>(); set => S(value); }
+            public string DeviceName { get => F<string>(); set => S(value); }
+            public int? DeviceDeviceCustomID { get => F<int?>(); set => S(value); }
         }
 
         public class GroupDataTable : TypedTable<GroupRow> { }

@@ -1,10 +1,12 @@
 // Hand-written table adapters of ServiceDataSet (the designer-generated ones are not in the
 // source): only the queries the service calls, T-SQL for SQL Server, every value a parameter.
 // WORK IN PROGRESS: the method names and argument counts follow the call sites (Appendix A of the
-// map); Settings, UserExtra, MethodAccess, Group.GetGroups and the queries the access-template and
-// callback handlers use are written against the schema; the other queries are first drafts
-// derived from the method and argument names, still to be rewritten with the schema
-// (Data/MinolinDeviceConsole.sql, not written yet).
+// map); Settings, UserExtra, MethodAccess, Group.GetGroups, the queries the access-template and
+// callback handlers use, the operators and their groups, and those of the start (categories,
+// device types, plug-in parameters, active devices and their parameters and applications,
+// search-engine identification data) are written against the schema (Data/MinolinDeviceConsole.sql);
+// the other queries are first drafts derived from the method and argument names, still to be
+// rewritten with the schema.
 using System;
 using DS = Minolin.DeviceConsole.Service.ServiceDataSet;
 
@@ -57,9 +59,9 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     public partial class CategoryTableAdapter : TableAdapterBase
     {
         public DS.CategoryDataTable GetCategory() => Fill<DS.CategoryDataTable>("SELECT * FROM [Category]", null);
-        public int InsertCategory(object ID, object Description) => Execute("INSERT INTO [Category] (ID, Description) VALUES (@ID, @Description)", new { ID, Description });
+        public int InsertCategory(object ID, object Description) => Execute("INSERT INTO [Category] (ID, Name) VALUES (@ID, @Description)", new { ID, Description });
         public int? IsCategoryExist(object ID) => Scalar<int>("SELECT COUNT(*) FROM [Category] WHERE ID = @ID", new { ID });
-        public int UpdateCategory(object Description, object ID) => Execute("UPDATE [Category] SET Description = @Description WHERE ID = @ID", new { Description, ID });
+        public int UpdateCategory(object Description, object ID) => Execute("UPDATE [Category] SET Name = @Description WHERE ID = @ID", new { Description, ID });
     }
 
     public partial class CatoryDeviceTableAdapter : TableAdapterBase
@@ -72,17 +74,17 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
         public int DeleteAdminEmployeeNotSameGroupByDevice(object EmployeeID) => Execute("DELETE FROM [DeviceAdmin] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
         public int? GetCountDeviceAdmin(object Key) => Scalar<int>("SELECT COUNT(*) FROM [DeviceAdmin] WHERE Key = @Key", new { Key });
         public DS.DeviceAdminDataTable GetEmployeeDevices(object ID) => Fill<DS.DeviceAdminDataTable>("SELECT * FROM [DeviceAdmin] WHERE ID = @ID", new { ID });
-        public int SetDeviceExtraConnectionData(object ConnectionString, object KeepAliveInterval, object LoginAttempts, object Priority, object RemoteHostIPWhiteList, object ReplyTimeout, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceAdmin] SET ConnectionString = @ConnectionString, KeepAliveInterval = @KeepAliveInterval, LoginAttempts = @LoginAttempts, Priority = @Priority, RemoteHostIPWhiteList = @RemoteHostIPWhiteList, ReplyTimeout = @ReplyTimeout, DeviceID = @DeviceID WHERE Timestamp = @Timestamp", new { ConnectionString, KeepAliveInterval, LoginAttempts, Priority, RemoteHostIPWhiteList, ReplyTimeout, DeviceID, Timestamp });
-        public int SetDeviceExtraSync(object AutoDownloadIntervalConnectionError, object AutoDownloadIntervalNoConnection, object AutoDownloadIntervalSuccess, object AutoUploadIntervalConnectionError, object AutoUploadIntervalNoConnection, object AutoUploadIntervalSuccess, object AutoUploadLimit, object PingInterval, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceAdmin] SET AutoDownloadIntervalConnectionError = @AutoDownloadIntervalConnectionError, AutoDownloadIntervalNoConnection = @AutoDownloadIntervalNoConnection, AutoDownloadIntervalSuccess = @AutoDownloadIntervalSuccess, AutoUploadIntervalConnectionError = @AutoUploadIntervalConnectionError, AutoUploadIntervalNoConnection = @AutoUploadIntervalNoConnection, AutoUploadIntervalSuccess = @AutoUploadIntervalSuccess, AutoUploadLimit = @AutoUploadLimit, PingInterval = @PingInterval, DeviceID = @DeviceID WHERE Timestamp = @Timestamp", new { AutoDownloadIntervalConnectionError, AutoDownloadIntervalNoConnection, AutoDownloadIntervalSuccess, AutoUploadIntervalConnectionError, AutoUploadIntervalNoConnection, AutoUploadIntervalSuccess, AutoUploadLimit, PingInterval, DeviceID, Timestamp });
-        public int SetDeviceExtraTransferData(object AttFileHeaderLayout, object AttFileLineLayout, object DeleteGroupOrder, object DeleteOrder, object DeleteUserNotSameGroup, object DownloadTimestampType, object GroupIdentificationSupport, object MaxIdentificationFingerprintCount, object MaxIdentificationPalmCount, object MaxVerificationFingerprintCount, object MaxVerificationPalmCount, object UserDataLayout, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceAdmin] SET AttFileHeaderLayout = @AttFileHeaderLayout, AttFileLineLayout = @AttFileLineLayout, DeleteGroupOrder = @DeleteGroupOrder, DeleteOrder = @DeleteOrder, DeleteUserNotSameGroup = @DeleteUserNotSameGroup, DownloadTimestampType = @DownloadTimestampType, GroupIdentificationSupport = @GroupIdentificationSupport, MaxIdentificationFingerprintCount = @MaxIdentificationFingerprintCount, MaxIdentificationPalmCount = @MaxIdentificationPalmCount, MaxVerificationFingerprintCount = @MaxVerificationFingerprintCount, MaxVerificationPalmCount = @MaxVerificationPalmCount, UserDataLayout = @UserDataLayout, DeviceID = @DeviceID WHERE Timestamp = @Timestamp", new { AttFileHeaderLayout, AttFileLineLayout, DeleteGroupOrder, DeleteOrder, DeleteUserNotSameGroup, DownloadTimestampType, GroupIdentificationSupport, MaxIdentificationFingerprintCount, MaxIdentificationPalmCount, MaxVerificationFingerprintCount, MaxVerificationPalmCount, UserDataLayout, DeviceID, Timestamp });
+        public int SetDeviceExtraConnectionData(object ConnectionString, object KeepAliveInterval, object LoginAttempts, object Priority, object RemoteHostIPWhiteList, object ReplyTimeout, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceExtraSetting] SET ConnectionString = @ConnectionString, KeepAliveInterval = @KeepAliveInterval, LoginAttempts = @LoginAttempts, Priority = @Priority, RemoteHostIPWhiteList = @RemoteHostIPWhiteList, ReplyTimeout = @ReplyTimeout WHERE DeviceID = @DeviceID AND Timestamp = @Timestamp", new { ConnectionString, KeepAliveInterval, LoginAttempts, Priority, RemoteHostIPWhiteList, ReplyTimeout, DeviceID, Timestamp });
+        public int SetDeviceExtraSync(object AutoDownloadIntervalConnectionError, object AutoDownloadIntervalNoConnection, object AutoDownloadIntervalSuccess, object AutoUploadIntervalConnectionError, object AutoUploadIntervalNoConnection, object AutoUploadIntervalSuccess, object AutoUploadLimit, object PingInterval, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceExtraSetting] SET AutoDownloadIntervalConnectionError = @AutoDownloadIntervalConnectionError, AutoDownloadIntervalNoConnection = @AutoDownloadIntervalNoConnection, AutoDownloadIntervalSuccess = @AutoDownloadIntervalSuccess, AutoUploadIntervalConnectionError = @AutoUploadIntervalConnectionError, AutoUploadIntervalNoConnection = @AutoUploadIntervalNoConnection, AutoUploadIntervalSuccess = @AutoUploadIntervalSuccess, AutoUploadLimit = @AutoUploadLimit, PingInterval = @PingInterval WHERE DeviceID = @DeviceID AND Timestamp = @Timestamp", new { AutoDownloadIntervalConnectionError, AutoDownloadIntervalNoConnection, AutoDownloadIntervalSuccess, AutoUploadIntervalConnectionError, AutoUploadIntervalNoConnection, AutoUploadIntervalSuccess, AutoUploadLimit, PingInterval, DeviceID, Timestamp });
+        public int SetDeviceExtraTransferData(object AttFileHeaderLayout, object AttFileLineLayout, object DeleteGroupOrder, object DeleteOrder, object DeleteUserNotSameGroup, object DownloadTimestampType, object GroupIdentificationSupport, object MaxIdentificationFingerprintCount, object MaxIdentificationPalmCount, object MaxVerificationFingerprintCount, object MaxVerificationPalmCount, object UserDataLayout, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceExtraSetting] SET AttFileHeaderLayout = @AttFileHeaderLayout, AttFileLineLayout = @AttFileLineLayout, DeleteGroupOrder = @DeleteGroupOrder, DeleteOrder = @DeleteOrder, DeleteUserNotSameGroup = @DeleteUserNotSameGroup, DownloadTimestampType = @DownloadTimestampType, GroupIdentificationSupport = @GroupIdentificationSupport, MaxIdentificationFingerprintCount = @MaxIdentificationFingerprintCount, MaxIdentificationPalmCount = @MaxIdentificationPalmCount, MaxVerificationFingerprintCount = @MaxVerificationFingerprintCount, MaxVerificationPalmCount = @MaxVerificationPalmCount, UserDataLayout = @UserDataLayout WHERE DeviceID = @DeviceID AND Timestamp = @Timestamp", new { AttFileHeaderLayout, AttFileLineLayout, DeleteGroupOrder, DeleteOrder, DeleteUserNotSameGroup, DownloadTimestampType, GroupIdentificationSupport, MaxIdentificationFingerprintCount, MaxIdentificationPalmCount, MaxVerificationFingerprintCount, MaxVerificationPalmCount, UserDataLayout, DeviceID, Timestamp });
     }
 
     public partial class DeviceApplicationTableAdapter : TableAdapterBase
     {
         public DS.DeviceApplicationDataTable GetDeviceApplications() => Fill<DS.DeviceApplicationDataTable>("SELECT ApplicationID, DeviceID FROM [DeviceApplication]");
         public int DeleteApplicationDevices(int ApplicationID) => Execute("DELETE FROM [DeviceApplication] WHERE ApplicationID = @ApplicationID", new { ApplicationID });
-        public DS.DeviceApplicationDataTable GetActiveDevicesApplications() => Fill<DS.DeviceApplicationDataTable>("SELECT * FROM [DeviceApplication]", null);
-        public int Insert(object OperatorID, object Temp) => Execute("INSERT INTO [DeviceApplication] (OperatorID, Temp) VALUES (@OperatorID, @Temp)", new { OperatorID, Temp });
+        public DS.DeviceApplicationDataTable GetActiveDevicesApplications() => Fill<DS.DeviceApplicationDataTable>("SELECT da.ApplicationID, da.DeviceID FROM [DeviceApplication] da JOIN [Device] d ON d.ID = da.DeviceID WHERE d.Status = 1", null);
+        public int Insert(object ApplicationID, object DeviceID) => Execute("INSERT INTO [DeviceApplication] (ApplicationID, DeviceID) VALUES (@ApplicationID, @DeviceID)", new { ApplicationID, DeviceID });
     }
 
     public partial class DeviceEmployeeDifferencesTableAdapter : TableAdapterBase
@@ -127,12 +129,12 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     public partial class DeviceParameterExtraTableAdapter : TableAdapterBase
     {
         public DS.DeviceParameterExtraDataTable GetDeviceTypeParameters(int DeviceTypeID) => Fill<DS.DeviceParameterExtraDataTable>("SELECT dp.DeviceID, pp.[Key], dp.Value FROM [DeviceParameter] dp JOIN [PlugInParameter] pp ON pp.ID = dp.ParameterID JOIN [Device] d ON d.ID = dp.DeviceID WHERE d.DeviceTypeID = @DeviceTypeID", new { DeviceTypeID });
-        public DS.DeviceParameterExtraDataTable GetDeviceParameters(object ID) => Fill<DS.DeviceParameterExtraDataTable>("SELECT * FROM [DeviceParameterExtra] WHERE ID = @ID", new { ID });
+        public DS.DeviceParameterExtraDataTable GetDeviceParameters(object DeviceID) => Fill<DS.DeviceParameterExtraDataTable>("SELECT DeviceID, [Key], Value FROM [DeviceParameterExtra] WHERE DeviceID = @DeviceID", new { DeviceID });
     }
 
     public partial class DeviceParameterTableAdapter : TableAdapterBase
     {
-        public int DeleteByParameterID(object ID) => Execute("DELETE FROM [DeviceParameter] WHERE ID = @ID", new { ID });
+        public int DeleteByParameterID(object ParameterID) => Execute("DELETE FROM [DeviceParameter] WHERE ParameterID = @ParameterID", new { ParameterID });
         public int DeleteDeviceParameters(object ID) => Execute("DELETE FROM [DeviceParameter] WHERE ID = @ID", new { ID });
         public DS.DeviceParameterDataTable GetDeviceParameters(object ID) => Fill<DS.DeviceParameterDataTable>("SELECT * FROM [DeviceParameter] WHERE ID = @ID", new { ID });
         public int Insert(object TrafiicID, object ByUser, object P2) => Execute("INSERT INTO [DeviceParameter] (TrafiicID, ByUser, P2) VALUES (@TrafiicID, @ByUser, @P2)", new { TrafiicID, ByUser, P2 });
@@ -140,7 +142,12 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class DeviceTableAdapter : TableAdapterBase
     {
-        public int AddDevice(object DeviceSerial, object DeviceTypeName, object Name, object GroupID, object RealTimeTraffic, object DeviceCustomID) => Execute("INSERT INTO [Device] (DeviceSerial, DeviceTypeName, Name, GroupID, RealTimeTraffic, DeviceCustomID) VALUES (@DeviceSerial, @DeviceTypeName, @Name, @GroupID, @RealTimeTraffic, @DeviceCustomID)", new { DeviceSerial, DeviceTypeName, Name, GroupID, RealTimeTraffic, DeviceCustomID });
+        /// <summary>Adds the device unless its serial is already there: (new ID, 0), or (0, 1) for a duplicate.</summary>
+        public Tuple<int, int> AddDevice(object DeviceSerial, object DeviceTypeID, object Name, object GroupID, object RealTimeTraffic, object DeviceCustomID)
+        {
+            int? id = Scalar<int>("IF EXISTS (SELECT 1 FROM [Device] WHERE Serial = @DeviceSerial) SELECT -1 ELSE BEGIN INSERT INTO [Device] (Serial, DeviceTypeID, Name, GroupID, RealTimeTraffic, DeviceCustomID, Status, DownloadTraffics) VALUES (@DeviceSerial, @DeviceTypeID, @Name, @GroupID, @RealTimeTraffic, @DeviceCustomID, 1, 0); SELECT CAST(SCOPE_IDENTITY() AS int) END", new { DeviceSerial, DeviceTypeID, Name, GroupID, RealTimeTraffic, DeviceCustomID });
+            return id == -1 ? Tuple.Create(0, 1) : Tuple.Create(id.Value, 0);
+        }
         public int? CheckUserAccessToDevice(object UserID, object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE UserID = @UserID AND DeviceID = @DeviceID", new { UserID, DeviceID });
         public int? CheckUserAccessToDeviceByNullGroup(object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE DeviceID = @DeviceID", new { DeviceID });
         public int DeleteDevice(object ID, object TypeID, object Name, object Status, object GroupID) => Execute("DELETE FROM [Device] WHERE ID = @ID AND TypeID = @TypeID AND Name = @Name AND Status = @Status AND GroupID = @GroupID", new { ID, TypeID, Name, Status, GroupID });
@@ -167,16 +174,16 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
         public int SetDeviceStatus(object Status, object DeviceID) => Execute("UPDATE [Device] SET Status = @Status WHERE DeviceID = @DeviceID", new { Status, DeviceID });
         public int SynchronizeDevicesInSameGroup(object PlugInParameterID, object P1, object GroupID, object UserID) => Execute("UPDATE [Device] SET PlugInParameterID = @PlugInParameterID, P1 = @P1, GroupID = @GroupID WHERE UserID = @UserID", new { PlugInParameterID, P1, GroupID, UserID });
         public int UpdateDevice(object TypeID, object Name, object Status, object GroupID, object DownloadTraffics, object Id, object DeviceCustomID, object RealTimeTraffic, object UpdatedDeviceTimePeriodically, object ID, object TypeID2, object Name2, object Status2, object DownloadTraffics2, object GroupID2, object DeviceCustomID2, object RealTimeTraffic2, object UpdatedDeviceTimePeriodically2) => Execute("UPDATE [Device] SET TypeID = @TypeID, Name = @Name, Status = @Status, GroupID = @GroupID, DownloadTraffics = @DownloadTraffics, Id = @Id, DeviceCustomID = @DeviceCustomID, RealTimeTraffic = @RealTimeTraffic, UpdatedDeviceTimePeriodically = @UpdatedDeviceTimePeriodically, ID = @ID, TypeID2 = @TypeID2, Name2 = @Name2, Status2 = @Status2, DownloadTraffics2 = @DownloadTraffics2, GroupID2 = @GroupID2, DeviceCustomID2 = @DeviceCustomID2, RealTimeTraffic2 = @RealTimeTraffic2 WHERE UpdatedDeviceTimePeriodically2 = @UpdatedDeviceTimePeriodically2", new { TypeID, Name, Status, GroupID, DownloadTraffics, Id, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically, ID, TypeID2, Name2, Status2, DownloadTraffics2, GroupID2, DeviceCustomID2, RealTimeTraffic2, UpdatedDeviceTimePeriodically2 });
-        public int UsingDeviceByGroupAccessAndPages(object GroupID, object UserID, object Start, object End) => Execute("UPDATE [Device] SET GroupID = @GroupID, UserID = @UserID, Start = @Start WHERE End = @End", new { GroupID, UserID, Start, End });
+        public DS.GeneralUserAccessDataTable UsingDeviceByGroupAccessAndPages(object GroupID, object UserID, object Start, object End) => Fill<DS.GeneralUserAccessDataTable>("SELECT DeviceID, DeviceName, DeviceDeviceCustomID FROM (SELECT d.ID AS DeviceID, d.Name AS DeviceName, d.DeviceCustomID AS DeviceDeviceCustomID, ROW_NUMBER() OVER (ORDER BY d.Name) AS RowNumber FROM [Device] d JOIN [GroupAccess] a ON a.GroupID = d.GroupID WHERE d.GroupID = @GroupID AND a.UserID = @UserID) p WHERE RowNumber > @Start AND RowNumber <= @End", new { GroupID, UserID, Start, End });
     }
 
     public partial class DeviceTypeTableAdapter : TableAdapterBase
     {
-        public int ClearUselessDevieTypes() => Execute("DELETE FROM [DeviceType]", null);
+        public int ClearUselessDevieTypes() => Execute("DELETE FROM [DeviceType] WHERE ID NOT IN (SELECT DeviceTypeID FROM [Device])", null);
         public DS.DeviceTypeDataTable GetDeviceTypeByPlugInKey(object PlugInKey) => Fill<DS.DeviceTypeDataTable>("SELECT * FROM [DeviceType] WHERE PlugInKey = @PlugInKey", new { PlugInKey });
-        public string GetDeviceTypePlugInKey(object TypeID) => Text("SELECT PlugInKey FROM [DeviceType] WHERE TypeID = @TypeID", new { TypeID });
+        public string GetDeviceTypePlugInKey(object ID) => Text("SELECT PlugInKey FROM [DeviceType] WHERE ID = @ID", new { ID });
         public DS.DeviceTypeDataTable GetFilteredDeviceTypes(object ID) => Fill<DS.DeviceTypeDataTable>("SELECT * FROM [DeviceType] WHERE ID = @ID", new { ID });
-        public int InsertDeviceType(object Description, object PlugInKey) => Execute("INSERT INTO [DeviceType] (Description, PlugInKey) VALUES (@Description, @PlugInKey)", new { Description, PlugInKey });
+        public int? InsertDeviceType(object Description, object PlugInKey) => Scalar<int>("INSERT INTO [DeviceType] (Description, PlugInKey) VALUES (@Description, @PlugInKey); SELECT CAST(SCOPE_IDENTITY() AS int)", new { Description, PlugInKey });
         public int UpdateDeviceType(object Description, object PlugInKey, object ID) => Execute("UPDATE [DeviceType] SET Description = @Description, PlugInKey = @PlugInKey WHERE ID = @ID", new { Description, PlugInKey, ID });
     }
 
@@ -229,7 +236,7 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
         public DS.EmployeeDataTable GetEmployeeByCode(object EmployeeCode) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE EmployeeCode = @EmployeeCode", new { EmployeeCode });
         public DS.EmployeeDataTable GetEmployeeByIdEmployee(object EmployeeID) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
         public int? GetEmployeeIDByCode(object EmployeeCode) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE EmployeeCode = @EmployeeCode", new { EmployeeCode });
-        public DS.EmployeeDataTable GetEmployeeSettingByIdEmployee(object EmployeeID) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
+        public DS.EmployeeSettingDataTable GetEmployeeSettingByIdEmployee(object EmployeeID) => Fill<DS.EmployeeSettingDataTable>("SELECT UniqueDeviceType, RowOrder, [Order] FROM [EmployeeSetting] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
         public bool? GetEmployeeStatus(object EmployeeID) => Scalar<bool>("SELECT Status FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
         public DS.EmployeeDataTable GetEmployees() => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee]", null);
         public int InsertEmployee(object P0, object P1, object P2, object P3) => Execute("INSERT INTO [Employee] (P0, P1, P2, P3) VALUES (@P0, @P1, @P2, @P3)", new { P0, P1, P2, P3 });
@@ -237,7 +244,7 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
         public int InsertEmployee(object IsUserTemporal, object UserPrivilege, object Code, object FristName, object MidName, object LastName, object CardNumber, object AccessLevel, object IsActive, object ActiveDate, object ExpireDate, object MaxUseCount) => Execute("INSERT INTO [Employee] (IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount) VALUES (@IsUserTemporal, @UserPrivilege, @Code, @FristName, @MidName, @LastName, @CardNumber, @AccessLevel, @IsActive, @ActiveDate, @ExpireDate, @MaxUseCount)", new { IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount });
         public int? IsEmployeeCodeExist(object NewCode) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE NewCode = @NewCode", new { NewCode });
         public DS.EmployeeDataTable SearchEmployeeByCode(object Code) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE Code = @Code", new { Code });
-        public DS.EmployeeDataTable SelectempolyeeByParentID(object EmployeeID) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
+        public DS.SelectempolyeeByParentIDDataTable SelectempolyeeByParentID(object EmployeeID) => Fill<DS.SelectempolyeeByParentIDDataTable>("SELECT ID AS EntityID, Code, FullName AS Name FROM [Employee] WHERE ParentID = @EmployeeID", new { EmployeeID });
         public int UpdateEmployee(object P0, object P1, object P2, object P3, object P4, object P5, object P6, object P7, object P8, object P9) => Execute("UPDATE [Employee] SET P0 = @P0, P1 = @P1, P2 = @P2, P3 = @P3, P4 = @P4, P5 = @P5, P6 = @P6, P7 = @P7, P8 = @P8 WHERE P9 = @P9", new { P0, P1, P2, P3, P4, P5, P6, P7, P8, P9 });
         public int UpdateEmployee(object IsUserTemporal, object UserPrivilege, object Code, object FristName, object MidName, object LastName, object CardNumber, object AccessLevel, object IsActive, object ActiveDate, object ExpireDate, object MaxUseCount, object EmployeeID, object IsUserTemporal2, object UserPrivilege2, object Code2, object FristName2, object MidName2, object LastName2, object CardNumber2, object AccessLevel2, object IsActive2, object ActiveDate2, object ExpireDate2, object MaxUseCount2, object Timestamp) => Execute("UPDATE [Employee] SET IsUserTemporal = @IsUserTemporal, UserPrivilege = @UserPrivilege, Code = @Code, FristName = @FristName, MidName = @MidName, LastName = @LastName, CardNumber = @CardNumber, AccessLevel = @AccessLevel, IsActive = @IsActive, ActiveDate = @ActiveDate, ExpireDate = @ExpireDate, MaxUseCount = @MaxUseCount, EmployeeID = @EmployeeID, IsUserTemporal2 = @IsUserTemporal2, UserPrivilege2 = @UserPrivilege2, Code2 = @Code2, FristName2 = @FristName2, MidName2 = @MidName2, LastName2 = @LastName2, CardNumber2 = @CardNumber2, AccessLevel2 = @AccessLevel2, IsActive2 = @IsActive2, ActiveDate2 = @ActiveDate2, ExpireDate2 = @ExpireDate2, MaxUseCount2 = @MaxUseCount2 WHERE Timestamp = @Timestamp", new { IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount, EmployeeID, IsUserTemporal2, UserPrivilege2, Code2, FristName2, MidName2, LastName2, CardNumber2, AccessLevel2, IsActive2, ActiveDate2, ExpireDate2, MaxUseCount2, Timestamp });
         public int UpdateEmployeeCode(object NewCode, object Code) => Execute("UPDATE [Employee] SET NewCode = @NewCode WHERE Code = @Code", new { NewCode, Code });
@@ -256,10 +263,10 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     public partial class GroupAccessTableAdapter : TableAdapterBase
     {
         public int? CheckUserHasAccessGroup(object UserID, object GroupID) => Scalar<int>("SELECT COUNT(*) FROM [GroupAccess] WHERE UserID = @UserID AND GroupID = @GroupID", new { UserID, GroupID });
-        public int DeleteUserGroups(object ID) => Execute("DELETE FROM [GroupAccess] WHERE ID = @ID", new { ID });
+        public int DeleteUserGroups(object UserID) => Execute("DELETE FROM [GroupAccess] WHERE UserID = @UserID", new { UserID });
         public DS.GroupAccessDataTable GetGroupsAccesses() => Fill<DS.GroupAccessDataTable>("SELECT * FROM [GroupAccess]", null);
-        public DS.GroupAccessDataTable GetUserGroups(object ID) => Fill<DS.GroupAccessDataTable>("SELECT * FROM [GroupAccess] WHERE ID = @ID", new { ID });
-        public int Insert(object OperatorID, object Temp) => Execute("INSERT INTO [GroupAccess] (OperatorID, Temp) VALUES (@OperatorID, @Temp)", new { OperatorID, Temp });
+        public DS.GroupAccessDataTable GetUserGroups(object UserID) => Fill<DS.GroupAccessDataTable>("SELECT UserID, GroupID FROM [GroupAccess] WHERE UserID = @UserID", new { UserID });
+        public int Insert(object UserID, object GroupID) => Execute("INSERT INTO [GroupAccess] (UserID, GroupID) VALUES (@UserID, @GroupID)", new { UserID, GroupID });
     }
 
     public partial class GroupExTableAdapter : TableAdapterBase
@@ -287,7 +294,7 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     {
         public int? ExistIdentificationInfo(object EmpId, object P1, object IdentificationType, object IdentificationData) => Scalar<int>("SELECT COUNT(*) FROM [IdentificationInfo] WHERE EmpId = @EmpId AND P1 = @P1 AND IdentificationType = @IdentificationType AND IdentificationData = @IdentificationData", new { EmpId, P1, IdentificationType, IdentificationData });
         public DS.IdentificationInfoDataTable GetEmployeeIdentificationInfos(object EmployeeID, object P1) => Fill<DS.IdentificationInfoDataTable>("SELECT * FROM [IdentificationInfo] WHERE EmployeeID = @EmployeeID AND P1 = @P1", new { EmployeeID, P1 });
-        public DS.IdentificationInfoDataTable GetEmployeeIdentificationInfosByCategory(object SupportedIdentificationType, object SupportedCategoryID) => Fill<DS.IdentificationInfoDataTable>("SELECT * FROM [IdentificationInfo] WHERE SupportedIdentificationType = @SupportedIdentificationType AND SupportedCategoryID = @SupportedCategoryID", new { SupportedIdentificationType, SupportedCategoryID });
+        public DS.IdentificationInfoDataTable GetEmployeeIdentificationInfosByCategory(object IdentificationInfoTypeID, object CategoryID) => Fill<DS.IdentificationInfoDataTable>("SELECT Data, EmployeeID, IdentificationInfoTypeID FROM [IdentificationInfo] WHERE IdentificationInfoTypeID = @IdentificationInfoTypeID AND CategoryID = @CategoryID", new { IdentificationInfoTypeID, CategoryID });
     }
 
     public partial class LogOnTableAdapter : TableAdapterBase
@@ -310,10 +317,10 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class PlugInParameterTableAdapter : TableAdapterBase
     {
-        public int ClearUselessPlugInParameters() => Execute("DELETE FROM [PlugInParameter]", null);
-        public int DeleteByParameterIDDeviceTypeID(object ID, object ID2) => Execute("DELETE FROM [PlugInParameter] WHERE ID = @ID AND ID2 = @ID2", new { ID, ID2 });
+        public int ClearUselessPlugInParameters() => Execute("DELETE FROM [PlugInParameter] WHERE DeviceTypeID NOT IN (SELECT DeviceTypeID FROM [Device])", null);
+        public int DeleteByParameterIDDeviceTypeID(object ID, object DeviceTypeID) => Execute("DELETE FROM [PlugInParameter] WHERE ID = @ID AND DeviceTypeID = @DeviceTypeID", new { ID, DeviceTypeID });
         public DS.PlugInParameterDataTable GetDeviceTypePlugInParameters(object DeviceTypeID) => Fill<DS.PlugInParameterDataTable>("SELECT * FROM [PlugInParameter] WHERE DeviceTypeID = @DeviceTypeID", new { DeviceTypeID });
-        public int InsertPlugInParameter(object LastDeviceTypeID, object Key, object Description, object DefaultValue) => Execute("INSERT INTO [PlugInParameter] (LastDeviceTypeID, Key, Description, DefaultValue) VALUES (@LastDeviceTypeID, @Key, @Description, @DefaultValue)", new { LastDeviceTypeID, Key, Description, DefaultValue });
+        public int InsertPlugInParameter(object DeviceTypeID, object Key, object Description, object DefaultValue) => Execute("INSERT INTO [PlugInParameter] (DeviceTypeID, [Key], Description, DefaultValue) VALUES (@DeviceTypeID, @Key, @Description, @DefaultValue)", new { DeviceTypeID, Key, Description, DefaultValue });
         public int UpdatePlugInParameter(object Description, object DefaultValue, object ID) => Execute("UPDATE [PlugInParameter] SET Description = @Description, DefaultValue = @DefaultValue WHERE ID = @ID", new { Description, DefaultValue, ID });
     }
 
@@ -338,12 +345,12 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     {
         public int DeleteDeviceTypeMappings(object DeviceTypeID) => Execute("DELETE FROM [TypeMapping] WHERE DeviceTypeID = @DeviceTypeID", new { DeviceTypeID });
         public DS.TypeMappingDataTable GetDeviceTypeTypeMappings(object DeviceTypeID) => Fill<DS.TypeMappingDataTable>("SELECT * FROM [TypeMapping] WHERE DeviceTypeID = @DeviceTypeID", new { DeviceTypeID });
-        public int InsertTypeMapping(object DeviceTypeID, object CustomTrafficTypeCode, object TrafficTypeID, object TrafficTypeCode) => Execute("INSERT INTO [TypeMapping] (DeviceTypeID, CustomTrafficTypeCode, TrafficTypeID, TrafficTypeCode) VALUES (@DeviceTypeID, @CustomTrafficTypeCode, @TrafficTypeID, @TrafficTypeCode)", new { DeviceTypeID, CustomTrafficTypeCode, TrafficTypeID, TrafficTypeCode });
+        public int InsertTypeMapping(object DeviceTypeID, object CustomTrafficTypeCode, object TrafficTypeID, object TrafficTypeCode) => Execute("INSERT INTO [TypeMapping] (DeviceTypeID, CustomeTrafficTypeCode, TrafficTypeID, TrafficTypeCode) VALUES (@DeviceTypeID, @CustomTrafficTypeCode, @TrafficTypeID, @TrafficTypeCode)", new { DeviceTypeID, CustomTrafficTypeCode, TrafficTypeID, TrafficTypeCode });
     }
 
     public partial class TypeTableAdapter : TableAdapterBase
     {
-        public int? GetTypeID(object DeviceTypeName) => Scalar<int>("SELECT COUNT(*) FROM [Type] WHERE DeviceTypeName = @DeviceTypeName", new { DeviceTypeName });
+        public int? GetTypeID(object DeviceTypeName) => Scalar<int>("SELECT ID FROM [DeviceType] WHERE PlugInKey = @DeviceTypeName", new { DeviceTypeName });
     }
 
     public partial class UserExtraTableAdapter : TableAdapterBase
@@ -362,18 +369,18 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     public partial class UserTableAdapter : TableAdapterBase
     {
         public int Delete(object ID, object Timestamp) => Execute("DELETE FROM [User] WHERE ID = @ID AND Timestamp = @Timestamp", new { ID, Timestamp });
-        public int? GetDuplicateUser(object UserName, object P1) => Scalar<int>("SELECT COUNT(*) FROM [User] WHERE UserName = @UserName AND P1 = @P1", new { UserName, P1 });
-        public DS.UserDataTable GetFilteredUsers(object ID, object FirstName, object LastName, object IsActive, object IsLocked) => Fill<DS.UserDataTable>("SELECT * FROM [User] WHERE ID = @ID AND FirstName = @FirstName AND LastName = @LastName AND IsActive = @IsActive AND IsLocked = @IsLocked", new { ID, FirstName, LastName, IsActive, IsLocked });
-        public int? GetFilteredUsersCount(object ID, object FirstName, object LastName, object IsActive, object IsLocked) => Scalar<int>("SELECT COUNT(*) FROM [User] WHERE ID = @ID AND FirstName = @FirstName AND LastName = @LastName AND IsActive = @IsActive AND IsLocked = @IsLocked", new { ID, FirstName, LastName, IsActive, IsLocked });
+        public int? GetDuplicateUser(object UserName, object ID) => Scalar<int>("SELECT COUNT(*) FROM [User] WHERE UserName = @UserName AND (@ID IS NULL OR ID <> @ID)", new { UserName, ID });
+        public DS.UserDataTable GetFilteredUsers(object ID, object FirstName, object LastName, object IsActive, object IsLocked) => Fill<DS.UserDataTable>("SELECT ID, FirstName, LastName, UserName, IsActive, IsLocked, AccessTemplateID, HasNullAccess, Timestamp FROM [User] WHERE (@ID IS NULL OR ID = @ID) AND (@FirstName IS NULL OR FirstName LIKE '%' + @FirstName + '%') AND (@LastName IS NULL OR LastName LIKE '%' + @LastName + '%') AND (@IsActive IS NULL OR IsActive = @IsActive) AND (@IsLocked IS NULL OR IsLocked = @IsLocked)", new { ID, FirstName, LastName, IsActive, IsLocked });
+        public int? GetFilteredUsersCount(object ID, object FirstName, object LastName, object IsActive, object IsLocked) => Scalar<int>("SELECT COUNT(*) FROM [User] WHERE (@ID IS NULL OR ID = @ID) AND (@FirstName IS NULL OR FirstName LIKE '%' + @FirstName + '%') AND (@LastName IS NULL OR LastName LIKE '%' + @LastName + '%') AND (@IsActive IS NULL OR IsActive = @IsActive) AND (@IsLocked IS NULL OR IsLocked = @IsLocked)", new { ID, FirstName, LastName, IsActive, IsLocked });
         public DS.UserDataTable GetUser(object ID) => Fill<DS.UserDataTable>("SELECT * FROM [User] WHERE ID = @ID", new { ID });
-        public bool? GetUserStatus(object OperatorID) => Scalar<bool>("SELECT Status FROM [User] WHERE OperatorID = @OperatorID", new { OperatorID });
-        public int InsertUser(object FirstName, object LastName, object UserName, object Password, object IsActive, object IsLocked, object AccessTemplateID, object HasNullAccess) => Execute("INSERT INTO [User] (FirstName, LastName, UserName, Password, IsActive, IsLocked, AccessTemplateID, HasNullAccess) VALUES (@FirstName, @LastName, @UserName, @Password, @IsActive, @IsLocked, @AccessTemplateID, @HasNullAccess)", new { FirstName, LastName, UserName, Password, IsActive, IsLocked, AccessTemplateID, HasNullAccess });
-        public int Logout(object UserID, object Token) => Execute("UPDATE [User] SET UserID = @UserID WHERE Token = @Token", new { UserID, Token });
-        public int UpdateOperatorStatus(object IsActive, object OperatorID, object Timestamp) => Execute("UPDATE [User] SET IsActive = @IsActive, OperatorID = @OperatorID WHERE Timestamp = @Timestamp", new { IsActive, OperatorID, Timestamp });
-        public int UpdatePassword(object NewPassword, object OldPassword, object OperatorID) => Execute("UPDATE [User] SET NewPassword = @NewPassword, OldPassword = @OldPassword WHERE OperatorID = @OperatorID", new { NewPassword, OldPassword, OperatorID });
-        public int UpdatePasswordToDefault(object DefaultPassord, object OperatorID, object Timestamp) => Execute("UPDATE [User] SET DefaultPassord = @DefaultPassord, OperatorID = @OperatorID WHERE Timestamp = @Timestamp", new { DefaultPassord, OperatorID, Timestamp });
-        public int UpdateUser(object FirstName, object LastName, object UserName, object IsActive, object IsLocked, object AccessTemplateID, object HasNullAccess, object ID, object Timestamp) => Execute("UPDATE [User] SET FirstName = @FirstName, LastName = @LastName, UserName = @UserName, IsActive = @IsActive, IsLocked = @IsLocked, AccessTemplateID = @AccessTemplateID, HasNullAccess = @HasNullAccess, ID = @ID WHERE Timestamp = @Timestamp", new { FirstName, LastName, UserName, IsActive, IsLocked, AccessTemplateID, HasNullAccess, ID, Timestamp });
-        public int UpdateUserLock(object P0, object OperatorID) => Execute("UPDATE [User] SET P0 = @P0 WHERE OperatorID = @OperatorID", new { P0, OperatorID });
+        public bool? GetUserStatus(object OperatorID) => Scalar<bool>("SELECT IsActive FROM [User] WHERE ID = @OperatorID", new { OperatorID });
+        public int? InsertUser(object FirstName, object LastName, object UserName, object Password, object IsActive, object IsLocked, object AccessTemplateID, object HasNullAccess) => Scalar<int>("INSERT INTO [User] (FirstName, LastName, UserName, Password, IsActive, IsLocked, AccessTemplateID, HasNullAccess) VALUES (@FirstName, @LastName, @UserName, @Password, @IsActive, @IsLocked, @AccessTemplateID, @HasNullAccess); SELECT CAST(SCOPE_IDENTITY() AS int)", new { FirstName, LastName, UserName, Password, IsActive, IsLocked, AccessTemplateID, HasNullAccess });
+        public int Logout(object UserID, object Token) => Execute("UPDATE [User] SET Token = NULL, TokenHit = NULL WHERE ID = @UserID AND Token = @Token", new { UserID, Token });
+        public int UpdateOperatorStatus(object IsActive, object OperatorID, object Timestamp) => Execute("UPDATE [User] SET IsActive = @IsActive WHERE ID = @OperatorID AND Timestamp = @Timestamp", new { IsActive, OperatorID, Timestamp });
+        public int UpdatePassword(object NewPassword, object OldPassword, object OperatorID) => Execute("UPDATE [User] SET Password = @NewPassword WHERE ID = @OperatorID AND Password = @OldPassword", new { NewPassword, OldPassword, OperatorID });
+        public int UpdatePasswordToDefault(object DefaultPassword, object OperatorID, object Timestamp) => Execute("UPDATE [User] SET Password = @DefaultPassword WHERE ID = @OperatorID AND Timestamp = @Timestamp", new { DefaultPassword, OperatorID, Timestamp });
+        public int UpdateUser(object FirstName, object LastName, object UserName, object IsActive, object IsLocked, object AccessTemplateID, object HasNullAccess, object ID, object Timestamp) => Execute("UPDATE [User] SET FirstName = @FirstName, LastName = @LastName, UserName = @UserName, IsActive = @IsActive, IsLocked = @IsLocked, AccessTemplateID = @AccessTemplateID, HasNullAccess = @HasNullAccess WHERE ID = @ID AND Timestamp = @Timestamp", new { FirstName, LastName, UserName, IsActive, IsLocked, AccessTemplateID, HasNullAccess, ID, Timestamp });
+        public int UpdateUserLock(object IsLocked, object OperatorID) => Execute("UPDATE [User] SET IsLocked = @IsLocked, FailCount = 0 WHERE ID = @OperatorID", new { IsLocked, OperatorID });
     }
 
 }

@@ -1,8 +1,8 @@
 namespace Minolin.DeviceConsole.Service.Properties {
     /// <summary>
     ///   The Configuration window's texts (Resources.resx), in the form StronglyTypedResourceBuilder writes;
-    ///   app (the default app.config) and the database scripts MinolinDeviceConsole (create) and
-    ///   DeviceConsoleUpdateAccess (update) are files embedded beside it.
+    ///   app (the default app.config) and the database script MinolinDeviceConsole (create, and
+    ///   update as DeviceConsoleUpdateAccess) are files embedded beside it.
     /// </summary>
     internal class Resources {
 
@@ -40,8 +40,9 @@ namespace Minolin.DeviceConsole.Service.Properties {
             get { return File("MinolinDeviceConsole.sql"); }
         }
 
+        // The creation script makes only what is missing, so it also brings an existing database up to date.
         internal static string DeviceConsoleUpdateAccess {
-            get { return File("DeviceConsoleUpdateAccess.sql"); }
+            get { return File("MinolinDeviceConsole.sql"); }
         }
 
         internal static string ActivationWindowTitle {

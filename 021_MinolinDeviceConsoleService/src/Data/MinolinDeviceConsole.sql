@@ -1,0 +1,422 @@
+-- The DeviceConsole database: the tables and views of ServiceDataSet (SQL Server). The installer
+-- (MinolinConsoleServiceInstaller, 015) runs it on a new database and, as DeviceConsoleUpdateAccess,
+-- on an existing one; every object is created only when it is missing. Batches end with GO.
+
+IF OBJECT_ID(N'[Settings]') IS NULL
+CREATE TABLE [Settings] (
+    Name nvarchar(100) NOT NULL PRIMARY KEY,
+    Value nvarchar(max) NULL,
+    Description nvarchar(500) NULL,
+    DefaultValue nvarchar(max) NULL)
+GO
+
+IF OBJECT_ID(N'[AccessTemplate]') IS NULL
+CREATE TABLE [AccessTemplate] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Name nvarchar(200) NOT NULL,
+    Timestamp rowversion)
+GO
+
+IF OBJECT_ID(N'[Accesses]') IS NULL
+CREATE TABLE [Accesses] (
+    AccessID int NOT NULL PRIMARY KEY,
+    ParentID int NULL,
+    Name nvarchar(200) NULL,
+    IsGranted bit NOT NULL DEFAULT 0)
+GO
+
+IF OBJECT_ID(N'[AccessTemplateDetail]') IS NULL
+CREATE TABLE [AccessTemplateDetail] (
+    AccessTemplateID int NOT NULL REFERENCES [AccessTemplate] (ID),
+    AccessID int NOT NULL REFERENCES [Accesses] (AccessID),
+    PRIMARY KEY (AccessTemplateID, AccessID))
+GO
+
+IF OBJECT_ID(N'[MethodAccess]') IS NULL
+CREATE TABLE [MethodAccess] (
+    MethodID int NOT NULL,
+    AccessID int NOT NULL REFERENCES [Accesses] (AccessID),
+    PRIMARY KEY (MethodID, AccessID))
+GO
+
+IF OBJECT_ID(N'[User]') IS NULL
+CREATE TABLE [User] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    FirstName nvarchar(100) NULL,
+    LastName nvarchar(100) NULL,
+    UserName nvarchar(100) NOT NULL UNIQUE,
+    Password varbinary(256) NULL,
+    IsActive bit NOT NULL DEFAULT 1,
+    IsLocked bit NOT NULL DEFAULT 0,
+    AccessTemplateID int NULL REFERENCES [AccessTemplate] (ID),
+    HasNullAccess bit NOT NULL DEFAULT 0,
+    Token varbinary(256) NULL,
+    TokenHit varbinary(256) NULL,
+    FailCount int NOT NULL DEFAULT 0,
+    LastFailDate datetime NULL,
+    LastLockoutDate datetime NULL,
+    Timestamp rowversion)
+GO
+
+IF OBJECT_ID(N'[Application]') IS NULL
+CREATE TABLE [Application] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Description nvarchar(500) NULL,
+    Address nvarchar(500) NOT NULL,
+    Status bit NOT NULL DEFAULT 1,
+    HttpApi bit NOT NULL DEFAULT 0)
+GO
+
+IF OBJECT_ID(N'[Category]') IS NULL
+CREATE TABLE [Category] (
+    ID int NOT NULL PRIMARY KEY,
+    Name nvarchar(200) NULL)
+GO
+
+IF OBJECT_ID(N'[DeviceType]') IS NULL
+CREATE TABLE [DeviceType] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Description nvarchar(500) NULL,
+    PlugInKey nvarchar(400) NOT NULL UNIQUE)
+GO
+
+IF OBJECT_ID(N'[PlugInParameter]') IS NULL
+CREATE TABLE [PlugInParameter] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    DeviceTypeID int NOT NULL REFERENCES [DeviceType] (ID) ON DELETE CASCADE,
+    [Key] nvarchar(200) NOT NULL,
+    Description nvarchar(500) NULL,
+    DefaultValue nvarchar(max) NULL)
+GO
+
+IF OBJECT_ID(N'[TypeMapping]') IS NULL
+CREATE TABLE [TypeMapping] (
+    DeviceTypeID int NOT NULL REFERENCES [DeviceType] (ID) ON DELETE CASCADE,
+    CustomeTrafficTypeCode int NOT NULL,
+    TrafficTypeID tinyint NOT NULL,
+    TrafficTypeCode int NOT NULL)
+GO
+
+IF OBJECT_ID(N'[Group]') IS NULL
+CREATE TABLE [Group] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Name nvarchar(200) NOT NULL,
+    ParentID int NULL REFERENCES [Group] (ID),
+    SchedulingData nvarchar(max) NULL,
+    PublicMessage nvarchar(max) NULL)
+GO
+
+IF OBJECT_ID(N'[GroupAccess]') IS NULL
+CREATE TABLE [GroupAccess] (
+    UserID int NOT NULL REFERENCES [User] (ID) ON DELETE CASCADE,
+    GroupID int NOT NULL REFERENCES [Group] (ID) ON DELETE CASCADE,
+    PRIMARY KEY (UserID, GroupID))
+GO
+
+IF OBJECT_ID(N'[Device]') IS NULL
+CREATE TABLE [Device] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Serial nvarchar(100) NULL,
+    Name nvarchar(200) NOT NULL,
+    DeviceTypeID int NOT NULL REFERENCES [DeviceType] (ID),
+    GroupID int NULL REFERENCES [Group] (ID),
+    Status bit NOT NULL DEFAULT 1,
+    DownloadTraffics bit NOT NULL DEFAULT 0,
+    DeviceCustomID int NULL,
+    RealTimeTraffic bit NOT NULL DEFAULT 0,
+    UpdatedDeviceTimePeriodically bit NOT NULL DEFAULT 0,
+    TimeZone nvarchar(100) NULL,
+    LastTimeConnected datetime NULL,
+    LastTimeDisconnect datetime NULL)
+GO
+
+IF OBJECT_ID(N'[DeviceExtraSetting]') IS NULL
+CREATE TABLE [DeviceExtraSetting] (
+    DeviceID int NOT NULL PRIMARY KEY REFERENCES [Device] (ID) ON DELETE CASCADE,
+    ConnectionString nvarchar(500) NULL,
+    KeepAliveInterval int NULL,
+    LoginAttempts int NULL,
+    Priority int NULL,
+    RemoteHostIPWhiteList nvarchar(max) NULL,
+    ReplyTimeout int NULL,
+    AutoDownloadIntervalConnectionError int NULL,
+    AutoDownloadIntervalNoConnection int NULL,
+    AutoDownloadIntervalSuccess int NULL,
+    AutoUploadIntervalConnectionError int NULL,
+    AutoUploadIntervalNoConnection int NULL,
+    AutoUploadIntervalSuccess int NULL,
+    AutoUploadLimit int NULL,
+    PingInterval int NULL,
+    AttFileHeaderLayout nvarchar(max) NULL,
+    AttFileLineLayout nvarchar(max) NULL,
+    DeleteGroupOrder int NULL,
+    DeleteOrder int NULL,
+    DeleteUserNotSameGroup bit NULL,
+    DownloadTimestampType int NULL,
+    GroupIdentificationSupport bit NULL,
+    MaxIdentificationFingerprintCount int NULL,
+    MaxIdentificationPalmCount int NULL,
+    MaxVerificationFingerprintCount int NULL,
+    MaxVerificationPalmCount int NULL,
+    UserDataLayout nvarchar(max) NULL,
+    Timestamp rowversion)
+GO
+
+IF OBJECT_ID(N'[DeviceParameter]') IS NULL
+CREATE TABLE [DeviceParameter] (
+    DeviceID int NOT NULL REFERENCES [Device] (ID) ON DELETE CASCADE,
+    ParameterID int NOT NULL REFERENCES [PlugInParameter] (ID),
+    Value nvarchar(max) NULL,
+    PRIMARY KEY (DeviceID, ParameterID))
+GO
+
+IF OBJECT_ID(N'[DeviceApplication]') IS NULL
+CREATE TABLE [DeviceApplication] (
+    ApplicationID int NOT NULL REFERENCES [Application] (ID) ON DELETE CASCADE,
+    DeviceID int NOT NULL REFERENCES [Device] (ID) ON DELETE CASCADE,
+    PRIMARY KEY (ApplicationID, DeviceID))
+GO
+
+IF OBJECT_ID(N'[AccessGroup]') IS NULL
+CREATE TABLE [AccessGroup] (
+    AccessGroupID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Name nvarchar(200) NOT NULL,
+    ParentID int NULL REFERENCES [AccessGroup] (AccessGroupID))
+GO
+
+IF OBJECT_ID(N'[Employee]') IS NULL
+CREATE TABLE [Employee] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Code bigint NOT NULL UNIQUE,
+    Name nvarchar(200) NULL,
+    FullName nvarchar(400) NULL,
+    FristName nvarchar(200) NULL,
+    MidName nvarchar(200) NULL,
+    LastName nvarchar(200) NULL,
+    ParentID int NULL REFERENCES [Employee] (ID),
+    GroupID int NULL REFERENCES [Group] (ID),
+    AccessGroupID int NULL REFERENCES [AccessGroup] (AccessGroupID),
+    CardID bigint NULL,
+    CardNumber nvarchar(50) NULL,
+    Password varbinary(256) NULL,
+    IsAdmin bit NOT NULL DEFAULT 0,
+    IsActive bit NOT NULL DEFAULT 1,
+    Inclusive bit NOT NULL DEFAULT 0,
+    IdentificationType int NOT NULL DEFAULT 0,
+    PersonalMessage nvarchar(max) NULL,
+    Picture varbinary(max) NULL,
+    ExtraInfo nvarchar(max) NULL,
+    IsUserTemporal bit NOT NULL DEFAULT 0,
+    UserPrivilege int NOT NULL DEFAULT 0,
+    AccessLevel int NOT NULL DEFAULT 0,
+    ActiveDate datetime NULL,
+    ExpireDate datetime NULL,
+    MaxUseCount int NULL,
+    Timestamp rowversion)
+GO
+
+IF OBJECT_ID(N'[EmployeeExtraInfo]') IS NULL
+CREATE TABLE [EmployeeExtraInfo] (
+    EmployeeID int NOT NULL PRIMARY KEY REFERENCES [Employee] (ID) ON DELETE CASCADE,
+    UserName nvarchar(100) NULL,
+    Password varbinary(256) NULL,
+    PersonnelCode nvarchar(50) NULL,
+    Gender bit NULL,
+    Email nvarchar(200) NULL,
+    ThumbImage varbinary(max) NULL,
+    IsLocked bit NOT NULL DEFAULT 0,
+    FailCount int NOT NULL DEFAULT 0,
+    LastFailDate datetime NULL,
+    LastLockoutDate datetime NULL)
+GO
+
+IF OBJECT_ID(N'[EmployeeGroup]') IS NULL
+CREATE TABLE [EmployeeGroup] (
+    EmployeeID int NOT NULL REFERENCES [Employee] (ID) ON DELETE CASCADE,
+    GroupID int NOT NULL REFERENCES [Group] (ID) ON DELETE CASCADE,
+    PRIMARY KEY (EmployeeID, GroupID))
+GO
+
+IF OBJECT_ID(N'[EmployeeSet]') IS NULL
+CREATE TABLE [EmployeeSet] (
+    EmployeeID int NOT NULL REFERENCES [Employee] (ID) ON DELETE CASCADE,
+    DeviceID int NOT NULL REFERENCES [Device] (ID) ON DELETE CASCADE,
+    UserID int NULL)
+GO
+
+IF OBJECT_ID(N'[EmployeeSetting]') IS NULL
+CREATE TABLE [EmployeeSetting] (
+    EmployeeID int NOT NULL REFERENCES [Employee] (ID) ON DELETE CASCADE,
+    UniqueDeviceType nvarchar(400) NOT NULL,
+    RowOrder int NOT NULL DEFAULT 0,
+    [Order] int NOT NULL DEFAULT 0)
+GO
+
+IF OBJECT_ID(N'[DeviceAdmin]') IS NULL
+CREATE TABLE [DeviceAdmin] (
+    DeviceID int NOT NULL REFERENCES [Device] (ID) ON DELETE CASCADE,
+    EmployeeID int NOT NULL REFERENCES [Employee] (ID) ON DELETE CASCADE,
+    PRIMARY KEY (DeviceID, EmployeeID))
+GO
+
+IF OBJECT_ID(N'[DeviceEmployee]') IS NULL
+CREATE TABLE [DeviceEmployee] (
+    DeviceID int NOT NULL REFERENCES [Device] (ID) ON DELETE CASCADE,
+    EmployeeID int NOT NULL REFERENCES [Employee] (ID) ON DELETE CASCADE,
+    IsChanged bit NOT NULL DEFAULT 1,
+    PRIMARY KEY (DeviceID, EmployeeID))
+GO
+
+IF OBJECT_ID(N'[IdentificationInfo]') IS NULL
+CREATE TABLE [IdentificationInfo] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    EmployeeID int NOT NULL REFERENCES [Employee] (ID) ON DELETE CASCADE,
+    IdentificationInfoTypeID int NOT NULL,
+    CategoryID int NULL REFERENCES [Category] (ID),
+    Data varbinary(max) NULL)
+GO
+
+IF OBJECT_ID(N'[EmployeeCodeChange]') IS NULL
+CREATE TABLE [EmployeeCodeChange] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    EmployeeID int NOT NULL,
+    EmployeeCode bigint NOT NULL,
+    System int NULL,
+    State int NOT NULL DEFAULT 0,
+    ChangeDate datetime NOT NULL DEFAULT GETDATE())
+GO
+
+IF OBJECT_ID(N'[EmployeeCodeChangeDevice]') IS NULL
+CREATE TABLE [EmployeeCodeChangeDevice] (
+    EmployeeCodeChangeID int NOT NULL REFERENCES [EmployeeCodeChange] (ID) ON DELETE CASCADE,
+    DeviceID int NOT NULL,
+    State int NOT NULL DEFAULT 0,
+    PRIMARY KEY (EmployeeCodeChangeID, DeviceID))
+GO
+
+IF OBJECT_ID(N'[DeviceEmployeeSuccessFullLog]') IS NULL
+CREATE TABLE [DeviceEmployeeSuccessFullLog] (
+    ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    DeviceID int NOT NULL,
+    EmployeeCode bigint NULL,
+    CheckDateTime datetime NOT NULL,
+    ReceiveDate datetime NOT NULL DEFAULT GETDATE(),
+    IdentificationType int NOT NULL DEFAULT 0,
+    TrafficTypeID tinyint NOT NULL DEFAULT 0,
+    TrafficTypeCustomCode int NOT NULL DEFAULT 0,
+    FaceShot varbinary(max) NULL,
+    IsValid bit NOT NULL DEFAULT 1,
+    IsTransferred bit NOT NULL DEFAULT 0)
+GO
+
+IF OBJECT_ID(N'[DeviceEmployeeSuccessFullLogArchive]') IS NULL
+CREATE TABLE [DeviceEmployeeSuccessFullLogArchive] (
+    ID bigint NOT NULL PRIMARY KEY,
+    DeviceID int NOT NULL,
+    EmployeeCode bigint NULL,
+    CheckDateTime datetime NOT NULL,
+    ReceiveDate datetime NOT NULL,
+    IdentificationType int NOT NULL,
+    TrafficTypeID tinyint NOT NULL,
+    TrafficTypeCustomCode int NOT NULL,
+    FaceShot varbinary(max) NULL,
+    IsValid bit NOT NULL,
+    IsTransferred bit NOT NULL)
+GO
+
+IF OBJECT_ID(N'[DeviceEmployeeFailLog]') IS NULL
+CREATE TABLE [DeviceEmployeeFailLog] (
+    ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    DeviceID int NOT NULL,
+    EmployeeCode bigint NULL,
+    CheckDateTime datetime NOT NULL,
+    ReceiveDate datetime NOT NULL DEFAULT GETDATE(),
+    IdentificationType int NOT NULL DEFAULT 0,
+    TrafficTypeID tinyint NOT NULL DEFAULT 0,
+    TrafficTypeCustomCode int NOT NULL DEFAULT 0,
+    FaceShot varbinary(max) NULL,
+    IsValid bit NOT NULL DEFAULT 0,
+    IsTransferred bit NOT NULL DEFAULT 0)
+GO
+
+IF OBJECT_ID(N'[TrafficBatch]') IS NULL
+CREATE TABLE [TrafficBatch] (
+    ID uniqueidentifier NOT NULL PRIMARY KEY,
+    Type smallint NOT NULL,
+    CreateDate datetime NOT NULL)
+GO
+
+IF OBJECT_ID(N'[Log]') IS NULL
+CREATE TABLE [Log] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    UserID int NULL,
+    EntityID int NOT NULL,
+    ActionID int NOT NULL,
+    LogDate datetime NOT NULL DEFAULT GETDATE(),
+    Description nvarchar(max) NULL,
+    IPAddress nvarchar(50) NULL,
+    ComputerName nvarchar(200) NULL)
+GO
+
+IF OBJECT_ID(N'[LogOn]') IS NULL
+CREATE TABLE [LogOn] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    DeviceID int NOT NULL,
+    IPAddress nvarchar(50) NULL,
+    Port int NULL,
+    LogDate datetime NOT NULL DEFAULT GETDATE())
+GO
+
+-- The views the service reads as tables: active devices with their plug-in, device parameters by
+-- key, the employees of a device, the groups and devices an operator reaches.
+IF OBJECT_ID(N'[DeviceExtra]') IS NULL
+EXEC (N'CREATE VIEW [DeviceExtra] AS
+SELECT d.ID, d.Name, d.DeviceTypeID, t.PlugInKey, d.DeviceCustomID, d.RealTimeTraffic, d.UpdatedDeviceTimePeriodically, d.TimeZone
+FROM [Device] d JOIN [DeviceType] t ON t.ID = d.DeviceTypeID
+WHERE d.Status = 1')
+GO
+
+IF OBJECT_ID(N'[DeviceParameterExtra]') IS NULL
+EXEC (N'CREATE VIEW [DeviceParameterExtra] AS
+SELECT dp.DeviceID, pp.[Key], dp.Value
+FROM [DeviceParameter] dp JOIN [PlugInParameter] pp ON pp.ID = dp.ParameterID')
+GO
+
+IF OBJECT_ID(N'[DeviceEmployeeExtra]') IS NULL
+EXEC (N'CREATE VIEW [DeviceEmployeeExtra] AS
+SELECT de.DeviceID, e.ID, e.ID AS EmployeeID, e.Code, e.FullName, de.IsChanged
+FROM [DeviceEmployee] de JOIN [Employee] e ON e.ID = de.EmployeeID')
+GO
+
+IF OBJECT_ID(N'[GroupEx]') IS NULL
+EXEC (N'CREATE VIEW [GroupEx] AS
+SELECT g.ID, g.Name, g.ParentID, g.PublicMessage, g.SchedulingData, a.UserID, CAST(CASE WHEN a.UserID IS NULL THEN 0 ELSE 1 END AS bit) AS HaveAccess
+FROM [Group] g LEFT JOIN [GroupAccess] a ON a.GroupID = g.ID')
+GO
+
+IF OBJECT_ID(N'[GeneralUserAccess]') IS NULL
+EXEC (N'CREATE VIEW [GeneralUserAccess] AS
+SELECT d.ID AS DeviceID, d.Name AS DeviceName, d.DeviceCustomID AS DeviceDeviceCustomID, d.GroupID, a.UserID
+FROM [Device] d JOIN [GroupAccess] a ON a.GroupID = d.GroupID')
+GO
+
+-- The settings the service reads with First() (page sizes, token and lock-out minutes).
+IF NOT EXISTS (SELECT 1 FROM [Settings])
+INSERT INTO [Settings] (Name, Value, Description, DefaultValue) VALUES
+    (N'TokenExpirationTimeout', N'60', N'Minutes a login token stays valid', N'60'),
+    (N'DeviceSearchResultOutPut', N'50', N'Devices per page', N'50'),
+    (N'PersonnelSearchResultOutPut', N'50', N'Employees per page', N'50'),
+    (N'TrafficSearchResultOutPut', N'50', N'Traffic entries per page', N'50'),
+    (N'MaxWrongPasswordCount', N'5', N'Wrong operator passwords before the lock', N'5'),
+    (N'UserLockDuration', N'30', N'Minutes an operator stays locked', N'30'),
+    (N'ResetFailCountDuration', N'30', N'Minutes after which wrong passwords are forgotten', N'30'),
+    (N'EmployeeMaxWrongPasswordCount', N'5', N'Wrong employee passwords before the lock', N'5'),
+    (N'EmployeeLockDuration', N'30', N'Minutes an employee stays locked', N'30'),
+    (N'EmployeeResetFailCountDuration', N'30', N'Minutes after which wrong employee passwords are forgotten', N'30'),
+    (N'IsActiveArchiveTrafficLog', N'False', N'Move old traffic to the archive table', N'False'),
+    (N'ArchiveTrafficLogBeforeDaysAgo', N'365', N'Age in days of the traffic that is archived', N'365')
+GO
+
+IF NOT EXISTS (SELECT 1 FROM fn_listextendedproperty(N'version', default, default, default, default, default, default))
+EXEC sp_addextendedproperty @name = N'version', @value = N'1'
+GO

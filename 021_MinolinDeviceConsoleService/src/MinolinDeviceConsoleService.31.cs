@@ -1,0 +1,82 @@
+using Minolin.DeviceConsole.ClientSocket;
+using Minolin.DeviceConsole.Service.PlugIn;
+using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceProcess;
+
+namespace Minolin.DeviceConsole.Service
+{
+    /// <summary>How a batch of traffic parameters came in (TrafficBatch.Type).</summary>
+    public enum TrafficBatchType : short
+    {
+        ByDevice = 0,
+        ByUser = 1,
+    }
+
+    public partial class MinolinDeviceConsoleService : ServiceBase
+    {
+        /// <summary>A plug-in's setting type in the contract's form.</summary>
+        private static ClientSocket.SettingType SettingConverter(PlugIn.SettingType type)
+        {
+            switch (type)
+            {
+                case PlugIn.SettingType.Text: return ClientSocket.SettingType.String;
+                case PlugIn.SettingType.Numeric: return ClientSocket.SettingType.Number;
+                case PlugIn.SettingType.List: return ClientSocket.SettingType.List;
+                default: return ClientSocket.SettingType.None;
+            }
+        }
+
+        /// <summary>The device check on the connection and transaction another adapter holds.</summary>
+        private bool CheckUserAccessToDevice(int userID, int deviceID, TableAdapterBase adapter)
+        {
+            return CheckUserAccessToDevice(userID, deviceID, new DeviceTableAdapter { Connection = adapter.Connection, Transaction = adapter.Transaction });
+        }
+
+        /// <summary>An operator may add or edit employees when he reaches at least one group (or the employees without a group).</summary>
+        private bool CheckUserAccessToEmployee(int userID, OperationContext context, bool hasNullAccess)
+        {
+            return userID == 1 || hasNullAccess || new GroupAccessTableAdapter().GetUserGroups(userID).Count > 0;
+        }
+    }
+
+    /// <summary>The chain of parents of an access group, nearest first.</summary>
+    internal static class AccessGroupHelper
+    {
+        public static List<EntityName> GetAccessGroupParent(SqlConnection connection, int accessGroupID, SqlTransaction transaction)
+        {
+            var parents = new List<EntityName>();
+            var adapter = new AccessGroupTableAdapter { Connection = connection, Transaction = transaction };
+            var row = adapter.GetAccessGroupRowByIdAccessGroup(accessGroupID).FirstOrDefault();
+            while (row != null && row.ParentID.HasValue && !parents.Any(p => p.ID == row.ParentID.Value))
+            {
+                row = adapter.GetAccessGroupRowByIdAccessGroup(row.ParentID.Value).FirstOrDefault();
+                if (row != null)
+                    parents.Add(new EntityName { ID = row.AccessGroupID, Name = row.Name });
+            }
+            return parents;
+        }
+    }
+
+    /// <summary>Converts a device's traffic file with the plug-in that reads it, into a file of traffic lines for the database import.</summary>
+    internal static class PlugInOrganizer
+    {
+        public static string ConvertFileTrafficToDbTraffic(string sourceConverter, byte[] sourceFile, string converterInformation)
+        {
+            IDevicePlugIn plugIn = new DevicePlugInFactory(AppDomain.CurrentDomain.BaseDirectory + "PlugIns").CreatePlugInInstance(sourceConverter);
+            List<TrafficLog> traffics;
+            if (plugIn.ConvertFileTraffic(sourceFile, out traffics) != PlugIn.Result.Succeed)
+                throw new InvalidDataException("The traffic file could not be converted by " + sourceConverter + ".");
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Files", "Traffics");
+            Directory.CreateDirectory(folder);
+            string fileName = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(fileName, traffics.Select(t => string.Join("\t", t.TrafficDate.ToString("o"), t.EmployeeCode, t.TrafficTypeCode)));
+            return fileName;
+        }
+    }
+}
