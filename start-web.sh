@@ -10,6 +10,7 @@ mkdir -p $run/logs
 : > $run/pids
 sites=(
   # folder                          site port  fastcgi port  index page
+  "102_MinolinTimeSilverlightWeb    8888       9102          -"
   "109_MinolinWebActivationSocket   8890       9109          Activator.aspx"
   "105_MinolinTimeWeb               8899       9105          -"
 )
@@ -32,4 +33,4 @@ $servers}
 CONF
 nginx -c $run/nginx.conf -p $run &
 echo $! >> $run/pids
-echo "sites: 109 http://127.0.0.1:8890/  105 http://127.0.0.1:8899/  (logs in $run/logs)"
+echo "sites: 102 http://127.0.0.1:8888/  109 http://127.0.0.1:8890/  105 http://127.0.0.1:8899/  (logs in $run/logs)"

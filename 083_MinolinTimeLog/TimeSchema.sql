@@ -538,3 +538,47 @@ CREATE TABLE RequestRefer (
     Message nvarchar(max) NULL);
 ALTER TABLE Traffic ADD RequestID int NULL;
 GO
+-- shift definitions and rosters (119): the shift's grid rows (the client's Length), its mode
+-- (1 periodical, 0 weekly) and organization; Shift.StartTime/Length stay the first item's start
+-- and the minutes to the last item's end, as 088 reads them. Temporary assignments are flagged;
+-- a user's temporary work items have the columns 085 reads of WorkItem.
+ALTER TABLE Shift ADD
+    OrganizationID tinyint NOT NULL DEFAULT 0,
+    ShiftMode tinyint NOT NULL DEFAULT 1,
+    CycleRows tinyint NOT NULL DEFAULT 1;
+ALTER TABLE UserShift ADD IsTemporary bit NOT NULL DEFAULT 0;
+ALTER TABLE WorkGroupShift ADD IsTemporary bit NOT NULL DEFAULT 0;
+CREATE TABLE ShiftWorkGroup (
+    ShiftID int NOT NULL REFERENCES Shift (ShiftID) ON DELETE CASCADE,
+    WorkGroupID int NOT NULL REFERENCES WorkGroup (WorkGroupID) ON DELETE CASCADE,
+    PRIMARY KEY (ShiftID, WorkGroupID));
+CREATE TABLE UserTempShiftItem (
+    UserTempShiftItemID int IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL REFERENCES [User] (UserID),
+    StartTime datetime NOT NULL,
+    Length int NOT NULL);
+CREATE TABLE UserTempWorkItem (
+    UserTempShiftItemID int NOT NULL REFERENCES UserTempShiftItem (UserTempShiftItemID) ON DELETE CASCADE,
+    StartTime int NOT NULL,
+    Length int NOT NULL,
+    WorkTypeID tinyint NOT NULL REFERENCES WorkType (WorkTypeID),
+    FirstValue int NULL);
+CREATE TABLE IrregularGroup (
+    WorkGroupID int NOT NULL REFERENCES WorkGroup (WorkGroupID) ON DELETE CASCADE,
+    [Date] datetime NOT NULL,
+    LawID int NOT NULL,
+    Status bit NULL,
+    PRIMARY KEY (WorkGroupID, [Date]));
+CREATE TABLE TimeLine (
+    TimeLineID int IDENTITY(1,1) PRIMARY KEY,
+    IsGroup bit NOT NULL,
+    GroupOrUserID int NOT NULL,
+    [Date] date NOT NULL,
+    DutyStart smallint NOT NULL,
+    DutyEnd smallint NOT NULL,
+    MiddelStart smallint NULL,
+    MiddelEnd smallint NULL,
+    MiddelType bit NULL,
+    FirstOverDuration smallint NULL,
+    LastOverDuration smallint NULL);
+GO

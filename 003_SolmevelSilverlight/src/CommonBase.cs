@@ -11,6 +11,13 @@ namespace Solmevel.Silverlight
     [DataContract]
     public class CommonBase : NotifyChangedBase
     {
+        // The screens subscribe on the data classes themselves (item.PropertyChanged += ...).
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
+        {
+            add { ((System.ComponentModel.INotifyPropertyChanged)this).PropertyChanged += value; }
+            remove { ((System.ComponentModel.INotifyPropertyChanged)this).PropertyChanged -= value; }
+        }
+
         protected void RaisePropertyChanged(String propertyName)
         {
             OnNotifyPropertyChanged(propertyName);

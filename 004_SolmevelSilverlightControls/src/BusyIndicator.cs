@@ -60,6 +60,14 @@ namespace Solmevel.Silverlight.Controls
             Show(message, 1);
         }
 
+        /// <summary>
+        /// Shows the message for a wait of the given kind; a search wait looks like any other.
+        /// </summary>
+        public void Show(string message, BusyIndicatorState state)
+        {
+            Show(message, 1);
+        }
+
         public void Show(string message, int steps)
         {
             prvMessage.Text = message;

@@ -7,14 +7,16 @@ using Solmevel.Silverlight.Localization;
 namespace Solmevel.Silverlight.Controls
 {
     /// <summary>
-    /// A text box for a Shamsi date (yyyy/mm/dd). DateValue and SelectedDate are the same
-    /// Gregorian value under the two names the views bind; text that is not a date clears it.
+    /// A text box for a Shamsi date (yyyy/mm/dd). DateValue, SelectedDate and Value are the same
+    /// Gregorian value under the three names the views bind; text that is not a date clears it.
     /// </summary>
     public class DateBox : TextBox
     {
         public static readonly DependencyProperty DateValueProperty = DependencyProperty.Register("DateValue", typeof(DateTime?), typeof(DateBox),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnDateChanged));
         public static readonly DependencyProperty SelectedDateProperty = DependencyProperty.Register("SelectedDate", typeof(DateTime?), typeof(DateBox),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnDateChanged));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(DateTime?), typeof(DateBox),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnDateChanged));
 
         private bool prvUpdating;
@@ -29,6 +31,12 @@ namespace Solmevel.Silverlight.Controls
         {
             get { return (DateTime?)GetValue(SelectedDateProperty); }
             set { SetValue(SelectedDateProperty, value); }
+        }
+
+        public DateTime? Value
+        {
+            get { return (DateTime?)GetValue(ValueProperty); }
+            set { SetValue(ValueProperty, value); }
         }
 
         public ShamsiDate? ShamsiDateValue
@@ -50,6 +58,7 @@ namespace Solmevel.Silverlight.Controls
             var value = (DateTime?)e.NewValue;
             box.DateValue = value;
             box.SelectedDate = value;
+            box.Value = value;
             box.Text = value == null ? string.Empty : ShamsiDate.FromGregorian(value.Value).ToString();
             box.prvUpdating = false;
         }

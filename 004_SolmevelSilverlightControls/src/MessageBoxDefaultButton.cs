@@ -7,6 +7,7 @@ namespace Solmevel.Silverlight.Controls
     {
         Button1,
         Button2,
-        Button3
+        Button3,
+        Second = Button2
     }
 }

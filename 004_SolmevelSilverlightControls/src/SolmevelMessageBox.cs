@@ -24,6 +24,11 @@ namespace Solmevel.Silverlight.Controls
             Show(text, string.Empty, MessageBoxButtons.OK, icon, MessageBoxDefaultButton.Button1, null);
         }
 
+        public static void Show(string text, MessageBoxIcon icon, Action<DialogResult> result)
+        {
+            Show(text, string.Empty, MessageBoxButtons.OK, icon, MessageBoxDefaultButton.Button1, result);
+        }
+
         public static void Show(string text, string caption, MessageBoxButtons buttons, Action<DialogResult> result = null)
         {
             Show(text, caption, buttons, MessageBoxIcon.None, MessageBoxDefaultButton.Button1, result);

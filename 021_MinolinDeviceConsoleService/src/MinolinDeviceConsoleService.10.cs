@@ -723,7 +723,7 @@ namespace Minolin.DeviceConsole.Service
                                      {
                                          if (item.Value == null)
                                              continue;
-                                         deviceParameterAdapter.Insert(item.PlugInParameterID, tuple.Item1, item.Value);
+                                         deviceParameterAdapter.Insert(tuple.Item1, item.PlugInParameterID, item.Value);
                                      }
                                      return ClientSocket.Result.OK;
                                  }

@@ -188,7 +188,7 @@ namespace Minolin.DeviceConsole.Service
                 employees.Connection = adapter.Connection;
                 employees.Transaction = adapter.Transaction;
             }
-            if (Convert.ToInt32(employees.CheckUserHasAccessEmployee(userID, employeeID)) > 0)
+            if (Convert.ToInt32(employees.CheckUserHasAccessEmployee(employeeID, userID)) > 0)
                 return false;
             return !(hasNullAccess && Convert.ToInt32(employees.CheckUserHasAccessEmployeeByNullGroup(employeeID)) > 0);
         }
@@ -471,7 +471,7 @@ namespace Minolin.DeviceConsole.Service
             {
                 var detail = details.Pop();
                 if (detail.IsGranted)
-                    adapter.Insert(template.ID, detail.AccessID);
+                    adapter.Insert(detail.AccessID, template.ID);
                 foreach (var child in detail.AccessTemplateDetails ?? new List<AccessTemplateDetail>())
                     details.Push(child);
             }

@@ -44,7 +44,12 @@ namespace Minolin.Time.Silverlight.Controls
         /// <summary>
         /// تاریخ 
         /// </summary>
-        Date = 2
+        Date = 2,
+
+        /// <summary>
+        /// The date rows of a dated timeline (the temporary shift window's name).
+        /// </summary>
+        Time_Date = Date
     }
 
     /// <summary>

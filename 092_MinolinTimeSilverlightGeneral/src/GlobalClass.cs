@@ -1215,7 +1215,7 @@ namespace Minolin.Time.Silverlight.General
         /// This checks a set of rule values keyed by rule number. It adds one text per failed rule
         /// to messages and returns whether the list is empty afterwards.
         /// </summary>
-        public static bool ValidateLaws(Dictionary<int, ValueType> laws, byte? shiftTypeID, List<string> messages)
+        public static bool ValidateLaws(this Dictionary<int, ValueType> laws, byte? shiftTypeID, List<string> messages)
         {
             try
             {

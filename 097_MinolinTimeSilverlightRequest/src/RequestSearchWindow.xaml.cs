@@ -107,7 +107,7 @@ namespace Minolin.Time.Silverlight.Request
                             message = string.Format(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()), e.Result.Value, TextResource.Resources.Day);
                         SolmevelMessageBox.Show(message + TextResource.Resources.DoYouConfirm, "", MessageBoxButtons.YesNo, d =>
                         {
-                            if (d == DialogResult.Yes)
+                            if (d == Solmevel.Silverlight.Controls.DialogResult.Yes)
                             {
                                 uxBusyIndicator.Show(TextResource.Resources.InProgress);
                                 // UserState holds the same StatusInfo that the first
@@ -385,7 +385,7 @@ namespace Minolin.Time.Silverlight.Request
             {
                 SolmevelMessageBox.Show(TextResource.Resources.ConfirmRevokeReferedRequest, TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
                 {
-                    if (r == DialogResult.Yes)
+                    if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                     {
                         uxBusyIndicator.Show(TextResource.Resources.LoadingData);
                         prvRequestClient.CancelReferRequestAsync(GlobalData.CurrentUser.Token, prvViewModel.SelectedRequest.RequestID);
@@ -397,7 +397,7 @@ namespace Minolin.Time.Silverlight.Request
             {
                 SolmevelMessageBox.Show(TextResource.Resources.ConfirmRevokeApprovedRequest, TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
                 {
-                    if (r == DialogResult.Yes)
+                    if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                     {
                         uxBusyIndicator.Show(TextResource.Resources.LoadingData);
                         prvRequestClient.CancelApproveRequestAsync(GlobalData.CurrentUser.Token, prvViewModel.SelectedRequest.RequestID);
@@ -409,7 +409,7 @@ namespace Minolin.Time.Silverlight.Request
             {
                 SolmevelMessageBox.Show(TextResource.Resources.ConfirmCancelRevokedRequest, TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
                 {
-                    if (r == DialogResult.Yes)
+                    if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                     {
                         uxBusyIndicator.Show(TextResource.Resources.LoadingData);
                         prvRequestClient.CancelRevokeRequestAsync(GlobalData.CurrentUser.Token, prvViewModel.SelectedRequest.RequestID);
@@ -549,7 +549,7 @@ namespace Minolin.Time.Silverlight.Request
 
             SolmevelMessageBox.Show(TextResource.Resources.ConfirmApproveRequest, TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
             {
-                if (r == DialogResult.Yes)
+                if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                 {
                     uxBusyIndicator.Show(TextResource.Resources.LoadingData);
 
@@ -581,7 +581,7 @@ namespace Minolin.Time.Silverlight.Request
 
             SolmevelMessageBox.Show(TextResource.Resources.DoYouConfirm, TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
             {
-                if (r == DialogResult.Yes)
+                if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                 {
                     uxBusyIndicator.Show(TextResource.Resources.LoadingData);
                     prvRequestClient.RecoverRequestAsync(GlobalData.CurrentUser.Token, prvViewModel.SelectedRequest.RequestID);

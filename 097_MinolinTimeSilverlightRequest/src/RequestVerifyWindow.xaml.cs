@@ -176,7 +176,7 @@ namespace Minolin.Time.Silverlight.Request
                         SolmevelMessageBox.Show(message + TextResource.Resources.DoYouConfirm, string.Empty, MessageBoxButtons.YesNo,
                             r =>
                             {
-                                if (r == DialogResult.Yes)
+                                if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                                 {
                                     uxBusyIndicator.Show(TextResource.Resources.InProgress, BusyIndicatorState.Search);
 
@@ -303,7 +303,7 @@ namespace Minolin.Time.Silverlight.Request
                 SolmevelMessageBox.Show(TextResource.Resources.ConfirmApproveRequest, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Second,
                 r =>
                 {
-                    if (r == DialogResult.Yes)
+                    if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                     {
                         uxBusyIndicator.Show(TextResource.Resources.InProgress, BusyIndicatorState.Search);
                         // A ticked request takes priority over the grid's current row; the row is
@@ -340,7 +340,7 @@ namespace Minolin.Time.Silverlight.Request
             SolmevelMessageBox.Show(TextResource.Resources.ConfirmRevokeRequest, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Second,
                 r =>
                 {
-                    if (r == DialogResult.Yes)
+                    if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                     {
                         uxBusyIndicator.Show(TextResource.Resources.InProgress, BusyIndicatorState.Search);
                         RequestData NewRequest = prvViewModel.Requests.FirstOrDefault(n => n.Select);
@@ -396,7 +396,7 @@ namespace Minolin.Time.Silverlight.Request
                 SolmevelMessageBox.Show(TextResource.Resources.ConfirmReferedRequest, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Second,
                 r =>
                 {
-                    if (r == DialogResult.Yes)
+                    if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                     {
                         uxBusyIndicator.Show(TextResource.Resources.InProgress, BusyIndicatorState.Search);
                         RequestData NewRequest = prvViewModel.Requests.FirstOrDefault(n => n.Select);

@@ -120,7 +120,7 @@ namespace Minolin.Time.Silverlight.Shift
                 if (e.Result.Count > 0)
                 {
                     SolmevelMessageBox.Show(TextResource.Resources.UserShiftDutyDaysInHoliday,
-                        TextResource.Resources.Warning, MessageBoxButtons.Yes | MessageBoxButtons.No, r =>
+                        TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
                     {
                         if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                         {
@@ -396,8 +396,7 @@ namespace Minolin.Time.Silverlight.Shift
                         // A weekly pattern is expected to start on Saturday.
                         if (prvWorkGroupShiftExtend.StartDate.Value.DayOfWeek != DayOfWeek.Saturday)
                         {
-                            SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.Yes | MessageBoxButtons.No |
-                                MessageBoxButtons.Cancel, r =>
+                            SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.YesNoCancel, r =>
                                 {
                                     if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                                     {
@@ -474,8 +473,7 @@ namespace Minolin.Time.Silverlight.Shift
                     {
                         if (prvWorkGroupShiftExtend.StartDate.Value.DayOfWeek != DayOfWeek.Saturday)
                         {
-                            SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.Yes | MessageBoxButtons.No |
-                                MessageBoxButtons.Cancel, r =>
+                            SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.YesNoCancel, r =>
                                 {
                                     if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                                     {
@@ -510,7 +508,7 @@ namespace Minolin.Time.Silverlight.Shift
         {
             if (uxWorkGroupShiftDataGrid.SelectedItems.Count > 0)
             {
-                SolmevelMessageBox.Show(TextResource.Resources.ConfirmRemove, TextResource.Resources.Warning, MessageBoxButtons.Yes | MessageBoxButtons.No,
+                SolmevelMessageBox.Show(TextResource.Resources.ConfirmRemove, TextResource.Resources.Warning, MessageBoxButtons.YesNo,
                     r =>
                     {
                         if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)

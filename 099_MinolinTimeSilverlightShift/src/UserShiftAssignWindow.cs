@@ -16,6 +16,7 @@ using Solmevel.Silverlight.Localization;
 using Minolin.Time.TextResource;
 using Minolin.Time.Silverlight.Controls;
 using Minolin.Time.Silverlight.General.WorkGroupServiceReference;
+using static Solmevel.Silverlight.Extension;
 
 namespace Minolin.Time.Silverlight.Shift
 {
@@ -92,7 +93,7 @@ namespace Minolin.Time.Silverlight.Shift
                 else if (e.Result.Count > 0)
                     SolmevelMessageBox.Show(TextResource.Resources.UserShiftDutyDaysInHoliday, TextResource.Resources.Warning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, r =>
                         {
-                            if (r == DialogResult.Yes)
+                            if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                             {
                                 // For an edit, the busy indicator is not shown again because
                                 // ApplyEdit already showed it and the validation handler hid it.
@@ -418,7 +419,7 @@ namespace Minolin.Time.Silverlight.Shift
                                 SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.YesNoCancel,
                                     r =>
                                     {
-                                        if (r == DialogResult.Yes)
+                                        if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                                         {
                                             // Keeps the chosen date and records how far it sits
                                             // from the week's Saturday. Sunday (0) gives offset 1
@@ -427,7 +428,7 @@ namespace Minolin.Time.Silverlight.Shift
                                             prvUserShift.Offset = (int)prvUserShift.StartDate.Value.DayOfWeek + 1;
                                             ApplyAdd();
                                         }
-                                        else if (r == DialogResult.No)
+                                        else if (r == Solmevel.Silverlight.Controls.DialogResult.No)
                                         {
                                             // Moves the date back to the Saturday that starts its
                                             // week, e.g. a Wednesday (DayOfWeek 3) moves back 4
@@ -488,14 +489,14 @@ namespace Minolin.Time.Silverlight.Shift
                             SolmevelMessageBox.Show(TextResource.Resources.AssignUserShiftWeeklyDateInvalid, TextResource.Resources.Warning, MessageBoxButtons.YesNoCancel,
                                  r =>
                                  {
-                                     if (r == DialogResult.Yes)
+                                     if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                                      {
                                          // Offset is the number of days since the preceding
                                          // Saturday, 1 for Sunday up to 6 for Friday.
                                          prvUserShift.Offset = (int)prvUserShift.StartDate.Value.DayOfWeek + 1;
                                          ApplyEdit();
                                      }
-                                     else if (r == DialogResult.No)
+                                     else if (r == Solmevel.Silverlight.Controls.DialogResult.No)
                                      {
                                          // Same Saturday alignment as in the add path: the date
                                          // moves back DayOfWeek + 1 days, and the overlap check
@@ -523,7 +524,7 @@ namespace Minolin.Time.Silverlight.Shift
             {
                 SolmevelMessageBox.Show( TextResource.Resources.ConfirmRemove, TextResource.Resources.Warning, MessageBoxButtons.YesNo, r =>
                 {
-                    if (r == DialogResult.Yes)
+                    if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                     {
                         UserShift userShift = uxUserShiftDataGrid.SelectedItem as UserShift;
                         uxBusyIndicator.Show( TextResource.Resources.Removing);

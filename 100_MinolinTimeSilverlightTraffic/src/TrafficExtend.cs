@@ -145,15 +145,15 @@ namespace Minolin.Time.Silverlight.Traffic
              }
          }
 
-         public ObservableCollection<TrafficShiftItem> ShiftItems
+         public ObservableCollection<Minolin.Time.Silverlight.General.TrafficServiceReference.TrafficShiftItem> ShiftItems
          {
              get
              {
-                 return this.GetValue<ObservableCollection<TrafficShiftItem>>("ShiftItems");
+                 return this.GetValue<ObservableCollection<Minolin.Time.Silverlight.General.TrafficServiceReference.TrafficShiftItem>>("ShiftItems");
              }
              set
              {
-                 this.SetValue<ObservableCollection<TrafficShiftItem>>("ShiftItems", value);
+                 this.SetValue<ObservableCollection<Minolin.Time.Silverlight.General.TrafficServiceReference.TrafficShiftItem>>("ShiftItems", value);
              }
          }
 

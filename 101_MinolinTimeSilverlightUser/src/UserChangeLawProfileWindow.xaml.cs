@@ -461,7 +461,7 @@ namespace Minolin.Time.Silverlight.User
                 SolmevelMessageBox.Show(TextResource.Resources.ConfirmRemove, TextResource.Resources.Warning, MessageBoxButtons.YesNo,
                     r =>
                     {
-                        if (r == DialogResult.Yes)
+                        if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                         {
                             uxBusyIndicator.Show(TextResource.Resources.Removing);
                             // The row is passed as the user state so the completed handler knows

@@ -165,6 +165,17 @@ namespace Minolin.Time.Silverlight.User
             }
         }
 
+        /// <summary>
+        /// Sends the chosen work group, office, position and effective date for the searched
+        /// user; ChangeUserOrganizationCompleted publishes the result.
+        /// </summary>
+        private void uxOKButton_Click(object sender, RoutedEventArgs e)
+        {
+            uxBusyIndicator.Show(TextResource.Resources.Updating);
+            prvUserClient.ChangeUserOrganizationAsync(GlobalData.CurrentUser.Token, prvUserOrganization.WorkGroupID.Value, prvUserOrganization.OfficeID.Value,
+                prvUserOrganization.PositionID.Value, prvUserOrganization.ExpireDate.Value, UserInfo.UserID);
+        }
+
         private void uxCancelButton_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;

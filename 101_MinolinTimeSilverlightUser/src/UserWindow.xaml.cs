@@ -164,7 +164,7 @@ namespace Minolin.Time.Silverlight.User
                 if (osender.EmploymentStartDate.HasValue && osender.EmploymentStartDate.Value >= profileStartDate)
                 {
                     uxBusyIndicator.Show(TextResource.Resources.LoadingData, 1);
-                    prvClientWorkGroup.GetWorkGroupProfileAsync(GlobalData.CurrentUser.Token, osender.WorkGroupID, osender.EmploymentStartDate.Value);
+                    prvClientWorkGroup.GetWorkGroupProfileAsync(GlobalData.CurrentUser.Token, osender.WorkGroupID.Value, osender.EmploymentStartDate.Value);
                 }
             }
 
@@ -470,7 +470,7 @@ namespace Minolin.Time.Silverlight.User
                 {
                     // The personel code belongs to a deleted user; if the user agrees, that user
                     // is recovered by code instead of a new one being added.
-                    if (e.Result.Count == 1 && e.Result[0].ErrorType == General.UserServiceReference.ErrorType.DuplicatedPersonelCodeDeletedUser)
+                    if (e.Result.Count == 1 && e.Result[0].ErrorType == General.UserServiceReference.ErrorType.DeletedUserDuplicatedWithPersonelCode)
                     {
                         SolmevelMessageBox.Show(TextResource.Resources.DuplicatedPersonelCodeDeletedUser, TextResource.Resources.Warning, MessageBoxButtons.YesNo, (r) =>
                             {
@@ -912,7 +912,7 @@ namespace Minolin.Time.Silverlight.User
                         if (ExtendedUser.Laws == null || ExtendedUser.Laws.Count == 0)
                         {
                             uxBusyIndicator.Show(TextResource.Resources.LoadingData, 1);
-                            prvClientWorkGroup.GetWorkGroupProfileAsync(GlobalData.CurrentUser.Token, ExtendedUser.WorkGroupID, ExtendedUser.EmploymentStartDate.Value);
+                            prvClientWorkGroup.GetWorkGroupProfileAsync(GlobalData.CurrentUser.Token, ExtendedUser.WorkGroupID.Value, ExtendedUser.EmploymentStartDate.Value);
                         }
 
                     }

@@ -290,7 +290,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
     public class WeekItemCollection : ReadOnlyObservableCollection<WeekItem>
     {
         public WeekItemCollection()
-            : base(new ObservableCollection<WeekItem>(ResourceUtility.CreateNameIDPair(null, "WeekDays", 1, ExtractType.Text, '/').Select(n => new WeekItem { WeekDay = n.Name }))) 
+            : base(new ObservableCollection<WeekItem>(ResourceUtility.CreateNameIDPair((Type)null, "WeekDays", 1, ExtractType.Text, '/').Select(n => new WeekItem { WeekDay = n.Name }))) 
         { }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
             public MonthItem(Year year, byte month, int width)
             {
                 prvWidth = width;
-                var monthes = ResourceUtility.CreateNameIDPair(null, "YearMonths", 1, ExtractType.Text, '/');
+                var monthes = ResourceUtility.CreateNameIDPair((Type)null, "YearMonths", 1, ExtractType.Text, '/');
                 Month = month;
                 prvYear = year;
                 int daysInMonth;
@@ -413,7 +413,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
 
                 public DayItem(MonthItem month, byte day)
                 {
-                    var weekdays = ResourceUtility.CreateNameIDPair(null, "WeekDays", 1, ExtractType.Text, '/');
+                    var weekdays = ResourceUtility.CreateNameIDPair((Type)null, "WeekDays", 1, ExtractType.Text, '/');
                     prvMonth = month;
                     prvDay = day;
                     if (month.Month > 0)

@@ -125,10 +125,10 @@ namespace Minolin.Time.Silverlight.WorkGroup
                 // ProfileID -1 means the fetch failed and -2 means no profile exists; in both
                 // cases the rule list is left as it was.
                 if (e.Result.ProfileID == -1)
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
 
                 else if (e.Result.ProfileID == -2)
-                    SolmevelMessageBox.Show(Resources.NoWorkGroupProfileWasDefined);
+                    SolmevelMessageBox.Show(TextResource.Resources.NoWorkGroupProfileWasDefined);
 
                 else
                 {
@@ -153,7 +153,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
                 }
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         void prvWorkGroupClient_EditWorkGroupCompleted(object sender, EditWorkGroupCompletedEventArgs e)
@@ -165,10 +165,10 @@ namespace Minolin.Time.Silverlight.WorkGroup
                 if (e.Result.IsSucceeded)
                     DialogResult = true;
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         void prvWorkGroupClient_AddWorkGroupCompleted(object sender, AddWorkGroupCompletedEventArgs e)
@@ -189,10 +189,10 @@ namespace Minolin.Time.Silverlight.WorkGroup
                     DialogResult = true;
                 }
                 else
-                    SolmevelMessageBox.Show(Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
+                    SolmevelMessageBox.Show(TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
             else
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
@@ -202,19 +202,19 @@ namespace Minolin.Time.Silverlight.WorkGroup
             // Whitespace-only names are rejected; a valid name is stored trimmed so the dialog
             // shows what will be saved.
             if (WorkGroup.WorkGroupName == null || WorkGroup.WorkGroupName.Trim() == string.Empty)
-                validationErrors.Add(Resources.PleaseEnterWorkGroupName);
+                validationErrors.Add(TextResource.Resources.PleaseEnterWorkGroupName);
             else
                 WorkGroup.WorkGroupName = WorkGroup.WorkGroupName.Trim();
 
             if (WorkGroup.OrganizationID == 0)
-                validationErrors.Add(Resources.PleaseSelectOrganization);
+                validationErrors.Add(TextResource.Resources.PleaseSelectOrganization);
 
             // CalendarID is nullable; both null and zero mean no calendar was chosen.
             if (WorkGroup.CalendarID == null || WorkGroup.CalendarID.Value == 0)
-                validationErrors.Add(Resources.PleaseSelectCalendar);
+                validationErrors.Add(TextResource.Resources.PleaseSelectCalendar);
 
             if (WorkGroup.ShiftTypeID == 0)
-                validationErrors.Add(Resources.PleaseSelectShiftType);
+                validationErrors.Add(TextResource.Resources.PleaseSelectShiftType);
 
             if (validationErrors.Count == 0)
             {
@@ -242,7 +242,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
                           WorkGroup.ShiftTypeID,
                           errors))
                             {
-                                uxBusyIndicator.Show(Resources.Inserting, 1);
+                                uxBusyIndicator.Show(TextResource.Resources.Inserting, 1);
                                 wkg.Profile = new LawProfile();
                                 wkg.Profile.Laws = values.Select(
                                                         m => new LawData() 
@@ -272,7 +272,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
                     wkg.WorkGroupID = WorkGroup.WorkGroupID;
                     wkg.Status = WorkGroup.Status;
 
-                    uxBusyIndicator.Show(Resources.Updating, 1);
+                    uxBusyIndicator.Show(TextResource.Resources.Updating, 1);
                     prvWorkGroupClient.EditWorkGroupAsync(GlobalData.CurrentUser.Token, wkg);
                 }
             }

@@ -1411,5 +1411,174 @@ namespace Minolin.Time.TextResource {
                 return ResourceManager.GetString("UserMonitorTrafficRegisterFailed", resourceCulture);
             }
         }
+    
+
+        public static string StartDateYearAndCalendarYearMustBeSame {
+            get {
+                return ResourceManager.GetString("StartDateYearAndCalendarYearMustBeSame", resourceCulture);
+            }
+        }
+
+        public static string WorkGroupWithoutCalendarWarning {
+            get {
+                return ResourceManager.GetString("WorkGroupWithoutCalendarWarning", resourceCulture);
+            }
+        }
+
+        public static string CannotEditCalendarStartDateToOtherYear {
+            get {
+                return ResourceManager.GetString("CannotEditCalendarStartDateToOtherYear", resourceCulture);
+            }
+        }
+
+        public static string CalendarYearIsLessThanApplicationStartDateYear {
+            get {
+                return ResourceManager.GetString("CalendarYearIsLessThanApplicationStartDateYear", resourceCulture);
+            }
+        }
+
+        public static string CalendarSavedWithoutAnyHoliday {
+            get {
+                return ResourceManager.GetString("CalendarSavedWithoutAnyHoliday", resourceCulture);
+            }
+        }
+
+        public static string ConfirmEditCalendarWithWorkGroup {
+            get {
+                return ResourceManager.GetString("ConfirmEditCalendarWithWorkGroup", resourceCulture);
+            }
+        }
+
+        public static string UnableToAddWorkGroupProfileBeforeFirst {
+            get {
+                return ResourceManager.GetString("UnableToAddWorkGroupProfileBeforeFirst", resourceCulture);
+            }
+        }
+
+        public static string UnableToRemoveFirstWorkGroupProfile {
+            get {
+                return ResourceManager.GetString("UnableToRemoveFirstWorkGroupProfile", resourceCulture);
+            }
+        }
+
+        public static string AdminFirstName {
+            get {
+                return ResourceManager.GetString("AdminFirstName", resourceCulture);
+            }
+        }
+
+        public static string AdminLastName {
+            get {
+                return ResourceManager.GetString("AdminLastName", resourceCulture);
+            }
+        }
+
+        public static string Announcements {
+            get {
+                return ResourceManager.GetString("Announcements", resourceCulture);
+            }
+        }
+
+        public static string Calendars {
+            get {
+                return ResourceManager.GetString("Calendars", resourceCulture);
+            }
+        }
+
+        public static string Cards {
+            get {
+                return ResourceManager.GetString("Cards", resourceCulture);
+            }
+        }
+
+        public static string Devices {
+            get {
+                return ResourceManager.GetString("Devices", resourceCulture);
+            }
+        }
+
+        public static string DynamicReport {
+            get {
+                return ResourceManager.GetString("DynamicReport", resourceCulture);
+            }
+        }
+
+        public static string Home {
+            get {
+                return ResourceManager.GetString("Home", resourceCulture);
+            }
+        }
+
+        public static string LocalDateAndServerDateIsMissmatch {
+            get {
+                return ResourceManager.GetString("LocalDateAndServerDateIsMissmatch", resourceCulture);
+            }
+        }
+
+        public static string Requests {
+            get {
+                return ResourceManager.GetString("Requests", resourceCulture);
+            }
+        }
+
+        public static string SelfTraffics {
+            get {
+                return ResourceManager.GetString("SelfTraffics", resourceCulture);
+            }
+        }
+
+        public static string SignOutConfirmation {
+            get {
+                return ResourceManager.GetString("SignOutConfirmation", resourceCulture);
+            }
+        }
+
+        public static string SignOutDueToNetworkProblem {
+            get {
+                return ResourceManager.GetString("SignOutDueToNetworkProblem", resourceCulture);
+            }
+        }
+
+        public static string SigningIn {
+            get {
+                return ResourceManager.GetString("SigningIn", resourceCulture);
+            }
+        }
+
+        public static string TrafficMonitoring {
+            get {
+                return ResourceManager.GetString("TrafficMonitoring", resourceCulture);
+            }
+        }
+
+        public static string Traffics {
+            get {
+                return ResourceManager.GetString("Traffics", resourceCulture);
+            }
+        }
+
+        public static string Users {
+            get {
+                return ResourceManager.GetString("Users", resourceCulture);
+            }
+        }
+
+        public static string WorkGroups {
+            get {
+                return ResourceManager.GetString("WorkGroups", resourceCulture);
+            }
+        }
+
+        public static string WorkShifts {
+            get {
+                return ResourceManager.GetString("WorkShifts", resourceCulture);
+            }
+        }
+
+        public static string WizardNotCompletedAllSection {
+            get {
+                return ResourceManager.GetString("WizardNotCompletedAllSection", resourceCulture);
+            }
+        }
     }
 }

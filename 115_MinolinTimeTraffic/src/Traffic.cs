@@ -64,4 +64,88 @@ namespace Minolin.Time.Traffic
         public bool? IsTemporary { get; set; }
         public int ShiftItemID { get; set; }
     }
+
+    /// <summary>
+    /// A person of the traffic screen with the leave balances of their last processed day; the
+    /// balances are in minutes.
+    /// </summary>
+    public class TrafficUser
+    {
+        public int UserID { get; set; }
+        public string PersonelCode { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public int OfficeID { get; set; }
+        public int WorkGroupID { get; set; }
+        public int PositionID { get; set; }
+        public byte[] ThumbImage { get; set; }
+        public DateTime EmploymentStartDate { get; set; }
+        public int RemainingVacation { get; set; }
+        public int RemainingVacationToYearEnd { get; set; }
+        public int RemainingSavedVacation { get; set; }
+        public bool HasInvalidProcess { get; set; }
+    }
+
+    /// <summary>
+    /// A person of the presence panel with the day's punches: their count, the first and the last
+    /// (set only from the second on), and Presence 0 when the person is in, -1 when out.
+    /// </summary>
+    public class TrafficPanelUser
+    {
+        public int UserID { get; set; }
+        public string PersonelCode { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string OfficeName { get; set; }
+        public string WorkGroupName { get; set; }
+        public byte[] Image { get; set; }
+        public byte Count { get; set; }
+        public DateTime? First { get; set; }
+        public DateTime? Last { get; set; }
+        public int Presence { get; set; }
+    }
+
+    /// <summary>
+    /// A processed day of a person: its status, its punches and the minutes of each kind the
+    /// process booked for it.
+    /// </summary>
+    public class DayInfo
+    {
+        public byte DayInfoID { get; set; }
+        public DateTime Date { get; set; }
+        public bool IsValid { get; set; }
+        public byte DayStatusID { get; set; }
+        public int StatusID { get; set; }
+        public byte TrafficCount { get; set; }
+        public DateTime? FirstTraffic { get; set; }
+        public DateTime? LastTraffic { get; set; }
+        public int DutyWork { get; set; }
+        public int EffectiveDutyWork { get; set; }
+        public int FirstLackWork { get; set; }
+        public int LastLackWork { get; set; }
+        public int TotalLackWork { get; set; }
+        public int FirstOverWork { get; set; }
+        public int MiddleOverWork { get; set; }
+        public int LastOverWork { get; set; }
+        public int TotalOverWork { get; set; }
+        public int TotalImproperWork { get; set; }
+        public int TotalIneffectiveWork { get; set; }
+        public int DailyMission { get; set; }
+        public int HourlyMission { get; set; }
+        public int HourlyMissionIn { get; set; }
+        public int HourlyMissionOut { get; set; }
+        public int DailyVacation { get; set; }
+        public int HourlyVacation { get; set; }
+        public int MedicalVacation { get; set; }
+    }
+
+    /// <summary>
+    /// The traffic screen's month of a person: the processed days and the shift items with their
+    /// punches.
+    /// </summary>
+    public class TrafficDayInfoShiftItem
+    {
+        public List<DayInfo> DayInfos { get; set; }
+        public List<TrafficShiftItem> ShiftItems { get; set; }
+    }
 }

@@ -14,7 +14,7 @@ namespace Minolin.Time.Traffic
     /// Stores the punches that terminals, operators and imports bring in. A person has at most one
     /// punch a minute: a second one at the same time is a duplicate.
     /// </summary>
-    public static class TrafficClass
+    public static partial class TrafficClass
     {
         /// <summary>
         /// A new connection to the Time database for callers that store a batch of punches in one

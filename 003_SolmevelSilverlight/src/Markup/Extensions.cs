@@ -122,6 +122,8 @@ namespace Solmevel.Silverlight.Markup
                                 #endregion
                                 break;
                             case ExtractType.Sequential:
+                            case ExtractType.Text:
+                            case ExtractType.None:
                                 #region Sequential
                                 int id = baseID;
                                 foreach (string item in vals)

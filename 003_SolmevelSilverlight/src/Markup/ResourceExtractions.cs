@@ -19,7 +19,15 @@ namespace Solmevel.Silverlight.Markup
         /// <summary>
         /// Names and integer IDs alternate, read as with Custom.
         /// </summary>
-        Integer
+        Integer,
+        /// <summary>
+        /// Plain texts, numbered from the base ID in list order as with Sequential.
+        /// </summary>
+        Text,
+        /// <summary>
+        /// The texts carry no IDs of their own: numbered from the base ID as with Sequential.
+        /// </summary>
+        None
     }
     /// <summary>
     /// What a created pair is keyed by: ID numbers the pairs from one, in list order.

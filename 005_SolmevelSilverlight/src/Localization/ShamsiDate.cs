@@ -109,6 +109,30 @@ namespace Solmevel.Silverlight.Localization
         }
 
         /// <summary>
+        /// The date that many days earlier.
+        /// </summary>
+        public static ShamsiDate operator -(ShamsiDate date, int days)
+        {
+            return date + -days;
+        }
+
+        /// <summary>
+        /// The next day.
+        /// </summary>
+        public static ShamsiDate operator ++(ShamsiDate date)
+        {
+            return date + 1;
+        }
+
+        /// <summary>
+        /// The day's place in the Iranian week, which starts on Saturday: Saturday 0 ... Friday 6.
+        /// </summary>
+        public byte DayOfWeek
+        {
+            get { return (byte)(((int)ToDateTime().DayOfWeek + 1) % 7); }
+        }
+
+        /// <summary>
         /// As yyyy/mm/dd, e.g. 1393/01/01.
         /// </summary>
         public override string ToString()

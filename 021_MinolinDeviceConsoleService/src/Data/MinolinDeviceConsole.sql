@@ -291,6 +291,8 @@ CREATE TABLE [EmployeeCodeChangeDevice] (
     EmployeeCodeChangeID int NOT NULL REFERENCES [EmployeeCodeChange] (ID) ON DELETE CASCADE,
     DeviceID int NOT NULL,
     State int NOT NULL DEFAULT 0,
+    ResultDate datetime NULL,
+    Message nvarchar(max) NULL,
     PRIMARY KEY (EmployeeCodeChangeID, DeviceID))
 GO
 
@@ -339,11 +341,41 @@ CREATE TABLE [DeviceEmployeeFailLog] (
     IsTransferred bit NOT NULL DEFAULT 0)
 GO
 
+-- A batch of traffic the service writes at once (columns in the order of EmployeeLogTableRow).
+IF TYPE_ID(N'[EmployeeLogTable]') IS NULL
+CREATE TYPE [EmployeeLogTable] AS TABLE (
+    CheckDateTime datetime NOT NULL,
+    DeviceID int NOT NULL,
+    EmployeeCode bigint NULL,
+    FaceShot varbinary(max) NULL,
+    IdentificationType int NOT NULL,
+    IsTransferred bit NOT NULL,
+    IsValid bit NOT NULL,
+    ReceiveDate datetime NULL,
+    TrafficTypeCustomCode int NOT NULL,
+    TrafficTypeID int NOT NULL)
+GO
+
 IF OBJECT_ID(N'[TrafficBatch]') IS NULL
 CREATE TABLE [TrafficBatch] (
     ID uniqueidentifier NOT NULL PRIMARY KEY,
     Type smallint NOT NULL,
     CreateDate datetime NOT NULL)
+GO
+
+-- The traffic settings of a batch, one row a device traffic type and plug-in parameter value.
+IF OBJECT_ID(N'[TrafficBatchItem]') IS NULL
+CREATE TABLE [TrafficBatchItem] (
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    TrafficBatchID uniqueidentifier NOT NULL REFERENCES [TrafficBatch] (ID) ON DELETE CASCADE,
+    TypeID int NOT NULL,
+    Days int NULL,
+    Hours int NULL,
+    Minutes int NULL,
+    DeviceID int NOT NULL,
+    TrafficID int NULL,
+    ParameterID int NOT NULL,
+    Value nvarchar(max) NULL)
 GO
 
 IF OBJECT_ID(N'[Log]') IS NULL

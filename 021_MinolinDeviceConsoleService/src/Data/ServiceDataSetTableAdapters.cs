@@ -1,12 +1,13 @@
 // Hand-written table adapters of ServiceDataSet (the designer-generated ones are not in the
 // source): only the queries the service calls, T-SQL for SQL Server, every value a parameter.
-// WORK IN PROGRESS: the method names and argument counts follow the call sites (Appendix A of the
-// map); Settings, UserExtra, MethodAccess, Group.GetGroups, the queries the access-template and
-// callback handlers use, the operators and their groups, and those of the start (categories,
-// device types, plug-in parameters, active devices and their parameters and applications,
-// search-engine identification data) are written against the schema (Data/MinolinDeviceConsole.sql);
-// the other queries are first drafts derived from the method and argument names, still to be
-// rewritten with the schema.
+// The method names and argument orders follow the call sites (Appendix A of the map); every query
+// is written against the schema (Data/MinolinDeviceConsole.sql): settings, operators, method
+// access and access templates, groups and the operators' groups, callbacks and applications,
+// categories, device types, plug-in parameters and type mappings, devices and their parameters,
+// extra settings and administrators, the device searches and pages (a negative group in a search
+// means the group with its sub-groups), employees with their groups, devices, extra data and
+// identification data, code changes, traffic logs (written in batches through the
+// EmployeeLogTable table type) and their archive, traffic batches, and the audit log.
 using System;
 using DS = Minolin.DeviceConsole.Service.ServiceDataSet;
 
@@ -14,29 +15,32 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 {
     public partial class AccessGroupTableAdapter : TableAdapterBase
     {
-        public DS.AccessGroupDataTable GetAccessGroupRowByIdAccessGroup(object AccessGroupID) => Fill<DS.AccessGroupDataTable>("SELECT * FROM [AccessGroup] WHERE AccessGroupID = @AccessGroupID", new { AccessGroupID });
+        public DS.AccessGroupDataTable GetAccessGroupRowByIdAccessGroup(object AccessGroupID) => Fill<DS.AccessGroupDataTable>("SELECT AccessGroupID, Name, ParentID FROM [AccessGroup] WHERE AccessGroupID = @AccessGroupID", new { AccessGroupID });
     }
 
     public partial class AccessTemplateDetailTableAdapter : TableAdapterBase
     {
         public int? CountNotGrantedTo(int AccessTemplateID, int UserID) => Scalar<int>("SELECT COUNT(*) FROM [AccessTemplateDetail] d WHERE d.AccessTemplateID = @AccessTemplateID AND d.AccessID NOT IN (SELECT o.AccessID FROM [AccessTemplateDetail] o JOIN [User] u ON u.AccessTemplateID = o.AccessTemplateID WHERE u.ID = @UserID)", new { AccessTemplateID, UserID });
         public int DeleteAccessTemplateDetails(int AccessTemplateID) => Execute("DELETE FROM [AccessTemplateDetail] WHERE AccessTemplateID = @AccessTemplateID", new { AccessTemplateID });
-        public int Insert(object OperatorID, object Temp) => Execute("INSERT INTO [AccessTemplateDetail] (OperatorID, Temp) VALUES (@OperatorID, @Temp)", new { OperatorID, Temp });
+        public int Insert(object AccessID, object AccessTemplateID) => Execute("INSERT INTO [AccessTemplateDetail] (AccessID, AccessTemplateID) VALUES (@AccessID, @AccessTemplateID)", new { AccessID, AccessTemplateID });
     }
 
     public partial class AccessTemplateTableAdapter : TableAdapterBase
     {
+        // Each filter is skipped when its value is NULL; Name matches a part.
+        private const string Filter = "(@ID IS NULL OR ID = @ID) AND (@Name IS NULL OR Name LIKE N'%' + @Name + N'%')";
         public int? InsertAccessTemplate(string Name) => Scalar<int>("INSERT INTO [AccessTemplate] (Name) VALUES (@Name); SELECT CAST(SCOPE_IDENTITY() AS int)", new { Name });
         public int UpdateAccessTemplate(string Name, int Original_ID, byte[] Original_Timestamp) => Execute("UPDATE [AccessTemplate] SET Name = @Name WHERE ID = @Original_ID AND (@Original_Timestamp IS NULL OR Timestamp = @Original_Timestamp)", new { Name, Original_ID, Original_Timestamp });
         public int DeleteAccessTemplate(int Original_ID, byte[] Original_Timestamp) => Execute("DELETE FROM [AccessTemplate] WHERE ID = @Original_ID AND (@Original_Timestamp IS NULL OR Timestamp = @Original_Timestamp)", new { Original_ID, Original_Timestamp });
-        public DS.AccessTemplateDataTable GetFilteredAccessTemplates(object ID, object Name) => Fill<DS.AccessTemplateDataTable>("SELECT * FROM [AccessTemplate] WHERE ID = @ID AND Name = @Name", new { ID, Name });
-        public int? GetFilteredAccessTemplatesCount(object ID, object Name) => Scalar<int>("SELECT COUNT(*) FROM [AccessTemplate] WHERE ID = @ID AND Name = @Name", new { ID, Name });
+        public DS.AccessTemplateDataTable GetFilteredAccessTemplates(object ID, object Name) => Fill<DS.AccessTemplateDataTable>("SELECT ID, Name, Timestamp FROM [AccessTemplate] WHERE " + Filter + " ORDER BY Name", new { ID, Name });
+        public int? GetFilteredAccessTemplatesCount(object ID, object Name) => Scalar<int>("SELECT COUNT(*) FROM [AccessTemplate] WHERE " + Filter, new { ID, Name });
     }
 
     public partial class AccessesTableAdapter : TableAdapterBase
     {
-        public DS.AccessesDataTable GetData(object ID) => Fill<DS.AccessesDataTable>("SELECT * FROM [Accesses] WHERE ID = @ID", new { ID });
-        public DS.AccessesDataTable GetRawAccesses() => Fill<DS.AccessesDataTable>("SELECT * FROM [Accesses]", null);
+        /// <summary>Every access, IsGranted when the template holds it.</summary>
+        public DS.AccessesDataTable GetData(object AccessTemplateID) => Fill<DS.AccessesDataTable>("SELECT a.AccessID, a.ParentID, CAST(CASE WHEN d.AccessID IS NULL THEN 0 ELSE 1 END AS bit) AS IsGranted FROM [Accesses] a LEFT JOIN [AccessTemplateDetail] d ON d.AccessID = a.AccessID AND d.AccessTemplateID = @AccessTemplateID", new { AccessTemplateID });
+        public DS.AccessesDataTable GetRawAccesses() => Fill<DS.AccessesDataTable>("SELECT AccessID, ParentID, IsGranted FROM [Accesses]");
     }
 
     public partial class ApplicationTableAdapter : TableAdapterBase
@@ -45,7 +49,8 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
         public int UpdateApplicationStatus(bool Status, int ID) => Execute("UPDATE [Application] SET Status = @Status WHERE ID = @ID", new { Status, ID });
         public int DeleteApplication(int ID) => Execute("DELETE FROM [Application] WHERE ID = @ID", new { ID });
         public DS.ApplicationDataTable GetApplications() => Fill<DS.ApplicationDataTable>("SELECT * FROM [Application]", null);
-        public int InsertApplication(object Description, object Address, object Status, object HttpApi) => Execute("INSERT INTO [Application] (Description, Address, Status, HttpApi) VALUES (@Description, @Address, @Status, @HttpApi)", new { Description, Address, Status, HttpApi });
+        /// <summary>Adds the application and returns its ID.</summary>
+        public int? InsertApplication(object Description, object Address, object Status, object HttpApi) => Scalar<int>("INSERT INTO [Application] (Description, Address, Status, HttpApi) VALUES (@Description, @Address, @Status, @HttpApi); SELECT CAST(SCOPE_IDENTITY() AS int)", new { Description, Address, Status, HttpApi });
     }
 
     public partial class BlacklistTableAdapter : TableAdapterBase
@@ -70,10 +75,11 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class DeviceAdminTableAdapter : TableAdapterBase
     {
-        public int DeleteAdminDeviceByDeviceID(object ID) => Execute("DELETE FROM [DeviceAdmin] WHERE ID = @ID", new { ID });
-        public int DeleteAdminEmployeeNotSameGroupByDevice(object EmployeeID) => Execute("DELETE FROM [DeviceAdmin] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public int? GetCountDeviceAdmin(object Key) => Scalar<int>("SELECT COUNT(*) FROM [DeviceAdmin] WHERE Key = @Key", new { Key });
-        public DS.DeviceAdminDataTable GetEmployeeDevices(object ID) => Fill<DS.DeviceAdminDataTable>("SELECT * FROM [DeviceAdmin] WHERE ID = @ID", new { ID });
+        public int DeleteAdminDeviceByDeviceID(object DeviceID) => Execute("DELETE FROM [DeviceAdmin] WHERE DeviceID = @DeviceID", new { DeviceID });
+        /// <summary>Drops the employee's admin rights on devices outside the employee's groups.</summary>
+        public int DeleteAdminEmployeeNotSameGroupByDevice(object EmployeeID) => Execute("DELETE da FROM [DeviceAdmin] da JOIN [Device] d ON d.ID = da.DeviceID WHERE da.EmployeeID = @EmployeeID AND (d.GroupID IS NULL OR d.GroupID NOT IN (SELECT eg.GroupID FROM [EmployeeGroup] eg WHERE eg.EmployeeID = @EmployeeID))", new { EmployeeID });
+        public int? GetCountDeviceAdmin(object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [DeviceAdmin] WHERE DeviceID = @DeviceID", new { DeviceID });
+        public DS.DeviceAdminDataTable GetEmployeeDevices(object EmployeeID) => Fill<DS.DeviceAdminDataTable>("SELECT DeviceID FROM [DeviceAdmin] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
         public int SetDeviceExtraConnectionData(object ConnectionString, object KeepAliveInterval, object LoginAttempts, object Priority, object RemoteHostIPWhiteList, object ReplyTimeout, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceExtraSetting] SET ConnectionString = @ConnectionString, KeepAliveInterval = @KeepAliveInterval, LoginAttempts = @LoginAttempts, Priority = @Priority, RemoteHostIPWhiteList = @RemoteHostIPWhiteList, ReplyTimeout = @ReplyTimeout WHERE DeviceID = @DeviceID AND Timestamp = @Timestamp", new { ConnectionString, KeepAliveInterval, LoginAttempts, Priority, RemoteHostIPWhiteList, ReplyTimeout, DeviceID, Timestamp });
         public int SetDeviceExtraSync(object AutoDownloadIntervalConnectionError, object AutoDownloadIntervalNoConnection, object AutoDownloadIntervalSuccess, object AutoUploadIntervalConnectionError, object AutoUploadIntervalNoConnection, object AutoUploadIntervalSuccess, object AutoUploadLimit, object PingInterval, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceExtraSetting] SET AutoDownloadIntervalConnectionError = @AutoDownloadIntervalConnectionError, AutoDownloadIntervalNoConnection = @AutoDownloadIntervalNoConnection, AutoDownloadIntervalSuccess = @AutoDownloadIntervalSuccess, AutoUploadIntervalConnectionError = @AutoUploadIntervalConnectionError, AutoUploadIntervalNoConnection = @AutoUploadIntervalNoConnection, AutoUploadIntervalSuccess = @AutoUploadIntervalSuccess, AutoUploadLimit = @AutoUploadLimit, PingInterval = @PingInterval WHERE DeviceID = @DeviceID AND Timestamp = @Timestamp", new { AutoDownloadIntervalConnectionError, AutoDownloadIntervalNoConnection, AutoDownloadIntervalSuccess, AutoUploadIntervalConnectionError, AutoUploadIntervalNoConnection, AutoUploadIntervalSuccess, AutoUploadLimit, PingInterval, DeviceID, Timestamp });
         public int SetDeviceExtraTransferData(object AttFileHeaderLayout, object AttFileLineLayout, object DeleteGroupOrder, object DeleteOrder, object DeleteUserNotSameGroup, object DownloadTimestampType, object GroupIdentificationSupport, object MaxIdentificationFingerprintCount, object MaxIdentificationPalmCount, object MaxVerificationFingerprintCount, object MaxVerificationPalmCount, object UserDataLayout, object DeviceID, object Timestamp) => Execute("UPDATE [DeviceExtraSetting] SET AttFileHeaderLayout = @AttFileHeaderLayout, AttFileLineLayout = @AttFileLineLayout, DeleteGroupOrder = @DeleteGroupOrder, DeleteOrder = @DeleteOrder, DeleteUserNotSameGroup = @DeleteUserNotSameGroup, DownloadTimestampType = @DownloadTimestampType, GroupIdentificationSupport = @GroupIdentificationSupport, MaxIdentificationFingerprintCount = @MaxIdentificationFingerprintCount, MaxIdentificationPalmCount = @MaxIdentificationPalmCount, MaxVerificationFingerprintCount = @MaxVerificationFingerprintCount, MaxVerificationPalmCount = @MaxVerificationPalmCount, UserDataLayout = @UserDataLayout WHERE DeviceID = @DeviceID AND Timestamp = @Timestamp", new { AttFileHeaderLayout, AttFileLineLayout, DeleteGroupOrder, DeleteOrder, DeleteUserNotSameGroup, DownloadTimestampType, GroupIdentificationSupport, MaxIdentificationFingerprintCount, MaxIdentificationPalmCount, MaxVerificationFingerprintCount, MaxVerificationPalmCount, UserDataLayout, DeviceID, Timestamp });
@@ -93,37 +99,50 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class DeviceEmployeeExtraTableAdapter : TableAdapterBase
     {
-        public DS.DeviceEmployeeExtraDataTable GetDeviceEmployees(object DeviceID) => Fill<DS.DeviceEmployeeExtraDataTable>("SELECT * FROM [DeviceEmployeeExtra] WHERE DeviceID = @DeviceID", new { DeviceID });
-        public DS.DeviceEmployeeExtraDataTable GetGroupEmployees(object DeviceID, object ID, object IdentType) => Fill<DS.DeviceEmployeeExtraDataTable>("SELECT * FROM [DeviceEmployeeExtra] WHERE DeviceID = @DeviceID AND ID = @ID AND IdentType = @IdentType", new { DeviceID, ID, IdentType });
+        public DS.DeviceEmployeeExtraDataTable GetDeviceEmployees(object DeviceID) => Fill<DS.DeviceEmployeeExtraDataTable>("SELECT DeviceID, ID, EmployeeID, Code, FullName, IsChanged FROM [DeviceEmployeeExtra] WHERE DeviceID = @DeviceID", new { DeviceID });
+        /// <summary>The employees of the device's group with identification data of the category and type that the device does not hold yet.</summary>
+        public DS.DeviceEmployeeExtraDataTable GetGroupEmployees(object DeviceID, object CategoryID, object IdentificationInfoTypeID) => Fill<DS.DeviceEmployeeExtraDataTable>("SELECT DISTINCT e.ID, e.ID AS EmployeeID, e.Code, e.FullName FROM [Employee] e JOIN [EmployeeGroup] eg ON eg.EmployeeID = e.ID JOIN [Device] d ON d.GroupID = eg.GroupID WHERE d.ID = @DeviceID AND EXISTS (SELECT 1 FROM [IdentificationInfo] i WHERE i.EmployeeID = e.ID AND i.CategoryID = @CategoryID AND i.IdentificationInfoTypeID = @IdentificationInfoTypeID) AND NOT EXISTS (SELECT 1 FROM [DeviceEmployee] de WHERE de.DeviceID = @DeviceID AND de.EmployeeID = e.ID)", new { DeviceID, CategoryID, IdentificationInfoTypeID });
     }
 
     public partial class DeviceEmployeeFailLogTableAdapter : TableAdapterBase
     {
-        public int DeleteAccessibleDeviceEmployeeFailLog(object DeviceID, object From, object To, object UserID, object HasNullAccess) => Execute("DELETE FROM [DeviceEmployeeFailLog] WHERE DeviceID = @DeviceID AND From = @From AND To = @To AND UserID = @UserID AND HasNullAccess = @HasNullAccess", new { DeviceID, From, To, UserID, HasNullAccess });
-        public int DeleteAdminDeviceEmployeeFailLog(object DeviceID, object From, object To) => Execute("DELETE FROM [DeviceEmployeeFailLog] WHERE DeviceID = @DeviceID AND From = @From AND To = @To", new { DeviceID, From, To });
-        public int InsertDeviceEmployeeFailLog(object DataFaile, object P1) => Execute("INSERT INTO [DeviceEmployeeFailLog] (DataFaile, P1) VALUES (@DataFaile, @P1)", new { DataFaile, P1 });
+        public int DeleteAccessibleDeviceEmployeeFailLog(object DeviceID, object From, object To, object UserID, object HasNullAccess) => Execute("DELETE l FROM [DeviceEmployeeFailLog] l WHERE " + DeviceEmployeeSuccessFullLogTableAdapter.Period + " AND " + DeviceEmployeeSuccessFullLogTableAdapter.Accessible, new { DeviceID, From, To, UserID, HasNullAccess });
+        public int DeleteAdminDeviceEmployeeFailLog(object DeviceID, object From, object To) => Execute("DELETE l FROM [DeviceEmployeeFailLog] l WHERE " + DeviceEmployeeSuccessFullLogTableAdapter.Period, new { DeviceID, From, To });
+        /// <summary>Writes the batch (a table-valued parameter); with Check, rows already stored are skipped.</summary>
+        public int InsertDeviceEmployeeFailLog(DS.EmployeeLogTableDataTable Logs, bool Check) => Execute(string.Format(DeviceEmployeeSuccessFullLogTableAdapter.InsertLogs, "DeviceEmployeeFailLog"), new { Logs, Check });
     }
 
     public partial class DeviceEmployeeSuccessFullLogTableAdapter : TableAdapterBase
     {
-        public int ArchiveTrafficLogs(DateTime BeforeDate) => Execute("INSERT INTO [DeviceEmployeeSuccessFullLogArchive] SELECT * FROM [DeviceEmployeeSuccessFullLog] WHERE CheckDateTime < @BeforeDate; DELETE FROM [DeviceEmployeeSuccessFullLog] WHERE CheckDateTime < @BeforeDate", new { BeforeDate });
-        public int DeleteAccessibleDeviceEmployeeSuccessfullLog(object DeviceID, object EmployeeCode, object From, object To, object P4, object UserID, object HasNullAccess) => Execute("DELETE FROM [DeviceEmployeeSuccessFullLog] WHERE DeviceID = @DeviceID AND EmployeeCode = @EmployeeCode AND From = @From AND To = @To AND P4 = @P4 AND UserID = @UserID AND HasNullAccess = @HasNullAccess", new { DeviceID, EmployeeCode, From, To, P4, UserID, HasNullAccess });
-        public int DeleteAdminDeviceEmployeeSuccessfullLog(object DeviceID, object EmployeeCode, object From, object To, object P4) => Execute("DELETE FROM [DeviceEmployeeSuccessFullLog] WHERE DeviceID = @DeviceID AND EmployeeCode = @EmployeeCode AND From = @From AND To = @To AND P4 = @P4", new { DeviceID, EmployeeCode, From, To, P4 });
-        public DS.DeviceEmployeeSuccessFullLogDataTable GetAdminDeviceEmployeeSuccessfullLog(object DeviceID, object EmployeeCode, object StartDate, object EndDate, object OnlyNonTransferredTraffic, object LastASettingID, object LastASettingID2) => Fill<DS.DeviceEmployeeSuccessFullLogDataTable>("SELECT * FROM [DeviceEmployeeSuccessFullLog] WHERE DeviceID = @DeviceID AND EmployeeCode = @EmployeeCode AND StartDate = @StartDate AND EndDate = @EndDate AND OnlyNonTransferredTraffic = @OnlyNonTransferredTraffic AND LastASettingID = @LastASettingID AND LastASettingID2 = @LastASettingID2", new { DeviceID, EmployeeCode, StartDate, EndDate, OnlyNonTransferredTraffic, LastASettingID, LastASettingID2 });
-        public int? GetAdminDeviceEmployeeSuccessfullLogCount(object DeviceID, object EmployeeCode, object StartDate, object EndDate, object OnlyNonTransferredTraffic) => Scalar<int>("SELECT COUNT(*) FROM [DeviceEmployeeSuccessFullLog] WHERE DeviceID = @DeviceID AND EmployeeCode = @EmployeeCode AND StartDate = @StartDate AND EndDate = @EndDate AND OnlyNonTransferredTraffic = @OnlyNonTransferredTraffic", new { DeviceID, EmployeeCode, StartDate, EndDate, OnlyNonTransferredTraffic });
-        public int InsertDeviceEmployeeSuccessFullLog(object DataSuccessful, object P1) => Execute("INSERT INTO [DeviceEmployeeSuccessFullLog] (DataSuccessful, P1) VALUES (@DataSuccessful, @P1)", new { DataSuccessful, P1 });
-        public int UpdateIsTransfer(object P0, object TrafficDate, object EmployeeCode) => Execute("UPDATE [DeviceEmployeeSuccessFullLog] SET P0 = @P0, TrafficDate = @TrafficDate WHERE EmployeeCode = @EmployeeCode", new { P0, TrafficDate, EmployeeCode });
+        internal const string LogColumns = "DeviceID, EmployeeCode, CheckDateTime, ReceiveDate, IdentificationType, TrafficTypeID, TrafficTypeCustomCode, FaceShot, IsValid, IsTransferred";
+        internal const string InsertLogs = "INSERT INTO [{0}] (" + LogColumns + ") SELECT b.DeviceID, b.EmployeeCode, b.CheckDateTime, ISNULL(b.ReceiveDate, GETDATE()), b.IdentificationType, b.TrafficTypeID, b.TrafficTypeCustomCode, b.FaceShot, b.IsValid, b.IsTransferred FROM @Logs b WHERE @Check = 0 OR NOT EXISTS (SELECT 1 FROM [{0}] l WHERE l.DeviceID = b.DeviceID AND l.CheckDateTime = b.CheckDateTime AND (l.EmployeeCode = b.EmployeeCode OR (l.EmployeeCode IS NULL AND b.EmployeeCode IS NULL)))";
+        // The filters of a log query on alias l; each one is skipped when its value is NULL.
+        internal const string Period = "(@DeviceID IS NULL OR l.DeviceID = @DeviceID) AND (@From IS NULL OR l.CheckDateTime >= @From) AND (@To IS NULL OR l.CheckDateTime <= @To)";
+        // The log's device is in one of the operator's groups, or in none when the operator has HasNullAccess.
+        internal const string Accessible = "EXISTS (SELECT 1 FROM [Device] d WHERE d.ID = l.DeviceID AND ((d.GroupID IS NULL AND @HasNullAccess = 1) OR d.GroupID IN (SELECT ga.GroupID FROM [GroupAccess] ga WHERE ga.UserID = @UserID)))";
+        private const string Filter = "(@DeviceID IS NULL OR l.DeviceID = @DeviceID) AND (@EmployeeCode IS NULL OR l.EmployeeCode = @EmployeeCode) AND (@StartDate IS NULL OR l.CheckDateTime >= @StartDate) AND (@EndDate IS NULL OR l.CheckDateTime <= @EndDate) AND (@OnlyNonTransferredTraffic = 0 OR l.IsTransferred = 0)";
+        /// <summary>Moves the traffic older than the date to the archive table; returns the count moved.</summary>
+        public int ArchiveTrafficLogs(DateTime BeforeDate) => Execute("DELETE FROM [DeviceEmployeeSuccessFullLog] OUTPUT DELETED.ID, DELETED.DeviceID, DELETED.EmployeeCode, DELETED.CheckDateTime, DELETED.ReceiveDate, DELETED.IdentificationType, DELETED.TrafficTypeID, DELETED.TrafficTypeCustomCode, DELETED.FaceShot, DELETED.IsValid, DELETED.IsTransferred INTO [DeviceEmployeeSuccessFullLogArchive] (ID, " + LogColumns + ") WHERE CheckDateTime < @BeforeDate", new { BeforeDate });
+        /// <summary>OnlyTransferred limits the removal to traffic already transferred.</summary>
+        public int DeleteAccessibleDeviceEmployeeSuccessfullLog(object DeviceID, object EmployeeCode, object From, object To, object OnlyTransferred, object UserID, object HasNullAccess) => Execute("DELETE l FROM [DeviceEmployeeSuccessFullLog] l WHERE " + Period + " AND (@EmployeeCode IS NULL OR l.EmployeeCode = @EmployeeCode) AND (@OnlyTransferred = 0 OR l.IsTransferred = 1) AND " + Accessible, new { DeviceID, EmployeeCode, From, To, OnlyTransferred, UserID, HasNullAccess });
+        public int DeleteAdminDeviceEmployeeSuccessfullLog(object DeviceID, object EmployeeCode, object From, object To, object OnlyTransferred) => Execute("DELETE l FROM [DeviceEmployeeSuccessFullLog] l WHERE " + Period + " AND (@EmployeeCode IS NULL OR l.EmployeeCode = @EmployeeCode) AND (@OnlyTransferred = 0 OR l.IsTransferred = 1)", new { DeviceID, EmployeeCode, From, To, OnlyTransferred });
+        /// <summary>The page of rows Start (exclusive) to End (inclusive), newest first.</summary>
+        public DS.DeviceEmployeeSuccessFullLogDataTable GetAdminDeviceEmployeeSuccessfullLog(object DeviceID, object EmployeeCode, object StartDate, object EndDate, object OnlyNonTransferredTraffic, object Start, object End) => Fill<DS.DeviceEmployeeSuccessFullLogDataTable>("SELECT ID, DeviceID, DeviceName, DeviceType, Code, IdentificationType, Inclusive, LogDate, State, FullName FROM (SELECT l.ID, l.DeviceID, d.Name AS DeviceName, t.PlugInKey AS DeviceType, ISNULL(l.EmployeeCode, 0) AS Code, l.IdentificationType, ISNULL(e.Inclusive, 0) AS Inclusive, l.CheckDateTime AS LogDate, CASE WHEN l.IsValid = 1 THEN 0 ELSE 1 END AS State, e.FullName, ROW_NUMBER() OVER (ORDER BY l.CheckDateTime DESC, l.ID DESC) AS RowNumber FROM [DeviceEmployeeSuccessFullLog] l LEFT JOIN [Device] d ON d.ID = l.DeviceID LEFT JOIN [DeviceType] t ON t.ID = d.DeviceTypeID LEFT JOIN [Employee] e ON e.Code = l.EmployeeCode WHERE " + Filter + ") p WHERE RowNumber > @Start AND RowNumber <= @End ORDER BY RowNumber", new { DeviceID, EmployeeCode, StartDate, EndDate, OnlyNonTransferredTraffic, Start, End });
+        public int? GetAdminDeviceEmployeeSuccessfullLogCount(object DeviceID, object EmployeeCode, object StartDate, object EndDate, object OnlyNonTransferredTraffic) => Scalar<int>("SELECT COUNT(*) FROM [DeviceEmployeeSuccessFullLog] l WHERE " + Filter, new { DeviceID, EmployeeCode, StartDate, EndDate, OnlyNonTransferredTraffic });
+        /// <summary>Writes the batch (a table-valued parameter); with Check, rows already stored are skipped.</summary>
+        public int InsertDeviceEmployeeSuccessFullLog(DS.EmployeeLogTableDataTable Logs, bool Check) => Execute(string.Format(InsertLogs, "DeviceEmployeeSuccessFullLog"), new { Logs, Check });
+        public int UpdateIsTransfer(object IsTransferred, object CheckDateTime, object EmployeeCode) => Execute("UPDATE [DeviceEmployeeSuccessFullLog] SET IsTransferred = @IsTransferred WHERE CheckDateTime = @CheckDateTime AND EmployeeCode = @EmployeeCode", new { IsTransferred, CheckDateTime, EmployeeCode });
     }
 
     public partial class DeviceEmployeeTableAdapter : TableAdapterBase
     {
-        public DS.DeviceEmployeeDataTable GetDevicesIDs(object EmployeeID) => Fill<DS.DeviceEmployeeDataTable>("SELECT * FROM [DeviceEmployee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
+        public DS.DeviceEmployeeDataTable GetDevicesIDs(object EmployeeID) => Fill<DS.DeviceEmployeeDataTable>("SELECT DeviceID FROM [DeviceEmployee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
     }
 
     public partial class DeviceExtraTableAdapter : TableAdapterBase
     {
-        public DS.DeviceExtraDataTable GetActiveDevices() => Fill<DS.DeviceExtraDataTable>("SELECT * FROM [DeviceExtra]", null);
-        public string GetDeviceTimeZone(object ID) => Text("SELECT TimeZone FROM [DeviceExtra] WHERE ID = @ID", new { ID });
+        public DS.DeviceExtraDataTable GetActiveDevices() => Fill<DS.DeviceExtraDataTable>("SELECT ID, Name, DeviceTypeID, PlugInKey, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically FROM [DeviceExtra]");
+        public string GetDeviceTimeZone(object ID) => Text("SELECT TimeZone FROM [Device] WHERE ID = @ID", new { ID });
     }
 
     public partial class DeviceParameterExtraTableAdapter : TableAdapterBase
@@ -135,86 +154,111 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     public partial class DeviceParameterTableAdapter : TableAdapterBase
     {
         public int DeleteByParameterID(object ParameterID) => Execute("DELETE FROM [DeviceParameter] WHERE ParameterID = @ParameterID", new { ParameterID });
-        public int DeleteDeviceParameters(object ID) => Execute("DELETE FROM [DeviceParameter] WHERE ID = @ID", new { ID });
-        public DS.DeviceParameterDataTable GetDeviceParameters(object ID) => Fill<DS.DeviceParameterDataTable>("SELECT * FROM [DeviceParameter] WHERE ID = @ID", new { ID });
-        public int Insert(object TrafiicID, object ByUser, object P2) => Execute("INSERT INTO [DeviceParameter] (TrafiicID, ByUser, P2) VALUES (@TrafiicID, @ByUser, @P2)", new { TrafiicID, ByUser, P2 });
+        public int DeleteDeviceParameters(object DeviceID) => Execute("DELETE FROM [DeviceParameter] WHERE DeviceID = @DeviceID", new { DeviceID });
+        public DS.DeviceParameterDataTable GetDeviceParameters(object DeviceID) => Fill<DS.DeviceParameterDataTable>("SELECT ParameterID, Value FROM [DeviceParameter] WHERE DeviceID = @DeviceID", new { DeviceID });
+        public int Insert(object DeviceID, object ParameterID, object Value) => Execute("INSERT INTO [DeviceParameter] (DeviceID, ParameterID, Value) VALUES (@DeviceID, @ParameterID, @Value)", new { DeviceID, ParameterID, Value });
     }
 
     public partial class DeviceTableAdapter : TableAdapterBase
     {
+        private const string Columns = "ID, Serial, Name, DeviceTypeID, GroupID, Status, DownloadTraffics, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically, TimeZone, LastTimeConnected, LastTimeDisconnect";
+        // A negative group in the console's filter means the group with its sub-groups: the tree from @GroupID.
+        private const string Tree = "WITH Tree AS (SELECT ID FROM [Group] WHERE ID = @GroupID UNION ALL SELECT g.ID FROM [Group] g JOIN Tree t ON g.ParentID = t.ID) ";
+        // The filters of the device search on alias d; each one is skipped when its value is NULL, Name matches a part.
+        private const string Filter = "(@DeviceID IS NULL OR d.ID = @DeviceID) AND (@Name IS NULL OR d.Name LIKE N'%' + @Name + N'%') AND (@TypeID IS NULL OR d.DeviceTypeID = @TypeID)";
+        private const string InGroup = " AND (@GroupID IS NULL OR d.GroupID = @GroupID)";
+        private const string InTree = " AND d.GroupID IN (SELECT ID FROM Tree)";
+        // The operator reaches the device's group, or a device in no group with HasNullAccess.
+        private const string Reached = " AND (d.GroupID IN (SELECT ga.GroupID FROM [GroupAccess] ga WHERE ga.UserID = @UserID) OR (d.GroupID IS NULL AND @HasNullAccess = 1))";
+        private const string ReachedGroup = " AND d.GroupID IN (SELECT ga.GroupID FROM [GroupAccess] ga WHERE ga.UserID = @UserID)";
+        private static string Page(string from) => "SELECT " + Columns + " FROM (SELECT d.*, ROW_NUMBER() OVER (ORDER BY d.Name, d.ID) AS RowNumber FROM [Device] d WHERE " + from + ") p WHERE RowNumber > @Start AND RowNumber <= @End ORDER BY RowNumber";
+        // The original values match the row (NULL matching NULL).
+        private const string SameOriginal = "ID = @Original_ID AND DeviceTypeID = @Original_TypeID AND Name = @Original_Name AND Status = @Original_Status AND (GroupID = @Original_GroupID OR (GroupID IS NULL AND @Original_GroupID IS NULL))";
+
         /// <summary>Adds the device unless its serial is already there: (new ID, 0), or (0, 1) for a duplicate.</summary>
         public Tuple<int, int> AddDevice(object DeviceSerial, object DeviceTypeID, object Name, object GroupID, object RealTimeTraffic, object DeviceCustomID)
         {
             int? id = Scalar<int>("IF EXISTS (SELECT 1 FROM [Device] WHERE Serial = @DeviceSerial) SELECT -1 ELSE BEGIN INSERT INTO [Device] (Serial, DeviceTypeID, Name, GroupID, RealTimeTraffic, DeviceCustomID, Status, DownloadTraffics) VALUES (@DeviceSerial, @DeviceTypeID, @Name, @GroupID, @RealTimeTraffic, @DeviceCustomID, 1, 0); SELECT CAST(SCOPE_IDENTITY() AS int) END", new { DeviceSerial, DeviceTypeID, Name, GroupID, RealTimeTraffic, DeviceCustomID });
             return id == -1 ? Tuple.Create(0, 1) : Tuple.Create(id.Value, 0);
         }
-        public int? CheckUserAccessToDevice(object UserID, object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE UserID = @UserID AND DeviceID = @DeviceID", new { UserID, DeviceID });
-        public int? CheckUserAccessToDeviceByNullGroup(object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE DeviceID = @DeviceID", new { DeviceID });
-        public int DeleteDevice(object ID, object TypeID, object Name, object Status, object GroupID) => Execute("DELETE FROM [Device] WHERE ID = @ID AND TypeID = @TypeID AND Name = @Name AND Status = @Status AND GroupID = @GroupID", new { ID, TypeID, Name, Status, GroupID });
+        public int? CheckUserAccessToDevice(object UserID, object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [Device] d JOIN [GroupAccess] ga ON ga.GroupID = d.GroupID WHERE d.ID = @DeviceID AND ga.UserID = @UserID", new { UserID, DeviceID });
+        public int? CheckUserAccessToDeviceByNullGroup(object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE ID = @DeviceID AND GroupID IS NULL", new { DeviceID });
+        public int DeleteDevice(object Original_ID, object Original_TypeID, object Original_Name, object Original_Status, object Original_GroupID) => Execute("DELETE FROM [Device] WHERE " + SameOriginal, new { Original_ID, Original_TypeID, Original_Name, Original_Status, Original_GroupID });
         public int? GetCountByGroupID(object GroupID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE GroupID = @GroupID", new { GroupID });
-        public DS.DeviceDataTable GetDataByGroupIDAndOrderByName(object GroupID, object Start, object End) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE GroupID = @GroupID AND Start = @Start AND End = @End", new { GroupID, Start, End });
-        public DS.DeviceDataTable GetDeviceByUnionTypeOrderByName(object GroupID, object UserID, object Start, object End) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE GroupID = @GroupID AND UserID = @UserID AND Start = @Start AND End = @End", new { GroupID, UserID, Start, End });
-        public int? GetDeviceCount() => Scalar<int>("SELECT COUNT(*) FROM [Device]", null);
-        public int? GetDeviceGroup(object Key) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE Key = @Key", new { Key });
-        public bool? GetDeviceStatus(object DeviceID) => Scalar<bool>("SELECT Status FROM [Device] WHERE DeviceID = @DeviceID", new { DeviceID });
-        public int? GetDuplicateDevice(object Name, object P1) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE Name = @Name AND P1 = @P1", new { Name, P1 });
-        public int? GetFilterdDevicesByAccessSubgroupCount(object TypeID, object DeviceID, object Name, object GroupID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE TypeID = @TypeID AND DeviceID = @DeviceID AND Name = @Name AND GroupID = @GroupID AND UserID = @UserID", new { TypeID, DeviceID, Name, GroupID, UserID });
-        public int? GetFilterdDevicesSubgroupCount(object DeviceID, object Name, object TypeID, object GroupID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE DeviceID = @DeviceID AND Name = @Name AND TypeID = @TypeID AND GroupID = @GroupID", new { DeviceID, Name, TypeID, GroupID });
-        public DS.DeviceDataTable GetFilteredDeviceByAccessPages(object DeviceID, object Name, object GroupID, object TypeID, object UserID, object HasNullAccess, object Start, object End) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE DeviceID = @DeviceID AND Name = @Name AND GroupID = @GroupID AND TypeID = @TypeID AND UserID = @UserID AND HasNullAccess = @HasNullAccess AND Start = @Start AND End = @End", new { DeviceID, Name, GroupID, TypeID, UserID, HasNullAccess, Start, End });
-        public DS.DeviceDataTable GetFilteredDeviceByAccessSubGroupPages(object DeviceID, object Name, object GroupID, object TypeID, object UserID, object Start, object End) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE DeviceID = @DeviceID AND Name = @Name AND GroupID = @GroupID AND TypeID = @TypeID AND UserID = @UserID AND Start = @Start AND End = @End", new { DeviceID, Name, GroupID, TypeID, UserID, Start, End });
-        public DS.DeviceDataTable GetFilteredDevices(object DeviceID, object P1, object P2, object P3) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE DeviceID = @DeviceID AND P1 = @P1 AND P2 = @P2 AND P3 = @P3", new { DeviceID, P1, P2, P3 });
-        public int? GetFilteredDevicesByAccessCount(object DeviceID, object Name, object GroupID, object TypeID, object HasNullAccess, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE DeviceID = @DeviceID AND Name = @Name AND GroupID = @GroupID AND TypeID = @TypeID AND HasNullAccess = @HasNullAccess AND UserID = @UserID", new { DeviceID, Name, GroupID, TypeID, HasNullAccess, UserID });
-        public int? GetFilteredDevicesCount(object DeviceID, object Name, object TypeID, object GroupID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE DeviceID = @DeviceID AND Name = @Name AND TypeID = @TypeID AND GroupID = @GroupID", new { DeviceID, Name, TypeID, GroupID });
-        public DS.DeviceDataTable GetFilteredDevicesPaging(object DeviceID, object Name, object TypeID, object GroupID, object Start, object End) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE DeviceID = @DeviceID AND Name = @Name AND TypeID = @TypeID AND GroupID = @GroupID AND Start = @Start AND End = @End", new { DeviceID, Name, TypeID, GroupID, Start, End });
-        public DS.DeviceDataTable GetFilteredDevicesSubGroupPaging(object DeviceID, object Name, object TypeID, object GroupID, object Start, object End) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE DeviceID = @DeviceID AND Name = @Name AND TypeID = @TypeID AND GroupID = @GroupID AND Start = @Start AND End = @End", new { DeviceID, Name, TypeID, GroupID, Start, End });
-        public int? GetGroupCountForUnion(object GroupID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE GroupID = @GroupID AND UserID = @UserID", new { GroupID, UserID });
-        public DS.DeviceDataTable GetGroupDevices(object GroupID) => Fill<DS.DeviceDataTable>("SELECT * FROM [Device] WHERE GroupID = @GroupID", new { GroupID });
-        public int InsertDevice(object TypeID, object Name, object Status, object GroupID, object DownloadTraffics, object Id, object DeviceCustomID, object RealTimeTraffic, object UpdatedDeviceTimePeriodically) => Execute("INSERT INTO [Device] (TypeID, Name, Status, GroupID, DownloadTraffics, Id, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically) VALUES (@TypeID, @Name, @Status, @GroupID, @DownloadTraffics, @Id, @DeviceCustomID, @RealTimeTraffic, @UpdatedDeviceTimePeriodically)", new { TypeID, Name, Status, GroupID, DownloadTraffics, Id, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically });
+        public DS.DeviceDataTable GetDataByGroupIDAndOrderByName(object GroupID, object Start, object End) => Fill<DS.DeviceDataTable>(Page("d.GroupID = @GroupID"), new { GroupID, Start, End });
+        /// <summary>The devices of the group and its sub-groups, a page (UserID rides along unused: the caller has checked the access).</summary>
+        public DS.DeviceDataTable GetDeviceByUnionTypeOrderByName(object GroupID, object UserID, object Start, object End) => Fill<DS.DeviceDataTable>(Tree + Page("1 = 1" + InTree), new { GroupID, UserID, Start, End });
+        public int? GetDeviceCount() => Scalar<int>("SELECT COUNT(*) FROM [Device]");
+        public int? GetDeviceGroup(object DeviceID) => Scalar<int>("SELECT GroupID FROM [Device] WHERE ID = @DeviceID", new { DeviceID });
+        public bool? GetDeviceStatus(object DeviceID) => Scalar<bool>("SELECT Status FROM [Device] WHERE ID = @DeviceID", new { DeviceID });
+        /// <summary>Other devices of the name (ID is the device itself, or NULL for a new one).</summary>
+        public int? GetDuplicateDevice(object Name, object ID) => Scalar<int>("SELECT COUNT(*) FROM [Device] WHERE Name = @Name AND (@ID IS NULL OR ID <> @ID)", new { Name, ID });
+        public int? GetFilterdDevicesByAccessSubgroupCount(object TypeID, object DeviceID, object Name, object GroupID, object UserID) => Scalar<int>(Tree + "SELECT COUNT(*) FROM [Device] d WHERE " + Filter + InTree + ReachedGroup, new { TypeID, DeviceID, Name, GroupID, UserID });
+        public int? GetFilterdDevicesSubgroupCount(object DeviceID, object Name, object TypeID, object GroupID) => Scalar<int>(Tree + "SELECT COUNT(*) FROM [Device] d WHERE " + Filter + InTree, new { DeviceID, Name, TypeID, GroupID });
+        public DS.DeviceDataTable GetFilteredDeviceByAccessPages(object DeviceID, object Name, object GroupID, object TypeID, object UserID, object HasNullAccess, object Start, object End) => Fill<DS.DeviceDataTable>(Page(Filter + InGroup + Reached), new { DeviceID, Name, GroupID, TypeID, UserID, HasNullAccess, Start, End });
+        public DS.DeviceDataTable GetFilteredDeviceByAccessSubGroupPages(object DeviceID, object Name, object GroupID, object TypeID, object UserID, object Start, object End) => Fill<DS.DeviceDataTable>(Tree + Page(Filter + InTree + ReachedGroup), new { DeviceID, Name, GroupID, TypeID, UserID, Start, End });
+        public DS.DeviceDataTable GetFilteredDevices(object DeviceID, object Name, object TypeID, object GroupID) => Fill<DS.DeviceDataTable>("SELECT " + Columns + " FROM [Device] d WHERE " + Filter + InGroup + " ORDER BY d.Name", new { DeviceID, Name, TypeID, GroupID });
+        public int? GetFilteredDevicesByAccessCount(object DeviceID, object Name, object GroupID, object TypeID, object HasNullAccess, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Device] d WHERE " + Filter + InGroup + Reached, new { DeviceID, Name, GroupID, TypeID, HasNullAccess, UserID });
+        public int? GetFilteredDevicesCount(object DeviceID, object Name, object TypeID, object GroupID) => Scalar<int>("SELECT COUNT(*) FROM [Device] d WHERE " + Filter + InGroup, new { DeviceID, Name, TypeID, GroupID });
+        public DS.DeviceDataTable GetFilteredDevicesPaging(object DeviceID, object Name, object TypeID, object GroupID, object Start, object End) => Fill<DS.DeviceDataTable>(Page(Filter + InGroup), new { DeviceID, Name, TypeID, GroupID, Start, End });
+        public DS.DeviceDataTable GetFilteredDevicesSubGroupPaging(object DeviceID, object Name, object TypeID, object GroupID, object Start, object End) => Fill<DS.DeviceDataTable>(Tree + Page(Filter + InTree), new { DeviceID, Name, TypeID, GroupID, Start, End });
+        /// <summary>The devices of the group and its sub-groups (UserID rides along unused: the caller has checked the access).</summary>
+        public int? GetGroupCountForUnion(object GroupID, object UserID) => Scalar<int>(Tree + "SELECT COUNT(*) FROM [Device] d WHERE 1 = 1" + InTree, new { GroupID, UserID });
+        public DS.DeviceDataTable GetGroupDevices(object GroupID) => Fill<DS.DeviceDataTable>("SELECT " + Columns + " FROM [Device] WHERE GroupID = @GroupID", new { GroupID });
+        /// <summary>Adds the device and returns its ID.</summary>
+        public int? InsertDevice(object TypeID, object Name, object Status, object GroupID, object DownloadTraffics, object TimeZone, object DeviceCustomID, object RealTimeTraffic, object UpdatedDeviceTimePeriodically) => Scalar<int>("INSERT INTO [Device] (DeviceTypeID, Name, Status, GroupID, DownloadTraffics, TimeZone, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically) VALUES (@TypeID, @Name, @Status, @GroupID, @DownloadTraffics, @TimeZone, @DeviceCustomID, @RealTimeTraffic, @UpdatedDeviceTimePeriodically); SELECT CAST(SCOPE_IDENTITY() AS int)", new { TypeID, Name, Status, GroupID, DownloadTraffics, TimeZone, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically });
         public int SetDeviceGroup(object GroupID, object ID) => Execute("UPDATE [Device] SET GroupID = @GroupID WHERE ID = @ID", new { GroupID, ID });
-        public int SetDeviceStatus(object Status, object DeviceID) => Execute("UPDATE [Device] SET Status = @Status WHERE DeviceID = @DeviceID", new { Status, DeviceID });
-        public int SynchronizeDevicesInSameGroup(object PlugInParameterID, object P1, object GroupID, object UserID) => Execute("UPDATE [Device] SET PlugInParameterID = @PlugInParameterID, P1 = @P1, GroupID = @GroupID WHERE UserID = @UserID", new { PlugInParameterID, P1, GroupID, UserID });
-        public int UpdateDevice(object TypeID, object Name, object Status, object GroupID, object DownloadTraffics, object Id, object DeviceCustomID, object RealTimeTraffic, object UpdatedDeviceTimePeriodically, object ID, object TypeID2, object Name2, object Status2, object DownloadTraffics2, object GroupID2, object DeviceCustomID2, object RealTimeTraffic2, object UpdatedDeviceTimePeriodically2) => Execute("UPDATE [Device] SET TypeID = @TypeID, Name = @Name, Status = @Status, GroupID = @GroupID, DownloadTraffics = @DownloadTraffics, Id = @Id, DeviceCustomID = @DeviceCustomID, RealTimeTraffic = @RealTimeTraffic, UpdatedDeviceTimePeriodically = @UpdatedDeviceTimePeriodically, ID = @ID, TypeID2 = @TypeID2, Name2 = @Name2, Status2 = @Status2, DownloadTraffics2 = @DownloadTraffics2, GroupID2 = @GroupID2, DeviceCustomID2 = @DeviceCustomID2, RealTimeTraffic2 = @RealTimeTraffic2 WHERE UpdatedDeviceTimePeriodically2 = @UpdatedDeviceTimePeriodically2", new { TypeID, Name, Status, GroupID, DownloadTraffics, Id, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically, ID, TypeID2, Name2, Status2, DownloadTraffics2, GroupID2, DeviceCustomID2, RealTimeTraffic2, UpdatedDeviceTimePeriodically2 });
-        public DS.GeneralUserAccessDataTable UsingDeviceByGroupAccessAndPages(object GroupID, object UserID, object Start, object End) => Fill<DS.GeneralUserAccessDataTable>("SELECT DeviceID, DeviceName, DeviceDeviceCustomID FROM (SELECT d.ID AS DeviceID, d.Name AS DeviceName, d.DeviceCustomID AS DeviceDeviceCustomID, ROW_NUMBER() OVER (ORDER BY d.Name) AS RowNumber FROM [Device] d JOIN [GroupAccess] a ON a.GroupID = d.GroupID WHERE d.GroupID = @GroupID AND a.UserID = @UserID) p WHERE RowNumber > @Start AND RowNumber <= @End", new { GroupID, UserID, Start, End });
+        public int SetDeviceStatus(object Status, object DeviceID) => Execute("UPDATE [Device] SET Status = @Status WHERE ID = @DeviceID", new { Status, DeviceID });
+        /// <summary>Gives the parameter's value to every device of the group of the parameter's type (UserID rides along unused).</summary>
+        public int SynchronizeDevicesInSameGroup(object ParameterID, object Value, object GroupID, object UserID) => Execute("UPDATE dp SET Value = @Value FROM [DeviceParameter] dp JOIN [Device] d ON d.ID = dp.DeviceID WHERE dp.ParameterID = @ParameterID AND d.GroupID = @GroupID; INSERT INTO [DeviceParameter] (DeviceID, ParameterID, Value) SELECT d.ID, pp.ID, @Value FROM [Device] d JOIN [PlugInParameter] pp ON pp.DeviceTypeID = d.DeviceTypeID WHERE pp.ID = @ParameterID AND d.GroupID = @GroupID AND NOT EXISTS (SELECT 1 FROM [DeviceParameter] dp WHERE dp.DeviceID = d.ID AND dp.ParameterID = pp.ID)", new { ParameterID, Value, GroupID, UserID });
+        public int UpdateDevice(object TypeID, object Name, object Status, object GroupID, object DownloadTraffics, object TimeZone, object DeviceCustomID, object RealTimeTraffic, object UpdatedDeviceTimePeriodically, object Original_ID, object Original_TypeID, object Original_Name, object Original_Status, object Original_DownloadTraffics, object Original_GroupID, object Original_DeviceCustomID, object Original_RealTimeTraffic, object Original_UpdatedDeviceTimePeriodically) => Execute("UPDATE [Device] SET DeviceTypeID = @TypeID, Name = @Name, Status = @Status, GroupID = @GroupID, DownloadTraffics = @DownloadTraffics, TimeZone = @TimeZone, DeviceCustomID = @DeviceCustomID, RealTimeTraffic = @RealTimeTraffic, UpdatedDeviceTimePeriodically = @UpdatedDeviceTimePeriodically WHERE " + SameOriginal + " AND DownloadTraffics = @Original_DownloadTraffics AND (DeviceCustomID = @Original_DeviceCustomID OR (DeviceCustomID IS NULL AND @Original_DeviceCustomID IS NULL)) AND RealTimeTraffic = @Original_RealTimeTraffic AND UpdatedDeviceTimePeriodically = @Original_UpdatedDeviceTimePeriodically", new { TypeID, Name, Status, GroupID, DownloadTraffics, TimeZone, DeviceCustomID, RealTimeTraffic, UpdatedDeviceTimePeriodically, Original_ID, Original_TypeID, Original_Name, Original_Status, Original_DownloadTraffics, Original_GroupID, Original_DeviceCustomID, Original_RealTimeTraffic, Original_UpdatedDeviceTimePeriodically });
+        public DS.GeneralUserAccessDataTable UsingDeviceByGroupAccessAndPages(object GroupID, object UserID, object Start, object End) => Fill<DS.GeneralUserAccessDataTable>("SELECT DeviceID, DeviceName, DeviceDeviceCustomID FROM (SELECT d.ID AS DeviceID, d.Name AS DeviceName, d.DeviceCustomID AS DeviceDeviceCustomID, ROW_NUMBER() OVER (ORDER BY d.Name, d.ID) AS RowNumber FROM [Device] d JOIN [GroupAccess] a ON a.GroupID = d.GroupID WHERE d.GroupID = @GroupID AND a.UserID = @UserID) p WHERE RowNumber > @Start AND RowNumber <= @End ORDER BY RowNumber", new { GroupID, UserID, Start, End });
     }
 
     public partial class DeviceTypeTableAdapter : TableAdapterBase
     {
-        public int ClearUselessDevieTypes() => Execute("DELETE FROM [DeviceType] WHERE ID NOT IN (SELECT DeviceTypeID FROM [Device])", null);
-        public DS.DeviceTypeDataTable GetDeviceTypeByPlugInKey(object PlugInKey) => Fill<DS.DeviceTypeDataTable>("SELECT * FROM [DeviceType] WHERE PlugInKey = @PlugInKey", new { PlugInKey });
+        public int ClearUselessDevieTypes() => Execute("DELETE FROM [DeviceType] WHERE ID NOT IN (SELECT DeviceTypeID FROM [Device])");
+        public DS.DeviceTypeDataTable GetDeviceTypeByPlugInKey(object PlugInKey) => Fill<DS.DeviceTypeDataTable>("SELECT ID, Description, PlugInKey FROM [DeviceType] WHERE PlugInKey = @PlugInKey", new { PlugInKey });
         public string GetDeviceTypePlugInKey(object ID) => Text("SELECT PlugInKey FROM [DeviceType] WHERE ID = @ID", new { ID });
-        public DS.DeviceTypeDataTable GetFilteredDeviceTypes(object ID) => Fill<DS.DeviceTypeDataTable>("SELECT * FROM [DeviceType] WHERE ID = @ID", new { ID });
+        public DS.DeviceTypeDataTable GetFilteredDeviceTypes(object ID) => Fill<DS.DeviceTypeDataTable>("SELECT ID, Description, PlugInKey FROM [DeviceType] WHERE @ID IS NULL OR ID = @ID", new { ID });
         public int? InsertDeviceType(object Description, object PlugInKey) => Scalar<int>("INSERT INTO [DeviceType] (Description, PlugInKey) VALUES (@Description, @PlugInKey); SELECT CAST(SCOPE_IDENTITY() AS int)", new { Description, PlugInKey });
         public int UpdateDeviceType(object Description, object PlugInKey, object ID) => Execute("UPDATE [DeviceType] SET Description = @Description, PlugInKey = @PlugInKey WHERE ID = @ID", new { Description, PlugInKey, ID });
     }
 
     public partial class EmployeeCodeChangeDeviceTableAdapter : TableAdapterBase
     {
-        public int InsertECCD(object EmployeeCodeChangeID, object P1, object P2, object P3, object ID) => Execute("INSERT INTO [EmployeeCodeChangeDevice] (EmployeeCodeChangeID, P1, P2, P3, ID) VALUES (@EmployeeCodeChangeID, @P1, @P2, @P3, @ID)", new { EmployeeCodeChangeID, P1, P2, P3, ID });
+        public int InsertECCD(object EmployeeCodeChangeID, object ResultDate, object State, object Message, object DeviceID) => Execute("INSERT INTO [EmployeeCodeChangeDevice] (EmployeeCodeChangeID, DeviceID, State, ResultDate, Message) VALUES (@EmployeeCodeChangeID, @DeviceID, @State, @ResultDate, @Message)", new { EmployeeCodeChangeID, ResultDate, State, Message, DeviceID });
     }
 
     public partial class EmployeeCodeChangeTableAdapter : TableAdapterBase
     {
-        public int InsertECC(object EmployeeID, object EmployeeCode, object System, object State) => Execute("INSERT INTO [EmployeeCodeChange] (EmployeeID, EmployeeCode, System, State) VALUES (@EmployeeID, @EmployeeCode, @System, @State)", new { EmployeeID, EmployeeCode, System, State });
+        /// <summary>Records a code change and returns its ID.</summary>
+        public int? InsertECC(object EmployeeID, object EmployeeCode, object ChangeDate, object State) => Scalar<int>("INSERT INTO [EmployeeCodeChange] (EmployeeID, EmployeeCode, ChangeDate, State) VALUES (@EmployeeID, @EmployeeCode, @ChangeDate, @State); SELECT CAST(SCOPE_IDENTITY() AS int)", new { EmployeeID, EmployeeCode, ChangeDate, State });
     }
 
     public partial class EmployeeExtraInfoTableAdapter : TableAdapterBase
     {
-        public int? CheckPassword(object UserName, object Password) => Scalar<int>("SELECT COUNT(*) FROM [EmployeeExtraInfo] WHERE UserName = @UserName AND Password = @Password", new { UserName, Password });
-        public int DeleteEmployeeExtraInfo(object EmployeeID, object UserName, object Password, object IsLocked, object PersonnelCode, object Gender, object Email, object ThumbImage) => Execute("DELETE FROM [EmployeeExtraInfo] WHERE EmployeeID = @EmployeeID AND UserName = @UserName AND Password = @Password AND IsLocked = @IsLocked AND PersonnelCode = @PersonnelCode AND Gender = @Gender AND Email = @Email AND ThumbImage = @ThumbImage", new { EmployeeID, UserName, Password, IsLocked, PersonnelCode, Gender, Email, ThumbImage });
-        public DS.EmployeeExtraInfoDataTable GetEmployeeExtraInfo(object EmployeeID) => Fill<DS.EmployeeExtraInfoDataTable>("SELECT * FROM [EmployeeExtraInfo] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public DS.EmployeeExtraInfoDataTable GetEmployeeExtraInfoByUserName(object UserName) => Fill<DS.EmployeeExtraInfoDataTable>("SELECT * FROM [EmployeeExtraInfo] WHERE UserName = @UserName", new { UserName });
-        public int InsertEmployeeExtraInfo(object UserName, object Password, object PersonnelCode, object Gender, object Email, object ThumbImage) => Execute("INSERT INTO [EmployeeExtraInfo] (UserName, Password, PersonnelCode, Gender, Email, ThumbImage) VALUES (@UserName, @Password, @PersonnelCode, @Gender, @Email, @ThumbImage)", new { UserName, Password, PersonnelCode, Gender, Email, ThumbImage });
-        public int SetEmployeeDataToLock(object P0, object EmployeeID) => Execute("UPDATE [EmployeeExtraInfo] SET P0 = @P0 WHERE EmployeeID = @EmployeeID", new { P0, EmployeeID });
-        public int UpdateEmployeeExtraInfo(object UserName, object Password, object IsLocked, object PersonnelCode, object Gender, object Email, object ThumbImage, object EmployeeID, object ThumbImage2, object Email2, object Gender2, object PersonnelCode2, object IsLocked2, object Password2, object UserName2) => Execute("UPDATE [EmployeeExtraInfo] SET UserName = @UserName, Password = @Password, IsLocked = @IsLocked, PersonnelCode = @PersonnelCode, Gender = @Gender, Email = @Email, ThumbImage = @ThumbImage, EmployeeID = @EmployeeID, ThumbImage2 = @ThumbImage2, Email2 = @Email2, Gender2 = @Gender2, PersonnelCode2 = @PersonnelCode2, IsLocked2 = @IsLocked2, Password2 = @Password2 WHERE UserName2 = @UserName2", new { UserName, Password, IsLocked, PersonnelCode, Gender, Email, ThumbImage, EmployeeID, ThumbImage2, Email2, Gender2, PersonnelCode2, IsLocked2, Password2, UserName2 });
-        public int UpdateEmployeeFailData(object P0, object P1, object EmployeeID) => Execute("UPDATE [EmployeeExtraInfo] SET P0 = @P0, P1 = @P1 WHERE EmployeeID = @EmployeeID", new { P0, P1, EmployeeID });
-        public int UpdateEmployeeLockData(object EmployeeID) => Execute("UPDATE [EmployeeExtraInfo] SET EmployeeID = @EmployeeID WHERE EmployeeID = @EmployeeID", new { EmployeeID });
+        private const string Columns = "EmployeeID, UserName, Password, PersonnelCode, Gender, Email, ThumbImage, IsLocked, FailCount, LastFailDate, LastLockoutDate";
+        // Each Original_ value matches its column or both are NULL (binary values through CONVERT, as a NULL parameter is sent as nvarchar).
+        private const string SameOriginal = "EmployeeID = @Original_EmployeeID AND (UserName = @Original_UserName OR (UserName IS NULL AND @Original_UserName IS NULL)) AND (Password = CONVERT(varbinary(256), @Original_Password) OR (Password IS NULL AND @Original_Password IS NULL)) AND IsLocked = @Original_IsLocked AND (PersonnelCode = @Original_PersonnelCode OR (PersonnelCode IS NULL AND @Original_PersonnelCode IS NULL)) AND (Gender = @Original_Gender OR (Gender IS NULL AND @Original_Gender IS NULL)) AND (Email = @Original_Email OR (Email IS NULL AND @Original_Email IS NULL)) AND (ThumbImage = CONVERT(varbinary(max), @Original_ThumbImage) OR (ThumbImage IS NULL AND @Original_ThumbImage IS NULL))";
+        public int? CheckPassword(object UserName, object Password) => Scalar<int>("SELECT COUNT(*) FROM [EmployeeExtraInfo] WHERE UserName = @UserName AND Password = CONVERT(varbinary(256), @Password)", new { UserName, Password });
+        public int DeleteEmployeeExtraInfo(object Original_EmployeeID, object Original_UserName, object Original_Password, object Original_IsLocked, object Original_PersonnelCode, object Original_Gender, object Original_Email, object Original_ThumbImage) => Execute("DELETE FROM [EmployeeExtraInfo] WHERE " + SameOriginal, new { Original_EmployeeID, Original_UserName, Original_Password, Original_IsLocked, Original_PersonnelCode, Original_Gender, Original_Email, Original_ThumbImage });
+        public DS.EmployeeExtraInfoDataTable GetEmployeeExtraInfo(object EmployeeID) => Fill<DS.EmployeeExtraInfoDataTable>("SELECT " + Columns + " FROM [EmployeeExtraInfo] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
+        public DS.EmployeeExtraInfoDataTable GetEmployeeExtraInfoByUserName(object UserName) => Fill<DS.EmployeeExtraInfoDataTable>("SELECT " + Columns + " FROM [EmployeeExtraInfo] WHERE UserName = @UserName", new { UserName });
+        /// <summary>The row is keyed by the employee: the handler's call passes no EmployeeID yet, so the insert then fails on the NOT NULL key.</summary>
+        public int InsertEmployeeExtraInfo(object UserName, object Password, object PersonnelCode, object Gender, object Email, object ThumbImage, object EmployeeID = null) => Execute("INSERT INTO [EmployeeExtraInfo] (EmployeeID, UserName, Password, PersonnelCode, Gender, Email, ThumbImage) VALUES (@EmployeeID, @UserName, CONVERT(varbinary(256), @Password), @PersonnelCode, @Gender, @Email, CONVERT(varbinary(max), @ThumbImage))", new { EmployeeID, UserName, Password, PersonnelCode, Gender, Email, ThumbImage });
+        public int SetEmployeeDataToLock(object LastLockoutDate, object EmployeeID) => Execute("UPDATE [EmployeeExtraInfo] SET IsLocked = 1, LastLockoutDate = @LastLockoutDate WHERE EmployeeID = @EmployeeID", new { LastLockoutDate, EmployeeID });
+        public int UpdateEmployeeExtraInfo(object UserName, object Password, object IsLocked, object PersonnelCode, object Gender, object Email, object ThumbImage, object Original_EmployeeID, object Original_ThumbImage, object Original_Email, object Original_Gender, object Original_PersonnelCode, object Original_IsLocked, object Original_Password, object Original_UserName) => Execute("UPDATE [EmployeeExtraInfo] SET UserName = @UserName, Password = CONVERT(varbinary(256), @Password), IsLocked = @IsLocked, PersonnelCode = @PersonnelCode, Gender = @Gender, Email = @Email, ThumbImage = CONVERT(varbinary(max), @ThumbImage) WHERE " + SameOriginal, new { UserName, Password, IsLocked, PersonnelCode, Gender, Email, ThumbImage, Original_EmployeeID, Original_ThumbImage, Original_Email, Original_Gender, Original_PersonnelCode, Original_IsLocked, Original_Password, Original_UserName });
+        public int UpdateEmployeeFailData(object LastFailDate, object FailCount, object EmployeeID) => Execute("UPDATE [EmployeeExtraInfo] SET LastFailDate = @LastFailDate, FailCount = @FailCount WHERE EmployeeID = @EmployeeID", new { LastFailDate, FailCount, EmployeeID });
+        public int UpdateEmployeeLockData(object EmployeeID) => Execute("UPDATE [EmployeeExtraInfo] SET IsLocked = 0, FailCount = 0, LastFailDate = NULL WHERE EmployeeID = @EmployeeID", new { EmployeeID });
     }
 
     public partial class EmployeeGroupTableAdapter : TableAdapterBase
     {
-        public int DeleteEmployeeGroups(object EmployeeID, object UserID) => Execute("DELETE FROM [EmployeeGroup] WHERE EmployeeID = @EmployeeID AND UserID = @UserID", new { EmployeeID, UserID });
+        /// <summary>Removes the employee from the groups the operator reaches.</summary>
+        public int DeleteEmployeeGroups(object EmployeeID, object UserID) => Execute("DELETE FROM [EmployeeGroup] WHERE EmployeeID = @EmployeeID AND GroupID IN (SELECT GroupID FROM [GroupAccess] WHERE UserID = @UserID)", new { EmployeeID, UserID });
         public int DeleteEmployeeGroupsAdmin(object EmployeeID) => Execute("DELETE FROM [EmployeeGroup] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public DS.EmployeeGroupDataTable GetEmployeeGroups(object ID) => Fill<DS.EmployeeGroupDataTable>("SELECT * FROM [EmployeeGroup] WHERE ID = @ID", new { ID });
+        public DS.EmployeeGroupDataTable GetEmployeeGroups(object EmployeeID) => Fill<DS.EmployeeGroupDataTable>("SELECT GroupID FROM [EmployeeGroup] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
         public int InsertGroupEmployee(object EmployeeID, object GroupID) => Execute("INSERT INTO [EmployeeGroup] (EmployeeID, GroupID) VALUES (@EmployeeID, @GroupID)", new { EmployeeID, GroupID });
     }
 
@@ -222,42 +266,59 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     {
         public int DeleteEmployeeDeviceGroups(object EmployeeID, object UserID) => Execute("DELETE FROM [EmployeeSet] WHERE EmployeeID = @EmployeeID AND UserID = @UserID", new { EmployeeID, UserID });
         public int DeleteEmployeeDevices(object EmployeeID) => Execute("DELETE FROM [EmployeeSet] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public int InsertEmployeeDevice(object EmployeeGroups, object Employee_Id) => Execute("INSERT INTO [EmployeeSet] (EmployeeGroups, Employee_Id) VALUES (@EmployeeGroups, @Employee_Id)", new { EmployeeGroups, Employee_Id });
-        public int InsertEmployeeDeviceGroup(object Employee_Id, object DeviceID, object UserID) => Execute("INSERT INTO [EmployeeSet] (Employee_Id, DeviceID, UserID) VALUES (@Employee_Id, @DeviceID, @UserID)", new { Employee_Id, DeviceID, UserID });
+        /// <summary>One row a device of the list (the administrator's set, no operator).</summary>
+        public int InsertEmployeeDevice(System.Collections.Generic.IEnumerable<ClientSocket.DeviceEmployeeGroup> EmployeeGroups, object EmployeeID)
+        {
+            int count = 0;
+            foreach (var group in EmployeeGroups)
+                count += Execute("INSERT INTO [EmployeeSet] (EmployeeID, DeviceID, UserID) VALUES (@EmployeeID, @DeviceID, NULL)", new { EmployeeID, group.DeviceID });
+            return count;
+        }
+        public int InsertEmployeeDeviceGroup(object EmployeeID, object DeviceID, object UserID) => Execute("INSERT INTO [EmployeeSet] (EmployeeID, DeviceID, UserID) VALUES (@EmployeeID, @DeviceID, @UserID)", new { EmployeeID, DeviceID, UserID });
     }
 
     public partial class EmployeeTableAdapter : TableAdapterBase
     {
-        public int? CheckUserHasAccessEmployee(object EmployeeID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE EmployeeID = @EmployeeID AND UserID = @UserID", new { EmployeeID, UserID });
-        public int? CheckUserHasAccessEmployeeByNullGroup(object EmployeeID) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public int? CheckUserHasAccessEmployeeParent(object EmployeeID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE EmployeeID = @EmployeeID AND UserID = @UserID", new { EmployeeID, UserID });
-        public int? CheckUserHasAccessEmployeeParentByNullGroup(object EmployeeID) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public DS.EmployeeDataTable GetEmployee(object EmployeeID) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public DS.EmployeeDataTable GetEmployeeByCode(object EmployeeCode) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE EmployeeCode = @EmployeeCode", new { EmployeeCode });
-        public DS.EmployeeDataTable GetEmployeeByIdEmployee(object EmployeeID) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public int? GetEmployeeIDByCode(object EmployeeCode) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE EmployeeCode = @EmployeeCode", new { EmployeeCode });
-        public DS.EmployeeSettingDataTable GetEmployeeSettingByIdEmployee(object EmployeeID) => Fill<DS.EmployeeSettingDataTable>("SELECT UniqueDeviceType, RowOrder, [Order] FROM [EmployeeSetting] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public bool? GetEmployeeStatus(object EmployeeID) => Scalar<bool>("SELECT Status FROM [Employee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
-        public DS.EmployeeDataTable GetEmployees() => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee]", null);
-        public int InsertEmployee(object P0, object P1, object P2, object P3) => Execute("INSERT INTO [Employee] (P0, P1, P2, P3) VALUES (@P0, @P1, @P2, @P3)", new { P0, P1, P2, P3 });
-        public int InsertEmployee(object P0, object P1, object P2, object P3, object P4, object P5, object P6, object P7) => Execute("INSERT INTO [Employee] (P0, P1, P2, P3, P4, P5, P6, P7) VALUES (@P0, @P1, @P2, @P3, @P4, @P5, @P6, @P7)", new { P0, P1, P2, P3, P4, P5, P6, P7 });
-        public int InsertEmployee(object IsUserTemporal, object UserPrivilege, object Code, object FristName, object MidName, object LastName, object CardNumber, object AccessLevel, object IsActive, object ActiveDate, object ExpireDate, object MaxUseCount) => Execute("INSERT INTO [Employee] (IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount) VALUES (@IsUserTemporal, @UserPrivilege, @Code, @FristName, @MidName, @LastName, @CardNumber, @AccessLevel, @IsActive, @ActiveDate, @ExpireDate, @MaxUseCount)", new { IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount });
-        public int? IsEmployeeCodeExist(object NewCode) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE NewCode = @NewCode", new { NewCode });
-        public DS.EmployeeDataTable SearchEmployeeByCode(object Code) => Fill<DS.EmployeeDataTable>("SELECT * FROM [Employee] WHERE Code = @Code", new { Code });
+        private const string Columns = "ID, Code, Name, FullName, ParentID, GroupID, AccessGroupID, CardID, Password, IsAdmin, IsActive, Inclusive, IdentificationType, PersonalMessage, Picture, ExtraInfo, Timestamp";
+        // The operator reaches an employee through one of the employee's groups; with HasNullAccess also an employee in no group.
+        private const string Reached = "EXISTS (SELECT 1 FROM [EmployeeGroup] eg JOIN [GroupAccess] ga ON ga.GroupID = eg.GroupID WHERE eg.EmployeeID = {0} AND ga.UserID = @UserID)";
+        private const string NoGroup = "NOT EXISTS (SELECT 1 FROM [EmployeeGroup] eg WHERE eg.EmployeeID = {0})";
+        // FullName is kept as the parts of the name joined by spaces.
+        private const string FullName = "LTRIM(RTRIM(ISNULL(@FristName + N' ', N'') + ISNULL(@MidName + N' ', N'') + ISNULL(@LastName, N'')))";
+        public int? CheckUserHasAccessEmployee(object EmployeeID, object UserID) => Scalar<int>("SELECT CASE WHEN " + string.Format(Reached, "@EmployeeID") + " THEN 1 ELSE 0 END", new { EmployeeID, UserID });
+        public int? CheckUserHasAccessEmployeeByNullGroup(object EmployeeID) => Scalar<int>("SELECT COUNT(*) FROM [Employee] e WHERE e.ID = @EmployeeID AND " + string.Format(NoGroup, "e.ID"), new { EmployeeID });
+        /// <summary>The parent (summary) employee is reached when one of its sub-employees is.</summary>
+        public int? CheckUserHasAccessEmployeeParent(object EmployeeID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Employee] e WHERE e.ParentID = @EmployeeID AND " + string.Format(Reached, "e.ID"), new { EmployeeID, UserID });
+        public int? CheckUserHasAccessEmployeeParentByNullGroup(object EmployeeID) => Scalar<int>("SELECT COUNT(*) FROM [Employee] e WHERE e.ParentID = @EmployeeID AND " + string.Format(NoGroup, "e.ID"), new { EmployeeID });
+        public DS.EmployeeDataTable GetEmployee(object EmployeeID) => Fill<DS.EmployeeDataTable>("SELECT " + Columns + " FROM [Employee] WHERE ID = @EmployeeID", new { EmployeeID });
+        public DS.EmployeeDataTable GetEmployeeByCode(object EmployeeCode) => Fill<DS.EmployeeDataTable>("SELECT " + Columns + " FROM [Employee] WHERE Code = @EmployeeCode", new { EmployeeCode });
+        public DS.EmployeeDataTable GetEmployeeByIdEmployee(object EmployeeID) => Fill<DS.EmployeeDataTable>("SELECT " + Columns + " FROM [Employee] WHERE ID = @EmployeeID", new { EmployeeID });
+        public int? GetEmployeeIDByCode(object EmployeeCode) => Scalar<int>("SELECT ID FROM [Employee] WHERE Code = @EmployeeCode", new { EmployeeCode });
+        public DS.EmployeeSettingDataTable GetEmployeeSettingByIdEmployee(object EmployeeID) => Fill<DS.EmployeeSettingDataTable>("SELECT UniqueDeviceType, RowOrder, [Order] FROM [EmployeeSetting] WHERE EmployeeID = @EmployeeID ORDER BY RowOrder, [Order]", new { EmployeeID });
+        public bool? GetEmployeeStatus(object EmployeeID) => Scalar<bool>("SELECT IsActive FROM [Employee] WHERE ID = @EmployeeID", new { EmployeeID });
+        public DS.EmployeeDataTable GetEmployees() => Fill<DS.EmployeeDataTable>("SELECT " + Columns + " FROM [Employee]");
+        /// <summary>Adds the employee and returns its ID.</summary>
+        public int? InsertEmployee(object IsUserTemporal, object UserPrivilege, object Code, object FristName, object MidName, object LastName, object CardNumber, object AccessLevel, object IsActive, object ActiveDate, object ExpireDate, object MaxUseCount) => Scalar<int>("INSERT INTO [Employee] (IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, FullName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount) VALUES (@IsUserTemporal, @UserPrivilege, @Code, @FristName, @MidName, @LastName, " + FullName + ", @CardNumber, @AccessLevel, @IsActive, @ActiveDate, @ExpireDate, @MaxUseCount); SELECT CAST(SCOPE_IDENTITY() AS int)", new { IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount });
+        public int? IsEmployeeCodeExist(object NewCode) => Scalar<int>("SELECT COUNT(*) FROM [Employee] WHERE Code = @NewCode", new { NewCode });
+        public DS.EmployeeDataTable SearchEmployeeByCode(object Code) => Fill<DS.EmployeeDataTable>("SELECT " + Columns + " FROM [Employee] WHERE Code = @Code", new { Code });
         public DS.SelectempolyeeByParentIDDataTable SelectempolyeeByParentID(object EmployeeID) => Fill<DS.SelectempolyeeByParentIDDataTable>("SELECT ID AS EntityID, Code, FullName AS Name FROM [Employee] WHERE ParentID = @EmployeeID", new { EmployeeID });
-        public int UpdateEmployee(object P0, object P1, object P2, object P3, object P4, object P5, object P6, object P7, object P8, object P9) => Execute("UPDATE [Employee] SET P0 = @P0, P1 = @P1, P2 = @P2, P3 = @P3, P4 = @P4, P5 = @P5, P6 = @P6, P7 = @P7, P8 = @P8 WHERE P9 = @P9", new { P0, P1, P2, P3, P4, P5, P6, P7, P8, P9 });
-        public int UpdateEmployee(object IsUserTemporal, object UserPrivilege, object Code, object FristName, object MidName, object LastName, object CardNumber, object AccessLevel, object IsActive, object ActiveDate, object ExpireDate, object MaxUseCount, object EmployeeID, object IsUserTemporal2, object UserPrivilege2, object Code2, object FristName2, object MidName2, object LastName2, object CardNumber2, object AccessLevel2, object IsActive2, object ActiveDate2, object ExpireDate2, object MaxUseCount2, object Timestamp) => Execute("UPDATE [Employee] SET IsUserTemporal = @IsUserTemporal, UserPrivilege = @UserPrivilege, Code = @Code, FristName = @FristName, MidName = @MidName, LastName = @LastName, CardNumber = @CardNumber, AccessLevel = @AccessLevel, IsActive = @IsActive, ActiveDate = @ActiveDate, ExpireDate = @ExpireDate, MaxUseCount = @MaxUseCount, EmployeeID = @EmployeeID, IsUserTemporal2 = @IsUserTemporal2, UserPrivilege2 = @UserPrivilege2, Code2 = @Code2, FristName2 = @FristName2, MidName2 = @MidName2, LastName2 = @LastName2, CardNumber2 = @CardNumber2, AccessLevel2 = @AccessLevel2, IsActive2 = @IsActive2, ActiveDate2 = @ActiveDate2, ExpireDate2 = @ExpireDate2, MaxUseCount2 = @MaxUseCount2 WHERE Timestamp = @Timestamp", new { IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount, EmployeeID, IsUserTemporal2, UserPrivilege2, Code2, FristName2, MidName2, LastName2, CardNumber2, AccessLevel2, IsActive2, ActiveDate2, ExpireDate2, MaxUseCount2, Timestamp });
-        public int UpdateEmployeeCode(object NewCode, object Code) => Execute("UPDATE [Employee] SET NewCode = @NewCode WHERE Code = @Code", new { NewCode, Code });
-        public int UpdateEmployeeStatus(object IsActive, object EmployeeID, object Timestamp) => Execute("UPDATE [Employee] SET IsActive = @IsActive, EmployeeID = @EmployeeID WHERE Timestamp = @Timestamp", new { IsActive, EmployeeID, Timestamp });
-        public int UpdateTimestamp(object EmployeeID, object Timestamp) => Execute("UPDATE [Employee] SET EmployeeID = @EmployeeID WHERE Timestamp = @Timestamp", new { EmployeeID, Timestamp });
+        /// <summary>Writes the new values when the row still has the caller's Timestamp (the Original_ values ride along unused).</summary>
+        public int UpdateEmployee(object IsUserTemporal, object UserPrivilege, object Code, object FristName, object MidName, object LastName, object CardNumber, object AccessLevel, object IsActive, object ActiveDate, object ExpireDate, object MaxUseCount, object EmployeeID, object Original_IsUserTemporal, object Original_UserPrivilege, object Original_Code, object Original_FristName, object Original_MidName, object Original_LastName, object Original_CardNumber, object Original_AccessLevel, object Original_IsActive, object Original_ActiveDate, object Original_ExpireDate, object Original_MaxUseCount, object Timestamp) => Execute("UPDATE [Employee] SET IsUserTemporal = @IsUserTemporal, UserPrivilege = @UserPrivilege, Code = @Code, FristName = @FristName, MidName = @MidName, LastName = @LastName, FullName = " + FullName + ", CardNumber = @CardNumber, AccessLevel = @AccessLevel, IsActive = @IsActive, ActiveDate = @ActiveDate, ExpireDate = @ExpireDate, MaxUseCount = @MaxUseCount WHERE ID = @EmployeeID AND Timestamp = CONVERT(binary(8), @Timestamp)", new { IsUserTemporal, UserPrivilege, Code, FristName, MidName, LastName, CardNumber, AccessLevel, IsActive, ActiveDate, ExpireDate, MaxUseCount, EmployeeID, Timestamp });
+        public int UpdateEmployeeCode(object NewCode, object Code) => Execute("UPDATE [Employee] SET Code = @NewCode WHERE Code = @Code", new { NewCode, Code });
+        public int UpdateEmployeeStatus(object IsActive, object EmployeeID, object Timestamp) => Execute("UPDATE [Employee] SET IsActive = @IsActive WHERE ID = @EmployeeID AND Timestamp = CONVERT(binary(8), @Timestamp)", new { IsActive, EmployeeID, Timestamp });
+        /// <summary>Touches the row (a new rowversion) when it still has the caller's Timestamp.</summary>
+        public int UpdateTimestamp(object EmployeeID, object Timestamp) => Execute("UPDATE [Employee] SET IsActive = IsActive WHERE ID = @EmployeeID AND Timestamp = CONVERT(binary(8), @Timestamp)", new { EmployeeID, Timestamp });
     }
 
     public partial class GeneralUserAccessTableAdapter : TableAdapterBase
     {
-        public int? GetCountDevicesByAccess(object GroupID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [GeneralUserAccess] WHERE GroupID = @GroupID AND UserID = @UserID", new { GroupID, UserID });
-        public DS.GeneralUserAccessDataTable GetDeviceByUnionTypeAccess(object GroupID, object UserID, object Start, object End) => Fill<DS.GeneralUserAccessDataTable>("SELECT * FROM [GeneralUserAccess] WHERE GroupID = @GroupID AND UserID = @UserID AND Start = @Start AND End = @End", new { GroupID, UserID, Start, End });
+        private const string Tree = "WITH Tree AS (SELECT ID FROM [Group] WHERE ID = @GroupID UNION ALL SELECT g.ID FROM [Group] g JOIN Tree t ON g.ParentID = t.ID) ";
+        /// <summary>The devices the operator reaches in the group and its sub-groups.</summary>
+        public int? GetCountDevicesByAccess(object GroupID, object UserID) => Scalar<int>(Tree + "SELECT COUNT(*) FROM [GeneralUserAccess] WHERE UserID = @UserID AND GroupID IN (SELECT ID FROM Tree)", new { GroupID, UserID });
+        public DS.GeneralUserAccessDataTable GetDeviceByUnionTypeAccess(object GroupID, object UserID, object Start, object End) => Fill<DS.GeneralUserAccessDataTable>(Tree + "SELECT DeviceID, DeviceName, DeviceDeviceCustomID FROM (SELECT a.DeviceID, a.DeviceName, a.DeviceDeviceCustomID, ROW_NUMBER() OVER (ORDER BY a.DeviceName, a.DeviceID) AS RowNumber FROM [GeneralUserAccess] a WHERE a.UserID = @UserID AND a.GroupID IN (SELECT ID FROM Tree)) p WHERE RowNumber > @Start AND RowNumber <= @End ORDER BY RowNumber", new { GroupID, UserID, Start, End });
         public int? GetDevicesCount(object GroupID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [GeneralUserAccess] WHERE GroupID = @GroupID AND UserID = @UserID", new { GroupID, UserID });
-        public DS.GeneralUserAccessDataTable GetGroupsAccess(object P0, object UserID) => Fill<DS.GeneralUserAccessDataTable>("SELECT * FROM [GeneralUserAccess] WHERE P0 = @P0 AND UserID = @UserID", new { P0, UserID });
+        /// <summary>The devices the operator reaches; with HasNullAccess also those in no group.</summary>
+        public DS.GeneralUserAccessDataTable GetGroupsAccess(object HasNullAccess, object UserID) => Fill<DS.GeneralUserAccessDataTable>("SELECT DeviceID, DeviceName, DeviceDeviceCustomID FROM [GeneralUserAccess] WHERE UserID = @UserID UNION SELECT ID, Name, DeviceCustomID FROM [Device] WHERE GroupID IS NULL AND @HasNullAccess = 1", new { HasNullAccess, UserID });
     }
 
     public partial class GroupAccessTableAdapter : TableAdapterBase
@@ -271,19 +332,25 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class GroupExTableAdapter : TableAdapterBase
     {
-        public DS.GroupExDataTable GetGroups(object GroupID, object ParentID, object Name, object UserID) => Fill<DS.GroupExDataTable>("SELECT * FROM [GroupEx] WHERE GroupID = @GroupID AND ParentID = @ParentID AND Name = @Name AND UserID = @UserID", new { GroupID, ParentID, Name, UserID });
+        /// <summary>The groups with HaveAccess for the operator (the administrator, ID 1, reaches all); each filter is skipped when NULL.</summary>
+        public DS.GroupExDataTable GetGroups(object GroupID, object ParentID, object Name, object UserID) => Fill<DS.GroupExDataTable>("SELECT g.ID, g.Name, g.ParentID, g.PublicMessage, g.SchedulingData, CAST(CASE WHEN @UserID = 1 OR EXISTS (SELECT 1 FROM [GroupAccess] a WHERE a.GroupID = g.ID AND a.UserID = @UserID) THEN 1 ELSE 0 END AS bit) AS HaveAccess FROM [Group] g WHERE (@GroupID IS NULL OR g.ID = @GroupID) AND (@ParentID IS NULL OR g.ParentID = @ParentID) AND (@Name IS NULL OR g.Name LIKE N'%' + @Name + N'%')", new { GroupID, ParentID, Name, UserID });
     }
 
     public partial class GroupTableAdapter : TableAdapterBase
     {
-        public int DeleteGroup(object ID, object Name, object ParentID) => Execute("DELETE FROM [Group] WHERE ID = @ID AND Name = @Name AND ParentID = @ParentID", new { ID, Name, ParentID });
-        public int? GetCountGroupForUser(object GroupID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Group] WHERE GroupID = @GroupID AND UserID = @UserID", new { GroupID, UserID });
-        public int? GetCountReadbleGroupFor(object GroupID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Group] WHERE GroupID = @GroupID AND UserID = @UserID", new { GroupID, UserID });
-        public int? GetDuplicateGroup(object Name, object ID, object ParentID) => Scalar<int>("SELECT COUNT(*) FROM [Group] WHERE Name = @Name AND ID = @ID AND ParentID = @ParentID", new { Name, ID, ParentID });
-        public DS.GroupDataTable GetFilteredGroups(object P0, object ID, object P2, object UserID) => Fill<DS.GroupDataTable>("SELECT * FROM [Group] WHERE P0 = @P0 AND ID = @ID AND P2 = @P2 AND UserID = @UserID", new { P0, ID, P2, UserID });
+        private const string SameParent = "(ParentID = @ParentID OR (ParentID IS NULL AND @ParentID IS NULL))";
+        public int DeleteGroup(object Original_ID, object Original_Name, object Original_ParentID) => Execute("DELETE FROM [Group] WHERE ID = @Original_ID AND Name = @Original_Name AND (ParentID = @Original_ParentID OR (ParentID IS NULL AND @Original_ParentID IS NULL))", new { Original_ID, Original_Name, Original_ParentID });
+        public int? GetCountGroupForUser(object GroupID, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [GroupAccess] WHERE GroupID = @GroupID AND UserID = @UserID", new { GroupID, UserID });
+        /// <summary>1 when the operator reaches the group (the administrator, ID 1, reaches all).</summary>
+        public int? GetCountReadbleGroupFor(object GroupID, object UserID) => Scalar<int>("SELECT CASE WHEN @UserID = 1 THEN 1 ELSE (SELECT COUNT(*) FROM [GroupAccess] WHERE GroupID = @GroupID AND UserID = @UserID) END", new { GroupID, UserID });
+        /// <summary>Other groups of the name under the same parent (ID is the group itself, or NULL for a new one).</summary>
+        public int? GetDuplicateGroup(object Name, object ID, object ParentID) => Scalar<int>("SELECT COUNT(*) FROM [Group] WHERE Name = @Name AND " + SameParent + " AND (@ID IS NULL OR ID <> @ID)", new { Name, ID, ParentID });
+        /// <summary>The groups with GroupID set where the operator reaches them; each filter is skipped when NULL.</summary>
+        public DS.GroupDataTable GetFilteredGroups(object ID, object ParentID, object Name, object UserID) => Fill<DS.GroupDataTable>("SELECT g.ID, g.Name, g.ParentID, g.SchedulingData, a.GroupID FROM [Group] g LEFT JOIN [GroupAccess] a ON a.GroupID = g.ID AND a.UserID = @UserID WHERE (@ID IS NULL OR g.ID = @ID) AND (@ParentID IS NULL OR g.ParentID = @ParentID) AND (@Name IS NULL OR g.Name LIKE N'%' + @Name + N'%') ORDER BY g.Name", new { ID, ParentID, Name, UserID });
         public DS.GroupDataTable GetGroups() => Fill<DS.GroupDataTable>("SELECT ID, Name, ParentID, SchedulingData, PublicMessage FROM [Group]");
-        public int InsertGroup(object Name, object ParentID, object Serialize, object PublicMessage) => Execute("INSERT INTO [Group] (Name, ParentID, Serialize, PublicMessage) VALUES (@Name, @ParentID, @Serialize, @PublicMessage)", new { Name, ParentID, Serialize, PublicMessage });
-        public int UpdateGroup(object Name, object ParentID, object Serialize, object PublicMessage, object ID, object Name2, object ParentID2) => Execute("UPDATE [Group] SET Name = @Name, ParentID = @ParentID, Serialize = @Serialize, PublicMessage = @PublicMessage, ID = @ID, Name2 = @Name2 WHERE ParentID2 = @ParentID2", new { Name, ParentID, Serialize, PublicMessage, ID, Name2, ParentID2 });
+        /// <summary>Adds the group and returns its ID.</summary>
+        public int? InsertGroup(object Name, object ParentID, object SchedulingData, object PublicMessage) => Scalar<int>("INSERT INTO [Group] (Name, ParentID, SchedulingData, PublicMessage) VALUES (@Name, @ParentID, @SchedulingData, @PublicMessage); SELECT CAST(SCOPE_IDENTITY() AS int)", new { Name, ParentID, SchedulingData, PublicMessage });
+        public int UpdateGroup(object Name, object ParentID, object SchedulingData, object PublicMessage, object Original_ID, object Original_Name, object Original_ParentID) => Execute("UPDATE [Group] SET Name = @Name, ParentID = @ParentID, SchedulingData = @SchedulingData, PublicMessage = @PublicMessage WHERE ID = @Original_ID AND Name = @Original_Name AND (ParentID = @Original_ParentID OR (ParentID IS NULL AND @Original_ParentID IS NULL))", new { Name, ParentID, SchedulingData, PublicMessage, Original_ID, Original_Name, Original_ParentID });
     }
 
     public partial class IdentificationInfoExtraTableAdapter : TableAdapterBase
@@ -292,22 +359,23 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class IdentificationInfoTableAdapter : TableAdapterBase
     {
-        public int? ExistIdentificationInfo(object EmpId, object P1, object IdentificationType, object IdentificationData) => Scalar<int>("SELECT COUNT(*) FROM [IdentificationInfo] WHERE EmpId = @EmpId AND P1 = @P1 AND IdentificationType = @IdentificationType AND IdentificationData = @IdentificationData", new { EmpId, P1, IdentificationType, IdentificationData });
-        public DS.IdentificationInfoDataTable GetEmployeeIdentificationInfos(object EmployeeID, object P1) => Fill<DS.IdentificationInfoDataTable>("SELECT * FROM [IdentificationInfo] WHERE EmployeeID = @EmployeeID AND P1 = @P1", new { EmployeeID, P1 });
+        public int? ExistIdentificationInfo(object EmployeeID, object CategoryID, object IdentificationInfoTypeID, object Data) => Scalar<int>("SELECT COUNT(*) FROM [IdentificationInfo] WHERE EmployeeID = @EmployeeID AND CategoryID = @CategoryID AND IdentificationInfoTypeID = @IdentificationInfoTypeID AND Data = CONVERT(varbinary(max), @Data)", new { EmployeeID, CategoryID, IdentificationInfoTypeID, Data });
+        public DS.IdentificationInfoDataTable GetEmployeeIdentificationInfos(object EmployeeID, object CategoryID) => Fill<DS.IdentificationInfoDataTable>("SELECT Data, EmployeeID, IdentificationInfoTypeID FROM [IdentificationInfo] WHERE EmployeeID = @EmployeeID AND CategoryID = @CategoryID", new { EmployeeID, CategoryID });
         public DS.IdentificationInfoDataTable GetEmployeeIdentificationInfosByCategory(object IdentificationInfoTypeID, object CategoryID) => Fill<DS.IdentificationInfoDataTable>("SELECT Data, EmployeeID, IdentificationInfoTypeID FROM [IdentificationInfo] WHERE IdentificationInfoTypeID = @IdentificationInfoTypeID AND CategoryID = @CategoryID", new { IdentificationInfoTypeID, CategoryID });
     }
 
     public partial class LogOnTableAdapter : TableAdapterBase
     {
-        public int InsertDeviceLogOn(object ID, object IPAddress, object Port, object P3) => Execute("INSERT INTO [LogOn] (ID, IPAddress, Port, P3) VALUES (@ID, @IPAddress, @Port, @P3)", new { ID, IPAddress, Port, P3 });
     }
 
     public partial class LogTableAdapter : TableAdapterBase
     {
-        public int DeleteAllLogs() => Execute("DELETE FROM [Log]", null);
-        public DS.LogDataTable GetFilteredLogs(object EntityID, object ActionID, object StartDate, object EndDate, object Description, object UserID) => Fill<DS.LogDataTable>("SELECT * FROM [Log] WHERE EntityID = @EntityID AND ActionID = @ActionID AND StartDate = @StartDate AND EndDate = @EndDate AND Description = @Description AND UserID = @UserID", new { EntityID, ActionID, StartDate, EndDate, Description, UserID });
-        public int? GetFilteredLogsCount(object EntityID, object ActionID, object StartDate, object EndDate, object Description, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Log] WHERE EntityID = @EntityID AND ActionID = @ActionID AND StartDate = @StartDate AND EndDate = @EndDate AND Description = @Description AND UserID = @UserID", new { EntityID, ActionID, StartDate, EndDate, Description, UserID });
-        public int InsertLog(object UserID, object Entity, object Action, object P3, object Address, object Empty, object DescriptionAction) => Execute("INSERT INTO [Log] (UserID, Entity, Action, P3, Address, Empty, DescriptionAction) VALUES (@UserID, @Entity, @Action, @P3, @Address, @Empty, @DescriptionAction)", new { UserID, Entity, Action, P3, Address, Empty, DescriptionAction });
+        // Each filter is skipped when its value is NULL; Description matches a part of the text.
+        private const string Filter = "(@EntityID IS NULL OR EntityID = @EntityID) AND (@ActionID IS NULL OR ActionID = @ActionID) AND (@StartDate IS NULL OR LogDate >= @StartDate) AND (@EndDate IS NULL OR LogDate <= @EndDate) AND (@Description IS NULL OR Description LIKE N'%' + @Description + N'%') AND (@UserID IS NULL OR UserID = @UserID)";
+        public int DeleteAllLogs() => Execute("DELETE FROM [Log]");
+        public DS.LogDataTable GetFilteredLogs(object EntityID, object ActionID, object StartDate, object EndDate, object Description, object UserID) => Fill<DS.LogDataTable>("SELECT ActionID, ComputerName, Description, EntityID, IPAddress, LogDate, ISNULL(UserID, 0) AS UserID FROM [Log] WHERE " + Filter + " ORDER BY LogDate DESC", new { EntityID, ActionID, StartDate, EndDate, Description, UserID });
+        public int? GetFilteredLogsCount(object EntityID, object ActionID, object StartDate, object EndDate, object Description, object UserID) => Scalar<int>("SELECT COUNT(*) FROM [Log] WHERE " + Filter, new { EntityID, ActionID, StartDate, EndDate, Description, UserID });
+        public int InsertLog(object UserID, object EntityID, object ActionID, object LogDate, object IPAddress, object ComputerName, object Description) => Execute("INSERT INTO [Log] (UserID, EntityID, ActionID, LogDate, IPAddress, ComputerName, Description) VALUES (@UserID, @EntityID, @ActionID, @LogDate, @IPAddress, @ComputerName, @Description)", new { UserID, EntityID, ActionID, LogDate, IPAddress, ComputerName, Description });
     }
 
     public partial class MethodAccessTableAdapter : TableAdapterBase
@@ -337,14 +405,15 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class TrafficBatchTableAdapter : TableAdapterBase
     {
-        public int Insert(object TrafiicID, object ByUser, object P2) => Execute("INSERT INTO [TrafficBatch] (TrafiicID, ByUser, P2) VALUES (@TrafiicID, @ByUser, @P2)", new { TrafiicID, ByUser, P2 });
-        public int MD_sp_InsertTraffic(object TypeID, object Days, object Hours, object Minutes, object DeviceID, object P5, object ParameterID, object P7, object TrafiicID) => Execute("UPDATE [TrafficBatch] SET TypeID = @TypeID, Days = @Days, Hours = @Hours, Minutes = @Minutes, DeviceID = @DeviceID, P5 = @P5, ParameterID = @ParameterID, P7 = @P7 WHERE TrafiicID = @TrafiicID", new { TypeID, Days, Hours, Minutes, DeviceID, P5, ParameterID, P7, TrafiicID });
+        public int Insert(object ID, object Type, object CreateDate) => Execute("INSERT INTO [TrafficBatch] (ID, Type, CreateDate) VALUES (@ID, @Type, @CreateDate)", new { ID, Type, CreateDate });
+        /// <summary>One traffic setting of a batch: a device's traffic type (with its time of day when given) and a plug-in parameter value.</summary>
+        public int MD_sp_InsertTraffic(object TypeID, object Days, object Hours, object Minutes, object DeviceID, object TrafficID, object ParameterID, object Value, object TrafficBatchID) => Execute("INSERT INTO [TrafficBatchItem] (TrafficBatchID, TypeID, Days, Hours, Minutes, DeviceID, TrafficID, ParameterID, Value) VALUES (@TrafficBatchID, @TypeID, @Days, @Hours, @Minutes, @DeviceID, @TrafficID, @ParameterID, @Value)", new { TypeID, Days, Hours, Minutes, DeviceID, TrafficID, ParameterID, Value, TrafficBatchID });
     }
 
     public partial class TypeMappingTableAdapter : TableAdapterBase
     {
         public int DeleteDeviceTypeMappings(object DeviceTypeID) => Execute("DELETE FROM [TypeMapping] WHERE DeviceTypeID = @DeviceTypeID", new { DeviceTypeID });
-        public DS.TypeMappingDataTable GetDeviceTypeTypeMappings(object DeviceTypeID) => Fill<DS.TypeMappingDataTable>("SELECT * FROM [TypeMapping] WHERE DeviceTypeID = @DeviceTypeID", new { DeviceTypeID });
+        public DS.TypeMappingDataTable GetDeviceTypeTypeMappings(object DeviceTypeID) => Fill<DS.TypeMappingDataTable>("SELECT CustomeTrafficTypeCode, TrafficTypeCode, TrafficTypeID FROM [TypeMapping] WHERE DeviceTypeID = @DeviceTypeID", new { DeviceTypeID });
         public int InsertTypeMapping(object DeviceTypeID, object CustomTrafficTypeCode, object TrafficTypeID, object TrafficTypeCode) => Execute("INSERT INTO [TypeMapping] (DeviceTypeID, CustomeTrafficTypeCode, TrafficTypeID, TrafficTypeCode) VALUES (@DeviceTypeID, @CustomTrafficTypeCode, @TrafficTypeID, @TrafficTypeCode)", new { DeviceTypeID, CustomTrafficTypeCode, TrafficTypeID, TrafficTypeCode });
     }
 

@@ -68,13 +68,21 @@ namespace Minolin.DeviceConsole.Service
 
         public SqlTransaction Transaction { get; set; }
 
-        /// <summary>Every value is a parameter; the names are the properties of <paramref name="values"/>, e.g. new { ID } gives @ID.</summary>
+        /// <summary>Every value is a parameter; the names are the properties of <paramref name="values"/>, e.g. new { ID } gives @ID.
+        /// A typed table goes as a table-valued parameter of the database table type of its name.</summary>
         private SqlCommand Command(string sql, object values)
         {
             var command = new SqlCommand(sql, this.Connection, this.Transaction);
             if (values != null)
                 foreach (var property in values.GetType().GetProperties())
-                    command.Parameters.AddWithValue("@" + property.Name, property.GetValue(values) ?? DBNull.Value);
+                {
+                    var parameter = command.Parameters.AddWithValue("@" + property.Name, property.GetValue(values) ?? DBNull.Value);
+                    if (parameter.Value is DataTable table)
+                    {
+                        parameter.SqlDbType = SqlDbType.Structured;
+                        parameter.TypeName = table.TableName;
+                    }
+                }
             return command;
         }
 

@@ -464,5 +464,9 @@ namespace Minolin.Time.Silverlight.General.DeviceServiceReference {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         CannotUpdateHistory = 125,
+
+        // Not in the server's ErrorType (080): numbered after its last member.
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ParameterNotFound = 213
     }
 }

@@ -195,4 +195,129 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
             set { if (!object.Equals(this.EmploymentTypeIDField, value)) { this.EmploymentTypeIDField = value; this.RaisePropertyChanged("EmploymentTypeID"); } }
         }
     }
+
+    public partial class HolidayType {
+
+        private string ColorField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Color {
+            get { return this.ColorField; }
+            set { if (!object.Equals(this.ColorField, value)) { this.ColorField = value; this.RaisePropertyChanged("Color"); } }
+        }
+
+        private string DescriptionField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Description {
+            get { return this.DescriptionField; }
+            set { if (!object.Equals(this.DescriptionField, value)) { this.DescriptionField = value; this.RaisePropertyChanged("Description"); } }
+        }
+
+        private string HolidayTypeNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string HolidayTypeName {
+            get { return this.HolidayTypeNameField; }
+            set { if (!object.Equals(this.HolidayTypeNameField, value)) { this.HolidayTypeNameField = value; this.RaisePropertyChanged("HolidayTypeName"); } }
+        }
+
+        private bool IsSystemicField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsSystemic {
+            get { return this.IsSystemicField; }
+            set { if (!object.Equals(this.IsSystemicField, value)) { this.IsSystemicField = value; this.RaisePropertyChanged("IsSystemic"); } }
+        }
+    }
+
+    public partial class EmploymentTypeUsedCount {
+
+        private byte EmploymentTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte EmploymentTypeID {
+            get { return this.EmploymentTypeIDField; }
+            set { if (!object.Equals(this.EmploymentTypeIDField, value)) { this.EmploymentTypeIDField = value; this.RaisePropertyChanged("EmploymentTypeID"); } }
+        }
+
+        private int UsedCountField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int UsedCount {
+            get { return this.UsedCountField; }
+            set { if (!object.Equals(this.UsedCountField, value)) { this.UsedCountField = value; this.RaisePropertyChanged("UsedCount"); } }
+        }
+    }
+
+    public partial class EmploymentType {
+
+        private string EmploymentTypeNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string EmploymentTypeName {
+            get { return this.EmploymentTypeNameField; }
+            set { if (!object.Equals(this.EmploymentTypeNameField, value)) { this.EmploymentTypeNameField = value; this.RaisePropertyChanged("EmploymentTypeName"); } }
+        }
+
+        private bool IsSystemicField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsSystemic {
+            get { return this.IsSystemicField; }
+            set { if (!object.Equals(this.IsSystemicField, value)) { this.IsSystemicField = value; this.RaisePropertyChanged("IsSystemic"); } }
+        }
+    }
+
+    public partial class LawValue {
+
+        private string DefaultValueField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string DefaultValue {
+            get { return this.DefaultValueField; }
+            set { if (!object.Equals(this.DefaultValueField, value)) { this.DefaultValueField = value; this.RaisePropertyChanged("DefaultValue"); } }
+        }
+
+        private int LawIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int LawID {
+            get { return this.LawIDField; }
+            set { if (!object.Equals(this.LawIDField, value)) { this.LawIDField = value; this.RaisePropertyChanged("LawID"); } }
+        }
+    }
+
+    public partial class Country {
+
+        private int CountryIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int CountryID {
+            get { return this.CountryIDField; }
+            set { if (!object.Equals(this.CountryIDField, value)) { this.CountryIDField = value; this.RaisePropertyChanged("CountryID"); } }
+        }
+    }
+
+    public partial class Province {
+
+        private int ProvinceIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int ProvinceID {
+            get { return this.ProvinceIDField; }
+            set { if (!object.Equals(this.ProvinceIDField, value)) { this.ProvinceIDField = value; this.RaisePropertyChanged("ProvinceID"); } }
+        }
+    }
+
+    public partial class City {
+
+        private int CityIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int CityID {
+            get { return this.CityIDField; }
+            set { if (!object.Equals(this.CityIDField, value)) { this.CityIDField = value; this.RaisePropertyChanged("CityID"); } }
+        }
+    }
 }

@@ -254,6 +254,13 @@ namespace Minolin.Time.Silverlight.General.ProcessServiceReference {
         InvalidCaptcha = 124,
         [System.Runtime.Serialization.EnumMemberAttribute()]
         CannotUpdateHistory = 125,
+
+        // Not in the server's ErrorType (080): numbered after its last member.
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        OrganizationException = 213,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        PrerequisiteException = 214
     }
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(Namespace="", ConfigurationName="ProcessServiceReference.ProcessService")]
@@ -282,6 +289,37 @@ namespace Minolin.Time.Silverlight.General.ReportServiceReference {
         Equal = 4,
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Inequal = 5,
+
+        // The report dialogs' condition kinds, which the server's ConditionType (086) lacks: numbered after its last member.
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        GreaterThanOrEqual = 6,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Input = 7,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Integer_Nullable = 8,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LessThan = 9,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Relational = 10,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SqlFunction = 11,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        String = 12,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        using_equal_comparer_final = 13,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        using_greater_comparer_final = 14,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        using_less_comparer_final = 15
     }
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="ErrorType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Framework")]
@@ -538,5 +576,9 @@ namespace Minolin.Time.Silverlight.General.ReportServiceReference {
         InvalidCaptcha = 124,
         [System.Runtime.Serialization.EnumMemberAttribute()]
         CannotUpdateHistory = 125,
+
+        // Not in the server's ErrorType (080): numbered after its last member.
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ReportTemplateIDNotValid = 213
     }
 }

@@ -421,10 +421,10 @@ namespace Minolin.Time.Silverlight.General.RequestServiceReference {
             set { if (!object.Equals(this.TrafficDateField, value)) { this.TrafficDateField = value; this.RaisePropertyChanged("TrafficDate"); } }
         }
 
-        private System.Collections.ObjectModel.ObservableCollection<Minolin.Time.Silverlight.General.TrafficServiceReference.TrafficShiftItem> TrafficShiftItemsField;
+        private System.Collections.ObjectModel.ObservableCollection<TrafficShiftItem> TrafficShiftItemsField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public System.Collections.ObjectModel.ObservableCollection<Minolin.Time.Silverlight.General.TrafficServiceReference.TrafficShiftItem> TrafficShiftItems {
+        public System.Collections.ObjectModel.ObservableCollection<TrafficShiftItem> TrafficShiftItems {
             get { return this.TrafficShiftItemsField; }
             set { if (!object.Equals(this.TrafficShiftItemsField, value)) { this.TrafficShiftItemsField = value; this.RaisePropertyChanged("TrafficShiftItems"); } }
         }
@@ -1211,6 +1211,110 @@ namespace Minolin.Time.Silverlight.General.RequestServiceReference {
         public string RefereeName {
             get { return this.RefereeNameField; }
             set { if (!object.Equals(this.RefereeNameField, value)) { this.RefereeNameField = value; this.RaisePropertyChanged("RefereeName"); } }
+        }
+    }
+
+    [System.Runtime.Serialization.DataContractAttribute(Name="TrafficShiftItem", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Traffic")]
+    public partial class TrafficShiftItem : Solmevel.Silverlight.CommonBase {
+
+        private System.DateTime EndDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime EndDate {
+            get { return this.EndDateField; }
+            set { if (!object.Equals(this.EndDateField, value)) { this.EndDateField = value; this.RaisePropertyChanged("EndDate"); } }
+        }
+
+        private bool? IsTemporaryField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool? IsTemporary {
+            get { return this.IsTemporaryField; }
+            set { if (!object.Equals(this.IsTemporaryField, value)) { this.IsTemporaryField = value; this.RaisePropertyChanged("IsTemporary"); } }
+        }
+
+        private int ShiftItemIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int ShiftItemID {
+            get { return this.ShiftItemIDField; }
+            set { if (!object.Equals(this.ShiftItemIDField, value)) { this.ShiftItemIDField = value; this.RaisePropertyChanged("ShiftItemID"); } }
+        }
+
+        private System.DateTime StartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime StartDate {
+            get { return this.StartDateField; }
+            set { if (!object.Equals(this.StartDateField, value)) { this.StartDateField = value; this.RaisePropertyChanged("StartDate"); } }
+        }
+
+        private System.Collections.ObjectModel.ObservableCollection<TrafficInfo> TrafficsField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.ObjectModel.ObservableCollection<TrafficInfo> Traffics {
+            get { return this.TrafficsField; }
+            set { if (!object.Equals(this.TrafficsField, value)) { this.TrafficsField = value; this.RaisePropertyChanged("Traffics"); } }
+        }
+
+        private System.Collections.ObjectModel.ObservableCollection<TrafficWorkItem> WorkItemsField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.ObjectModel.ObservableCollection<TrafficWorkItem> WorkItems {
+            get { return this.WorkItemsField; }
+            set { if (!object.Equals(this.WorkItemsField, value)) { this.WorkItemsField = value; this.RaisePropertyChanged("WorkItems"); } }
+        }
+    }
+
+    [System.Runtime.Serialization.DataContractAttribute(Name="TrafficWorkItem", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Traffic")]
+    public partial class TrafficWorkItem : Solmevel.Silverlight.CommonBase {
+
+        private System.DateTime EndDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime EndDate {
+            get { return this.EndDateField; }
+            set { if (!object.Equals(this.EndDateField, value)) { this.EndDateField = value; this.RaisePropertyChanged("EndDate"); } }
+        }
+
+        private int ItemIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int ItemID {
+            get { return this.ItemIDField; }
+            set { if (!object.Equals(this.ItemIDField, value)) { this.ItemIDField = value; this.RaisePropertyChanged("ItemID"); } }
+        }
+
+        private System.DateTime StartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime StartDate {
+            get { return this.StartDateField; }
+            set { if (!object.Equals(this.StartDateField, value)) { this.StartDateField = value; this.RaisePropertyChanged("StartDate"); } }
+        }
+
+        private byte WorkTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte WorkTypeID {
+            get { return this.WorkTypeIDField; }
+            set { if (!object.Equals(this.WorkTypeIDField, value)) { this.WorkTypeIDField = value; this.RaisePropertyChanged("WorkTypeID"); } }
+        }
+    }
+
+    public partial class RequestTrackingInfo {
+
+        public string FullName { get { return FirstName + " " + LastName; } }
+    }
+
+    // Select is the list's tick box, not part of the contract.
+    public partial class RequestData {
+
+        private bool SelectField;
+
+        public bool Select {
+            get { return this.SelectField; }
+            set { if (!object.Equals(this.SelectField, value)) { this.SelectField = value; this.RaisePropertyChanged("Select"); } }
         }
     }
 }

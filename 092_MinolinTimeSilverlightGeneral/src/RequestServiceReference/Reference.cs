@@ -382,7 +382,20 @@ namespace Minolin.Time.Silverlight.General.RequestServiceReference {
         InvalidCaptcha = 124,
 
         [System.Runtime.Serialization.EnumMemberAttribute()]
-        CannotUpdateHistory = 125
+        CannotUpdateHistory = 125,
+
+        // Not in the server's ErrorType (080): numbered after its last member.
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ErrInvalidRowVersion = 213,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ErrRequestWarning = 214,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestError_Conflict = 215,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestError_DailyDuration = 216
     }
 }
 namespace Minolin.Time.Silverlight.General.ReportServiceReference {

@@ -69,12 +69,12 @@ namespace Minolin.Time.Silverlight.General.ShiftServiceReference {
     [System.Runtime.Serialization.DataContractAttribute(Name="Shift", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Shift")]
     public partial class Shift : ShiftInfo {
 
-        private System.Collections.ObjectModel.ObservableCollection<int> WorkGroupIDsField;
+        private System.Collections.ObjectModel.ObservableCollection<ShiftItem> ShiftItemsField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public System.Collections.ObjectModel.ObservableCollection<int> WorkGroupIDs {
-            get { return this.WorkGroupIDsField; }
-            set { if (!object.Equals(this.WorkGroupIDsField, value)) { this.WorkGroupIDsField = value; this.RaisePropertyChanged("WorkGroupIDs"); } }
+        public System.Collections.ObjectModel.ObservableCollection<ShiftItem> ShiftItems {
+            get { return this.ShiftItemsField; }
+            set { if (!object.Equals(this.ShiftItemsField, value)) { this.ShiftItemsField = value; this.RaisePropertyChanged("ShiftItems"); } }
         }
     }
 
@@ -89,10 +89,10 @@ namespace Minolin.Time.Silverlight.General.ShiftServiceReference {
             set { if (!object.Equals(this.IsUsedField, value)) { this.IsUsedField = value; this.RaisePropertyChanged("IsUsed"); } }
         }
 
-        private int LengthField;
+        private byte LengthField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public int Length {
+        public byte Length {
             get { return this.LengthField; }
             set { if (!object.Equals(this.LengthField, value)) { this.LengthField = value; this.RaisePropertyChanged("Length"); } }
         }
@@ -127,6 +127,14 @@ namespace Minolin.Time.Silverlight.General.ShiftServiceReference {
         public string ShiftName {
             get { return this.ShiftNameField; }
             set { if (!object.Equals(this.ShiftNameField, value)) { this.ShiftNameField = value; this.RaisePropertyChanged("ShiftName"); } }
+        }
+
+        private System.Collections.ObjectModel.ObservableCollection<int> WorkGroupIDsField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.ObjectModel.ObservableCollection<int> WorkGroupIDs {
+            get { return this.WorkGroupIDsField; }
+            set { if (!object.Equals(this.WorkGroupIDsField, value)) { this.WorkGroupIDsField = value; this.RaisePropertyChanged("WorkGroupIDs"); } }
         }
     }
 
@@ -225,10 +233,10 @@ namespace Minolin.Time.Silverlight.General.ShiftServiceReference {
             set { if (!object.Equals(this.MiddelStartField, value)) { this.MiddelStartField = value; this.RaisePropertyChanged("MiddelStart"); } }
         }
 
-        private byte? MiddelTypeField;
+        private bool? MiddelTypeField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public byte? MiddelType {
+        public bool? MiddelType {
             get { return this.MiddelTypeField; }
             set { if (!object.Equals(this.MiddelTypeField, value)) { this.MiddelTypeField = value; this.RaisePropertyChanged("MiddelType"); } }
         }
@@ -367,6 +375,112 @@ namespace Minolin.Time.Silverlight.General.ShiftServiceReference {
         public int WorkGroupShiftID {
             get { return this.WorkGroupShiftIDField; }
             set { if (!object.Equals(this.WorkGroupShiftIDField, value)) { this.WorkGroupShiftIDField = value; this.RaisePropertyChanged("WorkGroupShiftID"); } }
+        }
+    }
+
+    [System.Runtime.Serialization.DataContractAttribute(Name="ShiftItem", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Shift")]
+    public partial class ShiftItem : Solmevel.Silverlight.CommonBase {
+
+        private System.TimeSpan LengthField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.TimeSpan Length {
+            get { return this.LengthField; }
+            set { if (!object.Equals(this.LengthField, value)) { this.LengthField = value; this.RaisePropertyChanged("Length"); } }
+        }
+
+        private System.TimeSpan StartTimeField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.TimeSpan StartTime {
+            get { return this.StartTimeField; }
+            set { if (!object.Equals(this.StartTimeField, value)) { this.StartTimeField = value; this.RaisePropertyChanged("StartTime"); } }
+        }
+
+        private System.Collections.ObjectModel.ObservableCollection<WorkItem> WorkItemsField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.ObjectModel.ObservableCollection<WorkItem> WorkItems {
+            get { return this.WorkItemsField; }
+            set { if (!object.Equals(this.WorkItemsField, value)) { this.WorkItemsField = value; this.RaisePropertyChanged("WorkItems"); } }
+        }
+    }
+
+    [System.Runtime.Serialization.DataContractAttribute(Name="WorkItem", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Shift")]
+    public partial class WorkItem : Solmevel.Silverlight.CommonBase {
+
+        private System.TimeSpan LengthField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.TimeSpan Length {
+            get { return this.LengthField; }
+            set { if (!object.Equals(this.LengthField, value)) { this.LengthField = value; this.RaisePropertyChanged("Length"); } }
+        }
+
+        private System.TimeSpan StartTimeField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.TimeSpan StartTime {
+            get { return this.StartTimeField; }
+            set { if (!object.Equals(this.StartTimeField, value)) { this.StartTimeField = value; this.RaisePropertyChanged("StartTime"); } }
+        }
+
+        private byte WorkTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte WorkTypeID {
+            get { return this.WorkTypeIDField; }
+            set { if (!object.Equals(this.WorkTypeIDField, value)) { this.WorkTypeIDField = value; this.RaisePropertyChanged("WorkTypeID"); } }
+        }
+    }
+
+    [System.Runtime.Serialization.DataContractAttribute(Name="TempWorkItem", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Shift")]
+    public partial class TempWorkItem : Solmevel.Silverlight.CommonBase {
+
+        private int LengthField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int Length {
+            get { return this.LengthField; }
+            set { if (!object.Equals(this.LengthField, value)) { this.LengthField = value; this.RaisePropertyChanged("Length"); } }
+        }
+
+        private int StartField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int Start {
+            get { return this.StartField; }
+            set { if (!object.Equals(this.StartField, value)) { this.StartField = value; this.RaisePropertyChanged("Start"); } }
+        }
+
+        private byte WorkTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte WorkTypeID {
+            get { return this.WorkTypeIDField; }
+            set { if (!object.Equals(this.WorkTypeIDField, value)) { this.WorkTypeIDField = value; this.RaisePropertyChanged("WorkTypeID"); } }
+        }
+    }
+
+    public partial class TempShiftItem {
+
+        private System.Collections.ObjectModel.ObservableCollection<TempWorkItem> WorkItemsField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.ObjectModel.ObservableCollection<TempWorkItem> WorkItems {
+            get { return this.WorkItemsField; }
+            set { if (!object.Equals(this.WorkItemsField, value)) { this.WorkItemsField = value; this.RaisePropertyChanged("WorkItems"); } }
+        }
+    }
+
+    public partial class WorkGroupShift {
+
+        private bool IsTemporaryField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsTemporary {
+            get { return this.IsTemporaryField; }
+            set { if (!object.Equals(this.IsTemporaryField, value)) { this.IsTemporaryField = value; this.RaisePropertyChanged("IsTemporary"); } }
         }
     }
 }

@@ -81,18 +81,18 @@ namespace Minolin.Time.Silverlight.General.TrafficServiceReference {
     [System.Runtime.Serialization.DataContractAttribute(Name="TrafficInfo", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Traffic")]
     public partial class TrafficInfo : Solmevel.Silverlight.CommonBase {
 
-        private System.DateTime? EndDateField;
+        private System.DateTime EndDateField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public System.DateTime? EndDate {
+        public System.DateTime EndDate {
             get { return this.EndDateField; }
             set { if (!object.Equals(this.EndDateField, value)) { this.EndDateField = value; this.RaisePropertyChanged("EndDate"); } }
         }
 
-        private byte? EndTypeIDField;
+        private byte EndTypeIDField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public byte? EndTypeID {
+        public byte EndTypeID {
             get { return this.EndTypeIDField; }
             set { if (!object.Equals(this.EndTypeIDField, value)) { this.EndTypeIDField = value; this.RaisePropertyChanged("EndTypeID"); } }
         }

@@ -729,10 +729,10 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
             set { if (!object.Equals(this.ExpireDateField, value)) { this.ExpireDateField = value; this.RaisePropertyChanged("ExpireDate"); } }
         }
 
-        private System.DateTime StartDateField;
+        private System.DateTime? StartDateField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public System.DateTime StartDate {
+        public System.DateTime? StartDate {
             get { return this.StartDateField; }
             set { if (!object.Equals(this.StartDateField, value)) { this.StartDateField = value; this.RaisePropertyChanged("StartDate"); } }
         }
@@ -931,6 +931,153 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
         public string WorkGroupName {
             get { return this.WorkGroupNameField; }
             set { if (!object.Equals(this.WorkGroupNameField, value)) { this.WorkGroupNameField = value; this.RaisePropertyChanged("WorkGroupName"); } }
+        }
+    }
+
+    [System.Runtime.Serialization.DataContractAttribute(Name="AccessTemplateDetail", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.User")]
+    public partial class AccessTemplateDetail : Solmevel.Silverlight.CommonBase {
+
+        private int AccessIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int AccessID {
+            get { return this.AccessIDField; }
+            set { if (!object.Equals(this.AccessIDField, value)) { this.AccessIDField = value; this.RaisePropertyChanged("AccessID"); } }
+        }
+
+        private bool IsGrantedField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsGranted {
+            get { return this.IsGrantedField; }
+            set { if (!object.Equals(this.IsGrantedField, value)) { this.IsGrantedField = value; this.RaisePropertyChanged("IsGranted"); } }
+        }
+
+        private int? ParentIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int? ParentID {
+            get { return this.ParentIDField; }
+            set { if (!object.Equals(this.ParentIDField, value)) { this.ParentIDField = value; this.RaisePropertyChanged("ParentID"); } }
+        }
+    }
+
+    public partial class AccessTemplate {
+
+        private System.Collections.ObjectModel.ObservableCollection<AccessTemplateDetail> DetailsField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.Collections.ObjectModel.ObservableCollection<AccessTemplateDetail> Details {
+            get { return this.DetailsField; }
+            set { if (!object.Equals(this.DetailsField, value)) { this.DetailsField = value; this.RaisePropertyChanged("Details"); } }
+        }
+    }
+
+    public partial class UserProfile {
+
+        private bool? IsAutoReferField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool? IsAutoRefer {
+            get { return this.IsAutoReferField; }
+            set { if (!object.Equals(this.IsAutoReferField, value)) { this.IsAutoReferField = value; this.RaisePropertyChanged("IsAutoRefer"); } }
+        }
+
+        private bool IsRootPositionField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsRootPosition {
+            get { return this.IsRootPositionField; }
+            set { if (!object.Equals(this.IsRootPositionField, value)) { this.IsRootPositionField = value; this.RaisePropertyChanged("IsRootPosition"); } }
+        }
+    }
+
+    public partial class User {
+
+        private int? OldWorkGroupIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int? OldWorkGroupID {
+            get { return this.OldWorkGroupIDField; }
+            set { if (!object.Equals(this.OldWorkGroupIDField, value)) { this.OldWorkGroupIDField = value; this.RaisePropertyChanged("OldWorkGroupID"); } }
+        }
+
+        private int ZoneIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int ZoneID {
+            get { return this.ZoneIDField; }
+            set { if (!object.Equals(this.ZoneIDField, value)) { this.ZoneIDField = value; this.RaisePropertyChanged("ZoneID"); } }
+        }
+    }
+
+    public partial class UserProfile {
+
+        private byte? ShiftTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte? ShiftTypeID {
+            get { return this.ShiftTypeIDField; }
+            set { if (!object.Equals(this.ShiftTypeIDField, value)) { this.ShiftTypeIDField = value; this.RaisePropertyChanged("ShiftTypeID"); } }
+        }
+    }
+
+    public partial class UserEmployment {
+
+        private byte EmploymentStatusIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte EmploymentStatusID {
+            get { return this.EmploymentStatusIDField; }
+            set { if (!object.Equals(this.EmploymentStatusIDField, value)) { this.EmploymentStatusIDField = value; this.RaisePropertyChanged("EmploymentStatusID"); } }
+        }
+
+        private System.DateTime? EndDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? EndDate {
+            get { return this.EndDateField; }
+            set { if (!object.Equals(this.EndDateField, value)) { this.EndDateField = value; this.RaisePropertyChanged("EndDate"); } }
+        }
+
+        private string FirstNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string FirstName {
+            get { return this.FirstNameField; }
+            set { if (!object.Equals(this.FirstNameField, value)) { this.FirstNameField = value; this.RaisePropertyChanged("FirstName"); } }
+        }
+
+        private string LastNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string LastName {
+            get { return this.LastNameField; }
+            set { if (!object.Equals(this.LastNameField, value)) { this.LastNameField = value; this.RaisePropertyChanged("LastName"); } }
+        }
+
+        private int OfficeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int OfficeID {
+            get { return this.OfficeIDField; }
+            set { if (!object.Equals(this.OfficeIDField, value)) { this.OfficeIDField = value; this.RaisePropertyChanged("OfficeID"); } }
+        }
+
+        private string PersonelCodeField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string PersonelCode {
+            get { return this.PersonelCodeField; }
+            set { if (!object.Equals(this.PersonelCodeField, value)) { this.PersonelCodeField = value; this.RaisePropertyChanged("PersonelCode"); } }
+        }
+
+        private int UserIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int UserID {
+            get { return this.UserIDField; }
+            set { if (!object.Equals(this.UserIDField, value)) { this.UserIDField = value; this.RaisePropertyChanged("UserID"); } }
         }
     }
 }

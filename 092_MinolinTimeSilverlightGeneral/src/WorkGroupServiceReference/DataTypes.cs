@@ -246,4 +246,199 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
             set { if (!object.Equals(this.OrganizationIDField, value)) { this.OrganizationIDField = value; this.RaisePropertyChanged("OrganizationID"); } }
         }
     }
+
+    // UserCount is not in the server's contract: the work group list fills it from GetWorkGroupUserCount.
+    public partial class WorkGroupInfo {
+
+        private int UserCountField;
+
+        public int UserCount {
+            get { return this.UserCountField; }
+            set { if (!object.Equals(this.UserCountField, value)) { this.UserCountField = value; this.RaisePropertyChanged("UserCount"); } }
+        }
+
+        private System.DateTime? CalendarStartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? CalendarStartDate {
+            get { return this.CalendarStartDateField; }
+            set { if (!object.Equals(this.CalendarStartDateField, value)) { this.CalendarStartDateField = value; this.RaisePropertyChanged("CalendarStartDate"); } }
+        }
+
+        private string DescriptionField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string Description {
+            get { return this.DescriptionField; }
+            set { if (!object.Equals(this.DescriptionField, value)) { this.DescriptionField = value; this.RaisePropertyChanged("Description"); } }
+        }
+
+        private System.DateTime ProfileStartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime ProfileStartDate {
+            get { return this.ProfileStartDateField; }
+            set { if (!object.Equals(this.ProfileStartDateField, value)) { this.ProfileStartDateField = value; this.RaisePropertyChanged("ProfileStartDate"); } }
+        }
+
+        private byte ShiftTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte ShiftTypeID {
+            get { return this.ShiftTypeIDField; }
+            set { if (!object.Equals(this.ShiftTypeIDField, value)) { this.ShiftTypeIDField = value; this.RaisePropertyChanged("ShiftTypeID"); } }
+        }
+
+        private bool StatusField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool Status {
+            get { return this.StatusField; }
+            set { if (!object.Equals(this.StatusField, value)) { this.StatusField = value; this.RaisePropertyChanged("Status"); } }
+        }
+    }
+
+    public partial class WorkGroup {
+
+        private System.DateTime? CalendarStartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? CalendarStartDate {
+            get { return this.CalendarStartDateField; }
+            set { if (!object.Equals(this.CalendarStartDateField, value)) { this.CalendarStartDateField = value; this.RaisePropertyChanged("CalendarStartDate"); } }
+        }
+
+        private LawProfile ProfileField;
+
+        // The server's WorkGroup adds Profile to WorkGroupInfo's members, so it comes after them on the wire.
+        [System.Runtime.Serialization.DataMemberAttribute(Order=1)]
+        public LawProfile Profile {
+            get { return this.ProfileField; }
+            set { if (!object.Equals(this.ProfileField, value)) { this.ProfileField = value; this.RaisePropertyChanged("Profile"); } }
+        }
+
+        private System.DateTime ProfileStartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime ProfileStartDate {
+            get { return this.ProfileStartDateField; }
+            set { if (!object.Equals(this.ProfileStartDateField, value)) { this.ProfileStartDateField = value; this.RaisePropertyChanged("ProfileStartDate"); } }
+        }
+
+        private byte ShiftTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte ShiftTypeID {
+            get { return this.ShiftTypeIDField; }
+            set { if (!object.Equals(this.ShiftTypeIDField, value)) { this.ShiftTypeIDField = value; this.RaisePropertyChanged("ShiftTypeID"); } }
+        }
+
+        private bool StatusField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool Status {
+            get { return this.StatusField; }
+            set { if (!object.Equals(this.StatusField, value)) { this.StatusField = value; this.RaisePropertyChanged("Status"); } }
+        }
+
+        private int WorkGroupIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int WorkGroupID {
+            get { return this.WorkGroupIDField; }
+            set { if (!object.Equals(this.WorkGroupIDField, value)) { this.WorkGroupIDField = value; this.RaisePropertyChanged("WorkGroupID"); } }
+        }
+
+        private string WorkGroupNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string WorkGroupName {
+            get { return this.WorkGroupNameField; }
+            set { if (!object.Equals(this.WorkGroupNameField, value)) { this.WorkGroupNameField = value; this.RaisePropertyChanged("WorkGroupName"); } }
+        }
+    }
+
+    public partial class WorkGroupProfile {
+
+        private System.DateTime? EndDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? EndDate {
+            get { return this.EndDateField; }
+            set { if (!object.Equals(this.EndDateField, value)) { this.EndDateField = value; this.RaisePropertyChanged("EndDate"); } }
+        }
+
+        private System.DateTime StartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime StartDate {
+            get { return this.StartDateField; }
+            set { if (!object.Equals(this.StartDateField, value)) { this.StartDateField = value; this.RaisePropertyChanged("StartDate"); } }
+        }
+
+        private int WorkGroupProfileIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int WorkGroupProfileID {
+            get { return this.WorkGroupProfileIDField; }
+            set { if (!object.Equals(this.WorkGroupProfileIDField, value)) { this.WorkGroupProfileIDField = value; this.RaisePropertyChanged("WorkGroupProfileID"); } }
+        }
+    }
+
+    public partial class WorkGroupCalendar {
+
+        private System.DateTime? EndDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? EndDate {
+            get { return this.EndDateField; }
+            set { if (!object.Equals(this.EndDateField, value)) { this.EndDateField = value; this.RaisePropertyChanged("EndDate"); } }
+        }
+
+        private System.DateTime? StartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? StartDate {
+            get { return this.StartDateField; }
+            set { if (!object.Equals(this.StartDateField, value)) { this.StartDateField = value; this.RaisePropertyChanged("StartDate"); } }
+        }
+
+        private int WorkGroupCalendarIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int WorkGroupCalendarID {
+            get { return this.WorkGroupCalendarIDField; }
+            set { if (!object.Equals(this.WorkGroupCalendarIDField, value)) { this.WorkGroupCalendarIDField = value; this.RaisePropertyChanged("WorkGroupCalendarID"); } }
+        }
+    }
+
+    public partial class WorkGroupUserCount {
+
+        private int UserCountField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int UserCount {
+            get { return this.UserCountField; }
+            set { if (!object.Equals(this.UserCountField, value)) { this.UserCountField = value; this.RaisePropertyChanged("UserCount"); } }
+        }
+
+        private int WorkGroupIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int WorkGroupID {
+            get { return this.WorkGroupIDField; }
+            set { if (!object.Equals(this.WorkGroupIDField, value)) { this.WorkGroupIDField = value; this.RaisePropertyChanged("WorkGroupID"); } }
+        }
+    }
+
+    public partial class CalendarInfo {
+
+        private string CalendarNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string CalendarName {
+            get { return this.CalendarNameField; }
+            set { if (!object.Equals(this.CalendarNameField, value)) { this.CalendarNameField = value; this.RaisePropertyChanged("CalendarName"); } }
+        }
+    }
 }

@@ -3,7 +3,7 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Serialization", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupInfo", Namespace="http://schemas.datacontract.org/2004/07/ObmeniaCore")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupInfo", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.WorkGroup")]
     public partial class WorkGroupInfo : Solmevel.Silverlight.CommonBase {
         
         private short CalendarTypeField;
@@ -12,7 +12,7 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
         
         private short CalendarYearField;
         
-        private int CalendarIDField;
+        private int? CalendarIDField;
         
         private int LawProfileIDField;
         
@@ -79,7 +79,7 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.BrowsableAttribute(false)]
-        public int CalendarID {
+        public int? CalendarID {
             get {
                 return this.CalendarIDField;
             }
@@ -234,10 +234,10 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Serialization", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroup", Namespace="http://schemas.datacontract.org/2004/07/ObmeniaCore")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroup", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.WorkGroup")]
     public partial class WorkGroup : Solmevel.Silverlight.CommonBase {
         
-        private int CalendarIDField;
+        private int? CalendarIDField;
         
         private int IDField;
         
@@ -247,7 +247,7 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
         
         private string ManagerUserNameField;
         
-        private int OrganizationIDField;
+        private byte OrganizationIDField;
         
         private int ParentWorkGroupIDField;
         
@@ -257,7 +257,7 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.BrowsableAttribute(false)]
-        public int CalendarID {
+        public int? CalendarID {
             get {
                 return this.CalendarIDField;
             }
@@ -327,7 +327,7 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
         
         [System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.BrowsableAttribute(false)]
-        public int OrganizationID {
+        public byte OrganizationID {
             get {
                 return this.OrganizationIDField;
             }
@@ -384,13 +384,13 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Serialization", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupNameID", Namespace="http://schemas.datacontract.org/2004/07/ObmeniaCore")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupNameID", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.WorkGroup")]
     public partial class WorkGroupNameID : Solmevel.Silverlight.CommonBase {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Serialization", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupProfile", Namespace="http://schemas.datacontract.org/2004/07/ObmeniaCore")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupProfile", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.WorkGroup")]
     public partial class WorkGroupProfile : Solmevel.Silverlight.CommonBase {
         
         private LawProfile LawProfileField;
@@ -428,13 +428,13 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Serialization", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupUserCount", Namespace="http://schemas.datacontract.org/2004/07/ObmeniaCore")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupUserCount", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.WorkGroup")]
     public partial class WorkGroupUserCount : Solmevel.Silverlight.CommonBase {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Serialization", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupCalendar", Namespace="http://schemas.datacontract.org/2004/07/ObmeniaCore")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="WorkGroupCalendar", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.WorkGroup")]
     public partial class WorkGroupCalendar : Solmevel.Silverlight.CommonBase {
         
         private int CalendarIDField;
@@ -488,7 +488,7 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml.Serialization", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Runtime.Serialization.DataContractAttribute(Name="CalendarInfo", Namespace="http://schemas.datacontract.org/2004/07/ObmeniaCore")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="CalendarInfo", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.WorkGroup")]
     public partial class CalendarInfo : Solmevel.Silverlight.CommonBase {
         
         private System.DateTime BeginTimeField;

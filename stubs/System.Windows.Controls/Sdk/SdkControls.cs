@@ -1,7 +1,7 @@
 // Stand-in for the Silverlight SDK controls that XAML reaches through the SDK namespace
 // (http://schemas.microsoft.com/winfx/2006/xaml/presentation/sdk). WPF has these controls in
 // PresentationFramework, which that namespace cannot name, so each is mapped to the WPF control of
-// the same name; the DataGrid adds Silverlight's LoadingRowGroup event.
+// the same name; the DataGrid adds Silverlight's LoadingRowGroup and CellEditEnded events.
 using System.Windows.Media;
 
 namespace System.Windows.Controls.Sdk
@@ -23,6 +23,26 @@ namespace System.Windows.Controls.Sdk
             EventHandler<DataGridRowGroupHeaderEventArgs> handler = LoadingRowGroup;
             if (handler != null)
                 handler(this, e);
+        }
+
+        /// <summary>
+        /// Raised once a cell edit has been committed or cancelled. WPF commits the value after
+        /// CellEditEnding, so the event is raised from the dispatcher queue after that.
+        /// </summary>
+        public event EventHandler<DataGridCellEditEndedEventArgs> CellEditEnded;
+
+        protected override void OnCellEditEnding(DataGridCellEditEndingEventArgs e)
+        {
+            base.OnCellEditEnding(e);
+            if (e.Cancel)
+                return;
+            var args = new DataGridCellEditEndedEventArgs(e.Column, e.Row, e.EditAction);
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                EventHandler<DataGridCellEditEndedEventArgs> handler = CellEditEnded;
+                if (handler != null)
+                    handler(this, args);
+            }), System.Windows.Threading.DispatcherPriority.Background);
         }
 
         private static void OnGroupItemLoaded(object sender, RoutedEventArgs e)
