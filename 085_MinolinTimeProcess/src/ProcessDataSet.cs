@@ -494,7 +494,7 @@ namespace Minolin.Time.Process.ProcessDataSetTableAdapters
     {
         public ProcessDataSet.ProcessedUserShiftDataTable GetProcessedShifts(int userID, DateTime end, DateTime start)
         {
-            return Fill(new ProcessDataSet.ProcessedUserShiftDataTable(), "SELECT ShiftID, StartDate, EndDate, Offset, CAST(0 AS bit) AS IsTemporary FROM UserShift WHERE UserID = @UserID AND StartDate < @End AND (EndDate IS NULL OR EndDate > @Start) ORDER BY StartDate", "@UserID", userID, "@End", end, "@Start", start);
+            return Fill(new ProcessDataSet.ProcessedUserShiftDataTable(), "SELECT ShiftID, StartDate, EndDate, Offset, IsTemporary FROM UserShift WHERE UserID = @UserID AND StartDate < @End AND (EndDate IS NULL OR EndDate > @Start) ORDER BY StartDate", "@UserID", userID, "@End", end, "@Start", start);
         }
 
     }
@@ -507,7 +507,7 @@ namespace Minolin.Time.Process.ProcessDataSetTableAdapters
         {
             if (ClearBeforeFill)
                 table.Clear();
-            Fill(table, "SELECT ShiftID, StartDate, EndDate, Offset, CAST(0 AS bit) AS IsTemporary FROM WorkGroupShift WHERE WorkGroupID = @WorkGroupID AND StartDate < @End AND (EndDate IS NULL OR EndDate > @Start) ORDER BY StartDate", "@Start", start, "@End", end, "@WorkGroupID", workGroupID);
+            Fill(table, "SELECT ShiftID, StartDate, EndDate, Offset, IsTemporary FROM WorkGroupShift WHERE WorkGroupID = @WorkGroupID AND StartDate < @End AND (EndDate IS NULL OR EndDate > @Start) ORDER BY StartDate", "@Start", start, "@End", end, "@WorkGroupID", workGroupID);
             return table.Count;
         }
 
@@ -574,7 +574,7 @@ namespace Minolin.Time.Process.ProcessDataSetTableAdapters
 
         public ProcessDataSet.WorkItemDataTable GetUserTempWorkItemByTempShiftItemID(int shiftItemID)
         {
-            return Fill(new ProcessDataSet.WorkItemDataTable(), "SELECT StartTime, Length, WorkTypeID, FirstValue FROM WorkItem WHERE ShiftItemID = @ShiftItemID ORDER BY StartTime", "@ShiftItemID", shiftItemID);
+            return Fill(new ProcessDataSet.WorkItemDataTable(), "SELECT StartTime, Length, WorkTypeID, FirstValue FROM UserTempWorkItem WHERE UserTempShiftItemID = @ShiftItemID ORDER BY StartTime", "@ShiftItemID", shiftItemID);
         }
 
         public ProcessDataSet.WorkItemDataTable GetWorkGroupWorkItemByTempShiftItemID(int shiftItemID)

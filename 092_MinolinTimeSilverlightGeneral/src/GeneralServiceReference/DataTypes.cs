@@ -297,6 +297,14 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
             get { return this.CountryIDField; }
             set { if (!object.Equals(this.CountryIDField, value)) { this.CountryIDField = value; this.RaisePropertyChanged("CountryID"); } }
         }
+
+        private string CountryNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string CountryName {
+            get { return this.CountryNameField; }
+            set { if (!object.Equals(this.CountryNameField, value)) { this.CountryNameField = value; this.RaisePropertyChanged("CountryName"); } }
+        }
     }
 
     public partial class Province {
@@ -308,6 +316,14 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
             get { return this.ProvinceIDField; }
             set { if (!object.Equals(this.ProvinceIDField, value)) { this.ProvinceIDField = value; this.RaisePropertyChanged("ProvinceID"); } }
         }
+
+        private string ProvinceNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string ProvinceName {
+            get { return this.ProvinceNameField; }
+            set { if (!object.Equals(this.ProvinceNameField, value)) { this.ProvinceNameField = value; this.RaisePropertyChanged("ProvinceName"); } }
+        }
     }
 
     public partial class City {
@@ -318,6 +334,14 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
         public int CityID {
             get { return this.CityIDField; }
             set { if (!object.Equals(this.CityIDField, value)) { this.CityIDField = value; this.RaisePropertyChanged("CityID"); } }
+        }
+
+        private string CityNameField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string CityName {
+            get { return this.CityNameField; }
+            set { if (!object.Equals(this.CityNameField, value)) { this.CityNameField = value; this.RaisePropertyChanged("CityName"); } }
         }
     }
 }

@@ -507,5 +507,266 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
         /// <remarks/>
         [System.Runtime.Serialization.EnumMemberAttribute()]
         CannotUpdateHistory = 125,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ApplicationFailed = 126,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AuthenticationNeeded = 127,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AuthenticationNeededYouModified = 128,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AuthotorizationFailed = 129,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CannotInsertCalendar = 130,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CannotInsertCalendarStartedDate = 131,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CardIsDuplicate = 132,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ConsoleConnectionProblem = 133,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CurrentMonthStartNotSet = 134,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DBError = 135,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DataProblem = 136,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Database = 137,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Default = 138,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DependentReportViolation = 139,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DerivedMaximumTimeViloation = 140,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DerivedReportViloation = 141,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DeviceConnectionProblem = 142,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DublicatedTraffic = 143,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Duplicate = 144,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicateDeviceName = 145,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicateWorkGroup = 146,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        DuplicatedRecord = 147,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Error_11 = 148,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Error_DAServiceStop = 149,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ExcessiveOverWorkApplication = 150,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ExcessiveVacationApplication = 151,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ExcessiveVacationReport = 152,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ExistDailyVactionForTodayTraffic = 153,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        FailByUpdateError = 154,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        HistoryDenied = 155,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        HistoryModified = 156,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        IntervalDays = 157,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidDateInRefer = 158,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        InvalidReportCondition = 159,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LawProfileOtherCountExceedTotal = 160,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LawProfileOtherCountExceedWeek = 161,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LawProfileOtherCountExceedYear = 162,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LawProfileVacationViolation = 163,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        LicenseDecodingError = 164,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Locked = 165,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MarriedInformationUndefined = 166,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaxLicensedDeviceReached = 167,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MaxWorkGroup = 168,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        MinDate = 169,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NanException = 170,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NationalCodeDuplicate = 171,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NightVacationDurationExceeded = 172,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoEffectedItem = 173,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoError = 174,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoGrantAccess = 175,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        None = 176,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Normal = 177,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotAllowed = 178,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotInsertedPosition = 179,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NotManipulatableWorkGroup = 180,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        OperationFaild = 181,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        OperationFailed = 182,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        OutOfMemoryException = 183,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        OutRangeHistoryActiton = 184,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        PasswordResetFailed = 185,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RaceCondition = 186,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ReachLeaveUpperLimitSuccess = 187,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ReferTo = 188,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ReferedRequestConflict = 189,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestConflict = 190,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RequestDeniedByUserRight = 191,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RightfulDailyVacationExceeded = 192,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SameTrafficExist = 193,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SettingMaxPersonelCodeLengthConstraint = 194,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SuccessDelete = 195,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SuccessInsert = 196,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SuccessUpdate = 197,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SuccessfulDelete = 198,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SuccessfulInsert = 199,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SuccessfulUpdate = 200,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TimeAndAttendanceDB_ERROR_DUPLICATE_ENTRY = 201,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TrafficConflict = 202,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TrafficRequestDeadlinePassed = 203,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TrafficRequestInFuture = 204,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UnknownError = 205,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UpdateCalendarRefused = 206,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UpdateFailed = 207,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserHasNotReturnedCard = 208,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserModified = 209,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        VacationDurationExceeded = 210,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        WorkGroupNameRepinative = 211,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        validationWrong = 212,
     }
 }

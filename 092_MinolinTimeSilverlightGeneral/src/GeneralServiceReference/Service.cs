@@ -24,7 +24,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="CaptchaImage", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities.Common")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="CaptchaImage", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Silverlight.Web")]
     [System.SerializableAttribute()]
     public partial class CaptchaImage : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
         
@@ -32,7 +32,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private byte[] ClueField;
+        private byte[] ImageField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private int IDField;
@@ -48,14 +48,14 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public byte[] Clue {
+        public byte[] Image {
             get {
-                return this.ClueField;
+                return this.ImageField;
             }
             set {
-                if ((object.ReferenceEquals(this.ClueField, value) != true)) {
-                    this.ClueField = value;
-                    this.RaisePropertyChanged("Clue");
+                if ((object.ReferenceEquals(this.ImageField, value) != true)) {
+                    this.ImageField = value;
+                    this.RaisePropertyChanged("Image");
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="LawValue", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="LawValue", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.General")]
     [System.SerializableAttribute()]
     public partial class LawValue : Solmevel.Silverlight.Data.CollectionValueBase, Solmevel.Silverlight.Data.ISilverlightStrictCopyable {
         
@@ -170,7 +170,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="EmploymentTypeUsedCount", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="EmploymentTypeUsedCount", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.General")]
     [System.SerializableAttribute()]
     public partial class EmploymentTypeUsedCount : Solmevel.Silverlight.Data.CollectionValueBase, Solmevel.Silverlight.Data.ISilverlightStrictCopyable {
         
@@ -237,7 +237,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="EmploymentType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="EmploymentType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.General")]
     [System.SerializableAttribute()]
     public partial class EmploymentType : Solmevel.Silverlight.Data.CollectionValueBase, Solmevel.Silverlight.Data.ISilverlightStrictCopyable {
         
@@ -288,7 +288,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="Country", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="Country", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.General")]
     [System.SerializableAttribute()]
     public partial class Country : Solmevel.Silverlight.Data.CollectionValueBase, Solmevel.Silverlight.BusinessLayer.IPersistable, Solmevel.Silverlight.Data.ISilverlightStrictCopyable {
         
@@ -403,7 +403,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="Province", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="Province", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.General")]
     [System.SerializableAttribute()]
     public partial class Province : Solmevel.Silverlight.Data.CollectionValueBase, Solmevel.Silverlight.BusinessLayer.IPersistable, Solmevel.Silverlight.Data.ISilverlightStrictCopyable {
         
@@ -534,7 +534,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="HolidayType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="HolidayType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.General")]
     [System.SerializableAttribute()]
     public partial class HolidayType : Solmevel.Silverlight.Data.CollectionValueBase, Solmevel.Silverlight.Data.ISilverlightStrictCopyable {
         
@@ -601,7 +601,7 @@ namespace Minolin.Time.Silverlight.General.GeneralServiceReference {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="City", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Data.Entities")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="City", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.General")]
     [System.SerializableAttribute()]
     public partial class City : Solmevel.Silverlight.Data.CollectionValueBase, Solmevel.Silverlight.BusinessLayer.IPersistable, Solmevel.Silverlight.Data.ISilverlightStrictCopyable {
         

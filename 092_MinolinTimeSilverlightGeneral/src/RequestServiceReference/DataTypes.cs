@@ -1036,6 +1036,14 @@ namespace Minolin.Time.Silverlight.General.RequestServiceReference {
             get { return this.StartTypeIDField; }
             set { if (!object.Equals(this.StartTypeIDField, value)) { this.StartTypeIDField = value; this.RaisePropertyChanged("StartTypeID"); } }
         }
+
+        private byte TrafficTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte TrafficTypeID {
+            get { return this.TrafficTypeIDField; }
+            set { if (!object.Equals(this.TrafficTypeIDField, value)) { this.TrafficTypeIDField = value; this.RaisePropertyChanged("TrafficTypeID"); } }
+        }
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name="InOutUser", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Request")]

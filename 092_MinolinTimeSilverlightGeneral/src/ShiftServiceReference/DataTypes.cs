@@ -64,6 +64,37 @@ namespace Minolin.Time.Silverlight.General.ShiftServiceReference {
 
     [System.Runtime.Serialization.DataContractAttribute(Name="Irregular", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Shift")]
     public partial class Irregular : Solmevel.Silverlight.CommonBase {
+        private int IDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int ID {
+            get { return this.IDField; }
+            set { if (!object.Equals(this.IDField, value)) { this.IDField = value; this.RaisePropertyChanged("ID"); } }
+        }
+
+        private System.DateTime DateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime Date {
+            get { return this.DateField; }
+            set { if (!object.Equals(this.DateField, value)) { this.DateField = value; this.RaisePropertyChanged("Date"); } }
+        }
+
+        private int LawIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int LawID {
+            get { return this.LawIDField; }
+            set { if (!object.Equals(this.LawIDField, value)) { this.LawIDField = value; this.RaisePropertyChanged("LawID"); } }
+        }
+
+        private bool? StatusField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool? Status {
+            get { return this.StatusField; }
+            set { if (!object.Equals(this.StatusField, value)) { this.StatusField = value; this.RaisePropertyChanged("Status"); } }
+        }
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name="Shift", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Shift")]

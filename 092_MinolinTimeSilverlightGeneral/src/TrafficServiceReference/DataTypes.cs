@@ -2,7 +2,7 @@
 // data contract) and, where the server has none here, from what the client reads and sets.
 namespace Minolin.Time.Silverlight.General.TrafficServiceReference {
 
-    [System.Runtime.Serialization.DataContractAttribute(Name="Traffic", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Request")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="Traffic", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Traffic")]
     public partial class Traffic : Solmevel.Silverlight.CommonBase {
 
         private System.DateTime DateField;
@@ -27,6 +27,38 @@ namespace Minolin.Time.Silverlight.General.TrafficServiceReference {
         public byte TrafficTypeID {
             get { return this.TrafficTypeIDField; }
             set { if (!object.Equals(this.TrafficTypeIDField, value)) { this.TrafficTypeIDField = value; this.RaisePropertyChanged("TrafficTypeID"); } }
+        }
+
+        private int UserIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int UserID {
+            get { return this.UserIDField; }
+            set { if (!object.Equals(this.UserIDField, value)) { this.UserIDField = value; this.RaisePropertyChanged("UserID"); } }
+        }
+
+        private int? DeviceIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int? DeviceID {
+            get { return this.DeviceIDField; }
+            set { if (!object.Equals(this.DeviceIDField, value)) { this.DeviceIDField = value; this.RaisePropertyChanged("DeviceID"); } }
+        }
+
+        private short? TrafficTypeCodeField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public short? TrafficTypeCode {
+            get { return this.TrafficTypeCodeField; }
+            set { if (!object.Equals(this.TrafficTypeCodeField, value)) { this.TrafficTypeCodeField = value; this.RaisePropertyChanged("TrafficTypeCode"); } }
+        }
+
+        private byte[] ImageField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte[] Image {
+            get { return this.ImageField; }
+            set { if (!object.Equals(this.ImageField, value)) { this.ImageField = value; this.RaisePropertyChanged("Image"); } }
         }
     }
 
@@ -120,6 +152,14 @@ namespace Minolin.Time.Silverlight.General.TrafficServiceReference {
             get { return this.StartTypeIDField; }
             set { if (!object.Equals(this.StartTypeIDField, value)) { this.StartTypeIDField = value; this.RaisePropertyChanged("StartTypeID"); } }
         }
+
+        private byte TrafficTypeIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte TrafficTypeID {
+            get { return this.TrafficTypeIDField; }
+            set { if (!object.Equals(this.TrafficTypeIDField, value)) { this.TrafficTypeIDField = value; this.RaisePropertyChanged("TrafficTypeID"); } }
+        }
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name="TrafficWorkItem", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Traffic")]
@@ -147,6 +187,14 @@ namespace Minolin.Time.Silverlight.General.TrafficServiceReference {
         public byte WorkTypeID {
             get { return this.WorkTypeIDField; }
             set { if (!object.Equals(this.WorkTypeIDField, value)) { this.WorkTypeIDField = value; this.RaisePropertyChanged("WorkTypeID"); } }
+        }
+
+        private int ItemIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int ItemID {
+            get { return this.ItemIDField; }
+            set { if (!object.Equals(this.ItemIDField, value)) { this.ItemIDField = value; this.RaisePropertyChanged("ItemID"); } }
         }
     }
 

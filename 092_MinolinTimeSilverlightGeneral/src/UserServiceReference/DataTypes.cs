@@ -640,6 +640,21 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
 
     [System.Runtime.Serialization.DataContractAttribute(Name="UserEmployment", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.User")]
     public partial class UserEmployment : Solmevel.Silverlight.CommonBase {
+        private System.DateTime? EmploymentStartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? EmploymentStartDate {
+            get { return this.EmploymentStartDateField; }
+            set { if (!object.Equals(this.EmploymentStartDateField, value)) { this.EmploymentStartDateField = value; this.RaisePropertyChanged("EmploymentStartDate"); } }
+        }
+
+        private System.DateTime? EmploymentEndDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime? EmploymentEndDate {
+            get { return this.EmploymentEndDateField; }
+            set { if (!object.Equals(this.EmploymentEndDateField, value)) { this.EmploymentEndDateField = value; this.RaisePropertyChanged("EmploymentEndDate"); } }
+        }
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name="UserIdentity", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.User")]
@@ -871,6 +886,46 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
         public int UserID {
             get { return this.UserIDField; }
             set { if (!object.Equals(this.UserIDField, value)) { this.UserIDField = value; this.RaisePropertyChanged("UserID"); } }
+        }
+
+        private byte RoleIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte RoleID {
+            get { return this.RoleIDField; }
+            set { if (!object.Equals(this.RoleIDField, value)) { this.RoleIDField = value; this.RaisePropertyChanged("RoleID"); } }
+        }
+
+        private int PositionIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public int PositionID {
+            get { return this.PositionIDField; }
+            set { if (!object.Equals(this.PositionIDField, value)) { this.PositionIDField = value; this.RaisePropertyChanged("PositionID"); } }
+        }
+
+        private byte OrganizationIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte OrganizationID {
+            get { return this.OrganizationIDField; }
+            set { if (!object.Equals(this.OrganizationIDField, value)) { this.OrganizationIDField = value; this.RaisePropertyChanged("OrganizationID"); } }
+        }
+
+        private bool IsLeafField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public bool IsLeaf {
+            get { return this.IsLeafField; }
+            set { if (!object.Equals(this.IsLeafField, value)) { this.IsLeafField = value; this.RaisePropertyChanged("IsLeaf"); } }
+        }
+
+        private System.DateTime EmploymentStartDateField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public System.DateTime EmploymentStartDate {
+            get { return this.EmploymentStartDateField; }
+            set { if (!object.Equals(this.EmploymentStartDateField, value)) { this.EmploymentStartDateField = value; this.RaisePropertyChanged("EmploymentStartDate"); } }
         }
     }
 
