@@ -49,7 +49,17 @@ namespace Minolin.Time.Silverlight.Controls
         /// <summary>
         /// The date rows of a dated timeline (the temporary shift window's name).
         /// </summary>
-        Time_Date = Date
+        Time_Date = Date,
+
+        /// <summary>
+        /// The day names of a weekly shift (the shift window's name: seven rows, one a week day).
+        /// </summary>
+        Day = WeekName,
+
+        /// <summary>
+        /// The numbered days of a periodical shift (the shift window's name).
+        /// </summary>
+        Week = Numerical
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ namespace Minolin.Time.Silverlight.Organization
                 // is bound in that case.
                 if (e.Result.Count == 1 && e.Result[0].OfficeID == -1)
                 {
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                 }
                 else
                 {
@@ -77,7 +77,7 @@ namespace Minolin.Time.Silverlight.Organization
             }
             else
             {
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
             }
 
             // The busy indicator is hidden on every path, including errors, since this is the last
@@ -95,7 +95,7 @@ namespace Minolin.Time.Silverlight.Organization
                 // A single work group with ID -1 marks a failed fetch on the server side.
                 if (e.Result.Count == 1 && e.Result[0].WorkGroupID == -1)
                 {
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace Minolin.Time.Silverlight.Organization
             }
             else
             {
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
             }
 
             uxBusyIndicator.Hide();
@@ -128,7 +128,7 @@ namespace Minolin.Time.Silverlight.Organization
                 // lookups.
                 if (e.Result.Count == 1 && e.Result[0].OrganizationID == 255)
                 {
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                 }
                 else
                 {
@@ -145,7 +145,7 @@ namespace Minolin.Time.Silverlight.Organization
             }
             else
             {
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
             }
 
             uxBusyIndicator.Hide();
@@ -161,7 +161,7 @@ namespace Minolin.Time.Silverlight.Organization
                 // A targets list holding only -1 is the server's failure marker.
                 if (e.Result.Targets.Count == 1 && e.Result.Targets[0] == -1)
                 {
-                    SolmevelMessageBox.Show(Resources.FetchException);
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                     // The indicator is hidden only on paths that end here; when a second request
                     // starts, its handler hides it.
                     uxBusyIndicator.Hide();
@@ -203,7 +203,7 @@ namespace Minolin.Time.Silverlight.Organization
             }
             else
             {
-                SolmevelMessageBox.Show(Resources.ServerConnentionError);
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
                 uxBusyIndicator.Hide();
             }
         }
@@ -224,7 +224,7 @@ namespace Minolin.Time.Silverlight.Organization
         private void ChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // The indicator stays up until one of the completed handlers hides it.
-            uxBusyIndicator.Show(Resources.LoadingData, 1);
+            uxBusyIndicator.Show(TextResource.Resources.LoadingData, 1);
 
             prvOrganizationClient.GetAnnoucementOtherInfoAsync(GlobalData.CurrentUser.Token,
                                                                prvAnnoucementInfo.AnnouncementID);

@@ -12,7 +12,6 @@ using Solmevel.Silverlight.Controls;
 using System.Threading;
 using Minolin.Time.Silverlight.General;
 using Minolin.Time.Silverlight.General.UserServiceReference;
-using Minolin.Time.Silverlight.Controls.PersonnelWindow;
 using System.Windows.Browser;
 using Minolin.Time.Silverlight.General.ReportServiceReference;
 

@@ -10,6 +10,7 @@ using Minolin.Time.Silverlight.General.UserServiceReference;
 using Minolin.Time.TextResource;
 using System.Linq;
 using User6 = Minolin.Time.Silverlight.General.UserServiceReference.User;
+using ErrorType = Minolin.Time.Silverlight.General.UserServiceReference.ErrorType;
 
 namespace Minolin.Time.Silverlight.User
 {

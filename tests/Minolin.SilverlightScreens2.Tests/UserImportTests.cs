@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using Minolin.Time.Silverlight.General.OrganizationServiceReference;
+using Minolin.Time.Silverlight.User;
+using Xunit;
+
+namespace Minolin.SilverlightScreens2.Tests
+{
+    // 101: the user import wizard's state is saved as the server's last wizard data and read back
+    // by the file step (users with their assignments, organization, authentication type). The
+    // wizard itself is left out (see the 101 csproj); ImportExtend is what it saves.
+    public class UserImportTests
+    {
+        [Fact]
+        public void SavedWizardDataReadsBackWithUsersAndOrganization()
+        {
+            var import = new ImportExtend
+            {
+                SelectedOrganization = new Organization { OrganizationID = 3, OrganizationName = "Org" },
+                AuthenticationTypeID = 2,
+                FilePath = "users.txt",
+            };
+            import.Users.Add(new ImportUser { PersonelCode = "000042", FirstName = "A", EmploymentStartDate = new DateTime(2020, 1, 1), BirthDate = null, IsSelected = true, WorkGroupID = 7, StatusID = 3 });
+
+            // Written and read the way GlobalClass.Serialize/Deserialize do (DataContractSerializer).
+            var serializer = new DataContractSerializer(typeof(ImportExtend));
+            ImportExtend read;
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, import);
+                ms.Position = 0;
+                read = (ImportExtend)serializer.ReadObject(ms);
+            }
+
+            Assert.Equal(3, read.SelectedOrganization.OrganizationID);
+            Assert.Equal(2, read.AuthenticationTypeID);
+            var user = read.Users.Single();
+            Assert.Equal("000042", user.PersonelCode);
+            Assert.Equal(new DateTime(2020, 1, 1), user.EmploymentStartDate);
+            Assert.True(user.IsSelected);
+            Assert.Equal(7, user.WorkGroupID);
+            Assert.Equal(3, user.StatusID);
+        }
+    }
+}
