@@ -22,18 +22,32 @@ namespace Solmevel.Silverlight
         }
 
         /// <summary>
-        /// Removes every item that matches the predicate.
+        /// Removes every item that matches the predicate and returns the removed items.
         /// </summary>
-        public static void RemoveBy<T>(this ICollection<T> collection, Func<T, bool> predicate)
+        public static List<T> RemoveBy<T>(this ICollection<T> collection, Func<T, bool> predicate)
         {
-            foreach (T item in collection.Where(predicate).ToList())
+            var removed = collection.Where(predicate).ToList();
+            foreach (T item in removed)
                 collection.Remove(item);
+            return removed;
         }
 
         public static void RemoveBy(this IList list, Func<object, bool> predicate)
         {
             foreach (object item in list.Cast<object>().Where(predicate).ToList())
                 list.Remove(item);
+        }
+
+        /// <summary>
+        /// The indexes of every item that matches the predicate, in list order.
+        /// </summary>
+        public static IEnumerable<int> AllIndexOf<T>(this IList<T> source, Func<T, bool> predicate)
+        {
+            for (int i = 0; i < source.Count; i++)
+            {
+                if (predicate(source[i]))
+                    yield return i;
+            }
         }
 
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)

@@ -9,6 +9,7 @@ namespace Solmevel.Silverlight
     {
         Blank,
         Self,
-        Top
+        Top,
+        NewWindow
     }
 }

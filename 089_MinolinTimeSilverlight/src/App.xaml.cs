@@ -149,7 +149,7 @@ namespace Minolin.Time.Silverlight
             if (!System.Diagnostics.Debugger.IsAttached)
             {
                 e.Handled = true;
-                Deployment.Current.Dispatcher.BeginInvoke(delegate
+                Deployment.Current.Dispatcher.BeginInvoke(delegate()
                 {
                     ReportErrorToDOM(e);
                 }

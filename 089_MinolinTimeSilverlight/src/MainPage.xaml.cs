@@ -64,7 +64,7 @@ namespace Minolin.Time.Silverlight
             GlobalClass.OnSignOut += this.GlobalClass_OnSignOut;
             this.InitializeComponent();
             this.prvMenuItems = this.Resources["MenuItems"] as MenuItemCollectionClass;
-            this.prvMenuItems.PropertyChanged += MainPage_PropertyChanged;
+            ((INotifyPropertyChanged)this.prvMenuItems).PropertyChanged += MainPage_PropertyChanged;
 
             //---------- DeviceServiceClient -------
             this.prvDeviceClient.GetConnectedDevicesCompleted += this.prvDeviceClient_GetConnectedDevicesCompleted;
@@ -170,7 +170,7 @@ namespace Minolin.Time.Silverlight
                 if (e.Result.IsSucceeded)
                 {
                     // The lock is released whatever result the activation call returns.
-                    this.prvMinolinActivationClient.GetActivationCodeAsync(e.Result.Value, delegate(Result code, String result)
+                    this.prvMinolinActivationClient.GetActivationCodeAsync(e.Result.Value, delegate(General.Result code, String result)
                     {
                         this.prvActivationClient.ReleaseLockAsync();
                     });
@@ -727,7 +727,7 @@ namespace Minolin.Time.Silverlight
                 }
                 else
                 {
-                    this.prvClientErrorType = e.Result.ErrorType;
+                    this.prvClientErrorType = (ClientErrorType)e.Result.ErrorType;
                     // A failed sign-in colors the message coral until OnHiding sets it to red.
                     this.uxMessageText.Foreground = new SolidColorBrush(Color.FromArgb(255, 255, 127, 80));
 
@@ -1190,7 +1190,7 @@ namespace Minolin.Time.Silverlight
                 this.uxVersionLabel.Text = GlobalClass.GetVersion();
 
                 ItemConverter.DefaultUICulture = GlobalData.Settings.DefaultUICulture.Item1;
-                MultiLanguageTextBlock.UICulture = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
+                Controls.MultiLanguageTextBlock.UICulture = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
                 MultiLanguageTextBox.Default = GlobalData.Settings.DefaultUICulture.Item1;
 
                 // If the stored background image cannot be decoded, the built-in picture is used

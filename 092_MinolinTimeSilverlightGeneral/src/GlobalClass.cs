@@ -865,12 +865,30 @@ namespace Minolin.Time.Silverlight.General
         /// <summary>
         /// The text must be "#RRGGBB", and alpha is always 255. "#FF8000" gives 255, 128, 0.
         /// </summary>
-        public static Color ConvertColor(string colorName)
+        public static Color ConvertColor(this string colorName)
         {
             byte r = System.Convert.ToByte(colorName.Substring(1, 2), 16);
             byte g = System.Convert.ToByte(colorName.Substring(3, 2), 16);
             byte b = System.Convert.ToByte(colorName.Substring(5, 2), 16);
             return Color.FromArgb(255, r, g, b);
+        }
+
+        /// <summary>
+        /// The first element of type T below root in the visual tree, depth first; null if there
+        /// is none or root is null.
+        /// </summary>
+        public static T FindDescendant<T>(DependencyObject root) where T : DependencyObject
+        {
+            if (root == null)
+                return null;
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(root); i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(root, i);
+                T found = child as T ?? FindDescendant<T>(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         public static byte GetCurrentMonth(byte organizationID, out DateTime start, out DateTime end)

@@ -20,6 +20,7 @@ namespace System.Windows
                     if (application.MainWindow == null)
                         application.MainWindow = new Window();
                     application.MainWindow.Content = value;
+                    application.MainWindow.Show();
                 }
             }
 

@@ -9,8 +9,8 @@ using Xunit;
 namespace Minolin.SilverlightScreens2.Tests
 {
     // 101: the user import wizard's state is saved as the server's last wizard data and read back
-    // by the file step (users with their assignments, organization, authentication type). The
-    // wizard itself is left out (see the 101 csproj); ImportExtend is what it saves.
+    // by the file step (users with their assignments, organization, authentication type).
+    // ImportExtend is what the wizard saves.
     public class UserImportTests
     {
         [Fact]

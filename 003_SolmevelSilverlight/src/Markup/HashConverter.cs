@@ -35,6 +35,9 @@ namespace Solmevel.Silverlight.Markup
                 case HashType.HMACSHA256:
                     hash = new HMACSHA256();
                     break;
+                case HashType.MD5:
+                    hash = MD5.Create();
+                    break;
             }
             return hash.ComputeHash(Encoding.UTF8.GetBytes(value.ToString()));
         }

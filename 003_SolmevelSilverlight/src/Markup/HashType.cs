@@ -20,6 +20,10 @@ namespace Solmevel.Silverlight.Markup
         /// <summary>
         /// HMAC with SHA256
         /// </summary>
-        HMACSHA256 = 3
+        HMACSHA256 = 3,
+        /// <summary>
+        /// MD5
+        /// </summary>
+        MD5 = 4
     }
 }

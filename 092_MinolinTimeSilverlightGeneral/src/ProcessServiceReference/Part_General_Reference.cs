@@ -583,7 +583,11 @@ namespace Minolin.Time.Silverlight.General.ReportServiceReference {
         using_less_comparer_final = 15,
 
         [System.Runtime.Serialization.EnumMemberAttribute()]
-        Date = 16
+        Date = 16,
+
+        // Sent by 100's PresenceList; the server's ConditionType has no such name.
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Time = 17
     }
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="ErrorType", Namespace="http://schemas.datacontract.org/2004/07/Minolin.Time.Framework")]

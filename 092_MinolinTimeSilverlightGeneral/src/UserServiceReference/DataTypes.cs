@@ -1049,6 +1049,14 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
 
     public partial class User {
 
+        private byte UserStatusIDField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public byte UserStatusID {
+            get { return this.UserStatusIDField; }
+            set { if (!object.Equals(this.UserStatusIDField, value)) { this.UserStatusIDField = value; this.RaisePropertyChanged("UserStatusID"); } }
+        }
+
         private int? OldWorkGroupIDField;
 
         [System.Runtime.Serialization.DataMemberAttribute()]
@@ -1067,6 +1075,15 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
     }
 
     public partial class UserProfile {
+
+        // The [User].LocalSettings column (the saved toolbar selection).
+        private string LocalSettingsField;
+
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        public string LocalSettings {
+            get { return this.LocalSettingsField; }
+            set { if (!object.Equals(this.LocalSettingsField, value)) { this.LocalSettingsField = value; this.RaisePropertyChanged("LocalSettings"); } }
+        }
 
         private byte? ShiftTypeIDField;
 

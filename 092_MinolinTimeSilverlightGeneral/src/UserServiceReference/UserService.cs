@@ -642,6 +642,30 @@ namespace Minolin.Time.Silverlight.General.UserServiceReference {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         validationWrong = 212,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NationalCodeRepetitious = 213,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserRepetitious = 214,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UserNameRepetitious = 215,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        PersonelCodeRepetitious = 216,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        WorkGroupNotFound = 217,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        PositionNotFound = 218,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        AccessTemplateNotFound = 219,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        ResignDateNotValid = 220,
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

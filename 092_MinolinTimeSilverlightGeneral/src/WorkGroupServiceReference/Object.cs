@@ -21,6 +21,8 @@ namespace Minolin.Time.Silverlight.General.WorkGroupServiceReference
                 return WorkGroupName + "(" + CalendarTypeName + " " + CalendarYear + ")";
             }
         }
+
+        public string WorkGroupNameEx { get { return GlobalData.XmlConverter.Convert(WorkGroupName); } }
     }
 
     public partial class WorkGroup : Solmevel.Silverlight.CommonBase
