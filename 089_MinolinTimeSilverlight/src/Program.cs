@@ -1,5 +1,8 @@
 using System;
 
+// The client's lists and texts (ResourceUtility) are read from the Time text resources.
+[assembly: Solmevel.Silverlight.Markup.Resource("Minolin.Time.TextResource.Resources")]
+
 namespace Minolin.Time.Silverlight
 {
     /// <summary>

@@ -1580,5 +1580,29 @@ namespace Minolin.Time.TextResource {
                 return ResourceManager.GetString("WizardNotCompletedAllSection", resourceCulture);
             }
         }
+
+        public static string UserStatuses {
+            get {
+                return ResourceManager.GetString("UserStatuses", resourceCulture);
+            }
+        }
+
+        public static string EmploymentStatuses {
+            get {
+                return ResourceManager.GetString("EmploymentStatuses", resourceCulture);
+            }
+        }
+
+        public static string RoleTypes {
+            get {
+                return ResourceManager.GetString("RoleTypes", resourceCulture);
+            }
+        }
+
+        public static string DeviceConnectionStatus {
+            get {
+                return ResourceManager.GetString("DeviceConnectionStatus", resourceCulture);
+            }
+        }
     }
 }

@@ -151,6 +151,7 @@ namespace Minolin.Time.User
         public byte WorkYearStartDay { get; set; }
         public byte WorkYearStartMonth { get; set; }
         public byte[] Token { get; set; }
+        public string LocalSettings { get; set; }
     }
 
     /// <summary>
@@ -167,6 +168,7 @@ namespace Minolin.Time.User
         public string UserName { get; set; }
         public byte[] Password { get; set; }
         public byte RoleID { get; set; }
+        public byte UserStatusID { get; set; }
         public int AccessTemplateID { get; set; }
         public List<int> TargetIDs { get; set; }
         public int AuthenticationTypeID { get; set; }

@@ -26,7 +26,7 @@ namespace Minolin.Time.User
                       "BodyStatusID", typeof(byte), "EducationLevelID", typeof(byte), "CountryID", typeof(byte), "ProvinceID", typeof(int), "CityID", typeof(int),
                       "TitleID", typeof(int), "TransportServiceID", typeof(int), "AuthenticationTypeID", typeof(byte), "ConcurrencyData", typeof(byte[]),
                       "EmploymentTypeID", typeof(byte), "EmploymentStartDate", typeof(DateTime), "EmploymentEndDate", typeof(DateTime), "EmploymentExpireDate", typeof(DateTime),
-                      "CardID", typeof(int), "HasIndividualLaw", typeof(bool), "HasIndividualShift", typeof(bool))
+                      "CardID", typeof(int), "HasIndividualLaw", typeof(bool), "HasIndividualShift", typeof(bool), "LocalSettings", typeof(string))
             {
             }
         }
@@ -167,7 +167,7 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
             + " u.PositionID, u.OfficeID, f.OfficeName, f.OrganizationID, g.OrganizationName, g.WorkYearStartDay, g.WorkYearStartMonth, f.ZoneID, z.ZoneName,"
             + " uw.WorkGroupID, uw.WorkGroupName, tw.WorkGroupID AS TemporaryWorkGroupID, u.AccessTemplateID, t.AccessTemplateName, u.ThumbImage, u.CellPhone, u.Email,"
             + " u.HomePhone, u.EmergencyPhone, u.Address, u.BankAccount, u.BirthDate, u.Gender, u.MaritalStatusID, u.BodyStatusID, u.EducationLevelID, u.CountryID,"
-            + " u.ProvinceID, u.CityID, u.TitleID, u.TransportServiceID, u.AuthenticationTypeID, CAST(u.ConcurrencyData AS varbinary(8)) AS ConcurrencyData,"
+            + " u.ProvinceID, u.CityID, u.TitleID, u.TransportServiceID, u.AuthenticationTypeID, u.LocalSettings, CAST(u.ConcurrencyData AS varbinary(8)) AS ConcurrencyData,"
             + " eh.EmploymentTypeID, eh.StartDate AS EmploymentStartDate, eh.EndDate AS EmploymentEndDate, eh.ExpireDate AS EmploymentExpireDate,"
             + " (SELECT TOP 1 a.CardID FROM CardAssign a WHERE a.UserID = u.UserID AND (a.ExpireDate IS NULL OR a.ExpireDate > @Date) ORDER BY a.AssignDate DESC) AS CardID,"
             + " CAST(CASE WHEN EXISTS (SELECT 1 FROM UserProfile up WHERE up.UserID = u.UserID) THEN 1 ELSE 0 END AS bit) AS HasIndividualLaw,"
@@ -234,10 +234,10 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
 
         public int InsertUser(User user)
         {
-            return Scalar<int>("INSERT INTO [User] (PersonelCode, FirstName, LastName, FatherName, NationalCode, UserName, Password, RoleID, AccessTemplateID, AuthenticationTypeID,"
+            return Scalar<int>("INSERT INTO [User] (PersonelCode, FirstName, LastName, FatherName, NationalCode, UserName, Password, RoleID, UserStatusID, AccessTemplateID, AuthenticationTypeID,"
                 + " PositionID, OfficeID, TitleID, TransportServiceID, BirthDate, Gender, MaritalStatusID, BodyStatusID, EducationLevelID, CountryID, ProvinceID, CityID, Address,"
                 + " HomePhone, CellPhone, EmergencyPhone, Email, BankAccount, ThumbImage) VALUES (@PersonelCode, @FirstName, @LastName, @FatherName, @NationalCode, @UserName,"
-                + " @Password, @RoleID, @AccessTemplateID, @AuthenticationTypeID, @PositionID, @OfficeID, @TitleID, @TransportServiceID, @BirthDate, @Gender, @MaritalStatusID,"
+                + " @Password, @RoleID, ISNULL(@UserStatusID, 1), @AccessTemplateID, @AuthenticationTypeID, @PositionID, @OfficeID, @TitleID, @TransportServiceID, @BirthDate, @Gender, @MaritalStatusID,"
                 + " @BodyStatusID, @EducationLevelID, @CountryID, @ProvinceID, @CityID, @Address, @HomePhone, @CellPhone, @EmergencyPhone, @Email, @BankAccount, @ThumbImage);"
                 + " SELECT CAST(SCOPE_IDENTITY() AS int)", UserArgs(user));
         }
@@ -249,7 +249,7 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
         public int UpdateUser(User user)
         {
             return Execute("UPDATE [User] SET PersonelCode = @PersonelCode, FirstName = @FirstName, LastName = @LastName, FatherName = @FatherName, NationalCode = @NationalCode,"
-                + " UserName = @UserName, Password = ISNULL(@Password, Password), RoleID = @RoleID, AccessTemplateID = @AccessTemplateID, AuthenticationTypeID = @AuthenticationTypeID,"
+                + " UserName = @UserName, Password = ISNULL(@Password, Password), RoleID = @RoleID, UserStatusID = ISNULL(@UserStatusID, UserStatusID), AccessTemplateID = @AccessTemplateID, AuthenticationTypeID = @AuthenticationTypeID,"
                 + " PositionID = @PositionID, OfficeID = @OfficeID, TitleID = @TitleID, TransportServiceID = @TransportServiceID, BirthDate = @BirthDate, Gender = @Gender,"
                 + " MaritalStatusID = @MaritalStatusID, BodyStatusID = @BodyStatusID, EducationLevelID = @EducationLevelID, CountryID = @CountryID, ProvinceID = @ProvinceID,"
                 + " CityID = @CityID, Address = @Address, HomePhone = @HomePhone, CellPhone = @CellPhone, EmergencyPhone = @EmergencyPhone, Email = @Email,"
@@ -261,6 +261,7 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
         {
             return new object[] { "@PersonelCode", user.PersonelCode, "@FirstName", user.FirstName, "@LastName", user.LastName, "@FatherName", user.FatherName,
                 "@NationalCode", user.NationalCode, "@UserName", user.UserName, "@Password", (object)user.Password ?? SqlBinary.Null, "@RoleID", user.RoleID,
+                "@UserStatusID", user.UserStatusID == 0 ? (byte?)null : user.UserStatusID,
                 "@AccessTemplateID", user.AccessTemplateID == 0 ? (int?)null : user.AccessTemplateID, "@AuthenticationTypeID", user.AuthenticationTypeID,
                 "@PositionID", user.PositionID == 0 ? (int?)null : user.PositionID, "@OfficeID", user.OfficeID == 0 ? (int?)null : user.OfficeID, "@TitleID", user.TitleID,
                 "@TransportServiceID", user.TransportServiceID, "@BirthDate", user.BirthDate, "@Gender", user.Gender, "@MaritalStatusID", user.MaritalStatusID,

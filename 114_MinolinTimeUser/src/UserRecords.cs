@@ -715,6 +715,7 @@ namespace Minolin.Time.User
             profile.WorkGroupName = row.Field<string>("WorkGroupName");
             profile.WorkYearStartDay = row.Field<byte?>("WorkYearStartDay") ?? 1;
             profile.WorkYearStartMonth = row.Field<byte?>("WorkYearStartMonth") ?? 1;
+            profile.LocalSettings = row.Field<string>("LocalSettings");
             return profile;
         }
 
@@ -761,6 +762,7 @@ namespace Minolin.Time.User
                 NationalCode = n.Field<string>("NationalCode"),
                 UserName = n.Field<string>("UserName"),
                 RoleID = n.Field<byte>("RoleID"),
+                UserStatusID = n.Field<byte>("UserStatusID"),
                 AccessTemplateID = n.Field<int?>("AccessTemplateID") ?? 0,
                 TargetIDs = GetOperatorTargets(n.UserID),
                 AuthenticationTypeID = n.Field<byte?>("AuthenticationTypeID") ?? 0,

@@ -99,6 +99,19 @@ namespace Minolin.SilverlightGeneral.Tests
         }
 
         [Fact]
+        public void UserServiceTakesTheImportStatusAndGivesTheSavedToolbar()
+        {
+            // 101's import sends status 2 (Pending); 089 reads the toolbar back from the profile.
+            var user = RoundTrip<Minolin.Time.User.User>(new Client.UserServiceReference.User { PersonelCode = "0042", UserStatusID = 2 });
+            Assert.Equal((byte)2, user.UserStatusID);
+            Assert.Equal("0042", user.PersonelCode);
+
+            var profile = RoundTrip<Client.UserServiceReference.UserProfile>(new Minolin.Time.User.UserProfile { UserID = 9, UserStatusID = 1, LocalSettings = "12" });
+            Assert.Equal("12", profile.LocalSettings);
+            Assert.Equal((byte)1, profile.UserStatusID);
+        }
+
+        [Fact]
         public void ReportServiceSendsADateCondition()
         {
             var condition = RoundTrip<Minolin.Time.Report.ReportCondition>(new Client.ReportServiceReference.ReportCondition { OutputID = 3, Type = Client.ReportServiceReference.ConditionType.Date });
