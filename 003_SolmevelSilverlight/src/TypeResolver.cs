@@ -40,15 +40,16 @@ namespace Solmevel.Silverlight
 
             lock (Sync)
             {
-                // Results are cached per name, including empty ones, under a lock so concurrent
-                // callers share one lookup; assemblies loaded later are never searched.
+                // Found types are cached per name under a lock so concurrent callers share one
+                // lookup; a name not found yet is searched again in the assemblies loaded by then.
                 if (Types.ContainsKey(fullTypeName))
                     types = Types[fullTypeName];
                 else
                 {
                     // Several assemblies may define the same full name, hence an array.
-                    types = Assemblies.Select(n => n.GetType(fullTypeName)).Where(n => n != null).ToArray();
-                    Types.Add(fullTypeName, types);
+                    types = AppDomain.CurrentDomain.GetAssemblies().Select(n => n.GetType(fullTypeName)).Where(n => n != null).ToArray();
+                    if (types.Length > 0)
+                        Types.Add(fullTypeName, types);
                 }
             }
             return types;

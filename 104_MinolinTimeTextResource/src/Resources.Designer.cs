@@ -1604,5 +1604,59 @@ namespace Minolin.Time.TextResource {
                 return ResourceManager.GetString("DeviceConnectionStatus", resourceCulture);
             }
         }
+
+        public static string RequestTypes {
+            get {
+                return ResourceManager.GetString("RequestTypes", resourceCulture);
+            }
+        }
+
+        public static string RequestSubTypes {
+            get {
+                return ResourceManager.GetString("RequestSubTypes", resourceCulture);
+            }
+        }
+
+        public static string PresenceTrafficStatuses {
+            get {
+                return ResourceManager.GetString("PresenceTrafficStatuses", resourceCulture);
+            }
+        }
+
+        public static string WeekDays {
+            get {
+                return ResourceManager.GetString("WeekDays", resourceCulture);
+            }
+        }
+
+        public static string DayStatuses {
+            get {
+                return ResourceManager.GetString("DayStatuses", resourceCulture);
+            }
+        }
+
+        public static string AnnouncementStates {
+            get {
+                return ResourceManager.GetString("AnnouncementStates", resourceCulture);
+            }
+        }
+
+        public static string RequestCategories {
+            get {
+                return ResourceManager.GetString("RequestCategories", resourceCulture);
+            }
+        }
+
+        public static string TrafficTypes {
+            get {
+                return ResourceManager.GetString("TrafficTypes", resourceCulture);
+            }
+        }
+
+        public static string MessageBoxButtons {
+            get {
+                return ResourceManager.GetString("MessageBoxButtons", resourceCulture);
+            }
+        }
     }
 }
