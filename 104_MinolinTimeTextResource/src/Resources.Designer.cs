@@ -1658,5 +1658,11 @@ namespace Minolin.Time.TextResource {
                 return ResourceManager.GetString("MessageBoxButtons", resourceCulture);
             }
         }
+
+        public static string YearMonths {
+            get {
+                return ResourceManager.GetString("YearMonths", resourceCulture);
+            }
+        }
     }
 }
