@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
 using AxFPCLOCK_SVRLib;
@@ -12,33 +11,12 @@ using Xunit;
 namespace Minolin.DeviceManagers.Tests
 {
     /// <summary>
-    /// The OCX host form and the device class hold Windows Forms controls, which under Mono need an
-    /// X display: when none is set, an Xvfb server is started for these tests.
-    /// </summary>
-    public sealed class TalriliaDisplayFixture : IDisposable
-    {
-        private readonly Process prvServer;
-
-        public TalriliaDisplayFixture()
-        {
-            if (Environment.OSVersion.Platform != PlatformID.Unix || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-                return;
-            prvServer = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 800x600x24 -nolisten tcp") { UseShellExecute = false, RedirectStandardOutput = true });
-            Environment.SetEnvironmentVariable("DISPLAY", ":" + prvServer.StandardOutput.ReadLine());
-        }
-
-        public void Dispose()
-        {
-            if (prvServer != null && !prvServer.HasExited)
-                prvServer.Kill();
-        }
-    }
-
-    /// <summary>
     /// 071: its service's scheduled pull and live receive (the OCX host form), and its UI's device
-    /// class, against the Talrilia stand-in terminals.
+    /// class, against the Talrilia stand-in terminals. Both hold Windows Forms controls, which under
+    /// Mono need an X display (the shared Display fixture).
     /// </summary>
-    public class TalriliaTests : IClassFixture<TalriliaDisplayFixture>
+    [Collection("Display")]
+    public class TalriliaTests
     {
         private static DeviceEntity Device(uint id, int port, int deviceTypeID = 0)
         {

@@ -2,11 +2,12 @@ using System;
 using System.Diagnostics;
 using Xunit;
 
-namespace Minolin.Presentation.Tests
+namespace Minolin.Tests
 {
     /// <summary>
     /// Mono's Windows Forms needs an X display even for controls that are never shown: when none
-    /// is set, an Xvfb server is started for the tests (the xvfb package must be installed).
+    /// is set, an Xvfb server is started for the tests (the xvfb package must be installed). Test
+    /// projects link this file; their classes join it with [Collection("Display")].
     /// </summary>
     public sealed class DisplayFixture : IDisposable
     {
