@@ -66,9 +66,12 @@ namespace Minolin.DeviceConsole.Service
     /// <summary>Converts a device's traffic file with the plug-in that reads it, into a file of traffic lines for the database import.</summary>
     internal static class PlugInOrganizer
     {
+        /// <summary>The service's plug-in factory, once it has queried the plug-ins.</summary>
+        internal static DevicePlugInFactory Factory;
+
         public static string ConvertFileTrafficToDbTraffic(string sourceConverter, byte[] sourceFile, string converterInformation)
         {
-            IDevicePlugIn plugIn = new DevicePlugInFactory(AppDomain.CurrentDomain.BaseDirectory + "PlugIns").CreatePlugInInstance(sourceConverter);
+            IDevicePlugIn plugIn = Factory.CreatePlugInInstance(sourceConverter);
             List<TrafficLog> traffics;
             if (plugIn.ConvertFileTraffic(sourceFile, out traffics) != PlugIn.Result.Succeed)
                 throw new InvalidDataException("The traffic file could not be converted by " + sourceConverter + ".");

@@ -60,6 +60,7 @@ namespace Minolin.DeviceConsole.Service
             try
             {
                 prvPlugInFactory.QueryPlugIns();
+                PlugInOrganizer.Factory = prvPlugInFactory;
                 ICollection<string> plugInNames = prvPlugInFactory.GetPlugIns();
                 prvPlugInAttributes = new Dictionary<string, List<CategoryDevice>>();
 
