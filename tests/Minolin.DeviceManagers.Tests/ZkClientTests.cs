@@ -66,6 +66,31 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public void LivePunchReachesTheHandler()
+        {
+            var item = new DeviceItem(Device("127.0.0.1", 14371));
+            var received = new System.Threading.ManualResetEventSlim();
+            AttendanceLog log = null;
+            item.OnAttendanceLog += (s, e) => { log = e.Log; received.Set(); };
+            item.Start();
+            try
+            {
+                for (int i = 0; i < 50 && item.ConnectionState != Minolin.ZK.DeviceManager.Client.Common.ConnectionState.Connected; i++)
+                    System.Threading.Thread.Sleep(100);
+
+                zkemkeeper.Terminal.At("127.0.0.1", 14371).Punch("1003", 1, 1, new DateTime(2024, 3, 9, 7, 55, 0));
+
+                Assert.True(received.Wait(5000));
+                Assert.Equal(1003, log.UserID);
+                Assert.Equal(new DateTime(2024, 3, 9, 7, 55, 0), log.DateTime);
+            }
+            finally
+            {
+                item.Stop();
+            }
+        }
+
+        [Fact]
         public void TrafficIsWrittenInTheExportFormat()
         {
             var table = new DataTable();

@@ -121,5 +121,12 @@ namespace Minolin.DeviceManagers.Tests
         {
             Assert.Equal(OperationResult.NotConnected, (await prvService.ClearLogs(7)).Result);
         }
+
+        [Fact]
+        public async Task DeviceClockCallsAnswerAFailedCall()
+        {
+            Assert.Equal(OperationResult.Error, (await prvService.GetDeviceDateTime(7)).Result);
+            Assert.Equal(OperationResult.Error, (await prvService.SetDeviceDateTime(7, DateTime.Now)).Result);
+        }
     }
 }

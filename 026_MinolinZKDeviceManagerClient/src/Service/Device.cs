@@ -75,6 +75,8 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                 this.ConnectionState = Common.ConnectionState.Connecting;
                 if (this.prvZkDevice.Connect_Net(this.Device.IPAddress.ToString(), this.Device.Port.Value))
                 {
+                    // The terminal sends its real-time punches only to a session registered for its events.
+                    this.prvZkDevice.RegEvent(0, 65535);
                     this.ConnectionState = Common.ConnectionState.Connected;
                 }
                 else

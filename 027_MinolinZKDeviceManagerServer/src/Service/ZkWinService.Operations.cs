@@ -77,16 +77,17 @@ namespace Minolin.ZK.DeviceManager.Server.Service
 		}
 
 		/// <summary>
-		/// The push protocol has no clock command: a device sets its clock from the server.
+		/// What a device sends here (options, INFO, logs, command results) holds no clock, and the
+		/// commands queued for it have none to set; the server only gives it its TimeZone option. The window shows this answer as a failed call.
 		/// </summary>
 		public Task<DeviceDateTimeResult> GetDeviceDateTime(int deviceID)
 		{
-			throw new NotSupportedException();
+			return Task.FromResult(new DeviceDateTimeResult() { Result = OperationResult.Error });
 		}
 
 		public Task<BaseResult> SetDeviceDateTime(int deviceID, DateTime dateTime)
 		{
-			throw new NotSupportedException();
+			return Task.FromResult(new BaseResult() { Result = OperationResult.Error });
 		}
 
 		/// <summary>
