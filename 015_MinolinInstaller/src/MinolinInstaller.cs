@@ -301,6 +301,7 @@ namespace Minolin.Installer
                             {
                                 CreateDatabase(Context.Parameters[SqlServerKey + index], Context.Parameters[SqlDatabaseKey + index], targetDir,
                                                         conn);
+                                conn.ChangeDatabase(Context.Parameters[SqlDatabaseKey + index]);
 
                                 InstallerHelper.RunScript(GetDatabaseScript(Context.Parameters[SqlDatabaseKey + index], false, null), conn);
                             }
