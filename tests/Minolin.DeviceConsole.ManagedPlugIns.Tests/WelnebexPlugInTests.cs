@@ -91,6 +91,17 @@ namespace Minolin.DeviceConsole.ManagedPlugIns.Tests
             return (device, ws);
         }
 
+        /// <summary>The service registers a plug-in type through these (MinolinDeviceConsoleService.4).</summary>
+        [Fact]
+        public void CategoriesAndParametersAreDescribedFromItsResources()
+        {
+            var factory = PlugInFolder.Load("PlugIns", "Minolin.DeviceConsole.PlugIn.Welnebex.dll", n => new DevicePlugInFactory(n));
+            var device = factory.CreatePlugInInstance("Welnebex");
+
+            Assert.Equal(new[] { "Password", "Card", "Talrilia compatible" }, device.GetCategoty().OrderBy(n => n.ID).Select(n => n.Description));
+            Assert.Contains(device.GetParameterNames(), n => n.Key == "timeout" && n.Description == "Timeout (seconds)");
+        }
+
         [Fact]
         public async Task TerminalTrafficIsRaisedAndAcknowledged()
         {
