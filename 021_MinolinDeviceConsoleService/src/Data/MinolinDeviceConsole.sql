@@ -452,3 +452,61 @@ GO
 IF NOT EXISTS (SELECT 1 FROM fn_listextendedproperty(N'version', default, default, default, default, default, default))
 EXEC sp_addextendedproperty @name = N'version', @value = N'1'
 GO
+
+-- The way in on a new database. Operator 1 is the administrator, whom every access check lets
+-- through: user name admin, password admin (the console sends it as typed, the service keeps its
+-- SHA-1); change it after the first login. The general settings read these rows by name too; a
+-- reset password becomes DefaultPassword. Each operation's MethodID is one access, which access
+-- templates grant the other operators (MethodAccess ties the operation to it).
+IF NOT EXISTS (SELECT 1 FROM [User])
+BEGIN
+    SET IDENTITY_INSERT [User] ON
+    INSERT INTO [User] (ID, FirstName, LastName, UserName, Password, HasNullAccess)
+    VALUES (1, N'Administrator', N'', N'admin', 0xD033E22AE348AEB5660FC2140AEC35850C4DA997, 1)
+    SET IDENTITY_INSERT [User] OFF
+END
+INSERT INTO [Settings] (Name, Value, Description, DefaultValue)
+SELECT s.Name, s.Value, s.Description, s.Value FROM (VALUES
+    (N'DefaultPassword', N'123456', N'Password an operator gets on a reset'),
+    (N'MaxBackupCount', NULL, N'Backups kept'),
+    (N'MaxBackupDay', NULL, N'Days a backup is kept'),
+    (N'MaxLogCount', NULL, N'Log entries kept'),
+    (N'MaxLogDay', NULL, N'Days a log entry is kept'),
+    (N'BackupScheduling', NULL, N'When the database is backed up')) s (Name, Value, Description)
+WHERE NOT EXISTS (SELECT 1 FROM [Settings] WHERE Name = s.Name)
+IF NOT EXISTS (SELECT 1 FROM [Accesses])
+BEGIN
+    INSERT INTO [Accesses] (AccessID, Name) VALUES
+        (0, N'GetActiveUsers'), (1, N'GetEmployeeInfoFromDevice, GetEmployeeExtraPropartySchema'),
+        (100, N'GetGroups'), (101, N'AddGroup'), (102, N'EditGroup'), (103, N'RemoveGroup'),
+        (115, N'GetGroupHierarchy'), (200, N'GetAccessTemplate'), (201, N'AddAccessTemplate'),
+        (202, N'EditAccessTemplate'), (203, N'RemoveAccessTemplate'), (300, N'GetDevices, GetDeviceInfo'),
+        (301, N'AddDevice'), (302, N'EditDevice'), (303, N'RemoveDevice'), (304, N'SetDeviceGroup'),
+        (306, N'GetDeviceCurrentEmployee'), (307, N'RetrieveEmployeeInfos'), (308, N'GetDeviceUpdatePreview'),
+        (309, N'UpdateDevice'), (310, N'ClearDeviceEmployees, FormatMemoryDevice'), (311, N'DownloadTraffics'),
+        (314, N'SendCardPattern'), (316, N'GetDeviceTypes'), (317, N'OverwriteDevice'),
+        (318, N'GetDeviceExtraSetting'), (319, N'SetDeviceExtraSetting'), (320, N'GetDeviceConnectionState'),
+        (321, N'SendEmployeeToDevice'), (322, N'DeleteEmployeeFromDevice'), (345, N'ExecuteDeviceExtraCommands'),
+        (350, N'GetTrafficTypeMapping'), (355, N'SetTrafficTypeMapping'), (370, N'ClearLogs'),
+        (375, N'DisplayMessage'), (401, N'AddEmployee'),
+        (402, N'EditEmployee, ChangeEmployeeCode, ChangeEmployeeCodes'), (403, N'RemoveEmployee'),
+        (405, N'SetEmployeeGroup'), (406, N'GetIdentificationFromTerminal, GetSupportedIdentifications'),
+        (407, N'GetDeviceByCategory'), (430, N'RestartService'), (500, N'GetOperators'), (501, N'AddOperator'),
+        (502, N'EditOperator'), (503, N'RemoveOperator'), (504, N'ResetPassword'), (506, N'UnlockOperator'),
+        (507, N'ClearServiceLog'), (508, N'ChangePassword'), (509, N'GetLogList'), (601, N'GetSetting'),
+        (602, N'SetSetting'), (603, N'ResetSetting'), (604, N'GetCardPattern'), (605, N'SetCardPattern'),
+        (606, N'GetTransferTemplates'), (607, N'SetTransferTemplates'), (700, N'GetCallbacks'),
+        (701, N'AddCallback'), (702, N'EditCallback'), (703, N'RemoveCallback'), (800, N'GetBackups'),
+        (801, N'GetInternalBackup'), (802, N'RemoveBackup'), (803, N'RestoreBackup'), (804, N'GetBackup'),
+        (805, N'GetBackupBinary'), (1000, N'GetTrafficLogs'), (1001, N'RemoveTrafficLogs'),
+        (1304, N'RetransferTraffics'), (1400, N'ConvertFileTraffic'), (1401, N'ImportTraffics'),
+        (1443, N'GetEmployeeAuthenticationInfo'), (1444, N'SetEmployeeAuthenticationInfo'),
+        (1445, N'RemoveEmployeeAuthenticationInfo'), (1446, N'UnlockEmployee'), (3051, N'GetDeviceStatus'),
+        (3052, N'SetDeviceStatus'), (3121, N'UploadFirmware'), (3122, N'UpdateFirmWare'),
+        (3131, N'GetProgressTask'), (3132, N'CancelTask'), (3151, N'GetGeneralSetting'),
+        (3152, N'SetGeneralSetting'), (4001, N'GetSummaryEmployees'), (4002, N'GetEmployee'),
+        (4041, N'GetEmployeeStatus'), (4042, N'SetEmployeeStatus'), (5051, N'GetOperatorStatus'),
+        (5052, N'SetOperatorStatus'), (10001, N'ChangeStatusCallback')
+    INSERT INTO [MethodAccess] (MethodID, AccessID) SELECT AccessID, AccessID FROM [Accesses]
+END
+GO
