@@ -270,8 +270,8 @@ namespace Minolin.CreditManagement.Service
 
         /// <summary>
         /// This operation takes no token and passes no MethodInfo to its args, so a handler cannot
-        /// tell the caller or the method from the args. Its status comes from args.Result, not
-        /// ReturnValue as in the other operations.
+        /// tell the caller or the method from the args. Its status is the ReturnValue the handler
+        /// sets, as in the other operations.
         /// </summary>
         Result IClientSocket.CheckActivation(out bool[] abilities, out Dictionary<string, uint> limitations)
         {
@@ -281,7 +281,7 @@ namespace Minolin.CreditManagement.Service
                 OnCheckActivation(this, args);
                 abilities = args.Abilities;
                 limitations = args.Limitations;
-                return args.Result;
+                return args.ReturnValue;
             }
             else
             {

@@ -13,6 +13,7 @@ using Minolin.Framework;
 using static System.Net.Mime.MediaTypeNames;
 using Minolin.CreditManagement.ClientSocket;
 using System.Data;
+using Result = Minolin.CreditManagement.ClientSocket.Result;
 
 namespace Minolin.CreditManagement.Service
 {
@@ -146,6 +147,7 @@ namespace Minolin.CreditManagement.Service
             return Result.Success;
         }
 
+#if false // Other versions: the wired incomplete-traffic handler is .11's (IncompleteTrafficManager), and .28 holds the aggregate reports as 039's contract asks them (dates, group, type), where these filter by a user the contract does not send.
         /// <summary>
         /// Lists the cards returned by GetCardsWithEntryDateTime. The list can be narrowed by entry
         /// date and is returned with each card's relay and item name in e.incompleteTrafficList.
@@ -358,5 +360,6 @@ namespace Minolin.CreditManagement.Service
 
             return Result.Success;
         }
+#endif
     }
 }

@@ -70,7 +70,7 @@ namespace Minolin.CreditManagement.Service
 
             try
             {
-                e.CardTransactions = tableAdapter.GetCradTransactionAggregate(e.GroupID, e.FromDate, e.ToDate, e.TransactionType == null ? null : (byte?)e.TransactionType.Value).Select(n => new CardTransactionAggregateReport
+                e.CardTransactions = tableAdapter.GetCradTransactionAggregate(e.GroupID, e.FromDate, e.ToDate == null ? null : (DateTime?)e.ToDate.Value.AddDays(1), e.TransactionType == null ? null : (byte?)e.TransactionType.Value).Select(n => new CardTransactionAggregateReport
                 {
                     FirstName = (n.IsFirstNameNull() ? null : n.FirstName),
                     LastName = (n.IsLastNameNull() ? null : n.LastName),

@@ -518,15 +518,16 @@ namespace Minolin.CreditManagement.Service
             this.prvClientSocketService.OnRevokeItemTransaction += this.prvClientSocketService_OnRevokeItemTransaction;
             this.prvClientSocketService.OnGetLastItemTransaction += this.prvClientSocketService_OnGetLastItemTransaction;
 
-            this.prvClientSocketService.OnGetCardTransactionReport += this.prvClientSocketService_OnGetCardTransactionReport;
+            // The card and user reports, as 039's contract returns them, are .27's and .28's.
+            this.prvClientSocketService.OnGetCardTransactionReport += (sender, e) => this.RunWithCheck(_ => this.OnGetCardTransactionReport(sender, e), e);
             this.prvClientSocketService.OnGetCardTransactionDetailedReport += this.PrvClientSocketService_OnGetCardTransactionDetailedReport;
-            this.prvClientSocketService.OnGetUserTransactionReport += this.prvClientSocketService_OnGetUserTransactionReport;
+            this.prvClientSocketService.OnGetUserTransactionReport += (sender, e) => this.RunWithCheck(_ => this.OnGetUserTransactionReport(sender, e), e);
             this.prvClientSocketService.OnGetItemTransactionReport += this.prvClientSocketService_OnGetItemTransactionReport;
             this.prvClientSocketService.OnGetItemTransactionDetailedReport += this.PrvClientSocketService_OnGetItemTransactionDetailedReport;
             this.prvClientSocketService.OnGetBuffetItemTransactionReport += this.PrvClientSocketService_OnGetBuffetItemTransactionReport;
 
-            this.prvClientSocketService.OnGetCardTransactionAggregateReport += this.prvClientSocketService_OnGetCardTransactionAggregateReport;
-            this.prvClientSocketService.OnGetUserTransactionAggregateReport += this.prvClientSocketService_OnGetUserTransactionAggregateReport;
+            this.prvClientSocketService.OnGetCardTransactionAggregateReport += (sender, e) => this.RunWithCheck(userID => this.OnGetCardTransactionAggregateReport(userID, e), e);
+            this.prvClientSocketService.OnGetUserTransactionAggregateReport += (sender, e) => this.RunWithCheck(userID => this.OnGetUserTransactionAggregateReport(userID, e), e);
             this.prvClientSocketService.OnGetItemTransactionAggregateReport += this.prvClientSocketService_OnGetItemTransactionAggregateReport;
 
             this.prvClientSocketService.OnChargeTransactionPrint += this.prvClientSocketService_OnChargeTransactionPrint;

@@ -22,6 +22,8 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.Syrilin
 
         private ConnectionState prvConnectionState;
         private static CCommands SyrilinSDK = null;
+        // One lock for all readers: they share the one SyrilinSDK listener.
+        private static readonly object SyrilinSDKLock = new object();
         private static bool IsBlocking = true;
         private static int BlockingTimeout = 2000;
 
@@ -81,7 +83,7 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.Syrilin
                 try
                 {
                     var result = CUDP.ResultCode.Success;
-                    lock (this)
+                    lock (SyrilinSDKLock)
                     {
                         if (SyrilinSDK == null)
                         {

@@ -88,6 +88,13 @@ namespace Minolin.Credit.Tests
         }
 
         [Fact]
+        public void CheckActivationAnswersNotActivatedWithoutALicence()
+        {
+            Assert.Equal(Result.ActivationFailed, prvFixture.Proxy().CheckActivation(out var abilities, out var limitations));
+            Assert.Null(limitations);
+        }
+
+        [Fact]
         public void RestoredOperationWithoutTokenIsRefusedBeforeItsQuery()
         {
             var proxy = prvFixture.Proxy();

@@ -8,9 +8,12 @@ namespace Minolin.Credit.Tests
 {
     public class PlugInFactoryTests
     {
+        /// <summary>The plug-in folders of 040's own build output, of the same configuration as the tests.</summary>
         internal static string PlugInFolder(string kind)
         {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PlugIns", kind);
+            var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            return Path.GetFullPath(Path.Combine(baseDirectory, "../../../../../040_MinolinCreditManagementService/bin",
+                new DirectoryInfo(baseDirectory).Parent.Name, "net48", "PlugIns", kind));
         }
 
         [Fact]

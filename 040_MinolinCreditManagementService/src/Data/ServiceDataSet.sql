@@ -66,3 +66,41 @@ CREATE TABLE ItemTransaction (ID int IDENTITY PRIMARY KEY, DateTime datetime NOT
 
 -- Device categories as the service numbers them (PrinterCategoryID 1, ReaderCategoryID 2, RelayCategoryID 3).
 INSERT INTO DeviceCategory (ID, Name) VALUES (1, N'Printer'), (2, N'Reader'), (3, N'Relay');
+
+-- Every setting the service reads by name, in the form its parse expects (as SetSettings stores them:
+-- dates yyyy/MM/dd, times hh:mm, enums by name): no expiry, no gift, no discount period.
+INSERT INTO Setting (Name, Value) VALUES
+    (N'GiftCreditAmount', N'0'), (N'GiftCreditSpecificationType', N'NotSupported'), (N'GiftCreditStartDate', N'2000/01/01'), (N'GiftCreditEndDate', N'2000/01/01'),
+    (N'GiftCardExpirationSpecificationType', N'NotSupported'), (N'GiftCardExpirationDays', N'0'),
+    (N'CreditExpirationSpecificationType', N'NotSupported'), (N'CreditExpirationDays', N'0'), (N'CreditExpirationStart', N'FirstCredit'), (N'CreditUsePriority', N'FromSoonestToLast'),
+    (N'TransferCreditExpirationSpecificationType', N'FollowMainSetting'), (N'TransferLimitedToUnlimitedAllowed', N'False'), (N'TransferCreditExpirationDays', N'0'),
+    (N'ReturnCardCreditIsAllowed', N'False'), (N'ExtensionCreditAfterExpirationIsAllowed', N'False'),
+    (N'DiscountPeriod', N'False'), (N'DiscountStartDate', N'2000/01/01'), (N'DiscountEndDate', N'2000/01/01'), (N'DiscountPercent', N'0'),
+    (N'MaxWrongPasswordCount', N'5'), (N'UserLockDuration', N'00:30'), (N'ResetFailCountDuration', N'00:30'),
+    (N'MorningFrom', N'06:00'), (N'MorningTo', N'12:00'), (N'NoonFrom', N'12:00'), (N'NoonTo', N'18:00'), (N'EveningFrom', N'18:00'), (N'EveningTo', N'23:59'),
+    (N'AdvancedSchedulingStartDate', N'2000/01/01'), (N'MinItemTransactionInterval', N'60'),
+    (N'KeepTemporalCreditAfterCreditExpiration', N'False'), (N'IsBuffetPurchaseOnlyFromMainCredit', N'False'), (N'CompanyName', N'Company');
+
+-- One access per MethodID of the contract (the right an operation needs).
+INSERT INTO Access (ID, Name) VALUES
+    (1, N'Items, relays and incomplete traffic'), (2, N'Add item'), (3, N'Edit item and relay details'), (4, N'Remove item'), (5, N'Item status'), (6, N'Group items'),
+    (7, N'Devices'), (8, N'Add device'), (9, N'Edit device'), (10, N'Remove device'), (11, N'Access templates'), (12, N'Add access template'), (13, N'Edit access template'),
+    (14, N'Remove access template'), (15, N'Users'), (16, N'Add user'), (17, N'Edit user'), (18, N'Remove user'), (19, N'User status'), (20, N'Cash amount'), (21, N'Settlement'),
+    (22, N'Revoke settlement'), (23, N'Load report'), (24, N'Cards'), (25, N'Add card'), (26, N'Edit card'), (27, N'Remove card'), (28, N'Card status'), (29, N'Group cards'),
+    (30, N'Groups'), (31, N'Add group'), (32, N'Edit group'), (33, N'Remove group'), (34, N'Customers'), (35, N'Add customer'), (36, N'Edit customer'), (37, N'Remove customer'),
+    (38, N'Settings'), (39, N'Save settings'), (40, N'Refund card'), (41, N'Credit transfer'), (42, N'Validity extension'), (43, N'Charge card'), (44, N'Revoke refund'),
+    (45, N'Revoke transfer'), (46, N'Revoke charge'), (47, N'Refund list'), (48, N'Transfer list'), (49, N'Charge list'), (51, N'Device items'), (53, N'Change own password'),
+    (54, N'Reset password'), (55, N'Group cards list'), (56, N'Group items list'), (57, N'Customer status'), (58, N'Last settlement'), (59, N'Logs'), (60, N'Change customer card'),
+    (61, N'Revoke item transaction'), (62, N'Last item transaction'), (63, N'Card reports'), (64, N'User report'), (65, N'Item reports'), (66, N'Card aggregate report'),
+    (67, N'User aggregate report'), (68, N'Item aggregate report'), (69, N'Group discounts'), (70, N'Save group discounts'), (71, N'Print charge'), (72, N'Print transfer'), (906, N'Buffet');
+
+-- Access template 1 (the system administrator's, which the service does not let be edited or removed)
+-- with every access, and user 1, whom the service grants every operation: admin, password admin as
+-- the UI sends it (SHA-1 of its UTF-8 bytes). Change the password after the first login.
+SET IDENTITY_INSERT AccessTemplate ON;
+INSERT INTO AccessTemplate (ID, Name) VALUES (1, N'Administrator');
+SET IDENTITY_INSERT AccessTemplate OFF;
+INSERT INTO AccessTemplateDetail (AccessTemplateID, AccessID) SELECT 1, ID FROM Access;
+SET IDENTITY_INSERT [User] ON;
+INSERT INTO [User] (ID, UserName, Password, FirstName, LastName, Status, AccessTemplateID) VALUES (1, N'admin', 0xD033E22AE348AEB5660FC2140AEC35850C4DA997, N'Administrator', N'', 1, 1);
+SET IDENTITY_INSERT [User] OFF;

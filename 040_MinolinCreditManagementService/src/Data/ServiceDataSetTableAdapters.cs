@@ -399,7 +399,7 @@ namespace Minolin.CreditManagement.Service.ServiceDataSetTableAdapters
 
     public class SettingTableAdapter : TableAdapterBase
     {
-        public DS.SettingDataTable GetSettingByName(string Name) => Fill<DS.SettingDataTable>("SELECT Name, Value FROM Setting WHERE Name = @Name", new { Name });
+        public object GetSettingByName(string Name) => Value("SELECT Value FROM Setting WHERE Name = @Name", new { Name });
         public DS.SettingDataTable GetSettings() => Fill<DS.SettingDataTable>("SELECT Name, Value FROM Setting");
         public int UpdateSetting(string Value, string Name) => Execute("UPDATE Setting SET Value = @Value WHERE Name = @Name", new { Value, Name });
     }
@@ -420,7 +420,7 @@ namespace Minolin.CreditManagement.Service.ServiceDataSetTableAdapters
 
     public class UserExtraTableAdapter : TableAdapterBase
     {
-        public int? CheckPassword(string UserName, byte[] Password) => Scalar<int>("SELECT ID FROM [User] WHERE UserName = @UserName AND Password = @Password", new { UserName, Password });
+        public int? CheckPassword(string UserName, byte[] Password) => Scalar<int>("SELECT ISNULL(MAX(ID), 0) FROM [User] WHERE UserName = @UserName AND Password = @Password", new { UserName, Password });
         public DS.UserExtraDataTable GetUserByUserName(string UserName) => Fill<DS.UserExtraDataTable>("SELECT ID, UserName, Status, LockoutDate, FailCount, LastFailDate, CheckingTime AS CheckinTime, Token FROM [User] WHERE UserName = @UserName", new { UserName });
         public int Logout(int ID) => Execute("UPDATE [User] SET Token = NULL WHERE ID = @ID", new { ID });
         public int UpdateChecktinTime(DateTime CheckingTime, int ID) => Execute("UPDATE [User] SET CheckingTime = @CheckingTime WHERE ID = @ID", new { CheckingTime, ID });
