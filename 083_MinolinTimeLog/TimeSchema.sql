@@ -582,3 +582,86 @@ CREATE TABLE TimeLine (
     FirstOverDuration smallint NULL,
     LastOverDuration smallint NULL);
 GO
+-- a fresh database (085 engine, validation and reports read these laws by fixed ID): each law
+-- the code reads, typed as the code casts it (ControlTypeID 1 bool, 2 float, 3 int, 4 time); the
+-- request permissions are on, coefficients 1, limits and counts off or zero
+SET IDENTITY_INSERT Law ON;
+INSERT INTO Law (LawID, LawName, DefaultValue, LawTypeID, ControlTypeID, IsSystemic)
+SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
+    (1, N'Law 1', N'True', 1), (2, N'Law 2', N'00:00:00', 4), (3, N'Law 3', N'False', 1), (6, N'Law 6', N'False', 1),
+    (7, N'Law 7', N'0', 3), (10, N'Law 10', N'True', 1), (13, N'Law 13', N'False', 1),
+    (14, N'Law 14', N'00:00:00', 4), (16, N'Law 16', N'False', 1), (17, N'Law 17', N'False', 1),
+    (18, N'Law 18', N'False', 1), (20, N'Law 20', N'False', 1), (21, N'Law 21', N'0', 3),
+    (22, N'Law 22', N'00:00:00', 4), (30, N'Law 30', N'True', 1), (31, N'Law 31', N'00:00:00', 4),
+    (33, N'Law 33', N'False', 1), (38, N'Law 38', N'False', 1), (48, N'Law 48', N'0', 3), (49, N'Law 49', N'0', 3),
+    (50, N'Law 50', N'True', 1), (51, N'Law 51', N'0', 3), (52, N'Law 52', N'False', 1),
+    (53, N'Law 53', N'False', 1), (54, N'Law 54', N'00:00:00', 4), (60, N'Law 60', N'True', 1),
+    (70, N'Law 70', N'True', 1), (80, N'Law 80', N'True', 1), (83, N'Law 83', N'True', 1),
+    (100, N'Law 100', N'False', 1), (101, N'Law 101', N'False', 1), (103, N'Law 103', N'0', 3),
+    (104, N'Law 104', N'1', 2), (111, N'Law 111', N'1', 2), (121, N'Law 121', N'1', 2), (131, N'Law 131', N'1', 2),
+    (140, N'Law 140', N'False', 1), (141, N'Law 141', N'1', 2), (142, N'Law 142', N'1', 2),
+    (143, N'Law 143', N'False', 1), (150, N'Law 150', N'False', 1), (151, N'Law 151', N'0', 3),
+    (152, N'Law 152', N'False', 1), (153, N'Law 153', N'0', 3), (200, N'Law 200', N'False', 1),
+    (201, N'Law 201', N'00:00:00', 4), (203, N'Law 203', N'False', 1), (204, N'Law 204', N'0', 3),
+    (205, N'Law 205', N'1', 2), (206, N'Law 206', N'False', 1), (208, N'Law 208', N'False', 1),
+    (211, N'Law 211', N'0', 3), (213, N'Law 213', N'False', 1), (214, N'Law 214', N'0', 3),
+    (223, N'Law 223', N'False', 1), (224, N'Law 224', N'0', 3), (225, N'Law 225', N'False', 1),
+    (232, N'Law 232', N'0', 3), (233, N'Law 233', N'0', 3), (235, N'Law 235', N'0', 3),
+    (236, N'Law 236', N'False', 1), (238, N'Law 238', N'False', 1), (240, N'Law 240', N'False', 1),
+    (241, N'Law 241', N'False', 1), (242, N'Law 242', N'False', 1), (251, N'Law 251', N'False', 1),
+    (254, N'Law 254', N'0', 3), (256, N'Law 256', N'False', 1), (268, N'Law 268', N'False', 1),
+    (269, N'Law 269', N'0', 3), (270, N'Law 270', N'False', 1), (281, N'Law 281', N'False', 1),
+    (291, N'Law 291', N'1', 2), (292, N'Law 292', N'False', 1), (293, N'Law 293', N'00:00:00', 4),
+    (294, N'Law 294', N'False', 1), (296, N'Law 296', N'False', 1), (297, N'Law 297', N'False', 1),
+    (298, N'Law 298', N'0', 3), (300, N'Law 300', N'True', 1), (301, N'Law 301', N'0', 3),
+    (302, N'Law 302', N'False', 1), (303, N'Law 303', N'0', 3), (304, N'Law 304', N'0', 2),
+    (305, N'Law 305', N'0', 2), (306, N'Law 306', N'0', 2), (307, N'Law 307', N'0', 2),
+    (310, N'Law 310', N'False', 1), (311, N'Law 311', N'False', 1), (312, N'Law 312', N'0', 3),
+    (313, N'Law 313', N'False', 1), (314, N'Law 314', N'0', 3), (320, N'Law 320', N'True', 1),
+    (322, N'Law 322', N'0', 3), (324, N'Law 324', N'False', 1), (326, N'Law 326', N'False', 1),
+    (327, N'Law 327', N'False', 1), (350, N'Law 350', N'False', 1), (351, N'Law 351', N'1', 2),
+    (354, N'Law 354', N'0', 3), (355, N'Law 355', N'False', 1), (356, N'Law 356', N'False', 1),
+    (360, N'Law 360', N'False', 1), (361, N'Law 361', N'1', 2), (364, N'Law 364', N'0', 3),
+    (365, N'Law 365', N'False', 1), (366, N'Law 366', N'False', 1), (370, N'Law 370', N'False', 1),
+    (371, N'Law 371', N'1', 2), (374, N'Law 374', N'0', 3), (375, N'Law 375', N'False', 1),
+    (376, N'Law 376', N'False', 1), (401, N'Law 401', N'00:00:00', 4), (402, N'Law 402', N'00:00:00', 4),
+    (410, N'Law 410', N'False', 1), (411, N'Law 411', N'00:00:00', 4), (412, N'Law 412', N'00:00:00', 4),
+    (420, N'Law 420', N'False', 1), (421, N'Law 421', N'00:00:00', 4), (422, N'Law 422', N'00:00:00', 4),
+    (430, N'Law 430', N'False', 1), (431, N'Law 431', N'00:00:00', 4), (432, N'Law 432', N'00:00:00', 4),
+    (441, N'Law 441', N'00:00:00', 4), (500, N'Law 500', N'False', 1), (501, N'Law 501', N'False', 1),
+    (502, N'Law 502', N'False', 1), (503, N'Law 503', N'False', 1), (504, N'Law 504', N'0', 3),
+    (505, N'Law 505', N'0', 3), (506, N'Law 506', N'00:00:00', 4), (507, N'Law 507', N'False', 1),
+    (508, N'Law 508', N'0', 3), (509, N'Law 509', N'00:00:00', 4), (510, N'Law 510', N'False', 1),
+    (511, N'Law 511', N'False', 1), (512, N'Law 512', N'False', 1), (513, N'Law 513', N'False', 1),
+    (514, N'Law 514', N'0', 3), (515, N'Law 515', N'0', 3), (516, N'Law 516', N'00:00:00', 4),
+    (517, N'Law 517', N'False', 1), (518, N'Law 518', N'0', 3), (519, N'Law 519', N'00:00:00', 4),
+    (520, N'Law 520', N'False', 1), (521, N'Law 521', N'0', 3), (522, N'Law 522', N'False', 1),
+    (523, N'Law 523', N'0', 3), (525, N'Law 525', N'False', 1), (526, N'Law 526', N'0', 3),
+    (530, N'Law 530', N'False', 1), (531, N'Law 531', N'0', 3), (536, N'Law 536', N'False', 1),
+    (540, N'Law 540', N'0', 3), (565, N'Law 565', N'True', 1), (570, N'Law 570', N'False', 1),
+    (575, N'Law 575', N'False', 1), (581, N'Law 581', N'False', 1), (615, N'Law 615', N'False', 1),
+    (616, N'Law 616', N'0', 3), (617, N'Law 617', N'False', 1), (618, N'Law 618', N'0', 3),
+    (620, N'Law 620', N'1', 2), (883, N'Law 883', N'False', 1), (884, N'Law 884', N'False', 1),
+    (885, N'Law 885', N'00:00:00', 4), (886, N'Law 886', N'00:00:00', 4), (887, N'Law 887', N'00:00:00', 4),
+    (889, N'Law 889', N'False', 1), (890, N'Law 890', N'False', 1)
+    ) v (LawID, LawName, DefaultValue, ControlTypeID);
+SET IDENTITY_INSERT Law OFF;
+GO
+-- the rest of the settings the web site (TimeSettings) and the client (092 SettingConverter) read
+-- by name; the built-in administrator (user name Admin) signs in with the password admin (SHA-256,
+-- Base64), to be changed after the first sign-in; ApplicationHistoryLock in months; a blank logo
+INSERT INTO Setting (SettingName, SettingValue, DefaultValue) VALUES
+    (N'AdminPassword', N'jGl25bVBBBW96Qi9Te4V37Fnqchz/Eu4qB9vKrRIqRg=', N'jGl25bVBBBW96Qi9Te4V37Fnqchz/Eu4qB9vKrRIqRg='), (N'AdminIPEntrance', NULL, NULL),
+    (N'AdminEntranceTime', NULL, NULL), (N'AdminLastCheckIn', NULL, NULL), (N'ApplicationHistoryLock', N'3', N'3'),
+    (N'CustomerLogo', N'iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mP8/x8AAwMCAO+ip1sAAAAASUVORK5CYII=', N'iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mP8/x8AAwMCAO+ip1sAAAAASUVORK5CYII='),
+    (N'BackgroundImage', N'', N''), (N'LastWizardData', N'', N''), (N'CheckInPeriod', N'30', N'30'), (N'MaxCheckInTimeoutCount', N'3', N'3'),
+    (N'AllowUsedCalendarModification', N'False', N'False'), (N'AllowUsedShiftModification', N'False', N'False'),
+    (N'AllowUsedWorkGroupModification', N'False', N'False'), (N'ClearDeviceLogs', N'False', N'False'),
+    (N'HasControlPresencePanel', N'False', N'False'), (N'IsChoiceVerifierMode', N'False', N'False'), (N'JustOneLevel', N'False', N'False'),
+    (N'DefaultAccessTemplateID', NULL, NULL), (N'DefaultAuthenticationTypeID', NULL, NULL), (N'ReportSetting', N'1', N'1'),
+    (N'ReportSettingTime', N'00:00:00', N'00:00:00'), (N'EncryptionType', N'', N''), (N'EncryptionKey', N'', N''),
+    (N'DefaultPassword', N'', N''), (N'AccessTrafficTypeID', N'2', N'2'), (N'SuccessiveTraffic', N'0', N'0');
+-- the ZK terminal plug-in (017, shipped with 075) and its two connection parameters
+INSERT INTO DeviceType (DeviceTypeID, DeviceTypeName, PlugInKeyword) VALUES (2, N'ZK Series', N'ZKSeries');
+INSERT INTO Parameter (ParameterID, DeviceTypeID, ParameterName, Description) VALUES (3, 2, N'IPAddress', NULL), (4, 2, N'Port', NULL);
+GO

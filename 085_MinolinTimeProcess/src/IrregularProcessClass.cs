@@ -46,8 +46,9 @@ namespace Minolin.Time.Process
         /// <summary>
         /// Indexed by the Rank of two authorized request items. A null or false entry lets the
         /// later-verified item replace the current one. A true entry keeps the earlier item.
+        /// It is ProcessClass's table, so both engines follow one rule set.
         /// </summary>
-        private static readonly bool?[,] RequestDuplicateArray;
+        private static readonly bool?[,] RequestDuplicateArray = (bool?[,])typeof(ProcessClass).GetField("RequestDuplicateArray", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
 
         /// <summary>
         /// Recomputes the user's range from the employment date, then rewrites daily occurrences

@@ -12,8 +12,9 @@ namespace Minolin.Time.Report
 {
     /// <summary>
     /// Report templates (the columns a report shows, their layout and export settings) and the
-    /// report data itself: the cardex and monthly reports (2, 7) come from CardexReport, the
-    /// denotative report (5) from ShiftItemReport. Any other report has no data (Data null).
+    /// report data itself: the cardex, group and monthly reports (2, 6, 7) come from CardexReport,
+    /// the denotative report (5) from ShiftItemReport, the request report (8) from the requests.
+    /// Any other report has no data (Data null).
     /// </summary>
     public static class ReportClass
     {
@@ -219,6 +220,19 @@ namespace Minolin.Time.Report
                     case 5:
                         report.Data = ShiftItemReport.GetDataTable(profile, conditions, ex, uiCulture, isGregorian, actorID, out hasInvalidProcess);
                         break;
+                    case 6:
+                        // A person's totals over the period, as the cardex; the group report's
+                        // callers send no day-status filter (10 is their year, 11 their over/lack
+                        // adjustment).
+                        var groupConditions = conditions.Where(n => n.OutputID != 10 && n.OutputID != 11).ToList();
+                        groupConditions.Add(new ReportCondition { OutputID = 10 });
+                        groupConditions.Add(new ReportCondition { OutputID = 11, ConditionValue = false });
+                        report.Data = CardexReport.GetDataTable(template.ReportID, profile, groupConditions, ex, uiCulture, isGregorian, actorID, out hasInvalidProcess);
+                        break;
+                    case 8:
+                        report.Data = GetRequestTable(profile, conditions, ex != null, uiCulture);
+                        hasInvalidProcess = false;
+                        break;
                     default:
                         return report;
                 }
@@ -255,25 +269,47 @@ namespace Minolin.Time.Report
         /// The people a report covers: roles 2 and 3 see only their work groups or offices (unless
         /// the personnel code is their own), roles 1, 4 and 5 everyone, any other role nobody.
         /// </summary>
-        internal static ReportDataSet.UserDataTable GetUsers(byte? dayType, int? positionID, int? officeID, int? zoneID, string personelCode, DateTime? fromDate, int actorID)
+        internal static ReportDataSet.UserDataTable GetUsers(byte? organizationID, int? officeID, int? zoneID, int? workGroupID, string personelCode, DateTime? fromDate, int actorID)
         {
             var adapter = new ReportDataSetTableAdapters.UserTableAdapter();
             var own = personelCode != null && UserUtil.GetUserIDByPersonelCode(personelCode) == actorID;
             switch (UserUtil.GetRoleIDByUserID(actorID))
             {
                 case 2:
-                    return own ? adapter.GetUsers(dayType, positionID, officeID, zoneID, personelCode, fromDate, null, DateTime.Today)
-                        : adapter.GetUsersByRoleID2(dayType, positionID, officeID, zoneID, personelCode, actorID, fromDate, null, DateTime.Today);
+                    return own ? adapter.GetUsers(organizationID, officeID, zoneID, workGroupID, personelCode, fromDate, null, DateTime.Today)
+                        : adapter.GetUsersByRoleID2(organizationID, officeID, zoneID, workGroupID, personelCode, actorID, fromDate, null, DateTime.Today);
                 case 3:
-                    return own ? adapter.GetUsers(dayType, positionID, officeID, zoneID, personelCode, fromDate, null, DateTime.Today)
-                        : adapter.GetUsersByRoleID3(dayType, positionID, officeID, zoneID, personelCode, actorID, fromDate, null, DateTime.Today);
+                    return own ? adapter.GetUsers(organizationID, officeID, zoneID, workGroupID, personelCode, fromDate, null, DateTime.Today)
+                        : adapter.GetUsersByRoleID3(organizationID, officeID, zoneID, workGroupID, personelCode, actorID, fromDate, null, DateTime.Today);
                 case 1:
                 case 4:
                 case 5:
-                    return adapter.GetUsers(dayType, positionID, officeID, zoneID, personelCode, fromDate, null, DateTime.Today);
+                    return adapter.GetUsers(organizationID, officeID, zoneID, workGroupID, personelCode, fromDate, null, DateTime.Today);
                 default:
                     return new ReportDataSet.UserDataTable();
             }
+        }
+
+        /// <summary>
+        /// The request report's rows, by the request window's conditions (1 organization; 2
+        /// requester's, 3 registerer's, 4 verifier's personnel code; 5-6 start dates; 7 request
+        /// type; 8-9 register dates; 10 status). A column takes the request's field of its name,
+        /// output 607 the request subtype.
+        /// </summary>
+        private static DataTable GetRequestTable(ReportDataSet.ReportTemplateDetailDataTable profile, List<ReportCondition> conditions, bool isExport, string uiCulture)
+        {
+            Func<int, string> code = outputID => GetConditionValue(conditions, outputID) == null ? null
+                : long.Parse(GetConditionValue(conditions, outputID).ToString()).ToString("D" + Setting.TimeSettings.Instance.MaxPersonelCodeLength);
+            Func<int, int?> number = outputID => GetConditionValue(conditions, outputID) == null ? (int?)null : Convert.ToInt32(GetConditionValue(conditions, outputID));
+            var requests = new RequestReportTableAdapter().GetRequests((byte?)number(1), code(2), code(3), code(4), (DateTime?)GetConditionValue(conditions, 5), (DateTime?)GetConditionValue(conditions, 6),
+                number(7), (DateTime?)GetConditionValue(conditions, 8), (DateTime?)GetConditionValue(conditions, 9), number(10));
+            var columns = profile.Where(n => !n.IsOutputIDNull() && n.OutputID != 1 && (!isExport || n.IsExport)).OrderBy(n => n.Sequence).ToList();
+            var table = new DataTable();
+            columns.ForEach(n => table.Columns.Add(n.ColumnName));
+            foreach (DataRow request in requests.Rows)
+                table.Rows.Add(columns.Select(n => n.OutputID == 607 ? request["RequestSubTypeID"]
+                    : !requests.Columns.Contains(n.ColumnName) ? null : request[n.ColumnName] is string ? GlobalClass.ConvertFromXML((string)request[n.ColumnName], uiCulture) : request[n.ColumnName]).ToArray());
+            return table;
         }
 
         private static List<ReportTemplateInfo> GetTemplateInfos(Func<ReportTemplateTableAdapter, ReportDataSet.ReportTemplateDataTable> query)

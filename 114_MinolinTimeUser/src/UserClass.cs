@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
 
 namespace Minolin.Time.User
 {
@@ -28,6 +29,20 @@ namespace Minolin.Time.User
             var result = new Result();
             try
             {
+                // The built-in administrator has no User row: UserID int.MinValue, its password
+                // hash (as the client sends it, in Base64) in the AdminPassword setting, and the
+                // token UserUtil.ValidateToken takes for it.
+                if (string.Equals(userName, "Admin", StringComparison.OrdinalIgnoreCase))
+                {
+                    if (password == null || Convert.ToBase64String(password) != TimeSettings.Instance.AdminPassword)
+                    {
+                        result.ErrorType = ErrorType.UsernameOrPassIsWrong;
+                        return result;
+                    }
+                    result.Value = Convert.ToBase64String(Encoding.UTF8.GetBytes("<ADMIN_TOKEN>")) + ";" + int.MinValue;
+                    result.IsSucceeded = true;
+                    return result;
+                }
                 var adapter = new UserTableAdapter();
                 var user = adapter.GetUserByUserName(userName, DateTime.Today).FirstOrDefault();
                 var now = DateTime.Now;

@@ -436,7 +436,18 @@ namespace Minolin.Time.Shift
             catch (Exception exception)
             {
                 Logger.AddLog(name + " :", exception, LoggingLevel.Weak);
-                return null;
+                // The client reads a failure as the ShiftID -1 marker: a shift, or a list of one.
+                var type = typeof(T).IsGenericType ? typeof(T).GetGenericArguments()[0] : typeof(T);
+                var shiftID = type.GetProperty("ShiftID");
+                if (shiftID == null)
+                    return null;
+                var marker = Activator.CreateInstance(type);
+                shiftID.SetValue(marker, -1);
+                if (type == typeof(T))
+                    return (T)marker;
+                var list = (System.Collections.IList)Activator.CreateInstance(typeof(T));
+                list.Add(marker);
+                return (T)list;
             }
         }
 

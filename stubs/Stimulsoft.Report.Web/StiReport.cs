@@ -1,6 +1,7 @@
 // Stand-in for Stimulsoft Reports.Web (Stimulsoft.Report.dll, commercial, not served): a report
-// keeps the template file it loads, its variables, data and business objects, and its pages; it
-// neither compiles scripts nor renders pages.
+// builds its data source, variables and pages from a template in the stand-in's own plain form
+// (not Stimulsoft's file format), keeps its data and business objects; it neither compiles
+// scripts nor renders pages.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -27,9 +28,44 @@ namespace Stimulsoft.Report
             set { Dictionary.Variables[name].ValueObject = value; }
         }
 
+        /// <summary>
+        /// Reads a template in this stand-in's own plain form, one item a line ("#" starts a
+        /// comment): "DataSource name", "Variable name", "Page name", or a component
+        /// "Kind name parent width [text]", Kind being GroupHeaderBand, GroupFooterBand, DataBand,
+        /// Panel or Text, the parent a page or a band or panel named above it.
+        /// </summary>
         public void Load(string path)
         {
             Template = File.ReadAllText(path.Replace('\\', Path.DirectorySeparatorChar));
+            var containers = new Dictionary<string, StiContainer>();
+            foreach (var line in Template.Split('\n').Select(n => n.Trim()).Where(n => n.Length > 0 && !n.StartsWith("#")))
+            {
+                var parts = line.Split(new[] { ' ' }, 5);
+                switch (parts[0])
+                {
+                    case "DataSource":
+                        Dictionary.DataSources.Add(new StiDataSource { Name = parts[1] });
+                        break;
+                    case "Variable":
+                        Dictionary.Variables.Add(new StiVariable { Name = parts[1] });
+                        break;
+                    case "Page":
+                        Pages.Add(new StiPage { Name = parts[1] });
+                        containers[parts[1]] = Pages[Pages.Count - 1];
+                        break;
+                    default:
+                        var component = (StiComponent)System.Activator.CreateInstance(System.Type.GetType("Stimulsoft.Report.Components.Sti" + parts[0], true));
+                        component.Name = parts[1];
+                        component.Parent = containers[parts[2]];
+                        component.Parent.Components.Add(component);
+                        component.Width = double.Parse(parts[3], System.Globalization.CultureInfo.InvariantCulture);
+                        if (component is StiSimpleText)
+                            ((StiSimpleText)component).Text = parts.Length > 4 ? parts[4] : null;
+                        if (component is StiContainer)
+                            containers[parts[1]] = (StiContainer)component;
+                        break;
+                }
+            }
         }
 
         public void Compile()

@@ -114,6 +114,16 @@ namespace Minolin.Time.Tests
         }
 
         [Fact]
+        public void UserFiltersTakeTheConditionsInTheOrderTheReportsPassThem()
+        {
+            // CardexReport and ShiftItemReport pass conditions 1, 2, 4 and 3 (organization, office,
+            // zone or position, work group) to the user queries in this order.
+            foreach (var name in new[] { "GetUsers", "GetUsersByRoleID2", "GetUsersByRoleID3" })
+                Assert.Equal(new[] { "organizationID", "officeID", "zoneID", "workGroupID" },
+                    typeof(Minolin.Time.Report.ReportDataSetTableAdapters.UserTableAdapter).GetMethod(name).GetParameters().Take(4).Select(n => n.Name).ToArray());
+        }
+
+        [Fact]
         public void DayWhoseWithoutZeroColumnsAreZeroIsLeftOut()
         {
             var table = Fill(true);

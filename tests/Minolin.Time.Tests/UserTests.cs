@@ -43,6 +43,15 @@ namespace Minolin.Time.Tests
         }
 
         [Fact]
+        public void BuiltInAdministratorWithoutAPasswordIsRefusedBeforeAnyDatabaseRead()
+        {
+            var result = UserClass.SingIn("Admin", null, "127.0.0.1");
+
+            Assert.False(result.IsSucceeded);
+            Assert.Equal(ErrorType.UsernameOrPassIsWrong, result.ErrorType);
+        }
+
+        [Fact]
         public void EmptyUserNameMatchesNobody()
         {
             var user = new User.User { PersonelCode = "000099", UserName = null, NationalCode = "" };

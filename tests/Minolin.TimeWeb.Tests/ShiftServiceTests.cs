@@ -40,6 +40,14 @@ namespace Minolin.TimeWeb.Tests
         }
 
         [Fact]
+        public void AFailedReadAnswersTheShiftIDMinusOneMarkerTheClientChecks()
+        {
+            // No SQL Server here: the reads fail at the connection.
+            Assert.Equal(-1, ShiftClass.GetShift(1).ShiftID);
+            Assert.Equal(-1, Assert.Single(ShiftClass.GetShiftInfos(null)).ShiftID);
+        }
+
+        [Fact]
         public void RemovingAPermanentShiftClosesTheGapInItsChain()
         {
             var removed = new ShiftPeriod { ID = 2, StartDate = new DateTime(2023, 9, 1), EndDate = new DateTime(2024, 6, 1) };
