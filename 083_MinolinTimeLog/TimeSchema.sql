@@ -584,7 +584,8 @@ CREATE TABLE TimeLine (
 GO
 -- a fresh database (085 engine, validation and reports read these laws by fixed ID): each law
 -- the code reads, typed as the code casts it (ControlTypeID 1 bool, 2 float, 3 int, 4 time); the
--- request permissions are on, coefficients 1, limits and counts off or zero
+-- request permissions are on, coefficients 1, limits and counts off or zero; 319 and 340 head the
+-- hourly and daily missions the client adds (098 MissionLawItem)
 SET IDENTITY_INSERT Law ON;
 INSERT INTO Law (LawID, LawName, DefaultValue, LawTypeID, ControlTypeID, IsSystemic)
 SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
@@ -617,9 +618,9 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (302, N'Law 302', N'False', 1), (303, N'Law 303', N'0', 3), (304, N'Law 304', N'0', 2),
     (305, N'Law 305', N'0', 2), (306, N'Law 306', N'0', 2), (307, N'Law 307', N'0', 2),
     (310, N'Law 310', N'False', 1), (311, N'Law 311', N'False', 1), (312, N'Law 312', N'0', 3),
-    (313, N'Law 313', N'False', 1), (314, N'Law 314', N'0', 3), (320, N'Law 320', N'True', 1),
+    (313, N'Law 313', N'False', 1), (314, N'Law 314', N'0', 3), (319, N'Law 319', N'True', 1), (320, N'Law 320', N'True', 1),
     (322, N'Law 322', N'0', 3), (324, N'Law 324', N'False', 1), (326, N'Law 326', N'False', 1),
-    (327, N'Law 327', N'False', 1), (350, N'Law 350', N'False', 1), (351, N'Law 351', N'1', 2),
+    (327, N'Law 327', N'False', 1), (340, N'Law 340', N'True', 1), (350, N'Law 350', N'False', 1), (351, N'Law 351', N'1', 2),
     (354, N'Law 354', N'0', 3), (355, N'Law 355', N'False', 1), (356, N'Law 356', N'False', 1),
     (360, N'Law 360', N'False', 1), (361, N'Law 361', N'1', 2), (364, N'Law 364', N'0', 3),
     (365, N'Law 365', N'False', 1), (366, N'Law 366', N'False', 1), (370, N'Law 370', N'False', 1),
