@@ -230,7 +230,7 @@ namespace Minolin.Time.Report
                         report.Data = CardexReport.GetDataTable(template.ReportID, profile, groupConditions, ex, uiCulture, isGregorian, actorID, out hasInvalidProcess);
                         break;
                     case 8:
-                        report.Data = GetRequestTable(profile, conditions, ex != null, uiCulture);
+                        report.Data = GetRequestTable(profile, conditions, ex != null, uiCulture, actorID);
                         hasInvalidProcess = false;
                         break;
                     default:
@@ -293,10 +293,10 @@ namespace Minolin.Time.Report
         /// <summary>
         /// The request report's rows, by the request window's conditions (1 organization; 2
         /// requester's, 3 registerer's, 4 verifier's personnel code; 5-6 start dates; 7 request
-        /// type; 8-9 register dates; 10 status). A column takes the request's field of its name,
-        /// output 607 the request subtype.
+        /// type; 8-9 register dates; 10 status), for the people the actor's role covers. A column
+        /// takes the request's field of its name, output 607 the request subtype.
         /// </summary>
-        private static DataTable GetRequestTable(ReportDataSet.ReportTemplateDetailDataTable profile, List<ReportCondition> conditions, bool isExport, string uiCulture)
+        private static DataTable GetRequestTable(ReportDataSet.ReportTemplateDetailDataTable profile, List<ReportCondition> conditions, bool isExport, string uiCulture, int actorID)
         {
             Func<int, string> code = outputID => GetConditionValue(conditions, outputID) == null ? null
                 : long.Parse(GetConditionValue(conditions, outputID).ToString()).ToString("D" + Setting.TimeSettings.Instance.MaxPersonelCodeLength);
@@ -306,7 +306,8 @@ namespace Minolin.Time.Report
             var columns = profile.Where(n => !n.IsOutputIDNull() && n.OutputID != 1 && (!isExport || n.IsExport)).OrderBy(n => n.Sequence).ToList();
             var table = new DataTable();
             columns.ForEach(n => table.Columns.Add(n.ColumnName));
-            foreach (DataRow request in requests.Rows)
+            var people = new HashSet<int>(GetUsers(null, null, null, null, null, null, actorID).Select(n => n.UserID));
+            foreach (DataRow request in requests.Rows.Cast<DataRow>().Where(n => people.Contains((int)n["UserID"])))
                 table.Rows.Add(columns.Select(n => n.OutputID == 607 ? request["RequestSubTypeID"]
                     : !requests.Columns.Contains(n.ColumnName) ? null : request[n.ColumnName] is string ? GlobalClass.ConvertFromXML((string)request[n.ColumnName], uiCulture) : request[n.ColumnName]).ToArray());
             return table;
