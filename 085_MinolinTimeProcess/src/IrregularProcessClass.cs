@@ -48,7 +48,7 @@ namespace Minolin.Time.Process
         /// later-verified item replace the current one. A true entry keeps the earlier item.
         /// It is ProcessClass's table, so both engines follow one rule set.
         /// </summary>
-        private static readonly bool?[,] RequestDuplicateArray = (bool?[,])typeof(ProcessClass).GetField("RequestDuplicateArray", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        private static readonly bool?[,] RequestDuplicateArray = ProcessClass.RequestDuplicateArray;
 
         /// <summary>
         /// Recomputes the user's range from the employment date, then rewrites daily occurrences

@@ -21,7 +21,7 @@ namespace Minolin.Time.Process
         /// IndexOutOfRangeException. The table is not symmetric. For example, [0, 1] is false while
         /// [1, 0] is true, so swapping the two kinds can change the answer.
         /// </summary>
-        private static readonly bool?[,] RequestDuplicateArray = new bool?[14, 14];
+        internal static readonly bool?[,] RequestDuplicateArray = new bool?[14, 14];
         /// <summary>
         /// This table has the same 14 by 14 shape as the duplicate table, so any index pair valid
         /// in one is valid in the other. A pair can be true in both tables at once. For example,
