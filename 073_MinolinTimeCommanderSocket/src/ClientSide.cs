@@ -51,6 +51,15 @@ namespace Minolin.Time.Commander.Socket
     /// </summary>
     public class CommanderRequestFactory : System.ServiceModel.Activation.ServiceHostFactory
     {
+        /// <summary>
+        /// The web host hands over the service name of the .svc; the type is looked up in the
+        /// loaded assemblies and handed on to the Type form.
+        /// </summary>
+        public override ServiceHostBase CreateServiceHost(string constructorString, Uri[] baseAddresses)
+        {
+            var serviceType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(constructorString, false)).FirstOrDefault(t => t != null);
+            return CreateServiceHost(serviceType ?? Type.GetType(constructorString, true), baseAddresses);
+        }
         protected override ServiceHost CreateServiceHost(Type serviceType, Uri[] baseAddresses)
         {
             // This is checked before the host is built, so a type that cannot serve the contract

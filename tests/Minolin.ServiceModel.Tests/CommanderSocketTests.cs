@@ -39,11 +39,6 @@ namespace Minolin.ServiceModel.Tests
             public void ProcessTraffic() { }
         }
 
-        class Factory : CommanderRequestFactory
-        {
-            public ServiceHost Create(Type t, string address) { return CreateServiceHost(t, new[] { new Uri(address) }); }
-        }
-
         [Fact]
         public void CommanderHostAnswersScheduleThroughCommanderClient()
         {
@@ -64,7 +59,8 @@ namespace Minolin.ServiceModel.Tests
         public void CommanderSideClientRunsProcessOnRequestFactoryHost()
         {
             var remote = FreeAddress();
-            var host = new Factory().Create(typeof(Request), remote);
+            // Built as the web host builds it, from the service name of the .svc.
+            var host = new CommanderRequestFactory().CreateServiceHost(typeof(Request).FullName, new[] { new Uri(remote) });
             host.Open();
             try
             {

@@ -48,14 +48,6 @@ namespace Minolin.TimeServices.Tests
         }
     }
 
-    public class TestTargetFactory : DeviceServiceTargetFactory
-    {
-        public ServiceHost Create(Type serviceType, Uri address)
-        {
-            return CreateServiceHost(serviceType, new[] { address });
-        }
-    }
-
     /// <summary>
     /// The device service as it runs: started as the service control manager starts it, with the
     /// ZK plug-in from PlugIns/ on a stand-in terminal, and a loopback target host from 079's
@@ -84,7 +76,8 @@ namespace Minolin.TimeServices.Tests
             // Already in the terminal's log before the service connects.
             Terminal.Punch("41", 0, 1, new DateTime(2024, 3, 1, 7, 55, 0));
             Terminal.Punch("42", 1, 1, new DateTime(2024, 3, 1, 16, 5, 0));
-            prvTarget = new TestTargetFactory().Create(typeof(TestTarget), new Uri("http://127.0.0.1:18888/WinServiceTargetService.svc"));
+            // Built as the web host builds it, from the service name of the .svc.
+            prvTarget = (ServiceHost)new DeviceServiceTargetFactory().CreateServiceHost(typeof(TestTarget).FullName, new[] { new Uri("http://127.0.0.1:18888/WinServiceTargetService.svc") });
             prvTarget.Open();
             Invoke("OnStart", new object[] { new string[0] });
             WaitFor(() => TestTarget.States.Contains(Tuple.Create(DeviceID, DeviceConnectionState.Connected)));
@@ -162,7 +155,7 @@ namespace Minolin.TimeServices.Tests
         [Fact]
         public void FactoryRefusesATypeThatIsNoTarget()
         {
-            Assert.Throws<InvalidOperationException>(() => new TestTargetFactory().Create(typeof(object), new Uri("http://127.0.0.1:18889/x.svc")));
+            Assert.Throws<InvalidOperationException>(() => new DeviceServiceTargetFactory().CreateServiceHost(typeof(object).FullName, new[] { new Uri("http://127.0.0.1:18889/x.svc") }));
         }
     }
 }
