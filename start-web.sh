@@ -19,8 +19,8 @@ for s in "${sites[@]}"; do
   read -r dir port fcgi index <<< "$s"
   fastcgi-mono-server4 /applications=/:$PWD/$dir /socket=tcp:127.0.0.1:$fcgi > $run/logs/$dir.log 2>&1 &
   echo $! >> $run/pids
-  idx=""; [ "$index" != "-" ] && idx="index $index;"
-  servers+="server { listen 127.0.0.1:$port; root $PWD/$dir; location / { $idx include /etc/nginx/fastcgi_params;
+  idx=""; [ "$index" != "-" ] && idx="rewrite ^/\$ /$index;"
+  servers+="server { listen 127.0.0.1:$port; root $PWD/$dir; $idx location / { include /etc/nginx/fastcgi_params;
     fastcgi_param PATH_INFO \"\"; fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name; fastcgi_pass 127.0.0.1:$fcgi; } }
 "
 done
