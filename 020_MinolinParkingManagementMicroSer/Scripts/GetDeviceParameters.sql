@@ -1,4 +1,6 @@
 DECLARE @DeviceID BIGINT;
+DECLARE @deviceTypeID BIGINT;
 SELECT DeviceID, ParameterID, ParameterValue
 FROM DeviceParameters
-WHERE DeviceID = @DeviceID
+WHERE (@DeviceID IS NULL OR DeviceID = @DeviceID)
+    AND (@deviceTypeID IS NULL OR DeviceID IN (SELECT ID FROM Devices WHERE TypeID = @deviceTypeID))

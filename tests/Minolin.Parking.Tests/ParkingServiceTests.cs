@@ -9,9 +9,11 @@ using System.Net.Http.Json;
 using System.Net.WebSockets;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.HttpResults;
 using Minolin.Core;
 using Minolin.Core.DependencyInjection;
+using Minolin.Core.SqlHelper.Entity;
 using Minolin.MicroService.ServiceModel;
 using Minolin.ParkingManagement.Definition;
 using Minolin.ParkingManagement.MicroService.Classes;
@@ -79,6 +81,26 @@ namespace Minolin.Parking.Tests
         }
 
         [Fact]
+        public void IncreasingHourlyTariffOverADayChargesTheStepsThenTheHourPrice()
+        {
+            var details = new List<TariffDetail> { new(1, 1, 0, 60, 1000, null, false), new(2, 1, 60, 120, 1500, null, false), new(3, 1, 120, 1440, 4000, null, false) };
+            var tariff = Tariff(TariffTimingType.HourlyTariff, false) with { TariffDetails = details, HourlyPrice = 500 };
+
+            Assert.Equal(9500, Service().CalculatePrice(tariff, Settings(), prvStart, prvStart.AddHours(30)));
+        }
+
+        [Fact]
+        public void IncreasingDailyAndWeeklyTariffsChargeEveryWholePeriodOfTheStay()
+        {
+            var details = new List<TariffDetail> { new(1, 1, 0, 1, 1000, null, false), new(2, 1, 1, 9, 500, null, false) };
+
+            Assert.Equal(2000, Service().CalculatePrice(Tariff(TariffTimingType.DailyTariff, false) with { TariffDetails = details },
+                Settings(), prvStart, prvStart.AddDays(3).AddHours(2)));
+            Assert.Equal(1600, Service().CalculatePrice(Tariff(TariffTimingType.WeeklyTariff, false) with { TariffDetails = details, WeeklyDayPrice = 100, WeeklyHourPrice = 60 },
+                Settings(), prvStart, prvStart.AddDays(15)));
+        }
+
+        [Fact]
         public void DailyTariffChargesDaysThenLeftHours()
         {
             var tariff = Tariff(TariffTimingType.DailyTariff, true) with { FixedPrice = 2000, DailyLessThanWeekHourPrice = 100 };
@@ -106,10 +128,23 @@ namespace Minolin.Parking.Tests
         public void WeekDayWeightsAddAPercentOrAnAmountForEachDayOfTheStay()
         {
             var tariff = Tariff(TariffTimingType.HourlyTariff, true) with { FixedPrice = 1000, WeeklyType = true };
-            // The stay is split at midnight, so the day after the entry counts as well.
-            var settings = Settings(0, (DayOfWeek.Monday, "10", true), (DayOfWeek.Tuesday, "200", false));
+            var settings = Settings(0, (DayOfWeek.Monday, "10", true), (DayOfWeek.Tuesday, "200", false), (DayOfWeek.Wednesday, "100", false));
 
-            Assert.Equal(3500, Service().CalculatePrice(tariff, settings, prvStart, prvStart.AddHours(3)));
+            // Monday alone: 3000 and its 10 %.
+            Assert.Equal(3300, Service().CalculatePrice(tariff, settings, prvStart, prvStart.AddHours(3)));
+            // Monday 10:00 to Wednesday 02:00: 24 h at 100 and 16 h at 50 make 3200, with 10 % for Monday, 200 for Tuesday and 100 for Wednesday.
+            Assert.Equal(3820, Service().CalculatePrice(tariff with { FixedPrice = 100, HourlyPrice = 50 }, settings, prvStart, prvStart.AddHours(40)));
+        }
+
+        [Fact]
+        public void ADuplicateAnswerOfAnAddScriptIsRefused()
+        {
+            // SQL Server does not run here: the add scripts' SELECT -2 is taken as SqlHelper hands it
+            // to AddParking, AddDevice and AddUser, which read it as long?.
+            var result = Global.CheckSqlResult(SqlValue.ChangeType<long?>(-2), "Name", "P1", out long parkingID);
+
+            Assert.Equal(409, Assert.IsAssignableFrom<IStatusCodeHttpResult>(result).StatusCode);
+            Assert.Equal(0, parkingID);
         }
 
         [Fact]

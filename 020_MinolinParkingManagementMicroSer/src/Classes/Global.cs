@@ -125,7 +125,8 @@ namespace Minolin.ParkingManagement.MicroService.Classes
             => ValidateToken(token, logger, out isAdmin, out _);
         public static IResult? CheckSqlResult<T>(object obj, string propertyName, object? value, out T result)
         {
-            if (obj is int check && check < 0)
+            // Add scripts read as long? answer their codes as long, others as int.
+            if (obj is int or long && Convert.ToInt64(obj) is var check && check < 0)
             {
                 result = default;
                 return check switch

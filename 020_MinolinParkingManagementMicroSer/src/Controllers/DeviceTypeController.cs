@@ -43,7 +43,7 @@ namespace Minolin.ParkingManagement.MicroService.Controllers
             if (deviceTypeID != null && deviceTypes?.Count == 1)
             {
                 Result = SqlWrapper.ExecuteReader(new Dictionary<string, object> { { "deviceTypeID", deviceTypeID } }, _logger,
-                    out List<DeviceParameter> parameters, "GetDevices");
+                    out List<DeviceParameter> parameters, "GetDeviceParameters");
                 if (Result != null) return Result;
             }
             return Results.Ok();

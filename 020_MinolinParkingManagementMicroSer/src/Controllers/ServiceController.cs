@@ -224,24 +224,6 @@ public class ServiceController
                                     currentCoefficient += item.Coefficient * tariff.EntranceFee;
                                     listTime.Add(new() { Start = item.Start, End = item.End, Price = currentCoefficient });
                                 }
-                                foreach (var item in tariff.TariffDetails)
-                                {
-                                    if (item.Start <= hourNow && hourNow < item.End)
-                                    {
-                                        int cost;
-                                        if (minuteNow > item.End)
-                                        {
-                                            cost = ((item.End - hourNow) * (item.Price / (item.End - hourNow))) ?? 0;
-                                            costTillNow += cost;
-                                            hourNow = item.End;
-                                        }
-                                        else
-                                        {
-                                            cost = ((minuteNow - hourNow) * (item.Price / (minuteNow - hourNow))) ?? 0;
-                                            costTillNow += cost;
-                                        }
-                                    }
-                                }
                             }
                             else
                             {
@@ -249,23 +231,24 @@ public class ServiceController
                                 {
                                     listTime.Add(new() { Start = item.Start, End = item.End, Price = (item.Coefficient * tariff.EntranceFee) });
                                 }
-                                foreach (var item in listTime)
+                            }
+                        }
+                        // Each step entered costs its price; rounded, as float division leaves 999.99 of 1000.
+                        foreach (var item in listTime)
+                        {
+                            if (item.Start <= hourNow && hourNow < item.End)
+                            {
+                                int cost;
+                                if (minuteNow > item.End)
                                 {
-                                    if (item.Start <= hourNow && hourNow < item.End)
-                                    {
-                                        int cost;
-                                        if (minuteNow > item.End)
-                                        {
-                                            cost = (int)((item.End - hourNow) * (item.Price / (item.End - hourNow)));
-                                            costTillNow += cost;
-                                            hourNow = item.End;
-                                        }
-                                        else
-                                        {
-                                            cost = (int)((minuteNow - hourNow) * (item.Price / (minuteNow - hourNow)));
-                                            costTillNow += cost;
-                                        }
-                                    }
+                                    cost = (int)Math.Round((double)((item.End - hourNow) * (item.Price / (item.End - hourNow))));
+                                    costTillNow += cost;
+                                    hourNow = item.End;
+                                }
+                                else
+                                {
+                                    cost = (int)Math.Round((double)((minuteNow - hourNow) * (item.Price / (minuteNow - hourNow))));
+                                    costTillNow += cost;
                                 }
                             }
                         }
@@ -344,13 +327,13 @@ public class ServiceController
                             int cost;
                             if (totalMinutes > item.End)
                             {
-                                cost = (int)((item.End - hour) * (item.Price / (item.End - hour)));
+                                cost = (int)Math.Round((double)((item.End - hour) * (item.Price / (item.End - hour))));
                                 totalPrice += cost;
                                 hour = item.End;
                             }
                             else
                             {
-                                cost = (int)((totalMinutes - hour) * (item.Price / (totalMinutes - hour)));
+                                cost = (int)Math.Round((double)((totalMinutes - hour) * (item.Price / (totalMinutes - hour))));
                                 totalPrice += cost;
                             }
                         }
@@ -520,7 +503,7 @@ public class ServiceController
             if (tariff.TariffDetails != null)
             {
                 int? costSoFar = 0;
-                for (int i = 1; i < time.Days; i++)
+                for (int i = 1; i <= time.Days; i++)
                 {
                     if (tariff.TariffDetails != null)
                         foreach (var item in tariff.TariffDetails)
@@ -652,7 +635,7 @@ public class ServiceController
             if (tariff.TariffDetails != null)
             {
                 int? costSoFar = 0;
-                for (int i = 1; i < tariffInWeekCostIsFixed; i++)
+                for (int i = 1; i <= tariffInWeekCostIsFixed; i++)
                 {
                     if (tariff.TariffDetails != null)
                         foreach (var item in tariff.TariffDetails)
@@ -811,7 +794,7 @@ public class ServiceController
             if (tariff.TariffDetails != null)
             {
                 int? costSoFar = 0;
-                for (int i = 1; i < tariffInMonthCostIsFixed; i++)
+                for (int i = 1; i <= tariffInMonthCostIsFixed; i++)
                 {
                     if (tariff.TariffDetails != null)
                         foreach (var item in tariff.TariffDetails)
@@ -1538,24 +1521,19 @@ public class ServiceController
     private static List<Day> CalculateDays(DateTime start, DateTime end)
     {
         var calculatedDays = new List<Day>();
-        var time = end - start;
 
         DateTime firstEnd = start.Date.AddHours(24);
 
-        calculatedDays.Add(new() { Start = start, End = firstEnd });
-        if (time.Days > 1)
+        calculatedDays.Add(new() { Start = start, End = end < firstEnd ? end : firstEnd });
+        while (firstEnd < end)
         {
-            for (int i = 0; i < time.Days; i++)
-            {
-                var nextEnd = firstEnd.Date.AddHours(24);
+            var nextEnd = firstEnd.Date.AddHours(24);
 
-                calculatedDays.Add(new() { Start = firstEnd, End = nextEnd });
+            calculatedDays.Add(new() { Start = firstEnd, End = end < nextEnd ? end : nextEnd });
 
-                firstEnd = nextEnd;
+            firstEnd = nextEnd;
 
-            }
         }
-        calculatedDays.Add(new() { Start = firstEnd, End = end });
 
         return calculatedDays;
     }

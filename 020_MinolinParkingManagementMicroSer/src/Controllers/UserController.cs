@@ -90,6 +90,9 @@ namespace Minolin.ParkingManagement.MicroService.Controllers
 
          if (check != null) { return check; }
 
+         check = Global.CheckSqlResult(userID, nameof(User.NationalCode), user.NationalCode, out userID);
+         if (check != null) { return check; }
+
          return Results.Ok(null);
       }
       #endregion

@@ -3,9 +3,12 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.FluentUI.AspNetCore.Components;
 using Minolin.ParkingManagement.Definition;
+using Minolin.ParkingManagement.MicroService.Classes;
 using Minolin.ParkingManagement.MicroService.Services;
 using Minolin.ParkingManagement.Shared;
 using System.Globalization;
+using System.Net.WebSockets;
+using System.Text.Json;
 
 namespace Minolin.ParkingManagement.MicroService.Components.Pages
 {
@@ -14,7 +17,7 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
     /// entry and exit stamps and the amount to pay.
     /// </summary>
     [Route("/")]
-    public class Home : ComponentBase
+    public class Home : ComponentBase, IDisposable
     {
         /// <summary>
         /// One-shot timer, re-armed by each UpdateDateTime call for the next minute.
@@ -448,6 +451,8 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
                         // Data must be a boxed long. Any other type throws InvalidCastException
                         // here, which the catch below turns into an error dialog.
                         long doorid = (long)result.Data;
+                        if (doorid != 0)
+                            _ = ConnectAsync();
                     }
                 }
             }
@@ -458,6 +463,52 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
             }
         }
 
+
+        private ClientWebSocket? _Socket;
+
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            // The browser's storage is reachable only once the page is interactive.
+            if (firstRender)
+                await ConnectAsync();
+        }
+
+        /// <summary>
+        /// Joins the service's socket for the door saved by the settings dialog, and shows each stay
+        /// the service sends for that door. A later call replaces the earlier socket.
+        /// </summary>
+        private async Task ConnectAsync()
+        {
+            var data = await LocalStorage.GetItemAsync<LocalStorageData>("data");
+            if (data == null || data.DoorID == 0)
+                return;
+            _Socket?.Abort();
+            var socket = _Socket = new ClientWebSocket();
+            try
+            {
+                // http://host/ becomes ws://host/, https wss.
+                await socket.ConnectAsync(new Uri("ws" + Navigator.ToAbsoluteUri($"ws?parkingID={data.ParkingID}&doorID={data.DoorID}").AbsoluteUri[4..]), CancellationToken.None);
+                var buffer = new byte[1024];
+                while (true)
+                {
+                    var received = await socket.ReceiveAsync(buffer, CancellationToken.None);
+                    if (received.MessageType == WebSocketMessageType.Close)
+                        break;
+                    _info = JsonSerializer.Deserialize<WebViewInfo>(buffer.AsSpan(0, received.Count));
+                    await InvokeAsync(StateHasChanged);
+                }
+            }
+            catch (Exception ex) when (socket == _Socket)
+            {
+                await (await DialogService.ShowErrorAsync(ex.Message, null)).Result;
+            }
+        }
+
+        public void Dispose()
+        {
+            _Socket?.Abort();
+            _Socket = null;
+        }
 
         [Inject]
         public WebViewServices WebViewServices { get; set; } = null!;
