@@ -71,19 +71,19 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel.UserControls
                 else
                 {
                     // 0 means contains, 1 starts with, any other value ends with. For example,
-                    // "12" with 0 gives "BlackList?CarPlate=%12%", with 1
-                    // "BlackList?CarPlate=12%", and with 2 "BlackList?CarPlate=%12".
+                    // "12" with 0 gives "BlackList?CarPlate=%2512%25", with 1
+                    // "BlackList?CarPlate=12%25", and with 2 "BlackList?CarPlate=%2512" (the value URL-encoded).
                     if (FirstSelectedCondition == 0)
                     {
-                        query += $"CarPlate=%{FirstConditionText}%";
+                        query += "CarPlate=" + Uri.EscapeDataString($"%{FirstConditionText}%");
                     }
                     else if (FirstSelectedCondition == 1)
                     {
-                        query += $"CarPlate={FirstConditionText}%";
+                        query += "CarPlate=" + Uri.EscapeDataString($"{FirstConditionText}%");
                     }
                     else
                     {
-                        query += $"CarPlate=%{FirstConditionText}";
+                        query += "CarPlate=" + Uri.EscapeDataString($"%{FirstConditionText}");
                     }
                 }
 
