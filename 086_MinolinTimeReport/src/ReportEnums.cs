@@ -25,5 +25,7 @@ namespace Minolin.Time.Report
         using_greater_comparer_final = 14,
         using_less_comparer_final = 15,
         Date = 16,
+        // The presence report's time conditions (100's PresenceList).
+        Time = 17,
     }
 }

@@ -503,12 +503,12 @@ namespace Minolin.Time.Silverlight.General
         /// </summary>
         Timeout = 109,
 
-        ProductAbilityNotAllowed = 110,
+        ProductAbilityNotAllowed = 111,
 
         /// <summary>
         /// The file is not found.
         /// </summary>
-        FileNotFound = 111,
+        FileNotFound = 110,
 
         /// <summary>
         /// The file is in use.
@@ -555,18 +555,107 @@ namespace Minolin.Time.Silverlight.General
         InvalidCaptcha = 124,
 
         /// <summary>
-        /// These numeric values are what is exchanged with the server, so existing members must
-        /// keep their numbers and new members should take new ones at the end.
+        /// These numeric values are what is exchanged with the server: they are its ErrorType's,
+        /// and the client's own members take new ones after its last.
         /// </summary>
-        FetchingRequestStatusesException = 125,
+        CannotUpdateHistory = 125,
+        ApplicationFailed = 126,
+        AuthenticationNeeded = 127,
+        AuthenticationNeededYouModified = 128,
+        AuthotorizationFailed = 129,
+        CannotInsertCalendar = 130,
+        CannotInsertCalendarStartedDate = 131,
+        CardIsDuplicate = 132,
+        ConsoleConnectionProblem = 133,
+        CurrentMonthStartNotSet = 134,
+        DBError = 135,
+        DataProblem = 136,
+        Database = 137,
+        Default = 138,
+        DependentReportViolation = 139,
+        DerivedMaximumTimeViloation = 140,
+        DerivedReportViloation = 141,
+        DeviceConnectionProblem = 142,
+        DublicatedTraffic = 143,
+        Duplicate = 144,
+        DuplicateDeviceName = 145,
+        DuplicateWorkGroup = 146,
+        DuplicatedRecord = 147,
+        Error_11 = 148,
+        Error_DAServiceStop = 149,
+        ExcessiveOverWorkApplication = 150,
+        ExcessiveVacationApplication = 151,
+        ExcessiveVacationReport = 152,
+        ExistDailyVactionForTodayTraffic = 153,
+        FailByUpdateError = 154,
+        HistoryDenied = 155,
+        HistoryModified = 156,
+        IntervalDays = 157,
+        InvalidDateInRefer = 158,
+        InvalidReportCondition = 159,
+        LawProfileOtherCountExceedTotal = 160,
+        LawProfileOtherCountExceedWeek = 161,
+        LawProfileOtherCountExceedYear = 162,
+        LawProfileVacationViolation = 163,
+        LicenseDecodingError = 164,
+        Locked = 165,
+        MarriedInformationUndefined = 166,
+        MaxLicensedDeviceReached = 167,
+        MaxWorkGroup = 168,
+        MinDate = 169,
+        NanException = 170,
+        NationalCodeDuplicate = 171,
+        NightVacationDurationExceeded = 172,
+        NoEffectedItem = 173,
+        NoError = 174,
+        NoGrantAccess = 175,
+        None = 176,
+        Normal = 177,
+        NotAllowed = 178,
+        NotInsertedPosition = 179,
+        NotManipulatableWorkGroup = 180,
+        OperationFaild = 181,
+        OperationFailed = 182,
+        OutOfMemoryException = 183,
+        OutRangeHistoryActiton = 184,
+        PasswordResetFailed = 185,
+        RaceCondition = 186,
+        ReachLeaveUpperLimitSuccess = 187,
+        ReferTo = 188,
+        ReferedRequestConflict = 189,
+        RequestConflict = 190,
+        RequestDeniedByUserRight = 191,
+        RightfulDailyVacationExceeded = 192,
+        SameTrafficExist = 193,
+        SettingMaxPersonelCodeLengthConstraint = 194,
+        SuccessDelete = 195,
+        SuccessInsert = 196,
+        SuccessUpdate = 197,
+        SuccessfulDelete = 198,
+        SuccessfulInsert = 199,
+        SuccessfulUpdate = 200,
+        TimeAndAttendanceDB_ERROR_DUPLICATE_ENTRY = 201,
+        TrafficConflict = 202,
+        TrafficRequestDeadlinePassed = 203,
+        TrafficRequestInFuture = 204,
+        UnknownError = 205,
+        UpdateCalendarRefused = 206,
+        UpdateFailed = 207,
+        UserHasNotReturnedCard = 208,
+        UserModified = 209,
+        VacationDurationExceeded = 210,
+        WorkGroupNameRepinative = 211,
+        validationWrong = 212,
 
-        NotAbleToConnectToDatabase = 126,
+        FetchingRequestStatusesException = 213,
 
-        NotAbleToGetRequestCategory = 127,
+        NotAbleToConnectToDatabase = 214,
 
-        UserIsDisabled = 128,
+        NotAbleToGetRequestCategory = 215,
 
-        UserNameLenghtLessThanEight = 129
+        UserIsDisabled = 216,
+
+        UserNameLenghtLessThanEight = 217
     }
 
     /// <summary>

@@ -1664,5 +1664,29 @@ namespace Minolin.Time.TextResource {
                 return ResourceManager.GetString("YearMonths", resourceCulture);
             }
         }
+
+        public static string EmploymentActionActive {
+            get {
+                return ResourceManager.GetString("EmploymentActionActive", resourceCulture);
+            }
+        }
+
+        public static string EmploymentActionEnded {
+            get {
+                return ResourceManager.GetString("EmploymentActionEnded", resourceCulture);
+            }
+        }
+
+        public static string EmploymentActionSuspended {
+            get {
+                return ResourceManager.GetString("EmploymentActionSuspended", resourceCulture);
+            }
+        }
+
+        public static string InvalidUserNames {
+            get {
+                return ResourceManager.GetString("InvalidUserNames", resourceCulture);
+            }
+        }
     }
 }

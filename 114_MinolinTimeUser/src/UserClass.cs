@@ -230,7 +230,8 @@ namespace Minolin.Time.User
                 OrganizationID = user.IsOrganizationIDNull() ? (byte)0 : user.OrganizationID,
                 IsLeaf = user.IsLeaf,
                 FromDate = user.IsWorkGroupStartDateNull() ? (DateTime?)null : user.WorkGroupStartDate,
-                EmploymentStartDate = user.IsEmploymentStartDateNull() ? DateTime.MinValue : user.EmploymentStartDate
+                EmploymentStartDate = user.IsEmploymentStartDateNull() ? DateTime.MinValue : user.EmploymentStartDate,
+                EmploymentEndDate = user.IsEmploymentEndDateNull() ? (DateTime?)null : user.EmploymentEndDate
             };
         }
 

@@ -13,7 +13,7 @@ namespace Minolin.Time.User
                 : base("User", "UserID", typeof(int), "PersonelCode", typeof(string), "FirstName", typeof(string), "LastName", typeof(string), "Password", typeof(byte[]),
                       "RoleID", typeof(byte), "UserStatusID", typeof(byte), "IsDeleted", typeof(bool), "WrongPassCount", typeof(int), "LastWrongPass", typeof(DateTime),
                       "PositionID", typeof(int), "OfficeID", typeof(int), "OrganizationID", typeof(byte), "ZoneID", typeof(int), "WorkGroupID", typeof(int), "WorkGroupStartDate", typeof(DateTime),
-                      "ThumbImage", typeof(byte[]), "IsLeaf", typeof(bool), "EmploymentStartDate", typeof(DateTime))
+                      "ThumbImage", typeof(byte[]), "IsLeaf", typeof(bool), "EmploymentStartDate", typeof(DateTime), "EmploymentEndDate", typeof(DateTime))
             {
             }
         }
@@ -40,6 +40,7 @@ namespace Minolin.Time.User
             public byte[] ThumbImage { get { return Get<byte[]>("ThumbImage"); } set { Set("ThumbImage", value); } }
             public bool IsLeaf { get { return Get<bool>("IsLeaf"); } set { Set("IsLeaf", value); } }
             public DateTime EmploymentStartDate { get { return Get<DateTime>("EmploymentStartDate"); } set { Set("EmploymentStartDate", value); } }
+            public DateTime EmploymentEndDate { get { return Get<DateTime>("EmploymentEndDate"); } set { Set("EmploymentEndDate", value); } }
             public bool IsPasswordNull() { return IsNull("Password"); }
             public bool IsLastWrongPassNull() { return IsNull("LastWrongPass"); }
             public bool IsPositionIDNull() { return IsNull("PositionID"); }
@@ -50,6 +51,7 @@ namespace Minolin.Time.User
             public bool IsWorkGroupStartDateNull() { return IsNull("WorkGroupStartDate"); }
             public bool IsThumbImageNull() { return IsNull("ThumbImage"); }
             public bool IsEmploymentStartDateNull() { return IsNull("EmploymentStartDate"); }
+            public bool IsEmploymentEndDateNull() { return IsNull("EmploymentEndDate"); }
         }
 
         public class ProcessTrafficDataTable : TypedTable<ProcessTrafficRow>
@@ -74,12 +76,14 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
     {
         /// <summary>
         /// A person with their office's organization and zone, their work group on @Date, their
-        /// first employment day and whether their position is a leaf of the org chart.
+        /// first employment day, the end of their latest employment and whether their position
+        /// is a leaf of the org chart.
         /// </summary>
         private const string Select = "SELECT u.UserID, u.PersonelCode, u.FirstName, u.LastName, u.Password, u.RoleID, u.UserStatusID, u.IsDeleted, u.WrongPassCount, u.LastWrongPass,"
             + " u.PositionID, u.OfficeID, f.OrganizationID, f.ZoneID, uw.WorkGroupID, uw.StartDate AS WorkGroupStartDate, u.ThumbImage,"
             + " CAST(CASE WHEN EXISTS (SELECT 1 FROM Position c WHERE c.ParentID = u.PositionID) THEN 0 ELSE 1 END AS bit) AS IsLeaf,"
-            + " (SELECT MIN(h.StartDate) FROM EmploymentHistory h WHERE h.UserID = u.UserID) AS EmploymentStartDate"
+            + " (SELECT MIN(h.StartDate) FROM EmploymentHistory h WHERE h.UserID = u.UserID) AS EmploymentStartDate,"
+            + " (SELECT TOP 1 ISNULL(h.ExpireDate, h.EndDate) FROM EmploymentHistory h WHERE h.UserID = u.UserID ORDER BY h.StartDate DESC) AS EmploymentEndDate"
             + " FROM [User] u LEFT JOIN Office f ON f.OfficeID = u.OfficeID"
             + " OUTER APPLY (SELECT TOP 1 w.WorkGroupID, w.StartDate FROM UserWorkGroup w WHERE w.UserID = u.UserID AND w.StartDate <= @Date AND (w.EndDate IS NULL OR w.EndDate >= @Date) ORDER BY w.StartDate DESC) uw";
 

@@ -35,6 +35,7 @@ namespace Minolin.Time.User
         public byte OrganizationID { get; set; }
         public bool IsLeaf { get; set; }
         public DateTime EmploymentStartDate { get; set; }
+        public DateTime? EmploymentEndDate { get; set; }
     }
 
     /// <summary>
@@ -152,6 +153,9 @@ namespace Minolin.Time.User
         public byte WorkYearStartMonth { get; set; }
         public byte[] Token { get; set; }
         public string LocalSettings { get; set; }
+        public bool IsRootPosition { get; set; }
+        public bool? IsAutoRefer { get; set; }
+        public byte? ShiftTypeID { get; set; }
     }
 
     /// <summary>
@@ -177,6 +181,8 @@ namespace Minolin.Time.User
         public int? TitleID { get; set; }
         public int? TransportServiceID { get; set; }
         public int? WorkGroupID { get; set; }
+        public int? OldWorkGroupID { get; set; }
+        public int ZoneID { get; set; }
         public int? TemporaryWorkGroupID { get; set; }
         public int? CardID { get; set; }
         public byte EmploymentTypeID { get; set; }
@@ -216,11 +222,21 @@ namespace Minolin.Time.User
         public TimeSpan UsedVacation { get; set; }
     }
 
+    /// <summary>
+    /// A person of a work group with their latest employment period (EndDate ends it, early
+    /// when it expired) and its status.
+    /// </summary>
     public class UserEmployment
     {
         public int UserID { get; set; }
         public DateTime? EmploymentStartDate { get; set; }
         public DateTime? EmploymentEndDate { get; set; }
+        public byte EmploymentStatusID { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public int OfficeID { get; set; }
+        public string PersonelCode { get; set; }
+        public DateTime? EndDate { get; set; }
     }
 
     public class UserLawProfile

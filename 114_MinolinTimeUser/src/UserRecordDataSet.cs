@@ -20,7 +20,7 @@ namespace Minolin.Time.User
                       "NationalCode", typeof(string), "UserName", typeof(string), "RoleID", typeof(byte), "UserStatusID", typeof(byte), "IsDeleted", typeof(bool),
                       "PositionID", typeof(int), "OfficeID", typeof(int), "OfficeName", typeof(string), "OrganizationID", typeof(byte), "OrganizationName", typeof(string),
                       "WorkYearStartDay", typeof(byte), "WorkYearStartMonth", typeof(byte), "ZoneID", typeof(int), "ZoneName", typeof(string), "WorkGroupID", typeof(int),
-                      "WorkGroupName", typeof(string), "TemporaryWorkGroupID", typeof(int), "AccessTemplateID", typeof(int), "AccessTemplateName", typeof(string),
+                      "WorkGroupName", typeof(string), "ShiftTypeID", typeof(byte), "IsAutoRefer", typeof(bool), "TemporaryWorkGroupID", typeof(int), "AccessTemplateID", typeof(int), "AccessTemplateName", typeof(string),
                       "ThumbImage", typeof(byte[]), "CellPhone", typeof(string), "Email", typeof(string), "HomePhone", typeof(string), "EmergencyPhone", typeof(string),
                       "Address", typeof(string), "BankAccount", typeof(string), "BirthDate", typeof(DateTime), "Gender", typeof(bool), "MaritalStatusID", typeof(byte),
                       "BodyStatusID", typeof(byte), "EducationLevelID", typeof(byte), "CountryID", typeof(byte), "ProvinceID", typeof(int), "CityID", typeof(int),
@@ -40,7 +40,8 @@ namespace Minolin.Time.User
         public class EmploymentHistoryDataTable : TypedTable<EmploymentHistoryRow>
         {
             public EmploymentHistoryDataTable()
-                : base("EmploymentHistory", "UserID", typeof(int), "EmploymentTypeID", typeof(byte), "StartDate", typeof(DateTime), "EndDate", typeof(DateTime), "ExpireDate", typeof(DateTime))
+                : base("EmploymentHistory", "UserID", typeof(int), "EmploymentTypeID", typeof(byte), "StartDate", typeof(DateTime), "EndDate", typeof(DateTime), "ExpireDate", typeof(DateTime),
+                      "PersonelCode", typeof(string), "FirstName", typeof(string), "LastName", typeof(string), "OfficeID", typeof(int))
             {
             }
         }
@@ -165,7 +166,7 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
     {
         private const string Select = "SELECT u.UserID, u.PersonelCode, u.FirstName, u.LastName, u.FatherName, u.NationalCode, u.UserName, u.RoleID, u.UserStatusID, u.IsDeleted,"
             + " u.PositionID, u.OfficeID, f.OfficeName, f.OrganizationID, g.OrganizationName, g.WorkYearStartDay, g.WorkYearStartMonth, f.ZoneID, z.ZoneName,"
-            + " uw.WorkGroupID, uw.WorkGroupName, tw.WorkGroupID AS TemporaryWorkGroupID, u.AccessTemplateID, t.AccessTemplateName, u.ThumbImage, u.CellPhone, u.Email,"
+            + " uw.WorkGroupID, uw.WorkGroupName, uw.ShiftTypeID, (SELECT o.IsAutoRefer FROM DelegateOption o WHERE o.UserID = u.UserID) AS IsAutoRefer, tw.WorkGroupID AS TemporaryWorkGroupID, u.AccessTemplateID, t.AccessTemplateName, u.ThumbImage, u.CellPhone, u.Email,"
             + " u.HomePhone, u.EmergencyPhone, u.Address, u.BankAccount, u.BirthDate, u.Gender, u.MaritalStatusID, u.BodyStatusID, u.EducationLevelID, u.CountryID,"
             + " u.ProvinceID, u.CityID, u.TitleID, u.TransportServiceID, u.AuthenticationTypeID, u.LocalSettings, CAST(u.ConcurrencyData AS varbinary(8)) AS ConcurrencyData,"
             + " eh.EmploymentTypeID, eh.StartDate AS EmploymentStartDate, eh.EndDate AS EmploymentEndDate, eh.ExpireDate AS EmploymentExpireDate,"
@@ -174,7 +175,7 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
             + " CAST(CASE WHEN EXISTS (SELECT 1 FROM UserShift us WHERE us.UserID = u.UserID) THEN 1 ELSE 0 END AS bit) AS HasIndividualShift"
             + " FROM [User] u LEFT JOIN Office f ON f.OfficeID = u.OfficeID LEFT JOIN Organization g ON g.OrganizationID = f.OrganizationID LEFT JOIN Zone z ON z.ZoneID = f.ZoneID"
             + " LEFT JOIN AccessTemplate t ON t.AccessTemplateID = u.AccessTemplateID"
-            + " OUTER APPLY (SELECT TOP 1 w.WorkGroupID, wg.WorkGroupName FROM UserWorkGroup w JOIN WorkGroup wg ON wg.WorkGroupID = w.WorkGroupID WHERE w.UserID = u.UserID AND w.StartDate <= @Date AND (w.EndDate IS NULL OR w.EndDate >= @Date) ORDER BY w.StartDate DESC) uw"
+            + " OUTER APPLY (SELECT TOP 1 w.WorkGroupID, wg.WorkGroupName, wg.ShiftTypeID FROM UserWorkGroup w JOIN WorkGroup wg ON wg.WorkGroupID = w.WorkGroupID WHERE w.UserID = u.UserID AND w.StartDate <= @Date AND (w.EndDate IS NULL OR w.EndDate >= @Date) ORDER BY w.StartDate DESC) uw"
             + " OUTER APPLY (SELECT TOP 1 x.WorkGroupID FROM UserTemporaryWorkGroup x WHERE x.UserID = u.UserID AND x.StartDate <= @Date AND x.EndDate >= @Date AND (x.ExpireDate IS NULL OR x.ExpireDate > @Date)) tw"
             + " OUTER APPLY (SELECT TOP 1 h.EmploymentTypeID, h.StartDate, h.EndDate, h.ExpireDate FROM EmploymentHistory h WHERE h.UserID = u.UserID ORDER BY h.StartDate DESC) eh";
 
@@ -336,8 +337,8 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
         /// </summary>
         public UserDataSet.EmploymentHistoryDataTable GetWorkGroupEmployments(int workGroupID)
         {
-            return Fill(new UserDataSet.EmploymentHistoryDataTable(), "SELECT w.UserID, h.EmploymentTypeID, h.StartDate, h.EndDate, h.ExpireDate FROM UserWorkGroup w"
-                + " OUTER APPLY (SELECT TOP 1 e.EmploymentTypeID, e.StartDate, e.EndDate, e.ExpireDate FROM EmploymentHistory e WHERE e.UserID = w.UserID ORDER BY e.StartDate DESC) h"
+            return Fill(new UserDataSet.EmploymentHistoryDataTable(), "SELECT w.UserID, h.EmploymentTypeID, h.StartDate, h.EndDate, h.ExpireDate, u.PersonelCode, u.FirstName, u.LastName, u.OfficeID"
+                + " FROM UserWorkGroup w JOIN [User] u ON u.UserID = w.UserID OUTER APPLY (SELECT TOP 1 e.EmploymentTypeID, e.StartDate, e.EndDate, e.ExpireDate FROM EmploymentHistory e WHERE e.UserID = w.UserID ORDER BY e.StartDate DESC) h"
                 + " WHERE w.WorkGroupID = @WorkGroupID AND w.StartDate <= @Date AND (w.EndDate IS NULL OR w.EndDate >= @Date)", "@WorkGroupID", workGroupID, "@Date", DateTime.Today);
         }
 

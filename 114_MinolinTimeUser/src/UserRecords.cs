@@ -131,7 +131,13 @@ namespace Minolin.Time.User
                 {
                     UserID = n.UserID,
                     EmploymentStartDate = n.Field<DateTime?>("StartDate"),
-                    EmploymentEndDate = n.Field<DateTime?>("EndDate")
+                    EmploymentEndDate = n.Field<DateTime?>("EndDate"),
+                    EmploymentStatusID = n.IsNull("StartDate") ? (byte)0 : UserUtil.GetEmploymentStatusID(n.StartDate, n.EndDate, n.Field<DateTime?>("ExpireDate")),
+                    FirstName = n.Field<string>("FirstName"),
+                    LastName = n.Field<string>("LastName"),
+                    OfficeID = n.Field<int?>("OfficeID") ?? 0,
+                    PersonelCode = n.Field<string>("PersonelCode"),
+                    EndDate = n.Field<DateTime?>("EndDate")
                 }).ToList();
             }
             catch (Exception exception)
@@ -716,6 +722,9 @@ namespace Minolin.Time.User
             profile.WorkYearStartDay = row.Field<byte?>("WorkYearStartDay") ?? 1;
             profile.WorkYearStartMonth = row.Field<byte?>("WorkYearStartMonth") ?? 1;
             profile.LocalSettings = row.Field<string>("LocalSettings");
+            profile.IsRootPosition = profile.PositionID != 0 && UserUtil.IsRootPosition(profile.PositionID);
+            profile.IsAutoRefer = row.Field<bool?>("IsAutoRefer");
+            profile.ShiftTypeID = row.Field<byte?>("ShiftTypeID");
             return profile;
         }
 
@@ -771,6 +780,8 @@ namespace Minolin.Time.User
                 TitleID = n.Field<int?>("TitleID"),
                 TransportServiceID = n.Field<int?>("TransportServiceID"),
                 WorkGroupID = n.Field<int?>("WorkGroupID"),
+                OldWorkGroupID = n.Field<int?>("WorkGroupID"),
+                ZoneID = n.Field<int?>("ZoneID") ?? 0,
                 TemporaryWorkGroupID = n.Field<int?>("TemporaryWorkGroupID"),
                 CardID = n.Field<int?>("CardID"),
                 EmploymentTypeID = n.Field<byte?>("EmploymentTypeID") ?? 0,

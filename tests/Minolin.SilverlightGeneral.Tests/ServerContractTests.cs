@@ -73,6 +73,20 @@ namespace Minolin.SilverlightGeneral.Tests
             Assert.Equal(Client.LogInServiceReference.TrafficType.Break, data.TrafficType);
         }
 
+        // 089's sign-in and the screens name an error by the client's ClientErrorType and show its
+        // 104 text (MainPage.uxBusyIndicator_OnHiding, ResourceManager.GetString(error.ToString())).
+        [Fact]
+        public void EveryServerErrorReadsAsTheClientErrorOfItsNameWithAText()
+        {
+            foreach (Minolin.Time.Framework.ErrorType error in Enum.GetValues(typeof(Minolin.Time.Framework.ErrorType)))
+            {
+                var result = RoundTrip<Client.UserServiceReference.Result>(new Minolin.Time.Framework.Result { ErrorType = error });
+                Assert.Equal(error.ToString(), ((Client.ClientErrorType)result.ErrorType).ToString());
+            }
+            foreach (Client.ClientErrorType error in Enum.GetValues(typeof(Client.ClientErrorType)))
+                Assert.False(string.IsNullOrEmpty(Minolin.Time.TextResource.Resources.ResourceManager.GetString(error.ToString())), error.ToString());
+        }
+
         [Fact]
         public void ShiftServiceSendsTheIrregularRosterDays()
         {
@@ -87,35 +101,43 @@ namespace Minolin.SilverlightGeneral.Tests
         [Fact]
         public void UserServiceSummariesAndEmploymentsCarryTheirDates()
         {
-            var summary = RoundTrip<Client.UserServiceReference.UserSummary>(new Minolin.Time.User.UserSummary { UserID = 9, RoleID = 2, PositionID = 14, OrganizationID = 1, IsLeaf = true, EmploymentStartDate = new DateTime(2020, 1, 1) });
+            // 094's Process screen reads the summary's end date; 101's group tab the employment's person and status.
+            var summary = RoundTrip<Client.UserServiceReference.UserSummary>(new Minolin.Time.User.UserSummary { UserID = 9, RoleID = 2, IsLeaf = true, EmploymentEndDate = new DateTime(2030, 1, 1) });
             Assert.Equal((byte)2, summary.RoleID);
-            Assert.Equal(14, summary.PositionID);
             Assert.True(summary.IsLeaf);
-            Assert.Equal(new DateTime(2020, 1, 1), summary.EmploymentStartDate);
+            Assert.Equal(new DateTime(2030, 1, 1), summary.EmploymentEndDate.Value);
 
-            var employment = RoundTrip<Client.UserServiceReference.UserEmployment>(new Minolin.Time.User.UserEmployment { UserID = 9, EmploymentStartDate = new DateTime(2020, 1, 1), EmploymentEndDate = null });
-            Assert.Equal(new DateTime(2020, 1, 1), employment.EmploymentStartDate);
-            Assert.Null(employment.EmploymentEndDate);
+            var employment = RoundTrip<Client.UserServiceReference.UserEmployment>(new Minolin.Time.User.UserEmployment { UserID = 9, EmploymentStatusID = 1, FirstName = "Ali", LastName = "Rad", OfficeID = 3, PersonelCode = "0042", EndDate = new DateTime(2025, 6, 1) });
+            Assert.Equal((byte)1, employment.EmploymentStatusID);
+            Assert.Equal("Ali Rad 3 0042", employment.FirstName + " " + employment.LastName + " " + employment.OfficeID + " " + employment.PersonelCode);
+            Assert.Equal(new DateTime(2025, 6, 1), employment.EndDate);
         }
 
         [Fact]
         public void UserServiceTakesTheImportStatusAndGivesTheSavedToolbar()
         {
             // 101's import sends status 2 (Pending); 089 reads the toolbar back from the profile.
-            var user = RoundTrip<Minolin.Time.User.User>(new Client.UserServiceReference.User { PersonelCode = "0042", UserStatusID = 2 });
+            var user = RoundTrip<Minolin.Time.User.User>(new Client.UserServiceReference.User { PersonelCode = "0042", UserStatusID = 2, ZoneID = 4, OldWorkGroupID = 6 });
             Assert.Equal((byte)2, user.UserStatusID);
             Assert.Equal("0042", user.PersonelCode);
+            Assert.Equal(4, user.ZoneID);
+            Assert.Equal(6, user.OldWorkGroupID);
 
-            var profile = RoundTrip<Client.UserServiceReference.UserProfile>(new Minolin.Time.User.UserProfile { UserID = 9, UserStatusID = 1, LocalSettings = "12" });
+            // 097's request screens read the position and delegation, 101's law window the shift type.
+            var profile = RoundTrip<Client.UserServiceReference.UserProfile>(new Minolin.Time.User.UserProfile { UserID = 9, UserStatusID = 1, LocalSettings = "12", IsRootPosition = true, IsAutoRefer = false, ShiftTypeID = 3 });
             Assert.Equal("12", profile.LocalSettings);
             Assert.Equal((byte)1, profile.UserStatusID);
+            Assert.True(profile.IsRootPosition);
+            Assert.False(profile.IsAutoRefer.Value);
+            Assert.Equal((byte)3, profile.ShiftTypeID);
         }
 
         [Fact]
-        public void ReportServiceSendsADateCondition()
+        public void ReportServiceSendsDateAndTimeConditions()
         {
             var condition = RoundTrip<Minolin.Time.Report.ReportCondition>(new Client.ReportServiceReference.ReportCondition { OutputID = 3, Type = Client.ReportServiceReference.ConditionType.Date });
             Assert.Equal(Minolin.Time.Report.ConditionType.Date, condition.Type);
+            Assert.Equal(Minolin.Time.Report.ConditionType.Time, RoundTrip<Minolin.Time.Report.ReportCondition>(new Client.ReportServiceReference.ReportCondition { Type = Client.ReportServiceReference.ConditionType.Time }).Type);
             Assert.Equal(3, condition.OutputID);
         }
     }

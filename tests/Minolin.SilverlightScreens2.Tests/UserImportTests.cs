@@ -43,5 +43,18 @@ namespace Minolin.SilverlightScreens2.Tests
             Assert.Equal(7, user.WorkGroupID);
             Assert.Equal(3, user.StatusID);
         }
+
+        // 101's employment window offers the actions of its OK handler from 104's lists, found
+        // through 089's Resource attribute; the user window refuses the built-in account names.
+        [Fact]
+        public void EmploymentActionsAndReservedUserNamesComeFromTheTextResource()
+        {
+            Assert.NotNull(typeof(Minolin.Time.TextResource.Resources));
+            Func<string, string[]> list = name => Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(typeof(Minolin.Time.Silverlight.App), name).Select(n => n.ID + ":" + n.Name).ToArray();
+            Assert.Equal(new[] { "1:Edit employment", "2:Remove employment", "3:Suspend employment", "4:End cooperation" }, list("EmploymentActionActive"));
+            Assert.Equal(2, list("EmploymentActionEnded").Length);
+            Assert.Equal(3, list("EmploymentActionSuspended").Length);
+            Assert.Contains("1:Admin", list("InvalidUserNames"));
+        }
     }
 }

@@ -585,7 +585,7 @@ namespace Minolin.Time.Silverlight.General.ReportServiceReference {
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Date = 16,
 
-        // Sent by 100's PresenceList; the server's ConditionType has no such name.
+        // Sent by 100's PresenceList.
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Time = 17
     }
