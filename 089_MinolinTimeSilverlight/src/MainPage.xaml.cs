@@ -853,6 +853,7 @@ namespace Minolin.Time.Silverlight
 
         private void uxBackupSubMenu_Click(Object sender, EventArgs e)
         {
+            new Commander.BackupWindow().Show();
         }
 
         private void uxDeviceServiceSubMenu_Click(Object sender, EventArgs e)

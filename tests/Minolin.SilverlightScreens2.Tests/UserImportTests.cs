@@ -49,12 +49,14 @@ namespace Minolin.SilverlightScreens2.Tests
         [Fact]
         public void EmploymentActionsAndReservedUserNamesComeFromTheTextResource()
         {
-            Assert.NotNull(typeof(Minolin.Time.TextResource.Resources));
-            Func<string, string[]> list = name => Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(typeof(Minolin.Time.Silverlight.App), name).Select(n => n.ID + ":" + n.Name).ToArray();
-            Assert.Equal(new[] { "1:Edit employment", "2:Remove employment", "3:Suspend employment", "4:End cooperation" }, list("EmploymentActionActive"));
+            // ResourceUtility.GetType reads the named class's static properties as WPF's type resolver finds it (not on Mono).
+            var resources = typeof(Minolin.Time.TextResource.Resources);
+            Assert.Equal(resources.FullName, Solmevel.Silverlight.Markup.ResourceUtility.GetAssemblyLevelResource(typeof(Minolin.Time.Silverlight.MenuItemCollectionClass)));
+            Func<string, string[]> list = name => ((string)resources.GetProperty(name).GetValue(null, null)).Split('/');
+            Assert.Equal(new[] { "Edit employment", "Remove employment", "Suspend employment", "End cooperation" }, list("EmploymentActionActive"));
             Assert.Equal(2, list("EmploymentActionEnded").Length);
             Assert.Equal(3, list("EmploymentActionSuspended").Length);
-            Assert.Contains("1:Admin", list("InvalidUserNames"));
+            Assert.Contains("Admin", list("InvalidUserNames"));
         }
     }
 }
