@@ -333,7 +333,8 @@ namespace Minolin.Time.User.UserDataSetTableAdapters
         }
 
         /// <summary>
-        /// The current (latest) employment of the people of a work group today.
+        /// The people of a work group today (code, names, office) with their current (latest)
+        /// employment.
         /// </summary>
         public UserDataSet.EmploymentHistoryDataTable GetWorkGroupEmployments(int workGroupID)
         {

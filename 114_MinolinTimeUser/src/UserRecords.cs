@@ -123,6 +123,10 @@ namespace Minolin.Time.User
             }
         }
 
+        /// <summary>
+        /// The work group's people with their latest employment (the employment window's group
+        /// tab); a single entry with UserID -1 when the query fails.
+        /// </summary>
         public static List<UserEmployment> GetUserEmployments(int workGroupID)
         {
             try
@@ -143,7 +147,7 @@ namespace Minolin.Time.User
             catch (Exception exception)
             {
                 Result.Logger.AddLog("GetUserEmployments :", exception);
-                return new List<UserEmployment>();
+                return new List<UserEmployment> { new UserEmployment { UserID = -1 } };
             }
         }
 
