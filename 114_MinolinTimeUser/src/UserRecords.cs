@@ -123,6 +123,10 @@ namespace Minolin.Time.User
             }
         }
 
+        /// <summary>
+        /// The work group's people with their latest employment (the employment window's group
+        /// tab); a single entry with UserID -1 when the query fails.
+        /// </summary>
         public static List<UserEmployment> GetUserEmployments(int workGroupID)
         {
             try
@@ -131,13 +135,19 @@ namespace Minolin.Time.User
                 {
                     UserID = n.UserID,
                     EmploymentStartDate = n.Field<DateTime?>("StartDate"),
-                    EmploymentEndDate = n.Field<DateTime?>("EndDate")
+                    EmploymentEndDate = n.Field<DateTime?>("EndDate"),
+                    EmploymentStatusID = n.IsNull("StartDate") ? (byte)0 : UserUtil.GetEmploymentStatusID(n.StartDate, n.EndDate, n.Field<DateTime?>("ExpireDate")),
+                    FirstName = n.Field<string>("FirstName"),
+                    LastName = n.Field<string>("LastName"),
+                    OfficeID = n.Field<int?>("OfficeID") ?? 0,
+                    PersonelCode = n.Field<string>("PersonelCode"),
+                    EndDate = n.Field<DateTime?>("EndDate")
                 }).ToList();
             }
             catch (Exception exception)
             {
                 Result.Logger.AddLog("GetUserEmployments :", exception);
-                return new List<UserEmployment>();
+                return new List<UserEmployment> { new UserEmployment { UserID = -1 } };
             }
         }
 
@@ -716,6 +726,9 @@ namespace Minolin.Time.User
             profile.WorkYearStartDay = row.Field<byte?>("WorkYearStartDay") ?? 1;
             profile.WorkYearStartMonth = row.Field<byte?>("WorkYearStartMonth") ?? 1;
             profile.LocalSettings = row.Field<string>("LocalSettings");
+            profile.IsRootPosition = profile.PositionID != 0 && UserUtil.IsRootPosition(profile.PositionID);
+            profile.IsAutoRefer = row.Field<bool?>("IsAutoRefer");
+            profile.ShiftTypeID = row.Field<byte?>("ShiftTypeID");
             return profile;
         }
 
@@ -771,6 +784,8 @@ namespace Minolin.Time.User
                 TitleID = n.Field<int?>("TitleID"),
                 TransportServiceID = n.Field<int?>("TransportServiceID"),
                 WorkGroupID = n.Field<int?>("WorkGroupID"),
+                OldWorkGroupID = n.Field<int?>("WorkGroupID"),
+                ZoneID = n.Field<int?>("ZoneID") ?? 0,
                 TemporaryWorkGroupID = n.Field<int?>("TemporaryWorkGroupID"),
                 CardID = n.Field<int?>("CardID"),
                 EmploymentTypeID = n.Field<byte?>("EmploymentTypeID") ?? 0,

@@ -43,5 +43,20 @@ namespace Minolin.SilverlightScreens2.Tests
             Assert.Equal(7, user.WorkGroupID);
             Assert.Equal(3, user.StatusID);
         }
+
+        // 101's employment window offers the actions of its OK handler from 104's lists, found
+        // through 089's Resource attribute; the user window refuses the built-in account names.
+        [Fact]
+        public void EmploymentActionsAndReservedUserNamesComeFromTheTextResource()
+        {
+            // ResourceUtility.GetType reads the named class's static properties as WPF's type resolver finds it (not on Mono).
+            var resources = typeof(Minolin.Time.TextResource.Resources);
+            Assert.Equal(resources.FullName, Solmevel.Silverlight.Markup.ResourceUtility.GetAssemblyLevelResource(typeof(Minolin.Time.Silverlight.MenuItemCollectionClass)));
+            Func<string, string[]> list = name => ((string)resources.GetProperty(name).GetValue(null, null)).Split('/');
+            Assert.Equal(new[] { "Edit employment", "Remove employment", "Suspend employment", "End cooperation" }, list("EmploymentActionActive"));
+            Assert.Equal(2, list("EmploymentActionEnded").Length);
+            Assert.Equal(3, list("EmploymentActionSuspended").Length);
+            Assert.Contains("Admin", list("InvalidUserNames"));
+        }
     }
 }
