@@ -27,6 +27,7 @@ namespace Minolin.DeviceConsole.DbOperation
         Grouping,
         ClearLogs,
         ResetSetting,
-        Unlock
+        Unlock,
+        SetGeneralSetting
     }
 }

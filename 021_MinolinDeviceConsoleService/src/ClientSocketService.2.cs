@@ -565,10 +565,11 @@ namespace Minolin.DeviceConsole.Service
         }
         #endregion
         #region GetSummaryEmployees
-        /// <summary>
-        /// This event is declared, but nothing in this class raises it.
-        /// </summary>
-        public event EventHandler<OnGetSummaryEmployeesEventArgs> OnGetSummaryEmployees;
+        public event EventHandler<OnGetSummaryEmployeesEventArgs> OnGetSummaryEmployees
+        {
+            add { prvOnGetSummaryEmployees += value; }
+            remove { prvOnGetSummaryEmployees -= value; }
+        }
         #endregion
     }
 }

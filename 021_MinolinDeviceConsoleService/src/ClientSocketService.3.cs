@@ -303,9 +303,7 @@ namespace Minolin.DeviceConsole.Service
                 var mva = new OnGetEmployeeExtraPropartySchemaEventArgs(MethodBase.GetCurrentMethod(), token, culture);
                 onGetEmployeeExtraPropartySchema(this, mva);
                 extraPropartys = mva.ExtraProparty;
-                // This method returns mva.Result, while every other method here returns
-                // mva.ReturnValue.
-                return mva.Result;
+                return mva.ReturnValue;
             }
             else
             {

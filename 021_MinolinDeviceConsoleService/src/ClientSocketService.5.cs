@@ -147,14 +147,13 @@ namespace Minolin.DeviceConsole.Service
         }
         Result IClientSocket.GetLicenseInfos(byte[] token, out List<LicenseInfo> licenseInfos)
         {
-            // Unlike most handlers here, this one reads e.Result rather than e.ReturnValue.
             var x = prvOnGetLicenseInfos;
             if (x != null)
             {
                 OnGetLicenseInfosEventArgs e = new OnGetLicenseInfosEventArgs(MethodBase.GetCurrentMethod(), token);
                 x(this, e);
                 licenseInfos = e.LicenseInfos;
-                return e.Result;
+                return e.ReturnValue;
             }
             else
             {

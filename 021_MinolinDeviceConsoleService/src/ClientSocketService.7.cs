@@ -299,7 +299,7 @@ namespace Minolin.DeviceConsole.Service
         public class OnGetEmployeeExtraPropartySchemaEventArgs : ServiceHostOperationEventArgs
         {
             /// <summary>
-            /// Culture is the only input. ExtraProparty and Result are both filled by the handler.
+            /// Culture is the only input. ExtraProparty is filled by the handler.
             /// </summary>
             public OnGetEmployeeExtraPropartySchemaEventArgs(MethodBase method, byte[] token, String culture) : base(method, token)
             {

@@ -16,6 +16,10 @@ using Device = Minolin.DeviceConsole.ClientSocket.Device;
 using Result = Minolin.DeviceConsole.ClientSocket.Result;
 using DeviceFunctionMode = Minolin.DeviceConsole.ClientSocket.DeviceFunctionMode;
 using Language = Minolin.DeviceConsole.ClientSocket.Language;
+using IdentificationInfo = Minolin.DeviceConsole.ClientSocket.IdentificationInfo;
+using DeviceIdentificationType = Minolin.DeviceConsole.ClientSocket.DeviceIdentificationType;
+using Minolin.DeviceConsole.DbOperation;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 
 namespace Minolin.DeviceConsole.Service
 {
@@ -23,7 +27,7 @@ namespace Minolin.DeviceConsole.Service
     {
         private void OnSetGeneralSetting(object sender, ClientSocketService.OnSetGeneralSettingEventArgs e)
         {
-            e.Result = CheckUserAndExecuteByDeviceAction(e.IsPrimary, e.UserID, e.AuthenticationDate, e.DeviceID, e.Port, (userID, hasNullAccess) =>
+            RunWithCheck((userID, hasNullAccess) =>
             {
                 IDevicePlugIn device = null;
                 try
@@ -79,13 +83,13 @@ namespace Minolin.DeviceConsole.Service
                 AddLog(userID, Entity.Device, Action.SetGeneralSetting, prvClientSocketService.OperationContext);
 
                 return result;
-            });
+            }, e);
 
         }
 
         private void OnGetGeneralSetting(object sender, ClientSocketService.OnGetGeneralSettingEventArgs e)
         {
-            e.Result = CheckUserAndExecuteByDeviceAction(e.IsPrimary, e.UserID, e.AuthenticationDate, e.DeviceID, e.Port, (userID, hasNullAccess) =>
+            RunWithCheck((userID, hasNullAccess) =>
             {
                 IDevicePlugIn device;
             try
@@ -147,13 +151,13 @@ namespace Minolin.DeviceConsole.Service
             }
 
                 return result;
-            });
+            }, e);
 
         }
 
         private void OnSetDeviceExtraSetting(object sender, ClientSocketService.OnSetDeviceExtraSettingEventArgs e)
         {
-            e.Result = CheckUserAndExecuteByDeviceAction(e.IsPrimary, e.UserID, e.AuthenticationDate, e.DeviceID, e.Port, (userID, hasNullAccess) =>
+            RunWithCheck((userID, hasNullAccess) =>
             {
                 IDevicePlugIn device = null;
                 try
@@ -196,12 +200,12 @@ namespace Minolin.DeviceConsole.Service
                 device.EndOperation();
 
                 return result;
-            });
+            }, e);
         }
 
         private void OnAddEmployee(object sender, ClientSocketService.OnAddEmployeeEventArgs e)
         {
-            e.Result = CheckUserAndExecuteByEmployeeAction(e.IsPrimary, e.UserID, e.AuthenticationDate, null, e.Port, (userID, hasNullAccess) =>
+            RunWithCheck((userID, hasNullAccess) =>
             {
                 ServiceDataSetTableAdapters.EmployeeTableAdapter employeeTableAdapter = new ServiceDataSetTableAdapters.EmployeeTableAdapter();
                 ServiceDataSetTableAdapters.DeviceAdminTableAdapter deviceAdminTableAdapter = new ServiceDataSetTableAdapters.DeviceAdminTableAdapter();
@@ -347,12 +351,12 @@ namespace Minolin.DeviceConsole.Service
                 }
 
                 return Result.Successful;
-            });
+            }, e);
         }
 
         private void OnEditEmployee(object sender, ClientSocketService.OnEditEmployeeEventArgs e)
         {
-            e.Result = CheckUserAndExecuteByEmployeeAction(e.IsPrimary, e.UserID, e.AuthenticationDate, null, e.Port, (userID, hasNullAccess) =>
+            RunWithCheck((userID, hasNullAccess) =>
             {
                 ServiceDataSetTableAdapters.EmployeeTableAdapter employeeTableAdapter = new ServiceDataSetTableAdapters.EmployeeTableAdapter();
                 ServiceDataSetTableAdapters.DeviceAdminTableAdapter deviceAdminTableAdapter = new ServiceDataSetTableAdapters.DeviceAdminTableAdapter();
@@ -372,6 +376,7 @@ namespace Minolin.DeviceConsole.Service
                 }
                 var transaction = connection.BeginTransaction(IsolationLevel.ReadUncommitted);
 
+                employeeTableAdapter.Transaction = transaction;
                 deviceAdminTableAdapter.Connection = connection;
                 identificationInfoTableAdapter.Connection = connection;
                 identificationInfoExtraTableAdapter.Connection = connection;
@@ -488,9 +493,9 @@ namespace Minolin.DeviceConsole.Service
                     var changedData =
                         origSearchInfo.GroupJoin(e.NewEmployee.IdentificationInfos, n => n.CategoryID, m => m.CategoryID,
                             (n, data) =>
-                                n.IdentificationType != (byte) DeviceIdentificationType.Fingerprint &&
+                                n.IdentificationInfoTypeID != (byte) DeviceIdentificationType.Fingerprint &&
                                 (data.FirstOrDefault() == null ||
-                                 data.FirstOrDefault().IdentificationData != n.IdentificationData)).ToList();
+                                 !CompareArray(data.FirstOrDefault().IdentificationData, n.Data))).ToList();
                     // Identification rows are rewritten in full: the old rows are deleted and the
                     // incoming list is inserted, inside the same transaction.
                     identificationInfoTableAdapter.DeleteEmployeeIdentificationInfos(e.OriginalEmployee.ID);
@@ -587,7 +592,7 @@ namespace Minolin.DeviceConsole.Service
                 }
 
                 return Result.Successful;
-            });
+            }, e);
 
         }
 

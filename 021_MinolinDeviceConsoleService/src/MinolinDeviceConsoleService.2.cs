@@ -91,7 +91,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnAddAccessTemplate += prvClientSocketService_OnAddAccessTemplate;
             prvClientSocketService.OnAddCallback += prvClientSocketService_OnAddCallback;
             prvClientSocketService.OnAddDevice += prvClientSocketService_OnAddDevice;
-            prvClientSocketService.OnAddEmployee += prvClientSocketService_OnAddEmployee;
+            prvClientSocketService.OnAddEmployee += OnAddEmployee;
             prvClientSocketService.OnAddGroup += prvClientSocketService_OnAddGroup;
             prvClientSocketService.OnAddOperator += prvClientSocketService_OnAddOperator;
             prvClientSocketService.OnChangePassword += prvClientSocketService_OnChangePassword;
@@ -100,7 +100,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnEditAccessTemplate += prvClientSocketService_OnEditAccessTemplate;
             prvClientSocketService.OnEditCallback += prvClientSocketService_OnEditCallback;
             prvClientSocketService.OnEditDevice += prvClientSocketService_OnEditDevice;
-            prvClientSocketService.OnEditEmployee += prvClientSocketService_OnEditEmployee;
+            prvClientSocketService.OnEditEmployee += OnEditEmployee;
             prvClientSocketService.OnEditGroup += prvClientSocketService_OnEditGroup;
             prvClientSocketService.OnEditOperator += prvClientSocketService_OnEditOperator;
             prvClientSocketService.OnExecuteDeviceExtraCommands += prvClientSocketService_OnExecuteDeviceExtraCommands;
@@ -116,14 +116,14 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnGetDeviceUpdatePreview += prvClientSocketService_OnGetDeviceUpdatePreview;
             prvClientSocketService.OnGetEmployee += prvClientSocketService_OnGetEmployee;
             prvClientSocketService.OnGetEmployeeStatus += prvClientSocketService_OnGetEmployeeStatus;
-            prvClientSocketService.OnGetGeneralSetting += prvClientSocketService_OnGetGeneralSetting;
+            prvClientSocketService.OnGetGeneralSetting += OnGetGeneralSetting;
             prvClientSocketService.OnGetGroups += prvClientSocketService_OnGetGroups;
             prvClientSocketService.OnGetGroupHierarchy += prvClientSocketService_OnGetGroupHierarchy;
             prvClientSocketService.OnGetInternalBackup += prvClientSocketService_OnGetInternalBackup;
             prvClientSocketService.OnGetLogList += prvClientSocketService_OnGetLogList;
             prvClientSocketService.OnGetOperators += prvClientSocketService_OnGetOperators;
             prvClientSocketService.OnGetOperatorStatus += prvClientSocketService_OnGetOperatorStatus;
-            prvClientSocketService.OnGetSummaryEmployees += prvClientSocketService_OnGetSummaryEmployees;
+            prvClientSocketService.OnGetSummaryEmployees += (sender, e) => RunWithCheck((userID, hasNullAccess) => ClientSocketService_OnGetSummaryEmployees(userID, hasNullAccess, e), e);
             prvClientSocketService.OnGetSetting += prvClientSocketService_OnGetSetting;
             prvClientSocketService.OnGetTrafficLogs += prvClientSocketService_OnGetTrafficLogs;
             prvClientSocketService.OnGetTrafficTypeMapping += prvClientSocketService_OnGetTrafficTypeMapping;
@@ -138,10 +138,10 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnRemoveTrafficLogs += prvClientSocketService_OnRemoveTrafficLogs;
             prvClientSocketService.OnResetPassword += prvClientSocketService_OnResetPassword;
             prvClientSocketService.OnRestoreBackup += prvClientSocketService_OnRestoreBackup;
-            prvClientSocketService.OnSetDeviceExtraSetting += prvClientSocketService_OnSetDeviceExtraSetting;
+            prvClientSocketService.OnSetDeviceExtraSetting += OnSetDeviceExtraSetting;
             prvClientSocketService.OnSetEmployeeGroup += prvClientSocketService_OnSetEmployeeGroup;
             prvClientSocketService.OnSetEmployeeStatus += prvClientSocketService_OnSetEmployeeStatus;
-            prvClientSocketService.OnSetGeneralSetting += prvClientSocketService_OnSetGeneralSetting;
+            prvClientSocketService.OnSetGeneralSetting += OnSetGeneralSetting;
             prvClientSocketService.OnSetOperatorStatus += prvClientSocketService_OnSetOperatorStatus;
             prvClientSocketService.OnSetSetting += prvClientSocketService_OnSetSetting;
             prvClientSocketService.OnSetTrafficTypeMapping += prvClientSocketService_OnSetTrafficTypeMapping;

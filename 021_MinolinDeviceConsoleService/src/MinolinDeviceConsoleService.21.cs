@@ -13,7 +13,7 @@ using System.ServiceModel.Description;
 using System.Runtime;
 using System.ServiceModel.Web;
 using System.ServiceProcess;
-using Solmevel.ProgramHelper;
+
 using System.IO.Compression;
 using Minolin.Form.Activation.Socket;
 

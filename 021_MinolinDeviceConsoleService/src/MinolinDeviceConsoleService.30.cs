@@ -89,8 +89,9 @@ namespace Minolin.DeviceConsole.Service
         }
 
         /// <summary>True when the operator may not reach the device (the callers then refuse).</summary>
-        private bool CheckUserDeviceAccess(int userID, bool hasNullAccess, int deviceID, DeviceTableAdapter adapter)
+        private bool CheckUserDeviceAccess(int userID, bool hasNullAccess, int deviceID, DeviceTableAdapter adapter = null)
         {
+            adapter = adapter ?? new DeviceTableAdapter();
             if (userID == 1)
                 return false;
             if (Convert.ToInt32(adapter.CheckUserAccessToDevice(userID, deviceID)) > 0)

@@ -38,6 +38,12 @@ namespace Minolin.DeviceConsole.Service
             return CheckUserAccessToDevice(userID, deviceID, new DeviceTableAdapter { Connection = adapter.Connection, Transaction = adapter.Transaction });
         }
 
+        /// <summary>Two texts are the same when they are equal, a missing one counting as empty.</summary>
+        private static bool CompareString(string first, string second) => (first ?? string.Empty) == (second ?? string.Empty);
+
+        /// <summary>Two byte arrays are the same when both are missing or they hold the same bytes.</summary>
+        private static bool CompareArray(byte[] first, byte[] second) => first == null ? second == null : second != null && first.SequenceEqual(second);
+
         /// <summary>An operator may add or edit employees when he reaches at least one group (or the employees without a group).</summary>
         private bool CheckUserAccessToEmployee(int userID, OperationContext context, bool hasNullAccess)
         {

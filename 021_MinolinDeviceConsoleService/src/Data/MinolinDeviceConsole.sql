@@ -272,8 +272,13 @@ CREATE TABLE [IdentificationInfo] (
     ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     EmployeeID int NOT NULL REFERENCES [Employee] (ID) ON DELETE CASCADE,
     IdentificationInfoTypeID int NOT NULL,
-    CategoryID int NULL REFERENCES [Category] (ID),
+    CategoryID int NOT NULL DEFAULT 0,
     Data varbinary(max) NULL)
+GO
+
+-- The admin devices of an employee's edit (the service's AdminID table).
+IF TYPE_ID(N'[AdminID]') IS NULL
+CREATE TYPE [AdminID] AS TABLE (DeviceID int NOT NULL)
 GO
 
 IF OBJECT_ID(N'[EmployeeCodeChange]') IS NULL

@@ -218,6 +218,7 @@ namespace Minolin.DeviceConsole.Service
             public bool IsPasswordNull() => IsNull("Password");
             public bool IsPersonalMessageNull() => IsNull("PersonalMessage");
             public bool IsPictureNull() => IsNull("Picture");
+            public bool IsTimestampNull() => IsNull("Timestamp");
         }
 
         public class EmployeeExtraInfoDataTable : TypedTable<EmployeeExtraInfoRow> { }
@@ -339,6 +340,16 @@ namespace Minolin.DeviceConsole.Service
             public IdentificationInfoRow(DataRowBuilder builder) : base(builder) { }
             public byte[] Data { get => F<byte[]>(); set => S(value); }
             public int EmployeeID { get => F<int>(); set => S(value); }
+            public int IdentificationInfoTypeID { get => F<int>(); set => S(value); }
+            public int CategoryID { get => F<int>(); set => S(value); }
+        }
+
+        public class IdentificationInfoExtraDataTable : TypedTable<IdentificationInfoExtraRow> { }
+
+        public partial class IdentificationInfoExtraRow : TypedRow
+        {
+            public IdentificationInfoExtraRow(DataRowBuilder builder) : base(builder) { }
+            public int CategoryID { get => F<int>(); set => S(value); }
             public int IdentificationInfoTypeID { get => F<int>(); set => S(value); }
         }
 
