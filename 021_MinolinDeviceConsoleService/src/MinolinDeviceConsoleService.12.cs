@@ -820,10 +820,7 @@ namespace Minolin.DeviceConsole.Service
 
         private void prvClientSocketService_OnRemoveEmployee(object sender, ClientSocketService.OnRemoveEmployeeEventArgs e)
         {
-            RunWithCheck<ClientSocketService.OnRemoveEmployeeEventArgs>((userID, hasNullAccess) =>
-            {
-                return Result.OK;
-            }, e, false);
+            RunWithCheck<ClientSocketService.OnRemoveEmployeeEventArgs>(new RemoveEmployeeOperation { service = this, e = e }.Run, e, false);
         }
     }
 }

@@ -114,7 +114,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnGetDeviceExtraSetting += prvClientSocketService_OnGetDeviceExtraSetting;
             prvClientSocketService.OnGetDeviceType += prvClientSocketService_OnGetDeviceType;
             prvClientSocketService.OnGetDeviceUpdatePreview += prvClientSocketService_OnGetDeviceUpdatePreview;
-            prvClientSocketService.OnGetEmployee += prvClientSocketService_OnGetEmployee;
+            prvClientSocketService.OnGetEmployee += (sender, e) => RunWithCheck(new GetEmployeeOperation { e = e }.Run, e);
             prvClientSocketService.OnGetEmployeeStatus += prvClientSocketService_OnGetEmployeeStatus;
             prvClientSocketService.OnGetGeneralSetting += OnGetGeneralSetting;
             prvClientSocketService.OnGetGroups += prvClientSocketService_OnGetGroups;

@@ -6,6 +6,13 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.ServiceProcess;
+using Minolin.DeviceConsole.DbOperation;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using IdentificationInfo = Minolin.DeviceConsole.ClientSocket.IdentificationInfo;
+using DeviceIdentificationType = Minolin.DeviceConsole.ClientSocket.DeviceIdentificationType;
+using IdentificationType = Minolin.DeviceConsole.ClientSocket.IdentificationType;
+using EmployeeExtraData = Minolin.DeviceConsole.ClientSocket.EmployeeExtraData;
 
 namespace Minolin.DeviceConsole.Service
 {
@@ -19,7 +26,7 @@ namespace Minolin.DeviceConsole.Service
             /// compared.
             /// </summary>
             internal bool CheckEmployees(ServiceDataSet.IdentificationInfoRow row, IEnumerable<IdentificationInfo> identificationInfos) =>
-                                identificationInfos.FirstOrDefault(m => (int)m.IdentificationTypeID == row.IdentificationInfoTypeID) is not IdentificationInfo info || !acc.CompareArray(info.IdentificationData, row.Data);
+                                identificationInfos.FirstOrDefault(m => (int)m.IdentificationTypeID == row.IdentificationInfoTypeID) is not IdentificationInfo info || !CompareArray(info.IdentificationData, row.Data);
         }
 
         private sealed class SearchEngineMatcher
@@ -30,7 +37,7 @@ namespace Minolin.DeviceConsole.Service
             /// An engine matches only if both its identification type and its category equal those
             /// of iden.
             /// </summary>
-            internal bool IsMatch(ISearchEngine n) => n.SupportedIdentificationType == iden.IdentificationTypeID && n.SupportedCategoryID == iden.CategoryID;
+            internal bool IsMatch(ISearchEngine n) => (int)n.SupportedIdentificationType == (int)iden.IdentificationTypeID && n.SupportedCategoryID == iden.CategoryID;
         }
 
         private sealed class RemoveEmployeeOperation
@@ -84,7 +91,7 @@ namespace Minolin.DeviceConsole.Service
                     {
                         // The engine must support both the category and the type of the entry.
                         // Entries with no matching engine are skipped without error.
-                        ISearchEngine engine = service.prvSearchEnginePlugIn.FirstOrDefault(n => n.SupportedCategoryID == info.CategoryID && n.SupportedIdentificationType == info.IdentificationTypeID);
+                        ISearchEngine engine = service.prvSearchEnginePlugIn.FirstOrDefault(n => n.SupportedCategoryID == info.CategoryID && (int)n.SupportedIdentificationType == (int)info.IdentificationTypeID);
                         if (engine is not null)
                             engine.RemoveIdentificationInfo(e.Employee.ID);
                     }
@@ -153,7 +160,7 @@ namespace Minolin.DeviceConsole.Service
                             PersonalMessage = n.IsPersonalMessageNull() ? null : n.PersonalMessage,
                             ExtraInfos = n.IsExtraInfoNull() ? new List<EmployeeExtraData>() : n.ExtraInfo.ToDeserialize<List<EmployeeExtraData>>(),
                             Inclusive = (n.Inclusive = n.Inclusive),
-                            AdminDeviceIDs = deviceAdminAdapter.GetEmployeeDevices(n.ID).Select(m => m.DeviceConsoleID).ToList(),
+                            AdminDeviceIDs = deviceAdminAdapter.GetEmployeeDevices(n.ID).Select(m => m.DeviceID).ToList(),
                             IdentificationInfos = identificationAdapter.GetEmployeeIdentificationInfos(n.ID, null).Select(m => new IdentificationInfo()
                             {
                                 IdentificationData = m.Data,

@@ -208,9 +208,7 @@ namespace Minolin.DeviceConsole.Service
                             prevEmpID = currEmpID;
                         }
 
-                        // IdentificationInfoTypeID is read as a byte, so this only works if the
-                        // column is tinyint. GetByte throws for any other type.
-                        empInfors.Add(new IdentificationInfo { CategoryID = infoR.GetInt32(1), IdentificationTypeID = (DeviceIdentificationType)infoR.GetByte(2) });
+                        empInfors.Add(new IdentificationInfo { CategoryID = infoR.GetInt32(1), IdentificationTypeID = (DeviceIdentificationType)infoR.GetInt32(2) });
                     }
                     infoR.Close();
 
@@ -438,7 +436,7 @@ namespace Minolin.DeviceConsole.Service
                             prevEmpID = currEmpID;
                         }
 
-                        empInfors.Add(new IdentificationInfo { CategoryID = infoR.GetInt32(1), IdentificationTypeID = (DeviceIdentificationType)infoR.GetByte(2) });
+                        empInfors.Add(new IdentificationInfo { CategoryID = infoR.GetInt32(1), IdentificationTypeID = (DeviceIdentificationType)infoR.GetInt32(2) });
                     }
                     infoR.Close();
 
