@@ -158,13 +158,5 @@ namespace Minolin.DeviceConsole.Service
             public int EmployeeID { get; set; }
             public List<SummaryEmployee> SummaryEmployees { get; set; }
         }
-
-        public partial class OnConvertFileTrafficEventArgs
-        {
-            public string SourceConverter { get; set; }
-            public byte[] SourceFile { get; set; }
-            public string ConverterInformation { get; set; }
-            public ImportTrafficsFileInfo ImportTrafficsFileInfo { get; set; }
-        }
     }
 }

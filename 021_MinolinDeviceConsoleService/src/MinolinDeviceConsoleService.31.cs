@@ -68,24 +68,4 @@ namespace Minolin.DeviceConsole.Service
             return parents;
         }
     }
-
-    /// <summary>Converts a device's traffic file with the plug-in that reads it, into a file of traffic lines for the database import.</summary>
-    internal static class PlugInOrganizer
-    {
-        /// <summary>The service's plug-in factory, once it has queried the plug-ins.</summary>
-        internal static DevicePlugInFactory Factory;
-
-        public static string ConvertFileTrafficToDbTraffic(string sourceConverter, byte[] sourceFile, string converterInformation)
-        {
-            IDevicePlugIn plugIn = Factory.CreatePlugInInstance(sourceConverter);
-            List<TrafficLog> traffics;
-            if (plugIn.ConvertFileTraffic(sourceFile, out traffics) != PlugIn.Result.Succeed)
-                throw new InvalidDataException("The traffic file could not be converted by " + sourceConverter + ".");
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Files", "Traffics");
-            Directory.CreateDirectory(folder);
-            string fileName = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllLines(fileName, traffics.Select(t => string.Join("\t", t.TrafficDate.ToString("o"), t.EmployeeCode, t.TrafficTypeCode)));
-            return fileName;
-        }
-    }
 }

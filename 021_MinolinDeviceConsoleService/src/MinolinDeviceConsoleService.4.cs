@@ -60,7 +60,6 @@ namespace Minolin.DeviceConsole.Service
             try
             {
                 prvPlugInFactory.QueryPlugIns();
-                PlugInOrganizer.Factory = prvPlugInFactory;
                 ICollection<string> plugInNames = prvPlugInFactory.GetPlugIns();
                 prvPlugInAttributes = new Dictionary<string, List<CategoryDevice>>();
 

@@ -141,9 +141,30 @@ namespace Minolin.DeviceConsole.Service
             public bool Inclusive { get => F<bool>(); set => S(value); }
             public DateTime LogDate { get => F<DateTime>(); set => S(value); }
             public int State { get => F<int>(); set => S(value); }
+            public long EmployeeCode { get => F<long>(); set => S(value); }
+            public DateTime CheckDateTime { get => F<DateTime>(); set => S(value); }
+            public DateTime TrafficDate { get => F<DateTime>(); set => S(value); }
+            public int TrafficTypeID { get => F<int>(); set => S(value); }
+            public int TrafficTypeCustomCode { get => F<int>(); set => S(value); }
+            public byte[] FaceShot { get => F<byte[]>(); set => S(value); }
+            public bool IsDeviceIDNull() => IsNull("DeviceID");
+            public bool IsFaceShotNull() => IsNull("FaceShot");
             public bool IsDeviceNameNull() => IsNull("DeviceName");
             public bool IsDeviceTypeNull() => IsNull("DeviceType");
             public bool IsFullNameNull() => IsNull("FullName");
+        }
+
+        public class DeviceEmployeeFailLogDataTable : TypedTable<DeviceEmployeeFailLogRow> { }
+
+        public partial class DeviceEmployeeFailLogRow : TypedRow
+        {
+            public DeviceEmployeeFailLogRow(DataRowBuilder builder) : base(builder) { }
+            public int DeviceID { get => F<int>(); set => S(value); }
+            public int? EmployeeID { get => F<int?>(); set => S(value); }
+            public DateTime CheckDateTime { get => F<DateTime>(); set => S(value); }
+            public int IdentificationType { get => F<int>(); set => S(value); }
+            public int TrafficTypeID { get => F<int>(); set => S(value); }
+            public byte[] FaceShot { get => F<byte[]>(); set => S(value); }
         }
 
         public class DeviceExtraDataTable : TypedTable<DeviceExtraRow> { }
@@ -272,6 +293,7 @@ namespace Minolin.DeviceConsole.Service
             public int TrafficTypeID { get => F<int>(); set => S(value); }
             public void SetEmployeeCodeNull() => this["EmployeeCode"] = DBNull.Value;
             public void SetFaceShotNull() => this["FaceShot"] = DBNull.Value;
+            public void SetDeviceIDNull() => this["DeviceID"] = DBNull.Value;
         }
 
         public class EmployeeSettingDataTable : TypedTable<EmployeeSettingRow> { }
