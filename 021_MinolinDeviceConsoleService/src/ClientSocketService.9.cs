@@ -12,10 +12,6 @@ namespace Minolin.DeviceConsole.Service
         public partial class OnSendEmployeeToDeviceEventArgs
         {
             public int DeviceID => deviceID;
-            public Employee Employee { get; set; }
-            public bool WriteCard { get; set; }
-            public SendEmployeeType DeviceType { get; set; }
-            public long? CardNumber { get; set; }
         }
 
         public partial class OnDeleteEmployeeFromDeviceEventArgs

@@ -159,22 +159,16 @@ namespace Minolin.DeviceConsole.Service
         {
             RunWithCheck<ClientSocketService.OnSendEmployeeToDeviceEventArgs>((userID, hasNullAccess) =>
                  {
-
+                     var employee = GetPlugInEmployee(e.employeeID);
+                     if (employee == null)
+                         return ClientSocket.Result.EmployeeNotFound;
                      var result = prvPlugIns[e.DeviceID].RunSafe(() =>
                      {
                          try
                          {
                              if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
                              {
-                                 var result1 = prvPlugIns[e.DeviceID].Device.SendEMployee(
-                           new PlugIn.Employee()
-                           {
-                               CustomerEmployeeID = e.Employee.CustomerEmployeeID,
-                               Photo = e.Employee.Photo,
-                               Permission = e.Employee.Permission,
-                               EndValidation = e.Employee.EndValidation,
-                               StartValidation = e.Employee.StartValidation
-                           }, e.WriteCard, e.DeviceType == SendEmployeeType.DestinationDevice, e.CardNumber);
+                                 var result1 = prvPlugIns[e.DeviceID].Device.SendEMployee(employee, false, true, null);
                                  return result1 == PlugIn.Result.Successful ? ClientSocket.Result.OK : (result1 == PlugIn.Result.BadIdentification ? ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
 
                                  

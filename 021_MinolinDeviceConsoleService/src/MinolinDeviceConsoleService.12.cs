@@ -495,7 +495,8 @@ namespace Minolin.DeviceConsole.Service
                             e.EmployeeExtraInfo.PersonnelCode,
                             e.EmployeeExtraInfo.Gender,
                             e.EmployeeExtraInfo.Email, 
-                            e.EmployeeExtraInfo.ThumbImage);
+                            e.EmployeeExtraInfo.ThumbImage,
+                            e.EmployeeExtraInfo.EmployeeID);
                     }
                     else
                     {

@@ -103,7 +103,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnEditEmployee += OnEditEmployee;
             prvClientSocketService.OnEditGroup += prvClientSocketService_OnEditGroup;
             prvClientSocketService.OnEditOperator += prvClientSocketService_OnEditOperator;
-            prvClientSocketService.OnExecuteDeviceExtraCommands += prvClientSocketService_OnExecuteDeviceExtraCommands;
+            prvClientSocketService.OnExecuteDeviceExtraCommands += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnExecuteDeviceExtraCommands(e, userID, hasNullAccess), e);
             prvClientSocketService.OnGetAccessTemplate += prvClientSocketService_OnGetAccessTemplate;
             prvClientSocketService.OnGetBackup += prvClientSocketService_OnGetBackup;
             prvClientSocketService.OnGetBackupBinary += prvClientSocketService_OnGetBackupBinary;
@@ -111,7 +111,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnGetCallbacks += prvClientSocketService_OnGetCallbacks;
             prvClientSocketService.OnGetDevices += prvClientSocketService_OnGetDevices;
             prvClientSocketService.OnGetDeviceCurrentEmployee += prvClientSocketService_OnGetDeviceCurrentEmployee;
-            prvClientSocketService.OnGetDeviceExtraSetting += prvClientSocketService_OnGetDeviceExtraSetting;
+            prvClientSocketService.OnGetDeviceExtraSetting += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnGetDeviceExtraSetting(e, userID, hasNullAccess), e);
             prvClientSocketService.OnGetDeviceType += prvClientSocketService_OnGetDeviceType;
             prvClientSocketService.OnGetDeviceUpdatePreview += prvClientSocketService_OnGetDeviceUpdatePreview;
             prvClientSocketService.OnGetEmployee += (sender, e) => RunWithCheck(new GetEmployeeOperation { e = e }.Run, e);
@@ -168,7 +168,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnSetEmployeeAuthenticationInfo += prvClientSocketService_OnSetEmployeeAuthenticationInfo;
             prvClientSocketService.OnRemoveEmployeeAuthenticationInfo += prvClientSocketService_OnRemoveEmployeeAuthenticationInfo;
             prvClientSocketService.OnUnlockEmployee += prvClientSocketService_OnUnlockEmployee;
-            prvClientSocketService.OnGetDeviceInfo += prvClientSocketService_OnGetDeviceInfo;
+            prvClientSocketService.OnGetDeviceInfo += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnGetDeviceInfoEventArgs(e, userID, hasNullAccess), e);
             prvClientSocketService.OnProgressTask += prvClientSocketService_OnProgressTask;
             prvClientSocketService.OnCancelTask += prvClientSocketService_OnCancelTask;
             prvClientSocketService.OnGetDeviceCategories += prvClientSocketService_OnGetDeviceCategories;

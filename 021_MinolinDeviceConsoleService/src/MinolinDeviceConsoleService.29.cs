@@ -11,6 +11,10 @@ using Device = Minolin.DeviceConsole.ClientSocket.Device;
 using DeviceInfo = Minolin.DeviceConsole.ClientSocket.DeviceInfo;
 using DeviceParameter = Minolin.DeviceConsole.ClientSocket.DeviceParameter;
 using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using Employee = Minolin.DeviceConsole.Service.PlugIn.Employee;
+using DeviceIdentificationType = Minolin.DeviceConsole.Service.PlugIn.DeviceIdentificationType;
+using Minolin.DeviceConsole.DbOperation;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 
 namespace Minolin.DeviceConsole.Service
 {
@@ -517,7 +521,7 @@ namespace Minolin.DeviceConsole.Service
 
                 // The audit entry is written only after a successful clear, so res is always Ok at
                 // this point.
-                AddLog(userID, Entity.Device, Action.ClearLogs, e.OperationContext, null, $"Device Name={device.DeviceName} Result:{res}");
+                AddLog(userID, Entity.Device, Action.ClearLogs, prvClientSocketService.OperationContext, null, $"Device Name={device.DeviceName} Result:{res}");
 
 
             }

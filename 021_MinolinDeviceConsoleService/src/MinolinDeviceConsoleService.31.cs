@@ -38,6 +38,24 @@ namespace Minolin.DeviceConsole.Service
             return CheckUserAccessToDevice(userID, deviceID, new DeviceTableAdapter { Connection = adapter.Connection, Transaction = adapter.Transaction });
         }
 
+        /// <summary>The employee in the plug-ins' form with its identification data (as SendEmployeeToDevice hands it to the device); null when there is none.</summary>
+        private static PlugIn.Employee GetPlugInEmployee(int employeeID)
+        {
+            var row = new EmployeeTableAdapter().GetEmployee(employeeID).FirstOrDefault();
+            if (row == null)
+                return null;
+            return new PlugIn.Employee
+            {
+                EmployeeCode = row.Code,
+                FullName = row.IsFullNameNull() ? null : row.FullName,
+                ImageData = row.IsPictureNull() ? null : row.Picture,
+                Inclusive = row.Inclusive,
+                EmployeeMessage = row.IsPersonalMessageNull() ? null : row.PersonalMessage,
+                IdentificationType = (PlugIn.IdentificationMode)(row.IdentificationType == 0 ? 1 : row.IdentificationType),
+                IdentificationInfos = new IdentificationInfoTableAdapter().GetEmployeeIdentificationInfos(employeeID, null).Select(n => new PlugIn.IdentificationInfo { IdentificationType = (PlugIn.DeviceIdentificationType)n.IdentificationInfoTypeID, IdentificationData = n.Data }).ToList(),
+            };
+        }
+
         /// <summary>Two texts are the same when they are equal, a missing one counting as empty.</summary>
         private static bool CompareString(string first, string second) => (first ?? string.Empty) == (second ?? string.Empty);
 

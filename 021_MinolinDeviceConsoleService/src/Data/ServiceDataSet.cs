@@ -122,8 +122,11 @@ namespace Minolin.DeviceConsole.Service
             public string FullName { get => F<string>(); set => S(value); }
             public int ID { get => F<int>(); set => S(value); }
             public bool IsChanged { get => F<bool>(); set => S(value); }
+            public int DeviceID { get => F<int>(); set => S(value); }
+            public int IdentificationType { get => F<int>(); set => S(value); }
             public bool IsFullNameNull() => IsNull("FullName");
             public bool IsIDNull() => IsNull("ID");
+            public bool IsDeviceIDNull() => IsNull("DeviceID");
         }
 
         public class DeviceEmployeeSuccessFullLogDataTable : TypedTable<DeviceEmployeeSuccessFullLogRow> { }
