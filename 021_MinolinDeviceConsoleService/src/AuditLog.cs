@@ -28,6 +28,7 @@ namespace Minolin.DeviceConsole.DbOperation
         ClearLogs,
         ResetSetting,
         Unlock,
-        SetGeneralSetting
+        SetGeneralSetting,
+        OverwriteDevice
     }
 }

@@ -147,7 +147,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnSetTrafficTypeMapping += prvClientSocketService_OnSetTrafficTypeMapping;
             prvClientSocketService.OnUnlockOperator += prvClientSocketService_OnUnlockOperator;
             prvClientSocketService.OnUpdateDevice += prvClientSocketService_OnUpdateDevice;
-            prvClientSocketService.OnOverwriteDevice += prvClientSocketService_OnOverwriteDevice;
+            prvClientSocketService.OnOverwriteDevice += (sender, e) => RunWithCheck((userID, hasNullAccess) => prvPlugIns[e.DeviceID].RunSafe(() => OnOverwriteDevice(userID, hasNullAccess, e)), e);
             prvClientSocketService.OnGetCustomTrafficTypes += prvClientSocketService_OnGetCustomTrafficTypes;
             prvClientSocketService.OnGetSupportedStandardTrafficTypes += prvClientSocketService_OnGetSupportedStandardTrafficTypes;
             prvClientSocketService.OnGetSupportedIdentificationTypes += prvClientSocketService_OnGetSupportedIdentificationTypes;

@@ -56,6 +56,23 @@ namespace Minolin.DeviceConsole.Service
             };
         }
 
+        /// <summary>
+        /// The employee's mode when the device gets every kind of data the mode names; otherwise the
+        /// kinds the device gets, any one of them (Unknown when it gets none).
+        /// </summary>
+        private static IdentificationMode GetIdentificationMode(IdentificationMode mode, PlugIn.DeviceIdentificationType[] types)
+        {
+            var order = new[] { "Card", "Password", "Fingerprint", "Face", "Iris" };
+            var kinds = order.Where(k => types.Any(t => t.ToString() == k)).ToList();
+            var named = order.Where(k => mode.ToString().Contains(k)).ToList();
+            if (named.Count > 0 && named.All(kinds.Contains))
+                return mode;
+            IdentificationMode any;
+            if (kinds.Count == 0)
+                return IdentificationMode.Unknown;
+            return Enum.TryParse(string.Join("Or", kinds), out any) ? any : (IdentificationMode)Enum.Parse(typeof(IdentificationMode), kinds[0]);
+        }
+
         /// <summary>Two texts are the same when they are equal, a missing one counting as empty.</summary>
         private static bool CompareString(string first, string second) => (first ?? string.Empty) == (second ?? string.Empty);
 

@@ -127,6 +127,8 @@ namespace Minolin.DeviceConsole.Service
             public bool IsFullNameNull() => IsNull("FullName");
             public bool IsIDNull() => IsNull("ID");
             public bool IsDeviceIDNull() => IsNull("DeviceID");
+            public byte[] Picture { get => F<byte[]>(); set => S(value); }
+            public bool IsPictureNull() => IsNull("Picture");
         }
 
         public class DeviceEmployeeSuccessFullLogDataTable : TypedTable<DeviceEmployeeSuccessFullLogRow> { }
