@@ -29,6 +29,8 @@ namespace Minolin.DeviceConsole.DbOperation
         ResetSetting,
         Unlock,
         SetGeneralSetting,
-        OverwriteDevice
+        OverwriteDevice,
+        UpdateFirmware,
+        RemovePersonnel
     }
 }

@@ -156,13 +156,13 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnSetDeviceGroup += prvClientSocketService_OnSetDeviceGroup;
             prvClientSocketService.OnDisplayMessage += prvClientSocketService_OnDisplayMessage;
             prvClientSocketService.OnGetDeviceConnectionState += prvClientSocketService_OnGetDeviceConnectionState;
-            prvClientSocketService.OnRetrieveEmployeeInfos += prvClientSocketService_OnRetrieveEmployeeInfos;
+            prvClientSocketService.OnRetrieveEmployeeInfos += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnRetrieveEmployeeInfos(e, userID, hasNullAccess), e);
             prvClientSocketService.OnGetDeviceTypeParameters += prvClientSocketService_OnGetDeviceTypeParameters;
-            prvClientSocketService.OnDownloadTraffics += prvClientSocketService_OnDownloadTraffics;
+            prvClientSocketService.OnDownloadTraffics += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnDownloadTraffics(e, userID, hasNullAccess), e);
             prvClientSocketService.OnResetSetting += prvClientSocketService_OnResetSetting;
             prvClientSocketService.OnRestartService += prvClientSocketService_OnRestartService;
             prvClientSocketService.OnLogout += prvClientSocketService_OnLogout;
-            prvClientSocketService.OnClearDeviceEmployees += prvClientSocketService_OnClearDeviceEmployees;
+            prvClientSocketService.OnClearDeviceEmployees += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnClearDeviceEmployees(e, userID, hasNullAccess), e);
             prvClientSocketService.OnEmployeeAuthentication += prvClientSocketService_OnEmployeeAuthentication;
             prvClientSocketService.OnGetEmployeeAuthenticationInfo += prvClientSocketService_OnGetEmployeeAuthenticationInfo;
             prvClientSocketService.OnSetEmployeeAuthenticationInfo += prvClientSocketService_OnSetEmployeeAuthenticationInfo;
@@ -173,7 +173,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnCancelTask += prvClientSocketService_OnCancelTask;
             prvClientSocketService.OnGetDeviceCategories += prvClientSocketService_OnGetDeviceCategories;
             prvClientSocketService.OnUploadFirmware += prvClientSocketService_OnUploadFirmware;
-            prvClientSocketService.OnUpdateFirmWare += prvClientSocketService_OnUpdateFirmWare;
+            prvClientSocketService.OnUpdateFirmWare += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnUpdateFirmWare(e, userID, hasNullAccess), e);
             prvClientSocketService.OnSendCardPattern += prvClientSocketService_OnSendCardPattern;
             prvClientSocketService.OnConvertFileTraffic += prvClientSocketService_OnConvertFileTraffic;
             prvClientSocketService.OnImportTraffics += prvClientSocketService_OnImportTraffics;
@@ -187,7 +187,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnGetLicenseInfos += PrvClientSocketService_OnGetLicenseInfos;
             prvClientSocketService.OnGetEmployeeExtraPropartySchema += prvClientSocketService_OnGetEmployeeExtraPropartySchema;
             prvClientSocketService.OnGetActiveUsers += PrvClientSocketService_OnGetActiveUsers;
-            prvClientSocketService.OnFormatMemoryDevice += PrvClientSocketService_OnFormatMemoryDevice;
+            prvClientSocketService.OnFormatMemoryDevice += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnFormatMemoryDevice(e, userID, hasNullAccess), e);
             prvClientSocketService.OnCheckUpdateUI += PrvClientSocketService_OnCheckUpdateUI;
             prvClientSocketService.OnGetUpdateUI += PrvClientSocketService_OnGetUpdateUI;
             prvClientSocketService.OnChangeEmployeeCodes += PrvClientSocketService_OnChangeEmployeeCodes;

@@ -9,6 +9,8 @@ using Minolin.DeviceConsole.Progressing;
 using Minolin.DeviceConsole.ServerTimeMonitoring.Entity;
 using Minolin.DeviceConsole.Service.PlugIn;
 using Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters;
+using Result = Minolin.DeviceConsole.ClientSocket.Result;
+using DeviceInfo = Minolin.DeviceConsole.Service.PlugIn.DeviceInfo;
 
 namespace Minolin.DeviceConsole.Service
 {
@@ -176,7 +178,7 @@ namespace Minolin.DeviceConsole.Service
                             DeviceConsole.Progressing.Progress.SetResult(userID, e.MethodID.Value, dev, Result.Command);
                 }
 
-                AddLog(userID, Minolin.DeviceConsole.ServerTimeMonitoring.Entity.Entity.Device, Minolin.DeviceConsole.ServerTimeMonitoring.Entity.Action.UpdateFirmware, e.OperationContext, null,
+                AddLog(userID, DbOperation.Entity.Device, DbOperation.Action.UpdateFirmware, prvClientSocketService.OperationContext, null,
                     "Device Update FirmWare Names=" + logDeviceNames);
             }
             catch (Exception ex)
@@ -262,7 +264,7 @@ namespace Minolin.DeviceConsole.Service
                     // log records that result.
                     device.Device.EndOperation();
 
-                    AddLog(userID, Minolin.DeviceConsole.ServerTimeMonitoring.Entity.Entity.Device, Minolin.DeviceConsole.ServerTimeMonitoring.Entity.Action.RemovePersonnel, e.OperationContext, null,
+                    AddLog(userID, DbOperation.Entity.Device, DbOperation.Action.RemovePersonnel, prvClientSocketService.OperationContext, null,
                         e.EmployeeCode != null
                             ? $"Device Name={device.DeviceName} Personnel Code ={e.EmployeeCode} Result:{ret}"
                             : $"Device Name={device.DeviceName} All Personnal Result:{ret}");
@@ -325,7 +327,7 @@ namespace Minolin.DeviceConsole.Service
                     device.Device.EndOperation();
 
                     // The format is audited under the ClearLogs action.
-                    AddLog(userID, Minolin.DeviceConsole.ServerTimeMonitoring.Entity.Entity.Device, Minolin.DeviceConsole.ServerTimeMonitoring.Entity.Action.ClearLogs, e.OperationContext, null,
+                    AddLog(userID, DbOperation.Entity.Device, DbOperation.Action.ClearLogs, prvClientSocketService.OperationContext, null,
                         $"Format Device Name={device.DeviceName} Result:{ret}");
 
 

@@ -73,6 +73,53 @@ namespace Minolin.DeviceConsole.Service
             return Enum.TryParse(string.Join("Or", kinds), out any) ? any : (IdentificationMode)Enum.Parse(typeof(IdentificationMode), kinds[0]);
         }
 
+        /// <summary>
+        /// Stores the device's employees (RetrieveEmployeeInfos): a code the database lacks is added
+        /// with the device's identification data; a known one gets the device's data only with
+        /// OverwriteConflict and not with OnlyAdded. Each employee is recorded for the device.
+        /// </summary>
+        private ClientSocket.Result RetrieveEmployeeInfos(ClientSocketService.OnRetrieveEmployeeInfosEventArgs e, DeviceProfile deviceProfile, Progressing.Progress percent, int userID, bool hasNullAccess)
+        {
+            var result = ClientSocket.Result.Successful;
+            try
+            {
+                if (CheckUserDeviceAccess(userID, hasNullAccess, e.DeviceID))
+                    return result = ClientSocket.Result.DeviceAccessDenied;
+                if (deviceProfile.Device.BeginOperation() != PlugIn.Result.Successful)
+                    return result = ClientSocket.Result.Busy;
+                List<PlugIn.Employee> employees;
+                var read = deviceProfile.Device.RetrieveEmployeeInfos(out employees);
+                deviceProfile.Device.EndOperation();
+                if (read != PlugIn.Result.Successful)
+                    return result = ClientSocket.Result.Error;
+                var categories = prvPlugInAttributes[deviceProfile.PlugInKey];
+                var employeeAdapter = new EmployeeTableAdapter();
+                var identificationAdapter = new IdentificationInfoTableAdapter();
+                var deviceEmployeeAdapter = new DeviceEmployeeTableAdapter();
+                percent.MaxCount = employees.Count;
+                foreach (var employee in employees)
+                {
+                    int? id = employeeAdapter.GetEmployeeIDByCode(employee.EmployeeCode);
+                    bool known = id.HasValue;
+                    if (!known)
+                        id = employeeAdapter.InsertEmployee(employee.EmployeeCode, employee.FullName, employee.ImageData, true, (int)employee.IdentificationType, employee.EmployeeMessage, employee.Inclusive, null);
+                    if (!known || (e.OverwriteConflict && !e.OnlyAdded))
+                    {
+                        identificationAdapter.DeleteEmployeeIdentificationInfos(id);
+                        foreach (var info in employee.IdentificationInfos ?? new List<PlugIn.IdentificationInfo>())
+                            identificationAdapter.Insert(categories.FirstOrDefault(c => c.IdentificationTypes.Contains(info.IdentificationType))?.ID ?? 0, id, info.IdentificationData, (int)info.IdentificationType);
+                    }
+                    deviceEmployeeAdapter.Insert(e.DeviceID, id, false);
+                    percent.AtomicAddConter();
+                }
+                return result;
+            }
+            finally
+            {
+                Progressing.Progress.SetResult(userID, e.MethodID.Value, e.DeviceID, result);
+            }
+        }
+
         /// <summary>Two texts are the same when they are equal, a missing one counting as empty.</summary>
         private static bool CompareString(string first, string second) => (first ?? string.Empty) == (second ?? string.Empty);
 

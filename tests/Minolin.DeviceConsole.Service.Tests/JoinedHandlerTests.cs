@@ -46,6 +46,7 @@ namespace Minolin.DeviceConsole.Service.Tests
                 Assert.Equal(Result.InvalidDatabase, proxy.GetGeneralSetting(token, 1, out DeviceSetting setting));
                 Assert.Equal(Result.InvalidDatabase, proxy.GetDeviceExtraSetting(token, 1, new List<string> { "A" }, out Dictionary<string, string> specials));
                 Assert.Equal(Result.InvalidDatabase, proxy.SendEmployeeToDevice(token, 1, 1));
+                Assert.Equal(Result.InvalidDatabase, proxy.OverwriteDevice(token, 1));
             });
         }
 

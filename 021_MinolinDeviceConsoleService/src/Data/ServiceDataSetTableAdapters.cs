@@ -156,6 +156,7 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class DeviceEmployeeTableAdapter : TableAdapterBase
     {
+        public int DeleteDeviceEmployee(object DeviceID, object EmployeeID) => Execute("DELETE FROM [DeviceEmployee] WHERE DeviceID = @DeviceID AND EmployeeID = @EmployeeID", new { DeviceID, EmployeeID });
         public int DeleteDeviceEmployees(object DeviceID) => Execute("DELETE FROM [DeviceEmployee] WHERE DeviceID = @DeviceID", new { DeviceID });
         public int Insert(object DeviceID, object EmployeeID, object IsChanged) => Execute("INSERT INTO [DeviceEmployee] (DeviceID, EmployeeID, IsChanged) SELECT @DeviceID, @EmployeeID, @IsChanged WHERE NOT EXISTS (SELECT 1 FROM [DeviceEmployee] WHERE DeviceID = @DeviceID AND EmployeeID = @EmployeeID)", new { DeviceID, EmployeeID, IsChanged });
         public DS.DeviceEmployeeDataTable GetDevicesIDs(object EmployeeID) => Fill<DS.DeviceEmployeeDataTable>("SELECT DeviceID FROM [DeviceEmployee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
