@@ -31,6 +31,7 @@ namespace Minolin.DeviceConsole.DbOperation
         SetGeneralSetting,
         OverwriteDevice,
         UpdateFirmware,
-        RemovePersonnel
+        RemovePersonnel,
+        UpdateDevice
     }
 }

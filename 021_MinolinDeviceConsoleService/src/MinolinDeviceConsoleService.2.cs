@@ -146,7 +146,11 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnSetSetting += prvClientSocketService_OnSetSetting;
             prvClientSocketService.OnSetTrafficTypeMapping += prvClientSocketService_OnSetTrafficTypeMapping;
             prvClientSocketService.OnUnlockOperator += prvClientSocketService_OnUnlockOperator;
-            prvClientSocketService.OnUpdateDevice += prvClientSocketService_OnUpdateDevice;
+            prvClientSocketService.OnUpdateDevice += (sender, e) => RunWithCheck((userID, hasNullAccess) =>
+            {
+                var deviceAccessResult = ClientSocket.Result.Successful;
+                return prvPlugIns[e.DeviceID].RunSafe(() => OnUpdateDevice(userID, hasNullAccess, e, prvPlugIns[e.DeviceID], ref deviceAccessResult));
+            }, e);
             prvClientSocketService.OnOverwriteDevice += (sender, e) => RunWithCheck((userID, hasNullAccess) => prvPlugIns[e.DeviceID].RunSafe(() => OnOverwriteDevice(userID, hasNullAccess, e)), e);
             prvClientSocketService.OnGetCustomTrafficTypes += prvClientSocketService_OnGetCustomTrafficTypes;
             prvClientSocketService.OnGetSupportedStandardTrafficTypes += prvClientSocketService_OnGetSupportedStandardTrafficTypes;

@@ -10,12 +10,18 @@ using System.Data.SqlClient;
 using System.Linq;
 using EmployeeExtraData = Minolin.DeviceConsole.Service.PlugIn.EmployeeExtraData;
 using Result = Minolin.DeviceConsole.Service.PlugIn.Result;
+using Employee = Minolin.DeviceConsole.Service.PlugIn.Employee;
+using IdentificationInfo = Minolin.DeviceConsole.Service.PlugIn.IdentificationInfo;
+using DeviceIdentificationType = Minolin.DeviceConsole.Service.PlugIn.DeviceIdentificationType;
+using ConnectionState = System.Data.ConnectionState;
+using Minolin.DeviceConsole.DbOperation;
+using Action = Minolin.DeviceConsole.DbOperation.Action;
 
 namespace Minolin.DeviceConsole.Service
 {
     public partial class MinolinDeviceConsoleService:System.ServiceProcess.ServiceBase
     {
-        private ClientSocket.Result OnUpdateDevice(long userID, bool hasNullAccess, ConnectDeviceEventArgs e, DeviceProfile deviceProfile, ref ClientSocket.Result deviceAccessResult)
+        private ClientSocket.Result OnUpdateDevice(int userID, bool hasNullAccess, ClientSocketService.OnUpdateDeviceEventArgs e, DeviceProfile deviceProfile, ref ClientSocket.Result deviceAccessResult)
         {
             // All four adapters share the connection of the differences adapter, so that one
             // transaction can cover the device-employee and device-admin tables and the finally
@@ -525,7 +531,7 @@ namespace Minolin.DeviceConsole.Service
 
                 }
 
-                AddLog(userID, Entity.Device, Action.UpdateDevice, e.OperationContext, null, string.Format("Device Name={0} Result:{1}", deviceProfile.DeviceName, deviceAccessResult));
+                AddLog(userID, Entity.Device, Action.UpdateDevice, prvClientSocketService.OperationContext, null, string.Format("Device Name={0} Result:{1}", deviceProfile.DeviceName, deviceAccessResult));
 
 
                 string culture = null;

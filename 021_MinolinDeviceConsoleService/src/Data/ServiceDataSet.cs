@@ -172,6 +172,30 @@ namespace Minolin.DeviceConsole.Service
             public byte[] FaceShot { get => F<byte[]>(); set => S(value); }
         }
 
+        public class DeviceEmployeeDifferencesDataTable : TypedTable<DeviceEmployeeDifferencesRow> { }
+
+        public partial class DeviceEmployeeDifferencesRow : TypedRow
+        {
+            public DeviceEmployeeDifferencesRow(DataRowBuilder builder) : base(builder) { }
+            public int DatabaseEmloyeeID { get => F<int>(); set => S(value); }
+            public long DatabaseEmployee { get => F<long>(); set => S(value); }
+            public int DeviceEmployeeID { get => F<int>(); set => S(value); }
+            public long DeviceEmployee { get => F<long>(); set => S(value); }
+            public string FullName { get => F<string>(); set => S(value); }
+            public byte[] Picture { get => F<byte[]>(); set => S(value); }
+            public int IdentificationType { get => F<int>(); set => S(value); }
+            public bool Inclusive { get => F<bool>(); set => S(value); }
+            public string PersonalMessage { get => F<string>(); set => S(value); }
+            public string ExtraInfo { get => F<string>(); set => S(value); }
+            public bool IsDatabaseEmployeeNull() => IsNull("DatabaseEmployee");
+            public bool IsDeviceEmployeeNull() => IsNull("DeviceEmployee");
+            public bool IsFullNameNull() => IsNull("FullName");
+            public bool IsPictureNull() => IsNull("Picture");
+            public bool IsIdentificationTypeNull() => IsNull("IdentificationType");
+            public bool IsPersonalMessageNull() => IsNull("PersonalMessage");
+            public bool IsExtraInfoNull() => IsNull("ExtraInfo");
+        }
+
         public class DeviceExtraDataTable : TypedTable<DeviceExtraRow> { }
 
         public partial class DeviceExtraRow : TypedRow

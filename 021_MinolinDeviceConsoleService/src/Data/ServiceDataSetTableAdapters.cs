@@ -80,6 +80,7 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
         public int DeleteAdminEmployeeNotSameGroupByDevice(object EmployeeID) => Execute("DELETE da FROM [DeviceAdmin] da JOIN [Device] d ON d.ID = da.DeviceID WHERE da.EmployeeID = @EmployeeID AND (d.GroupID IS NULL OR d.GroupID NOT IN (SELECT eg.GroupID FROM [EmployeeGroup] eg WHERE eg.EmployeeID = @EmployeeID))", new { EmployeeID });
         public int Insert(object DeviceID, object EmployeeID) => Execute("INSERT INTO [DeviceAdmin] (DeviceID, EmployeeID) VALUES (@DeviceID, @EmployeeID)", new { DeviceID, EmployeeID });
         public int DeleteEmployeeDevices(object EmployeeID) => Execute("DELETE FROM [DeviceAdmin] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
+        public int DeleteEmployeeDevice(object DeviceID, object EmployeeID) => Execute("DELETE FROM [DeviceAdmin] WHERE DeviceID = @DeviceID AND EmployeeID = @EmployeeID", new { DeviceID, EmployeeID });
         public bool? IsDeviceAdmin(object DeviceID, object EmployeeID) => Scalar<bool>("SELECT CAST(COUNT(*) AS bit) FROM [DeviceAdmin] WHERE DeviceID = @DeviceID AND EmployeeID = @EmployeeID", new { DeviceID, EmployeeID });
         public int? GetCountDeviceAdmin(object DeviceID) => Scalar<int>("SELECT COUNT(*) FROM [DeviceAdmin] WHERE DeviceID = @DeviceID", new { DeviceID });
         public DS.DeviceAdminDataTable GetEmployeeDevices(object EmployeeID) => Fill<DS.DeviceAdminDataTable>("SELECT DeviceID FROM [DeviceAdmin] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
@@ -98,6 +99,11 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
 
     public partial class DeviceEmployeeDifferencesTableAdapter : TableAdapterBase
     {
+        /// <summary>
+        /// What the device is to change: the employees of its group it lacks (no DeviceEmployee), the ones it holds
+        /// outside its group (no DatabaseEmployee) and the ones changed since they were sent (IsChanged).
+        /// </summary>
+        public DS.DeviceEmployeeDifferencesDataTable GetData(object DeviceID) => Fill<DS.DeviceEmployeeDifferencesDataTable>("SELECT s.ID AS DatabaseEmloyeeID, s.Code AS DatabaseEmployee, de.EmployeeID AS DeviceEmployeeID, x.Code AS DeviceEmployee, s.FullName, s.Picture, s.IdentificationType, s.Inclusive, s.PersonalMessage, s.ExtraInfo FROM (SELECT e.* FROM [Employee] e WHERE EXISTS (SELECT 1 FROM [EmployeeGroup] eg JOIN [Device] d ON d.GroupID = eg.GroupID WHERE eg.EmployeeID = e.ID AND d.ID = @DeviceID)) s FULL OUTER JOIN (SELECT EmployeeID, IsChanged FROM [DeviceEmployee] WHERE DeviceID = @DeviceID) de ON de.EmployeeID = s.ID LEFT JOIN [Employee] x ON x.ID = de.EmployeeID WHERE s.ID IS NULL OR de.EmployeeID IS NULL OR de.IsChanged = 1", new { DeviceID });
     }
 
     public partial class DeviceEmployeeExtraTableAdapter : TableAdapterBase
@@ -157,6 +163,7 @@ namespace Minolin.DeviceConsole.Service.ServiceDataSetTableAdapters
     public partial class DeviceEmployeeTableAdapter : TableAdapterBase
     {
         public int DeleteDeviceEmployee(object DeviceID, object EmployeeID) => Execute("DELETE FROM [DeviceEmployee] WHERE DeviceID = @DeviceID AND EmployeeID = @EmployeeID", new { DeviceID, EmployeeID });
+        public int UpdateDeviceEmployeeIsChange(object IsChanged, object DeviceID, object EmployeeID) => Execute("UPDATE [DeviceEmployee] SET IsChanged = @IsChanged WHERE DeviceID = @DeviceID AND EmployeeID = @EmployeeID", new { IsChanged, DeviceID, EmployeeID });
         public int DeleteDeviceEmployees(object DeviceID) => Execute("DELETE FROM [DeviceEmployee] WHERE DeviceID = @DeviceID", new { DeviceID });
         public int Insert(object DeviceID, object EmployeeID, object IsChanged) => Execute("INSERT INTO [DeviceEmployee] (DeviceID, EmployeeID, IsChanged) SELECT @DeviceID, @EmployeeID, @IsChanged WHERE NOT EXISTS (SELECT 1 FROM [DeviceEmployee] WHERE DeviceID = @DeviceID AND EmployeeID = @EmployeeID)", new { DeviceID, EmployeeID, IsChanged });
         public DS.DeviceEmployeeDataTable GetDevicesIDs(object EmployeeID) => Fill<DS.DeviceEmployeeDataTable>("SELECT DeviceID FROM [DeviceEmployee] WHERE EmployeeID = @EmployeeID", new { EmployeeID });
