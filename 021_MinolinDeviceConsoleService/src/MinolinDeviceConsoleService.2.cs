@@ -110,7 +110,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnGetBackups += prvClientSocketService_OnGetBackups;
             prvClientSocketService.OnGetCallbacks += prvClientSocketService_OnGetCallbacks;
             prvClientSocketService.OnGetDevices += prvClientSocketService_OnGetDevices;
-            prvClientSocketService.OnGetDeviceCurrentEmployee += prvClientSocketService_OnGetDeviceCurrentEmployee;
+            prvClientSocketService.OnGetDeviceCurrentEmployee += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnGetDeviceCurrentEmployee(e, userID, hasNullAccess), e);
             prvClientSocketService.OnGetDeviceExtraSetting += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnGetDeviceExtraSetting(e, userID, hasNullAccess), e);
             prvClientSocketService.OnGetDeviceType += prvClientSocketService_OnGetDeviceType;
             prvClientSocketService.OnGetDeviceUpdatePreview += prvClientSocketService_OnGetDeviceUpdatePreview;

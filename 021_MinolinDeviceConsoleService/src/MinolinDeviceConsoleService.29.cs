@@ -1,3 +1,4 @@
+using Solmevel;
 using Solmevel.PlugInManagement;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.DeviceConsole.Service.PlugIn;
@@ -538,6 +539,114 @@ namespace Minolin.DeviceConsole.Service
             // res is assigned on every path that reaches here, since every earlier failure returns
             // first.
             return res;
+        }
+        #endregion
+
+        #region GetDeviceCurrentEmployee
+        /// <summary>
+        /// Builds the list of employees for one terminal. Employees read from the terminal are
+        /// marked Remote. Employees linked to the terminal in the database but missing from it are
+        /// added as Local.
+        /// </summary>
+        private Result OnGetDeviceCurrentEmployee(ClientSocketService.OnGetDeviceCurrentEmployeeEventArgs e, int userID, bool hasNullAccess)
+        {
+            try
+            {
+                // A true result from CheckUserDeviceAccess means access is refused.
+                if (CheckUserDeviceAccess(userID, hasNullAccess, e.DeviceID))
+                    return Result.NotEnoughPrivileges;
+            }
+            catch (Exception ex)
+            {
+                // A failed privilege check is reported as IODevice, not as a privilege error.
+                Program.Logger.AddLog("OnGetDeviceCurrentEmployee1", ex, LoggingLevel.Operational);
+                return Result.IODevice;
+            }
+
+            DeviceProfile deviceProfile;
+            try
+            {
+                // An unknown device ID makes the lookup throw. That is reported as DeviceDeleted.
+                deviceProfile = prvPlugIns[e.DeviceID];
+            }
+            catch
+            {
+                return Result.DeviceDeleted;
+            }
+
+            return deviceProfile.RunSafe(() =>
+            {
+                // The adapter's own connection is opened here, and it is closed in the finally
+                // block below whatever the outcome.
+                var deviceEmployeeAdapter = new ServiceDataSetTableAdapters.DeviceEmployeeExtraTableAdapter();
+                var cn = deviceEmployeeAdapter.Connection;
+                try
+                {
+                    cn.Open();
+                }
+                catch (Exception ex)
+                {
+                    Program.Logger.AddLog("Connot open connection", ex, LoggingLevel.Normal);
+                    return Result.TimeOut;
+                }
+
+                try
+                {
+                    var deviceAdapter = new ServiceDataSetTableAdapters.DeviceTableAdapter();
+                    // User ID 1 skips both checks. Other users pass if they have direct access,
+                    // or, when hasNullAccess is set, if the device has access through the null
+                    // group.
+                    if (userID != 1 && deviceAdapter.CheckUserAccessToDevice(userID, e.DeviceID) == 0)
+                        if (!hasNullAccess || deviceAdapter.CheckUserAccessToDeviceByNullGroup(e.DeviceID) == 0)
+                            return Result.NotEnoughPrivileges;
+
+                    // The list is replaced on every call, so results from an earlier call are
+                    // never mixed in.
+                    e.Employees = new List<DeviceEmployeeStatus>();
+                    var result = (Result)deviceProfile.Device.BeginOperation();
+                    if (result == Result.Done)
+                        result =
+                            (Result)deviceProfile.Device.GetEmployeeSummaryInformations(
+                                p => AddDeviceEmployeeStatus(deviceEmployeeAdapter, e.DeviceID, e.MoreDetail, e.Employees, p), e.MoreDetail);
+
+                    // On a failed read the method returns before EndOperation, and e.Employees may
+                    // hold a partial list.
+                    if (result != Result.Done)
+                        return result;
+                    deviceProfile.Device.EndOperation();
+
+                    var local = deviceEmployeeAdapter.GetDeviceEmployeesWithoutGroup(e.DeviceID);
+
+                    // Left anti-join on employee code: it keeps the database rows that have no
+                    // matching employee read from the terminal.
+                    var assignembly =
+                        local.GroupJoin(e.Employees, a => a.Code, b => b.EmployeeCode, (a, b) => new
+                        {
+                            Item = a,
+                            Count = b.Count()
+                        }).Where(n => n.Count == 0).Select(n => n.Item).ToList();
+
+                    foreach (var r in assignembly)
+                        e.Employees.Add(new DeviceEmployeeStatus()
+                        {
+                            EmployeeCode = r.Code,
+                            EmployeeID = r.ID,
+                            FullName = r.IsFullNameNull() ? (string)null : r.FullName,
+                            State = ExistenceState.Local,
+                            IdentificationType = IdentificationType.Nocard
+                        });
+                    return Result.Done;
+                }
+                catch (Exception ex)
+                {
+                    Program.Logger.AddLog("OnGetDeviceCurrentEmployee2", ex, LoggingLevel.Normal);
+                    return Result.IODevice;
+                }
+                finally
+                {
+                    cn.Close();
+                }
+            });
         }
         #endregion
     }
