@@ -17,8 +17,6 @@ namespace Minolin.DeviceConsole.Service
         public partial class OnDeleteEmployeeFromDeviceEventArgs
         {
             public int DeviceID => deviceID;
-            public bool WriteCard { get; set; }
-            public long? CardNumber { get; set; }
         }
 
         public partial class OnGetEmployeeInfoFromDeviceEventArgs

@@ -257,7 +257,10 @@ namespace Minolin.DeviceConsole.Service
                          {
                              if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
                              {
-                                 var result1 = prvPlugIns[e.DeviceID].Device.DeleteEmployee(e.WriteCard, e.CardNumber);
+                                 var code = e.EmployeeCode ?? (e.EmployeeID.HasValue ? new EmployeeTableAdapter().GetEmployee(e.EmployeeID).Select(n => (long?)n.Code).FirstOrDefault() : null);
+                                 if (code == null && e.EmployeeID.HasValue)
+                                     return ClientSocket.Result.EmployeeNotFound;
+                                 var result1 = prvPlugIns[e.DeviceID].Device.DeleteEmployee(code);
                                  return result1 == PlugIn.Result.Successful ? ClientSocket.Result.OK : (result1 == PlugIn.Result.BadIdentification ? ClientSocket.Result.CannotWriteToCard : ClientSocket.Result.Error);
                              }
                              else
