@@ -183,7 +183,7 @@ namespace Minolin.DeviceConsole.Service
             prvClientSocketService.OnImportTraffics += prvClientSocketService_OnImportTraffics;
             prvClientSocketService.OnReTransferTraffics += prvClientSocketService_OnRetransferTraffics;
             prvClientSocketService.OnGetIdentificationFromTerminal += prvClientSocketService_OnGetIdentificationFromTerminal;
-            prvClientSocketService.OnGetDeviceByCategoty += prvClientSocketService_OnGetDeviceByCategory;
+            prvClientSocketService.OnGetDeviceByCategoty += (sender, e) => RunWithCheck((userID, hasNullAccess) => OnGetDevice(e, userID, hasNullAccess), e);
             prvClientSocketService.OnSendEmployeeToDevice += PrvClientSocketService_OnSendEmployeeToDevice;
             prvClientSocketService.OnDeleteEmployeeFromDevice += PrvClientSocketService_OnDeleteEmployeeFromDevice;
             prvClientSocketService.OnGetEmployeeInfoFromDevice += PrvClientSocketService_OnGetEmployeeInfoFromDevice;
