@@ -82,6 +82,7 @@ namespace Minolin.DeviceConsole.Service
             {
                 // Each device type gets a fresh list even when its plug-in key is unknown, so
                 // clients receive an empty list instead of null.
+                e.DeviceTypes = new List<DeviceType> { new DeviceType { ID = e.DeviceTypeID, PlugInKey = new ServiceDataSetTableAdapters.DeviceTypeTableAdapter().GetDeviceTypePlugInKey(e.DeviceTypeID) ?? string.Empty } };
                 e.DeviceTypes.ForEach((n) =>
                 {
                     n.StandardTrafficTypes = new List<StandardTrafficType>();
@@ -101,6 +102,7 @@ namespace Minolin.DeviceConsole.Service
                         })
                     );
                 });
+                e.TrafficTypes = e.DeviceTypes[0].StandardTrafficTypes.Select(t => (ClientSocket.TrafficType)t.TypeID).ToList();
                 return Result.Succeed;
             }), e);
         }
@@ -525,6 +527,7 @@ private void prvClientSocketService_OnSetDeviceGroup(object sender, ClientSocket
         {
             RunWithCheck(new Func<int, bool, Result>((userID, hasNullAccess) =>
             {
+                e.DeviceTypes = new List<DeviceType> { new DeviceType { ID = e.DeviceTypeID, PlugInKey = new ServiceDataSetTableAdapters.DeviceTypeTableAdapter().GetDeviceTypePlugInKey(e.DeviceTypeID) ?? string.Empty } };
                 e.DeviceTypes.ForEach((n) =>
                 {
                     // Every device type is reset to an empty list first, so unknown plug-in keys
@@ -539,6 +542,7 @@ private void prvClientSocketService_OnSetDeviceGroup(object sender, ClientSocket
                     );
                 });
 
+                e.Types = e.DeviceTypes[0].IdentificationTypes;
                 return Result.Succeed;
             }), e);
         }
@@ -547,6 +551,7 @@ private void prvClientSocketService_OnSetDeviceGroup(object sender, ClientSocket
         {
             RunWithCheck(new Func<int, bool, Result>((userID, hasNullAccess) =>
             {
+                e.DeviceTypes = new List<DeviceType> { new DeviceType { ID = e.DeviceTypeID, PlugInKey = new ServiceDataSetTableAdapters.DeviceTypeTableAdapter().GetDeviceTypePlugInKey(e.DeviceTypeID) ?? string.Empty } };
                 e.DeviceTypes.ForEach((n) =>
                 {
                     // Custom traffic types carry no Taste, unlike the standard and identification
@@ -567,6 +572,7 @@ private void prvClientSocketService_OnSetDeviceGroup(object sender, ClientSocket
                         })
                     );
                 });
+                e.CustomIDs = e.DeviceTypes[0].CustomTrafficTypes.Select(t => t.ID).ToList();
                 return Result.Succeed;
             }), e);
         }
