@@ -19,18 +19,6 @@ namespace Minolin.DeviceConsole.Service
             public int DeviceID => deviceID;
         }
 
-        public partial class OnGetEmployeeInfoFromDeviceEventArgs
-        {
-            public bool WriteCard { get; set; }
-            public bool SeeIDFromDevice { get; set; }
-            public long? CardNumber { get; set; }
-        }
-
-        public partial class OnGetIdentificationFromTerminalEventArgs
-        {
-            public uint CardNumber { get; set; }
-        }
-
         public partial class OnUpdateFirmWareEventArgs
         {
             public int DeviceID { get; set; }

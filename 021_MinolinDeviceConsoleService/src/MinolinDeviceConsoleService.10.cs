@@ -205,12 +205,17 @@ namespace Minolin.DeviceConsole.Service
                  {
                      try
                      {
-                         PlugIn.Employee emp;
+                         PlugIn.Employee emp = null;
                          if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
                          {
-                             result = prvPlugIns[e.DeviceID].Device.ReadEMployee(out emp, e.WriteCard, e.SeeIDFromDevice, e.CardNumber);
+                             result = prvPlugIns[e.DeviceID].Device.GetEmployees(new List<long> { e.EmployeeCode }, p => { emp = p; return true; });
+                             if (emp == null)
+                                 return new object[] { ClientSocket.Result.EmployeeNotFound, null };
                              var employee = new ClientSocket.Employee()
                              {
+                                 Code = emp.EmployeeCode,
+                                 FullName = emp.FullName,
+                                 Picture = emp.ImageData,
                                  Photo = emp.Photo,
                                  CustomerEmployeeID = emp.CustomerEmployeeID,
                                  Permission = emp.Permission,
@@ -295,9 +300,15 @@ namespace Minolin.DeviceConsole.Service
                          {
                              if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
                              {
-                                 uint ide;
-                                 var result1 = prvPlugIns[e.DeviceID].Device.ReadCardID(out ide);
-                                 e.CardNumber = ide;
+                                 var info = new PlugIn.TerminalIdentificationInfo { StateData = e.StateData };
+                                 var result1 = prvPlugIns[e.DeviceID].Device.GeIdentificationFormTerminal(e.EmployeeCode, e.FingerID, (PlugIn.DeviceIdentificationType)e.IdentificationType, ref info);
+                                 e.IdentificationInfo = info == null ? null : new ClientSocket.TerminalIdentificationInfo
+                                 {
+                                     Image = info.Image,
+                                     Quality = info.Quality,
+                                     StateData = info.StateData,
+                                     IdentificationInfo = info.IdentificationInfo == null ? null : new ClientSocket.IdentificationInfo { IdentificationTypeID = (ClientSocket.DeviceIdentificationType)info.IdentificationInfo.IdentificationType, IdentificationData = info.IdentificationInfo.IdentificationData },
+                                 };
                                  return result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful ?
                                  ClientSocket.Result.OK :
                                  (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.BadIdentification ?
