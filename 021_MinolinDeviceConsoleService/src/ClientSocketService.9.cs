@@ -4,8 +4,10 @@ using System.Collections.Generic;
 namespace Minolin.DeviceConsole.Service
 {
     /// <summary>
-    /// The members of the operations' event arguments that the device and employee handlers
-    /// (MinolinDeviceConsoleService.10-.13, .15) read and fill, beside those the operations set.
+    /// Members of the operations' event arguments beside those the operations set: DeviceID
+    /// names the called device, DeviceTypes the called device type (filled by .11's handlers);
+    /// the rest only the in-build handlers of .10-.13 read, which no operation is wired to any more
+    /// (the joined versions of .19-.29 answer those operations).
     /// </summary>
     public partial class ClientSocketService
     {
