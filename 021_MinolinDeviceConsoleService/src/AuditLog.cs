@@ -27,6 +27,11 @@ namespace Minolin.DeviceConsole.DbOperation
         Grouping,
         ClearLogs,
         ResetSetting,
-        Unlock
+        Unlock,
+        SetGeneralSetting,
+        OverwriteDevice,
+        UpdateFirmware,
+        RemovePersonnel,
+        UpdateDevice
     }
 }

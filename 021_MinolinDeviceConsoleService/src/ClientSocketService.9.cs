@@ -4,37 +4,21 @@ using System.Collections.Generic;
 namespace Minolin.DeviceConsole.Service
 {
     /// <summary>
-    /// The members of the operations' event arguments that the device and employee handlers
-    /// (MinolinDeviceConsoleService.10-.13, .15) read and fill, beside those the operations set.
+    /// Members of the operations' event arguments beside those the operations set: DeviceID
+    /// names the called device, DeviceTypes the called device type (filled by .11's handlers);
+    /// the rest only the in-build handlers of .10-.13 read, which no operation is wired to any more
+    /// (the joined versions of .19-.29 answer those operations).
     /// </summary>
     public partial class ClientSocketService
     {
         public partial class OnSendEmployeeToDeviceEventArgs
         {
             public int DeviceID => deviceID;
-            public Employee Employee { get; set; }
-            public bool WriteCard { get; set; }
-            public SendEmployeeType DeviceType { get; set; }
-            public long? CardNumber { get; set; }
         }
 
         public partial class OnDeleteEmployeeFromDeviceEventArgs
         {
             public int DeviceID => deviceID;
-            public bool WriteCard { get; set; }
-            public long? CardNumber { get; set; }
-        }
-
-        public partial class OnGetEmployeeInfoFromDeviceEventArgs
-        {
-            public bool WriteCard { get; set; }
-            public bool SeeIDFromDevice { get; set; }
-            public long? CardNumber { get; set; }
-        }
-
-        public partial class OnGetIdentificationFromTerminalEventArgs
-        {
-            public uint CardNumber { get; set; }
         }
 
         public partial class OnUpdateFirmWareEventArgs
@@ -157,14 +141,6 @@ namespace Minolin.DeviceConsole.Service
         {
             public int EmployeeID { get; set; }
             public List<SummaryEmployee> SummaryEmployees { get; set; }
-        }
-
-        public partial class OnConvertFileTrafficEventArgs
-        {
-            public string SourceConverter { get; set; }
-            public byte[] SourceFile { get; set; }
-            public string ConverterInformation { get; set; }
-            public ImportTrafficsFileInfo ImportTrafficsFileInfo { get; set; }
         }
     }
 }

@@ -495,7 +495,8 @@ namespace Minolin.DeviceConsole.Service
                             e.EmployeeExtraInfo.PersonnelCode,
                             e.EmployeeExtraInfo.Gender,
                             e.EmployeeExtraInfo.Email, 
-                            e.EmployeeExtraInfo.ThumbImage);
+                            e.EmployeeExtraInfo.ThumbImage,
+                            e.EmployeeExtraInfo.EmployeeID);
                     }
                     else
                     {
@@ -820,10 +821,7 @@ namespace Minolin.DeviceConsole.Service
 
         private void prvClientSocketService_OnRemoveEmployee(object sender, ClientSocketService.OnRemoveEmployeeEventArgs e)
         {
-            RunWithCheck<ClientSocketService.OnRemoveEmployeeEventArgs>((userID, hasNullAccess) =>
-            {
-                return Result.OK;
-            }, e, false);
+            RunWithCheck<ClientSocketService.OnRemoveEmployeeEventArgs>(new RemoveEmployeeOperation { service = this, e = e }.Run, e, false);
         }
     }
 }

@@ -38,6 +38,94 @@ namespace Minolin.DeviceConsole.Service
             return CheckUserAccessToDevice(userID, deviceID, new DeviceTableAdapter { Connection = adapter.Connection, Transaction = adapter.Transaction });
         }
 
+        /// <summary>The employee in the plug-ins' form with its identification data (as SendEmployeeToDevice hands it to the device); null when there is none.</summary>
+        private static PlugIn.Employee GetPlugInEmployee(int employeeID)
+        {
+            var row = new EmployeeTableAdapter().GetEmployee(employeeID).FirstOrDefault();
+            if (row == null)
+                return null;
+            return new PlugIn.Employee
+            {
+                EmployeeCode = row.Code,
+                FullName = row.IsFullNameNull() ? null : row.FullName,
+                ImageData = row.IsPictureNull() ? null : row.Picture,
+                Inclusive = row.Inclusive,
+                EmployeeMessage = row.IsPersonalMessageNull() ? null : row.PersonalMessage,
+                IdentificationType = (PlugIn.IdentificationMode)(row.IdentificationType == 0 ? 1 : row.IdentificationType),
+                IdentificationInfos = new IdentificationInfoTableAdapter().GetEmployeeIdentificationInfos(employeeID, null).Select(n => new PlugIn.IdentificationInfo { IdentificationType = (PlugIn.DeviceIdentificationType)n.IdentificationInfoTypeID, IdentificationData = n.Data }).ToList(),
+            };
+        }
+
+        /// <summary>
+        /// The employee's mode when the device gets every kind of data the mode names; otherwise the
+        /// kinds the device gets, any one of them (Unknown when it gets none).
+        /// </summary>
+        private static IdentificationMode GetIdentificationMode(IdentificationMode mode, PlugIn.DeviceIdentificationType[] types)
+        {
+            var order = new[] { "Card", "Password", "Fingerprint", "Face", "Iris" };
+            var kinds = order.Where(k => types.Any(t => t.ToString() == k)).ToList();
+            var named = order.Where(k => mode.ToString().Contains(k)).ToList();
+            if (named.Count > 0 && named.All(kinds.Contains))
+                return mode;
+            IdentificationMode any;
+            if (kinds.Count == 0)
+                return IdentificationMode.Unknown;
+            return Enum.TryParse(string.Join("Or", kinds), out any) ? any : (IdentificationMode)Enum.Parse(typeof(IdentificationMode), kinds[0]);
+        }
+
+        /// <summary>
+        /// Stores the device's employees (RetrieveEmployeeInfos): a code the database lacks is added
+        /// with the device's identification data; a known one gets the device's data only with
+        /// OverwriteConflict and not with OnlyAdded. Each employee is recorded for the device.
+        /// </summary>
+        private ClientSocket.Result RetrieveEmployeeInfos(ClientSocketService.OnRetrieveEmployeeInfosEventArgs e, DeviceProfile deviceProfile, Progressing.Progress percent, int userID, bool hasNullAccess)
+        {
+            var result = ClientSocket.Result.Successful;
+            try
+            {
+                if (CheckUserDeviceAccess(userID, hasNullAccess, e.DeviceID))
+                    return result = ClientSocket.Result.DeviceAccessDenied;
+                if (deviceProfile.Device.BeginOperation() != PlugIn.Result.Successful)
+                    return result = ClientSocket.Result.Busy;
+                List<PlugIn.Employee> employees;
+                var read = deviceProfile.Device.RetrieveEmployeeInfos(out employees);
+                deviceProfile.Device.EndOperation();
+                if (read != PlugIn.Result.Successful)
+                    return result = ClientSocket.Result.Error;
+                var categories = prvPlugInAttributes[deviceProfile.PlugInKey];
+                var employeeAdapter = new EmployeeTableAdapter();
+                var identificationAdapter = new IdentificationInfoTableAdapter();
+                var deviceEmployeeAdapter = new DeviceEmployeeTableAdapter();
+                percent.MaxCount = employees.Count;
+                foreach (var employee in employees)
+                {
+                    int? id = employeeAdapter.GetEmployeeIDByCode(employee.EmployeeCode);
+                    bool known = id.HasValue;
+                    if (!known)
+                        id = employeeAdapter.InsertEmployee(employee.EmployeeCode, employee.FullName, employee.ImageData, true, (int)employee.IdentificationType, employee.EmployeeMessage, employee.Inclusive, null);
+                    if (!known || (e.OverwriteConflict && !e.OnlyAdded))
+                    {
+                        identificationAdapter.DeleteEmployeeIdentificationInfos(id);
+                        foreach (var info in employee.IdentificationInfos ?? new List<PlugIn.IdentificationInfo>())
+                            identificationAdapter.Insert(categories.FirstOrDefault(c => c.IdentificationTypes.Contains(info.IdentificationType))?.ID ?? 0, id, info.IdentificationData, (int)info.IdentificationType);
+                    }
+                    deviceEmployeeAdapter.Insert(e.DeviceID, id, false);
+                    percent.AtomicAddConter();
+                }
+                return result;
+            }
+            finally
+            {
+                Progressing.Progress.SetResult(userID, e.MethodID.Value, e.DeviceID, result);
+            }
+        }
+
+        /// <summary>Two texts are the same when they are equal, a missing one counting as empty.</summary>
+        private static bool CompareString(string first, string second) => (first ?? string.Empty) == (second ?? string.Empty);
+
+        /// <summary>Two byte arrays are the same when both are missing or they hold the same bytes.</summary>
+        private static bool CompareArray(byte[] first, byte[] second) => first == null ? second == null : second != null && first.SequenceEqual(second);
+
         /// <summary>An operator may add or edit employees when he reaches at least one group (or the employees without a group).</summary>
         private bool CheckUserAccessToEmployee(int userID, OperationContext context, bool hasNullAccess)
         {
@@ -60,26 +148,6 @@ namespace Minolin.DeviceConsole.Service
                     parents.Add(new EntityName { ID = row.AccessGroupID, Name = row.Name });
             }
             return parents;
-        }
-    }
-
-    /// <summary>Converts a device's traffic file with the plug-in that reads it, into a file of traffic lines for the database import.</summary>
-    internal static class PlugInOrganizer
-    {
-        /// <summary>The service's plug-in factory, once it has queried the plug-ins.</summary>
-        internal static DevicePlugInFactory Factory;
-
-        public static string ConvertFileTrafficToDbTraffic(string sourceConverter, byte[] sourceFile, string converterInformation)
-        {
-            IDevicePlugIn plugIn = Factory.CreatePlugInInstance(sourceConverter);
-            List<TrafficLog> traffics;
-            if (plugIn.ConvertFileTraffic(sourceFile, out traffics) != PlugIn.Result.Succeed)
-                throw new InvalidDataException("The traffic file could not be converted by " + sourceConverter + ".");
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Files", "Traffics");
-            Directory.CreateDirectory(folder);
-            string fileName = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllLines(fileName, traffics.Select(t => string.Join("\t", t.TrafficDate.ToString("o"), t.EmployeeCode, t.TrafficTypeCode)));
-            return fileName;
         }
     }
 }

@@ -122,8 +122,13 @@ namespace Minolin.DeviceConsole.Service
             public string FullName { get => F<string>(); set => S(value); }
             public int ID { get => F<int>(); set => S(value); }
             public bool IsChanged { get => F<bool>(); set => S(value); }
+            public int DeviceID { get => F<int>(); set => S(value); }
+            public int IdentificationType { get => F<int>(); set => S(value); }
             public bool IsFullNameNull() => IsNull("FullName");
             public bool IsIDNull() => IsNull("ID");
+            public bool IsDeviceIDNull() => IsNull("DeviceID");
+            public byte[] Picture { get => F<byte[]>(); set => S(value); }
+            public bool IsPictureNull() => IsNull("Picture");
         }
 
         public class DeviceEmployeeSuccessFullLogDataTable : TypedTable<DeviceEmployeeSuccessFullLogRow> { }
@@ -141,9 +146,54 @@ namespace Minolin.DeviceConsole.Service
             public bool Inclusive { get => F<bool>(); set => S(value); }
             public DateTime LogDate { get => F<DateTime>(); set => S(value); }
             public int State { get => F<int>(); set => S(value); }
+            public long EmployeeCode { get => F<long>(); set => S(value); }
+            public DateTime CheckDateTime { get => F<DateTime>(); set => S(value); }
+            public DateTime TrafficDate { get => F<DateTime>(); set => S(value); }
+            public int TrafficTypeID { get => F<int>(); set => S(value); }
+            public int TrafficTypeCustomCode { get => F<int>(); set => S(value); }
+            public byte[] FaceShot { get => F<byte[]>(); set => S(value); }
+            public bool IsDeviceIDNull() => IsNull("DeviceID");
+            public bool IsFaceShotNull() => IsNull("FaceShot");
             public bool IsDeviceNameNull() => IsNull("DeviceName");
             public bool IsDeviceTypeNull() => IsNull("DeviceType");
             public bool IsFullNameNull() => IsNull("FullName");
+        }
+
+        public class DeviceEmployeeFailLogDataTable : TypedTable<DeviceEmployeeFailLogRow> { }
+
+        public partial class DeviceEmployeeFailLogRow : TypedRow
+        {
+            public DeviceEmployeeFailLogRow(DataRowBuilder builder) : base(builder) { }
+            public int DeviceID { get => F<int>(); set => S(value); }
+            public int? EmployeeID { get => F<int?>(); set => S(value); }
+            public DateTime CheckDateTime { get => F<DateTime>(); set => S(value); }
+            public int IdentificationType { get => F<int>(); set => S(value); }
+            public int TrafficTypeID { get => F<int>(); set => S(value); }
+            public byte[] FaceShot { get => F<byte[]>(); set => S(value); }
+        }
+
+        public class DeviceEmployeeDifferencesDataTable : TypedTable<DeviceEmployeeDifferencesRow> { }
+
+        public partial class DeviceEmployeeDifferencesRow : TypedRow
+        {
+            public DeviceEmployeeDifferencesRow(DataRowBuilder builder) : base(builder) { }
+            public int DatabaseEmloyeeID { get => F<int>(); set => S(value); }
+            public long DatabaseEmployee { get => F<long>(); set => S(value); }
+            public int DeviceEmployeeID { get => F<int>(); set => S(value); }
+            public long DeviceEmployee { get => F<long>(); set => S(value); }
+            public string FullName { get => F<string>(); set => S(value); }
+            public byte[] Picture { get => F<byte[]>(); set => S(value); }
+            public int IdentificationType { get => F<int>(); set => S(value); }
+            public bool Inclusive { get => F<bool>(); set => S(value); }
+            public string PersonalMessage { get => F<string>(); set => S(value); }
+            public string ExtraInfo { get => F<string>(); set => S(value); }
+            public bool IsDatabaseEmployeeNull() => IsNull("DatabaseEmployee");
+            public bool IsDeviceEmployeeNull() => IsNull("DeviceEmployee");
+            public bool IsFullNameNull() => IsNull("FullName");
+            public bool IsPictureNull() => IsNull("Picture");
+            public bool IsIdentificationTypeNull() => IsNull("IdentificationType");
+            public bool IsPersonalMessageNull() => IsNull("PersonalMessage");
+            public bool IsExtraInfoNull() => IsNull("ExtraInfo");
         }
 
         public class DeviceExtraDataTable : TypedTable<DeviceExtraRow> { }
@@ -218,6 +268,7 @@ namespace Minolin.DeviceConsole.Service
             public bool IsPasswordNull() => IsNull("Password");
             public bool IsPersonalMessageNull() => IsNull("PersonalMessage");
             public bool IsPictureNull() => IsNull("Picture");
+            public bool IsTimestampNull() => IsNull("Timestamp");
         }
 
         public class EmployeeExtraInfoDataTable : TypedTable<EmployeeExtraInfoRow> { }
@@ -271,6 +322,7 @@ namespace Minolin.DeviceConsole.Service
             public int TrafficTypeID { get => F<int>(); set => S(value); }
             public void SetEmployeeCodeNull() => this["EmployeeCode"] = DBNull.Value;
             public void SetFaceShotNull() => this["FaceShot"] = DBNull.Value;
+            public void SetDeviceIDNull() => this["DeviceID"] = DBNull.Value;
         }
 
         public class EmployeeSettingDataTable : TypedTable<EmployeeSettingRow> { }
@@ -339,6 +391,16 @@ namespace Minolin.DeviceConsole.Service
             public IdentificationInfoRow(DataRowBuilder builder) : base(builder) { }
             public byte[] Data { get => F<byte[]>(); set => S(value); }
             public int EmployeeID { get => F<int>(); set => S(value); }
+            public int IdentificationInfoTypeID { get => F<int>(); set => S(value); }
+            public int CategoryID { get => F<int>(); set => S(value); }
+        }
+
+        public class IdentificationInfoExtraDataTable : TypedTable<IdentificationInfoExtraRow> { }
+
+        public partial class IdentificationInfoExtraRow : TypedRow
+        {
+            public IdentificationInfoExtraRow(DataRowBuilder builder) : base(builder) { }
+            public int CategoryID { get => F<int>(); set => S(value); }
             public int IdentificationInfoTypeID { get => F<int>(); set => S(value); }
         }
 
