@@ -163,14 +163,19 @@ namespace Minolin.DeviceConsole.Tests
             int tcpPort = ((IPEndPoint)terminal.Client.LocalEndPoint).Port;
             var connected = new TaskCompletionSource<string>();
             CCommands tcp;
+            var context = SynchronizationContext.Current;
             try
             {
                 CCommands.Protocol = CUDP.ProtocolType.TCP;
-                // Started off the test's synchronization context, as the service starts it.
-                tcp = Task.Run(() => new CCommands(tcpPort, (t, ip) => { }, (d, t, p, c, ip) => { }, ip => connected.TrySetResult(ip))).Result;
+                // Started off the test's synchronization context, as the service starts it: xunit waits for
+                // every async void begun under its context, and the listener's accept loop never ends. (A
+                // Task.Run waited on with Result may run inline on this thread, under the context.)
+                SynchronizationContext.SetSynchronizationContext(null);
+                tcp = new CCommands(tcpPort, (t, ip) => { }, (d, t, p, c, ip) => { }, ip => connected.TrySetResult(ip));
             }
             finally
             {
+                SynchronizationContext.SetSynchronizationContext(context);
                 CCommands.Protocol = CUDP.ProtocolType.UDP;
             }
             using (var client = new TcpClient())
