@@ -1,15 +1,19 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Threading.Tasks;
 using Minolin.ZK.DeviceManager.Server.Common;
 using Minolin.ZK.DeviceManager.Server.Common.Ipc;
 using Minolin.ZK.DeviceManager.Server.Service;
+using Solmevel;
 using DeviceData = Minolin.ZK.DeviceManager.Server.UI.Model.DeviceData;
 using Xunit;
 
@@ -123,10 +127,41 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
-        public async Task DeviceClockCallsAnswerAFailedCall()
+        public async Task DeviceClockIsNotRead()
         {
             Assert.Equal(OperationResult.Error, (await prvService.GetDeviceDateTime(7)).Result);
-            Assert.Equal(OperationResult.Error, (await prvService.SetDeviceDateTime(7, DateTime.Now)).Result);
+        }
+
+        [Fact]
+        public async Task DeviceClockIsSetThroughThePolledCommand()
+        {
+            // A device of the settings as the settings file gives it back (DeviceData's constructor reaches WPF,
+            // which does not load under Mono), taken into the service's lists as OnStart takes it.
+            var device = (DeviceData)FormatterServices.GetUninitializedObject(typeof(DeviceData));
+            typeof(DataEntity).GetField("prvValues", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, new EntityValueDictionary { { "DeviceID", 7 }, { "SerialNumber", "SN7" } });
+            ApplicationSettings.Instance.Devices.Add(device);
+            ((Dictionary<string, DeviceProfile>)typeof(ZkWinService).GetField("prvDevices", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(prvService)).Add("SN7", new DeviceProfile(7, 7000));
+            ((Dictionary<string, ConcurrentQueue<DeviceCommand>>)typeof(ZkWinService).GetField("prvCommands", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(prvService)).Add("SN7", new ConcurrentQueue<DeviceCommand>());
+            try
+            {
+                await Send(HttpMethod.Get, "/iclock/getrequest?SN=SN7");
+                var call = prvService.SetDeviceDateTime(7, new DateTime(2024, 3, 7, 8, 14, 37));
+                var text = "OK";
+                for (int i = 0; i < 50 && text == "OK"; i++)
+                {
+                    await Task.Delay(100);
+                    (_, text) = await Send(HttpMethod.Get, "/iclock/getrequest?SN=SN7");
+                }
+                Assert.Matches("^C:[0-9]+:SET OPTION DateTime=777284077\n$", text);
+                await Send(HttpMethod.Post, "/iclock/devicecmd?SN=SN7", "ID=" + text.Split(':')[1] + "&Return=0&CMD=SET OPTION");
+
+                Assert.True(call.Wait(10000));
+                Assert.Equal(OperationResult.Success, call.Result.Result);
+            }
+            finally
+            {
+                ApplicationSettings.Instance.Devices.Remove(device);
+            }
         }
     }
 }

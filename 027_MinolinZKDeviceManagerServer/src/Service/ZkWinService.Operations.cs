@@ -77,8 +77,8 @@ namespace Minolin.ZK.DeviceManager.Server.Service
 		}
 
 		/// <summary>
-		/// What a device sends here (options, INFO, logs, command results) holds no clock, and the
-		/// commands queued for it have none to set; the server only gives it its TimeZone option. The window shows this answer as a failed call.
+		/// What a device sends here (options, INFO, logs, command results) holds no clock, so its
+		/// time can't be read; SetDeviceDateTime sets it with the DateTime option. The window shows this answer as a failed call.
 		/// </summary>
 		public Task<DeviceDateTimeResult> GetDeviceDateTime(int deviceID)
 		{
@@ -87,7 +87,8 @@ namespace Minolin.ZK.DeviceManager.Server.Service
 
 		public Task<BaseResult> SetDeviceDateTime(int deviceID, DateTime dateTime)
 		{
-			return Task.FromResult(new BaseResult() { Result = OperationResult.Error });
+			var packed = ((dateTime.Year - 2000) * 12 * 31 + (dateTime.Month - 1) * 31 + dateTime.Day - 1) * 86400L + dateTime.Hour * 3600 + dateTime.Minute * 60 + dateTime.Second;
+			return Task.Run(() => new BaseResult() { Result = RunCommand(deviceID, new CommandSetOption("DateTime", packed.ToString())) });
 		}
 
 		/// <summary>
