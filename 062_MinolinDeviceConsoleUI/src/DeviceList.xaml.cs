@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Minolin.DeviceConsole.ClientSocket;
 using Minolin.Presentation.Controls;
+using Minolin.Presentation.Markup;
 using Res = Minolin.DeviceConsole.Resource.Properties.Resources;
 
 namespace Minolin.DeviceConsole.UI
@@ -28,6 +29,7 @@ namespace Minolin.DeviceConsole.UI
             prvClientSocket.GetDevicesCompleted += prvClientSocket_GetDevicesCompleted;
             prvClientSocket.GetGroupCompleted += prvClientSocket_GetGroupCompleted;
             prvClientSocket.RemoveDeviceCompleted += prvClientSocket_RemoveDeviceCompleted;
+            prvClientSocket.RetrieveEmployeeInfosCompleted += prvClientSocket_RetrieveEmployeeInfosCompleted;
             Loaded += (s, e) => LoadDevices();
         }
 
@@ -62,6 +64,13 @@ namespace Minolin.DeviceConsole.UI
             uxBusyIndicator.Hide();
             if (Succeeded(e.Error, e.Result))
                 LoadDevices();
+        }
+
+        private void prvClientSocket_RetrieveEmployeeInfosCompleted(object sender, ClientSocketClass.RetrieveEmployeeInfosCompletedEventArgs e)
+        {
+            uxBusyIndicator.Hide();
+            if (Succeeded(e.Error, e.Result))
+                new ReceiveEmployeeWindow(e.ConflictedEmployeeInfos ?? new List<EmployeeInfo>()).ShowDialog();
         }
 
         private bool Succeeded(System.Exception error, Result result)
@@ -135,6 +144,38 @@ namespace Minolin.DeviceConsole.UI
         {
             if (HasSelection(false))
                 new SendEmployeeWindow(SelectedDevices).ShowDialog();
+        }
+
+        /// <summary>
+        /// Stores the selected device's employees in the database (new codes are added, known ones
+        /// keep their data) and lists the conflicting ones the service answers.
+        /// </summary>
+        private void uxReceiveButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (!HasSelection(true))
+                return;
+            uxBusyIndicator.Show();
+            prvClientSocket.RetrieveEmployeeInfosAsync(App.Token, SelectedDevices[0].ID, false, false, null);
+        }
+
+        /// <summary>
+        /// The settings window reads and writes each device itself and leaves one message per device
+        /// in the list it is given.
+        /// </summary>
+        private void uxSettingButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (!HasSelection(false))
+                return;
+            var devices = SelectedDevices;
+            var results = new List<NameIDPair>();
+            new DeviceSettingWindow(devices, results).ShowDialog();
+            if (results.Count > 0)
+                ExMessageBoxWpf.ShowMessageBox(this, string.Join("\n", results.Select(n => string.Format("{0} : {1}", devices.First(d => d.ID == n.ID).Name, n.Name))), Res.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
+        }
+
+        private void uxConnectionStateButton_Click(object sender, RoutedEventArgs e)
+        {
+            new Window { Title = "Connection state", Content = new ShowStateConnection(), Width = 600, Height = 400 }.ShowDialog();
         }
     }
 }
