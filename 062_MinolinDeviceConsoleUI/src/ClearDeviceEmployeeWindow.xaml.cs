@@ -58,7 +58,7 @@ namespace Minolin.DeviceConsole.UI
 				{
 					FirstName = p.FullName,
 					PersonnelCode = p.EmployeeCode,
-					ID = p.EmployeeID.Value
+					ID = p.EmployeeID ?? 0
 				});
 			this.prvViewModel.SubItems = observableCollections;
 		}

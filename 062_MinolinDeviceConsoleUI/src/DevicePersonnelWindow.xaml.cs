@@ -203,6 +203,17 @@ namespace Minolin.DeviceConsole.UI
 
             }
         }
+        /// <summary>
+        /// The clear window deletes the people it is given from the device itself; the list is
+        /// read again from the device when it closes.
+        /// </summary>
+        private void uxClearButton_Click(object sender, RoutedEventArgs e)
+        {
+            new ClearDeviceEmployeeWindow(prvDeviceEmployeeStatus, prvSelectedDevice.ID).ShowDialog();
+            prvViewModel.PersonnelStatusList.Clear();
+            uxBusyIndicator.Show();
+            prvClientSocket.GetDeviceCurrentEmployeeAsync(App.Token, prvSelectedDevice.ID, prvMoreDetail, null);
+        }
         private void DeleteEmployee_Click(object sender, RoutedEventArgs e)
         {
             // ToList takes a snapshot of the checked rows. The delete chain mutates this list and
