@@ -64,6 +64,7 @@ namespace Minolin.DeviceConsole.UI
             prvClientSocket.RemoveTrafficLogsCompleted += prvClientSocket_RemoveTrafficLogsCompleted;
             prvClientSocket.GetGroupCompleted += PrvClientSocket_GetGroupCompleted;
             prvClientSocket.GetDeviceTypeCompleted += PrvClientSocket_GetDeviceTypeCompleted;
+            prvClientSocket.DownloadTrafficsCompleted += PrvClientSocket_DownloadTrafficsCompleted;
         }
 
         /// <summary>
@@ -1213,6 +1214,36 @@ namespace Minolin.DeviceConsole.UI
             // stored search fields, so Next and Back then page with the last Search criteria
             // instead.
             prvClientSocket.GetTrafficLogsAsync(App.Token, null, null, null, null, true, null, prvViewModel.Page);
+        }
+
+        /// <summary>
+        /// Asks the device chosen in the search for its traffic: the dates of the range, or else
+        /// the one kind picked in the option window.
+        /// </summary>
+        private void uxDownloadButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (prvViewModel.SelectedDevice == null)
+            {
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_SelectDevice, Resource.Properties.Resources.Information, MessageBoxFaButtons.OK, MessageBoxFaIcon.Information);
+                return;
+            }
+            var window = new TrafficOptionWindow();
+            if (window.ShowDialog() != true)
+                return;
+            var option = window.ViewModel;
+            uxBusyIndicator.Show();
+            prvClientSocket.DownloadTrafficsAsync(App.Token, prvViewModel.SelectedDevice.ID, option.IsDateSelected ? option.FromDate : null, option.IsDateSelected ? option.ToDate : null, option.IsDateSelected ? null : option.TrafficType, null);
+        }
+
+        private void PrvClientSocket_DownloadTrafficsCompleted(object sender, ClientSocketClass.DownloadTrafficsCompletedEventArgs e)
+        {
+            uxBusyIndicator.Hide();
+            if (e.Error != null)
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
+            else if (e.Result != Result.Succeed)
+                ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Stop);
+            else
+                ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_Succeed);
         }
     }
 
