@@ -147,6 +147,7 @@ namespace Minolin.DeviceConsole.Resource.Properties
         public static string FieldNames => ResourceManager.GetString("FieldNames", resourceCulture);
         public static string ColumnLog => ResourceManager.GetString("ColumnLog", resourceCulture);
         public static string TrafficLogValidityTypes => ResourceManager.GetString("TrafficLogValidityTypes", resourceCulture);
+        public static string TrafficDownloadTypes => ResourceManager.GetString("TrafficDownloadTypes", resourceCulture);
         public static string Actions => ResourceManager.GetString("Actions", resourceCulture);
         public static string Entities => ResourceManager.GetString("Entities", resourceCulture);
     }
