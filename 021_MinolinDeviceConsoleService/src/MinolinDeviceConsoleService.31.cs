@@ -76,7 +76,7 @@ namespace Minolin.DeviceConsole.Service
         /// <summary>
         /// Stores the device's employees (RetrieveEmployeeInfos): a code the database lacks is added
         /// with the device's identification data; a known one gets the device's data only with
-        /// OverwriteConflict and not with OnlyAdded. Each employee is recorded for the device.
+        /// OverwriteConflict and not with OnlyAdded; the known ones are answered as conflicts. Each employee is recorded for the device.
         /// </summary>
         private ClientSocket.Result RetrieveEmployeeInfos(ClientSocketService.OnRetrieveEmployeeInfosEventArgs e, DeviceProfile deviceProfile, Progressing.Progress percent, int userID, bool hasNullAccess)
         {
@@ -97,6 +97,7 @@ namespace Minolin.DeviceConsole.Service
                 var identificationAdapter = new IdentificationInfoTableAdapter();
                 var deviceEmployeeAdapter = new DeviceEmployeeTableAdapter();
                 percent.MaxCount = employees.Count;
+                e.ConflictedEmployeeInfos = new List<ClientSocket.EmployeeInfo>();
                 foreach (var employee in employees)
                 {
                     int? id = employeeAdapter.GetEmployeeIDByCode(employee.EmployeeCode);
@@ -110,6 +111,8 @@ namespace Minolin.DeviceConsole.Service
                             identificationAdapter.Insert(categories.FirstOrDefault(c => c.IdentificationTypes.Contains(info.IdentificationType))?.ID ?? 0, id, info.IdentificationData, (int)info.IdentificationType);
                     }
                     deviceEmployeeAdapter.Insert(e.DeviceID, id, false);
+                    if (known)
+                        e.ConflictedEmployeeInfos.Add(new ClientSocket.EmployeeInfo { Code = employee.EmployeeCode, FullName = employee.FullName, ID = id.Value });
                     percent.AtomicAddConter();
                 }
                 return result;
