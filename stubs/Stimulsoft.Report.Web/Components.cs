@@ -1,6 +1,6 @@
 // Stand-in for Stimulsoft Reports.Web (Stimulsoft.Report.dll, commercial, not served): the report
 // components (pages, bands, panels, texts) the Time web site (102) lays reports out with. They keep
-// their properties and children; nothing is drawn.
+// their properties and children; StiReport.Render writes their texts, nothing is drawn.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -55,6 +55,9 @@ namespace Stimulsoft.Report.Components
     {
         /// <summary>Sort order: "ASC"/"DESC" followed by column names.</summary>
         public string[] Sort { get; set; }
+
+        /// <summary>The data source or business object whose rows the band lists.</summary>
+        public string DataSourceName { get; set; }
     }
 
     public class StiGroupHeaderBand : StiContainer
