@@ -118,6 +118,22 @@ namespace Minolin.TimeWeb.Tests
         }
 
         [Fact]
+        public void ATrafficUpdateWithTheDeviceServiceDownIsLoggedAndTheSiteLivesOn()
+        {
+            Func<string> log = () =>
+            {
+                try { return System.IO.File.Exists("System.Log") ? System.IO.File.ReadAllText("System.Log") : ""; }
+                catch (System.IO.IOException) { return ""; }
+            };
+            var start = log().Length;
+            new WinServiceTargetService().UpdateDeviceTraffic();
+            for (int i = 0; i < 300 && !log().Substring(Math.Min(start, log().Length)).Contains("UpdateTraffic: "); i++)
+                System.Threading.Thread.Sleep(100);
+
+            Assert.Contains("UpdateTraffic: ", log().Substring(start));
+        }
+
+        [Fact]
         public void TheCommanderAsksForTheTrafficProcessAndItFailsAtTheDatabase()
         {
             var address = Address("CommanderControlService");

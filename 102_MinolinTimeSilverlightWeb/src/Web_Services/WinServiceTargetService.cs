@@ -165,12 +165,12 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
         private void DoUpdateDeviceTraffic(object state)
         {
             System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": Start DoUpdateDeviceTraffic\r\n");
-            IDeviceManager manager = new DeviceManager(false, WebConfigurationManager.AppSettings["WinServiceAddress"]);
-            int[] deviceIDs;
-            var connectResult = manager.GetConnectedDevices(out deviceIDs);
             List<int> checkUsers;
             try
             {
+                IDeviceManager manager = new DeviceManager(false, WebConfigurationManager.AppSettings["WinServiceAddress"]);
+                int[] deviceIDs;
+                var connectResult = manager.GetConnectedDevices(out deviceIDs);
                 if (connectResult == DeviceErrorType.None)
                 {
                     var result = DeviceService.GetTrafficLogsStatic(deviceIDs.ToList(), null);
