@@ -19,16 +19,21 @@ namespace Minolin.Time.User
         private static readonly RandomNumberGenerator TokenSource = RandomNumberGenerator.Create();
 
         /// <summary>
-        /// Checks the user name and password hash (none when the web host already authenticated
-        /// the Windows user) and issues a token. Value is "base64 token;user ID". Wrong passwords
-        /// are counted: WrongPassValidCount of them within WrongPassResetTime minutes lock the
-        /// account for LockoutTime minutes.
+        /// Checks the user name and password hash (none only when the web host already authenticated
+        /// the Windows user: windowsAuthenticated) and issues a token. Value is "base64 token;user
+        /// ID". Wrong passwords are counted: WrongPassValidCount of them within WrongPassResetTime
+        /// minutes lock the account for LockoutTime minutes.
         /// </summary>
-        public static Result SingIn(string userName, byte[] password, string userIp)
+        public static Result SingIn(string userName, byte[] password, string userIp, bool windowsAuthenticated = false)
         {
             var result = new Result();
             try
             {
+                if (password == null && !windowsAuthenticated)
+                {
+                    result.ErrorType = ErrorType.UsernameOrPassIsWrong;
+                    return result;
+                }
                 // The built-in administrator has no User row: UserID int.MinValue, its password
                 // hash (as the client sends it, in Base64) in the AdminPassword setting, and the
                 // token UserUtil.ValidateToken takes for it.

@@ -67,6 +67,18 @@ namespace Minolin.TimeWeb.Tests
         }
 
         [Fact]
+        public void ASignInWithNoPasswordIsRefusedExceptOnTheDirectoryBranch()
+        {
+            var result = Minolin.Time.User.UserClass.SingIn("someone", null, "127.0.0.1");
+            var directory = Minolin.Time.User.UserClass.SingIn("someone", null, "127.0.0.1", true);
+
+            Assert.False(result.IsSucceeded);
+            Assert.Equal(Minolin.Time.Framework.ErrorType.UsernameOrPassIsWrong, result.ErrorType);
+            Assert.False(directory.IsSucceeded);
+            Assert.NotEqual(Minolin.Time.Framework.ErrorType.UsernameOrPassIsWrong, directory.ErrorType);
+        }
+
+        [Fact]
         public void AnAccessTemplateChangeWithAnUnknownTokenFailsAtTheTokenCheck()
         {
             SiteApplication.Start();

@@ -123,7 +123,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                 {
                     userName = userName.Substring(index + 1);
                 }
-                signInResult = UserClass.SingIn(userName, null, userIp);
+                signInResult = UserClass.SingIn(userName, null, userIp, true);
             }
             else
             {
