@@ -24,7 +24,7 @@ INSERT INTO Setting (SettingName, SettingValue, DefaultValue) VALUES
     (N'MaxPersonelCodeLength', N'8', N'8'), (N'IsGregorian', N'False', N'False'), (N'WrongPassResetTime', N'30', N'30'),
     (N'LockoutTime', N'30', N'30'), (N'WrongPassValidCount', N'5', N'5'), (N'TokenExpiration', N'01:00:00', N'01:00:00'),
     (N'IsCaptchaEnabled', N'False', N'False'), (N'MaxLogCount', N'100', N'100'), (N'InProcess', N'0', N'0'),
-    (N'DefaultUICulture', N'fa', N'fa'), (N'MappingType', N'1', N'1'), (N'CustomerName', NULL, NULL), (N'ApplicationStartDate', NULL, NULL), (N'PageFile', NULL, NULL);
+    (N'DefaultUICulture', N'fa', N'fa'), (N'MappingType', N'1', N'1'), (N'CustomerName', NULL, NULL), (N'ApplicationStartDate', CONVERT(nvarchar(10), GETDATE(), 111) + N' 00:00:00.000000', NULL), (N'PageFile', NULL, NULL);
 GO
 -- base data (081 GeneralDataSet)
 CREATE TABLE Country (
@@ -490,6 +490,10 @@ CREATE TABLE AccessTemplateDetail (
     AccessID int NOT NULL REFERENCES Access (AccessID),
     IsGranted bit NOT NULL,
     PRIMARY KEY (AccessTemplateID, AccessID));
+-- the rights the client (089-101) and the request service (087) read by ID
+INSERT INTO Access (AccessID, AccessName)
+SELECT AccessID, N'Access ' + CAST(AccessID AS nvarchar(10)) FROM (VALUES (21), (33), (74), (78), (88), (89), (94), (100), (105), (113),
+    (142), (146), (147), (148), (150), (175), (186), (187), (188), (189), (190), (191), (192), (193), (194), (195), (196), (197)) v (AccessID);
 GO
 ALTER TABLE [User] ADD
     AccessTemplateID int NULL REFERENCES AccessTemplate (AccessTemplateID),
@@ -645,6 +649,15 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (620, N'Law 620', N'1', 2), (883, N'Law 883', N'False', 1), (884, N'Law 884', N'False', 1),
     (885, N'Law 885', N'00:00:00', 4), (886, N'Law 886', N'00:00:00', 4), (887, N'Law 887', N'00:00:00', 4),
     (889, N'Law 889', N'False', 1), (890, N'Law 890', N'False', 1)
+    ) v (LawID, LawName, DefaultValue, ControlTypeID);
+-- the four turns of the irregular (roster) engine, with the start and end time of day it reads
+-- at the turn plus 7 and plus 8; irregular work groups list them
+INSERT INTO Law (LawID, LawName, DefaultValue, LawTypeID, ControlTypeID, IsSystemic, IsIrregular, IsOrdinary)
+SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1, 1, 0 FROM (VALUES
+    (800, N'First turn', N'True', 1), (807, N'First turn start', N'00:00:00', 4), (808, N'First turn end', N'00:00:00', 4),
+    (820, N'Second turn', N'True', 1), (827, N'Second turn start', N'00:00:00', 4), (828, N'Second turn end', N'00:00:00', 4),
+    (840, N'Third turn', N'True', 1), (847, N'Third turn start', N'00:00:00', 4), (848, N'Third turn end', N'00:00:00', 4),
+    (860, N'Fourth turn', N'True', 1), (867, N'Fourth turn start', N'00:00:00', 4), (868, N'Fourth turn end', N'00:00:00', 4)
     ) v (LawID, LawName, DefaultValue, ControlTypeID);
 SET IDENTITY_INSERT Law OFF;
 GO

@@ -264,6 +264,11 @@ namespace Minolin.Time.Setting
         }
 
         /// <summary>
+        /// The fixed form ApplicationStartDate is stored in, which the client's SettingConverter parses.
+        /// </summary>
+        public const string ApplicationStartDateFormat = "yyyy/MM/dd HH:mm:ss.ffffff";
+
+        /// <summary>
         /// Nullable because the setting may be absent. GetSettings fills it with today when it is
         /// missing.
         /// </summary>
@@ -275,7 +280,7 @@ namespace Minolin.Time.Setting
             }
             set
             {
-                SetOption("ApplicationStartDate", value);
+                SetOption("ApplicationStartDate", value?.ToString(ApplicationStartDateFormat, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 

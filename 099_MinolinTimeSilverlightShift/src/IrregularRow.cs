@@ -9,7 +9,8 @@ namespace Minolin.Time.Silverlight.Shift
 {
     /// <summary>
     /// A roster day as the irregular employee and group windows list it: its Shamsi date, its turn
-    /// (a top irregular law) and its Status (duty, null on call).
+    /// (one of the turn laws) and its Status (true on call, false duty), as 085's irregular engine
+    /// reads them.
     /// </summary>
     public class IrregularRow
     {
@@ -24,11 +25,11 @@ namespace Minolin.Time.Silverlight.Shift
         public bool? Status { get { return Irregular.Status; } }
 
         /// <summary>
-        /// The turns a day can take: the irregular laws that stand under no other law.
+        /// The turns a day can take: the four turn laws the irregular engine processes.
         /// </summary>
         public static List<NameIDPair> GetTurns()
         {
-            return GlobalData.DefaultLaws.Where(n => n.IsIrregular && n.ParentID == null)
+            return GlobalData.DefaultLaws.Where(n => new[] { 800, 820, 840, 860 }.Contains(n.LawID))
                 .Select(n => new NameIDPair(n.LawID, GlobalData.XmlConverter.Convert(n.LawName))).ToList();
         }
 

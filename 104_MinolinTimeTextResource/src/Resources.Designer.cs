@@ -1641,6 +1641,12 @@ namespace Minolin.Time.TextResource {
             }
         }
 
+        public static string AnnouncementTypes {
+            get {
+                return ResourceManager.GetString("AnnouncementTypes", resourceCulture);
+            }
+        }
+
         public static string RequestCategories {
             get {
                 return ResourceManager.GetString("RequestCategories", resourceCulture);

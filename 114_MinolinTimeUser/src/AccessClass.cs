@@ -95,13 +95,14 @@ namespace Minolin.Time.User
         }
 
         /// <summary>
-        /// Every right, granted when the person holds it.
+        /// Every right, granted when the person holds it; the built-in administrator (int.MinValue,
+        /// who has no User row to hold rights) holds them all.
         /// </summary>
         public static List<UserAccessProfile> GetUserAccessProfile(int userID)
         {
             try
             {
-                return new AccessTableAdapter().GetUserAccesses(userID).Select(n => new UserAccessProfile { AccessID = n.AccessID, IsGranted = n.IsGranted }).ToList();
+                return new AccessTableAdapter().GetUserAccesses(userID).Select(n => new UserAccessProfile { AccessID = n.AccessID, IsGranted = n.IsGranted || userID == int.MinValue }).ToList();
             }
             catch (Exception exception)
             {

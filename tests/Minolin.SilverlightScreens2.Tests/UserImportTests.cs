@@ -57,6 +57,8 @@ namespace Minolin.SilverlightScreens2.Tests
             Assert.Equal(2, list("EmploymentActionEnded").Length);
             Assert.Equal(3, list("EmploymentActionSuspended").Length);
             Assert.Contains("Admin", list("InvalidUserNames"));
+            // 093's announcement editor numbers its types from 2: work groups, offices, organizations, everyone.
+            Assert.Equal(4, list("AnnouncementTypes").Length);
         }
     }
 }
