@@ -551,7 +551,7 @@ namespace Minolin.Time.Organization.OrganizationDataSetTableAdapters
 
         public int DeleteNoTargetAnnouncements()
         {
-            return Execute("DELETE a FROM Announcement a WHERE a.AnnouncementType <> 1 AND NOT EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID)");
+            return Execute("DELETE a FROM Announcement a WHERE a.AnnouncementType <> 5 AND NOT EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID)");
         }
 
         public int DeleteOfficeInRole(int officeID) { return Execute("DELETE FROM OperatorOffice WHERE OfficeID = @ID", "@ID", officeID); }
@@ -801,19 +801,19 @@ namespace Minolin.Time.Organization.OrganizationDataSetTableAdapters
 namespace Minolin.Time.Organization.AnnouncementDataSetTableAdapters
 {
     /// <summary>
-    /// AnnouncementType: 1 everyone, 2 organizations, 3 offices, 4 work groups; the targets are
+    /// AnnouncementType: 2 work groups, 3 offices, 4 organizations, 5 everyone (the client's numbering); the targets are
     /// those IDs. The management lists show what an actor's role reaches: work groups and offices
     /// they operate (roles 2 and 3), anything in the organizations they operate (4), everything (5).
     /// </summary>
     internal static class Reach
     {
-        public const string Role23 = "(a.AnnouncementType = 1 OR EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID AND ("
-            + "(a.AnnouncementType = 4 AND t.TargetID IN (SELECT WorkGroupID FROM OperatorWorkGroup WHERE UserID = @ActorID))"
+        public const string Role23 = "(a.AnnouncementType = 5 OR EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID AND ("
+            + "(a.AnnouncementType = 2 AND t.TargetID IN (SELECT WorkGroupID FROM OperatorWorkGroup WHERE UserID = @ActorID))"
             + " OR (a.AnnouncementType = 3 AND t.TargetID IN (SELECT OfficeID FROM OperatorOffice WHERE UserID = @ActorID)))))";
-        public const string Role4 = "(a.AnnouncementType = 1 OR EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID AND ("
-            + "(a.AnnouncementType = 2 AND t.TargetID IN (SELECT OrganizationID FROM OperatorOrganization WHERE UserID = @ActorID))"
+        public const string Role4 = "(a.AnnouncementType = 5 OR EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID AND ("
+            + "(a.AnnouncementType = 4 AND t.TargetID IN (SELECT OrganizationID FROM OperatorOrganization WHERE UserID = @ActorID))"
             + " OR (a.AnnouncementType = 3 AND t.TargetID IN (SELECT f.OfficeID FROM Office f JOIN OperatorOrganization o ON o.OrganizationID = f.OrganizationID WHERE o.UserID = @ActorID))"
-            + " OR (a.AnnouncementType = 4 AND t.TargetID IN (SELECT w.WorkGroupID FROM WorkGroup w JOIN OperatorOrganization o ON o.OrganizationID = w.OrganizationID WHERE o.UserID = @ActorID)))))";
+            + " OR (a.AnnouncementType = 2 AND t.TargetID IN (SELECT w.WorkGroupID FROM WorkGroup w JOIN OperatorOrganization o ON o.OrganizationID = w.OrganizationID WHERE o.UserID = @ActorID)))))";
         public const string Current = "a.StartDate <= @Today AND a.EndDate >= @Today";
         public const string Future = "a.StartDate > @Today";
         public const string Expired = "a.EndDate < @Today";
@@ -863,7 +863,7 @@ namespace Minolin.Time.Organization.AnnouncementDataSetTableAdapters
             return Fill(new AnnouncementDataSet.AnnouncementInfoDataTable(), "SELECT a.AnnouncementID, a.AnnouncementTitle, a.AnnouncementType, a.StartDate, a.EndDate, CAST(" + hasAccess + " AS bit) AS HasAccess FROM Announcement a WHERE " + where + " ORDER BY a.StartDate DESC", args);
         }
 
-        private const string Operated = "CASE WHEN a.AnnouncementType = 1 THEN 0 ELSE 1 END";
+        private const string Operated = "CASE WHEN a.AnnouncementType = 5 THEN 0 ELSE 1 END";
 
         public AnnouncementDataSet.AnnouncementInfoDataTable GetCurrentAnnouncementInfoes2and3(int actorID, DateTime today) { return Get(Operated, Reach.Current + " AND " + Reach.Role23, "@ActorID", actorID, "@Today", today); }
         public AnnouncementDataSet.AnnouncementInfoDataTable GetFutureAnnouncementInfoes2and3(int actorID, DateTime today) { return Get(Operated, Reach.Future + " AND " + Reach.Role23, "@ActorID", actorID, "@Today", today); }
@@ -909,10 +909,10 @@ namespace Minolin.Time.Organization.AnnouncementDataSetTableAdapters
         private const string Office = " FROM Announcement a JOIN AnnouncementTarget t ON t.AnnouncementID = a.AnnouncementID JOIN Office f ON f.OfficeID = t.TargetID"
             + " JOIN [User] u ON u.OfficeID = f.OfficeID WHERE a.AnnouncementType = 3 AND u.UserID = @ActorID AND " + Reach.Current;
         private const string Organization = " FROM Announcement a JOIN AnnouncementTarget t ON t.AnnouncementID = a.AnnouncementID JOIN Organization o ON o.OrganizationID = t.TargetID"
-            + " JOIN Office f ON f.OrganizationID = o.OrganizationID JOIN [User] u ON u.OfficeID = f.OfficeID WHERE a.AnnouncementType = 2 AND u.UserID = @ActorID AND " + Reach.Current;
+            + " JOIN Office f ON f.OrganizationID = o.OrganizationID JOIN [User] u ON u.OfficeID = f.OfficeID WHERE a.AnnouncementType = 4 AND u.UserID = @ActorID AND " + Reach.Current;
         private const string WorkGroup = " FROM Announcement a JOIN AnnouncementTarget t ON t.AnnouncementID = a.AnnouncementID JOIN WorkGroup w ON w.WorkGroupID = t.TargetID"
-            + " JOIN UserWorkGroup uw ON uw.WorkGroupID = w.WorkGroupID AND uw.StartDate <= @Today AND (uw.EndDate IS NULL OR uw.EndDate >= @Today) WHERE a.AnnouncementType = 4 AND uw.UserID = @ActorID AND " + Reach.Current;
-        private const string Global = " FROM Announcement a WHERE a.AnnouncementType = 1 AND " + Reach.Current;
+            + " JOIN UserWorkGroup uw ON uw.WorkGroupID = w.WorkGroupID AND uw.StartDate <= @Today AND (uw.EndDate IS NULL OR uw.EndDate >= @Today) WHERE a.AnnouncementType = 2 AND uw.UserID = @ActorID AND " + Reach.Current;
+        private const string Global = " FROM Announcement a WHERE a.AnnouncementType = 5 AND " + Reach.Current;
 
         /// <summary>
         /// Kept for the callers that set it; the fills always add to the table they are given.

@@ -340,7 +340,7 @@ namespace Minolin.Time.WorkGroup.WorkGroupDataSetTableAdapters
 
         public int DeleteAnnouncementTarget(int workGroupID)
         {
-            return Execute("DELETE t FROM AnnouncementTarget t JOIN Announcement a ON a.AnnouncementID = t.AnnouncementID WHERE a.AnnouncementType = 4 AND t.TargetID = @ID", "@ID", workGroupID);
+            return Execute("DELETE t FROM AnnouncementTarget t JOIN Announcement a ON a.AnnouncementID = t.AnnouncementID WHERE a.AnnouncementType = 2 AND t.TargetID = @ID", "@ID", workGroupID);
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace Minolin.Time.WorkGroup.WorkGroupDataSetTableAdapters
         /// </summary>
         public int DeleteUnusedAnnouncements()
         {
-            return Execute("DELETE a FROM Announcement a WHERE a.AnnouncementType <> 1 AND NOT EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID)");
+            return Execute("DELETE a FROM Announcement a WHERE a.AnnouncementType <> 5 AND NOT EXISTS (SELECT 1 FROM AnnouncementTarget t WHERE t.AnnouncementID = a.AnnouncementID)");
         }
     }
 
