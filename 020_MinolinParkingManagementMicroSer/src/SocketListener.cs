@@ -8,8 +8,8 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 
-using Dictionary = System.Collections.Generic.Dictionary<long, System.Tuple<System.Net.WebSockets.WebSocket, System.Threading.Tasks.TaskCompletionSource<object>, System.Collections.Generic.List<long>>>;
-using DictionaryDoors = System.Collections.Generic.Dictionary<long, System.Tuple<System.Net.WebSockets.WebSocket, long, System.Threading.Tasks.TaskCompletionSource<object>>>;
+using Dictionary = System.Collections.Concurrent.ConcurrentDictionary<long, System.Tuple<System.Net.WebSockets.WebSocket, System.Threading.Tasks.TaskCompletionSource<object>, System.Collections.Generic.List<long>>>;
+using DictionaryDoors = System.Collections.Concurrent.ConcurrentDictionary<long, System.Tuple<System.Net.WebSockets.WebSocket, long, System.Threading.Tasks.TaskCompletionSource<object>>>;
 
 namespace Minolin.ParkingManagement.MicroService
 {
@@ -28,7 +28,7 @@ namespace Minolin.ParkingManagement.MicroService
 
             if (!_Sockets.TryAdd(userID, Tuple.Create(webSocket, socketFinishedTcs, doorIDs)))
             {
-                _Sockets.Remove(userID);
+                _Sockets.TryRemove(userID, out _);
                 _Sockets.TryAdd(userID, Tuple.Create(webSocket, socketFinishedTcs, doorIDs));
             }
             // Nothing in this class completes this task, so the call stays pending while the entry
@@ -56,7 +56,7 @@ namespace Minolin.ParkingManagement.MicroService
             var socketFinishedTcs = new TaskCompletionSource<object>();
             if (!_WebViewSockets.TryAdd(doorID, Tuple.Create(webSocket, parkingID, socketFinishedTcs)))
             {
-                _WebViewSockets.Remove(doorID);
+                _WebViewSockets.TryRemove(doorID, out _);
                 _WebViewSockets.TryAdd(doorID, Tuple.Create(webSocket, parkingID, socketFinishedTcs));
             }
             await socketFinishedTcs.Task; // to remain attached to request for middleware 
@@ -65,9 +65,12 @@ namespace Minolin.ParkingManagement.MicroService
         public static async Task SendWebViewAsync(long doorID, WebViewInfo info)
         {
             // FirstOrDefault yields key 0 when nothing matches, so door ID 0 is treated as having
-            // no socket.
+            // no socket. A display that has gone leaves its socket closed: that entry is dropped
+            // instead of sent to.
             var socket = _WebViewSockets.FirstOrDefault(n => n.Key == doorID);
-            if (socket.Key != 0 && socket.Value != null)
+            if (socket.Key != 0 && socket.Value != null && socket.Value.Item1.State != WebSocketState.Open)
+                _WebViewSockets.TryRemove(socket);
+            else if (socket.Key != 0 && socket.Value != null)
                 await socket.Value.Item1.SendAsync(
                     Encoding.UTF8.GetBytes(JsonSerializer.Serialize(info)),
                     WebSocketMessageType.Text,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -7,7 +8,9 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Net.WebSockets;
+using System.Reflection;
 using System.Text.Json.Nodes;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.HttpResults;
@@ -16,6 +19,7 @@ using Minolin.Core.DependencyInjection;
 using Minolin.Core.SqlHelper.Entity;
 using Minolin.MicroService.ServiceModel;
 using Minolin.ParkingManagement.Definition;
+using Minolin.ParkingManagement.MicroService;
 using Minolin.ParkingManagement.MicroService.Classes;
 using Minolin.ParkingManagement.MicroService.Controllers;
 using Xunit;
@@ -90,12 +94,15 @@ namespace Minolin.Parking.Tests
         }
 
         [Fact]
-        public void IncreasingDailyAndWeeklyTariffsChargeEveryWholePeriodOfTheStay()
+        public void IncreasingDailyAndWeeklyTariffsChargeEveryWholePeriodOfTheStayThenTheLeftTime()
         {
             var details = new List<TariffDetail> { new(1, 1, 0, 1, 1000, null, false), new(2, 1, 1, 9, 500, null, false) };
 
             Assert.Equal(2000, Service().CalculatePrice(Tariff(TariffTimingType.DailyTariff, false) with { TariffDetails = details },
                 Settings(), prvStart, prvStart.AddDays(3).AddHours(2)));
+            // 1000, 500 and 500 for the days, 23 left hours at 20 and the entrance fee.
+            Assert.Equal(2510, Service().CalculatePrice(Tariff(TariffTimingType.DailyTariff, false) with { TariffDetails = details, DailyLessThanWeekHourPrice = 20, EntranceFee = 50 },
+                Settings(), prvStart, prvStart.AddDays(3).AddHours(23)));
             Assert.Equal(1600, Service().CalculatePrice(Tariff(TariffTimingType.WeeklyTariff, false) with { TariffDetails = details, WeeklyDayPrice = 100, WeeklyHourPrice = 60 },
                 Settings(), prvStart, prvStart.AddDays(15)));
         }
@@ -134,6 +141,24 @@ namespace Minolin.Parking.Tests
             Assert.Equal(3300, Service().CalculatePrice(tariff, settings, prvStart, prvStart.AddHours(3)));
             // Monday 10:00 to Wednesday 02:00: 24 h at 100 and 16 h at 50 make 3200, with 10 % for Monday, 200 for Tuesday and 100 for Wednesday.
             Assert.Equal(3820, Service().CalculatePrice(tariff with { FixedPrice = 100, HourlyPrice = 50 }, settings, prvStart, prvStart.AddHours(40)));
+        }
+
+        [Fact]
+        public void AnExitAtTheDoorOfADisplayThatHasGoneDropsItsSocket()
+        {
+            // The display's connection has dropped, leaving the service's side of its socket aborted.
+            var socket = WebSocket.CreateFromStream(Stream.Null, true, null, Timeout.InfiniteTimeSpan);
+            socket.Abort();
+            // Joined with no synchronization context, as the /ws request joins it: xunit's would wait
+            // for the registration's call, which stays pending.
+            SynchronizationContext.SetSynchronizationContext(null);
+            SocketListener.AddWebViewSocketAsync(socket, 1, 38);
+
+            // The exit's price is sent as ServiceController sends it, waiting for the send.
+            SocketListener.SendWebViewAsync(38, new(prvStart, prvStart.AddHours(1), 1000)).Wait();
+
+            var sockets = (IDictionary)typeof(SocketListener).GetField("_WebViewSockets", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.False(sockets.Contains(38L));
         }
 
         [Fact]

@@ -538,6 +538,8 @@ public class ServiceController
                             }
                         }
                 }
+                if (tariff.DailyLessThanWeekHourPrice != null)
+                    costSoFar += time.Hours * tariff.DailyLessThanWeekHourPrice;
 
                 return costSoFar;
             }

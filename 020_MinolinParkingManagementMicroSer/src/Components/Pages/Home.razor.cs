@@ -498,9 +498,11 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
                     await InvokeAsync(StateHasChanged);
                 }
             }
-            catch (Exception ex) when (socket == _Socket)
+            catch (Exception ex)
             {
-                await (await DialogService.ShowErrorAsync(ex.Message, null)).Result;
+                // A loop whose socket was replaced, or aborted as the page ends, ends quietly.
+                if (socket == _Socket)
+                    await (await DialogService.ShowErrorAsync(ex.Message, null)).Result;
             }
         }
 
