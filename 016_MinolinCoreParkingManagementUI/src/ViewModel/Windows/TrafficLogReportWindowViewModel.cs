@@ -8,7 +8,8 @@ using Minolin.ParkingManagement.Definition;
 namespace Minolin.Core.ParkingManagement.UI.ViewModel.Windows;
 
 /// <summary>
-/// The traffic log report (GET Report/GetTrafficLogReports) for a time span and plate.
+/// The traffic log report (GET Report/GetTrafficLogReports) for a time span and plate, of one type
+/// of traffic (0 entry, 1 exit, as the service writes them).
 /// </summary>
 public partial class TrafficLogReportWindowViewModel(BusyIndicator busyIndicator) : ObservableObject
 {
@@ -22,6 +23,9 @@ public partial class TrafficLogReportWindowViewModel(BusyIndicator busyIndicator
     private string? _CarPlate;
 
     [ObservableProperty]
+    private int _Type;
+
+    [ObservableProperty]
     private List<TrafficLogReport>? _Logs;
 
     public BusyIndicator BusyIndicator { get; } = busyIndicator;
@@ -29,7 +33,8 @@ public partial class TrafficLogReportWindowViewModel(BusyIndicator busyIndicator
     [RelayCommand]
     private async Task GetReport()
     {
-        var query = new List<string>();
+        // The service always filters by type.
+        var query = new List<string> { "Type=" + Type };
         if (Start != null)
             query.Add("Start=" + Start.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
         if (End != null)
@@ -37,7 +42,7 @@ public partial class TrafficLogReportWindowViewModel(BusyIndicator busyIndicator
         if (!string.IsNullOrWhiteSpace(CarPlate))
             query.Add("CarPlate=" + CarPlate);
         BusyIndicator.Show();
-        var res = await Global.GetAsync<List<TrafficLogReport>>("Report/GetTrafficLogReports" + (query.Count == 0 ? "" : "?" + string.Join("&", query)));
+        var res = await Global.GetAsync<List<TrafficLogReport>>("Report/GetTrafficLogReports?" + string.Join("&", query));
         BusyIndicator.Hide();
         if (res.IsSuccess)
             Logs = res.Value;
