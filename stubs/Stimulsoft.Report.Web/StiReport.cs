@@ -285,23 +285,36 @@ namespace Stimulsoft.Report.Export
     {
         public void ExportHtml(StiReport report, Stream stream, StiHtmlExportSettings settings)
         {
+            var writer = new StreamWriter(stream);
+            writer.Write("<html><body>");
+            WriteTable(report, writer);
+            writer.Write("</body></html>");
+            writer.Flush();
+        }
+
+        internal static void WriteTable(StiReport report, TextWriter writer)
+        {
             if (!report.IsRendered)
                 report.Render(false);
-            var writer = new StreamWriter(stream);
-            writer.Write("<html><body><table>");
+            writer.Write("<table>");
             foreach (var line in report.Document)
                 writer.Write("<tr><td>" + string.Join("</td><td>", line.Split('\t').Select(System.Net.WebUtility.HtmlEncode)) + "</td></tr>");
-            writer.Write("</table></body></html>");
-            writer.Flush();
+            writer.Write("</table>");
         }
     }
 }
 
 namespace Stimulsoft.Report.Web
 {
-    /// <summary>The web viewer control: holds the report it is given.</summary>
+    /// <summary>The web viewer control: shows the report it is given as the HTML export's table.</summary>
     public class StiWebViewer : System.Web.UI.Control
     {
         public StiReport Report { get; set; }
+
+        protected override void Render(System.Web.UI.HtmlTextWriter writer)
+        {
+            if (Report != null)
+                Stimulsoft.Report.Export.StiHtmlExportService.WriteTable(Report, writer);
+        }
     }
 }
