@@ -765,9 +765,10 @@ namespace Minolin.Time.General.GeneralDataSetTableAdapters
             return Scalar<int?>("SELECT ZoneID FROM Office WHERE OfficeID = @OfficeID", "@OfficeID", officeID);
         }
 
+        /// <summary>The built-in administrator (int.MinValue, no User row to hold rights) holds every right.</summary>
         public bool? GetGrantAccessByUserID(int userID, int accessID)
         {
-            return Scalar<bool?>("SELECT CAST(CASE WHEN EXISTS (SELECT 1 FROM UserAccess WHERE UserID = @UserID AND AccessID = @AccessID) THEN 1 ELSE 0 END AS bit)", "@UserID", userID, "@AccessID", accessID);
+            return userID == int.MinValue ? true : Scalar<bool?>("SELECT CAST(CASE WHEN EXISTS (SELECT 1 FROM UserAccess WHERE UserID = @UserID AND AccessID = @AccessID) THEN 1 ELSE 0 END AS bit)", "@UserID", userID, "@AccessID", accessID);
         }
 
         public int InsertOutput(int outputID, string outputName, string formula, string description, byte? unitTypeID, int? parentOutputID)

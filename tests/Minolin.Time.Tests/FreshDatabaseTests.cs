@@ -24,6 +24,7 @@ namespace Minolin.Time.Tests
         public void FreshDatabaseHoldsEveryRequestRight()
         {
             Assert.Subset(SeededIDs("INSERT INTO Access (AccessID, AccessName)").ToHashSet(), Enumerable.Range(186, 12).ToHashSet());
+            Assert.True(Minolin.Time.General.UserUtil.HasGrantAccess(int.MinValue, 192));
         }
 
         // 085's irregular engine matches the turns 800/820/840/860 and reads each one's start and
