@@ -540,6 +540,21 @@ public class ServiceController
                 }
                 if (tariff.DailyLessThanWeekHourPrice != null)
                     costSoFar += time.Hours * tariff.DailyLessThanWeekHourPrice;
+                else if (tariff.DailyLessThanWeekHourlyTariffID != null)
+                {
+                    List<Tariff>? tariffs;
+                    _tariffController.GetTariffs(tariff.DailyLessThanWeekHourlyTariffID, null, null, null, out tariffs);
+                    if (tariffs == null)
+                        return null;
+                    var lastTariff = tariffs.First();
+                    if (lastTariff.TariffType)
+                    {
+                        if (lastTariff.FixedPrice != null)
+                            costSoFar += time.Hours * lastTariff.FixedPrice + time.Minutes * (lastTariff.FixedPrice / 60);
+                        else
+                            costSoFar += (int?)(lastTariff.Coefficient * lastTariff.EntranceFee * (float)time.Hours);
+                    }
+                }
 
                 return costSoFar;
             }
