@@ -552,7 +552,7 @@ public class ServiceController
                         if (lastTariff.FixedPrice != null)
                             costSoFar += time.Hours * lastTariff.FixedPrice + time.Minutes * (lastTariff.FixedPrice / 60);
                         else
-                            costSoFar += (int?)(lastTariff.Coefficient * lastTariff.EntranceFee * (float)time.Hours);
+                            costSoFar += (int?)(lastTariff.Coefficient * lastTariff.EntranceFee * (time.Hours + time.Minutes / 60f));
                     }
                 }
 
