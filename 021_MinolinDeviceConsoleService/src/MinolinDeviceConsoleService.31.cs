@@ -112,7 +112,7 @@ namespace Minolin.DeviceConsole.Service
                     }
                     deviceEmployeeAdapter.Insert(e.DeviceID, id, false);
                     if (known)
-                        e.ConflictedEmployeeInfos.Add(new ClientSocket.EmployeeInfo { Code = employee.EmployeeCode, FullName = employee.FullName, ID = id.Value });
+                        e.ConflictedEmployeeInfos.Add(new ClientSocket.EmployeeInfo { Code = employee.EmployeeCode, FullName = employee.FullName, ID = id.Value, HasConflict = true });
                     percent.AtomicAddConter();
                 }
                 return result;

@@ -314,12 +314,26 @@ namespace Minolin.DeviceConsole.Service.PlugIn
         public virtual Result ReadCardID(out uint cardID) { cardID = 0; return Result.NotSupported; }
         public virtual Result ReadEMployee(out Employee employee, bool writeCard, bool seeIDFromDevice, long? cardNumber) { employee = null; return Result.NotSupported; }
         public virtual Result ReadTrafficRegistry(string folder) { return Result.NotSupported; }
-        public virtual Result RetrieveEmployeeInfos(out List<Employee> employees) { employees = new List<Employee>(); return Result.NotSupported; }
         public virtual Dictionary<string, string> SystenlInformation { get { return null; } }
         public virtual Result Update() { return Result.NotSupported; }
         public virtual Result SendEMployee(Employee employee, bool writeCard, bool toDestinationDevice, long? cardNumber) { return SetEmployee(true, employee); }
         public virtual Result DeleteEmployee(bool writeCard, long? cardNumber) { return Result.NotSupported; }
         public virtual Result UpdateFirmWare(long size, int totalPart, int part, string fileName, byte[] file) { return Result.NotSupported; }
+
+        /// <summary>
+        /// The device's employees with their identification data: the codes its summary lists, read
+        /// with GetEmployees, whose answer (or the summary's, when that fails) is the result.
+        /// </summary>
+        public virtual Result RetrieveEmployeeInfos(out List<Employee> employees)
+        {
+            var codes = new List<long>();
+            var read = new List<Employee>();
+            var result = GetEmployeeSummaryInformations(n => codes.Add(n.EmployeeCode), false);
+            if (result == Result.Succeed)
+                result = GetEmployees(codes, n => { read.Add(n); return true; });
+            employees = read;
+            return result;
+        }
 
         /// <summary>
         /// Sends an informational message to the host, as the device plug-ins report their steps.

@@ -88,6 +88,25 @@ namespace Minolin.DeviceConsole.PlugIns.Tests
             }
         }
 
+        /// <summary>Receive (RetrieveEmployeeInfos) reads every employee the terminal holds.</summary>
+        [Fact]
+        public void ReceiveReadsEveryEmployeeOfTheTerminal()
+        {
+            var device = Connect("AC7000UNION400", 15, out var terminal);
+            try
+            {
+                foreach (var code in new long[] { 1001, 1002, 3003 })
+                    Assert.Equal(Result.Succeed, device.SetEmployee(true, Employee(code, IdentificationMode.CardPassword)));
+
+                Assert.Equal(Result.Succeed, device.RetrieveEmployeeInfos(out var employees));
+                Assert.Equal(new long[] { 1001, 1002, 3003 }, employees.Select(n => n.EmployeeCode).OrderBy(n => n));
+            }
+            finally
+            {
+                device.Dispose();
+            }
+        }
+
         [Fact]
         public void TerminalRefusalsAndTooLongPasswordsComeBackToTheHost()
         {
