@@ -1232,7 +1232,7 @@ namespace Minolin.DeviceConsole.UI
                 return;
             var option = window.ViewModel;
             uxBusyIndicator.Show();
-            prvClientSocket.DownloadTrafficsAsync(App.Token, prvViewModel.SelectedDevice.ID, option.IsDateSelected ? option.FromDate : null, option.IsDateSelected ? option.ToDate : null, option.IsDateSelected ? null : option.TrafficType, null);
+            prvClientSocket.DownloadTrafficsAsync(App.Token, prvViewModel.SelectedDevice.ID, option.IsDateSelected ? option.FromDate : null, option.IsDateSelected ? option.ToDate?.AddDays(1) : null, option.IsDateSelected ? null : option.TrafficType, null);
         }
 
         private void PrvClientSocket_DownloadTrafficsCompleted(object sender, ClientSocketClass.DownloadTrafficsCompletedEventArgs e)
