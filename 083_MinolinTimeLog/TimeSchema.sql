@@ -295,7 +295,7 @@ CREATE TABLE Traffic (
     IsDeleted bit NOT NULL DEFAULT 0);
 CREATE INDEX IX_Traffic_User_Date ON Traffic (UserID, [Date]);
 GO
--- requests (087; Status NULL pending, 1 accepted, 0 rejected), announcements (084; AnnouncementType 1 global, 2 organization, 3 office, 4 work group)
+-- requests (087; Status NULL pending, 1 accepted, 0 rejected), announcements (084; AnnouncementType 2 work groups, 3 offices, 4 organizations, 5 everyone)
 CREATE TABLE Request (
     RequestID int IDENTITY(1,1) PRIMARY KEY,
     UserID int NOT NULL REFERENCES [User] (UserID),
@@ -728,8 +728,10 @@ CREATE TABLE TimeLine (
 GO
 -- a fresh database (085 engine, validation and reports read these laws by fixed ID): each law
 -- the code reads, typed as the code casts it (ControlTypeID 1 bool, 2 float, 3 int, 4 time); the
--- request permissions are on, coefficients 1, limits and counts off or zero; 319 and 340 head the
--- hourly and daily missions the client adds (098 MissionLawItem)
+-- request permissions are on, coefficients 1, limits and counts off or zero, save 81, 84 and 536,
+-- inside the range the client's ValidateLaws checks them against (its checks of 2, 51, 401/402
+-- and 521-531 the user answers on a new work group); 319 and 340 head the hourly and daily missions
+-- the client adds (098 MissionLawItem)
 SET IDENTITY_INSERT Law ON;
 INSERT INTO Law (LawID, LawName, DefaultValue, LawTypeID, ControlTypeID, IsSystemic)
 SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
@@ -738,10 +740,12 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (14, N'Law 14', N'00:00:00', 4), (16, N'Law 16', N'False', 1), (17, N'Law 17', N'False', 1),
     (18, N'Law 18', N'False', 1), (20, N'Law 20', N'False', 1), (21, N'Law 21', N'0', 3),
     (22, N'Law 22', N'00:00:00', 4), (30, N'Law 30', N'True', 1), (31, N'Law 31', N'00:00:00', 4),
-    (33, N'Law 33', N'False', 1), (38, N'Law 38', N'False', 1), (48, N'Law 48', N'0', 3), (49, N'Law 49', N'0', 3),
+    (33, N'Law 33', N'False', 1), (38, N'Law 38', N'False', 1), (42, N'Law 42', N'0', 3),
+    (48, N'Law 48', N'0', 3), (49, N'Law 49', N'0', 3),
     (50, N'Law 50', N'True', 1), (51, N'Law 51', N'0', 3), (52, N'Law 52', N'False', 1),
     (53, N'Law 53', N'False', 1), (54, N'Law 54', N'00:00:00', 4), (60, N'Law 60', N'True', 1),
-    (70, N'Law 70', N'True', 1), (80, N'Law 80', N'True', 1), (83, N'Law 83', N'True', 1),
+    (70, N'Law 70', N'True', 1), (80, N'Law 80', N'True', 1), (81, N'Law 81', N'1', 3), (82, N'Law 82', N'0', 3),
+    (83, N'Law 83', N'True', 1), (84, N'Law 84', N'01:00:00', 4), (85, N'Law 85', N'0', 3),
     (100, N'Law 100', N'False', 1), (101, N'Law 101', N'False', 1), (103, N'Law 103', N'0', 3),
     (104, N'Law 104', N'1', 2), (111, N'Law 111', N'1', 2), (121, N'Law 121', N'1', 2), (131, N'Law 131', N'1', 2),
     (140, N'Law 140', N'False', 1), (141, N'Law 141', N'1', 2), (142, N'Law 142', N'1', 2),
@@ -749,13 +753,18 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (152, N'Law 152', N'False', 1), (153, N'Law 153', N'0', 3), (200, N'Law 200', N'False', 1),
     (201, N'Law 201', N'00:00:00', 4), (203, N'Law 203', N'False', 1), (204, N'Law 204', N'0', 3),
     (205, N'Law 205', N'1', 2), (206, N'Law 206', N'False', 1), (208, N'Law 208', N'False', 1),
-    (211, N'Law 211', N'0', 3), (213, N'Law 213', N'False', 1), (214, N'Law 214', N'0', 3),
+    (209, N'Law 209', N'1', 2), (210, N'Law 210', N'False', 1), (211, N'Law 211', N'0', 3),
+    (213, N'Law 213', N'False', 1), (214, N'Law 214', N'0', 3), (217, N'Law 217', N'False', 1),
+    (218, N'Law 218', N'1', 2), (221, N'Law 221', N'False', 1), (222, N'Law 222', N'1', 2),
     (223, N'Law 223', N'False', 1), (224, N'Law 224', N'0', 3), (225, N'Law 225', N'False', 1),
     (232, N'Law 232', N'0', 3), (233, N'Law 233', N'0', 3), (235, N'Law 235', N'0', 3),
-    (236, N'Law 236', N'False', 1), (238, N'Law 238', N'False', 1), (240, N'Law 240', N'False', 1),
-    (241, N'Law 241', N'False', 1), (242, N'Law 242', N'False', 1), (251, N'Law 251', N'False', 1),
-    (254, N'Law 254', N'0', 3), (256, N'Law 256', N'False', 1), (268, N'Law 268', N'False', 1),
-    (269, N'Law 269', N'0', 3), (270, N'Law 270', N'False', 1), (281, N'Law 281', N'False', 1),
+    (236, N'Law 236', N'False', 1), (237, N'Law 237', N'1', 2), (238, N'Law 238', N'False', 1),
+    (240, N'Law 240', N'False', 1), (241, N'Law 241', N'False', 1), (242, N'Law 242', N'False', 1),
+    (251, N'Law 251', N'False', 1), (252, N'Law 252', N'1', 2), (253, N'Law 253', N'False', 1),
+    (254, N'Law 254', N'0', 3), (256, N'Law 256', N'False', 1), (260, N'Law 260', N'False', 1),
+    (261, N'Law 261', N'1', 2), (266, N'Law 266', N'False', 1), (267, N'Law 267', N'1', 2),
+    (268, N'Law 268', N'False', 1), (269, N'Law 269', N'0', 3), (270, N'Law 270', N'False', 1),
+    (280, N'Law 280', N'1', 2), (281, N'Law 281', N'False', 1), (290, N'Law 290', N'False', 1),
     (291, N'Law 291', N'1', 2), (292, N'Law 292', N'False', 1), (293, N'Law 293', N'00:00:00', 4),
     (294, N'Law 294', N'False', 1), (296, N'Law 296', N'False', 1), (297, N'Law 297', N'False', 1),
     (298, N'Law 298', N'0', 3), (300, N'Law 300', N'True', 1), (301, N'Law 301', N'0', 3),
@@ -770,9 +779,9 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (365, N'Law 365', N'False', 1), (366, N'Law 366', N'False', 1), (370, N'Law 370', N'False', 1),
     (371, N'Law 371', N'1', 2), (374, N'Law 374', N'0', 3), (375, N'Law 375', N'False', 1),
     (376, N'Law 376', N'False', 1), (401, N'Law 401', N'00:00:00', 4), (402, N'Law 402', N'00:00:00', 4),
-    (410, N'Law 410', N'False', 1), (411, N'Law 411', N'00:00:00', 4), (412, N'Law 412', N'00:00:00', 4),
-    (420, N'Law 420', N'False', 1), (421, N'Law 421', N'00:00:00', 4), (422, N'Law 422', N'00:00:00', 4),
-    (430, N'Law 430', N'False', 1), (431, N'Law 431', N'00:00:00', 4), (432, N'Law 432', N'00:00:00', 4),
+    (410, N'Law 410', N'False', 1), (411, N'Law 411', N'00:00:00', 4), (412, N'Law 412', N'00:00:00', 4), (413, N'Law 413', N'1', 2),
+    (420, N'Law 420', N'False', 1), (421, N'Law 421', N'00:00:00', 4), (422, N'Law 422', N'00:00:00', 4), (423, N'Law 423', N'1', 2),
+    (430, N'Law 430', N'False', 1), (431, N'Law 431', N'00:00:00', 4), (432, N'Law 432', N'00:00:00', 4), (433, N'Law 433', N'1', 2),
     (441, N'Law 441', N'00:00:00', 4), (500, N'Law 500', N'False', 1), (501, N'Law 501', N'False', 1),
     (502, N'Law 502', N'False', 1), (503, N'Law 503', N'False', 1), (504, N'Law 504', N'0', 3),
     (505, N'Law 505', N'0', 3), (506, N'Law 506', N'00:00:00', 4), (507, N'Law 507', N'False', 1),
@@ -782,7 +791,7 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (517, N'Law 517', N'False', 1), (518, N'Law 518', N'0', 3), (519, N'Law 519', N'00:00:00', 4),
     (520, N'Law 520', N'False', 1), (521, N'Law 521', N'0', 3), (522, N'Law 522', N'False', 1),
     (523, N'Law 523', N'0', 3), (525, N'Law 525', N'False', 1), (526, N'Law 526', N'0', 3),
-    (530, N'Law 530', N'False', 1), (531, N'Law 531', N'0', 3), (536, N'Law 536', N'False', 1),
+    (530, N'Law 530', N'False', 1), (531, N'Law 531', N'0', 3), (536, N'Law 536', N'1', 3),
     (540, N'Law 540', N'0', 3), (565, N'Law 565', N'True', 1), (570, N'Law 570', N'False', 1),
     (575, N'Law 575', N'False', 1), (581, N'Law 581', N'False', 1), (615, N'Law 615', N'False', 1),
     (616, N'Law 616', N'0', 3), (617, N'Law 617', N'False', 1), (618, N'Law 618', N'0', 3),
