@@ -730,7 +730,8 @@ GO
 -- the code reads, typed as the code casts it (ControlTypeID 1 bool, 2 float, 3 int, 4 time); the
 -- request permissions are on, coefficients 1, limits and counts off or zero, save 81, 84 and 536,
 -- inside the range the client's ValidateLaws checks them against (its checks of 2, 51, 401/402
--- and 521-531 the user answers on a new work group); 319 and 340 head the hourly and daily missions
+-- and 521-531 the user answers on a new work group); 901-915 are the engine's LawProperty laws
+-- (901 the monthly hours PrepareDay divides by); 319 and 340 head the hourly and daily missions
 -- the client adds (098 MissionLawItem)
 SET IDENTITY_INSERT Law ON;
 INSERT INTO Law (LawID, LawName, DefaultValue, LawTypeID, ControlTypeID, IsSystemic)
@@ -791,13 +792,18 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (517, N'Law 517', N'False', 1), (518, N'Law 518', N'0', 3), (519, N'Law 519', N'00:00:00', 4),
     (520, N'Law 520', N'False', 1), (521, N'Law 521', N'0', 3), (522, N'Law 522', N'False', 1),
     (523, N'Law 523', N'0', 3), (525, N'Law 525', N'False', 1), (526, N'Law 526', N'0', 3),
-    (530, N'Law 530', N'False', 1), (531, N'Law 531', N'0', 3), (536, N'Law 536', N'1', 3),
+    (530, N'Law 530', N'False', 1), (531, N'Law 531', N'0', 3), (535, N'Law 535', N'False', 1), (536, N'Law 536', N'1', 3),
     (540, N'Law 540', N'0', 3), (565, N'Law 565', N'True', 1), (570, N'Law 570', N'False', 1),
     (575, N'Law 575', N'False', 1), (581, N'Law 581', N'False', 1), (615, N'Law 615', N'False', 1),
     (616, N'Law 616', N'0', 3), (617, N'Law 617', N'False', 1), (618, N'Law 618', N'0', 3),
     (620, N'Law 620', N'1', 2), (883, N'Law 883', N'False', 1), (884, N'Law 884', N'False', 1),
     (885, N'Law 885', N'00:00:00', 4), (886, N'Law 886', N'00:00:00', 4), (887, N'Law 887', N'00:00:00', 4),
-    (889, N'Law 889', N'False', 1), (890, N'Law 890', N'False', 1)
+    (889, N'Law 889', N'False', 1), (890, N'Law 890', N'False', 1),
+    (901, N'Law 901', N'6.16:00:00', 4), (902, N'Law 902', N'00:00:00', 4), (903, N'Law 903', N'00:00:00', 4),
+    (904, N'Law 904', N'00:00:00', 4), (905, N'Law 905', N'00:00:00', 4), (906, N'Law 906', N'00:00:00', 4),
+    (907, N'Law 907', N'00:00:00', 4), (908, N'Law 908', N'False', 1), (909, N'Law 909', N'False', 1),
+    (910, N'Law 910', N'False', 1), (911, N'Law 911', N'False', 1), (912, N'Law 912', N'00:00:00', 4),
+    (913, N'Law 913', N'False', 1), (914, N'Law 914', N'False', 1), (915, N'Law 915', N'False', 1)
     ) v (LawID, LawName, DefaultValue, ControlTypeID);
 -- the four turns of the irregular (roster) engine, with the start and end time of day it reads
 -- at the turn plus 7 and plus 8; irregular work groups list them
@@ -809,6 +815,19 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1, 1, 0 FROM (VALUES
     (860, N'Fourth turn', N'True', 1), (867, N'Fourth turn start', N'00:00:00', 4), (868, N'Fourth turn end', N'00:00:00', 4)
     ) v (LawID, LawName, DefaultValue, ControlTypeID);
 SET IDENTITY_INSERT Law OFF;
+-- an irregular work group's profile holds the laws flagged IsIrregular (103, 107); 085's irregular
+-- engine reads these from it, some through the ordinary engine's PrepareDay, CheckTrafficValidity
+-- and a month's first day, and 10, 80, 83 as the subtype of a vacation request
+UPDATE Law SET IsIrregular = 1 WHERE LawID IN (1, 2, 6, 10, 20, 21, 30, 38, 50, 51, 60, 70, 80, 83,
+    100, 104, 200, 201, 205, 236, 240, 241, 242, 350, 370, 500, 501, 502, 503, 504, 505, 506, 507,
+    508, 509, 520, 521, 525, 526, 535, 536, 565, 570, 575, 901, 902, 903, 904, 905, 906, 907, 908,
+    909, 910, 911, 912, 913, 914, 915);
+-- an hourly work group (ShiftTypeID 2) is processed by the ordinary engine from the laws flagged
+-- IsHourly: every ordinary law but those only the client's validation reads, the mission heads and
+-- 883-890, limits only the irregular engine reads (Helper.CovertIrregularLawData)
+UPDATE Law SET IsHourly = 1 WHERE IsOrdinary = 1 AND LawID NOT IN (42, 81, 82, 84, 85, 209, 210,
+    217, 218, 221, 222, 237, 252, 253, 260, 261, 266, 267, 280, 290, 319, 340, 413, 423, 433, 883,
+    884, 885, 886, 887, 889, 890);
 GO
 -- the rest of the settings the web site (TimeSettings) and the client (092 SettingConverter) read
 -- by name; the built-in administrator (user name Admin) signs in with the password admin (SHA-256,

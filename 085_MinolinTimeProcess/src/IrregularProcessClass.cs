@@ -1773,8 +1773,8 @@ namespace Minolin.Time.Process
             else if (requestSubTypeID >= -10009 && requestSubTypeID <= -10006)
             {
                 _end = _end.Date.AddDays(-1);
-                // Detail[536] is used both as the flag and as the day count.
-                if ((bool)lawProfile.Detail[536] && (DateTime.Today - _end) > new TimeSpan((int)lawProfile.Detail[536], 0, 0, 0))
+                // Law 535 switches the day limit 536 on, as 520/521, 525/526 and 530/531 pair.
+                if ((bool)lawProfile.Detail[535] && (DateTime.Today - _end) > new TimeSpan((int)lawProfile.Detail[536], 0, 0, 0))
                 {
                     states.Add(new ValidationInfo(InvalidReason.After,
                     (int)lawProfile.Detail[536]));

@@ -332,9 +332,9 @@ namespace Minolin.Time.Process
             else if (requestSubTypeID >= -10009 && requestSubTypeID <= -10006)
             {
                 endDate = endDate.Date.AddDays(-1);
-                if ((bool)profile.Detail[536])
+                // Rule 535 switches the day count 536 on.
+                if ((bool)profile.Detail[535])
                 {
-                    // Rule 536 is read both as the on flag and as the day count.
                     if (DateTime.Today - endDate > new TimeSpan((int)profile.Detail[536], 0, 0, 0))
                         results.Add(new ValidationInfo(InvalidReason.After, (int)profile.Detail[536]));
                 }

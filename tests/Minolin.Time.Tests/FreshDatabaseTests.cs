@@ -1,7 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
+using Minolin.Time.Process;
 using Xunit;
 
 namespace Minolin.Time.Tests
@@ -11,11 +15,31 @@ namespace Minolin.Time.Tests
     /// </summary>
     public class FreshDatabaseTests
     {
-        private static int[] SeededIDs(string insert, [CallerFilePath] string path = null)
+        private static string Schema([CallerFilePath] string path = null)
         {
-            var schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(path), "..", "..", "083_MinolinTimeLog", "TimeSchema.sql"));
-            var rows = Regex.Match(schema, Regex.Escape(insert) + @"(.*?)\) v \(", RegexOptions.Singleline).Groups[1].Value;
+            return File.ReadAllText(Path.Combine(Path.GetDirectoryName(path), "..", "..", "083_MinolinTimeLog", "TimeSchema.sql"));
+        }
+
+        private static int[] SeededIDs(string insert)
+        {
+            var rows = Regex.Match(Schema(), Regex.Escape(insert) + @"(.*?)\) v \(", RegexOptions.Singleline).Groups[1].Value;
             return Regex.Matches(rows, @"\((\d+)[,)]").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+        }
+
+        /// <summary>
+        /// An irregular work group's profile on a fresh database: the seeded laws flagged IsIrregular
+        /// with their defaults, typed the way the engine's Settings reads the stored rows.
+        /// </summary>
+        private static Dictionary<int, ValueType> SeededIrregularProfile()
+        {
+            var schema = Schema();
+            var flagged = Regex.Match(schema, @"UPDATE Law SET IsIrregular = 1 WHERE LawID IN \(([^)]*)\)").Groups[1].Value
+                .Split(',').Select(n => int.Parse(n.Trim())).Concat(SeededIDs("IsIrregular, IsOrdinary)")).ToHashSet();
+            var laws = schema.Substring(schema.IndexOf("INSERT INTO Law ("), schema.IndexOf("SET IDENTITY_INSERT Law OFF") - schema.IndexOf("INSERT INTO Law ("));
+            var settings = (Settings)FormatterServices.GetUninitializedObject(typeof(Settings));
+            return Regex.Matches(laws, @"\((\d+), N'[^']*', N'([^']*)', (\d)\)").Cast<Match>()
+                .Where(m => flagged.Contains(int.Parse(m.Groups[1].Value)))
+                .ToDictionary(m => int.Parse(m.Groups[1].Value), m => settings.Parse(m.Groups[2].Value, byte.Parse(m.Groups[3].Value)));
         }
 
         // The request rights (new 186-191, verify 192-197) that 087 checks and the client's
@@ -34,6 +58,26 @@ namespace Minolin.Time.Tests
         {
             var turns = new[] { 800, 820, 840, 860 };
             Assert.Equal(turns.SelectMany(n => new[] { n, n + 7, n + 8 }), SeededIDs("IsIrregular, IsOrdinary)"));
+        }
+
+        // The irregular engine prepares each day (085 IrregularProcessClass.Process through
+        // ProcessClass.PrepareDay) and checks a shift's punches (CheckTrafficValidity) from the
+        // group's profile; on the seeded irregular set neither misses a law or its type.
+        [Fact]
+        public void TheIrregularEngineReadsItsLawsFromTheSeededIrregularSet()
+        {
+            var profile = new LawProfile { Detail = SeededIrregularProfile() };
+            var settings = (Settings)FormatterServices.GetUninitializedObject(typeof(Settings));
+            foreach (var status in new[] { DayStatus.Normal, DayStatus.Absence })
+            {
+                var day = new CalendarDayItem(new DateTime(2024, 5, 4), null, null) { LawProfile = profile, Status = status };
+                TimeSpan vacation = TimeSpan.Zero, spentSaved = TimeSpan.Zero, incentive = TimeSpan.Zero, over = TimeSpan.Zero;
+                short medical = 0;
+                ProcessClass.PrepareDay(day, null, ref vacation, ref medical, ref spentSaved, ref incentive, ref over);
+                Assert.Equal(TimeSpan.Zero, day.AbsenceEquiDeduction);
+            }
+            var shift = new ProcessedShiftItem { LawProfile = profile, Traffics = new List<Traffic>() };
+            Assert.True(shift.CheckTrafficValidity(settings));
         }
     }
 }
