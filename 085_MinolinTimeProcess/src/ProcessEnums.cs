@@ -226,12 +226,13 @@ namespace Minolin.Time.Process
     }
 
     /// <summary>
-    /// ShiftType of a work group's shift: the irregular kind is processed by IrregularProcessClass.
+    /// ShiftTypeID of a work group as the client (103) stores it: the irregular kind (3) is
+    /// processed by IrregularProcessClass, the others by ProcessClass.
     /// </summary>
     public enum WorkGroupShiftType : byte
     {
-        Regular = 0,
-        IrregularShift = 1,
+        Regular = 1,
+        IrregularShift = 3,
     }
 
     /// <summary>
