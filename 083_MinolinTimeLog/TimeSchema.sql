@@ -728,11 +728,11 @@ CREATE TABLE TimeLine (
 GO
 -- a fresh database (085 engine, validation and reports read these laws by fixed ID): each law
 -- the code reads, typed as the code casts it (ControlTypeID 1 bool, 2 float, 3 int, 4 time); the
--- request permissions are on, coefficients 1, limits and counts off or zero, save 81, 84 and 536,
--- inside the range the client's ValidateLaws checks them against (its checks of 2, 51, 401/402
--- and 521-531 the user answers on a new work group); 901-915 are the engine's LawProperty laws
--- (901 the monthly hours PrepareDay divides by); 319 and 340 head the hourly and daily missions
--- the client adds (098 MissionLawItem)
+-- request permissions are on, coefficients 1, limits and counts off or zero, save 81, 84 and 521-536,
+-- inside the range the client's ValidateLaws checks them against (its checks of 2, 51 and 401/402,
+-- the day's hours and range, the user answers on a new work group); 527 is 087's group-request
+-- limit; 901-915 are the engine's LawProperty laws (901 the monthly hours PrepareDay divides by);
+-- 319 and 340 head the hourly and daily missions the client adds (098 MissionLawItem)
 SET IDENTITY_INSERT Law ON;
 INSERT INTO Law (LawID, LawName, DefaultValue, LawTypeID, ControlTypeID, IsSystemic)
 SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
@@ -790,9 +790,9 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (511, N'Law 511', N'False', 1), (512, N'Law 512', N'False', 1), (513, N'Law 513', N'False', 1),
     (514, N'Law 514', N'0', 3), (515, N'Law 515', N'0', 3), (516, N'Law 516', N'00:00:00', 4),
     (517, N'Law 517', N'False', 1), (518, N'Law 518', N'0', 3), (519, N'Law 519', N'00:00:00', 4),
-    (520, N'Law 520', N'False', 1), (521, N'Law 521', N'0', 3), (522, N'Law 522', N'False', 1),
-    (523, N'Law 523', N'0', 3), (525, N'Law 525', N'False', 1), (526, N'Law 526', N'0', 3),
-    (530, N'Law 530', N'False', 1), (531, N'Law 531', N'0', 3), (535, N'Law 535', N'False', 1), (536, N'Law 536', N'1', 3),
+    (520, N'Law 520', N'False', 1), (521, N'Law 521', N'1', 3), (522, N'Law 522', N'False', 1),
+    (523, N'Law 523', N'0', 3), (525, N'Law 525', N'False', 1), (526, N'Law 526', N'1', 3), (527, N'Law 527', N'0', 3),
+    (530, N'Law 530', N'False', 1), (531, N'Law 531', N'1', 3), (535, N'Law 535', N'False', 1), (536, N'Law 536', N'1', 3),
     (540, N'Law 540', N'0', 3), (565, N'Law 565', N'True', 1), (570, N'Law 570', N'False', 1),
     (575, N'Law 575', N'False', 1), (581, N'Law 581', N'False', 1), (615, N'Law 615', N'False', 1),
     (616, N'Law 616', N'0', 3), (617, N'Law 617', N'False', 1), (618, N'Law 618', N'0', 3),
@@ -820,7 +820,7 @@ SET IDENTITY_INSERT Law OFF;
 -- and a month's first day, and 10, 80, 83 as the subtype of a vacation request
 UPDATE Law SET IsIrregular = 1 WHERE LawID IN (1, 2, 6, 10, 20, 21, 30, 38, 50, 51, 60, 70, 80, 83,
     100, 104, 200, 201, 205, 236, 240, 241, 242, 350, 370, 500, 501, 502, 503, 504, 505, 506, 507,
-    508, 509, 520, 521, 525, 526, 535, 536, 565, 570, 575, 901, 902, 903, 904, 905, 906, 907, 908,
+    508, 509, 520, 521, 525, 526, 527, 535, 536, 565, 570, 575, 901, 902, 903, 904, 905, 906, 907, 908,
     909, 910, 911, 912, 913, 914, 915);
 -- an hourly work group (ShiftTypeID 2) is processed by the ordinary engine from the laws flagged
 -- IsHourly: every ordinary law but those only the client's validation reads, the mission heads and
