@@ -747,7 +747,7 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (53, N'Law 53', N'False', 1), (54, N'Law 54', N'00:00:00', 4), (60, N'Law 60', N'True', 1),
     (70, N'Law 70', N'True', 1), (80, N'Law 80', N'True', 1), (81, N'Law 81', N'1', 3), (82, N'Law 82', N'0', 3),
     (83, N'Law 83', N'True', 1), (84, N'Law 84', N'01:00:00', 4), (85, N'Law 85', N'0', 3),
-    (100, N'Law 100', N'False', 1), (101, N'Law 101', N'False', 1), (103, N'Law 103', N'0', 3),
+    (100, N'Law 100', N'False', 1), (101, N'Law 101', N'False', 1), (102, N'Law 102', N'00:00:00', 4), (103, N'Law 103', N'0', 3),
     (104, N'Law 104', N'1', 2), (111, N'Law 111', N'1', 2), (121, N'Law 121', N'1', 2), (131, N'Law 131', N'1', 2),
     (140, N'Law 140', N'False', 1), (141, N'Law 141', N'1', 2), (142, N'Law 142', N'1', 2),
     (143, N'Law 143', N'False', 1), (150, N'Law 150', N'False', 1), (151, N'Law 151', N'0', 3),
@@ -775,10 +775,10 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (313, N'Law 313', N'False', 1), (314, N'Law 314', N'0', 3), (319, N'Law 319', N'True', 1), (320, N'Law 320', N'True', 1),
     (322, N'Law 322', N'0', 3), (324, N'Law 324', N'False', 1), (326, N'Law 326', N'False', 1),
     (327, N'Law 327', N'False', 1), (340, N'Law 340', N'True', 1), (350, N'Law 350', N'False', 1), (351, N'Law 351', N'1', 2),
-    (354, N'Law 354', N'0', 3), (355, N'Law 355', N'False', 1), (356, N'Law 356', N'False', 1),
+    (353, N'Law 353', N'00:00:00', 4), (354, N'Law 354', N'0', 3), (355, N'Law 355', N'False', 1), (356, N'Law 356', N'False', 1),
     (360, N'Law 360', N'False', 1), (361, N'Law 361', N'1', 2), (364, N'Law 364', N'0', 3),
     (365, N'Law 365', N'False', 1), (366, N'Law 366', N'False', 1), (370, N'Law 370', N'False', 1),
-    (371, N'Law 371', N'1', 2), (374, N'Law 374', N'0', 3), (375, N'Law 375', N'False', 1),
+    (371, N'Law 371', N'1', 2), (373, N'Law 373', N'00:00:00', 4), (374, N'Law 374', N'0', 3), (375, N'Law 375', N'False', 1),
     (376, N'Law 376', N'False', 1), (401, N'Law 401', N'00:00:00', 4), (402, N'Law 402', N'00:00:00', 4),
     (410, N'Law 410', N'False', 1), (411, N'Law 411', N'00:00:00', 4), (412, N'Law 412', N'00:00:00', 4), (413, N'Law 413', N'1', 2),
     (420, N'Law 420', N'False', 1), (421, N'Law 421', N'00:00:00', 4), (422, N'Law 422', N'00:00:00', 4), (423, N'Law 423', N'1', 2),
@@ -817,11 +817,12 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1, 1, 0 FROM (VALUES
 SET IDENTITY_INSERT Law OFF;
 -- an irregular work group's profile holds the laws flagged IsIrregular (103, 107); 085's irregular
 -- engine reads these from it, some through the ordinary engine's PrepareDay, CheckTrafficValidity
--- and a month's first day, and 10, 80, 83 as the subtype of a vacation request
+-- and a month's first day, and 10, 80, 83 as the subtype of a vacation request; 087's request
+-- checks read 102, 353, 373 (daily overtime caps) and 527 from the same profile
 UPDATE Law SET IsIrregular = 1 WHERE LawID IN (1, 2, 6, 10, 20, 21, 30, 38, 50, 51, 60, 70, 80, 83,
-    100, 104, 200, 201, 205, 236, 240, 241, 242, 350, 370, 500, 501, 502, 503, 504, 505, 506, 507,
-    508, 509, 520, 521, 525, 526, 527, 535, 536, 565, 570, 575, 901, 902, 903, 904, 905, 906, 907, 908,
-    909, 910, 911, 912, 913, 914, 915);
+    100, 102, 104, 200, 201, 205, 236, 240, 241, 242, 350, 353, 370, 373, 500, 501, 502, 503, 504,
+    505, 506, 507, 508, 509, 520, 521, 525, 526, 527, 535, 536, 565, 570, 575, 901, 902, 903, 904,
+    905, 906, 907, 908, 909, 910, 911, 912, 913, 914, 915);
 -- an hourly work group (ShiftTypeID 2) is processed by the ordinary engine from the laws flagged
 -- IsHourly: every ordinary law but those only the client's validation reads, the mission heads and
 -- 883-890, limits only the irregular engine reads (Helper.CovertIrregularLawData)
