@@ -30,13 +30,13 @@ namespace Minolin.Time.Tests
         /// An irregular work group's profile on a fresh database: the seeded laws flagged IsIrregular
         /// with their defaults, typed the way the engine's Settings reads the stored rows.
         /// </summary>
-        private static Dictionary<int, ValueType> SeededIrregularProfile()
+        private static Dictionary<int, ValueType> SeededIrregularProfile(Settings settings)
         {
             var schema = Schema();
             var flagged = Regex.Match(schema, @"UPDATE Law SET IsIrregular = 1 WHERE LawID IN \(([^)]*)\)").Groups[1].Value
                 .Split(',').Select(n => int.Parse(n.Trim())).Concat(SeededIDs("IsIrregular, IsOrdinary)")).ToHashSet();
-            var laws = schema.Substring(schema.IndexOf("INSERT INTO Law ("), schema.IndexOf("SET IDENTITY_INSERT Law OFF") - schema.IndexOf("INSERT INTO Law ("));
-            var settings = (Settings)FormatterServices.GetUninitializedObject(typeof(Settings));
+            var start = schema.IndexOf("INSERT INTO Law (");
+            var laws = schema.Substring(start, schema.IndexOf("SET IDENTITY_INSERT Law OFF") - start);
             return Regex.Matches(laws, @"\((\d+), N'[^']*', N'([^']*)', (\d)\)").Cast<Match>()
                 .Where(m => flagged.Contains(int.Parse(m.Groups[1].Value)))
                 .ToDictionary(m => int.Parse(m.Groups[1].Value), m => settings.Parse(m.Groups[2].Value, byte.Parse(m.Groups[3].Value)));
@@ -66,8 +66,8 @@ namespace Minolin.Time.Tests
         [Fact]
         public void TheIrregularEngineReadsItsLawsFromTheSeededIrregularSet()
         {
-            var profile = new LawProfile { Detail = SeededIrregularProfile() };
             var settings = (Settings)FormatterServices.GetUninitializedObject(typeof(Settings));
+            var profile = new LawProfile { Detail = SeededIrregularProfile(settings) };
             foreach (var status in new[] { DayStatus.Normal, DayStatus.Absence })
             {
                 var day = new CalendarDayItem(new DateTime(2024, 5, 4), null, null) { LawProfile = profile, Status = status };
