@@ -239,7 +239,9 @@ namespace zkemkeeper
             Flag = t?.Item1 ?? 0;
             TmpData = t?.Item2;
             TmpLength = t?.Item2.Length ?? 0;
-            return Succeeded(t != null);
+            // A connected terminal without that template answers no data (0), not a failure.
+            Succeeded(prvTerminal != null);
+            return t != null;
         }
 
         /// <summary>
@@ -269,7 +271,9 @@ namespace zkemkeeper
                 TmpData = face;
                 TmpLength = face.Length;
             }
-            return Succeeded(face != null);
+            // A connected terminal without that face answers no data (0), not a failure.
+            Succeeded(prvTerminal != null);
+            return face != null;
         }
 
         public bool ReadRTLog(int dwMachineNumber)
