@@ -729,10 +729,11 @@ GO
 -- a fresh database (085 engine, validation and reports read these laws by fixed ID): each law
 -- the code reads, typed as the code casts it (ControlTypeID 1 bool, 2 float, 3 int, 4 time); the
 -- request permissions are on, coefficients 1, limits and counts off or zero, save 81, 84 and 521-536,
--- inside the range the client's ValidateLaws checks them against (its checks of 2, 51 and 401/402,
--- the day's hours and range, the user answers on a new work group); 527 is 087's group-request
--- limit; 901-915 are the engine's LawProperty laws (901 the monthly hours PrepareDay divides by);
--- 319 and 340 head the hourly and daily missions the client adds (098 MissionLawItem)
+-- inside the range the client's ValidateLaws checks them against (its checks of 2, the monthly
+-- vacation allowance, 51, the medical-leave count, and 401/402, the day's range, the user answers
+-- on a new work group); 527 is 087's group-request limit; 901-915 are the engine's LawProperty
+-- laws (901 the monthly hours PrepareDay divides by); 319 and 340 head the hourly and daily
+-- missions the client adds (098 MissionLawItem)
 SET IDENTITY_INSERT Law ON;
 INSERT INTO Law (LawID, LawName, DefaultValue, LawTypeID, ControlTypeID, IsSystemic)
 SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
@@ -741,7 +742,9 @@ SELECT LawID, LawName, DefaultValue, 1, ControlTypeID, 1 FROM (VALUES
     (14, N'Law 14', N'00:00:00', 4), (16, N'Law 16', N'False', 1), (17, N'Law 17', N'False', 1),
     (18, N'Law 18', N'False', 1), (20, N'Law 20', N'False', 1), (21, N'Law 21', N'0', 3),
     (22, N'Law 22', N'00:00:00', 4), (30, N'Law 30', N'True', 1), (31, N'Law 31', N'00:00:00', 4),
-    (33, N'Law 33', N'False', 1), (38, N'Law 38', N'False', 1), (42, N'Law 42', N'0', 3),
+    (33, N'Law 33', N'False', 1), (36, N'Law 36', N'False', 1), (37, N'Law 37', N'0', 3),
+    (38, N'Law 38', N'False', 1), (41, N'Law 41', N'False', 1), (42, N'Law 42', N'0', 3),
+    (43, N'Law 43', N'False', 1), (44, N'Law 44', N'0', 3),
     (48, N'Law 48', N'0', 3), (49, N'Law 49', N'0', 3),
     (50, N'Law 50', N'True', 1), (51, N'Law 51', N'0', 3), (52, N'Law 52', N'False', 1),
     (53, N'Law 53', N'False', 1), (54, N'Law 54', N'00:00:00', 4), (60, N'Law 60', N'True', 1),
@@ -826,7 +829,7 @@ UPDATE Law SET IsIrregular = 1 WHERE LawID IN (1, 2, 6, 10, 20, 21, 30, 38, 50, 
 -- an hourly work group (ShiftTypeID 2) is processed by the ordinary engine from the laws flagged
 -- IsHourly: every ordinary law but those only the client's validation reads, the mission heads and
 -- 883-890, limits only the irregular engine reads (Helper.CovertIrregularLawData)
-UPDATE Law SET IsHourly = 1 WHERE IsOrdinary = 1 AND LawID NOT IN (42, 81, 82, 84, 85, 209, 210,
+UPDATE Law SET IsHourly = 1 WHERE IsOrdinary = 1 AND LawID NOT IN (81, 82, 84, 85, 209, 210,
     217, 218, 221, 222, 237, 252, 253, 260, 261, 266, 267, 280, 290, 319, 340, 413, 423, 433, 883,
     884, 885, 886, 887, 889, 890);
 GO
