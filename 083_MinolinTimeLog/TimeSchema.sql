@@ -728,8 +728,8 @@ CREATE TABLE TimeLine (
 GO
 -- a fresh database (085 engine, validation and reports read these laws by fixed ID): each law
 -- the code reads, typed as the code casts it (ControlTypeID 1 bool, 2 float, 3 int, 4 time); the
--- request permissions are on, coefficients 1, limits and counts off or zero, save 81, 84 and 521-536,
--- inside the range the client's ValidateLaws checks them against (its checks of 2, the monthly
+-- request permissions are on, coefficients 1, limits and counts off or zero, save 81, 84, 521, 526,
+-- 531 and 536, inside the range the client's ValidateLaws checks them against (its checks of 2, the monthly
 -- vacation allowance, 51, the medical-leave count, and 401/402, the day's range, the user answers
 -- on a new work group); 527 is 087's group-request limit; 901-915 are the engine's LawProperty
 -- laws (901 the monthly hours PrepareDay divides by); 319 and 340 head the hourly and daily
