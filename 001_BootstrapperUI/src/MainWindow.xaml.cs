@@ -10,6 +10,7 @@ namespace BootstrapperUI
     public partial class MainWindow : Window
     {
         private Setup prvState;
+        private bool prvCancel;
 
 
         public CBSApplication Bootstrapper { get; private set; }
@@ -23,10 +24,11 @@ namespace BootstrapperUI
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             // Closing is blocked only while a run has started and has not completed, unless an
-            // error was flagged. Not calling base leaves the close going ahead. Only the base call
-            // can veto it.
+            // error was flagged. Setting e.Cancel vetoes the close.
             if (!(prvState[SetupState.Start] && !prvState[SetupState.Complete]) || prvState[SetupState.Error])
             { base.OnClosing(e); }
+            else
+            { e.Cancel = true; }
         }
 
         protected override void OnClosed(EventArgs e)
@@ -148,6 +150,8 @@ namespace BootstrapperUI
                 {
                     // The bar's range is 0 to 100, matching the percentage.
                     InstallProgress.Value = (double)e.ProgressPercentage;
+                    if (prvCancel)
+                        e.Result = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.Result.Cancel;
                 }));
         }
 
@@ -169,9 +173,9 @@ namespace BootstrapperUI
         {
             if (prvState[SetupState.Start])
             {
-                // During a run, Cancel re-plans with the Cache action rather than stopping. When
+                // During a run, Cancel asks the engine to stop at the next progress callback. When
                 // idle, it exits.
-                Bootstrapper.Engine.Plan(Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LaunchAction.Cache);
+                prvCancel = true;
             }
             else
             {
