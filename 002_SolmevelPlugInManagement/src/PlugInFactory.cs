@@ -292,10 +292,11 @@ namespace Solmevel.PlugInManagement
                     var itemsProps = values.Where(n => properties != null && properties.Any(m => n.Item2 == m.Key.ToLower() && n.Item3 == cul)).ToArray();
                     foreach (var item in itemsProps)
                     {
-                        // The caption's lower-cased field name is used as the index; a property
-                        // key with upper-case letters is not found here.
-                        var oldVal = properties[item.Item2];
-                        properties[item.Item2] = new Multi<string, Type>(item.Item4, oldVal.Item2);
+                        // The caption's lower-cased field name is matched to the property key
+                        // regardless of case.
+                        var propKey = properties.Keys.First(k => k.ToLower() == item.Item2);
+                        var oldVal = properties[propKey];
+                        properties[propKey] = new Multi<string, Type>(item.Item4, oldVal.Item2);
 
                     }
 
