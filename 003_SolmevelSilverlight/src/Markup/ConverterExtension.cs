@@ -91,9 +91,9 @@ namespace Solmevel.Silverlight.Markup
                 throw new InvalidOperationException("Type mismatch");
             }
 
-            // ConvertNull is used only when a null meets a value-type target. Any other null is
+            // ConvertNull is used when a null meets a value-type source or target. Any other null is
             // cast to Tsource and goes to Convert.
-            return (targetType.IsValueType && value == null)
+            return ((targetType.IsValueType || typeof(Tsource).IsValueType) && value == null)
                 ? ConvertNull(ResolveParameters(parameter, targetType, culture), culture)
                 : Convert((Tsource)value, ResolveParameters(parameter, targetType, culture), culture);
         }
@@ -109,7 +109,7 @@ namespace Solmevel.Silverlight.Markup
                 throw new InvalidOperationException("Type mismatch");
             }
 
-            return (targetType.IsValueType && value == null)
+            return ((targetType.IsValueType || typeof(Ttarget).IsValueType) && value == null)
                 ? ConvertBackNull(ResolveParameters(parameter, targetType, culture), culture)
                 : ConvertBack((Ttarget)value, ResolveParameters(parameter, targetType, culture), culture);
         }
