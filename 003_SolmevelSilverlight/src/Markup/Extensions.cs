@@ -69,10 +69,10 @@ namespace Solmevel.Silverlight.Markup
                 // In sequential mode a cached list is renumbered in place to start at baseID, for
                 // example baseID 5 over three items gives 5, 6, 7. Every earlier caller holding
                 // that list sees the new IDs.
-                if (extractType == ExtractType.Sequential)
+                if (extractType == ExtractType.Sequential && ret.Count > 0)
                 {
-                    // An entry is only cached when it holds at least one item, so ret[0] exists
-                    // here; the other overload caches empty lists and has to check Count.
+                    // The other overload caches empty lists, so Count is checked before ret[0]
+                    // is read.
                     NameIDPair firstN = ret[0];
                     if (firstN.ID != baseID)
                     {
