@@ -29,11 +29,11 @@ namespace Solmevel.Silverlight.Markup
                     hash = new SHA256Managed();
                     break;
                 case HashType.HMACSHA1:
-                    // The HMAC variants are created without a given key.
-                    hash = new HMACSHA1();
+                    // The HMAC variants use a fixed empty key, so equal inputs give equal hashes.
+                    hash = new HMACSHA1(new byte[0]);
                     break;
                 case HashType.HMACSHA256:
-                    hash = new HMACSHA256();
+                    hash = new HMACSHA256(new byte[0]);
                     break;
                 case HashType.MD5:
                     hash = MD5.Create();
