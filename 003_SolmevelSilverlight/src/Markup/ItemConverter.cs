@@ -67,9 +67,8 @@ namespace Solmevel.Silverlight.Markup
                 if (aIndex >= 0 && bIndex >= 0)
                 {
                     // Adds the length of "</rs>" so the substring takes in the closing tag.
-                    // Substring uses it as a length from aIndex, which matches only when aIndex is
-                    // 0.
-                    bIndex = bIndex + 5;
+                    // Substring and Remove use it as a length counted from aIndex.
+                    bIndex = bIndex + 5 - aIndex;
                     try
                     {
                         var r = XElement.Parse(currentValue.Substring(aIndex, bIndex)).Elements();
