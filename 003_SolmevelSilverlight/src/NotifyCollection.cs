@@ -72,8 +72,8 @@ namespace Solmevel.Silverlight
         #region Members
 
         /// <summary>
-        /// Each inserted item is hooked to this collection and told its position; the index is the
-        /// insertion position and is not updated for items that shift afterwards.
+        /// Each inserted item is hooked to this collection and told its position; the items that
+        /// shift afterwards are told their new positions.
         /// </summary>
         protected override void InsertItem(Int32 index, T item)
         {
@@ -82,6 +82,8 @@ namespace Solmevel.Silverlight
             item.ParentName = this.GetType().FullName;
             item.Index = index;
             base.InsertItem(index, item);
+            for (Int32 i = index + 1; i < Count; i++)
+                this[i].Index = i;
         }
 
         /// <summary>
@@ -123,6 +125,8 @@ namespace Solmevel.Silverlight
             eh.ParentName = null;
             eh.Index = -1;
             base.RemoveItem(index);
+            for (Int32 i = index; i < Count; i++)
+                this[i].Index = i;
         }
 
         /// <summary>
