@@ -113,13 +113,13 @@ namespace Solmevel.Silverlight
                         (previousValue as INotification).PropertyChanged -= NotifyPropertyChangedBase_PropertyChanged;
                         (previousValue as INotification).SubPropertyChanged -= NotifyPropertyChangedBase_SubPropertyChanged;
                     }
-                    // This hooks the value passed in rather than arg.Value, so if a listener
-                    // substituted a different object, the stored object is the one left unhooked.
-                    if (value != null && value is INotification)
+                    // This hooks the stored value, arg.Value, so a substituted object is the one
+                    // whose changes are forwarded.
+                    if (arg.Value != null && arg.Value is INotification)
                     {
-                        (value as INotification).ParentName = propertyName;
-                        (value as INotification).PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
-                        (value as INotification).SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
+                        (arg.Value as INotification).ParentName = propertyName;
+                        (arg.Value as INotification).PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
+                        (arg.Value as INotification).SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
                     }
 
                     OnNotifyPropertyChanged(propertyName);
@@ -229,7 +229,23 @@ namespace Solmevel.Silverlight
             DisableNotify();
             foreach (KeyValuePair<String, FieldItem> item in prvValues)
             {
+                INotification oldChild = item.Value.GetValue(false) as INotification;
                 item.Value.Revert();
+                INotification newChild = item.Value.GetValue(false) as INotification;
+                if (!Object.ReferenceEquals(oldChild, newChild))
+                {
+                    if (oldChild != null)
+                    {
+                        oldChild.PropertyChanged -= NotifyPropertyChangedBase_PropertyChanged;
+                        oldChild.SubPropertyChanged -= NotifyPropertyChangedBase_SubPropertyChanged;
+                    }
+                    if (newChild != null)
+                    {
+                        newChild.ParentName = item.Key;
+                        newChild.PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
+                        newChild.SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
+                    }
+                }
                 OnNotifyPropertyChanged(item.Key);
             }
             EnableNotify();
