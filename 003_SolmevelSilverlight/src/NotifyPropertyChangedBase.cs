@@ -119,11 +119,11 @@ namespace Solmevel.Silverlight
                     // 1. 設定parentName
                     // 2. 註冊PropertyChanged事件處理
                     // 3. 註冊SubPropertyChanged事件處理
-                    if (value != null && value is INotification)
+                    if (arg.Value != null && arg.Value is INotification)
                     {
-                        (value as INotification).ParentName = propertyName;
-                        (value as INotification).PropertyChanged += NotifyPropertyChangedBase_PropertyChanged;
-                        (value as INotification).SubPropertyChanged += NotifyPropertyChangedBase_SubPropertyChanged;
+                        (arg.Value as INotification).ParentName = propertyName;
+                        (arg.Value as INotification).PropertyChanged += NotifyPropertyChangedBase_PropertyChanged;
+                        (arg.Value as INotification).SubPropertyChanged += NotifyPropertyChangedBase_SubPropertyChanged;
                     }
 
                     // This is raised after the new child is wired, so listeners already see a
@@ -175,6 +175,8 @@ namespace Solmevel.Silverlight
         protected virtual T GetValue<T>([CallerMemberName] String propertyName = null)
         {
             T result;
+
+            if (prvValues == null) prvValues = new Dictionary<string, object>();
 
             if (prvValues.ContainsKey(propertyName))
             {
