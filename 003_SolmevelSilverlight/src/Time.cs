@@ -80,17 +80,17 @@ namespace Solmevel.Silverlight
             int s = sh.prvSeconds + span.Seconds;
             // Carry is folded upward before each modulo: 23:59:50 plus 00:00:15 gives s = 65, m =
             // 60, h = 24, which wraps to 00:00:05.
-            int m = sh.prvMinutes + span.Minutes + s / 60;
-            s = s % 60;
+            int m = sh.prvMinutes + span.Minutes + (s + 60) / 60 - 1;
+            s = (s % 60 + 60) % 60;
             #endregion
             #region Hours
             // The modulo 24 wraps past midnight, so the result always stays a valid time of day,
             // but the number of whole days passed is lost.
-            int h = (sh.prvHours + span.Hours + m / 60) % 24;
-            m = m % 60;
+            int h = ((sh.prvHours + span.Hours + (m + 60) / 60 - 1) % 24 + 24) % 24;
+            m = (m % 60 + 60) % 60;
             #endregion
-            // A negative span can leave s, m or h below zero, and since C# % keeps the sign, the
-            // byte cast then yields a value the constructor rejects.
+            // A negative span borrows from the next field up, and each modulo is shifted to stay
+            // non-negative, so the byte casts always yield values the constructor accepts.
             return new Time((byte)h, (byte)m, (byte)s);
             #endregion
         }
