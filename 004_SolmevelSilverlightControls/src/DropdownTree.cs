@@ -190,6 +190,7 @@ namespace Solmevel.Silverlight.Controls
                 }
 
                 // Assumes the template has a TextContent part whenever it has a ContentTree part.
+                this.SetMetatdata();
                 this.prvTextBlock.Text = this.GetHierarchy(this.SelectedItem);
             }
 
@@ -239,6 +240,7 @@ namespace Solmevel.Silverlight.Controls
                 prvSuppressSelectedItemChanged = true;
                 oContainer.IsSelected = true;
                 prvSuppressSelectedItemChanged = false;
+                prvHierarchy.Clear();
             }
         }
         
@@ -458,7 +460,7 @@ namespace Solmevel.Silverlight.Controls
                 return "";
             }
 
-            IEnumerable oIEnumerable = this.ItemsSource as IEnumerable;
+            IEnumerable oIEnumerable = (this.ItemsSource as IEnumerable) ?? this.Items;
 
             if (prvChildren == null)
             {
