@@ -214,8 +214,12 @@ namespace Solmevel.Silverlight.Controls
             }
             else if (e.Key == Key.Enter)
             {
-                // Enter with no selected row leaves row null, and row.C1 then throws.
+                // Enter with no selected row is ignored.
                 RowItem row = prvDropListView.SelectedItem as RowItem;
+                if (row == null)
+                {
+                    return;
+                }
                 // Setting Text and Value is followed by SetFilter(true). The TextChanged that the
                 // text box may raise while focus returns is skipped, so the filter is not
                 // reapplied.
