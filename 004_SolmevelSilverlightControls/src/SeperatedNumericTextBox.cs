@@ -86,7 +86,7 @@ namespace Solmevel.Silverlight.Controls
                     Text = GetSeperated(parts[0]);
                     // Without ShowFraction the fraction is dropped from the value too, e.g. "12.7"
                     // gives 12.
-                    result = double.Parse(parts[0]);
+                    double.TryParse(parts[0], out result);
                 }
 
                 // Fewer than four integer digits get no commas, so the caret index is still valid.
@@ -96,8 +96,9 @@ namespace Solmevel.Silverlight.Controls
                 {
                     // Digits in the leading group: "12345" gives 2. A full leading group gives 0,
                     // which is turned into 3.
-                    int rest = parts[0].Length % 3;
+                    int rest = parts[0].TrimStart('-').Length % 3;
                     if (rest == 0) rest = 3;
+                    if (parts[0].StartsWith("-")) rest += 1;
                     // Caret is within the leading group, so no comma precedes it.
                     if (rest >= (position - counter))
                         this.SelectionStart = position - counter;
@@ -106,8 +107,8 @@ namespace Solmevel.Silverlight.Controls
                         // Example: "1,2345" with the caret at 6 has one comma before it, so 5
                         // digits precede it. rest = 2 and add = (5 - 2) / 3 = 1, so the caret goes
                         // to 5 + 1 = 6, the end of "12,345".
-                        int add = (position - counter - rest) / 3;
-                        if ((position - counter - rest) % 3 != 0)
+                        int add = (Math.Min(position - counter, parts[0].Length) - rest) / 3;
+                        if ((Math.Min(position - counter, parts[0].Length) - rest) % 3 != 0)
                             add += 1;
                         this.SelectionStart = position - counter + add;
                     }
@@ -184,7 +185,7 @@ namespace Solmevel.Silverlight.Controls
             int length = str.Length;
             var strBuilder = new StringBuilder(str);
             string separator = ",";
-            for (int i = 3; i < length; i += 3)
+            for (int i = 3; i < length - (str.StartsWith("-") ? 1 : 0); i += 3)
             {
                 strBuilder.Insert(length - i, separator);
             }
