@@ -161,7 +161,7 @@ namespace Solmevel.Silverlight.Controls
                     oTVI = ItemContainerGenerator.ContainerFromItem(item) as SolmevelTreeViewItem;
                 }
 
-                lstChildren.Add(oTVI);
+                if (oTVI != null) { lstChildren.Add(oTVI); }
             }
 
             List<bool?> groups = lstChildren.GroupBy(n => n.IsChecked).Select(n => n.Key).ToList();
@@ -176,12 +176,12 @@ namespace Solmevel.Silverlight.Controls
 
         private void StoreCheckState()
         {
-            prvCheckState = prvCheckBox.IsChecked;
+            if (prvCheckBox != null) { prvCheckState = prvCheckBox.IsChecked; }
         }
 
         private void RetrieveCheckState()
         {
-            prvCheckBox.IsChecked = prvCheckState;
+            if (prvCheckBox != null) { prvCheckBox.IsChecked = prvCheckState; }
         }
 
         #endregion
@@ -221,6 +221,8 @@ namespace Solmevel.Silverlight.Controls
                                     oTVI = ItemContainerGenerator.ContainerFromItem(item) as SolmevelTreeViewItem;
                                 }
 
+                                if (oTVI == null) { continue; }
+
                                 if (CurrentState == null)
                                 {
                                     oTVI.StoreCheckState();
@@ -241,6 +243,8 @@ namespace Solmevel.Silverlight.Controls
                                 {
                                     oTVI = ItemContainerGenerator.ContainerFromItem(item) as SolmevelTreeViewItem;
                                 }
+
+                                if (oTVI == null) { continue; }
 
                                 if (CurrentState == null)
                                 {
@@ -265,7 +269,7 @@ namespace Solmevel.Silverlight.Controls
                                     {
                                         oTVI = ItemContainerGenerator.ContainerFromItem(item) as SolmevelTreeViewItem;
                                     }
-                                    oTVI.RetrieveCheckState();
+                                    if (oTVI != null) { oTVI.RetrieveCheckState(); }
                                 }
                                 prvSuppressChildrenChanged = false;
 
