@@ -86,11 +86,13 @@ namespace Solmevel.Silverlight.Controls
                 prvMinolinUserControl.OnClosing();
             }
 
+            bool wasSelected = manager.SelectedItem == this;
             manager.Items.Remove(this);
 
             // Uses PreLastSelected because removing the selected tab can itself move the selection
             // and push this tab into LastSelected.
-            manager.SelectedItem = manager.PreLastSelected;
+            if (wasSelected && manager.PreLastSelected != this && manager.Items.Contains(manager.PreLastSelected))
+                manager.SelectedItem = manager.PreLastSelected;
         }
 
         [Browsable(false)]
