@@ -59,8 +59,8 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
         /// <summary>
         /// Expands the general Color, Thickness and Style onto four separate sides, and
         /// side-specific values override them. When Top is null, all sides take the general values
-        /// and any Left, Right or Bottom elements are ignored. When Top is set, Left, Right and
-        /// Bottom are dereferenced, so they must also be present.
+        /// and any Left, Right or Bottom elements are ignored. When Top is set, a missing Left,
+        /// Right or Bottom side takes the general values.
         /// </summary>
         public ReportBorder Translate()
         {
@@ -113,7 +113,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                     border.Top.Style = Top.Style;
                 }
 
-                if (Left.Color == null)
+                if (Left == null || Left.Color == null)
                 {
                     border.Left.Color = Color;
                 }
@@ -121,7 +121,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Left.Color = Left.Color;
                 }
-                if(Left.Thickness==null)
+                if(Left == null || Left.Thickness==null)
                 {
                     border.Left.Thickness = Thickness;
                 }
@@ -129,7 +129,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Left.Thickness = Left.Thickness;
                 }
-                if(Left.Style==null)
+                if(Left == null || Left.Style==null)
                 {
                     border.Left.Style = Style;
                 }
@@ -138,7 +138,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                     border.Left.Style = Left.Style;
                 }
 
-                if (Right.Color == null)
+                if (Right == null || Right.Color == null)
                 {
                     border.Right.Color = Color;
                 }
@@ -146,7 +146,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Right.Color = Right.Color;
                 }
-                if(Right.Thickness==null)
+                if(Right == null || Right.Thickness==null)
                 {
                     border.Right.Thickness = Thickness;
                 }
@@ -154,7 +154,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Right.Thickness = Right.Thickness;
                 }
-                if(Right.Style==null)
+                if(Right == null || Right.Style==null)
                 {
                     border.Right.Style = Style;
                 }
@@ -163,7 +163,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                     border.Right.Style = Right.Style;
                 }
 
-                if (Bottom.Color == null)
+                if (Bottom == null || Bottom.Color == null)
                 {
                     border.Bottom.Color = Color;
                 }
@@ -171,7 +171,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Bottom.Color = Bottom.Color;
                 }
-                if(Bottom.Thickness==null)
+                if(Bottom == null || Bottom.Thickness==null)
                 {
                     border.Bottom.Thickness = Thickness;
                 }
@@ -179,7 +179,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Bottom.Thickness = Bottom.Thickness;
                 }
-                if(Bottom.Style==null)
+                if(Bottom == null || Bottom.Style==null)
                 {
                     border.Bottom.Style = Style;
                 }
