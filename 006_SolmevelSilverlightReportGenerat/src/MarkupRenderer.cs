@@ -47,8 +47,9 @@ namespace Solmevel.Silverlight.ReportGenerator
             }
             FinalizeBody(buffer, (ReportSimpleBody)reportDOM.Body);
 
-            // After the loop prvCurrentRowIndex equals endIndex, which is past the page.
-            // Data-bound footer blocks on the final page would index past the data.
+            // After the loop prvCurrentRowIndex equals endIndex, which is past the page, so step
+            // back to the page's last row for data-bound footer blocks.
+            prvCurrentRowIndex = Math.Max(startIndex, endIndex - 1);
             this.GetHeaderFooter(buffer, reportDOM.Footer);
 
             FinalizeBuffer(buffer, reportDOM);
