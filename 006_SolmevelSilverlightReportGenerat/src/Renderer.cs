@@ -212,10 +212,12 @@ namespace Solmevel.Silverlight.ReportGenerator
 
         IEnumerator<T> IEnumerable<T>.GetEnumerator()
         {
+            CurrentPageIndex = -1;
             return this;
         }
         IEnumerator IEnumerable.GetEnumerator()
         {
+            CurrentPageIndex = -1;
             return this;
         }
         T IEnumerator<T>.Current
