@@ -9,6 +9,7 @@ using System.Windows;
 using Solmevel.Silverlight.ReportGenerator.DOM;
 using System.Windows.Markup;
 using System.IO;
+using System.Globalization;
 
 namespace Solmevel.Silverlight.ReportGenerator
 {
@@ -39,7 +40,7 @@ namespace Solmevel.Silverlight.ReportGenerator
                 {
                     // Border thickness is given in millimetres, so it is divided by 25.4 rather
                     // than 2.54. At 96 DPI a thickness of 1 mm gives 96 / 25.4 ≈ 3.78 pixels.
-                    buffer.Append(" BorderThickness=\"").Append(reportDOM.Border.Thickness * DPI / 25.4).Append("\"");
+                    buffer.Append(" BorderThickness=\"").Append(Convert.ToString(reportDOM.Border.Thickness * DPI / 25.4, CultureInfo.InvariantCulture)).Append("\"");
                 }
                 if (reportDOM.Border.Color != null)
                 {
@@ -48,7 +49,7 @@ namespace Solmevel.Silverlight.ReportGenerator
             }
             // The report size is in centimetres, and multiplying by DPI / 2.54 turns it into
             // device-independent pixels. For example, 21 cm at 96 DPI is 96 * 21 / 2.54 ≈ 793.7.
-            buffer.Append(" Width=\"").Append(DPI * reportDOM.Width / 2.54f).Append("\" Height=\"").Append(DPI * reportDOM.Height / 2.54f).Append("\">");
+            buffer.Append(" Width=\"").Append(Convert.ToString(DPI * reportDOM.Width / 2.54f, CultureInfo.InvariantCulture)).Append("\" Height=\"").Append(Convert.ToString(DPI * reportDOM.Height / 2.54f, CultureInfo.InvariantCulture)).Append("\">");
             buffer.Append("<Border.Resources>");
             // Each embedded font is written as a keyed resource named "f" plus its ID. GetBlock
             // refers back to the same key through StaticResource, so the two key formats must
@@ -74,7 +75,7 @@ namespace Solmevel.Silverlight.ReportGenerator
         /// </summary>
         protected override void GetBlock(StringBuilder buffer, int index, ReportBlock block)
         {
-            buffer.Append("<Border Canvas.Left=\"").Append(block.Left * DPI / 2.54f).Append("\" Canvas.Top=\"").Append(block.Top * DPI / 2.54f).Append("\" Width=\"").Append(block.Width * DPI / 2.54f).Append("\" Height=\"").Append(block.Height * DPI / 2.54f).Append("\"");
+            buffer.Append("<Border Canvas.Left=\"").Append(Convert.ToString(block.Left * DPI / 2.54f, CultureInfo.InvariantCulture)).Append("\" Canvas.Top=\"").Append(Convert.ToString(block.Top * DPI / 2.54f, CultureInfo.InvariantCulture)).Append("\" Width=\"").Append(Convert.ToString(block.Width * DPI / 2.54f, CultureInfo.InvariantCulture)).Append("\" Height=\"").Append(Convert.ToString(block.Height * DPI / 2.54f, CultureInfo.InvariantCulture)).Append("\"");
             if (block.BackColor != null)
             {
                 buffer.Append(" Background=\"#").Append(block.BackColor.Escape()).Append("\"");
@@ -83,7 +84,7 @@ namespace Solmevel.Silverlight.ReportGenerator
             {
                 if (block.Border.Thickness != null)
                 {
-                    buffer.Append(" BorderThickness=\"").Append(block.Border.Thickness * DPI / 25.4).Append("\"");
+                    buffer.Append(" BorderThickness=\"").Append(Convert.ToString(block.Border.Thickness * DPI / 25.4, CultureInfo.InvariantCulture)).Append("\"");
                 }
                 if (block.Border.Color != null)
                 {
@@ -96,9 +97,9 @@ namespace Solmevel.Silverlight.ReportGenerator
             {
                 if (block.Content.Orientation.HasValue)
                 {
-                    // The rotation centre uses block.Width and block.Height without the
+                    // The rotation centre uses block.Width and block.Height with the same
                     // centimetre-to-pixel scale that is applied to the block's own size above.
-                    buffer.Append("<Grid.RenderTransform><RotateTransform CenterX=\"").Append(block.Width / 2).Append("\" CenterY=\"").Append(block.Height / 2).Append("\" Angle=\"").Append(block.Content.Orientation).Append("\"/></Grid.RenderTransform>");
+                    buffer.Append("<Grid.RenderTransform><RotateTransform CenterX=\"").Append(Convert.ToString(block.Width * DPI / 2.54f / 2, CultureInfo.InvariantCulture)).Append("\" CenterY=\"").Append(Convert.ToString(block.Height * DPI / 2.54f / 2, CultureInfo.InvariantCulture)).Append("\" Angle=\"").Append(block.Content.Orientation).Append("\"/></Grid.RenderTransform>");
                 }
                 
                 buffer.Append("<TextBlock");
@@ -119,7 +120,7 @@ namespace Solmevel.Silverlight.ReportGenerator
                     }
                     if (font.Size != null)
                     {
-                        buffer.Append(" FontSize=\"").Append(font.Size).Append("\"");
+                        buffer.Append(" FontSize=\"").Append(Convert.ToString(font.Size, CultureInfo.InvariantCulture)).Append("\"");
                     }
                     if (font.Bold == true)
                     {
@@ -294,7 +295,7 @@ namespace Solmevel.Silverlight.ReportGenerator
             {
                 if (headerFooter.Border.Thickness != null)
                 {
-                    buffer.Append(" BorderThickness=\"").Append(headerFooter.Border.Thickness * DPI / 25.4).Append("\"");
+                    buffer.Append(" BorderThickness=\"").Append(Convert.ToString(headerFooter.Border.Thickness * DPI / 25.4, CultureInfo.InvariantCulture)).Append("\"");
                 }
                 if (headerFooter.Border.Color != null)
                 {
@@ -304,7 +305,7 @@ namespace Solmevel.Silverlight.ReportGenerator
             // Header and footer height is in centimetres and uses the same conversion as the
             // blocks. Width stretches to the page, and their blocks are placed on the inner
             // Canvas.
-            buffer.Append(" Height=\"").Append(headerFooter.Height * DPI / 2.54f).Append("\">");
+            buffer.Append(" Height=\"").Append(Convert.ToString(headerFooter.Height * DPI / 2.54f, CultureInfo.InvariantCulture)).Append("\">");
             buffer.Append("<Canvas>");
         }
 
@@ -317,7 +318,7 @@ namespace Solmevel.Silverlight.ReportGenerator
         {
             // Each body row is its own fixed-height Canvas, so the rows stack vertically in the
             // body's StackPanel while the blocks inside each row are positioned absolutely.
-            buffer.Append("<Canvas Height=\"").Append(body.Height * DPI / 2.54f).Append("\">");
+            buffer.Append("<Canvas Height=\"").Append(Convert.ToString(body.Height * DPI / 2.54f, CultureInfo.InvariantCulture)).Append("\">");
         }
 
         protected override void FinalizeBodyRow(StringBuilder buffer, int index, ReportSimpleBody body)
@@ -336,7 +337,7 @@ namespace Solmevel.Silverlight.ReportGenerator
             {
                 if (body.Border.Thickness != null)
                 {
-                    buffer.Append(" BorderThickness=\"").Append(body.Border.Thickness * DPI / 25.4).Append("\"");
+                    buffer.Append(" BorderThickness=\"").Append(Convert.ToString(body.Border.Thickness * DPI / 25.4, CultureInfo.InvariantCulture)).Append("\"");
                 }
                 if (body.Border.Color != null)
                 {
