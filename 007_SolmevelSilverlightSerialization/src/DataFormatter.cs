@@ -72,7 +72,8 @@ namespace Solmevel.Silverlight.Serialization
                                     // node.
                                     var id = int.Parse(reader.GetAttribute("id"));
                                     var isNull = reader.GetAttribute("null");
-                                    if (string.IsNullOrEmpty(isNull))
+                                    var isEmpty = reader.IsEmptyElement;
+                                    if (string.IsNullOrEmpty(isNull) && !isEmpty)
                                     {
                                         reader.Read();
                                     }
@@ -127,7 +128,7 @@ namespace Solmevel.Silverlight.Serialization
                                     }
                                     // This steps past the text node read above, so
                                     // ReadToNextSibling starts from the end of the current col.
-                                    if (string.IsNullOrEmpty(isNull))
+                                    if (string.IsNullOrEmpty(isNull) && !isEmpty && reader.NodeType != XmlNodeType.EndElement)
                                     {
                                         reader.Read();
                                     }
