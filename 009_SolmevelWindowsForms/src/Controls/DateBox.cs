@@ -287,7 +287,7 @@ namespace Solmevel.Windows.Forms.Controls
 		{
 			// A complete two-digit month moves focus on to the year box, which follows the
 			// day-to-month hop.
-			if (textMonth.TextLength == 2)
+			if (textMonth.TextLength == 2 && textMonth.Focused)
 			{
 				textYear.Focus();
 			}
@@ -296,7 +296,7 @@ namespace Solmevel.Windows.Forms.Controls
 
 		private void textDay_TextChanged(object sender, EventArgs e)
 		{
-			if (textDay.TextLength == 2)
+			if (textDay.TextLength == 2 && textDay.Focused)
 			{
 				textMonth.Focus();
 			}
@@ -502,7 +502,8 @@ namespace Solmevel.Windows.Forms.Controls
 				{
 					DateTime? d = Date;
 					prvDateType = value;
-					// Reading Date cached d, so the cache is cleared for the setter to rewrite the boxes.
+					// The setter reads the boxes under the new calendar, where they give another
+					// date, so it rewrites them for d.
 					prvDate = null;
 					Date = d;
 				}
@@ -552,9 +553,9 @@ namespace Solmevel.Windows.Forms.Controls
 			}
 			set
 			{
-				// Comparison is against the last cached value. Setting the same date again raises
-				// no events. After typing, prvDate may be stale until Date is read.
-				if (prvDate != value)
+				// Comparison is against the date the boxes currently show, read under the current
+				// calendar. Setting the same date again raises no events.
+				if (Date != value)
 				{
 					if (value == null)
 					{
