@@ -180,10 +180,12 @@ namespace Solmevel.Windows.Forms.Controls
                 if (prvValue != value)
                 {
                     prvValue = value;
+                    prvSuppressTextChanged = true;
                     if (value == null)
                         base.Text = "";
                     else
                         WindowTextProtected = GetSeperated(value.Value.ToString("F0"));
+                    prvSuppressTextChanged = false;
                     OnValueChanged(EventArgs.Empty);
                 }
 
