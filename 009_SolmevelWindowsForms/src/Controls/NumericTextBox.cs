@@ -17,7 +17,7 @@ namespace Solmevel.Windows.Forms.Controls
             // Allows a lone sign or an empty string so partial input can still be typed.
             prvSignFracRegex = new Regex(@"^([\-\+]?[0-9]*|[\-\+]?[0-9]+[\.]?[0-9]*)$");
             prvSignRegex = new Regex(@"^[\-\+]?[0-9]*$");
-            prvFracRegex = new Regex(@"^[0-9]+[\.]?[0-9]*$");
+            prvFracRegex = new Regex(@"^([0-9]+[\.]?[0-9]*)?$");
             prvDigitsRegex = new Regex(@"^[0-9]+$");
 
             WordWrap = false;
@@ -139,13 +139,13 @@ namespace Solmevel.Windows.Forms.Controls
         public virtual Boolean HasFraction
         {
             get { return prvHasFraction; }
-            // Turning an option off clears the text when it matches the current pattern, checked
-            // before the flag changes.
+            // Turning an option off clears the text when it does not match the new pattern, checked
+            // after the flag changes.
             set
             {
-                if (!value && ProperRegex.IsMatch(Text))
-                    Text = "";
                 prvHasFraction = value;
+                if (!value && !ProperRegex.IsMatch(Text))
+                    Text = "";
             }
         }
 
@@ -157,9 +157,9 @@ namespace Solmevel.Windows.Forms.Controls
             get { return prvHasSign; }
             set
             {
-                if (!value && ProperRegex.IsMatch(Text))
-                    Text = "";
                 prvHasSign = value;
+                if (!value && !ProperRegex.IsMatch(Text))
+                    Text = "";
             }
         }
         #region BackEnd
