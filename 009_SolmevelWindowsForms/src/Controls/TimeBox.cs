@@ -290,7 +290,7 @@ namespace Solmevel.Windows.Forms.Controls
         /// </summary>
         void textHour_TextChanged(object sender, EventArgs e)
         {
-            if (textHour.TextLength == 2)
+            if (textHour.TextLength == 2 && textHour.Focused)
             {
 
                 textMinute.Focus();
@@ -305,7 +305,7 @@ namespace Solmevel.Windows.Forms.Controls
         {
             // Minutes only advance to seconds when the seconds field is shown; otherwise focus
             // stays put.
-            if (textMinute.TextLength == 2 && prvSecondVisible == true)
+            if (textMinute.TextLength == 2 && prvSecondVisible == true && textMinute.Focused)
             {
                 textSecond.Focus();
                 textSecond.SelectionStart = 0;
@@ -325,11 +325,11 @@ namespace Solmevel.Windows.Forms.Controls
         {
             IDataObject data = Clipboard.GetDataObject();
 
-            // A DateTime on the clipboard takes precedence over text; the cast relies on a
-            // conversion from DateTime to Time.
+            // A DateTime on the clipboard takes precedence over text; its time of day is taken.
             if (data.GetDataPresent(typeof(DateTime)))
             {
-                Time = (Time)data.GetData(typeof(DateTime));
+                DateTime dt = (DateTime)data.GetData(typeof(DateTime));
+                Time = new Time((byte)dt.Hour, (byte)dt.Minute, (byte)dt.Second);
                 return;
 
             }
