@@ -227,7 +227,7 @@ namespace Solmevel.Windows.Forms
         {
             var msgBox = new mBox(message, title, icon, defaultButton, RightToLeft, null, null, null, buttons);
             var result = msgBox.ShowDialog();
-            return (MessageBoxCustomButton)(((int)msgBox.DialogResult) - 3);
+            return (MessageBoxCustomButton)(((int)msgBox.DialogResult) - 2);
         }
 
         public static MessageBoxCustomButton Show(string message, string title, Image icon, MessageBoxCustomButton defaultButton, string[] buttons)
@@ -360,6 +360,7 @@ namespace Solmevel.Windows.Forms
             private const int MessagePictureDistance = 10;
 
             private MessageBoxFaButtons prvButtons;
+            private bool prvButtonClicked;
 
             public mBox(string message, string title, MessageBoxFaButtons buttons, MessageBoxFaIcon icon, MessageBoxCustomButton defaultButton, bool rigthToLeft, Image customImage, Form owner, IntPtr? handlerOwner)
             {
@@ -1046,6 +1047,7 @@ namespace Solmevel.Windows.Forms
                 // Tag is a DialogResult for standard sets and an int for custom captions. Both
                 // unbox to DialogResult because the enum's underlying type is int.
                 DialogResult = (DialogResult)((Control)sender).Tag;
+                prvButtonClicked = true;
                 Close();
             }
 
@@ -1083,7 +1085,7 @@ namespace Solmevel.Windows.Forms
                     }
                 }
                 else
-                    e.Cancel = (DialogResult == System.Windows.Forms.DialogResult.None || DialogResult == System.Windows.Forms.DialogResult.Cancel);
+                    e.Cancel = !prvButtonClicked && (DialogResult == System.Windows.Forms.DialogResult.None || DialogResult == System.Windows.Forms.DialogResult.Cancel);
 
                 base.OnFormClosing(e);
             }
