@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -123,7 +124,7 @@ public class NumericUpDown : TextNumericKey
         {
             if (element.DecimalNumber)
             {
-                element.prvTextNumeric.Text = Convert.ToDouble(e.NewValue).ToString("F3");
+                element.prvTextNumeric.Text = Convert.ToDouble(e.NewValue).ToString("F3", CultureInfo.InvariantCulture);
             }
             else
             {
@@ -147,8 +148,8 @@ public class NumericUpDown : TextNumericKey
     private static void IncreaseValuePropertyChange(DependencyObject objectvalue, DependencyPropertyChangedEventArgs arg)
     {
         NumericUpDown? numeric = (NumericUpDown)objectvalue;
-        // In integer mode, a step of 1 or more is left as it was, so AddValue keeps its previous
-        // value. Only steps below 1 are forced up to 1.
+        // In integer mode, a step of 1 or more is taken as it is. Only steps below 1 are forced
+        // up to 1.
         if (arg.Property.Name is "IncreaseValue" or "DecimalNumber")
         {
             if (!numeric.DecimalNumber)
@@ -156,6 +157,10 @@ public class NumericUpDown : TextNumericKey
                 if (numeric.IncreaseValue < 1)
                 {
                     numeric.AddValue = 1;
+                }
+                else
+                {
+                    numeric.AddValue = numeric.IncreaseValue;
                 }
             }
             else
@@ -336,6 +341,7 @@ public class NumericUpDown : TextNumericKey
         prvDownButton.PreviewMouseLeftButtonDown += prvDownButton_PreviewMouseLeftButtonDown;
         prvUpButton.Click += prvUpButton_Click;
         prvUpButton.PreviewMouseLeftButtonUp += prvUpButton_PreviewMouseLeftButtonUp;
+        prvUpButton.PreviewMouseLeftButtonDown += prvUpButton_PreviewMouseLeftButtonUp;
         // Minus and decimal-point keys are allowed only if the bounds and mode permit them at
         // template time. Later changes to MinValue or DecimalNumber do not update these key sets.
         if (MinValue < 0)
@@ -365,7 +371,7 @@ public class NumericUpDown : TextNumericKey
             prvTextNumeric.LostFocus += prvTextNumeric_LostFocus;
             if (DecimalNumber)
             {
-                prvTextNumeric.Text = Value.ToString("F3");
+                prvTextNumeric.Text = Value.ToString("F3", CultureInfo.InvariantCulture);
             }
             else
             {
@@ -382,7 +388,7 @@ public class NumericUpDown : TextNumericKey
     {
         if (prvTextNumeric != null)
         {
-            if (double.TryParse(prvTextNumeric.Text, out double baseValue))
+            if (double.TryParse(prvTextNumeric.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double baseValue))
             {
                 // Text is pushed back only when it differs by 0.0005 or more. Text formatted to
                 // three decimals, such as 2.000 for 2.0004, then does not overwrite the stored
@@ -401,7 +407,7 @@ public class NumericUpDown : TextNumericKey
         {
             // While the box has focus, typing does not change Value. The commit happens on focus
             // loss, so partial input like "-" is not applied mid-edit.
-            if (double.TryParse(prvTextNumeric.Text, out double outValue1) && !prvTextNumeric.IsFocused)
+            if (double.TryParse(prvTextNumeric.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double outValue1) && !prvTextNumeric.IsFocused)
             {
                 if (Value - 0.0005 >= outValue1 || outValue1 >= Value + 0.0005)
                 {
@@ -417,7 +423,7 @@ public class NumericUpDown : TextNumericKey
     }
 
     /// <summary>
-    /// Only the press on Down and the release of Up reset the acceleration. A held Up button keeps
+    /// The press on Up or Down and the release of Up reset the acceleration. A held Up button keeps
     /// its acceleration into the next Down press until that press resets it.
     /// </summary>
     private void prvUpButton_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
