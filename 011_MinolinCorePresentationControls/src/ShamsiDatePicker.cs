@@ -54,6 +54,14 @@ namespace Minolin.Core.Presentation.Controls
         /// </summary>
         private ItemCalender prvDayBefore = null;
         /// <summary>
+        /// True while the previously checked cell is being unchecked in code.
+        /// </summary>
+        private bool prvUncheckingDay = false;
+        /// <summary>
+        /// True while typed text clears Date, so the text box keeps the partial input.
+        /// </summary>
+        private bool prvTextEditing = false;
+        /// <summary>
         /// Month shown in the grid and the header. Navigation moves it without changing Date and
         /// resets its Day to 1.
         /// </summary>
@@ -98,7 +106,10 @@ namespace Minolin.Core.Presentation.Controls
                 else if (ex.prvTextBlockDate != null)
                 {
                     // Clearing the date leaves the displayed month in place.
-                    ex.prvTextBox.Text = "";
+                    if (!ex.prvTextEditing)
+                    {
+                        ex.prvTextBox.Text = "";
+                    }
 
                     //unchecked Previwe Day
 
@@ -160,6 +171,11 @@ namespace Minolin.Core.Presentation.Controls
             // Runs on every property change of any day cell, including changes made in code.
             // Clicking the selected cell again would uncheck it, so it is re-checked instead. A
             // selection can therefore only be cleared through Date.
+            if (prvUncheckingDay)
+            {
+                return;
+            }
+
             if (prvDayBefore == sender as ItemCalender)
             {
                 if (prvDayBefore.IsChecked.HasValue && !prvDayBefore.IsChecked.Value)
@@ -176,7 +192,9 @@ namespace Minolin.Core.Presentation.Controls
             prvDayBefore = null;
             if (temp != null)
             {
+                prvUncheckingDay = true;
                 temp.IsChecked = false;
+                prvUncheckingDay = false;
             }
 
             // Picking a day closes the drop-down.
@@ -279,12 +297,16 @@ namespace Minolin.Core.Presentation.Controls
                 }
                 else
                 {
+                    prvTextEditing = true;
                     Date = null;
+                    prvTextEditing = false;
                 }
             }
             else
             {
+                prvTextEditing = true;
                 Date = null;
+                prvTextEditing = false;
             }
         }
 
@@ -363,7 +385,7 @@ namespace Minolin.Core.Presentation.Controls
             // A day is checked only when the displayed month is the month of Date, or of now.
             if (this.prvPostionDate.Year == TempShamsy.Year && this.prvPostionDate.Month == TempShamsy.Month)
             {
-                DayChecked = this.prvPostionDate.Day;
+                DayChecked = TempShamsy.Day;
             }
 
             if (this.prvPostionDate.Year == Core.Localization.ShamsiDate.Today.Year && this.prvPostionDate.Month == Core.Localization.ShamsiDate.Today.Month)
