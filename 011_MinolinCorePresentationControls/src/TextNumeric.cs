@@ -46,7 +46,7 @@ namespace Minolin.Core.Presentation.Controls
                     if (!textbox.prvValueChange)
                     {
                         textbox.prvValueChange = true;
-                        textbox.Text = Convert.ToDouble(Value).ToString("F3");
+                        textbox.Text = Value is not null ? Convert.ToDouble(Value).ToString("F3") : "";
                         textbox.prvValueChange = false;
                     }
                 }
@@ -170,7 +170,7 @@ namespace Minolin.Core.Presentation.Controls
 
         /// <summary>
         /// Builds grouped text from the characters in ValidChar only. numbercama is how far the
-        /// caret should move: the commas added minus the characters dropped before the caret.
+        /// caret should move: the separators added before the caret minus the characters dropped before the caret.
         /// </summary>
         private string Separeate(out int numbercama)
         {
@@ -181,6 +181,7 @@ namespace Minolin.Core.Presentation.Controls
                 Int32 frontpart = 0;
                 int Countdiger = 0;
                 int subtraction = 0;
+                int position = 0;
                 foreach (char ch in Text)
                 {
                     if (ValidChar.Any(b => b == ch))
@@ -194,11 +195,21 @@ namespace Minolin.Core.Presentation.Controls
                     }
                     else
                     {
-                        if (Countdiger < SelectionStart)
+                        if (position < SelectionStart)
                         {
                             subtraction++;
                         }
                     }
+                    position++;
+                }
+                // The minus and the decimal part are held out of the grouping.
+                string decimalpart = "";
+                intermediatearrange = intermediatearrange.Replace(char.ToString(prvConstNegative), "");
+                int pointindex = intermediatearrange.IndexOf(prvConstPoint);
+                if (pointindex >= 0)
+                {
+                    decimalpart = intermediatearrange.Substring(pointindex);
+                    intermediatearrange = intermediatearrange.Substring(0, pointindex);
                 }
                 // Groups of three from the left after the odd leading digits. For "1234567",
                 // frontpart is 1, giving "1,234,567". The check skips a comma at index 0 when the
@@ -207,26 +218,29 @@ namespace Minolin.Core.Presentation.Controls
                 int numberofcamaDevision = intermediatearrange.Length / 3;
 
                 int numberofcama = 0;
+                int camabefore = 0;
                 for (int i = 0; i < numberofcamaDevision; i++)
                 {
                     if (frontpart + (i * 3) + numberofcama != 0)
                     {
-                        // Inserts a literal ',' rather than SepareateChar, while OnTextChanged and
-                        // OnSelectionChanged look for SepareateChar.
-                        intermediatearrange = intermediatearrange.Insert(frontpart + (i * 3) + numberofcama, ",");
+                        // Inserts SepareateChar, which OnTextChanged and OnSelectionChanged look for.
+                        intermediatearrange = intermediatearrange.Insert(frontpart + (i * 3) + numberofcama, SepareateChar.ToString());
+                        if (frontpart + (i * 3) + (negative ? 1 : 0) < SelectionStart - subtraction)
+                        {
+                            camabefore++;
+                        }
                         numberofcama++;
                     }
                 }
 
+                intermediatearrange += decimalpart;
                 if (negative)
                 {
-                    // The result of Insert is not assigned, so this line leaves the text
-                    // unchanged. Any '-' already kept from Text stays in the digit stream and
-                    // counts toward grouping.
-                    intermediatearrange.Insert(0, char.ToString(prvConstNegative));
+                    // The minus is put back in front of the grouped digits.
+                    intermediatearrange = intermediatearrange.Insert(0, char.ToString(prvConstNegative));
                 }
 
-                numbercama = numberofcama - subtraction;
+                numbercama = camabefore - subtraction;
                 return intermediatearrange;
             }
             else
@@ -247,7 +261,7 @@ namespace Minolin.Core.Presentation.Controls
             {
                 if ((e.Key == Key.OemPeriod || e.Key == Key.Decimal) && DecimalNumber)
                 {
-                    if (prvPositionPoint is not null)
+                    if (prvPositionPoint is not null || Text.IndexOf(prvConstPoint) >= 0)
                     {
                         e.Handled = true;
                     }
