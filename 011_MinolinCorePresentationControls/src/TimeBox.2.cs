@@ -110,9 +110,9 @@ namespace Minolin.Core.Presentation.Controls
                 {
                     if (_TimeBox.Time != null)
                     {
-                        // Hours is the hour component of the span, already below 24, so a span of
-                        // 1.02:00:00 shows 2, not 26; days are never shown.
-                        int H = _TimeBox.Time.Value.Hours;
+                        // Clock mode shows the hour component of the span, already below 24;
+                        // duration mode shows total hours, so a span of 1.02:00:00 shows 26.
+                        int H = _TimeBox.IsTime ? _TimeBox.Time.Value.Hours : (int)_TimeBox.Time.Value.TotalHours;
 
                         if (_TimeBox.IsTime)
                         {
@@ -123,7 +123,7 @@ namespace Minolin.Core.Presentation.Controls
                         }
                         else
                         {
-                            // Hours is at most 23, so this wrap has no effect either.
+                            // Total hours beyond the four-digit range wrap here.
                             if (H > 10000)
                                 H = H % 10000;
                         }
@@ -206,8 +206,15 @@ namespace Minolin.Core.Presentation.Controls
                         }
                         if (prvMinuteText.IsFocused)
                         {
-                            prvSecondText.Focus();
-                            prvSecondText.SelectionLength = 4;
+                            if (IsSecond)
+                            {
+                                prvSecondText.Focus();
+                                prvSecondText.SelectionLength = 4;
+                            }
+                            else
+                            {
+                                prvMinuteText.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                            }
                         }
                         if (prvHourText.IsFocused)
                         {
@@ -272,7 +279,7 @@ namespace Minolin.Core.Presentation.Controls
                 if (Time != null)
                 {
                     IsSelfChange = true;
-                    int H = Time.Value.Hours;
+                    int H = IsTime ? Time.Value.Hours : (int)Time.Value.TotalHours;
                     if (IsTime)
                     {
                         if (H > 24)
