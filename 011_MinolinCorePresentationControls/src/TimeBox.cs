@@ -178,8 +178,17 @@ namespace Minolin.Core.Presentation.Controls
                         }
                         if (prvMinuteText.IsFocused)
                         {
-                            prvSecondText.Focus();
-                            prvSecondText.SelectionLength = 4;
+                            if (IsSecond)
+                            {
+                                prvSecondText.Focus();
+                                prvSecondText.SelectionLength = 4;
+                            }
+                            else
+                            {
+                                TraversalRequest tRequest = new TraversalRequest(FocusNavigationDirection.Next);
+                                if (Keyboard.FocusedElement is UIElement keyboardFocus)
+                                    keyboardFocus.MoveFocus(tRequest);
+                            }
                         }
                         if (prvHourText.IsFocused)
                         {
