@@ -50,7 +50,7 @@ namespace Minolin.Time.Silverlight.Commander
             if (e.Error == null)
             {
                 // Replacing the whole collection raises the property change the ListBox binds to;
-                // Add and Remove later rely on this collection being set, so they assume the list
+                // Remove later relies on this collection being set, so it assumes the list
                 // loaded first.
                 this.prvViewModel.BackupFiles = e.Result;
             }
@@ -118,6 +118,8 @@ namespace Minolin.Time.Silverlight.Commander
                     // full name, file name, size, date; the indexes below depend on that order and
                     // DateTime.Parse throws if the fourth field is missing or not a date.
                     var lvalues = e.Result.Value.Split(';');
+                    if (this.prvViewModel.BackupFiles == null)
+                        this.prvViewModel.BackupFiles = new ObservableCollection<BackupFile>();
                     this.prvViewModel.BackupFiles.Add(new BackupFile 
                     {  DateTime = DateTime.Parse(lvalues[3]),
                        FileName = lvalues[1],
