@@ -276,7 +276,7 @@ namespace Minolin.Installer
             XmlElement configuration = configDocument["configuration"];
             XmlElement connectionStrings = GetOrCreateChildElement(configuration, "connectionStrings");
             XmlAttribute attribute = null;
-            foreach (XmlElement child in connectionStrings.ChildNodes)
+            foreach (XmlElement child in connectionStrings.ChildNodes.OfType<XmlElement>())
             {
                 if(child.Name != "add")
                 {
@@ -311,7 +311,7 @@ namespace Minolin.Installer
             XmlElement configuration = configDocument["configuration"];
             XmlElement appSettingsElement = GetOrCreateChildElement(configuration, "appSettings");
             XmlAttribute attribute = null;
-            foreach (XmlElement child in appSettingsElement.ChildNodes)
+            foreach (XmlElement child in appSettingsElement.ChildNodes.OfType<XmlElement>())
             {
                 if (child.Name != "add")
                 {
@@ -337,14 +337,14 @@ namespace Minolin.Installer
 
         /// <summary>
         /// Declares the section before writing the value, because the configuration system rejects
-        /// an undeclared applicationSettings child. The first sectionGroup and section found are
-        /// reused and their attributes overwritten.
+        /// an undeclared applicationSettings child. The applicationSettings sectionGroup and the
+        /// first section found in it are reused and their attributes overwritten.
         /// </summary>
         public static void SetApplicationSettings(XmlDocument configDocument, string applicationSettingsMainElementName, string settingName, string settingValue, string serializeAs = "String")
         {
             XmlElement configuration = configDocument["configuration"];
             XmlElement configSections = GetOrCreateChildElement(configuration, "configSections");
-            XmlElement mainApplicationSettingsElement = GetOrCreateChildElement(configSections, "sectionGroup");
+            XmlElement mainApplicationSettingsElement = GetOrCreateNamedChildElement(configSections, "sectionGroup", "applicationSettings");
             SetOrCreateAttribute(mainApplicationSettingsElement, "name", "applicationSettings");
             SetOrCreateAttribute(mainApplicationSettingsElement, "type", "System.Configuration.ApplicationSettingsGroup, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089");
             XmlElement applicationSettingsElement = GetOrCreateChildElement(mainApplicationSettingsElement, "section");
@@ -354,7 +354,7 @@ namespace Minolin.Installer
             XmlElement applicationSettings = GetOrCreateChildElement(configuration, "applicationSettings");
             XmlElement appNameAppSettingsElement = GetOrCreateChildElement(applicationSettings, applicationSettingsMainElementName);
             XmlElement appSettingsElement = null;
-            foreach (XmlElement item in appNameAppSettingsElement.ChildNodes)
+            foreach (XmlElement item in appNameAppSettingsElement.ChildNodes.OfType<XmlElement>())
             {
                 if (item.Name != "setting")
                 {
@@ -388,6 +388,16 @@ namespace Minolin.Installer
         private static XmlElement GetOrCreateChildElement(this XmlElement element, string childElementName)
         {
             XmlElement childElement = element[childElementName];
+            if (childElement is null)
+            {
+                childElement = element.OwnerDocument.CreateElement(childElementName);
+                element.AppendChild(childElement);
+            }
+            return childElement;
+        }
+        private static XmlElement GetOrCreateNamedChildElement(this XmlElement element, string childElementName, string name)
+        {
+            XmlElement childElement = element.ChildNodes.OfType<XmlElement>().FirstOrDefault(n => n.Name == childElementName && n.GetAttribute("name") == name);
             if (childElement is null)
             {
                 childElement = element.OwnerDocument.CreateElement(childElementName);
@@ -431,7 +441,7 @@ namespace Minolin.Installer
             }
             else
             {
-                cert = new X509Certificate2(certificate, password);
+                cert = new X509Certificate2(certificate, password, storeLocation == StoreLocation.LocalMachine ? X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet : X509KeyStorageFlags.PersistKeySet);
             }
             X509Store certificateStore = new X509Store(storeName, storeLocation);
             certificateStore.Open(OpenFlags.ReadWrite);
@@ -463,7 +473,7 @@ namespace Minolin.Installer
 
         /// <summary>
         /// Stores the version as a database-level extended property named "version". It adds the
-        /// property when GetDatabaseVersion reports it absent and updates it on any other result.
+        /// property when the lookup reports it absent and updates it on any other result.
         /// </summary>
         public static ErrorVersion SetDatabaseVersion(string version, SqlConnection connection, SqlTransaction tr = null)
         {
@@ -488,13 +498,13 @@ namespace Minolin.Installer
                 SqlCommand sqlCommand;
                 // The existing value read here is not used; only the status decides between add
                 // and update.
-                if (GetDatabaseVersion(connection,out currentVersion) == ErrorVersion.VersionPropartyNotFind)
+                if (tr != null ? !HasVersionProperty(connection, tr) : GetDatabaseVersion(connection,out currentVersion) == ErrorVersion.VersionPropartyNotFind)
                 {
-                    sqlCommand = new SqlCommand(AddExtendedProperty, connection);
+                    sqlCommand = new SqlCommand(AddExtendedProperty, connection, tr);
                 }
                 else
                 {
-                    sqlCommand = new SqlCommand(UpdateExtendedProperty, connection);
+                    sqlCommand = new SqlCommand(UpdateExtendedProperty, connection, tr);
                 }
 
                 sqlCommand.Parameters.Add(new SqlParameter("@Name", Version));
@@ -592,6 +602,13 @@ namespace Minolin.Installer
                 }
             }
             return ErrorVersion.Success;
+        }
+
+        private static bool HasVersionProperty(SqlConnection connection, SqlTransaction tr)
+        {
+            SqlCommand sqlCommand = new SqlCommand(GetExtendedProperty, connection, tr);
+            sqlCommand.Parameters.Add(new SqlParameter("@Name", Version));
+            return !(sqlCommand.ExecuteScalar() is null);
         }
     }
     /// <summary>
