@@ -158,20 +158,27 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel
                         {
                             BusyIndicator.Show();
 
-                            // The whole Price value is sent to the reader at the IP and port from
-                            // user settings.
-                            var response = await posInstance.
-                                SendPrice(UserSettings.Instanse.PosIP, int.Parse(UserSettings.Instanse.PosPort), Price.Value);
-
-                            BusyIndicator.Hide();
-
-                            // A null response counts as a failed payment, the same as any nonzero
-                            // result code.
-                            if (response?.ResultCode == 0)
+                            try
                             {
-                                isValid = true;
+                                // The whole Price value is sent to the reader at the IP and port from
+                                // user settings.
+                                var response = await posInstance.
+                                    SendPrice(UserSettings.Instanse.PosIP, int.Parse(UserSettings.Instanse.PosPort), Price.Value);
+
+                                // A null response counts as a failed payment, the same as any nonzero
+                                // result code.
+                                isValid = response?.ResultCode == 0;
                             }
-                            else
+                            catch (Exception)
+                            {
+                                isValid = false;
+                            }
+                            finally
+                            {
+                                BusyIndicator.Hide();
+                            }
+
+                            if (!isValid)
                             {
                                 MessageBox.Show("پرداخت با موفقیت انجام نشد");
                             }
