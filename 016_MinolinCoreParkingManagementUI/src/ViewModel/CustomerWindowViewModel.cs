@@ -156,9 +156,9 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel
         {
             // A vehicle counts as empty only when plate, tag and card number are all blank. Its
             // message is shown after the customer field checks, so those errors report first.
-            var isthereVehicle = Vehicles.Select(item => item).
+            var isthereVehicle = Vehicles?.Select(item => item).
                 Where(n => string.IsNullOrWhiteSpace(n.VehiclePlate) &&
-                string.IsNullOrWhiteSpace(n.Tag) && string.IsNullOrWhiteSpace(n.CardNumber)).Any();
+                string.IsNullOrWhiteSpace(n.Tag) && string.IsNullOrWhiteSpace(n.CardNumber)).Any() == true;
 
 
             if (string.IsNullOrWhiteSpace(FirstName))
