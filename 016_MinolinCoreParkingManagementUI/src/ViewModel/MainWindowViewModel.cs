@@ -46,7 +46,7 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel
             _mainWindow = mainWindow;
             // Blocks the constructor until all four lists have been requested, so they are filled
             // before any tab is built.
-            UpdateLists().Wait();
+            Task.Run(() => UpdateLists()).Wait();
             Tabs = new ObservableCollection<Tab>();
             bool isExist = Tabs.Any(tab => tab.Header == "پارکینگ");
             if (!isExist)
