@@ -63,7 +63,11 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel
         [RelayCommand]
         private void AddDoor()
         {
-            Doors ??= [];
+            if (Doors == null)
+            {
+                Doors = [];
+                OnPropertyChanged(nameof(Doors));
+            }
 
             ParkingDoor door = new()
             {
@@ -110,7 +114,12 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel
                 {
                     parkingFloor.ParkingID = Parking.ID;
                 }
-                Floors?.Add(parkingFloor);
+                if (Floors == null)
+                {
+                    Floors = [];
+                    OnPropertyChanged(nameof(Floors));
+                }
+                Floors.Add(parkingFloor);
                 // Capacity is a running total of places. 20 places plus a floor with 8 gives 28.
                 ParkingCapacity += parkingFloor.Places.Count;
             }
@@ -170,7 +179,7 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel
             {
                 MessageBox.Show("ظرفیت پارکینگ را به عدد وارد کنید", "خطا");
             }
-            else if (Doors?.Count == 0)
+            else if (Doors == null || Doors.Count == 0)
             {
                 MessageBox.Show("حداقل دو درب ورود و خروج تعریف کنید", "خطا");
             }
