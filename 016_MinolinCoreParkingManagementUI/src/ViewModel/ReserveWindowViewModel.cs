@@ -1,5 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using Minolin.Core.ParkingManagement.PlugIn;
 using Minolin.Core.ParkingManagement.PlugIns.PlugIn;
 using Minolin.Core.ParkingManagement.UI.Classes;
 using Minolin.Core.ParkingManagement.UI.Model;
@@ -106,6 +107,8 @@ public partial class ReserveWindowViewModel : ObservableObject
 
     [ObservableProperty]
     private DateTime? _End;
+    partial void OnStartChanged(DateTime? value) => Price = null;
+    partial void OnEndChanged(DateTime? value) => Price = null;
     [ObservableProperty]
     private long _CustomerID;
     public BusyIndicator BusyIndicator { get; set; }
@@ -200,7 +203,8 @@ public partial class ReserveWindowViewModel : ObservableObject
 
 
 
-    public Tariff Tariff { get; set; }
+    private Tariff _Tariff;
+    public Tariff Tariff { get => _Tariff; set { _Tariff = value; Price = null; } }
     public ObservableCollection<Customer> Customers { get; set; }
     public ObservableCollection<Customer> AllCustomers { get; set; }
     public ObservableCollection<Reserve> Reserves { get; set; }
@@ -243,14 +247,13 @@ public partial class ReserveWindowViewModel : ObservableObject
     //built methods
     void SearchByFilter()
     {
-        // A customer is kept if any one of the three fields matches. An unset filter becomes " ",
-        // so with only FirstName "Ali" set, customers whose first name contains "Ali" are listed,
-        // plus any whose last name or national code contains a space.
+        // A customer is kept only if every non-empty filter field matches; empty fields are ignored.
+        if (AllCustomers == null) return;
         var f = AllCustomers.Select(c => c).Where(
             c =>
-            c.FirstName.Contains(FirstName ?? " ") ||
-            c.LastName.Contains(LastName ?? " ") ||
-            c.NationalCode.Contains(NationalCode ?? " ")
+            (string.IsNullOrEmpty(FirstName) || c.FirstName.Contains(FirstName)) &&
+            (string.IsNullOrEmpty(LastName) || c.LastName.Contains(LastName)) &&
+            (string.IsNullOrEmpty(NationalCode) || c.NationalCode.Contains(NationalCode))
         ).ToList();
         Customers = new ObservableCollection<Customer>(f.Select(n => new Customer(n)));
         OnPropertyChanged("Customers");
@@ -375,9 +378,20 @@ public partial class ReserveWindowViewModel : ObservableObject
                     {
                         BusyIndicator.Show();
                         ILanPosPlugIn? pi = (ILanPosPlugIn)posPlugIn[UserSettings.Instanse.PosKey];
-                        var response = await pi.SendPrice(UserSettings.Instanse.PosIP,
-                            int.Parse(UserSettings.Instanse.PosPort), Price.Value);
-                        BusyIndicator.Hide();
+                        PosResponse? response = null;
+                        try
+                        {
+                            response = await pi.SendPrice(UserSettings.Instanse.PosIP,
+                                int.Parse(UserSettings.Instanse.PosPort), Price.Value);
+                        }
+                        catch (Exception)
+                        {
+                            // A failed call counts as a failed payment.
+                        }
+                        finally
+                        {
+                            BusyIndicator.Hide();
+                        }
                         // Only result code 0 from the terminal marks the card payment as done.
                         if (response?.ResultCode == 0)
                         {
