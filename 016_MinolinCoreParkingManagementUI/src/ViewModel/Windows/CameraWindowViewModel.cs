@@ -39,11 +39,23 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel.Windows
         {
             // Each selection builds a new LibVLC and MediaPlayer and hands the player to the view
             // before playback starts.
+            if (_mediaPlayer != null)
+            {
+                videoView.MediaPlayer = null;
+                _mediaPlayer.Stop();
+                _mediaPlayer.Dispose();
+                _mediaPlayer = null;
+            }
+            _libVLC?.Dispose();
+            _libVLC = null;
+            if (string.IsNullOrEmpty(SelectedCamera?.Url)) return;
+
             _libVLC = new LibVLC();
             _mediaPlayer = new MediaPlayer(_libVLC);
 
             videoView.MediaPlayer = _mediaPlayer;
-            _mediaPlayer.Play(new Media(_libVLC, new Uri(SelectedCamera?.Url)));
+            using var media = new Media(_libVLC, new Uri(SelectedCamera.Url));
+            _mediaPlayer.Play(media);
             
         }
 
@@ -65,7 +77,7 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel.Windows
                             {
                                 // The stream address is the first device parameter's value as
                                 // text. A device whose Parameters is null gets a null Url.
-                                this.Cameras.Add(new Camera() { Name = camera.Name, Url = camera.Parameters?.First().ParameterValue?.ToString() });
+                                this.Cameras.Add(new Camera() { Name = camera.Name, Url = camera.Parameters?.FirstOrDefault()?.ParameterValue?.ToString() });
                             });
                         }
 
