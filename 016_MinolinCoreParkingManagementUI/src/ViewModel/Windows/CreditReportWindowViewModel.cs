@@ -5,6 +5,7 @@ using Minolin.ParkingManagement.Definition;
 using Stimulsoft.Report;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -57,13 +58,13 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel.Windows
 
             if (Start!=null)
             {
-                // The format applies the current culture's date separator in place of '/', and it
+                // The format uses the invariant culture's '/' separator and calendar, and it
                 // carries microseconds.
-                query.Add("Start=" + Start.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+                query.Add("Start=" + Start.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
             }
             if (End!= null)
             {
-                query.Add("End=" + End.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+                query.Add("End=" + End.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
 
             }
             if (!string.IsNullOrWhiteSpace(CarPlate))
