@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -66,11 +67,11 @@ public partial class FinancialReportWindowViewModel : ObservableObject
         if (Start != null)
         {
             // Times go out with six fractional digits, so the filter keeps sub-second precision.
-            query.Add($"Start=" + Start?.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+            query.Add($"Start=" + Start?.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
         }
         if (End != null)
         {
-            query.Add($"End=" + End?.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+            query.Add($"End=" + End?.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
         }
         if (!string.IsNullOrWhiteSpace(CarPlate))
         {
