@@ -294,6 +294,8 @@ namespace Minolin.Core.ParkingManagement.UI.ViewModel.Windows
                     SelectedExitDoor = null;
                     SelectedExitDoorDevice = null;
                     ExitDoorDevices?.Clear();
+                    SelectedExitDoorMonitor = null;
+                    ExitDoorMonitors?.Clear();
                 }
                 var typeID = DeviceTypes?.FirstOrDefault(n => n.TypeID == (int)Device.DeviceType.Relay)?.ID;
                 if (SelectedExitDoor != null && typeID != null)
