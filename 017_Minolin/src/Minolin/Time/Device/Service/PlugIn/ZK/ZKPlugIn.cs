@@ -307,8 +307,7 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
                     if (prvConnectionState == ConnectionState.Connected)
                     {
                         // The device is disabled while it is read and enabled again by
-                        // EndOperation after the loop; if ReadAllGLogData fails, EndOperation is
-                        // skipped.
+                        // EndOperation after the loop, or at once if ReadAllGLogData fails.
                         DeviceErrorType prmStatus = BeginOperation();
                         if (prmStatus == DeviceErrorType.None)
                         {
@@ -370,6 +369,7 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
                             }
                             else
                             {
+                                EndOperation();
                                 n.Result = DeviceErrorType.Disconnected;
                             }
                         }
