@@ -42,7 +42,7 @@ namespace Minolin.Presentation.Markup
             {
                 nameIDPair = NameIDPairs[resourecName];
                 NameIDPair key = nameIDPair[0];
-                if (key.ID == baseID)
+                if (extractType == ExtractType.Sequential && key.ID != baseID)
                 {
                     int id = baseID;
                     foreach (NameIDPair item in nameIDPair)
