@@ -143,8 +143,8 @@ namespace Minolin.Presentation.Controls
                     IsSelfChange = true;
                     ShamsiDate d = ShamsiDate.FromGregorian(Date.Value);
                     prvYearText.Text = d.Year.ToString();
-                    prvMonthText.Text = d.Month.ToString();
-                    prvDayText.Text = d.Day.ToString();
+                    prvMonthText.Text = d.Month.ToString("00");
+                    prvDayText.Text = d.Day.ToString("00");
                     IsSelfChange = false;
                 }
             }
@@ -312,8 +312,18 @@ namespace Minolin.Presentation.Controls
                 IsSelfChange = true;
                 // The flag keeps DateChanged from rewriting the boxes while the user types, which
                 // would drop leading zeros such as "05".
-                Date = new ShamsiDate(Convert.ToByte(day), Convert.ToByte(month), Convert.ToUInt16(year)).ToDateTime();
-                IsSelfChange = false;
+                try
+                {
+                    Date = new ShamsiDate(Convert.ToByte(day), Convert.ToByte(month), Convert.ToUInt16(year)).ToDateTime();
+                }
+                catch (ArgumentException)
+                {
+                    // A date outside the DateTime range leaves the last complete Date in place.
+                }
+                finally
+                {
+                    IsSelfChange = false;
+                }
             }
         }
 
@@ -332,8 +342,8 @@ namespace Minolin.Presentation.Controls
                     var cl = ShamsiDate.FromGregorian(Mine.Date.Value);
                     Mine.IsSelfChange = true;
                     Mine.prvYearText.Text = cl.Year.ToString();
-                    Mine.prvMonthText.Text = cl.Month.ToString();
-                    Mine.prvDayText.Text = cl.Day.ToString();
+                    Mine.prvMonthText.Text = cl.Month.ToString("00");
+                    Mine.prvDayText.Text = cl.Day.ToString("00");
                     Mine.IsSelfChange = false;
                 }
                 else
