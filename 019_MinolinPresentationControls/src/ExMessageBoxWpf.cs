@@ -119,8 +119,7 @@ namespace Minolin.Presentation.Controls
 		{
 			var messageBoxCs = new MessageBoxWpf(message);
 			// A null owner shows the box without an owner. An owner that is not null but has no
-			// presentation source skips both branches, the box is never shown, and None is
-			// returned.
+			// presentation source is not assigned, and the box opens without an owner.
 			if (owner != null)
 			{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner);
 			if (windowPresentationSource != null)
@@ -134,8 +133,9 @@ namespace Minolin.Presentation.Controls
 				messageBoxCs.ShowDialog();
 				return messageBoxCs.Result;
 			}
-			// Reached only when the owner exists but has not been shown yet; no dialog appears.
-			return MessageResult.None;
+			// Reached only when the owner exists but has not been shown yet; the box opens unowned.
+			messageBoxCs.ShowDialog();
+			return messageBoxCs.Result;
 		}
 		#region Message box's static methods
 		public static MessageResult ShowMessageBox(this Window owner, string message, string title)
@@ -154,7 +154,8 @@ namespace Minolin.Presentation.Controls
 				messageBoxCs.ShowDialog();
 				return messageBoxCs.Result;
 			}
-			return MessageResult.None;
+			messageBoxCs.ShowDialog();
+			return messageBoxCs.Result;
 		}
 		#endregion
 		#region Message box's static methods
@@ -174,7 +175,8 @@ namespace Minolin.Presentation.Controls
 					messageBoxCs.ShowDialog();
 					return messageBoxCs.Result;
 				}
-			return MessageResult.None;
+			messageBoxCs.ShowDialog();
+			return messageBoxCs.Result;
 		}
 		#endregion
 		#region Message box's static methods
@@ -194,7 +196,8 @@ namespace Minolin.Presentation.Controls
 					messageBoxCs.ShowDialog();
 					return messageBoxCs.Result;
 				}
-			return MessageResult.None;
+			messageBoxCs.ShowDialog();
+			return messageBoxCs.Result;
 		}
 		#endregion
 		#region Message box's static methods
@@ -218,7 +221,8 @@ namespace Minolin.Presentation.Controls
 					messageBoxCs.ShowDialog();
 					return messageBoxCs.Result;
 				}
-			return MessageResult.None;
+			messageBoxCs.ShowDialog();
+			return messageBoxCs.Result;
 		}
 		#endregion
 		#region Message box's static methods
@@ -238,7 +242,8 @@ namespace Minolin.Presentation.Controls
 					messageBoxCs.ShowDialog();
 					return messageBoxCs.Result;
 				}
-			return MessageResult.None;
+			messageBoxCs.ShowDialog();
+			return messageBoxCs.Result;
 		}
 		#endregion
 
