@@ -339,11 +339,11 @@ namespace Minolin.Presentation.Controls
             // The buttons and the text box are used without null checks, so the template must
             // supply all three parts with these names and types.
             prvDownButton.Click += new RoutedEventHandler(prvDownButton_Click);
-            prvDownButton.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(prvDownButton_PreviewMouseLeftButtonDown);
+            prvDownButton.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(prvDownButton_PreviewMouseLeftButtonDown);
 
             prvUpButton.Click += new RoutedEventHandler(prvUpButton_Click);
-            // The step resets on mouse-up for the up button but on mouse-down for the down button,
-            // so the acceleration of each ends at a different time.
+            // The step resets on mouse-up for both buttons, so the acceleration of each ends when
+            // its button is released.
             prvUpButton.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(prvUpButton_PreviewMouseLeftButtonUp);
 
             // The minus key is enabled only when MinValue < 0 at template time. Changing MinValue
@@ -408,6 +408,7 @@ namespace Minolin.Presentation.Controls
                     else
                     {
                         Value = result;
+                        prvTextNumeric.Text = Value.ToString(DecimalNumber ? "F3" : "F0");
                     }
                 }
             }
