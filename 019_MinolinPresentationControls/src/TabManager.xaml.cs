@@ -105,7 +105,6 @@ namespace Minolin.Presentation.Controls
             if (item != null)
             {
                 this.prvItems.Remove(item);
-                OnTabItemRemoved?.Invoke(this, new TabRemovedEventArgs(item.HeaderString));
             }
         }
 
