@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -118,7 +119,7 @@ namespace Minolin.Presentation.Controls
                     if (!textNumeric.prvValueChange)
                     {
                         textNumeric.prvValueChange = true;
-                        textNumeric.Text = Convert.ToDouble(Value).ToString("F3");
+                        textNumeric.Text = Convert.ToDouble(Value).ToString("F3", CultureInfo.InvariantCulture);
                         textNumeric.prvValueChange = false;
                     }
                 }
@@ -294,21 +295,27 @@ namespace Minolin.Presentation.Controls
                     }
                 }
 
-                // Groups are counted from the left: the first group has Length % 3 characters. For
-                // "1234567" that is 1, and the result is "1,234,567".
-                int SepareatePosition = test.Length % 3;
-                int CountRound = test.Length / 3;
+                // Groups are counted from the left over the integer digits between the sign and
+                // the point: the first group has that count % 3 characters. For "1234567" that is
+                // 1, and the result is "1,234,567".
+                int IntegerStart = test.LastIndexOf(prvConstNegative) + 1;
+                int IntegerEnd = test.IndexOf(prvConstPoint);
+                if (IntegerEnd < 0)
+                {
+                    IntegerEnd = test.Length;
+                }
+                int SepareatePosition = IntegerStart + (IntegerEnd - IntegerStart) % 3;
+                int CountRound = (IntegerEnd - IntegerStart) / 3;
                 int countplus = 0;
                 for (int i = 0; i < CountRound; i++)
                 {
-                    // When the length is a multiple of three, no comma is inserted at position 0.
-                    // For "123456" the result is "123,456".
-                    if (SepareatePosition + i * 3 + countplus != 0)
+                    // When the digit count is a multiple of three, no comma is inserted before the
+                    // first digit. For "123456" the result is "123,456".
+                    if (SepareatePosition + i * 3 + countplus != IntegerStart)
                     {
-                        // The separator inserted here is always ',' and not SepareateChar.
-                        // OnSelectionChanged and the parse in OnTextChanged use SepareateChar, so
-                        // they only match it when SepareateChar is ','.
-                        test = test.Insert(SepareatePosition + i * 3 + countplus, ",");
+                        // The separator inserted here is SepareateChar, the same character that
+                        // OnSelectionChanged and the parse in OnTextChanged use.
+                        test = test.Insert(SepareatePosition + i * 3 + countplus, SepareateChar.ToString());
                         countplus++;
                     }
                 }
@@ -428,7 +435,7 @@ namespace Minolin.Presentation.Controls
                 {
                     // The separators are stripped before parsing. Text that does not parse, such
                     // as "-" alone or an empty box, sets Value to null.
-                    if (double.TryParse(Text.Replace(SepareateChar.ToString(), ""), out result))
+                    if (double.TryParse(Text.Replace(SepareateChar.ToString(), ""), NumberStyles.Float, CultureInfo.InvariantCulture, out result))
                     {
                         Value = result;
                     }
@@ -531,9 +538,9 @@ namespace Minolin.Presentation.Controls
                     if (!prvValueChange)
                     {
                         prvValueChange = true;
-                        // This uses plain ToString and not the F0 or F3 used in CoerceValue. Which
-                        // text wins depends on the order in which the two run.
-                        Text = Value.ToString();
+                        // This uses the same F0 or F3 format as CoerceValue, so both write the
+                        // same text whichever runs last.
+                        Text = Value.Value.ToString(DecimalNumber ? "F3" : "F0", CultureInfo.InvariantCulture);
                         prvValueChange = false;
                     }
                 }
