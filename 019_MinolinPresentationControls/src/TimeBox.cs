@@ -108,7 +108,7 @@ namespace Minolin.Presentation.Controls
             {
                 if (self.Time.HasValue)
                 {
-                    int hour = self.Time.Value.Hours;
+                    int hour = self.IsTime ? self.Time.Value.Hours : (int)self.Time.Value.TotalHours;
                     if (self.IsTime)
                     {
                         if (hour > 24)
@@ -247,8 +247,17 @@ namespace Minolin.Presentation.Controls
                         }
                         if (prvMinuteText.IsFocused)
                         {
-                            prvSecondText.Focus();
-                            prvSecondText.SelectionLength = 4;
+                            if (IsSecond)
+                            {
+                                prvSecondText.Focus();
+                                prvSecondText.SelectionLength = 4;
+                            }
+                            else
+                            {
+                                // Without a seconds field, focus leaves the control from minutes.
+                                Lefttoright = null;
+                                prvMinuteText.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                            }
                         }
                         if (prvHourText.IsFocused)
                         {
@@ -318,7 +327,7 @@ namespace Minolin.Presentation.Controls
                 {
                     // IsSelfChange keeps ChangeTime from running while the fields are filled.
                     IsSelfChange = true;
-                    int hour = (int)Time.Value.Hours;
+                    int hour = IsTime ? (int)Time.Value.Hours : (int)Time.Value.TotalHours;
                     if (IsTime)
                     {
                         if (hour > 24)
