@@ -169,7 +169,7 @@ namespace Minolin.ParkingManagement.MicroService.Classes
             byteArray.AddRange(rndBytes);
             Crc crc = new(new byte[] { 169, 53, 201, 148, 53, 210, 147, 173 }, null, null, false, false);
             var res = crc.GetCrc(byteArray.ToArray(), true);
-            return res;
+            return RandomNumberGenerator.GetBytes(res.Length);
         }
         #endregion
 
