@@ -506,8 +506,14 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
             }
         }
 
+        /// <summary>
+        /// Stops the clock timer and the display's socket when the component is removed.
+        /// </summary>
         public void Dispose()
         {
+            var timer = _Timer;
+            _Timer = null;
+            timer?.Dispose();
             _Socket?.Abort();
             _Socket = null;
         }
