@@ -13,7 +13,7 @@ public class ServiceSettings : ComponentBase
 {
 
     /// <summary>
-    /// This comes from an enclosing FluentDialog. CancelAsync depends on the page being hosted
+    /// This comes from an enclosing FluentDialog. CancelAsync only acts when the page is hosted
     /// inside one.
     /// </summary>
     [CascadingParameter]
@@ -266,10 +266,22 @@ public class ServiceSettings : ComponentBase
     private async Task SaveAsync()
     {
         // Sends the whole current config as the JSON body of a PUT to "webview".
-        await Client.PutAsJsonAsync("webview", ServiceConfig);
+        try
+        {
+            using var response = await Client.PutAsJsonAsync("webview", ServiceConfig);
+            response.EnsureSuccessStatusCode();
+        }
+        catch (Exception e)
+        {
+            var dialog = await DialogService.ShowErrorAsync(e.Message);
+            var result = await dialog.Result;
+        }
     }
     private async Task CancelAsync()
     {
-        await Dialog.CancelAsync();
+        if (Dialog is not null)
+        {
+            await Dialog.CancelAsync();
+        }
     }
 }
