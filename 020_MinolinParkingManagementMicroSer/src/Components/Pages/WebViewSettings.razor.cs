@@ -33,9 +33,10 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
         public Parking? SelectedParking { get; set; }
         /// <summary>
         /// Placeholder so the property is never null before loading. If the config fetch throws,
-        /// this default is what SaveAsync sends back.
+        /// SaveAsync does not send this default.
         /// </summary>
         public ServiceConfig ServiceConfig { get; set; } = new("", 0, "", false, "","");
+        private bool _configLoaded;
 
         /// <summary>
         /// Hand-written render tree. Sequence numbers must stay unique and fixed per source
@@ -117,7 +118,7 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
                                 // The callback is bound to this component, so it re-renders after
                                 // the change. That re-render is what refreshes the gate list
                                 // below.
-                                row.AddComponentParameter(45, "SelectedOptionChanged", EventCallback.Factory.Create<Parking>(this, value => { SelectedParking = value; }));
+                                row.AddComponentParameter(45, "SelectedOptionChanged", EventCallback.Factory.Create<Parking>(this, value => { if (!Equals(value, SelectedParking)) SelectedParkingDoor = null; SelectedParking = value; }));
                                 row.CloseComponent();
                             }));
                             column.CloseComponent();
@@ -193,6 +194,7 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
             try
             {
                 ServiceConfig = await Client.GetFromJsonAsync<ServiceConfig>("WebView/GetServiceConfig");
+                _configLoaded = true;
 
                 _data = await _localstorage.GetItemAsync<LocalStorageData>("data");
                 // The list comes from the caller, not from the service.
@@ -233,7 +235,8 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
             // and the dialog stays open because nothing here catches it.
             await _localstorage.SetItemAsync("data", _data);
             // Sends the configuration as it was loaded. The PUT response is not inspected.
-            await Client.PutAsJsonAsync("webview", ServiceConfig);
+            if (_configLoaded)
+                await Client.PutAsJsonAsync("webview", ServiceConfig);
 
             // Returns the gate's ID, or null when no gate was chosen. The caller does not receive
             // the parking.
