@@ -58,6 +58,11 @@ namespace Minolin.ParkingManagement.MicroService.Controllers
                 deviceTypeID = 0;
                 return validationResult;
             }
+            if (isAdmin != true)
+            {
+                deviceTypeID = 0;
+                return Results.Unauthorized();
+            }
 
             return AddDeviceType(deviceType, out deviceTypeID);
         }
