@@ -179,7 +179,7 @@ namespace Minolin.ParkingManagement.MicroService.Controllers
                     sqlHelper.ExecuteNonQuery(new Dictionary<string, object>() { { "ParkingID", parking.ID } }, "RemoveParkingDoor");
                     foreach (var door in parking.Doors)
                     {
-                        sqlHelper.ExecuteNonQuery(door, "AddParkingDoor");
+                        sqlHelper.ExecuteNonQuery(door with { ParkingID = parking.ID }, "AddParkingDoor");
                     }
 
                     if (parking.Floors != null && parking.Floors.Count > 0)
