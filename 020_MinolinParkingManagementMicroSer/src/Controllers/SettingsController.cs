@@ -119,7 +119,7 @@ public class SettingsController(LoggerBase logger, IWritableOptions<Configuratio
                 {
                     scb.InitialCatalog = "MinolinParkingService";
                     writableOptions.Update(n => n.ConnectionStrings.MinolinParkingService = scb.ConnectionString);
-                    SqlHelper.SqlConnectionString?.Refresh(sqlConnectionString);
+                    SqlHelper.SqlConnectionString?.Refresh(scb.ConnectionString);
                 }
                 else
                 {
@@ -127,7 +127,7 @@ public class SettingsController(LoggerBase logger, IWritableOptions<Configuratio
                     {
                         scb.InitialCatalog= "MinolinParkingService";
                         writableOptions.Update(n=>n.ConnectionStrings.MinolinParkingService=scb.ConnectionString);
-                        SqlHelper.SqlConnectionString?.Refresh(sqlConnectionString);
+                        SqlHelper.SqlConnectionString?.Refresh(scb.ConnectionString);
                     }
                     else
                     {
