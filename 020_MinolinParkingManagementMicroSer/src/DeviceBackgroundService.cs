@@ -192,7 +192,7 @@ namespace Minolin.ParkingManagement.MicroService
                                     var parameter = new PlugInParameter(parameters.First(n => n.Key == param.Item1).ID, type.ID, param.Item1, param.Item2, param.Item3);
 
                                     var result = plugInParameterController.EditPlugInParameters(new List<PlugInParameter> { parameter });
-                                    if (result != Microsoft.AspNetCore.Http.Results.Ok())
+                                    if (result?.GetType() != Microsoft.AspNetCore.Http.Results.Ok().GetType())
                                     {
                                         _Logger.AddLog("update device type parameter returned an error.", Core.LoggingLevel.Error);
                                     }
@@ -257,17 +257,20 @@ namespace Minolin.ParkingManagement.MicroService
                                 // via ReceiveData, with the device ID in Item1.
                                 plugin.ReceiveData += DeviceBackgroundService_ReceiveData;
 
+                                // Only synced parameters of this plug-in's device type are used.
+                                var typePluginParameters = pluginParameters.Where(k => k.DeviceTypeID == type.ID).ToList();
+
                                 // Devices flagged IsLocal are not opened here.
                                 foreach (var device in cardReaderDevices.Where(n => n.TypeID == type.ID && !n.IsLocal))
                                 {
                                     // Each setting is found by matching the device's ParameterID
                                     // to the ID of a synced parameter with that key. First throws
                                     // when no synced parameter carries the key.
-                                    var com = device.Parameters?.FirstOrDefault(n => n.ParameterID == pluginParameters.First(k => k.Key == "com").ID)?.ParameterValue;
-                                    var boudrate = device.Parameters?.FirstOrDefault(n => n.ParameterID == pluginParameters.First(k => k.Key == "baudRate").ID)?.ParameterValue;
-                                    var databits = device.Parameters?.FirstOrDefault(n => n.ParameterID == pluginParameters.First(k => k.Key == "dataBits").ID)?.ParameterValue;
-                                    var stopBits = device.Parameters?.FirstOrDefault(n => n.ParameterID == pluginParameters.First(k => k.Key == "stopBits").ID)?.ParameterValue;
-                                    var partiy = device.Parameters?.FirstOrDefault(n => n.ParameterID == pluginParameters.First(k => k.Key == "parity").ID)?.ParameterValue;
+                                    var com = device.Parameters?.FirstOrDefault(n => n.ParameterID == typePluginParameters.First(k => k.Key == "com").ID)?.ParameterValue;
+                                    var boudrate = device.Parameters?.FirstOrDefault(n => n.ParameterID == typePluginParameters.First(k => k.Key == "baudRate").ID)?.ParameterValue;
+                                    var databits = device.Parameters?.FirstOrDefault(n => n.ParameterID == typePluginParameters.First(k => k.Key == "dataBits").ID)?.ParameterValue;
+                                    var stopBits = device.Parameters?.FirstOrDefault(n => n.ParameterID == typePluginParameters.First(k => k.Key == "stopBits").ID)?.ParameterValue;
+                                    var partiy = device.Parameters?.FirstOrDefault(n => n.ParameterID == typePluginParameters.First(k => k.Key == "parity").ID)?.ParameterValue;
 
                                     // A device without a com value is skipped. Other missing or
                                     // unparsable values fall back to 9600 baud, 8 data bits, 1
