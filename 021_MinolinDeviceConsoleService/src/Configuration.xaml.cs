@@ -119,7 +119,24 @@ namespace Minolin.DeviceConsole.Service
             ThreadPool.QueueUserWorkItem(o =>
             {
                 AsyncParam p = (AsyncParam)o;
-                System.Data.DataTable prvDt = SqlDataSourceEnumerator.Instance.GetDataSources();
+                System.Data.DataTable prvDt;
+                try
+                {
+                    prvDt = SqlDataSourceEnumerator.Instance.GetDataSources();
+                }
+                catch (Exception ex)
+                {
+                    Logger.AddLog("Getting server list error", ex, LoggingLevel.Verbose);
+                    if (!p.Canceled)
+                    {
+                        this.Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            prvCurrentAsyncParam = null;
+                            SetToNormal(Minolin.DeviceConsole.Service.Properties.Resources.CannotRetriveInformationFromServer);
+                        }));
+                    }
+                    return;
+                }
                 // A cancelled search drops its result, so the status reset done by Cancel is not
                 // overwritten.
                 if (!p.Canceled)
@@ -682,8 +699,9 @@ namespace Minolin.DeviceConsole.Service
                         } 
                     }
 
-                    // Status is read from the cached controller and is not refreshed after Stop or
-                    // kill, so the start depends on the last value it holds.
+                    // Status is refreshed after Stop or kill, so the start depends on the current
+                    // value.
+                    prvService.Refresh();
                     if (prvService.Status == ServiceControllerStatus.Stopped)
                     {
                         try
