@@ -44,15 +44,15 @@ namespace Minolin.DeviceConsole.Service
         }
 
         /// <summary>
-        /// Same as FullText without the version, so an item picked in the editable combo box fills
-        /// ServerName with a usable server name.
+        /// Like FullText without the version, but with a backslash before the instance, so an item
+        /// picked in the editable combo box fills ServerName with a usable server name.
         /// </summary>
         public override string ToString()
         {
             string prvText = this.MachineName;
             if (!string.IsNullOrEmpty(this.InstanceName))
             {
-                prvText += "." + this.InstanceName;
+                prvText += "\\" + this.InstanceName;
             }
             return prvText;
         }
