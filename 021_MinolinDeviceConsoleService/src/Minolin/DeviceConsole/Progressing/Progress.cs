@@ -30,9 +30,9 @@ namespace Minolin.DeviceConsole.Progressing
             Progress progress = new Progress(userID, methodID, deviceID, canBeCancle);
             progress.Counter = 0;
             progress.prvPercentValue = 0;
-            // TryAdd keeps an entry already stored under the same ID, so in that case the returned
-            // object is not registered in Works.
-            Works.TryAdd(workId, progress);
+            // An entry already stored under the same ID is replaced, so the returned object is
+            // always the one registered in Works.
+            Works[workId] = progress;
             return progress;
         }
 
