@@ -206,7 +206,7 @@ namespace Minolin.DeviceConsole.Scheduling
         {
             for (int i = 0; i < (prvTickTimerGroup.Keys.Count - 1); i++)
             {
-                if ((prvTickTimerGroup.Keys[i] + MaxDelayTime.TotalMilliseconds) > prvTickTimerGroup.Keys[i + 1])
+                if (prvTickTimerGroup.Keys[i] != 0 && (prvTickTimerGroup.Keys[i] + MaxDelayTime.TotalMilliseconds) > prvTickTimerGroup.Keys[i + 1])
                 {
                     long firstItemKey = prvTickTimerGroup.Keys[i];
                     long secondItemKey = prvTickTimerGroup.Keys[i + 1];
@@ -236,15 +236,21 @@ namespace Minolin.DeviceConsole.Scheduling
 
                     prvCallingEvent = true;
                     // Handlers run one after another on the timer thread. A handler that throws
-                    // stops the rest of this batch and skips the Remove below; the catch then logs
-                    // it.
+                    // is logged and the rest of this batch still runs.
                     Service.Program.Logger.AddLog(string.Format("schedulingEvent Start For {0} groups", groupIDs?.Count), Solmevel.LoggingLevel.Verbose);
                     foreach (var group in groupIDs)
                     {
                         if (groups != null)
                         {
                             Service.Program.Logger.AddLog(string.Format("schedulingEvent Date and Time : {0} Group = {1}", DateTime.Now, prvListGroup.FirstOrDefault(n => n.ID == group)?.Name ?? ""), Solmevel.LoggingLevel.Verbose);
-                            groups(group);
+                            try
+                            {
+                                groups(group);
+                            }
+                            catch (Exception ex)
+                            {
+                                Service.Program.Logger.AddLog("schedulingEvent Handler Exception", ex, Solmevel.LoggingLevel.Verbose);
+                            }
                         }
                     }
                     prvCallingEvent = false;
@@ -264,9 +270,10 @@ namespace Minolin.DeviceConsole.Scheduling
                     // Group By Scheduling
                     var resultScheduling = prvListGroup.GroupBy(n => n.Scheduling);
 
-                    // The elapsed time is measured before this restart, against the old start. The
-                    // new keys are offsets from the new start.
+                    // The new keys are offsets from the new start, so the elapsed time restarts at
+                    // 0.
                     prvStartTime = DateTime.Now.Ticks;
+                    nowTick = 0;
                     // Calculate Group Scheduling Time Period in Plus
                     foreach (var item in resultScheduling)
                         SetScheduling(item.Key, item.Select(n => n.ID).ToList());
@@ -351,6 +358,7 @@ namespace Minolin.DeviceConsole.Scheduling
             {
                 var groupp = prvListGroup.FirstOrDefault(n => n.ID == group.ParentID.Value);
                 groupp.SubGroups.Remove(groupS);
+                prvListGroup.Remove(groupS);
             }
             else
                 prvListGroup.Remove(groupS);
@@ -502,6 +510,8 @@ namespace Minolin.DeviceConsole.Scheduling
                 group.Scheduling = groupParent?.Scheduling;
                 group.HasAccess = true;
             }
+            else
+                group.HasAccess = false;
 
             // Moves the stored node between the root list and the SubGroups of its old and new
             // parents, so the tree matches the new ParentID.
@@ -611,6 +621,7 @@ namespace Minolin.DeviceConsole.Scheduling
             groupS.Scheduling = group.Scheduling;
             groupS.Name = group.Name;
             groupS.ParentID = group.ParentID;
+            groupS.HasAccess = group.HasAccess;
 
 
             DeleteSchedulingTimeLowerWhenDelay();
@@ -650,36 +661,37 @@ namespace Minolin.DeviceConsole.Scheduling
             int countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
             for (int i = 0; i < countGroup; i++)
             {
-                if (group.SubGroups[i].SubGroups != null)
+                if ((tempGroup.SubGroups[i].SubGroups?.Count).GetValueOrDefault() > 0)
                 {
-                    if (func(tempGroup))
+                    if (func(tempGroup.SubGroups[i]))
                     {
                         /// Push in Upper Level
                         stackGroup.Push(tempGroup);
 
-                        tempGroup = group.SubGroups[i];
+                        tempGroup = tempGroup.SubGroups[i];
                         stack.Push(i);
                         countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
                         i = -1;
                     }
-                    else if (i == countGroup - 1 && stackGroup.Count != 0)
+                    else
                     {
-                        tempGroup = stackGroup.Pop();
-                        i = stack.Pop();
-                        if (i == countGroup - 1 && stack.Count > 0)
-                            i--;
+                        while (i == countGroup - 1 && stackGroup.Count != 0)
+                        {
+                            tempGroup = stackGroup.Pop();
+                            i = stack.Pop();
+                            countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
+                        }
                     }
                 }
                 else
                 {
-                    func(group.SubGroups[i]);
+                    func(tempGroup.SubGroups[i]);
 
-                    if (i == countGroup - 1 && stackGroup.Count != 0)
+                    while (i == countGroup - 1 && stackGroup.Count != 0)
                     {
                         tempGroup = stackGroup.Pop();
                         i = stack.Pop();
-                        if (i == countGroup - 1 && stack.Count > 0)
-                            i--;
+                        countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
                     }
                 }
             }
