@@ -709,6 +709,8 @@ namespace Minolin.DeviceConsole.Service
 
                          if (prvPlugIns[e.DeviceID].Device.BeginOperation() == PlugIn.Result.Successful)
                          {
+                             try
+                             {
                              string address = string.Format(@"{0}\{1}", FirmwareDevice, e.DocumentID);
 
                              var result1 = prvPlugIns[e.DeviceID].Device.Import(e.Size, e.Total, e.Part, address, e.Data);
@@ -752,6 +754,11 @@ namespace Minolin.DeviceConsole.Service
                                      return ClientSocket.Result.CannotOverwriteDevice;
                                  default:
                                      return ClientSocket.Result.Error;
+                             }
+                             }
+                             finally
+                             {
+                                 prvPlugIns[e.DeviceID].Device.EndOperation();
                              }
                          }
                          else
@@ -1087,6 +1094,8 @@ namespace Minolin.DeviceConsole.Service
 
 
 
+                             try
+                             {
                              var result1 = prvPlugIns[e.DeviceID].Device.Update();
                              if (result1 == Minolin.DeviceConsole.Service.PlugIn.Result.Successful)
                              {
@@ -1108,6 +1117,11 @@ namespace Minolin.DeviceConsole.Service
                                      return ClientSocket.Result.Timeout;
                                  default:
                                      return ClientSocket.Result.CannotUpdateDevice;
+                             }
+                             }
+                             finally
+                             {
+                                 prvPlugIns[e.DeviceID].Device.EndOperation();
                              }
                          }
                          else
@@ -1403,7 +1417,7 @@ namespace Minolin.DeviceConsole.Service
                     {
                         var dirInfo = Directory.CreateDirectory(FirmwareDevice);
                         DirectorySecurity dirSecurity = dirInfo.GetAccessControl();
-                        var sec = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                        var sec = new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null);
                         dirSecurity.AddAccessRule(new FileSystemAccessRule(sec, FileSystemRights.Modify | FileSystemRights.Synchronize,
                             InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.None,
                             AccessControlType.Allow));
