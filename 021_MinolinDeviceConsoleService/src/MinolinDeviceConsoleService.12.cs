@@ -550,6 +550,13 @@ namespace Minolin.DeviceConsole.Service
                 }
                 try
                 {
+                    if (userID != 1)
+                    {
+                        if (!CheckUserAccessToEmployee(userID, prvClientSocketService.OperationContext, false))
+                        {
+                            return Result.AccessDenied;
+                        }
+                    }
                     e.EmployeeExtraInfo = employeeExtraInfoTableAdapter.GetEmployeeExtraInfo(e.EmployeeID).Select(n => new EmployeeExtraInfo()
                     {
                         Email = n.IsEmailNull() ? null : n.Email,
@@ -612,21 +619,23 @@ namespace Minolin.DeviceConsole.Service
                         }
                     }
                     string resetFileCountDuration = settingsTableAdapter.GetSetting("EmployeeResetFailCountDuration").First().Value;
+                    int failCount = employeeRow.FailCount;
                     if(!employeeRow.IsLastFailDateNull() && int.Parse(resetFileCountDuration) <= (DateTime.Now - employeeRow.LastFailDate).TotalMinutes)
                     {
                         employeeExtraInfoTableAdapter.UpdateEmployeeFailData(null, 0, employeeRow.EmployeeID);
+                        failCount = 0;
                     }
                     if( employeeExtraInfoTableAdapter.CheckPassword(e.UserName, HashPassword(e.Password)) == 0)
                     {
                         string maxWrongCount = settingsTableAdapter.GetSetting("EmployeeMaxWrongPasswordCount").First().Value;
-                        if( employeeRow.FailCount >= int.Parse(maxWrongCount))
+                        if( failCount >= int.Parse(maxWrongCount))
                         {
                             employeeExtraInfoTableAdapter.SetEmployeeDataToLock(DateTime.Now, employeeRow.EmployeeID);
                             return Result.AccountLocked;
                         }
                         else
                         {
-                            employeeExtraInfoTableAdapter.UpdateEmployeeFailData(DateTime.Now, (byte)(employeeRow.FailCount + 1), employeeRow.EmployeeID);
+                            employeeExtraInfoTableAdapter.UpdateEmployeeFailData(DateTime.Now, (byte)(failCount + 1), employeeRow.EmployeeID);
                             return Result.NotLoggedIn;
                         }
                     }
@@ -669,6 +678,13 @@ namespace Minolin.DeviceConsole.Service
                 }
                 try
                 {
+                    if (userID != 1)
+                    {
+                        if (!CheckUserAccessToEmployee(userID, prvClientSocketService.OperationContext, false))
+                        {
+                            return Result.AccessDenied;
+                        }
+                    }
                     employeeExtraInfoTableAdapter.UpdateEmployeeLockData(e.EmployeeID);
                 }
                 catch (Exception er)
