@@ -17,6 +17,7 @@ using Solmevel.ServiceModel;
 using Solmevel.PlugInManagement;
 using Minolin.Form.Activation.Socket;
 using System.ServiceModel;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Result = Minolin.DeviceConsole.ClientSocket.Result;
@@ -399,6 +400,7 @@ namespace Minolin.DeviceConsole.Service
 
 							byte[] bytes = Convert.FromBase64String(templates.Value);
 							BinaryFormatter deserializer = new BinaryFormatter();
+							deserializer.Binder = new TransferTemplateBinder();
 							using (MemoryStream stream = new MemoryStream(bytes))
 							{
 								e.TransferTemplates = (List<TransfferTemplate>)deserializer.Deserialize(stream);
@@ -638,5 +640,25 @@ namespace Minolin.DeviceConsole.Service
 		}
 
 		#endregion
+
+		private sealed class TransferTemplateBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName, false);
+				if (type == null || !IsAllowed(type))
+					throw new SerializationException("Type not allowed: " + typeName);
+				return type;
+			}
+
+			private static bool IsAllowed(Type type)
+			{
+				if (type.IsArray)
+					return IsAllowed(type.GetElementType());
+				if (type.IsGenericType)
+					return (type.GetGenericTypeDefinition() == typeof(List<>) || type.GetGenericTypeDefinition() == typeof(Nullable<>)) && type.GetGenericArguments().All(IsAllowed);
+				return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime) || type == typeof(decimal) || type == typeof(TimeSpan) || type == typeof(Guid) || type.Assembly == typeof(TransfferTemplate).Assembly;
+			}
+		}
 	}
 }
