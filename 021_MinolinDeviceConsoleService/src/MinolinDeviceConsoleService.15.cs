@@ -83,6 +83,7 @@ namespace Minolin.DeviceConsole.Service
                     if (!extra.IsLastFailDateNull() && int.Parse(tempsResetFailCountDuration) <= (DateTime.Now - extra.LastFailDate).TotalMinutes)
                     {
                         userExtraTableAdapter.UpdateUserFailData(null, 0, extra.ID);
+                        extra.FailCount = 0;
                     }
 
 
