@@ -56,8 +56,21 @@ namespace Minolin.DeviceConsole.Service
                 // nothing is changed or logged.
                 var Transaction = Connection.BeginTransaction(IsolationLevel.ReadUncommitted);
                 UserAdapter.Transaction = Transaction;
+                var GroupAccessAdapter = new GroupAccessTableAdapter();
+                GroupAccessAdapter.Connection = Connection;
+                GroupAccessAdapter.Transaction = Transaction;
                 try
                 {
+                    if (e.OperatorID == 1)
+                        return Result.CannotChange;
+                    var GroupIDs = GroupAccessAdapter.GetUserGroups(e.OperatorID).Select(m => m.GroupID).ToList();
+                    if (userID != 1 && !hasNullAccess && GroupIDs.Count == 0)
+                        return Result.MissingAccessGroup;
+                    if (CheckUserGroupAccess(userID, hasNullAccess,
+                        GroupIDs,
+                        UserAdapter)
+                        )
+                        return Result.CannotChange;
                     // Zero rows means no row matched both the ID and the timestamp the client last
                     // read: the account was changed or removed since then.
                     if (UserAdapter.UpdateOperatorStatus(e.IsActive, e.OperatorID, e.Timestamp) == 0)
