@@ -309,6 +309,8 @@ namespace Minolin.DeviceConsole.Service
                                     }
                                     else
                                     {
+                                        foreach (var addedEngine in prvSearchEnginePlugIn)
+                                            addedEngine.RemoveIdentificationInfo(employeeID.Value);
                                         return Result.DuplicateItem;
                                     }
                                 }
@@ -499,6 +501,15 @@ namespace Minolin.DeviceConsole.Service
                     // Identification rows are rewritten in full: the old rows are deleted and the
                     // incoming list is inserted, inside the same transaction.
                     identificationInfoTableAdapter.DeleteEmployeeIdentificationInfos(e.OriginalEmployee.ID);
+
+                    foreach (var orig in origSearchInfo)
+                    {
+                        var oldEngine = prvSearchEnginePlugIn.FirstOrDefault(n =>
+                            (int) n.SupportedIdentificationType == orig.IdentificationInfoTypeID && n.SupportedCategoryID == orig.CategoryID);
+                        if (oldEngine != null && !e.NewEmployee.IdentificationInfos.Any(m =>
+                                m.CategoryID == orig.CategoryID && (int) m.IdentificationTypeID == orig.IdentificationInfoTypeID))
+                            oldEngine.RemoveIdentificationInfo(e.OriginalEmployee.ID);
+                    }
 
                     if (e.NewEmployee.IdentificationInfos != null && e.NewEmployee.IdentificationInfos.Count > 0)
                         foreach (IdentificationInfo iden in e.NewEmployee.IdentificationInfos)
