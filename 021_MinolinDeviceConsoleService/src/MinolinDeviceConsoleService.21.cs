@@ -440,7 +440,7 @@ namespace Minolin.DeviceConsole.Service
                     }
                     infoR.Close();
 
-                    e.IsLastPage = (ePageOutPut * e.Page) > e.TotalEmployees;
+                    e.IsLastPage = (ePageOutPut * e.Page) >= e.TotalEmployees;
                 }
             }
             catch (Exception ex)
