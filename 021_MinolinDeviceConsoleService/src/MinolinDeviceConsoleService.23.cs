@@ -97,13 +97,23 @@ namespace Minolin.DeviceConsole.Service
             Dictionary<int, IAsyncResult> resultWorks = new Dictionary<int, IAsyncResult>();
             foreach (var deviceID in e.DeviceIDs)
             {
+                DeviceProfile plugInProfile;
+                try
+                {
+                    plugInProfile = prvPlugIns[deviceID];
+                }
+                catch
+                {
+                    e.resultUpdate.Add(new UpdateDeviceResult { DeviceID = deviceID, UpdateResult = Result.DeviceIsNotExist });
+                    continue;
+                }
                 var work = DeviceConsole.Progressing.Progress.NewWork(userID, e.MethodID.Value, deviceID);
                 work.IsKeepLive = true;
-                var result = Update.BeginInvoke(prvPlugIns[deviceID], deviceID, work, null, null);
+                var result = Update.BeginInvoke(plugInProfile, deviceID, work, null, null);
                 resultWorks.Add(deviceID, result);
             }
 
-            int count = 0;
+            int count = e.resultUpdate.Count;
             IAsyncResult asyncResult = null;
             int startID = 0;
 
