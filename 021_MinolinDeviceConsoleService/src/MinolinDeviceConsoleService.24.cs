@@ -24,6 +24,7 @@ namespace Minolin.DeviceConsole.Service
             internal Result ali()
             {
                 bool isOperationCompleted = true;
+                Result runResult = Result.Success;
                 var employeeAdapter = new EmployeeTableAdapter();
 
                 var connection = employeeAdapter.Connection;
@@ -249,7 +250,7 @@ namespace Minolin.DeviceConsole.Service
                     // A true result means the user may not use this device.
                     if (alh.alf.CheckUserDeviceAccess(userID, hasNullAccess, alh.e.DeviceID, deviceAdapter))
                     {
-                        return Result.UserDeviceDenied;
+                        return runResult = Result.UserDeviceDenied;
                     }
 
                     // The device must be opened for an operation before summaries or employees are
@@ -258,7 +259,7 @@ namespace Minolin.DeviceConsole.Service
                     if (opresult != Result.Success)
                     {
                         Program.Logger.AddLog($"RetrieveEmployee BeginOperation ErrorCode: {opresult}", LoggingLevel.Error);
-                        return opresult;
+                        return runResult = opresult;
                     }
 
                     // The counter restarts for every run, while MaxCount is set only after the
@@ -304,7 +305,7 @@ namespace Minolin.DeviceConsole.Service
                     {
                         Program.Logger.AddLog($"RetrieveEmployee GetEmployeeSummaryInformations2 ErrorCode:{result}", LoggingLevel.Error);
                         deviceProfile.Device.EndOperation();
-                        return result;
+                        return runResult = result;
                     }
 
                     // Both lists are fixed before any full record is fetched, so MaxCount is the
@@ -321,7 +322,7 @@ namespace Minolin.DeviceConsole.Service
                         {
                             Program.Logger.AddLog($"add employee RetrieveEmployee GetEmployees ErrorCode:{result}" + result, LoggingLevel.Error);
                             deviceProfile.Device.EndOperation();
-                            return result;
+                            return runResult = result;
                         }
                     }
                     if (Updateemployees.Count > 0)
@@ -502,7 +503,7 @@ namespace Minolin.DeviceConsole.Service
                         {
                             Program.Logger.AddLog($"add Update RetrieveEmployee GetEmployees ErrorCode:{result} " + result, LoggingLevel.Error);
                             deviceProfile.Device.EndOperation();
-                            return result;
+                            return runResult = result;
                         }
                     }
                     // Clears the cancel request so that it does not stop the next operation on
@@ -515,7 +516,7 @@ namespace Minolin.DeviceConsole.Service
                     if (result != Result.Success)
                     {
                         Program.Logger.AddLog($"RetrieveEmployee GetEmployees ErrorCode:{result}", LoggingLevel.Error);
-                        return result;
+                        return runResult = result;
                     }
                 }
                 catch (Exception ex)
@@ -523,7 +524,7 @@ namespace Minolin.DeviceConsole.Service
                     deviceProfile.Device.EndOperation();
 
                     Program.Logger.AddLog("OnRetrieveEmployeeInfos", ex);
-                    return Result.FailureInOperation;
+                    return runResult = Result.FailureInOperation;
                 }
                 finally
                 {
@@ -531,7 +532,8 @@ namespace Minolin.DeviceConsole.Service
                     // device operation is ended, a result is posted to Progress, and the
                     // connection is closed.
                     deviceProfile.Device.EndOperation();
-                    Progress.SetResult(userID, alh.e.MethodID.Value, alh.e.DeviceID, Result.Success);
+                    Progress.SetResult(userID, alh.e.MethodID.Value, alh.e.DeviceID,
+                        runResult == Result.Success && !isOperationCompleted ? Result.SomeRecordsNotUpdated : runResult);
                     connection.Close();
 
                 }
