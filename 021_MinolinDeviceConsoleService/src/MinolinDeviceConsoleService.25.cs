@@ -93,10 +93,14 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 			}
 		}
 
-		// This transaction is attached only to the employee adapter here. The other adapters are
-		// bound to the connection and transaction in the update phase.
+		// This transaction is attached to the employee, device-link and identification adapters
+		// here. The other adapters are bound to the connection and transaction in the update phase.
 		SqlTransaction trans = connection.BeginTransaction( IsolationLevel.ReadUncommitted );
 		employeeAdapter.Transaction = trans;
+		employeeDeviceAdapter.Connection = connection;
+		employeeDeviceAdapter.Transaction = trans;
+		identificationAdapter.Connection = connection;
+		identificationAdapter.Transaction = trans;
 
 		Dictionary< long, ServiceDataSet.EmployeeRow > Updateemployees = new Dictionary< long, ServiceDataSet.EmployeeRow >( 10000 );
 		List< long > addemployees = new List< long >( 10000 );
@@ -146,6 +150,9 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 					deviceProfile.Device.GetEmployee( n ).ForEach(
 						deviceEmp =>
 						{
+							if ( !isOperationCompleted )
+								return;
+
 							try
 							{
 								long emtickes = employeeAdapter.InsertEmployee( deviceEmp.EmployeeCode,
@@ -165,7 +172,7 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 
 								employeeDeviceAdapter.Insert( deviceProfile.Device.DeviceID, dbEmp.ID, false );
 
-								deviceEmp.IdentificationInfos.ToList().ForEach(
+								deviceEmp.IdentificationInfos?.ToList().ForEach(
 									iden =>
 									{
 										// First throws when no attendance category lists this
@@ -240,14 +247,24 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 		// The insert transaction is committed only when every insert succeeded and the task was
 		// not cancelled. Otherwise the method exits before the commit.
 		if ( !isOperationCompleted )
+		{
+			trans.Dispose();
+			connection.Close();
 			return false;
+		}
 
 		if ( e.percent.CancelTask == true )
+		{
+			trans.Rollback();
+			trans.Dispose();
+			connection.Close();
 			return false;
+		}
 
 		Application.Current.Dispatcher.Invoke( () => OnProgressChanged( e.percent ) );
 
 		trans.Commit();
+		trans.Dispose();
 
 		if ( Updateemployees.Count > 0 )
 		{
@@ -310,7 +327,7 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 							// stored {A:1,B:2} and device {B:5,C:7} give {A:1,B:5,C:7}. When
 							// nothing is stored, the result stays null.
 							List< ClientSocket.EmployeeExtraData > extraInfo = n.IsExtraInfoNull() ? null : n.ExtraInfo.ToDeserialize< List< ClientSocket.EmployeeExtraData > >();
-							if ( extraInfo != null )
+							if ( extraInfo != null && deviceEmp.EmployeeExtraDatas != null )
 								foreach ( PlugIn.EmployeeExtraData extraData in deviceEmp.EmployeeExtraDatas )
 								{
 									ClientSocket.EmployeeExtraData currentItem = extraInfo.FirstOrDefault( x => x.DeviceTypeKey == extraData.DeviceTypeKey && x.UniqueName == extraData.UniqueName );
@@ -360,7 +377,7 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 
 					// Only identification types with no stored row, under a category that supports
 					// the type, are inserted. Stored types are compared further down instead.
-					deviceEmp.IdentificationInfos.Where( info =>
+					deviceEmp.IdentificationInfos?.Where( info =>
 					{
 						return !idens.Any( m => m.IdentificationInfoTypeID == ( byte )info.IdentificationType && catAttrs.Any( ca => ca.ID == m.CategoryID && ca.IdentificationTypes.Any( ica => ica == info.IdentificationType ) ) );
 					} ).ToList().ForEach(
@@ -421,7 +438,8 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 					#region Find Edited Device Idetification not In Database
 					// Only device data that some category validates is compared. Each pair whose
 					// bytes differ is recorded as a conflict, whether or not it is overwritten.
-					deviceEmpIdens.Where( m => catAttrs.Any( ca => ca.ValidateData( m.deviceIdent.IdentificationType, m.deviceIdent.IdentificationData ) ) ).ToList().ForEach(
+					if ( deviceEmp.IdentificationInfos != null )
+						deviceEmpIdens.Where( m => catAttrs.Any( ca => ca.ValidateData( m.deviceIdent.IdentificationType, m.deviceIdent.IdentificationData ) ) ).ToList().ForEach(
 						m =>
 						{
 							if ( !( deviceProfile.Device as PlugInServiceBase ).CompareArray( m.deviceIdent.IdentificationData, m.dbIdent.Data ) )
@@ -507,6 +525,8 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 					Program.Logger.AddLog( $"RetrieveEmployee UpdateEmployee  EmployeeCode:{deviceEmp.EmployeeCode}", exception, LoggingLevel.Error );
 				}
 
+				employeeTrans.Dispose();
+
 				// The work count is twice the number of codes. Each handled record adds 1 here,
 				// and each code adds 1 more below. Example: 50 codes give 100 units.
 				e.percent.AtomicAddConter( 1f );
@@ -546,6 +566,8 @@ public partial class MinolinDeviceConsoleService : ServiceBase
 					}
 				} );
 		}
+
+		connection.Close();
 
 		if ( !isOperationCompleted )
 			return false;
