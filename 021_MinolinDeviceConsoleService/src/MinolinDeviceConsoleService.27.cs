@@ -39,6 +39,7 @@ namespace Minolin.DeviceConsole.Service
             deviceAdminAdapter.Connection = connection;
             deviceEmployeeAdapter.Connection = connection;
             SqlTransaction tr = null;
+            bool operationOpen = false;
 
             bool result2 = true;
             Result result = Result.Successful;
@@ -68,6 +69,7 @@ namespace Minolin.DeviceConsole.Service
                     {
                         return beginR;
                     }
+                    operationOpen = true;
 
                     // The maximum is the number of difference rows. Rows that end up in a partial
                     // retry can be counted twice, so the counter may go past it.
@@ -209,6 +211,7 @@ namespace Minolin.DeviceConsole.Service
                                         deviceAdminAdapter.DeleteEmployeeDevice(e.DeviceID, item.Item2);
                                     }
                                     tr.Commit();
+                                    tr = null;
                                 }
                                 catch (Exception ex)
                                 {
@@ -279,6 +282,7 @@ namespace Minolin.DeviceConsole.Service
                                     deviceAdminAdapter.DeleteEmployeeDevice(e.DeviceID, item2);
                                 }
                                 tr.Commit();
+                                tr = null;
                             }
                             catch (Exception ex)
                             {
@@ -302,9 +306,12 @@ namespace Minolin.DeviceConsole.Service
 
                     if (result2)
                     {
+                        int insertLoaded = 0;
+                        int insertDone = 0;
                         result = perform(insertList, n =>
                         {
                             var insertDQ = n.Cast<Tuple<Employee, int>>().ToList();
+                            insertLoaded += insertDQ.Count;
 
 
                             List<Employee> insertListTemp = new List<Employee>();
@@ -340,6 +347,7 @@ namespace Minolin.DeviceConsole.Service
                                     deviceEmployeeAdapter.Insert(e.DeviceID, item.Item2, false);
                                 }
 
+                                insertDone += insertDQ.Count;
                                 progress(insertDQ.Count);
                             }
 
@@ -353,10 +361,15 @@ namespace Minolin.DeviceConsole.Service
                                 int customCount = 0;
                                 foreach (var item in insertList)
                                 {
-                                    // The first hundred entries already got their identifications
-                                    // from the first batch attempt. Only the later entries are
+                                    if (customCount < insertDone)
+                                    {
+                                        customCount++;
+                                        continue;
+                                    }
+                                    // Entries in the batches already attempted got their
+                                    // identifications there. Only the later entries are
                                     // filled in here, so that no identification is added twice.
-                                    if (customCount >= 100)
+                                    if (customCount >= insertLoaded)
                                     {
 
                                         foreach (CategoryDevice catAtrr in catAttrs)
@@ -524,6 +537,7 @@ namespace Minolin.DeviceConsole.Service
                     }
 
                     deviceProfile.Device.EndOperation();
+                    operationOpen = false;
                     // This holds the last result of the final phase that ran. A successful run is
                     // still reported as Successful below, even if the last single retry returned
                     // something else.
@@ -561,6 +575,10 @@ namespace Minolin.DeviceConsole.Service
                 }
 
                 Program.Logger.AddLog("OnUpdateDevice", ex);
+                if (operationOpen)
+                {
+                    deviceProfile.Device.EndOperation();
+                }
                 return ClientSocket.Result.ServerSqlCommand;
 
             }
