@@ -266,11 +266,17 @@ namespace Minolin.DeviceConsole.Service
                 if (res != Result.Ok)
                     return res;
                 Dictionary<string, string> Specials;
-                // When this call fails the method returns before EndOperation is reached.
-                res = (Result)deviceProfile.Device.GetSpecialSettings(e.SettingRequest, out Specials);
+                // EndOperation is reached whether this call succeeds, fails or throws.
+                try
+                {
+                    res = (Result)deviceProfile.Device.GetSpecialSettings(e.SettingRequest, out Specials);
+                }
+                finally
+                {
+                    deviceProfile.Device.EndOperation();
+                }
                 if (res != Result.Ok)
                     return res;
-                deviceProfile.Device.EndOperation();
                 e.Specials = Specials;
 
 
@@ -442,11 +448,17 @@ namespace Minolin.DeviceConsole.Service
                 if (res != Result.Ok)
                     return res;
 
-                // On a failed command the method returns before EndOperation.
-                res = (Result)device.ExecuteDeviceCommand(e.Name, e.InputData, out ouData);
+                // EndOperation is reached whether the command succeeds, fails or throws.
+                try
+                {
+                    res = (Result)device.ExecuteDeviceCommand(e.Name, e.InputData, out ouData);
+                }
+                finally
+                {
+                    device.EndOperation();
+                }
                 if (res != Result.Ok)
                     return res;       
-                device.EndOperation();
                 e.OutputDate = ouData;
                
                 
@@ -515,10 +527,16 @@ namespace Minolin.DeviceConsole.Service
                 res = (Result)device.Device.BeginOperation();
                 if (res != Result.Ok)
                     return res;
-                res = (Result)device.Device.ClearTraffics();
+                try
+                {
+                    res = (Result)device.Device.ClearTraffics();
+                }
+                finally
+                {
+                    device.Device.EndOperation();
+                }
                 if (res != Result.Ok)
                     return res;
-                device.Device.EndOperation();
 
                 // The audit entry is written only after a successful clear, so res is always Ok at
                 // this point.
