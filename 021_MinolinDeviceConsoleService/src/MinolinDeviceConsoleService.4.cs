@@ -498,6 +498,7 @@ namespace Minolin.DeviceConsole.Service
                 if (!string.IsNullOrEmpty(result))
                 {
                     BinaryFormatter bs = new BinaryFormatter();
+                    bs.Binder = new TransferTemplateBinder();
                     using (MemoryStream ms = new MemoryStream(Convert.FromBase64String(result)))
                     {
                         List<TransfferTemplate> transfferTemplates = bs.Deserialize(ms) as List<TransfferTemplate>;
