@@ -46,9 +46,9 @@ namespace Minolin.DeviceConsole.Service
                         else
                         {
                             Program.Logger.AddLog("Scheduling Device Not Find", LoggingLevel.Verbose);
-                            // This returns from the whole handler, so devices later in the group
-                            // are not processed after one unknown device.
-                            return;
+                            // This skips only the unknown device, so devices later in the group
+                            // are still processed.
+                            continue;
                         }
                         if (device.ConnectionState == ConnectionState.Connected)
                         {
