@@ -274,8 +274,7 @@ namespace Minolin.DeviceConsole.Service
 
                                 // Example: with a timeout of "30" and a last hit 12 minutes ago,
                                 // 30 > 12, so the user is listed. A setting value that is not an
-                                // integer throws here and ends the whole request in the catch
-                                // below.
+                                // integer throws here for every user, so none is listed.
                                 if (int.Parse(prvTokenTimeout.Value) > (DateTime.Now - prvLastHit).TotalMinutes)
                                 {
                                     prvActiveUsers.AddRange(PrvUserTableAdapter.GetUser(item.ID).Select(n => new Operator
@@ -291,12 +290,10 @@ namespace Minolin.DeviceConsole.Service
                             }
                             catch (Exception ex)
                             {
-                                // A single user whose hit cannot be decrypted or parsed stops the
-                                // whole listing. No partial list is returned.
+                                // A user whose hit cannot be decrypted or parsed is skipped and
+                                // the listing continues with the remaining users.
                                 Program.Logger.AddLog("Decrypt token hint error.", ex, LoggingLevel.Warning);
-                                userID = -1;
-                                hasNullAccess = false;
-                                return Result.TokenTimeoutNotExist;
+                                continue;
                             }
                         }
                     }
