@@ -140,7 +140,7 @@ namespace Minolin.DeviceConsole.Service
                         // = ID. Parameters with no matching definition are dropped silently.
                         foreach (var item in e.Device.Parameters.Join(plugInParameters, n => n.PlugInParameterID, n => n.ID, (a, b) => new { Key = b.Key, a.Value }))
                         {
-                            Program.Logger.AddLog($"Key:{item.Key} Value:{item.Value}", LoggingLevel.Info);
+                            Program.Logger.AddLog($"Key:{item.Key}", LoggingLevel.Info);
                             p.SetParameterVaue(item.Key, item.Value);
                         }
                         List<ParameterCheckResult> result = new List<ParameterCheckResult>();
