@@ -211,7 +211,8 @@ namespace Minolin.DeviceConsole.Service
             deviceProfile2.Device.RealTimeTraffic = e.NewDevice.RealTimeTraffic;
             deviceProfile2.Device.UpdatedDeviceTimePeriodically = e.NewDevice.UpdatedDeviceTimePeriodically;
             deviceProfile2.Device.Disconnect();
-            deviceProfile2.Device.Connect();
+            if (e.NewDevice.Status)
+              deviceProfile2.Device.Connect();
           }
           if (e.NewDevice.TimeZone != null)
           {
