@@ -30,7 +30,14 @@ namespace Minolin.DeviceConsole.Service
             string address = $"http://{BaseAddress}/lego.web/Api/BioManager/NotificationAttendance/SendNotify?jsoninput={{'Message':'EmployeeCode:{EmployeeCode}  -  Date: {date} TrafficType:{trafficType}  -  Device : {deviceName} '}}";
 
             var t = httpClient.PostAsync(address, content);
-            t.Wait(1000);
+            try
+            {
+                t.Wait(1000);
+            }
+            catch (AggregateException)
+            {
+                return false;
+            }
             return t.IsCompleted;
             
         }
