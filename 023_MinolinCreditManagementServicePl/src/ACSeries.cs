@@ -24,6 +24,7 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.ACSeries {
         private static List<ACSeries> Devices = new List<ACSeries>();
         private static Dispatcher Dispatcher = Dispatcher.Create(System.Threading.ApartmentState.STA, System.Threading.ThreadPriority.Normal);
         private static CallbackEventHandler CallBackEventHandler = new CallbackEventHandler(CallBackEvent);
+        private static readonly object DeviceLock = new object();
         #endregion
 
         #region Private Variable...
@@ -43,7 +44,10 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.ACSeries {
         private static UIntPtr CallBackEvent(uint terminalID, CallbackEventType eventType, IntPtr wparam, IntPtr lparam) {
             // The terminal ID arrives as uint but is stored as int? on each instance, so both
             // sides are compared as long.
-            ACSeries Device = Devices.FirstOrDefault(n => n.prvTerminalID.HasValue && n.prvTerminalID.Value == (long)terminalID);
+            ACSeries Device;
+            lock (DeviceLock) {
+                Device = Devices.FirstOrDefault(n => n.prvTerminalID.HasValue && n.prvTerminalID.Value == (long)terminalID);
+            }
             CallbackParam0 Param = default(CallbackParam0);
             if (wparam != IntPtr.Zero) {
                 Param = (CallbackParam0)Marshal.PtrToStructure(wparam, typeof(CallbackParam0));
@@ -61,7 +65,9 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.ACSeries {
                         // The four bytes are read in memory order and passed to IPv4 in reverse,
                         // so the first octet is the last byte of the native int.
                         IPv4 ipv4 = new IPv4(ipAddress[3], ipAddress[2], ipAddress[1], ipAddress[0]);
-                        Device = Devices.FirstOrDefault(n => n.prvIP == ipv4);
+                        lock (DeviceLock) {
+                            Device = Devices.FirstOrDefault(n => n.prvIP == ipv4);
+                        }
                         if (Device != null) {
                             // Arms the 15 second keep-alive window; if no further event arrives
                             // before it elapses, the timer callback moves the device back to
@@ -76,11 +82,13 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.ACSeries {
                             // No instance has claimed this IP yet, so the ID-to-IP pair is kept
                             // here until Connect on a matching instance takes it out. A reconnect
                             // under the same ID overwrites the stored IP.
-                            if (!DeviceIP.ContainsKey((int)terminalID)) {
-                                DeviceIP.Add((int)terminalID, ipv4);
-                            }
-                            else {
-                                DeviceIP[(int)terminalID] = ipv4;
+                            lock (DeviceLock) {
+                                if (!DeviceIP.ContainsKey((int)terminalID)) {
+                                    DeviceIP.Add((int)terminalID, ipv4);
+                                }
+                                else {
+                                    DeviceIP[(int)terminalID] = ipv4;
+                                }
                             }
                         }
                     }
@@ -203,17 +211,19 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.ACSeries {
             }
             // The terminal may have announced itself before this instance connected; in that case
             // the parked ID is claimed and the instance goes Connected at once.
-            if (DeviceIP.Any(n => n.Value == this.prvIP)) {
-                KeyValuePair<int, IPv4> deviceIP = DeviceIP.First(n => n.Value == this.prvIP);
-                DeviceIP.Remove(deviceIP.Key);
-                this.prvTerminalID = deviceIP.Key;
-                Devices.Add(this);
-                OnConnectionState(ConnectionState.Connected);
-                this.prvConnectTimer.Change(15000, Timeout.Infinite); // Change And Save Time in 15 second Other Send Alive
-            }
-            else if (!Devices.Any(n => n == this)) {
-                // Otherwise the instance waits in Devices for a connect message carrying its IP.
-                Devices.Add(this);
+            lock (DeviceLock) {
+                if (DeviceIP.Any(n => n.Value == this.prvIP)) {
+                    KeyValuePair<int, IPv4> deviceIP = DeviceIP.First(n => n.Value == this.prvIP);
+                    DeviceIP.Remove(deviceIP.Key);
+                    this.prvTerminalID = deviceIP.Key;
+                    Devices.Add(this);
+                    OnConnectionState(ConnectionState.Connected);
+                    this.prvConnectTimer.Change(15000, Timeout.Infinite); // Change And Save Time in 15 second Other Send Alive
+                }
+                else if (!Devices.Any(n => n == this)) {
+                    // Otherwise the instance waits in Devices for a connect message carrying its IP.
+                    Devices.Add(this);
+                }
             }
         }
         public ConnectionState ConnectionState {
@@ -223,15 +233,18 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.ACSeries {
         }
         public event ConnectionStateChangedEventHandler ConnectionStateChanged;
         public void Disconnect() {
-            if (Devices.Any(n => n == this)) {
-                if (this.ConnectionState == ConnectionState.Connected) {
-                    // The ID is parked back in DeviceIP so that a later Connect on an instance
-                    // with the same IP can claim the still-open terminal without a new connect
-                    // message.
-                    DeviceIP.Add(this.prvTerminalID.Value, this.prvIP);
+            lock (DeviceLock) {
+                if (Devices.Any(n => n == this)) {
+                    if (this.ConnectionState == ConnectionState.Connected) {
+                        // The ID is parked back in DeviceIP so that a later Connect on an instance
+                        // with the same IP can claim the still-open terminal without a new connect
+                        // message.
+                        DeviceIP.Add(this.prvTerminalID.Value, this.prvIP);
+                    }
+                    Devices.Remove(this);
+                    this.prvConnectTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                    OnConnectionState(ConnectionState.Disconnected);
                 }
-                Devices.Remove(this);
-                OnConnectionState(ConnectionState.Disconnected);
             }
             // The last instance to leave stops the shared server.
             if (Devices.Count == 0) {
