@@ -68,10 +68,11 @@ namespace Solmevel.Http {
             ushort port;
             HttpUrlType type;
             string relUri;
-            // Splitting on every ':' means that only a single-colon host:port form parses. A
-            // bracketed IPv6 host contains colons, so its text is cut apart here.
-            string[] spEurl = url.Split(new[] { ':' });
-            host = spEurl[0];
+            // A bracketed IPv6 host is kept whole up to its ']'; the remaining text is split on
+            // every ':', so only a single-colon host:port form parses.
+            int hostEnd = url.Length > 0 && url[0] == '[' ? url.IndexOf(']') + 1 : 0;
+            string[] spEurl = url.Substring(hostEnd).Split(new[] { ':' });
+            host = url.Substring(0, hostEnd) + spEurl[0];
 
             if (host == "+") {
                 type = HttpUrlType.StrongWildCard;
