@@ -135,8 +135,7 @@ namespace Minolin.ZK.DeviceManager.Client.Common
         }
 
         /// <summary>
-        /// Service has no case here and falls to the Normal code 237, so a round trip through the
-        /// two overloads turns Service into Normal.
+        /// Unknown modes fall to the Normal code 237.
         /// </summary>
         public static byte ConvertInOut(InOutMode inOutMode)
         {
@@ -146,6 +145,8 @@ namespace Minolin.ZK.DeviceManager.Client.Common
                     return 226;
                 case InOutMode.Exit:
                     return 235;
+                case InOutMode.Service:
+                    return 202;
                 case InOutMode.Mission:
                     return 204;
                 case InOutMode.Vacation:
