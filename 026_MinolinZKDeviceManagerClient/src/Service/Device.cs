@@ -40,11 +40,13 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                 if (GetDeviceDateTime(out DateTime? dateTime) != Common.Ipc.OperationResult.Success)
                 {
                     this.Reconnect();
+                    // The timer is re-armed after a failed clock read as well, so checking goes on.
+                    this.prvTimer.Change(TimerTimeout, Timeout.Infinite);
                 }
                 else
                 {
-                    // The timer is re-armed for the next 60-second check only after a successful
-                    // clock read. On failure it is not re-armed here.
+                    // The timer is re-armed for the next 60-second check after a successful
+                    // clock read.
                     this.prvTimer.Change(TimerTimeout, Timeout.Infinite);
                 }
             });
@@ -86,9 +88,6 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                     // attached to a dead connection.
                     this.prvZkDevice.OnAttTransactionEx -= PrvZkDevice_OnAttTransactionEx;
                 }
-                // The timer fires once right away and is one-shot (period Infinite). TimerCallback
-                // then re-arms it, so there is no overlapping periodic firing.
-                this.prvTimer.Change(0, Timeout.Infinite);
             }, (s, e) =>
             {
                 // Disconnect is called only when the connect succeeded.
@@ -98,6 +97,9 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                 }
 
             }, System.Threading.ApartmentState.STA, System.Threading.ThreadPriority.Normal));
+            // The timer fires once right away and is one-shot (period Infinite). TimerCallback
+            // then re-arms it, so there is no overlapping periodic firing.
+            this.prvTimer.Change(0, Timeout.Infinite);
         }
         
         private void PrvZkDevice_OnAttTransactionEx(string EnrollNumber, int IsInValid, int AttState, int VerifyMethod, int Year, int Month, int Day, int Hour, int Minute, int Second, int WorkCode)
@@ -108,16 +110,25 @@ namespace Minolin.ZK.DeviceManager.Client.Service
             if (tempRef_OnAttendanceLog != null)
             {
                 // Int64.Parse throws on a non-numeric enrollment number, and the DateTime
-                // constructor throws on out-of-range fields. Both would surface inside the SDK
-                // event callback.
-                OnAttendanceLogEventArgs args = new OnAttendanceLogEventArgs(new Common.Ipc.AttendanceLog()
+                // constructor throws on out-of-range fields. Both are caught and logged here so
+                // they do not surface inside the SDK event callback.
+                OnAttendanceLogEventArgs args;
+                try
                 {
-                    UserID = Int64.Parse(EnrollNumber),
-                    DeviceID = this.Device.DeviceID,
-                    VerifyMode = (Common.Ipc.VerifyMode)VerifyMethod,
-                    InOutMode = Program.GetInOutMode(AttState),
-                    DateTime = new DateTime(Year, Month, Day, Hour, Minute, Second),
-                });
+                    args = new OnAttendanceLogEventArgs(new Common.Ipc.AttendanceLog()
+                    {
+                        UserID = Int64.Parse(EnrollNumber),
+                        DeviceID = this.Device.DeviceID,
+                        VerifyMode = (Common.Ipc.VerifyMode)VerifyMethod,
+                        InOutMode = Program.GetInOutMode(AttState),
+                        DateTime = new DateTime(Year, Month, Day, Hour, Minute, Second),
+                    });
+                }
+                catch (Exception)
+                {
+                    Program.Logger.AddLog(String.Format("Attendance Data Error: userID:'{0}' verifyMode:'{1}' inOutMode:'{2}' year:'{3}' month:'{4}' day:'{5}' hour:'{6}' minute:'{7}' second:'{8}'", EnrollNumber, VerifyMethod, AttState, Year, Month, Day, Hour, Minute, Second), LoggingLevel.Debug);
+                    return;
+                }
                 // Subscribers run on a thread-pool thread so that slow handlers do not hold up the
                 // dispatcher thread that receives SDK events. The handler and args travel together
                 // in the tuple.
@@ -308,7 +319,17 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                                 // with a time of day keeps that whole day. For example, a fromDate
                                 // of 08:00 on a given day excludes every punch of that day,
                                 // because its midnight is earlier than 08:00.
-                                DateTime logDateTime = new DateTime(dwYear, dwMonth, dwDay);
+                                DateTime logDateTime;
+                                try
+                                {
+                                    logDateTime = new DateTime(dwYear, dwMonth, dwDay);
+                                }
+                                catch (Exception)
+                                {
+                                    Program.Logger.AddLog(String.Format("Attendance Data Error: userID:'{0}' verifyMode:'{1}' inOutMode:'{2}' year:'{3}' month:'{4}' day:'{5}' hour:'{6}' minute:'{7}' second:'{8}'", dwEnrollNumber, dwVerifyMode, dwInOutMode, dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond), LoggingLevel.Debug);
+                                    dataErrorFlag = true;
+                                    continue;
+                                }
                                 if ((fromDate == null || logDateTime >= fromDate.Value) && (toDate == null || logDateTime <= toDate.Value))
                                 {
 
@@ -337,7 +358,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                                     this.prvDispatcher.DoEvents();
                                     // The callback returns false to stop reading early. The result
                                     // is still Success.
-                                    if (!dataErrorFlag && !log(logItem))
+                                    if (logItem != null && !log(logItem))
                                     {
                                         break;
                                     }
