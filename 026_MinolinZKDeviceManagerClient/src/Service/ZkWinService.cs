@@ -253,8 +253,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
 		/// <summary>
 		/// This timer callback moves rows from GetTraffics into the text file and marks each row
 		/// with UpdateTraffic. It re-arms itself only after a full pass, so runs never overlap. If
-		/// opening the connection fails, the method returns early and the timer is not re-armed
-		/// again.
+		/// opening the connection fails, the timer is re-armed and the method returns early.
 		/// </summary>
 		private void UpdateFile(object data)
 		{
@@ -266,6 +265,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
 			catch (Exception e)
 			{
 				Program.Logger.AddLog("Connection for online text log failed", e);
+				prvLogTimer.Change(Settings.Default.OnlineAttendancePeriod * 1000, -1);
 				return;
 			}
 			try
