@@ -88,7 +88,7 @@ namespace Minolin.ZK.DeviceManager.Client.UI
                         MessageBox.Show("ارسال تنظیم بعضی از دستگاهها با خطا مواجه شد. نتیجه را در لیست اصلی خواهید دید.", "اطلاع", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.RtlReading);
                         for (int i = 0; i < prvDeviceDatas.Count; i++)
                         {
-                            if (results[i].Result != OperationResult.Error)
+                            if (results[i].Result != OperationResult.Success)
                             {
                                 prvDeviceDatas[i].Operation = "اتصال با دستگاه برقرار نشده است.";
                             }
