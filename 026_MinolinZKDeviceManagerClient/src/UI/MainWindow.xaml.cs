@@ -606,7 +606,14 @@ namespace Minolin.ZK.DeviceManager.Client.UI
             await Task.WhenAll(
                 uxDeviceListDataGrid.SelectedItems.Cast<DeviceData>().Select(async item =>
                 {
-                    await prvWcfClient.ClientChannel.CheckAndReconnect(item.DeviceID);
+                    try
+                    {
+                        await prvWcfClient.ClientChannel.CheckAndReconnect(item.DeviceID);
+                    }
+                    catch (Exception ee)
+                    {
+                        Program.Logger.AddLog(string.Format("Check And Reconnect Error On '{0}'", item.IPAddress), ee);
+                    }
                 }));
             uxCheckAndConnect.IsEnabled = true;
         }
