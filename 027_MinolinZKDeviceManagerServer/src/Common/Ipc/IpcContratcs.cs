@@ -105,16 +105,22 @@ namespace Minolin.ZK.DeviceManager.Server.Common.Ipc {
 	[KnownType(typeof(InOutMode))]
 	[DataContract(Namespace = "http://www.vendor.example/zk/Server/definition")]
 	public class AttendanceLog : DataEntity {
+		[DataMember]
 		public int DeviceID { get; set; }
 
+		[DataMember]
 		public long UserID { get; set; }
 
+		[DataMember]
 		public VerifyMode VerifyMode { get; set; }
 
+		[DataMember]
 		public InOutMode InOutMode { get; set; }
 
+		[DataMember]
 		public DateTime DateTime { get; set; }
 
+		[DataMember]
 		public bool IsChecked { get; set; }
 	}
 
