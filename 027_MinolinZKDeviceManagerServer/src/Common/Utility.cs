@@ -107,7 +107,7 @@ END");
 
                 // Clears IsValid on the user's daily summary for that day, which makes the
                 // time-keeping side treat the day as needing recalculation.
-                TimeUpdateCommandPrivate = new SqlCommand("UPDATE UserDailyInfo SET IsValid=0 FROM UserDailyInfo INNER JOIN [User] ON UserDailyInfo.UserID=[User].UserID WHERE CAST([User].UserID AS INT)=@UserID AND UserDailyInfo.[Date]=@Date");
+                TimeUpdateCommandPrivate = new SqlCommand("UPDATE UserDailyInfo SET IsValid=0 FROM UserDailyInfo INNER JOIN [User] ON UserDailyInfo.UserID=[User].UserID WHERE CAST([User].PersonelCode AS INT)=@UserID AND UserDailyInfo.[Date]=@Date");
                 TimeUpdateCommandPrivate.CommandType = CommandType.Text;
                 TimeUpdateCommandPrivate.Parameters.Add("@UserID", SqlDbType.BigInt);
                 TimeUpdateCommandPrivate.Parameters.Add("@Date", SqlDbType.DateTime);
