@@ -54,7 +54,7 @@ namespace Minolin.ZK.DeviceManager.Server.Service {
 				throw new ArgumentNullException("data");
 			string[] items = data.Split('\t');
 			for(int i = 0; i < items.Length; i++) {
-				string[] pair = items[i].Split('=');
+				string[] pair = items[i].Split(new char[] { '=' },2);
 				if(pair.Length == 1)
 					DataFields.Add(i.ToString(),pair[0]);
 				else
