@@ -14,11 +14,15 @@ namespace Minolin.ZK.DeviceManager.Server.Service {
 			this.FingerprintVersion = items[5];
 			if(items.Length > 6) {
 				this.FaceVersion = items[6];
-				this.FaceCountPerTemplate = int.Parse(items[7]);
-				this.FaceCount = int.Parse(items[8]);
-				this.FingerprintDownloadSupported = items[9][0] == '1';
-				this.FaceDownloadSupported = items[9][1] == '1';
-				this.UserImageDownloadSupported = items[9][2] == '1';
+				if(items.Length > 7)
+					this.FaceCountPerTemplate = int.Parse(items[7]);
+				if(items.Length > 8)
+					this.FaceCount = int.Parse(items[8]);
+				if(items.Length > 9) {
+					this.FingerprintDownloadSupported = items[9][0] == '1';
+					this.FaceDownloadSupported = items[9][1] == '1';
+					this.UserImageDownloadSupported = items[9][2] == '1';
+				}
 			}
 		}
 		public string SerialNumber { get; private set; }
