@@ -251,6 +251,11 @@ namespace Minolin.ZK.DeviceManager.Server.Service {
 					break;
 			}
 			responseWriter.Flush();
+			// A status no handler set reads OK, or 0 on a host that fills it in only when it sends.
+			if(responseStream.Length == 0 && (response.StatusCode == HttpStatusCode.OK || response.StatusCode == 0)) {
+				responseWriter.Write("OK");
+				responseWriter.Flush();
+			}
 			responseStream.Position = 0;
 			byte[] bytes = new byte[responseStream.Length];
 			responseStream.Read(bytes,0,bytes.Length);
