@@ -108,10 +108,14 @@ namespace Minolin.ZK.DeviceManager.Server.UI
                                 if (prvViewModel.ChangeDate)
                                 {
                                     var setResult = await channel.SetDeviceDateTime(deviceID, prvViewModel.NewDate.Value + (getResult.DateTime.Value).TimeOfDay);
+                                    if (setResult.Result != OperationResult.Success)
+                                        prvSomeError = true;
                                 }
                                 else
                                 {
                                     var setResult = await channel.SetDeviceDateTime(deviceID, (getResult.DateTime.Value).Date + prvViewModel.NewTime.Value);
+                                    if (setResult.Result != OperationResult.Success)
+                                        prvSomeError = true;
                                 }
                             }
                             catch
