@@ -53,6 +53,7 @@ namespace Minolin.ZK.DeviceManager.Server.UI {
         }
 
         private void uxOkButton_Click(object sender, RoutedEventArgs e) {
+            this.prvDeviceData.PropertyChanged -= this.prvDeviceData_PropertyChanged;
             // A null or blank name is rejected; otherwise it is trimmed and stored trimmed, so " A
             // " and "A" count as the same name.
             if (this.prvDeviceData.Name == null || this.prvDeviceData.Name.Trim() == "") {
@@ -107,6 +108,7 @@ namespace Minolin.ZK.DeviceManager.Server.UI {
 
             // Everything is checked before this point, so all problems show at once instead of one
             // per press.
+            this.prvDeviceData.PropertyChanged += this.prvDeviceData_PropertyChanged;
             if (!this.ShowError()) {
                 // A new entry is added to the list, and an edited one is loaded into the stored
                 // instance in place.
@@ -275,6 +277,7 @@ namespace Minolin.ZK.DeviceManager.Server.UI {
                         this.prvViewModel.StatusMessage = Properties.Resources.UnknownError;
                         Program.Logger.AddLog("Error:", ex, Solmevel.LoggingLevel.Normal);
                     }
+                    this.prvViewModel.NoProgress = true;
                 }
             } else {
                 _ = MessageBox.Show(Properties.Resources.PleaseSelectOneDevice, Properties.Resources.Message, MessageBoxButton.OK, MessageBoxImage.None, MessageBoxResult.OK, MessageBoxOptions.RtlReading);
