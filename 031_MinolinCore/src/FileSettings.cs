@@ -47,8 +47,9 @@ public abstract class FileSettings : DataEntity
             Dictionary<string, object> dic = new Dictionary<string, object>();
             while (line != null)
             {
-                var splits = line.Split('=');
-                dic.Add(splits[0], splits[1]);
+                var splits = line.Split('=', 2);
+                if (splits.Length == 2)
+                    dic.Add(splits[0], splits[1]);
                 line = sr.ReadLine();
             }
             return dic;
