@@ -37,8 +37,8 @@ public static class Extensions
         string? sectionKey = null,
         string? file = "appsettings.json") where T : class, new()
     {
-        // Registered as a singleton, so the value read at construction is what every consumer sees
-        // until the process restarts, even after Update reloads the configuration.
+        // Registered as a singleton; Update reloads the configuration and Value then gives the
+        // updated settings.
         services.AddSingleton<IWritableOptions<T>>(provider =>
         {
             // The cast throws if the registered IConfiguration is not an IConfigurationRoot; a

@@ -15,7 +15,7 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
     private readonly string? _section;
     private readonly string? _file;
     private readonly JsonSerializerOptions _jsonSerializer;
-    private readonly T _value;
+    private T _value;
     private readonly Dictionary<string, PropertyInfo> _sections = [];
 
     public WritableOptions(IHostEnvironment? environment,
@@ -44,6 +44,9 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
             {
                 foreach (var property in properties)
                 {
+                    // A get-only property has no section of its own to bind or write.
+                    if (!property.CanWrite)
+                        continue;
                     _sections.Add(property.Name, property);
                     // A property whose section is missing is set to null or its type's default,
                     // overwriting any initializer in T.
@@ -112,6 +115,20 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
             // are lost.
             File.WriteAllText(physicalPath, JsonSerializer.Serialize(root, _jsonSerializer));
             _configuration?.Reload();
+            if (_configuration != null)
+            {
+                if (_section != null)
+                {
+                    _value = _configuration.GetSection(_section).Get<T>() ?? new T();
+                }
+                else
+                {
+                    foreach (var section in _sections)
+                    {
+                        section.Value.SetValue(_value, _configuration.GetSection(section.Key).Get(section.Value.PropertyType));
+                    }
+                }
+            }
         }
     }
 }
