@@ -32,9 +32,8 @@ namespace Minolin.Core.ParkingManagement.PlugIns.PlugIn
         /// <param name="path">مسیر فولدر پلاگین ها</param>
         public PlugInManager(string path)
         {
-            // Only these contracts are scanned for. IComPosPlugIn is not in this list, so its
-            // implementations are never loaded.
-            List<Type> plugInTypes = new List<Type>() { typeof(ILanPosPlugIn), typeof(ICameraPlugIn), typeof(IRelayPlugIn), typeof(IPrinterPlugIn), typeof(ICardReaderPlugIn), typeof(ISevenSegmentPlugIn) };
+            // Only these contracts are scanned for.
+            List<Type> plugInTypes = new List<Type>() { typeof(ILanPosPlugIn), typeof(IComPosPlugIn), typeof(ICameraPlugIn), typeof(IRelayPlugIn), typeof(IPrinterPlugIn), typeof(ICardReaderPlugIn), typeof(ISevenSegmentPlugIn) };
 
             // Subfolders are included. A library that cannot be loaded or reflected throws and
             // stops the whole scan.
