@@ -50,14 +50,14 @@ public class ComPos : IComPosPlugIn
                 // are needed before the size is known.
                 while (outMsg.Length < 4)
                 {
-                    outMsg += _serialPort.ReadExisting();
+                    outMsg += (char)_serialPort.ReadChar();
                 }
                 readSize = Int32.Parse(outMsg.Substring(0, 4));
                 // Keeps reading until the whole body after the prefix has arrived. For example,
                 // "0039" needs 43 characters in all.
                 while (outMsg.Length < readSize + 4)
                 {
-                    outMsg += _serialPort.ReadExisting();
+                    outMsg += (char)_serialPort.ReadChar();
                 }
                 _serialPort?.Close();
                 return PCPosHelper.GetResponse(outMsg);
