@@ -38,12 +38,12 @@ public class LanPos : ILanPosPlugIn
             string textResponce = "";
             int size;
 
-            // A reply can span several reads. The loop stops when the text length equals 4 plus
+            // A reply can span several reads. The loop stops when the text length reaches 4 plus
             // the prefix value, or when the peer closes.
             while ((size = await stream.ReadAsync(response)) != 0)
             {
                 textResponce += System.Text.Encoding.ASCII.GetString(response, 0, size);
-                if (textResponce.Length >= 4 && textResponce.Length == 4 + Int32.Parse(textResponce.Substring(0, 4)))
+                if (textResponce.Length >= 4 && textResponce.Length >= 4 + Int32.Parse(textResponce.Substring(0, 4)))
                     break;
             }
 
