@@ -19,10 +19,10 @@ public static class PCPosHelper
     public static byte[] GetMessage(string amount)
     {
         var messege = "";
-        // This changes the shared static dictionary, so concurrent calls can overwrite each
-        // other's amount.
-        KeyValues["AM"] = amount;
-        foreach (var item in KeyValues)
+        // Works on a copy of the shared static dictionary, so each call keeps its own amount.
+        var keyValues = new Dictionary<string, string>(KeyValues);
+        keyValues["AM"] = amount;
+        foreach (var item in keyValues)
         {
             // For amount "5000" the fields are PR006540000, AM0045000, CU003364 and PD0011, which
             // gives 34 characters.
