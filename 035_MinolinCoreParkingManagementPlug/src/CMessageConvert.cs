@@ -34,11 +34,10 @@ namespace Minolin.Core.ParkingManagement.PlugIn.Printer.Bixolon
             char chLast = ' ';
             char chCurrent = ' ';
             bool bConnect = false;
-            // Buffers a pending run of digits and ASCII punctuation, up to 64 entries.
-            // byNumberIndex is a byte and nothing checks the length, so a longer run without a
-            // letter or a character above 126 throws IndexOutOfRangeException.
+            // Buffers a pending run of digits and ASCII punctuation, at least 64 entries.
+            // It is enlarged to the message length below when the message is longer.
             char[] chNumberTemp = new char[64];
-            byte byNumberIndex = 0;
+            int byNumberIndex = 0;
             byte byConvert = 0;
             // State: 0 while no character has been classified into a mode yet; 1 while in a
             // Latin-letter run; 2 while shaping characters above 126.
@@ -53,6 +52,7 @@ namespace Minolin.Core.ParkingManagement.PlugIn.Printer.Bixolon
             // A null message throws here. An empty message skips the loop and every finishing step
             // below, so it returns an empty string.
             char[] chMessage = sMessage.ToCharArray();
+            if (chMessage.Length > chNumberTemp.Length) chNumberTemp = new char[chMessage.Length];
             for (int i = 0; i < chMessage.Length; i++)
             {
                 char chChar = chMessage[i];
@@ -402,6 +402,29 @@ namespace Minolin.Core.ParkingManagement.PlugIn.Printer.Bixolon
                             break;
                         }
                 }
+            }
+
+            // A message that ends on the first letter of a Latin or shaped run still holds that
+            // letter; buffered digits are written first, as on entering the run.
+            if (byNumberConvert == 1 && byDataState == 0)
+            {
+                for (int i1 = 0; i1 < byNumberIndex; i1++)
+                {
+                    sTemp = sTemp.Insert(nNumberLocation, chNumberTemp[i1].ToString());
+                    nNumberLocation++;
+                }
+                byNumberIndex = 0;
+                byDataState++;
+            }
+            else if (byNumberConvert == 2 && byCount == 0)
+            {
+                for (int i1 = 0; i1 < byNumberIndex; i1++)
+                {
+                    chLast = (char)GetFirstCharacterSyntax(chNumberTemp[i1], byCount);
+                    sTemp = sTemp.Insert(nNumberLocation, chLast.ToString());
+                }
+                byNumberIndex = 0;
+                byCount++;
             }
 
             // Digits or symbols left over when the text had no letters are flushed here. They are
