@@ -144,8 +144,10 @@ public class GsmStringReader
         var dt = new DateTime(dd[0] < 50 ? dd[0] + 2000 : dd[0] + 1900, dd[1], dd[2], dd[3], dd[4], dd[5],
             DateTimeKind.Utc);
 
-        // The zone octet is added in 15-minute steps, so a value of 14 adds 210 minutes.
-        return dt.AddMinutes(dd[6] * 15);
+        // The zone octet counts 15-minute steps, with the top bit of its tens digit marking a
+        // negative zone; the offset is taken away to turn local time into UTC.
+        var zone = dd[6] >= 80 ? -(dd[6] - 80) : dd[6];
+        return dt.AddMinutes(-zone * 15);
     }
 
     /// <summary>
