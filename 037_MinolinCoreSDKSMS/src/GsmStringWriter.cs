@@ -97,6 +97,8 @@ public class GsmStringWriter
             (byte)timeStamp.Month,
             (byte)timeStamp.Day,
             (byte)timeStamp.Hour,
+            (byte)timeStamp.Minute,
+            (byte)timeStamp.Second,
             (byte)(TimeZoneInfo.Local.BaseUtcOffset.TotalMinutes / 15)
         };
 
