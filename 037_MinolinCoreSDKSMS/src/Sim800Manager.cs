@@ -25,6 +25,7 @@ namespace Minolin.Core.SDK.SMS
         private readonly DataFrame[] prvCommandResponses = new DataFrame[1280];
         private int prvCommandResponseIndex;
         private DataFrame prvLastDataFrame;
+        private bool prvLastFrameContinued;
         private readonly ConcurrentQueue<CommandProfile> prvQueuedTasks = new ConcurrentQueue<CommandProfile>();
         private MessageFormat? prvMessageFormat;
         private string prvMessageCharSet;
@@ -110,14 +111,20 @@ namespace Minolin.Core.SDK.SMS
                         if (prvFrameLength > 0)
                         {
                             // A CRLF that closes a line arriving after a frame was already emitted
-                            // continues that frame, so a multi-line reply such as a +CMGL header
-                            // plus its PDU line becomes one frame joined by "\r\n". The frame
+                            // continues that frame once, so a multi-line reply such as a +CMGL header
+                            // plus its PDU line becomes one frame joined by "\r\n". A further line
+                            // starts a new frame. The frame
                             // object may already sit in the response array; it is mutated in place
                             // there.
-                            if (prvLastDataFrame != null)
+                            if (prvLastDataFrame != null && !prvLastFrameContinued)
                             {
                                 prvLastDataFrame.Append(Encoding.ASCII.GetString(FrameToken));
                                 prvLastDataFrame.Append(Encoding.ASCII.GetString(prvFrameBuffer, 0, prvFrameLength));
+                                prvLastFrameContinued = true;
+                            }
+                            else if (prvLastDataFrame != null)
+                            {
+                                AddFrame();
                             }
                             else
                             {
@@ -144,6 +151,7 @@ namespace Minolin.Core.SDK.SMS
         {
             prvLastDataFrame = new DataFrame(Encoding.ASCII.GetString(prvFrameBuffer, 0, prvFrameLength));
             prvFrames.Enqueue(prvLastDataFrame);
+            prvLastFrameContinued = false;
             prvStartOfFrameReceived = false;
             prvTokenIndex = 0;
             prvFrameLength = 0;
@@ -218,7 +226,7 @@ namespace Minolin.Core.SDK.SMS
         /// <summary>
         /// Each parenthesised list becomes one item. "+CMGD: (1-50),(0-4)" yields two ranges.
         /// </summary>
-        private static readonly Regex ParamExtract = new Regex(@"\: \((?<data>[\d\-\,]+)\)");
+        private static readonly Regex ParamExtract = new Regex(@"(?:\: |,)\((?<data>[\d\-\,]+)\)");
         /// <summary>
         /// Captures a number or a quoted token after ": ". For "+CSCS: \"GSM\"" the quotes stay in
         /// the value.
@@ -357,8 +365,9 @@ namespace Minolin.Core.SDK.SMS
                 else
                 {
                     // Lines beyond the 1280 slots are discarded. The index is reset only on OK or
-                    // an error.
-                    if (prvCommandResponseIndex < prvCommandResponses.Length)
+                    // an error. Lines arriving while no command is pending are dropped.
+                    var pending = prvCommandTaskCompletionSource;
+                    if (pending != null && !pending.Task.IsCompleted && prvCommandResponseIndex < prvCommandResponses.Length)
                         prvCommandResponses[prvCommandResponseIndex++] = frame;
                 }
             }
@@ -491,8 +500,9 @@ namespace Minolin.Core.SDK.SMS
         {
             var s=await RunCommand("AT+CSQ");
             int rssi = ExtractIntValue(s[0]).Value;
-            // rssi 0-1 is NoSignal, 2-9 Weak, 10-15 Normal, 16-19 Good and 20 or more Excellent.
-            return rssi > 1 ? rssi > 9 ? (rssi > 15 ? rssi > 19 ? SignalStrength.Excellent : SignalStrength.Good : SignalStrength.Normal) : SignalStrength.Low : SignalStrength.NoSignal;
+            // rssi 0-1 is NoSignal, 2-9 Weak, 10-15 Normal, 16-19 Good and 20 or more Excellent;
+            // 99 (not detectable) is NoSignal.
+            return rssi > 1 && rssi != 99 ? rssi > 9 ? (rssi > 15 ? rssi > 19 ? SignalStrength.Excellent : SignalStrength.Good : SignalStrength.Normal) : SignalStrength.Low : SignalStrength.NoSignal;
         }
 
         public async Task<ResponsePinCode> GetSimPinStateAsync()
@@ -574,12 +584,12 @@ namespace Minolin.Core.SDK.SMS
         public async Task<MessageStatus[]> GetSupportedMessageStatusesAsync()
         {
             var result=await RunCommand("AT+CMGL=?");
-            return ExtractParams(result[0]).Cast<MessageStatus>().ToArray();
+            return ExtractParams(result[0]).SelectMany(p => p.IsRange ? Enumerable.Range((int)p[0], p.Length + 1) : p.Select(n => (int)n)).Select(n => (MessageStatus)n).ToArray();
         }
         public async Task<string[]> GetSupportedDeviceCharSetAsync()
         {
             var result=await RunCommand("AT+CSCS=?");
-            return ExtractParams(result[0]).Cast<string>().ToArray();
+            return Regex.Match(result[0], @"\((?<data>[^\)]*)\)").Groups["data"].Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         }
         public async Task<string> GetCurrentDeviceCharSetAsync()
         {
@@ -606,7 +616,7 @@ namespace Minolin.Core.SDK.SMS
         public async Task<AddressType[]> GetSupportedAddressTypesAsync()
         {
             var r = await RunCommand("AT+CSTA=?");
-            return ExtractParams(r[0]).Cast<AddressType>().ToArray();
+            return ExtractParams(r[0]).SelectMany(p => p.IsRange ? Enumerable.Range((int)p[0], p.Length + 1) : p.Select(n => (int)n)).Select(n => new AddressType((byte)n)).ToArray();
         }
         public async Task<AddressTypeEnum> GetCurrentAddressTypeAsync()
         {
@@ -629,8 +639,8 @@ namespace Minolin.Core.SDK.SMS
                 string header = ss[0].Substring("+CMGL: ".Length, headerEnd-("+CMGL: ".Length));
                 string[] parts = header.Split(',');
                 string pdu = ss[0].Substring(headerEnd + 2);
-                sms = SmsBase.Parse(pdu, (MessageStatus)int.Parse(parts[1]));
-                sms.Index = int.Parse(parts[0]);
+                sms = SmsBase.Parse(pdu, (MessageStatus)int.Parse(parts[0]));
+                sms.Index = index;
             }
             return sms;
         }
@@ -658,7 +668,7 @@ namespace Minolin.Core.SDK.SMS
                     // The body is queued as a separate command. It is sent only after the prompt
                     // completes this one.
                     await RunCommand("AT+CMGS="+ $"\"{destinationAddress}\"");
-                    s=await RunCommand($"{new string(messageText.ToGsm7Encoding(0).ToNumberChars(16).ToArray())}\u001A", false);
+                    s=await RunCommand($"{messageText}\u001A", false);
                 }
                 else
                 {
@@ -682,7 +692,7 @@ namespace Minolin.Core.SDK.SMS
                 sms.Save(writer);
                 // The length given to AT+CMGS leaves out the service-centre part of the written
                 // PDU.
-                await RunCommand($"AT+CMGS={sb.Length - sms.ServiceCenter.Length*2}");
+                await RunCommand($"AT+CMGS={(sb.Length - sms.ServiceCenter.Length*2) / 2}");
                 var s=await RunCommand($"{sb}\u001A",false);
                 return int.Parse(s[0].Substring("+CMGS: ".Length));
             }
