@@ -13,7 +13,7 @@ public class SmsDeliver : SmsBase
 
 
     public bool StatusReportIndication => PduType[5];
-    public bool MoreMessageToSend => PduType[2];
+    public bool MoreMessageToSend => !PduType[2];
 
     public bool LoopPrevention => PduType[3];
 
@@ -33,9 +33,9 @@ public class SmsDeliver : SmsBase
         {
             if (prvUserDataHeader.TryGetValue(0, out var data))
             {
-                // The header array is cloned so that reversing it does not change the stored
+                // Only the reference byte is copied, so reversing it does not change the stored
                 // header.
-                data = (byte[])data.Clone();
+                data = data[..Math.Min(data.Length, 1)];
                 Array.Reverse(data);
                 var newArray = new byte[4];
                 // Up to three big-endian reference bytes become a little-endian uint, so {0x01,
