@@ -48,8 +48,9 @@ public class SmsSettings
 
     public SmsSettings(byte firstByte, byte? relativeValidityPeriod, DateTime? absoluteValidityPeriod, byte protocolIdentifier, byte dataCodingScheme)
     {
-        // The first octet is never assigned in this constructor, so the format seen here comes
-        // from an unset octet rather than from firstByte.
+        // The first octet is assigned before this switch, because the validity period format is
+        // read from its bits 3 and 4.
+        prvFirstByte = (BitVector8)firstByte;
         switch (ValidityPeriodFormat)
         {
             case ValidityPeriodFormat.NotPresent:
@@ -199,9 +200,9 @@ public class SmsSettings
     public override string ToString()
     {
         string vpValue;
-        // An absolute period takes precedence; otherwise the relative period is required, and the
-        // cast throws when both are null.
-        if (prvAbsoluteValidityPeriod != null)
+        // The format bits select the absolute period; otherwise the relative period is required,
+        // and the cast throws when it is null.
+        if (ValidityPeriodFormat == ValidityPeriodFormat.Absolute)
             vpValue = Gsm7Utility.ToStringValidityPeriod((DateTime)prvAbsoluteValidityPeriod);
         else
             vpValue = Gsm7Utility.ToByteValidityPeriod((TimeSpan)prvRelativeValidityPeriod).ToString();
