@@ -15,7 +15,7 @@ namespace Minolin.Core.SqlHelper.Entity
             // character classes rather than regex options.
             if (ParameterRegex == null)
             {
-                ParameterRegex = new Regex(@"[dD][eE][cC][lL][aA][rR][eE]\s+@(?<Parameter>\w+)\s+(?<type>[tT][aA][bB][lL][eE]\s*\([\[\w\]\s*\(\),]+\)|\w+)\s*(\((?<length>[\w]+|\d+)\))?;?");
+                ParameterRegex = new Regex(@"[dD][eE][cC][lL][aA][rR][eE]\s+@(?<Parameter>\w+)\s+(?<type>[tT][aA][bB][lL][eE]\s*\([\[\w\]\s*\(\),]+\)|\w+)\s*(\((?<length>[\w]+|\d+\s*,\s*\d+)\))?;?");
             }
             Parameters = new List<QueryParameter>();
             TableTypes = new List<TableType>();
