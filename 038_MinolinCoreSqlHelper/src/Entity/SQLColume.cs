@@ -40,7 +40,7 @@ namespace Minolin.Core.SqlHelper.Entity
             {
                 // Reads and converts column 0 again on each access. This is valid only after
                 // MoveNext has returned true.
-                T value = SqlValue.ChangeType<T>(m_Reader.GetValue(0));
+                T value = m_Reader.IsDBNull(0) ? default(T) : SqlValue.ChangeType<T>(m_Reader.GetValue(0));
                 return value;
             }
         }
