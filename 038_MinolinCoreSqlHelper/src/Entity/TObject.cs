@@ -17,7 +17,7 @@ namespace Minolin.Core.SqlHelper.Entity
             // Value types and strings produce a single column named "Value".
             if (t.IsValueType || t == typeof(string))
             {
-                Columns.Add("Value", t);
+                Columns.Add("Value", Nullable.GetUnderlyingType(t) ?? t);
                 BeginLoadData();
                 foreach (T value in values)
                 {
