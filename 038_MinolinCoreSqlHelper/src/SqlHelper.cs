@@ -61,7 +61,7 @@ public partial class SqlHelper : IDisposable
             // Text between a pair of IGNORESELECT markers is removed only for column detection.
             // The executed script still contains it. A single marker removes nothing.
             var start = quary.IndexOf(SelectIgnore);
-            var end = quary.IndexOf(SelectIgnore, start + SelectIgnore.Length);
+            var end = start == -1 ? -1 : quary.IndexOf(SelectIgnore, start + SelectIgnore.Length);
             if (start != -1 && end != -1)
             {
                 quaryInspect = quary.Remove(start, end - start + SelectIgnore.Length);
@@ -211,7 +211,7 @@ public partial class SqlHelper : IDisposable
                     // connection, so a rollback does not remove them.
                     if (!IsCreateTableTypePrivate)
                     {
-                        if (!prvStartByTransaction)
+                        if (prvTransaction == null)
                         {
                             SqlCommand sqlCommandCreateType = new(QuaryCreateTableTypePrivate, prvConnection);
                             sqlCommandCreateType.ExecuteNonQuery();
