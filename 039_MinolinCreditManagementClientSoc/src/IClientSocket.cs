@@ -1467,8 +1467,8 @@ namespace Minolin.CreditManagement.ClientSocket
 
 
         /// <summary>
-        /// The out list is named cardTransactions here but userTransactions in the End method. WCF
-        /// matches by position within the pair.
+        /// The out list is named cardTransactions here and in the End method, as in the service's
+        /// contract: WCF binds the reply part by that name.
         /// </summary>
         [OperationContract]
         [MethodID(64)]
@@ -1481,7 +1481,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// The user report rows are delivered here.
         /// </summary>
-        Result EndGetUserTransactionReport(out List<UserTransactionDenotativeReport> userTransactions, IAsyncResult result);
+        Result EndGetUserTransactionReport(out List<UserTransactionDenotativeReport> cardTransactions, IAsyncResult result);
 
         /// <summary>
         /// The itemID is required.
@@ -1531,7 +1531,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// <summary>
         /// The aggregate rows are delivered here.
         /// </summary>
-        Result EndGetCardTransactionAggregateReport(out List<CardTransactionAggregateReport> cardTransactions, IAsyncResult result);
+        Result EndGetCardTransactionAggregateReport(out List<CardTransactionAggregateReport> cardTransactionAggregates, IAsyncResult result);
 
         /// <summary>
         /// Takes no user or group filter. Only the date range and type are passed.
@@ -1629,7 +1629,7 @@ namespace Minolin.CreditManagement.ClientSocket
         /// amount.
         /// </summary>
         [OperationContract(AsyncPattern = true)]
-        IAsyncResult BeginTransferTransactionPrint(byte[] token, int printerID, int formCardID, int toCardID, long trasferAmountam, AsyncCallback callback, object asyncState);
+        IAsyncResult BeginTransferTransactionPrint(byte[] token, int printerID, int formCardID, int toCardID, long trasferAmount, AsyncCallback callback, object asyncState);
         /// <summary>
         /// Returns only the Result.
         /// </summary>
