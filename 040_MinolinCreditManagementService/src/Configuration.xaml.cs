@@ -147,6 +147,7 @@ namespace Minolin.CreditManagement.Service
 		private void uxQueryDatabasesButton_Click(object sender, RoutedEventArgs e)
 		{
 			this.SetToWaiting(Minolin.CreditManagement.Service.Properties.Resources.SearchingExistingDatabases);
+			this.prvViewModel.DatabasePassword = this.uxPasswordBox.Password;
 
 			prvCurrentAsyncParam = new AsyncParam();
 			System.Threading.ThreadPool.QueueUserWorkItem(delegate(object parameter)
@@ -339,6 +340,10 @@ namespace Minolin.CreditManagement.Service
 					System.Windows.MessageBox.Show(Minolin.CreditManagement.Service.Properties.Resources.ConnotSaveSettings);
 					this.uxBusyIndicator.Hide();
 				}
+			}
+			else
+			{
+				this.uxBusyIndicator.Hide();
 			}
 		}
 
@@ -605,13 +610,13 @@ namespace Minolin.CreditManagement.Service
 					{
                         // Targets processes named like this AppDomain and skips the current one,
                         // so this window is not killed.
-                        var _process = Process.GetProcessesByName(AppDomain.CurrentDomain.FriendlyName);
+                        var _process = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(AppDomain.CurrentDomain.FriendlyName));
 						foreach (var _p in _process)
 						{
 							if (_p.Id != Process.GetCurrentProcess().Id)
 							{
                                 _p.Kill();
-								if (_p.WaitForExit(5000))
+								if (!_p.WaitForExit(5000))
 								{
                                     var message = Minolin.CreditManagement.Service.Properties.Resources.CannotStopService;
                                     this.Dispatcher.BeginInvoke((Action)(() =>
@@ -639,8 +644,9 @@ namespace Minolin.CreditManagement.Service
                 #endregion
 
                 #region Start the service
-                // Status is the value cached by the ServiceController, so the start runs only if
-                // that cached value shows Stopped.
+                // Status is refreshed from the ServiceController first, so the start runs only if
+                // the current value shows Stopped.
+                _service.Refresh();
                 if (_service.Status == ServiceControllerStatus.Stopped)
 				{
                     // Start service
