@@ -209,17 +209,18 @@ namespace Minolin.CreditManagement.Service
                                 tmpDiscountPercent = cardGroupToItemGroup.Discount;
                             }
                             // A schedule percentage wins over the group-to-item discount. Both are
-                            // taken from the hourly rate computed before the time charge, not from
-                            // the charge itself. For example, rate 200 with 10 percent gives 20.
+                            // taken from the time charge for the whole minutes used, not from the
+                            // hourly rate.
+                            long timeCharge = ((currentTime - card.EntryDatetime.Value).Ticks / TimeSpan.TicksPerMinute * item.Amount) / 60;
                             if (discountPercent != 0)
-                                discountAmount = (long)(item.Amount * discountPercent) / 100L;
+                                discountAmount = (long)(timeCharge * discountPercent) / 100L;
                             else if (tmpDiscountPercent != 0)
                             {
-                                // DiscountType true treats Discount as a percentage of the rate;
-                                // false uses it as a fixed amount.
+                                // DiscountType true treats Discount as a percentage of the time
+                                // charge; false uses it as a fixed amount.
                                 if (cardGroupToItemGroup.DiscountType)
                                 {
-                                    discountAmount = (long)(item.Amount * tmpDiscountPercent) / 100L;
+                                    discountAmount = (long)(timeCharge * tmpDiscountPercent) / 100L;
                                 }
                                 else
                                 {
