@@ -336,6 +336,8 @@ namespace Minolin.CreditManagement.Service
                 adapter.Transaction = trans;
                 queriesAdapter.Connection = connection;
                 queriesAdapter.Transaction = trans;
+                cardAdapter.Connection = connection;
+                cardAdapter.Transaction = trans;
                 try
                 {
                     if (adapter.ChangeCustomerStatus(e.Status, e.CustomerID) == 0)
