@@ -317,7 +317,7 @@ namespace Minolin.CreditManagement.Service
                         {
                             value = ((TimeSpan)value).ToString("hh\\:mm");
                         }
-                        else if (value is DateTime?)
+                        else if (value == null)
                         {
                             var dateTime = (DateTime?)value;
                             value = dateTime != null ? dateTime.Value.ToString("yyyy/MM/dd") : "";
@@ -574,6 +574,8 @@ namespace Minolin.CreditManagement.Service
                 RefundTransactionTableAdapter.Transaction = transaction;
                 QueriesTableAdapter.Connection = connection;
                 QueriesTableAdapter.Transaction = transaction;
+                CardCreditDataTableAdapter.Connection = connection;
+                CardCreditDataTableAdapter.Transaction = transaction;
                 try
                 {
                     // The refund row holds the card's credit values as they were before the
