@@ -441,7 +441,7 @@ namespace Minolin.CreditManagement.Service
                         e.Device.IP = IPv4.Parse(aDevice.IP);
                         e.Device.Port = aDevice.Port;
                         e.Device.Name = aDevice.Name;
-                        e.Device.DeviceType = new DeviceType() { ID = aDevice.ID };
+                        e.Device.DeviceType = new DeviceType() { ID = aDevice.DeviceTypeID };
                         return Result.ConcurrencyViolation;
                     }
                     else
