@@ -413,7 +413,8 @@ namespace Minolin.CreditManagement.Service
 
         void prvClientSocketService_OnGetUsers(object sender, ClientSocketService.OnGetUsersEventArgs e)
         {
-
+            RunWithCheck(userID =>
+            {
             var adapter = new ServiceDataSetTableAdapters.UserTableAdapter();
             var accessTemplateAdapter = new ServiceDataSetTableAdapters.AccessTemplateTableAdapter();
             SqlConnection conn = adapter.Connection;
@@ -445,6 +446,8 @@ namespace Minolin.CreditManagement.Service
                     conn.Close();
                 }
             }
+            return e.ReturnValue;
+            }, e);
         }
 
 
