@@ -375,7 +375,9 @@ namespace Minolin.CreditManagement.Service
                     {
                         if (lDestinationCardCreditData.CreditExpireDate != null)
                         {
-                            lTransferExpireDate = lDestinationCardCreditData.TransferExpireDate.Value
+                            if (lDestinationCardCreditData.TransferExpireDate == null)
+                                e.CheckResult |= 5;
+                            lTransferExpireDate = (lDestinationCardCreditData.TransferExpireDate ?? DateTime.Now)
                                                  + (lDestinationCardCreditData.CreditExpireDate.Value - DateTime.Now);
                         }
                         else
