@@ -71,11 +71,12 @@ namespace Minolin.CreditManagement.Service
                         var items = vItemTableAdapter.GetItemsByDeviceID(e.Item.ReaderID);
 
                         // Output code 0 claims the whole reader, so it is refused if the reader
-                        // already has any item. A non-zero code only has to differ from the codes
-                        // already used on that reader. For example, a reader with items coded 1
-                        // and 2 accepts code 3, but rejects code 2 and rejects code 0.
+                        // already has any item. A non-zero code has to differ from the codes
+                        // already used on that reader, and is refused on a reader that has a code 0
+                        // item. For example, a reader with items coded 1 and 2 accepts code 3, but
+                        // rejects code 2 and rejects code 0.
                         if ((e.Item.ReaderOutputCode == 0 && items.Count > 0) ||
-                           (e.Item.ReaderOutputCode != 0 && items.Any(n => n.ReaderOutputCode == e.Item.ReaderOutputCode)))
+                           (e.Item.ReaderOutputCode != 0 && items.Any(n => n.ReaderOutputCode == e.Item.ReaderOutputCode || n.ReaderOutputCode == 0)))
                             return Result.UniqueConstraintError;
 
                         // RelayIndex.Value is read whenever RelayID is set. A request that gives a
