@@ -306,12 +306,14 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         private Result CreditDeduction(Card card, long price, out CardCreditData amountToSubtract)
         {
+            SqlConnection connection = null;
+            SqlTransaction transactionData = null;
             try
             {
                 var ServiceDataSetCardTableAdapter = new Service.ServiceDataSetTableAdapters.CardTableAdapter();
                 var ServiceDataSetCardCreditDataAdapter = new Service.ServiceDataSetTableAdapters.CardCreditDataTableAdapter();
                 var ServiceDataSetSettingAdapter = new Service.ServiceDataSetTableAdapters.SettingTableAdapter();
-                SqlConnection connection = ServiceDataSetSettingAdapter.Connection;
+                connection = ServiceDataSetSettingAdapter.Connection;
                 // A failed open is reported as ErrorOnDatabaseAccess, kept apart from the general
                 // server error returned by the outer catch.
                 try { connection.Open(); }
@@ -323,7 +325,7 @@ namespace Minolin.CreditManagement.Service
                 }
                 // The settings adapter reads inside this ReadCommitted transaction on the same
                 // connection.
-                var transactionData = connection.BeginTransaction(IsolationLevel.ReadCommitted);
+                transactionData = connection.BeginTransaction(IsolationLevel.ReadCommitted);
                 ServiceDataSetSettingAdapter.Transaction = transactionData;
                 var modifiedCard = new Card
                 {
@@ -485,6 +487,13 @@ namespace Minolin.CreditManagement.Service
                 amountToSubtract = null;
                 Program.Logger.AddLog("Exception On CreditDeduction", ex);
                 return Result.ErrorOnServerActivity;
+            }
+            finally
+            {
+                if (transactionData != null)
+                    transactionData.Dispose();
+                if (connection != null)
+                    connection.Close();
             }
         }
         #endregion
