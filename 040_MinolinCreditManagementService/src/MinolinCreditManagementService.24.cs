@@ -612,7 +612,8 @@ namespace Minolin.CreditManagement.Service
                                                                         cardCreditData.IsFirstGiftDateNull() ? null : (DateTime?)cardCreditData.FirstGiftDate);
                 }
 
-                // If there is no gift, the gift balance and gift expiry keep their current values.
+                // If there is no gift, the gift balance, gift expiry and first-gift date keep their
+                // current values.
                 // Transfer credit is always written back unchanged. The credit expiry and
                 // first-credit date are replaced by the passed values, including null.
                 cardCreditDataTA.UpdateCardCreditData(giftAmount == null ? cardCreditData.GiftCreditAmount : cardCreditData.GiftCreditAmount + giftAmount.Value,
@@ -622,7 +623,7 @@ namespace Minolin.CreditManagement.Service
                                                       cardCreditData.CreditAmount + amount,
                                                       creditExpirationDate,
                                                       firstCreditDate,
-                                                      firstGiftDate,
+                                                      giftAmount == null ? (cardCreditData.IsFirstGiftDateNull() ? null : (DateTime?)cardCreditData.FirstGiftDate) : firstGiftDate,
                                                       cardID);
 
                 // The log text differs only in whether the customer's name is included. It is
