@@ -54,9 +54,11 @@ namespace Minolin.CreditManagement.Service
                 rng.GetBytes(salt);
             r.AddRange(salt);
 
-            // Uses CRC64 for compute hash
-            var crc64 = new Minolin.Framework.CRC64() { Poly = new byte[] { 0xA9, 0x35, 0xC9, 0x94, 0x35, 0xD2, 0x93, 0xAD } };
-            return crc64.GetCRC(r.ToArray());
+            // Token is 64 bits from a cryptographic random source, same length as a CRC64 value
+            var token = new byte[8];
+            using (var rng = RandomNumberGenerator.Create())
+                rng.GetBytes(token);
+            return token;
         }
 
         private void RunWithCheck<T>(Func<int, Result> action, T arg, bool checkToken = true)
