@@ -243,7 +243,7 @@ namespace Minolin.CreditManagement.Service
                                 RelayID = x.IsRelayIDNull() ? (ushort)0 : x.RelayID,
                                 RelayIndex = x.IsRelayIndexNull() ? (byte)0 : x.RelayIndex,
                             }).FirstOrDefault();
-                        var itemName = itemAdapter.GetItem(item.ItemID.Value).FirstOrDefault().Name;
+                        var itemName = item.ItemID.HasValue ? itemAdapter.GetItem(item.ItemID.Value).FirstOrDefault()?.Name : null;
 
                         // A card with no item-card row is still listed, with RelayId and
                         // RelayIndex set to 0.
