@@ -71,6 +71,13 @@ namespace Minolin.Silverlight.Tests
         }
 
         [Fact]
+        public void Time_Plus_A_Negative_Span_Goes_Back()
+        {
+            Assert.Equal(new Solmevel.Silverlight.Time(9, 55, 30), new Solmevel.Silverlight.Time(10, 0, 10) + TimeSpan.FromSeconds(-280));
+            Assert.Equal(new Solmevel.Silverlight.Time(23, 58, 0), new Solmevel.Silverlight.Time(0, 3, 0) + TimeSpan.FromMinutes(-5));
+        }
+
+        [Fact]
         public void AddingDays_CrossesTheYear()
         {
             Assert.Equal(new ShamsiDate(1, 1, 1403), new ShamsiDate(29, 12, 1402) + 1);
