@@ -102,6 +102,20 @@ namespace Minolin.Silverlight.Tests
         }
 
         [Fact]
+        public void DataTable_EmptyCell_KeepsTheCellsAfterIt()
+        {
+            List<object> rows;
+            SchemaManager schema;
+            DataFormatter.Deserialize("<datatable name=\"e\"><columns><column id=\"1\" name=\"Note\" type=\"System.String\"/><column id=\"2\" name=\"Code\" type=\"System.Int32\"/></columns>"
+                + "<rows><row><col id=\"1\"></col><col id=\"2\">7</col></row><row><col id=\"1\"/><col id=\"2\">8</col></row></rows></datatable>", false, out rows, out schema);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal("", schema[rows[0], "Note"]);
+            Assert.Equal(7, schema[rows[0], "Code"]);
+            Assert.Equal(8, schema[rows[1], "Code"]);
+        }
+
+        [Fact]
         public void DataTable_WithoutColumns_Throws()
         {
             List<object> rows;
