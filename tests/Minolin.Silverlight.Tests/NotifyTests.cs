@@ -38,5 +38,19 @@ namespace Minolin.Silverlight.Tests
             manager.Name = "Reza";
             Assert.Equal(new[] { "Manager.Name" }, paths);
         }
+
+        [Fact]
+        public void Collection_InsertAndRemove_RenumberTheItemsThatShift()
+        {
+            var people = new NotifyCollection<Person> { new Person(), new Person() };
+            var indexes = new List<int>();
+            people.SubPropertyChanged += (s, e) => indexes.Add(e[0].Index);
+            var second = people[1];
+            people.Insert(0, new Person());
+            second.Name = "Ali";
+            people.RemoveAt(0);
+            second.Name = "Sara";
+            Assert.Equal(new[] { 2, 1 }, indexes);
+        }
     }
 }
