@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
+using System.Runtime.Serialization;
 using Solmevel.Silverlight;
 using Xunit;
 
@@ -51,6 +53,24 @@ namespace Minolin.Silverlight.Tests
             people.RemoveAt(0);
             second.Name = "Sara";
             Assert.Equal(new[] { 2, 1 }, indexes);
+        }
+
+        [DataContract]
+        public class Badge : NotifyPropertyChangedBase
+        {
+            [DataMember(EmitDefaultValue = false)]
+            public string Code { get { return GetValue<string>(); } set { SetValue(value); } }
+        }
+
+        [Fact]
+        public void Deserialized_Instance_Reads_A_Property_Never_Set()
+        {
+            var serializer = new DataContractSerializer(typeof(Badge));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new Badge());
+            stream.Position = 0;
+            var badge = (Badge)serializer.ReadObject(stream);
+            Assert.Null(badge.Code);
         }
     }
 }
