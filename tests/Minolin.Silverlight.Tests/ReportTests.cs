@@ -72,5 +72,19 @@ namespace Minolin.Silverlight.Tests
             renderer.CurrentPageIndex = 2;
             Assert.Throws<IndexOutOfRangeException>(() => renderer.Transform());
         }
+
+        [Fact]
+        public void Footer_On_Each_Page_Reads_That_Pages_Last_Row()
+        {
+            var renderer = new XamlRenderer();
+            renderer.LoadRenderingInformation(Template.Replace("  <body", "  <footer height=\"1\"><blocks><block top=\"0\" left=\"0\" width=\"10\" height=\"1\"><content contenttype=\"DataBound\" targetid=\"1\" /></block></blocks></footer>\n  <body"));
+            renderer.LoadData(Data(10));
+
+            // 10 cm less a 2 cm header and a 1 cm footer leaves seven rows a page.
+            renderer.CurrentPageIndex = 0;
+            Assert.Equal("User 7", Texts(renderer.Transform()).Last());
+            renderer.CurrentPageIndex = 1;
+            Assert.Equal("User 10", Texts(renderer.Transform()).Last());
+        }
     }
 }
