@@ -86,5 +86,16 @@ namespace Minolin.Silverlight.Tests
             renderer.CurrentPageIndex = 1;
             Assert.Equal("User 10", Texts(renderer.Transform()).Last());
         }
+
+        [Fact]
+        public void Foreach_Twice_Gives_Every_Page_Each_Time()
+        {
+            var renderer = new XamlRenderer();
+            renderer.LoadRenderingInformation(Template);
+            renderer.LoadData(Data(10));
+
+            Assert.Equal(2, renderer.Count());
+            Assert.Equal(2, renderer.Count());
+        }
     }
 }
