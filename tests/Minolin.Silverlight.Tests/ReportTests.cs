@@ -97,5 +97,27 @@ namespace Minolin.Silverlight.Tests
             Assert.Equal(2, renderer.Count());
             Assert.Equal(2, renderer.Count());
         }
+
+        [Fact]
+        public void Sizes_Are_Written_With_A_Point_Whatever_The_Culture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                var renderer = new XamlRenderer();
+                renderer.LoadRenderingInformation(Template);
+                renderer.LoadData(Data(1));
+                renderer.CurrentPageIndex = 0;
+
+                var sizes = XDocument.Parse(renderer.Transform()).Descendants().Attributes().Where(n => n.Name.LocalName == "Width" || n.Name.LocalName == "Height" || n.Name.LocalName == "Canvas.Left").Select(n => n.Value).ToArray();
+                Assert.Contains("793.7008", sizes);
+                Assert.Contains("377.9528", sizes);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
