@@ -48,6 +48,12 @@ namespace Minolin.Presentation.Tests
             box.Value = 1250000m;
             Assert.Equal("1,250,000", ((TextBox)box).Lines[0]);
             Assert.Equal("1250000", box.Text);
+            // The shown text is rounded, the stored amount is not, and one change is raised.
+            int changes = 0;
+            box.ValueChanged += (s, e) => changes++;
+            box.Value = 1250000.4m;
+            Assert.Equal(1250000.4m, box.Value);
+            Assert.Equal(1, changes);
             string message;
             Assert.True(Validate(box, out message));
             box.Value = 999m;
