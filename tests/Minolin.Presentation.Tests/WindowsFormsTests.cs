@@ -90,6 +90,20 @@ namespace Minolin.Presentation.Tests
         }
 
         [Fact]
+        public void NumericTextBoxKeepsValidTextWhenAnOptionIsTurnedOff()
+        {
+            var box = new NumericTextBox { HasFraction = true, HasSign = true };
+            box.Text = "12";
+            box.HasFraction = false;
+            box.HasSign = false;
+            Assert.Equal("12", box.Text);
+            box.HasFraction = true;
+            box.Text = "1.5";
+            box.HasFraction = false;
+            Assert.Equal("", box.Text);
+        }
+
+        [Fact]
         public void NullableTimeConverterReadsAndWritesTimes()
         {
             var converter = new NullableTimeTypeConverter();
