@@ -12,6 +12,7 @@ namespace Minolin.Shared.Tests
         {
             internal static string Colors { get { return "Red/Green/Blue"; } }
             internal static string Levels { get { return "Low/5/High/9/End/x"; } }
+            internal static string Sizes { get { return "Small/1/Large/7"; } }
         }
 
         [Fact]
@@ -28,6 +29,9 @@ namespace Minolin.Shared.Tests
             var levels = ResourceUtility.CreateNameIDPair(typeof(TestResources), "Levels", ExtractType.Custom);
             Assert.Equal(new[] { "5:Low", "9:High" }, levels.Select(n => n.ID + ":" + n.Name));
             Assert.Empty(ResourceUtility.CreateNameIDPair(typeof(TestResources), "Missing"));
+            // A second request keeps the custom IDs, also when the first equals the base ID.
+            ResourceUtility.CreateNameIDPair(typeof(TestResources), "Sizes", ExtractType.Custom);
+            Assert.Equal(new[] { 1, 7 }, ResourceUtility.CreateNameIDPair(typeof(TestResources), "Sizes", ExtractType.Custom).Select(n => n.ID));
         }
 
         [Fact]
