@@ -81,6 +81,8 @@ namespace Minolin.Presentation.Controls
         public static void ItemSelectedChange(System.Windows.DependencyObject doj, System.Windows.DependencyPropertyChangedEventArgs e)
         {
             DropdownTree tree = doj as DropdownTree;
+            if (tree.prvSeletedContentPresenter == null)
+                return;
             object item = tree.GetStringItemSelect();
             if (item is string)
             {
@@ -280,6 +282,10 @@ namespace Minolin.Presentation.Controls
             {
                 SelectedItem = Items.FirstOrDefault();
             }
+            else if (SelectedItem != null)
+            {
+                ItemSelectedChange(this, new DependencyPropertyChangedEventArgs());
+            }
 
         }
 
@@ -300,10 +306,16 @@ namespace Minolin.Presentation.Controls
 
                         if (item != null)
                         {
-                            if (SearchTreeViewItem(item))
+                            item.ExpandSubtree();
+                            string strheader = item.Header as string;
+                            if (SearchTreeViewItem(item) || (strheader != null && strheader.IndexOf(prvTextBoxSearch.Text) >= 0))
                             {
                                 item.Visibility = Visibility.Visible;
 
+                            }
+                            else if (strheader != null)
+                            {
+                                item.Visibility = Visibility.Collapsed;
                             }
                         }
                     }
@@ -430,7 +442,7 @@ namespace Minolin.Presentation.Controls
                 {
                     if (SelectedItem != null)
                     {
-                        if (prvContentTree.ItemTemplate != null)
+                        if (prvContentTree != null && prvContentTree.ItemTemplate != null)
                         {
                             string childName = "";
                             if (prvContentTree.ItemTemplate is HierarchicalDataTemplate)
@@ -442,7 +454,7 @@ namespace Minolin.Presentation.Controls
                                     childName = bindingitem.Path.Path;
                                 }
                             }
-                            return strValue = GetHerarhicaly((IEnumerable<object>)ItemsSource, SelectedItem, childName, DisplayMemberPath);
+                            return strValue = GetHerarhicaly((IEnumerable<object>)(ItemsSource ?? Items), SelectedItem, childName, DisplayMemberPath);
                         }
                     }
                     else
@@ -510,9 +522,9 @@ namespace Minolin.Presentation.Controls
 
         /// <summary>
         /// Filters trees whose items were added directly. Only string headers are compared; a child
-        /// with any other header keeps its current visibility. The method returns true if a direct
-        /// child matched. A child is also forced visible when something below it matched, so
-        /// matches deep in the tree keep their ancestors shown.
+        /// with any other header keeps its current visibility. The method returns true if a child
+        /// or something below it matched. A child is also forced visible when something below it
+        /// matched, so matches deep in the tree keep their ancestors shown.
         /// </summary>
         private bool SearchTreeViewItem(TreeViewItem tree)
         {
@@ -526,7 +538,7 @@ namespace Minolin.Presentation.Controls
                         do
                         {
                             var treeitem = (TreeViewItem)tree.ItemContainerGenerator.ContainerFromIndex(tree.Items.CurrentPosition);
-                            string strheader = treeitem.Header as string;
+                            string strheader = treeitem?.Header as string;
                             if (strheader != null)
                             {
                                 if (strheader.IndexOf(prvTextBoxSearch.Text) >= 0)
@@ -550,7 +562,7 @@ namespace Minolin.Presentation.Controls
                                 if (SearchTreeViewItem(treeitem))
                                 {
                                     treeitem.Visibility = Visibility.Visible;
-
+                                    isitemFind = true;
                                 }
                             }
                         }
@@ -650,7 +662,7 @@ namespace Minolin.Presentation.Controls
                 Type modelType = item.GetType();
                 headerfind = false;
                 PropertyInfo prop = modelType.GetProperty(childname);
-                IEnumerable<object> iEnumerable = prop.GetValue(item, null) as IEnumerable<object>;
+                IEnumerable<object> iEnumerable = prop?.GetValue(item, null) as IEnumerable<object>;
                 prop = modelType.GetProperty(objectName);
                 object nameValue = prop.GetValue(item, null);
 
@@ -765,7 +777,7 @@ namespace Minolin.Presentation.Controls
                         return "";
                 }
                 PropertyInfo prop = elementType.GetProperty(childname);
-                IEnumerable<object> iEnumerable = prop.GetValue(element, null) as IEnumerable<object>;
+                IEnumerable<object> iEnumerable = prop?.GetValue(element, null) as IEnumerable<object>;
                 if (iEnumerable != null)
                 {
                     string name = GetHerarhicaly(iEnumerable, item, childname, objectName);
