@@ -89,8 +89,9 @@ namespace Minolin.Presentation.Controls
                 }
                 else
                 {
-                    Text = Text.Insert(SelectionStart, datapaste);
-                    SelectionStart = SelectionStart + datapaste.Length;
+                    int caret = SelectionStart;
+                    Text = Text.Insert(caret, datapaste);
+                    SelectionStart = caret + datapaste.Length;
                 }
             }
         }
@@ -162,9 +163,8 @@ namespace Minolin.Presentation.Controls
                 else
                     e.Handled = true;
             }
-            // Any Ctrl combination that passed the filter is consumed here. Only V, X and C do
-            // anything, and only if that key itself passed the filter above.
-            if ((Keyboard.IsKeyDown(Key.LeftCtrl) && !e.Handled) || (Keyboard.IsKeyDown(Key.RightCtrl) && !e.Handled))
+            // Any Ctrl combination is consumed here. Only V, X and C do anything.
+            if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
             {
                 switch (e.Key)
                 {
