@@ -152,8 +152,8 @@ namespace Minolin.Core.Presentation.Controls
                     IsSelfChange = true;
                     var shamsiDate = ShamsiDate.FromGregorian((DateTime)Date);
                     prvYearText.Text = shamsiDate.Year.ToString();
-                    prvMonthText.Text = shamsiDate.Month.ToString();
-                    prvDayText.Text = shamsiDate.Day.ToString();
+                    prvMonthText.Text = shamsiDate.Month.ToString("00");
+                    prvDayText.Text = shamsiDate.Day.ToString("00");
                     IsSelfChange = false;
                 }
             }
@@ -317,8 +317,18 @@ namespace Minolin.Core.Presentation.Controls
                 // in them.
                 IsSelfChange = true;
                 // The ShamsiDate constructor takes day, month and year in that order.
-                Date = new ShamsiDate(Convert.ToByte(day), Convert.ToByte(month), Convert.ToUInt16(year)).ToDateTime();
-                IsSelfChange = false;
+                try
+                {
+                    Date = new ShamsiDate(Convert.ToByte(day), Convert.ToByte(month), Convert.ToUInt16(year)).ToDateTime();
+                }
+                catch (ArgumentException)
+                {
+                    // A date outside the DateTime range leaves the last complete Date in place.
+                }
+                finally
+                {
+                    IsSelfChange = false;
+                }
             }
         }
 
@@ -337,8 +347,8 @@ namespace Minolin.Core.Presentation.Controls
                     var shamsiDate = ShamsiDate.FromGregorian((DateTime)c.Date);
                     c.IsSelfChange = true;
                     c.prvYearText.Text = shamsiDate.Year.ToString();
-                    c.prvMonthText.Text = shamsiDate.Month.ToString();
-                    c.prvDayText.Text = shamsiDate.Day.ToString();
+                    c.prvMonthText.Text = shamsiDate.Month.ToString("00");
+                    c.prvDayText.Text = shamsiDate.Day.ToString("00");
                     c.IsSelfChange = false;
                 }
                 else
