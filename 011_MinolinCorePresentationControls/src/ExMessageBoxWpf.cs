@@ -122,8 +122,8 @@ namespace Minolin.Core.Presentation.Controls
 
         /// <summary>
         /// Window-owner overloads: with no owner the dialog is shown plainly. If the owner has no
-        /// presentation source, such as an unshown or closed window, nothing is shown and
-        /// MessageResult.None is returned.
+        /// presentation source, such as an unshown or closed window, the dialog opens without an
+        /// owner.
         /// </summary>
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message)
         {
@@ -144,7 +144,8 @@ namespace Minolin.Core.Presentation.Controls
                 MessageBox.ShowDialog();
                 return MessageBox.Result;
             }
-            return MessageResult.None;
+            MessageBox.ShowDialog();
+            return MessageBox.Result;
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title)
@@ -165,7 +166,8 @@ namespace Minolin.Core.Presentation.Controls
                 MessageBox.ShowDialog();
                 return MessageBox.Result;
             }
-            return MessageResult.None;
+            MessageBox.ShowDialog();
+            return MessageBox.Result;
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title,
@@ -187,7 +189,8 @@ namespace Minolin.Core.Presentation.Controls
                 MessageBox.ShowDialog();
                 return MessageBox.Result;
             }
-            return MessageResult.None;
+            MessageBox.ShowDialog();
+            return MessageBox.Result;
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title,
@@ -209,7 +212,8 @@ namespace Minolin.Core.Presentation.Controls
                 MessageBox.ShowDialog();
                 return MessageBox.Result;
             }
-            return MessageResult.None;
+            MessageBox.ShowDialog();
+            return MessageBox.Result;
         }
 
         /// <summary>
@@ -235,7 +239,8 @@ namespace Minolin.Core.Presentation.Controls
                 MessageBox.ShowDialog();
                 return MessageBox.Result;
             }
-            return MessageResult.None;
+            MessageBox.ShowDialog();
+            return MessageBox.Result;
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title,
@@ -257,7 +262,8 @@ namespace Minolin.Core.Presentation.Controls
                 MessageBox.ShowDialog();
                 return MessageBox.Result;
             }
-            return MessageResult.None;
+            MessageBox.ShowDialog();
+            return MessageBox.Result;
         }
 
         /// <summary>
