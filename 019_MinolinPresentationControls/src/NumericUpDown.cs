@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
@@ -138,7 +139,7 @@ namespace Minolin.Presentation.Controls
             {
                 if (textNumeric.DecimalNumber)
                 {
-                    textNumeric.prvTextNumeric.Text = Convert.ToDouble(e.NewValue).ToString("F3");
+                    textNumeric.prvTextNumeric.Text = Convert.ToDouble(e.NewValue).ToString("F3", CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -284,11 +285,15 @@ namespace Minolin.Presentation.Controls
             {
                 if (!numericUpDown.DecimalNumber)
                 {
-                    // In whole-number mode a step below 1 becomes 1. A step of 1 or more is not
-                    // copied into AddValue by this branch.
+                    // In whole-number mode a step below 1 becomes 1. A step of 1 or more is taken
+                    // as it is.
                     if (numericUpDown.IncreaseValue < 1)
                     {
                         numericUpDown.AddValue = 1;
+                    }
+                    else
+                    {
+                        numericUpDown.AddValue = numericUpDown.IncreaseValue;
                     }
                 }
                 else
@@ -375,7 +380,7 @@ namespace Minolin.Presentation.Controls
                 prvTextNumeric.LostFocus += new RoutedEventHandler(prvTextNumeric_LostFocus);
                 if (DecimalNumber)
                 {
-                    prvTextNumeric.Text = Value.ToString("F3");
+                    prvTextNumeric.Text = Value.ToString("F3", CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -397,7 +402,7 @@ namespace Minolin.Presentation.Controls
             if (prvTextNumeric != null)
             {
                 double result = 0;
-                if (double.TryParse(prvTextNumeric.Text, out result))
+                if (double.TryParse(prvTextNumeric.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
                 {
                     // A change below half of the third decimal is ignored, so reformatting as F3
                     // does not feed a rounded value back into Value.
@@ -408,7 +413,7 @@ namespace Minolin.Presentation.Controls
                     else
                     {
                         Value = result;
-                        prvTextNumeric.Text = Value.ToString(DecimalNumber ? "F3" : "F0");
+                        prvTextNumeric.Text = Value.ToString(DecimalNumber ? "F3" : "F0", CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -419,7 +424,7 @@ namespace Minolin.Presentation.Controls
             if (prvTextNumeric != null)
             {
                 double result = 0;
-                if (double.TryParse(prvTextNumeric.Text, out result))
+                if (double.TryParse(prvTextNumeric.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
                 {
                     // While the box has focus, typed text is not applied. The value is committed
                     // on LostFocus instead.
