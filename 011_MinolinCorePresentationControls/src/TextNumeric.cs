@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
@@ -46,7 +47,7 @@ namespace Minolin.Core.Presentation.Controls
                     if (!textbox.prvValueChange)
                     {
                         textbox.prvValueChange = true;
-                        textbox.Text = Value is not null ? Convert.ToDouble(Value).ToString("F3") : "";
+                        textbox.Text = Value is not null ? Convert.ToDouble(Value).ToString("F3", CultureInfo.InvariantCulture) : "";
                         textbox.prvValueChange = false;
                     }
                 }
@@ -339,7 +340,7 @@ namespace Minolin.Core.Presentation.Controls
                 // Separators are stripped before parsing.
                 if (Text.Length < 24)
                 {
-                    if (double.TryParse(Text.Replace(SepareateChar.ToString(), ""), out double value))
+                    if (double.TryParse(Text.Replace(SepareateChar.ToString(), ""), NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
                     {
                         Value = value;
                     }
@@ -430,10 +431,9 @@ namespace Minolin.Core.Presentation.Controls
                     if (!prvValueChange)
                     {
                         prvValueChange = true;
-                        // Unlike CoerceValue, this uses the default ToString without fixed
-                        // decimals. Both run under the same flag, so the Text set here is the one
-                        // that remains.
-                        Text = Value.ToString();
+                        // This uses the same F0 or F3 format as CoerceValue, so both write the
+                        // same text whichever runs last.
+                        Text = Value.Value.ToString(DecimalNumber ? "F3" : "F0", CultureInfo.InvariantCulture);
                         prvValueChange = false;
                     }
                 }
