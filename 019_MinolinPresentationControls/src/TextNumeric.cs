@@ -119,7 +119,7 @@ namespace Minolin.Presentation.Controls
                     if (!textNumeric.prvValueChange)
                     {
                         textNumeric.prvValueChange = true;
-                        textNumeric.Text = Convert.ToDouble(Value).ToString("F3", CultureInfo.InvariantCulture);
+                        textNumeric.Text = Value != null ? Convert.ToDouble(Value).ToString("F3", CultureInfo.InvariantCulture) : "";
                         textNumeric.prvValueChange = false;
                     }
                 }
@@ -272,6 +272,7 @@ namespace Minolin.Presentation.Controls
                 int SelectedeCntPlus = 0;
                 int SelectedeCnt = 0;
                 int SelectedeCntNegative = 0;
+                int Position = 0;
                 foreach (var item in Text)
                 {
                     if (ValidChar.Any(a => a == item))
@@ -288,11 +289,12 @@ namespace Minolin.Presentation.Controls
                     {
                         // This counts the separators removed in front of the caret, so the caret
                         // can be moved back to the same digit afterwards.
-                        if (SelectedeCntPlus < SelectionStart)
+                        if (Position < SelectionStart)
                         {
                             SelectedeCntNegative++;
                         }
                     }
+                    Position++;
                 }
 
                 // Groups are counted from the left over the integer digits between the sign and
@@ -307,6 +309,7 @@ namespace Minolin.Presentation.Controls
                 int SepareatePosition = IntegerStart + (IntegerEnd - IntegerStart) % 3;
                 int CountRound = (IntegerEnd - IntegerStart) / 3;
                 int countplus = 0;
+                int CountBefore = 0;
                 for (int i = 0; i < CountRound; i++)
                 {
                     // When the digit count is a multiple of three, no comma is inserted before the
@@ -316,6 +319,10 @@ namespace Minolin.Presentation.Controls
                         // The separator inserted here is SepareateChar, the same character that
                         // OnSelectionChanged and the parse in OnTextChanged use.
                         test = test.Insert(SepareatePosition + i * 3 + countplus, SepareateChar.ToString());
+                        if (SepareatePosition + i * 3 < SelectionStart - SelectedeCntNegative)
+                        {
+                            CountBefore++;
+                        }
                         countplus++;
                     }
                 }
@@ -323,9 +330,9 @@ namespace Minolin.Presentation.Controls
                 {
                     test.Insert(0, prvConstNegative.ToString());
                 }
-                // This is the caret shift, the commas added minus the separators removed before
-                // the caret. The result can be negative, so the caller clamps it at 0.
-                numbercama = countplus - SelectedeCntNegative;
+                // This is the caret shift, the separators added before the caret minus those
+                // removed before it. The result can be negative, so the caller clamps it at 0.
+                numbercama = CountBefore - SelectedeCntNegative;
                 return test;
             }
             else
@@ -346,7 +353,7 @@ namespace Minolin.Presentation.Controls
                 if ((e.Key == System.Windows.Input.Key.OemPeriod
                   || e.Key == System.Windows.Input.Key.Decimal) && DecimalNumber)
                 {
-                    if (prvPositionPoint != null)
+                    if (prvPositionPoint != null || Text.IndexOf(prvConstPoint) >= 0)
                     {
                         e.Handled = true;
                     }
