@@ -103,6 +103,20 @@ namespace Minolin.Presentation.Tests
             Assert.Equal("", box.Text);
         }
 
+        private class PastingTimeBox : TimeBox
+        {
+            public void Paste() { GetClipboard(); }
+        }
+
+        [Fact]
+        public void TimeBoxPastesTheTimeOfADateTime()
+        {
+            var box = new PastingTimeBox();
+            Clipboard.SetDataObject(new DataObject(typeof(DateTime).FullName, new DateTime(2025, 3, 21, 8, 30, 5)));
+            box.Paste();
+            Assert.Equal(new Time(8, 30, 5), box.Time);
+        }
+
         [Fact]
         public void NullableTimeConverterReadsAndWritesTimes()
         {
