@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -36,9 +37,9 @@ public partial class TrafficLogReportWindowViewModel(BusyIndicator busyIndicator
         // The service always filters by type.
         var query = new List<string> { "Type=" + Type };
         if (Start != null)
-            query.Add("Start=" + Start.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+            query.Add("Start=" + Start.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
         if (End != null)
-            query.Add("End=" + End.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+            query.Add("End=" + End.Value.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
         if (!string.IsNullOrWhiteSpace(CarPlate))
             query.Add("CarPlate=" + CarPlate);
         BusyIndicator.Show();
