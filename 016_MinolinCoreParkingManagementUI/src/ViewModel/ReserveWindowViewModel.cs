@@ -9,6 +9,7 @@ using Stimulsoft.Report;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -293,15 +294,15 @@ public partial class ReserveWindowViewModel : ObservableObject
             OnPropertyChanged("Places");
         }
         var price = await Global.GetAsync<int?>("Service/CalculateReserve?tariffID=" + Tariff.ID +
-            "&start=" + Start?.ToString("yyyy/MM/dd HH:mm:ss.ffffff") + "&end=" + End?.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+            "&start=" + Start?.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture) + "&end=" + End?.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
         // A null or zero price counts as failure and leaves Price and Places as they were.
         if (price.IsSuccess && price.Value > 0)
         {
             Price = price.Value;
             OnPropertyChanged("Price");
 
-            var reservesRes = await Global.GetAsync<List<Reserve>>(_ReservePath + "?start=" + Start?.ToString("yyyy/MM/dd HH:mm:ss.ffffff")
-                + "&end=" + End?.ToString("yyyy/MM/dd HH:mm:ss.ffffff"));
+            var reservesRes = await Global.GetAsync<List<Reserve>>(_ReservePath + "?start=" + Start?.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture)
+                + "&end=" + End?.ToString("yyyy/MM/dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture));
             if (reservesRes.IsSuccess && reservesRes.Value != null)
             {
                 List<Reserve> reserves = reservesRes.Value;
