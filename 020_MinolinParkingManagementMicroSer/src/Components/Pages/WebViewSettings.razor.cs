@@ -231,12 +231,23 @@ namespace Minolin.ParkingManagement.MicroService.Components.Pages
             _data.ParkingID = SelectedParking?.ID ?? 0;
             _data.DoorID = SelectedParkingDoor?.ID ?? 0;
 
-            // Storage is written before the PUT. If the PUT throws, the new choice stays stored,
-            // and the dialog stays open because nothing here catches it.
+            // Storage is written before the PUT. If the PUT fails, the new choice stays stored,
+            // the error is shown and the dialog stays open.
             await _localstorage.SetItemAsync("data", _data);
-            // Sends the configuration as it was loaded. The PUT response is not inspected.
+            // Sends the configuration as it was loaded.
             if (_configLoaded)
-                await Client.PutAsJsonAsync("webview", ServiceConfig);
+            {
+                try
+                {
+                    using var response = await Client.PutAsJsonAsync("webview", ServiceConfig);
+                    response.EnsureSuccessStatusCode();
+                }
+                catch (Exception e)
+                {
+                    await (await DialogService.ShowErrorAsync(e.Message)).Result;
+                    return;
+                }
+            }
 
             // Returns the gate's ID, or null when no gate was chosen. The caller does not receive
             // the parking.
