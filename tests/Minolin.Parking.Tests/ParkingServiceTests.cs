@@ -162,6 +162,20 @@ namespace Minolin.Parking.Tests
         }
 
         [Fact]
+        public void TheDisplayPageStopsItsClockWhenItIsRemoved()
+        {
+            // The page's clock, a one-shot timer that its callback re-arms each minute.
+            var home = new Minolin.ParkingManagement.MicroService.Components.Pages.Home();
+            using var clock = new Timer(_ => { }, null, Timeout.Infinite, Timeout.Infinite);
+            typeof(Minolin.ParkingManagement.MicroService.Components.Pages.Home).GetField("_Timer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(home, clock);
+
+            home.Dispose();
+
+            // A disposed timer can no longer be re-armed.
+            Assert.False(clock.Change(1000, Timeout.Infinite));
+        }
+
+        [Fact]
         public void ADuplicateAnswerOfAnAddScriptIsRefused()
         {
             // SQL Server does not run here: the add scripts' SELECT -2 is taken as SqlHelper hands it
