@@ -123,6 +123,7 @@ namespace Minolin.DeviceConsole.Scheduling
                     {
                         if ((tempGroup[i].Scheduling?.Type & ScheduleType.Deactive) == ScheduleType.Deactive)
                         {
+                            tempGroup[i].HasAccess = true;
                             // Set Scheduling parent
                             if (group != null)
                                 tempGroup[i].Scheduling = group.Scheduling;
