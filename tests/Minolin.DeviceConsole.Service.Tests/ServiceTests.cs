@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Minolin.DeviceConsole.ClientSocket;
@@ -113,6 +114,50 @@ namespace Minolin.DeviceConsole.Service.Tests
             Thread.Sleep(500);
 
             Assert.Equal(new[] { 1, 2 }, fired.ToArray());
+        }
+
+        private static ClientSocket.Scheduling Daily(TimeSpan time)
+        {
+            return new ClientSocket.Scheduling { Type = ScheduleType.SpecialSchedule | ScheduleType.TimeCounter, Times = new List<TimeSpan> { time } };
+        }
+
+        private static int[] Fire(List<Group> groups, int count, Action<SchedulingCalculation> edit = null)
+        {
+            var fired = new ConcurrentQueue<int>();
+            // The service merges triggers less than 4 s apart.
+            var calculation = new SchedulingCalculation { MaxDelayTime = TimeSpan.FromSeconds(4) };
+            calculation.SchedulingEvent += fired.Enqueue;
+            calculation.Initialize(groups);
+            edit?.Invoke(calculation);
+            var deadline = DateTime.Now.AddSeconds(15);
+            while (fired.Count < count && DateTime.Now < deadline)
+                Thread.Sleep(100);
+            Thread.Sleep(500);
+            return fired.OrderBy(n => n).ToArray();
+        }
+
+        [Fact]
+        public void AGroupDueSoonAfterTheStartFiresBesideAnUnscheduledGroup()
+        {
+            var groups = new List<Group>
+            {
+                new Group { ID = 1, Name = "Soon", Scheduling = Daily(DateTime.Now.AddSeconds(2).TimeOfDay) },
+                new Group { ID = 2, Name = "Unscheduled" },
+            };
+            Assert.Equal(new[] { 1 }, Fire(groups, 1));
+        }
+
+        [Fact]
+        public void ANewTimeOfAGroupTakesItsInheritingDescendantsAlong()
+        {
+            var groups = new List<Group>
+            {
+                new Group { ID = 1, Name = "Parent", Scheduling = Daily(DateTime.Now.AddHours(12).TimeOfDay) },
+                new Group { ID = 2, ParentID = 1, Name = "Child", Scheduling = new ClientSocket.Scheduling { Type = ScheduleType.Deactive } },
+                new Group { ID = 3, ParentID = 2, Name = "Grandchild", Scheduling = new ClientSocket.Scheduling { Type = ScheduleType.Deactive } },
+            };
+            var soon = DateTime.Now.AddSeconds(3).TimeOfDay;
+            Assert.Equal(new[] { 1, 2, 3 }, Fire(groups, 3, c => c.EditGroup(new Group { ID = 1, Name = "Parent", Scheduling = Daily(soon) })));
         }
     }
 
