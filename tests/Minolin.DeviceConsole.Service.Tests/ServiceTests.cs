@@ -161,6 +161,19 @@ namespace Minolin.DeviceConsole.Service.Tests
         }
     }
 
+    public class ProgressTests
+    {
+        [Fact]
+        public void ANewWorkReplacesAFinishedKeptWorkOfTheSameID()
+        {
+            var earlier = Progress.NewWork(1, 9002, 70004);
+            earlier.IsKeepLive = true;
+            Progress.SetResult(1, 9002, 70004, Result.Successful);
+            var work = Progress.NewWork(1, 9002, 70004);
+            Assert.Same(work, Progress.GetWork(1, 9002, 70004));
+        }
+    }
+
     public class TrafficQueueTests
     {
         /// <summary>
