@@ -479,6 +479,7 @@ namespace Minolin.DeviceConsole.Service
 
 							byte[] bytes = Convert.FromBase64String(templates.Value);
 							BinaryFormatter deserializer = new BinaryFormatter();
+							deserializer.Binder = new TransferTemplateBinder();
 							using (MemoryStream stream = new MemoryStream(bytes))
 							{
 								e.CardPattern = (CardPattern)deserializer.Deserialize(stream);
