@@ -212,9 +212,7 @@ namespace Minolin.DeviceConsole.Service
                     }
                     infoR.Close();
 
-                    // The comparison is strict. A total that is an exact multiple of the page
-                    // size, such as 20 rows at 10 per page, leaves IsLastPage false on page 2.
-                    e.IsLastPage = (ePageOutPut * e.Page) > e.TotalEmployees;
+                    e.IsLastPage = (ePageOutPut * e.Page) >= e.TotalEmployees;
                 }
                 else
                 {
