@@ -256,10 +256,9 @@ namespace Minolin.DeviceConsole.Service
 
                     e.TotalEmployees = filterEmployeeCount;
 
-                    // Unlike the userID 1 branch, this path leaves IsLastPage unset when the
-                    // requested page is past the end.
                     if (e.Page > pageCount)
                     {
+                        e.IsLastPage = true;
                         e.Employees = new List<Employee>();
                         return Result.Success;
                     }
