@@ -431,9 +431,11 @@ namespace Minolin.DeviceConsole.Service
                         // The update phase runs only if the delete and insert phases did not fail.
                         // It mirrors the insert phase but clears the change flag instead of adding
                         // a row.
+                        int updateLoaded = 0;
                         result = perform(updateList, n =>
                         {
                             var updateListDQ = n.Cast<Tuple<Employee, int>>().ToList();
+                            updateLoaded += updateListDQ.Count;
                             List<Employee> updateListTemp = new List<Employee>();
 
                             foreach (var item in updateListDQ)
@@ -476,9 +478,9 @@ namespace Minolin.DeviceConsole.Service
                                 int customCount = 0;
                                 foreach (var item in updateList)
                                 {
-                                    // As with inserts, only entries past the first hundred still
-                                    // need their identifications loaded.
-                                    if (customCount >= 100)
+                                    // As with inserts, only entries past the batches already
+                                    // attempted still need their identifications loaded.
+                                    if (customCount >= updateLoaded)
                                     {
                                         foreach (CategoryDevice catAtrr in catAttrs)
                                         {
