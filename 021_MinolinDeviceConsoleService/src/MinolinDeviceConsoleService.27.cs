@@ -219,6 +219,7 @@ namespace Minolin.DeviceConsole.Service
                                     if (tr != null)
                                     {
                                         tr.Rollback();
+                                        tr = null;
                                     }
                                     // A database failure after the device has already deleted the
                                     // batch is reported as ServerSqlCommand, and that stops the
@@ -290,6 +291,7 @@ namespace Minolin.DeviceConsole.Service
                                 if (tr != null)
                                 {
                                     tr.Rollback();
+                                    tr = null;
                                 }
                             }
 
@@ -569,8 +571,8 @@ namespace Minolin.DeviceConsole.Service
             }
             catch (Exception ex)
             {
-                // Only the transaction most recently assigned to tr is rolled back here. Earlier
-                // ones were either committed or already rolled back.
+                // tr holds a transaction only while it is open; a committed or rolled-back one
+                // is set to null, so Rollback runs only on an open transaction.
                 if (tr != null)
                 {
                     tr.Rollback();
