@@ -622,16 +622,22 @@ namespace Minolin.DeviceConsole.Service
                     // never mixed in.
                     e.Employees = new List<DeviceEmployeeStatus>();
                     var result = (Result)deviceProfile.Device.BeginOperation();
+                    // EndOperation is reached whether the read succeeds, fails or throws. On a
+                    // failed read e.Employees may hold a partial list.
                     if (result == Result.Done)
-                        result =
-                            (Result)deviceProfile.Device.GetEmployeeSummaryInformations(
-                                p => AddDeviceEmployeeStatus(deviceEmployeeAdapter, e.DeviceID, e.MoreDetail, e.Employees, p), e.MoreDetail);
+                        try
+                        {
+                            result =
+                                (Result)deviceProfile.Device.GetEmployeeSummaryInformations(
+                                    p => AddDeviceEmployeeStatus(deviceEmployeeAdapter, e.DeviceID, e.MoreDetail, e.Employees, p), e.MoreDetail);
+                        }
+                        finally
+                        {
+                            deviceProfile.Device.EndOperation();
+                        }
 
-                    // On a failed read the method returns before EndOperation, and e.Employees may
-                    // hold a partial list.
                     if (result != Result.Done)
                         return result;
-                    deviceProfile.Device.EndOperation();
 
                     var local = deviceEmployeeAdapter.GetDeviceEmployeesWithoutGroup(e.DeviceID);
 
