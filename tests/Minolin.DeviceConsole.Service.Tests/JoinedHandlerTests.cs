@@ -96,5 +96,18 @@ namespace Minolin.DeviceConsole.Service.Tests
             var e = new ClientSocketService.OnConvertFileTrafficEventArgs(null, new byte[8], new byte[] { 1 }, 1, 0, 70003);
             Assert.Equal(Result.DeviceIDNotFound, (Result)Members.Call(new MinolinDeviceConsoleService(), "ConvertFileTraffic", 2, false, e));
         }
+
+        /// <summary>A firmware update for a device the service does not run answers that device as not existing.</summary>
+        [Fact]
+        public void AFirmwareUpdateForAnUnknownDeviceAnswersItDoesNotExist()
+        {
+            var map = typeof(ClientSocketService).GetInterfaceMap(typeof(IClientSocket));
+            var method = map.TargetMethods[Array.FindIndex(map.InterfaceMethods, m => m.Name == "UpdateFirmWare")];
+            var e = new ClientSocketService.OnUpdateFirmWareEventArgs(method, new byte[8], new List<int> { 70004 });
+            Assert.Equal(Result.Ok, (Result)Members.Call(new MinolinDeviceConsoleService(), "OnUpdateFirmWare", e, 1, false));
+            var result = Assert.Single(e.resultUpdate);
+            Assert.Equal(70004, result.DeviceID);
+            Assert.Equal(Result.DeviceIsNotExist, result.UpdateResult);
+        }
     }
 }
