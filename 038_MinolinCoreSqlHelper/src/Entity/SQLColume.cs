@@ -52,7 +52,7 @@ namespace Minolin.Core.SqlHelper.Entity
         {
             get
             {
-                return SqlValue.ChangeType(m_Reader.GetValue(0),m_Type);
+                return m_Reader.IsDBNull(0) ? default(T) : SqlValue.ChangeType(m_Reader.GetValue(0),m_Type);
             }
         }
 
