@@ -28,6 +28,7 @@ namespace Minolin.Parking.Tests
             var types = Manager.Value.Types;
             Assert.Equal(2, types["MinolinCardReader"].Item3);
             Assert.Equal(3, types["LanPos"].Item3);
+            Assert.Equal(3, types["TopCom"].Item3);
             Assert.Equal(4, types["BixolonPrinter"].Item3);
             Assert.Equal(6, types["SevenSegment"].Item3);
             var lanPosParameters = Manager.Value.TypesParameters[types["LanPos"].Item2];
@@ -99,6 +100,37 @@ namespace Minolin.Parking.Tests
         }
 
         [Fact]
+        public async Task LanPosStopsAtDeclaredLengthWhileTerminalKeepsConnection()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var replied = new SemaphoreSlim(0);
+            _ = Task.Run(async () =>
+            {
+                using var client = await listener.AcceptTcpClientAsync();
+                await client.GetStream().ReadAsync(new byte[100]);
+                await client.GetStream().WriteAsync(Encoding.ASCII.GetBytes("0016RS011RC00258XX000\r\n"));
+                await replied.WaitAsync();
+            });
+
+            var response = await PlugIn<ILanPosPlugIn>("LanPos").SendPrice("127.0.0.1", port, 5000).WaitAsync(TimeSpan.FromSeconds(5));
+            replied.Release();
+            listener.Stop();
+
+            Assert.Equal(58, response.ResultCode);
+        }
+
+        [Fact]
+        public async Task ComPosGivesNullWhenTerminalDoesNotAnswer()
+        {
+            using var pty = new PseudoTerminal();
+            // The reply never comes, so the port's read timeout ends the call.
+            var response = await Task.Run(() => PlugIn<IComPosPlugIn>("TopCom").SendPrice(pty.SlaveName, 19200, 5000)).WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.Null(response);
+        }
+
+        [Fact]
         public async Task LanPosGivesNullWhenTerminalIsDown()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -136,6 +168,28 @@ namespace Minolin.Parking.Tests
             var secondLine = bytes.Skip(4 + firstLine.Length + 1).TakeWhile(b => b != 10).ToArray();
             Assert.NotEmpty(secondLine);
             Assert.All(secondLine, b => Assert.True(b > 127));
+        }
+
+        [Fact]
+        public async Task BixolonPrintsLongSeparatorAndOneLetterLines()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var printer = Task.Run(async () =>
+            {
+                using var client = await listener.AcceptTcpClientAsync();
+                var received = new MemoryStream();
+                await client.GetStream().CopyToAsync(received);
+                return received.ToArray();
+            });
+
+            var separator = new string('-', 70);
+            PlugIn<IPrinterPlugIn>("BixolonPrinter").Print(separator + "\nA", true, false, "127.0.0.1", port);
+            var bytes = await printer.WaitAsync(TimeSpan.FromSeconds(5));
+            listener.Stop();
+
+            Assert.Equal(Encoding.ASCII.GetBytes(separator + "\nA\n").Concat(new byte[] { 0x1D, 0x56, 0x41, 0x00 }), bytes);
         }
 
         [Fact]
