@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Minolin.Core.SDK.SMS;
 using Xunit;
 
@@ -16,6 +18,33 @@ namespace Minolin.Parking.Tests
             Assert.Equal("+31624000000", sms.ServiceCenter.Data);
             Assert.Equal("+31641600986", sms.OriginatingAddress.Data);
             Assert.Equal("How are you?", sms.Message);
+            Assert.Equal(new DateTime(2002, 8, 26, 19, 37, 41), sms.TimeStamp);
+            Assert.False(sms.MoreMessageToSend);
+        }
+
+        [Fact]
+        public async Task ModemReadsAndListsStoredMessagesInPduMode()
+        {
+            const string pdu = "07911326040000F0040B911346610089F60000208062917314080CC8F71D14969741F977FD07";
+            using var pty = new PseudoTerminal();
+            using var modem = new Sim800Manager(pty.SlaveName);
+            async Task Reply(Task command, string lines)
+            {
+                await Task.Delay(100);
+                pty.Write(lines);
+                await command.WaitAsync(TimeSpan.FromSeconds(5));
+            }
+            await Reply(modem.SetMessageFormatAsync(MessageFormat.Pdu), "\r\nOK\r\n");
+
+            var read = modem.ReadSmsAsync(3, RetrieveMessageMode.Normal);
+            await Reply(read, $"\r\n+CMGR: 1,,32\r\n{pdu}\r\n\r\nOK\r\n");
+            Assert.Equal(3, read.Result.Index);
+            Assert.Equal("How are you?", ((SmsDeliver)read.Result).Message);
+
+            var list = modem.GetMessageListAsync(MessageStatus.All, RetrieveMessageMode.Normal);
+            await Reply(list, $"\r\n+CMGL: 1,1,,32\r\n{pdu}\r\n+CMGL: 2,0,,32\r\n{pdu}\r\n\r\nOK\r\n");
+            Assert.Equal(new[] { 1, 2 }, list.Result.Select(n => n.Index));
+            Assert.All(list.Result, n => Assert.Equal("How are you?", ((SmsDeliver)n).Message));
         }
 
         [Fact]
