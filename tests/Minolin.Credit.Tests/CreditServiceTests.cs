@@ -100,6 +100,7 @@ namespace Minolin.Credit.Tests
             var proxy = prvFixture.Proxy();
             Assert.Equal(Result.NotLoggedInError, proxy.GetCards(null, null, "0001", null, null, null, out var cards));
             Assert.Equal(Result.NotLoggedInError, proxy.CreditTransfer(null, 1, 2, 100, null));
+            Assert.Equal(Result.NotLoggedInError, proxy.GetUsers(null, null, null, null, null, null, out var users));
             Assert.Equal(Result.ConnectionFailed, proxy.RefundCard(new byte[8], 1, 100));
         }
 
