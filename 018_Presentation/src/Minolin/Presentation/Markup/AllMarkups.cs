@@ -220,7 +220,7 @@ namespace Minolin.Presentation.Markup
             {
                 throw new InvalidOperationException("Type mismatch");
             }
-            if (type.IsValueType && value == null)
+            if ((type.IsValueType || typeof(Tsource).IsValueType) && value == null)
             {
                 return this.ConvertNull(this.ResolveParameters(parameter, targetType, culture), culture);
             }
@@ -234,7 +234,7 @@ namespace Minolin.Presentation.Markup
             {
                 throw new InvalidOperationException("Type mismatch");
             }
-            if (type.IsValueType && value == null)
+            if ((type.IsValueType || typeof(Ttarget).IsValueType) && value == null)
             {
                 return this.ConvertBackNull(this.ResolveParameters(parameter, targetType, culture), culture);
             }
@@ -329,10 +329,10 @@ namespace Minolin.Presentation.Markup
                     algorithm = new SHA256Managed();
                     break;
                 case HashType.HMACSHA1:
-                    algorithm = new HMACSHA1();
+                    algorithm = new HMACSHA1(new byte[0]);
                     break;
                 case HashType.HMACSHA256:
-                    algorithm = new HMACSHA256();
+                    algorithm = new HMACSHA256(new byte[0]);
                     break;
             }
 
