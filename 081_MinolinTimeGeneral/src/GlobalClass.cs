@@ -1989,7 +1989,7 @@ namespace Minolin.Time.General
 
                 if (Index1 >= 0 && Index2 >= 0)
                 {
-                    Index2 = Index2 + 5;
+                    Index2 = Index2 + 5 - Index1;
                     try
                     {
                         var elements = XElement.Parse(input.Substring(Index1, Index2)).Elements();
