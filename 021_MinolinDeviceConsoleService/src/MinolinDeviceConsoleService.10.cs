@@ -52,7 +52,7 @@ namespace Minolin.DeviceConsole.Service
                          ) : Convert.ToInt32(deviceAdapter.GetFilteredDevicesCount(e.DeviceID, e.Name, e.TypeID, e.GroupID));
                         var totalPages = count / perPages + (count % perPages > 0 ? 1 : 0);
                         e.TotalDevices = count;
-                        e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                        e.IsLastPage = perPages * e.Page >= e.TotalDevices;
                         if (e.Page > totalPages)
                         {
                             e.Devices = new List<ClientSocket.Device>();
@@ -134,7 +134,7 @@ namespace Minolin.DeviceConsole.Service
                                 LastTimeDisonnected = n.IsLastTimeDisconnectNull() ? null : (DateTime?)n.LastTimeDisconnect,
                                 UpdatedDeviceTimePeriodically = n.UpdatedDeviceTimePeriodically
                             }).ToList();
-                        e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                        e.IsLastPage = perPages * e.Page >= e.TotalDevices;
                     }
                 }
                 catch (Exception ex)
@@ -1387,7 +1387,7 @@ namespace Minolin.DeviceConsole.Service
                         Name = n.DeviceName,
                         DeviceCustomID = n.DeviceDeviceCustomID
                     }).ToList();
-                    e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                    e.IsLastPage = perPages * e.Page >= e.TotalDevices;
                     return ClientSocket.Result.OK;
 
 
@@ -1399,7 +1399,7 @@ namespace Minolin.DeviceConsole.Service
                     DeviceCustomID = n.DeviceCustomID
                 }).ToList();
 
-                e.IsLastPage = perPages * e.Page > e.TotalDevices;
+                e.IsLastPage = perPages * e.Page >= e.TotalDevices;
                 return ClientSocket.Result.OK;
             }
             , e, false);

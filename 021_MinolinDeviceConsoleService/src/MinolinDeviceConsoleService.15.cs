@@ -955,8 +955,6 @@ namespace Minolin.DeviceConsole.Service
                 TrafficType = new ClientSocket.TrafficType?((ClientSocket.TrafficType)n.TrafficTypeID),
                 CustomTrafficTypeCode = n.TrafficTypeCustomCode
               })).ToList<Minolin.DeviceConsole.ClientSocket.Traffic>();
-              // The admin path treats an exact fit as the last page (>=). The other path uses >,
-              // so when the total is an exact multiple of the page size it reports one more page.
               e.IsLastPage = trafficSearchResultOutPut * e.PageNumber >= e.TotalLogs;
             }
             else
@@ -972,7 +970,7 @@ namespace Minolin.DeviceConsole.Service
                 TrafficType = new ClientSocket.TrafficType?((ClientSocket.TrafficType)n.TrafficTypeID),
                 CustomTrafficTypeCode = n.TrafficTypeCustomCode
               })).ToList<Minolin.DeviceConsole.ClientSocket.Traffic>();
-              e.IsLastPage = trafficSearchResultOutPut * e.PageNumber > e.TotalLogs;
+              e.IsLastPage = trafficSearchResultOutPut * e.PageNumber >= e.TotalLogs;
             }
           }
           catch (Exception ex)
@@ -1029,7 +1027,7 @@ namespace Minolin.DeviceConsole.Service
               TrafficDate = n.CheckDateTime,
               TrafficType = new ClientSocket.TrafficType?((ClientSocket.TrafficType)n.TrafficTypeID)
             })).ToList<Minolin.DeviceConsole.ClientSocket.Traffic>();
-            e.IsLastPage = trafficSearchResultOutPut * e.PageNumber > e.TotalLogs;
+            e.IsLastPage = trafficSearchResultOutPut * e.PageNumber >= e.TotalLogs;
           }
         }
         catch (Exception ex)
