@@ -64,7 +64,24 @@ namespace Minolin.CreditManagement.Service
 			System.Threading.ThreadPool.QueueUserWorkItem(delegate(object parameter)
 			{
 				var _param = (AsyncParam)parameter;
-				var data = SqlDataSourceEnumerator.Instance.GetDataSources();
+				System.Data.DataTable data;
+				try
+				{
+					data = SqlDataSourceEnumerator.Instance.GetDataSources();
+				}
+				catch (Exception _err)
+				{
+					if (!_param.Canceled)
+					{
+						this.Dispatcher.BeginInvoke(new Action(delegate()
+						{
+							this.prvCurrentAsyncParam = null;
+							this.SetToNormal(Minolin.CreditManagement.Service.Properties.Resources.CannotRetriveInformationFromServer);
+						}));
+					}
+					Logger.AddLog("Getting server list error", _err, LoggingLevel.Warning);
+					return;
+				}
 				// Each operation checks its own AsyncParam, so a cancelled search cannot overwrite
 				// the lists after a newer search has started.
 				if (!_param.Canceled)
@@ -796,7 +813,7 @@ namespace Minolin.CreditManagement.Service
 		#region Non-Data Property
 		/// <summary>
 		/// For example, machine "SRV", instance "SQL" and version "15.0" give "SRV.SQL(15.0)".
-		/// ToString leaves out the version.
+		/// ToString leaves out the version and puts a backslash before the instance, as a server name needs.
 		/// </summary>
 		public string FullText
 		{
@@ -819,7 +836,7 @@ namespace Minolin.CreditManagement.Service
 			var _return = this.MachineName;
 			if (!string.IsNullOrEmpty(this.InstanceName))
 			{
-				_return += "." + this.InstanceName;
+				_return += "\\" + this.InstanceName;
 			}
 			return _return;
 		}
