@@ -273,7 +273,20 @@ namespace Minolin.DeviceConsole.UI
             {
                 // Server enumeration can take seconds, so it runs on a pool thread. The result is
                 // handed back to the UI thread.
-                DataTable dataement = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+                DataTable dataement;
+                try
+                {
+                    dataement = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+                }
+                catch (Exception)
+                {
+                    Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        prvViewModel.SqlControleViewModel.IsNotInProcess = true;
+                        uxBusyIndicator.Hide();
+                    }));
+                    return;
+                }
                 Dispatcher.BeginInvoke(new Action<DataTable>((t) =>
                 {
                     prvViewModel.SqlControleViewModel.Servers = t.Rows.Cast<DataRow>().Select(m => new DatabaseServer

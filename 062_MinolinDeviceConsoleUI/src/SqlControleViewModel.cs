@@ -163,13 +163,14 @@ namespace Minolin.DeviceConsole.UI
         }
 
         /// <summary>
-        /// Same as FullText without the version, matching the form typed as a server name.
+        /// Like FullText without the version, with a backslash before the instance, matching the form
+        /// typed as a server name.
         /// </summary>
         public override string ToString()
         {
             string result = MachineName;
             if (!string.IsNullOrEmpty(InstanceName))
-                result += "." + InstanceName;
+                result += "\\" + InstanceName;
 
             return result;
         }
