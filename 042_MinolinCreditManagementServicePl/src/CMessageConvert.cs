@@ -26,10 +26,10 @@ internal static class CMessageConvert
         char lastCharacter = ' ';
         char nextCharacter = ' ';
         bool isLam = false;
-        // Holds the leading run of digits and punctuation seen before the first letter. A run
-        // longer than 64 throws IndexOutOfRangeException, and words is a byte.
+        // Holds the leading run of digits and punctuation seen before the first letter: at least
+        // 64 entries, enlarged to the message length below when the message is longer.
         char[] wordCharacter = new char[64];
-        byte words = 0;
+        int words = 0;
         byte buffer = 0;
         byte byNumberBuf = 0;
         byte byTempWords = 0;
@@ -42,6 +42,7 @@ internal static class CMessageConvert
         string wordString = "";
 
         char[] chWinMessageChar = sMessage.ToCharArray();
+        if (chWinMessageChar.Length > wordCharacter.Length) wordCharacter = new char[chWinMessageChar.Length];
 
         foreach (char character in chWinMessageChar)
         {
@@ -317,6 +318,29 @@ internal static class CMessageConvert
                     }
                     break;
             }
+        }
+
+        // A message that ends on the first letter of a Latin or Arabic run still holds that
+        // letter; buffered digits and punctuation are written first, as on entering the run.
+        if (convert == 1 && byTempWords == 0)
+        {
+            for (int i = 0; i < words; i++)
+            {
+                wordString = wordString.Insert(tempWordsPos, wordCharacter[i].ToString());
+                tempWordsPos++;
+            }
+            words = 0;
+            byTempWords++;
+        }
+        else if (convert == 2 && byNumberBuf == 0)
+        {
+            for (int i = 0; i < words; i++)
+            {
+                nextCharacter = (char)(GetFirstCharacterSyntax(wordCharacter[i], byNumberBuf));
+                wordString = wordString.Insert(tempWordsPos, nextCharacter.ToString());
+            }
+            words = 0;
+            byNumberBuf++;
         }
 
         // buffer > 0 with words > 0 only when the text never left mode 0, so the whole input is
