@@ -50,6 +50,15 @@ namespace Minolin.Parking.Tests
         }
 
         [Fact]
+        public void FileSettingsTextKeepsEqualsSignsAndSkipsEmptyLines()
+        {
+            var values = FileSettings.Deserialize("PosIP=a=b" + Environment.NewLine + Environment.NewLine + "RegisterAutoLog=True");
+
+            Assert.Equal("a=b", values["PosIP"]);
+            Assert.Equal("True", values["RegisterAutoLog"]);
+        }
+
+        [Fact]
         public void LoggerClientWritesLinesAtOrAboveItsLevelToTheTraceFile()
         {
             var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
