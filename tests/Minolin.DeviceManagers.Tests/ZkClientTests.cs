@@ -66,6 +66,31 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public void LogsAfterARecordThatFailsToConvertAreStillRead()
+        {
+            var terminal = zkemkeeper.Terminal.At("127.0.0.1", 14372);
+            terminal.Punch("A17", 0, 1, new DateTime(2024, 3, 7, 8, 0, 0));
+            terminal.Punch("1004", 0, 1, new DateTime(2024, 3, 7, 8, 5, 0));
+            var item = new DeviceItem(Device("127.0.0.1", 14372));
+            item.Start();
+            try
+            {
+                for (int i = 0; i < 50 && item.ConnectionState != Minolin.ZK.DeviceManager.Client.Common.ConnectionState.Connected; i++)
+                    System.Threading.Thread.Sleep(100);
+                var logs = new List<AttendanceLog>();
+
+                var result = item.GetAttendanceLogs(null, null, n => { logs.Add(n); return true; });
+
+                Assert.Equal(OperationResult.DataError, result);
+                Assert.Equal(1004, Assert.Single(logs).UserID);
+            }
+            finally
+            {
+                item.Stop();
+            }
+        }
+
+        [Fact]
         public void LivePunchReachesTheHandler()
         {
             var item = new DeviceItem(Device("127.0.0.1", 14371));
