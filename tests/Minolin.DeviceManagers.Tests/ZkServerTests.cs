@@ -111,6 +111,15 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public async Task FingerprintTemplateUploadIsAcknowledged()
+        {
+            var (status, text) = await Send(HttpMethod.Post, "/iclock/cdata?SN=SN1&table=FINGERTMP&Stamp=1", "FP PIN=1001\tFID=0\tSize=4\tValid=1\tTMP=QUJD\n");
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            Assert.Equal("OK", text);
+        }
+
+        [Fact]
         public async Task UnregisteredDeviceIsRefused()
         {
             var (upload, _) = await Send(HttpMethod.Post, "/iclock/cdata?SN=OTHER&table=ATTLOG&Stamp=1", "1\t2024-03-07 08:00:00\t0\t1\t0\n");
