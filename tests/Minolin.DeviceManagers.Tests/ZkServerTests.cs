@@ -120,6 +120,27 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public async Task DeviceInfoWithoutTheFaceFieldsIsRead()
+        {
+            var server = new ZKTService(prvAddress + "/info", null);
+            DeviceInfoEventArgs info = null;
+            server.DeviceInfo += (s, e) => info = e;
+            server.Open();
+            try
+            {
+                await Send(HttpMethod.Get, "/info/iclock/getrequest?SN=SN1&INFO=Ver%206.60,12,5,340,127.0.0.1,10,7");
+
+                Assert.Equal(340, info.AttendanceRecordCount);
+                Assert.Equal("7", info.FaceVersion);
+                Assert.Null(info.FingerprintDownloadSupported);
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        [Fact]
         public async Task UnregisteredDeviceIsRefused()
         {
             var (upload, _) = await Send(HttpMethod.Post, "/iclock/cdata?SN=OTHER&table=ATTLOG&Stamp=1", "1\t2024-03-07 08:00:00\t0\t1\t0\n");
