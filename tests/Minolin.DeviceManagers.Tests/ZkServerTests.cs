@@ -141,6 +141,24 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public void AttendanceLogKeepsItsFieldsOverTheContract()
+        {
+            var log = new AttendanceLog { DeviceID = 7, UserID = 1002, InOutMode = InOutMode.CheckOut, VerifyMode = VerifyMode.Fingerprint, DateTime = new DateTime(2024, 3, 7, 17, 2, 0), IsChecked = true };
+            var serializer = new DataContractSerializer(typeof(TrafficResult));
+            var stream = new System.IO.MemoryStream();
+            serializer.WriteObject(stream, new TrafficResult { Result = OperationResult.Success, AttendanceLogs = new List<AttendanceLog> { log } });
+            stream.Position = 0;
+
+            var read = Assert.Single(((TrafficResult)serializer.ReadObject(stream)).AttendanceLogs);
+            Assert.Equal(7, read.DeviceID);
+            Assert.Equal(1002, read.UserID);
+            Assert.Equal(InOutMode.CheckOut, read.InOutMode);
+            Assert.Equal(VerifyMode.Fingerprint, read.VerifyMode);
+            Assert.Equal(log.DateTime, read.DateTime);
+            Assert.True(read.IsChecked);
+        }
+
+        [Fact]
         public async Task UnregisteredDeviceIsRefused()
         {
             var (upload, _) = await Send(HttpMethod.Post, "/iclock/cdata?SN=OTHER&table=ATTLOG&Stamp=1", "1\t2024-03-07 08:00:00\t0\t1\t0\n");
