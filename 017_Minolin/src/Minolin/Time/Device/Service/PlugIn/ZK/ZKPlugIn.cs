@@ -169,10 +169,19 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
                         type = TrafficType.General;
                         break;
                 }
-                // Int64.Parse throws when EnrollNumber is not numeric, for example if it is empty.
-                TrafficLog log = new TrafficLog(Int64.Parse(EnrollNumber),
-                    new DateTime(Year, Month, Day, Hour, Minute, 0), type, AuthenticatedType.Card,
-                    null, null, null, null, null, null, null, false, false, false);
+                // A punch whose number or date does not convert is dropped here, so the exception
+                // does not surface inside the SDK event callback.
+                TrafficLog log;
+                try
+                {
+                    log = new TrafficLog(Int64.Parse(EnrollNumber),
+                        new DateTime(Year, Month, Day, Hour, Minute, 0), type, AuthenticatedType.Card,
+                        null, null, null, null, null, null, null, false, false, false);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
                 // The subscriber is invoked on the thread pool so the device's STA thread is not
                 // blocked.
                 ThreadPool.QueueUserWorkItem(n =>
