@@ -331,8 +331,19 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
                                     out Hour, out Minute, out Second, ref idwWorkcode))
                                 {
                                     // Seconds are dropped, so a record at 08:00:59 compares equal
-                                    // to a from value of 08:00.
-                                    DateTime dt = new DateTime(Year, Month, Day, Hour, Minute, 0);
+                                    // to a from value of 08:00. A record whose date or number does
+                                    // not convert is skipped, so reading goes on to EndOperation.
+                                    DateTime dt;
+                                    long userID;
+                                    try
+                                    {
+                                        dt = new DateTime(Year, Month, Day, Hour, Minute, 0);
+                                        userID = Int64.Parse(EnrollNumber);
+                                    }
+                                    catch (Exception)
+                                    {
+                                        continue;
+                                    }
                                     // n.Arg is from; a null value returns every record.
                                     if (n.Arg == null || n.Arg <= dt)
                                     {
@@ -364,7 +375,7 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
                                                 type = TrafficType.Unknown;
                                                 break;
                                         }
-                                        TrafficLog log = new TrafficLog(Int64.Parse(EnrollNumber),
+                                        TrafficLog log = new TrafficLog(userID,
                                             dt, type, AuthenticatedType.Card,
                                             null, null, null, null, null, null, null, false, false, false);
                                         prmLogs.Add(log);
