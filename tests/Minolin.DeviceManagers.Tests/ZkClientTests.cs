@@ -137,5 +137,21 @@ namespace Minolin.DeviceManagers.Tests
             // Card number cut to its last ten digits, time, Shamsi date 1402/12/17, in/out code in hex.
             Assert.Equal("\"2345678901\",\"08:14:37\",\"1402/12/17\",\"01\",\"08\",\"Gate\"" + Environment.NewLine, File.ReadAllText(file));
         }
+
+        [Fact]
+        public void TextExportGoesOnAfterTheDatabaseWasUnreachable()
+        {
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(ZkWinService).Assembly.GetType("Minolin.ZK.DeviceManager.Client.Properties.Settings")
+                .GetProperty("Default", BindingFlags.Public | BindingFlags.Static).GetValue(null);
+            settings["OnlineAttendancePeriod"] = 1;
+            var service = new ZkWinService();
+            var rearmed = new System.Threading.ManualResetEventSlim();
+            typeof(ZkWinService).GetField("prvLogTimer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, new System.Threading.Timer(n => rearmed.Set()));
+
+            // No connection string is set, so opening the database fails.
+            typeof(ZkWinService).GetMethod("UpdateFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { null });
+
+            Assert.True(rearmed.Wait(5000));
+        }
     }
 }
