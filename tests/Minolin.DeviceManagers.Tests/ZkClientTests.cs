@@ -139,6 +139,13 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public void ServiceModeKeepsItsCodeInTheCentralTable()
+        {
+            Assert.Equal(202, Utility.ConvertInOut(InOutMode.Service));
+            Assert.Equal(InOutMode.Service, Utility.ConvertInOut(Utility.ConvertInOut(InOutMode.Service)));
+        }
+
+        [Fact]
         public void TextExportGoesOnAfterTheDatabaseWasUnreachable()
         {
             var settings = (System.Configuration.ApplicationSettingsBase)typeof(ZkWinService).Assembly.GetType("Minolin.ZK.DeviceManager.Client.Properties.Settings")
