@@ -12,7 +12,8 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
     {
         /// <summary>
         /// Runs on the dispatcher thread. Connects to the terminal at IPAddress:Port and asks for
-        /// its attendance events; on success the health check timer starts.
+        /// its attendance events; the health check timer starts either way, so a failed connect is
+        /// tried again.
         /// </summary>
         private void ConnectDevice(Object state)
         {
@@ -34,6 +35,7 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
             prvFace.GetLastError(ref errorCode);
             SendMessage("Connecting to " + UniqueKey + " failed. Error code: " + errorCode, Solmevel.PlugInManagement.MessageType.Error);
             ChangeConnectionState(ConnectionState.Disconnected);
+            prvTimer.Change(60000, Timeout.Infinite);
         }
 
         /// <summary>

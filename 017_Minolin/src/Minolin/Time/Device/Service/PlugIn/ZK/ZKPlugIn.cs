@@ -69,9 +69,8 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
 
         private Timer prvTimer;
         /// <summary>
-        /// Periodic health check: reads the device time and, on failure, reconnects. It reschedules
-        /// itself for 60 seconds later only when the check succeeded; after a failure or while
-        /// disconnected the timer stays stopped until Change is called again.
+        /// Periodic health check: reads the device time and, on failure or while disconnected,
+        /// reconnects. It reschedules itself for 60 seconds later either way, so checking goes on.
         /// </summary>
         private void TimerCallBack(Object state)
         {
@@ -100,10 +99,10 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
                 else
                 {
                     n.Result = DeviceErrorType.Disconnected;
+                    Connect();
                 }
             }, out prmResult);
-            if (prmResult == DeviceErrorType.None)
-                prvTimer.Change(60000, Timeout.Infinite);
+            prvTimer.Change(60000, Timeout.Infinite);
         }
 
         /// <summary>
