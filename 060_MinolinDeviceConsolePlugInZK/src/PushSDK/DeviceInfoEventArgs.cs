@@ -19,16 +19,19 @@ namespace Minolin.DeviceConsole.PlugIn.ZK.PushSDK
             AttendanceRecordCount = int.Parse(result[3]);
             IPAddress = System.Net.IPAddress.Parse(result[4]);
             FingerprintVersion = result[5];
-            // Once a seventh field is present, fields up to index 9 must be there too, and field 9
-            // must have at least 3 characters; otherwise IndexOutOfRange is thrown.
             if (result.Length > 6)
             {
                 FaceVersion = result[6];
-                FaceCountPerTemplate = int.Parse(result[7]);
-                FaceCount = int.Parse(result[8]);
-                FingerprintDownloadSupported = result[9][0] == '1';
-                FaceDownloadSupported = result[9][1] == '1';
-                UserImageDownloadSupported = result[9][2] == '1';
+                if (result.Length > 7)
+                    FaceCountPerTemplate = int.Parse(result[7]);
+                if (result.Length > 8)
+                    FaceCount = int.Parse(result[8]);
+                if (result.Length > 9)
+                {
+                    FingerprintDownloadSupported = result[9][0] == '1';
+                    FaceDownloadSupported = result[9][1] == '1';
+                    UserImageDownloadSupported = result[9][2] == '1';
+                }
             }
         }
 

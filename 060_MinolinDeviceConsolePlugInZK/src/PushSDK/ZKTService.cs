@@ -204,7 +204,6 @@ namespace Minolin.DeviceConsole.PlugIn.ZK.PushSDK
                     // The handler is copied to a local first, so the null check and the call use
                     // the same delegate.
                     EventHandler<DataAvailableEventArgs<AttendanceData>> attendanceDataAvailable = AttendanceDataAvailable;
-                    // With no subscriber, this table gets an empty 200 reply rather than "OK".
                     if (attendanceDataAvailable != null)
                     {
                         DataAvailableEventArgs<AttendanceData> newData = new DataAvailableEventArgs<AttendanceData>();
@@ -309,6 +308,12 @@ namespace Minolin.DeviceConsole.PlugIn.ZK.PushSDK
                     break;
             }
             sw.Flush();
+            // A status no handler set reads OK, or 0 on a host that fills it in only when it sends.
+            if (result.Length == 0 && (response.StatusCode == HttpStatusCode.OK || response.StatusCode == 0))
+            {
+                sw.Write("OK");
+                sw.Flush();
+            }
             result.Position = 0;
             byte[] forSentArray = new byte[result.Length];
             result.Read(forSentArray, 0, forSentArray.Length);
