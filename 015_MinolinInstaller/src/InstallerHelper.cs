@@ -344,7 +344,7 @@ namespace Minolin.Installer
         {
             XmlElement configuration = configDocument["configuration"];
             XmlElement configSections = GetOrCreateChildElement(configuration, "configSections");
-            XmlElement mainApplicationSettingsElement = GetOrCreateNamedChildElement(configSections, "sectionGroup", "applicationSettings");
+            XmlElement mainApplicationSettingsElement = GetOrCreateChildElement(configSections, "sectionGroup", "applicationSettings");
             SetOrCreateAttribute(mainApplicationSettingsElement, "name", "applicationSettings");
             SetOrCreateAttribute(mainApplicationSettingsElement, "type", "System.Configuration.ApplicationSettingsGroup, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089");
             XmlElement applicationSettingsElement = GetOrCreateChildElement(mainApplicationSettingsElement, "section");
@@ -382,22 +382,13 @@ namespace Minolin.Installer
         }
 
         /// <summary>
-        /// Returns the first child with that name, creating and appending one only when none
-        /// exists.
+        /// Returns the first child with that name (and, when given, that name attribute), creating
+        /// and appending one only when none exists.
         /// </summary>
-        private static XmlElement GetOrCreateChildElement(this XmlElement element, string childElementName)
+        private static XmlElement GetOrCreateChildElement(this XmlElement element, string childElementName, string name = null)
         {
-            XmlElement childElement = element[childElementName];
-            if (childElement is null)
-            {
-                childElement = element.OwnerDocument.CreateElement(childElementName);
-                element.AppendChild(childElement);
-            }
-            return childElement;
-        }
-        private static XmlElement GetOrCreateNamedChildElement(this XmlElement element, string childElementName, string name)
-        {
-            XmlElement childElement = element.ChildNodes.OfType<XmlElement>().FirstOrDefault(n => n.Name == childElementName && n.GetAttribute("name") == name);
+            XmlElement childElement = name is null ? element[childElementName]
+                : element.ChildNodes.OfType<XmlElement>().FirstOrDefault(n => n.Name == childElementName && n.GetAttribute("name") == name);
             if (childElement is null)
             {
                 childElement = element.OwnerDocument.CreateElement(childElementName);
@@ -498,7 +489,7 @@ namespace Minolin.Installer
                 SqlCommand sqlCommand;
                 // The existing value read here is not used; only the status decides between add
                 // and update.
-                if (tr != null ? !HasVersionProperty(connection, tr) : GetDatabaseVersion(connection,out currentVersion) == ErrorVersion.VersionPropartyNotFind)
+                if (GetDatabaseVersion(connection,out currentVersion, tr) == ErrorVersion.VersionPropartyNotFind)
                 {
                     sqlCommand = new SqlCommand(AddExtendedProperty, connection, tr);
                 }
@@ -547,7 +538,7 @@ namespace Minolin.Installer
         /// default. The value is cast straight to string, so a non-string sql_variant ends as
         /// TryExecuteCommandFail.
         /// </summary>
-        public static ErrorVersion GetDatabaseVersion(SqlConnection connection,out string version)
+        public static ErrorVersion GetDatabaseVersion(SqlConnection connection,out string version, SqlTransaction tr = null)
         {
             bool openFlag = false;
             if (connection.State != ConnectionState.Open)
@@ -566,7 +557,7 @@ namespace Minolin.Installer
             }
             try
             {
-                SqlCommand sqlCommand = new SqlCommand(GetExtendedProperty,connection);
+                SqlCommand sqlCommand = new SqlCommand(GetExtendedProperty,connection, tr);
                 sqlCommand.Parameters.Add(new SqlParameter("@Name", Version));
                 object result = sqlCommand.ExecuteScalar();
                 if (!(result is null))
@@ -602,13 +593,6 @@ namespace Minolin.Installer
                 }
             }
             return ErrorVersion.Success;
-        }
-
-        private static bool HasVersionProperty(SqlConnection connection, SqlTransaction tr)
-        {
-            SqlCommand sqlCommand = new SqlCommand(GetExtendedProperty, connection, tr);
-            sqlCommand.Parameters.Add(new SqlParameter("@Name", Version));
-            return !(sqlCommand.ExecuteScalar() is null);
         }
     }
     /// <summary>
