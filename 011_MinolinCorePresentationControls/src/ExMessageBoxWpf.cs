@@ -48,22 +48,21 @@ namespace Minolin.Core.Presentation.Controls
            MessageBoxFaIcon messageBoxIcon, System.Windows.Window owner)
         {
             MessageBoxWpf MessageBox = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon);
-            // Owner is set only when the window has a presentation source; the dialog is still
-            // shown without an owner otherwise.
-            if (owner != null)
+            return ShowOwned(MessageBox, owner);
+        }
+
+        /// <summary>
+        /// Owner is set only when the window has a presentation source; the dialog is still
+        /// shown without an owner otherwise.
+        /// </summary>
+        private static MessageResult ShowOwned(MessageBoxWpf MessageBox, System.Windows.Window owner)
+        {
+            if (owner != null && PresentationSource.FromVisual(owner) != null)
             {
-                PresentationSource PS = PresentationSource.FromVisual(owner);
-                if (PS != null)
-                {
-                    MessageBox.Owner = owner;
-                }
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
+                MessageBox.Owner = owner;
             }
-            {
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
-            }
+            MessageBox.ShowDialog();
+            return MessageBox.Result;
         }
 
         public static MessageResult Show(string message, string title, MessageBoxFaButtons messageBoxButton,
@@ -129,91 +128,27 @@ namespace Minolin.Core.Presentation.Controls
         {
 
             MessageBoxWpf MessageBox = new MessageBoxWpf(message);
-            if (owner != null)
-            {
-                PresentationSource PS = PresentationSource.FromVisual(owner);
-                if (PS != null)
-                {
-                    MessageBox.Owner = owner;
-                    MessageBox.ShowDialog();
-                    return MessageBox.Result;
-                }
-            }
-            else
-            {
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
-            }
-            MessageBox.ShowDialog();
-            return MessageBox.Result;
+            return ShowOwned(MessageBox, owner);
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title)
         {
             MessageBoxWpf MessageBox = new MessageBoxWpf(message, title);
-            if (owner != null)
-            {
-                PresentationSource PS = PresentationSource.FromVisual(owner);
-                if (PS != null)
-                {
-                    MessageBox.Owner = owner;
-                    MessageBox.ShowDialog();
-                    return MessageBox.Result;
-                }
-            }
-            else
-            {
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
-            }
-            MessageBox.ShowDialog();
-            return MessageBox.Result;
+            return ShowOwned(MessageBox, owner);
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title,
             MessageBoxFaButtons messageBoxButton)
         {
             MessageBoxWpf MessageBox = new MessageBoxWpf(message, title, messageBoxButton);
-            if (owner != null)
-            {
-                PresentationSource PS = PresentationSource.FromVisual(owner);
-                if (PS != null)
-                {
-                    MessageBox.Owner = owner;
-                    MessageBox.ShowDialog();
-                    return MessageBox.Result;
-                }
-            }
-            else
-            {
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
-            }
-            MessageBox.ShowDialog();
-            return MessageBox.Result;
+            return ShowOwned(MessageBox, owner);
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title,
             MessageBoxFaButtons messageBoxButton, MessageBoxFaIcon messageBoxIcon)
         {
             MessageBoxWpf MessageBox = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon);
-            if (owner != null)
-            {
-                PresentationSource PS = PresentationSource.FromVisual(owner);
-                if (PS != null)
-                {
-                    MessageBox.Owner = owner;
-                    MessageBox.ShowDialog();
-                    return MessageBox.Result;
-                }
-            }
-            else
-            {
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
-            }
-            MessageBox.ShowDialog();
-            return MessageBox.Result;
+            return ShowOwned(MessageBox, owner);
         }
 
         /// <summary>
@@ -224,46 +159,14 @@ namespace Minolin.Core.Presentation.Controls
         {
             MessageBoxWpf MessageBox = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon);
 
-            if (owner != null)
-            {
-                PresentationSource PS = PresentationSource.FromVisual(owner);
-                if (PS != null)
-                {
-                    MessageBox.Owner = owner;
-                    MessageBox.ShowDialog();
-                    return MessageBox.Result;
-                }
-            }
-            else
-            {
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
-            }
-            MessageBox.ShowDialog();
-            return MessageBox.Result;
+            return ShowOwned(MessageBox, owner);
         }
 
         public static MessageResult ShowMessageBox(this System.Windows.Window owner, string message, string title,
             MessageBoxFaButtons messageBoxButton, MessageBoxFaIcon messageBoxIcon, FlowDirection flowDirection)
         {
             MessageBoxWpf MessageBox = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon, flowDirection);
-            if (owner != null)
-            {
-                PresentationSource PS = PresentationSource.FromVisual(owner);
-                if (PS != null)
-                {
-                    MessageBox.Owner = owner;
-                    MessageBox.ShowDialog();
-                    return MessageBox.Result;
-                }
-            }
-            else
-            {
-                MessageBox.ShowDialog();
-                return MessageBox.Result;
-            }
-            MessageBox.ShowDialog();
-            return MessageBox.Result;
+            return ShowOwned(MessageBox, owner);
         }
 
         /// <summary>

@@ -53,20 +53,19 @@ namespace Minolin.Presentation.Controls
 		public static MessageResult Show(string message, string title, MessageBoxFaButtons messageBoxButton, MessageBoxFaIcon messageBoxIcon, Window owner)
 		{
 			var messageBoxCs = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon);
-			// The owner is only assigned when the window has a presentation source, that is, when
-			// it has been shown; assigning a never-shown window as Owner throws. If the owner is
-			// not shown, the box still opens without one.
-			if (owner != null)
-			{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner);
-			if (windowPresentationSource != null)
+			return ShowOwned(messageBoxCs, owner);
+		}
+		/// <summary>
+		/// The owner is only assigned when the window has a presentation source, that is, when
+		/// it has been shown; assigning a never-shown window as Owner throws. If the owner is
+		/// not shown, the box still opens without one.
+		/// </summary>
+		private static MessageResult ShowOwned(MessageBoxWpf messageBoxCs, Window owner)
+		{
+			if (owner != null && PresentationSource.FromVisual((Visual)owner) != null)
 				messageBoxCs.Owner = owner;
 			messageBoxCs.ShowDialog();
-			return messageBoxCs.Result;}
-			else
-			{
-				messageBoxCs.ShowDialog();
-				return messageBoxCs.Result;
-			}
+			return messageBoxCs.Result;
 		}
 		#endregion
         #region Message box's static methods
@@ -118,86 +117,27 @@ namespace Minolin.Presentation.Controls
 		public static MessageResult ShowMessageBox(this Window owner, string message)
 		{
 			var messageBoxCs = new MessageBoxWpf(message);
-			// A null owner shows the box without an owner. An owner that is not null but has no
-			// presentation source is not assigned, and the box opens without an owner.
-			if (owner != null)
-			{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner);
-			if (windowPresentationSource != null)
-			{
-				messageBoxCs.Owner = owner;
-				messageBoxCs.ShowDialog();
-				return messageBoxCs.Result;
-			}}
-			else
-			{
-				messageBoxCs.ShowDialog();
-				return messageBoxCs.Result;
-			}
-			// Reached only when the owner exists but has not been shown yet; the box opens unowned.
-			messageBoxCs.ShowDialog();
-			return messageBoxCs.Result;
+			return ShowOwned(messageBoxCs, owner);
 		}
 		#region Message box's static methods
 		public static MessageResult ShowMessageBox(this Window owner, string message, string title)
 		{
 			var messageBoxCs = new MessageBoxWpf(message, title);
-			if (owner != null)
-			{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner);
-			if (windowPresentationSource != null)
-			{
-				messageBoxCs.Owner = owner;
-				messageBoxCs.ShowDialog();
-				return messageBoxCs.Result;
-			}}
-			else
-			{
-				messageBoxCs.ShowDialog();
-				return messageBoxCs.Result;
-			}
-			messageBoxCs.ShowDialog();
-			return messageBoxCs.Result;
+			return ShowOwned(messageBoxCs, owner);
 		}
 		#endregion
 		#region Message box's static methods
 		public static MessageResult ShowMessageBox(this Window owner, string message, string title, MessageBoxFaButtons messageBoxButton)
 		{
 			var messageBoxCs = new MessageBoxWpf(message, title, messageBoxButton);
-			if (owner != null)
-				{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner) ;
-					if (windowPresentationSource != null)
-				{
-					messageBoxCs.Owner = owner;
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}}
-				else
-				{
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}
-			messageBoxCs.ShowDialog();
-			return messageBoxCs.Result;
+			return ShowOwned(messageBoxCs, owner);
 		}
 		#endregion
 		#region Message box's static methods
 		public static MessageResult ShowMessageBox(this Window owner, string message, string title, MessageBoxFaButtons messageBoxButton, MessageBoxFaIcon messageBoxIcon)
 		{
 			var messageBoxCs = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon);
-			if (owner != null)
-				{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner) ;
-					if (windowPresentationSource != null)
-				{
-					messageBoxCs.Owner = owner;
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}}
-				else
-				{
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}
-			messageBoxCs.ShowDialog();
-			return messageBoxCs.Result;
+			return ShowOwned(messageBoxCs, owner);
 		}
 		#endregion
 		#region Message box's static methods
@@ -208,42 +148,14 @@ namespace Minolin.Presentation.Controls
 		public static MessageResult ShowMessageBox(this Window owner, string message, string title, MessageBoxFaButtons messageBoxButton, MessageBoxFaIcon messageBoxIcon, Window Parent)
 		{
 			var messageBoxCs = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon);
-			if (owner != null)
-				{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner) ;
-					if (windowPresentationSource != null)
-				{
-					messageBoxCs.Owner = owner;
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}}
-				else
-				{
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}
-			messageBoxCs.ShowDialog();
-			return messageBoxCs.Result;
+			return ShowOwned(messageBoxCs, owner);
 		}
 		#endregion
 		#region Message box's static methods
 		public static MessageResult ShowMessageBox(this Window owner, string message, string title, MessageBoxFaButtons messageBoxButton, MessageBoxFaIcon messageBoxIcon, System.Windows.FlowDirection flowDirection)
 		{
 			var messageBoxCs = new MessageBoxWpf(message, title, messageBoxButton, messageBoxIcon, flowDirection);
-			if (owner != null)
-				{var windowPresentationSource = PresentationSource.FromVisual((Visual)owner) ;
-					if (windowPresentationSource != null)
-				{
-					messageBoxCs.Owner = owner;
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}}
-				else
-				{
-					messageBoxCs.ShowDialog();
-					return messageBoxCs.Result;
-				}
-			messageBoxCs.ShowDialog();
-			return messageBoxCs.Result;
+			return ShowOwned(messageBoxCs, owner);
 		}
 		#endregion
 
