@@ -40,21 +40,8 @@ namespace Minolin.CreditManagement.Service
 
         private byte[] GenerateToken(string username, byte[] password)
         {
-            var r = new List<byte>();
-
-            // LoginName
-            r.AddRange(Encoding.UTF8.GetBytes(username));
-
-            // Password
-            r.AddRange(password);
-
-            // Add 32Bit Random Data
-            var salt = new byte[4];
-            using (var rng = RandomNumberGenerator.Create())
-                rng.GetBytes(salt);
-            r.AddRange(salt);
-
-            // Token is 64 bits from a cryptographic random source, same length as a CRC64 value
+            // Token is 64 bits from a cryptographic random source; the user name and password do
+            // not go into it.
             var token = new byte[8];
             using (var rng = RandomNumberGenerator.Create())
                 rng.GetBytes(token);

@@ -151,25 +151,9 @@ namespace Minolin.ParkingManagement.MicroService.Classes
 
         public static byte[] GenerateToken(string username, byte[] password)
         {
-            byte[] usernameBytes = Encoding.UTF8.GetBytes(username);
-            byte[] passwordBytes = password;
-            List<byte> byteArray = new(usernameBytes.Length + passwordBytes.Length);
-            CollectionsMarshal.SetCount(byteArray, usernameBytes.Length + passwordBytes.Length);
-            var byteArraySpan = CollectionsMarshal.AsSpan(byteArray);
-            int index = 0;
-            usernameBytes.CopyTo(byteArraySpan.Slice(index, usernameBytes.Length));
-            index += usernameBytes.Length;
-
-            passwordBytes.CopyTo(byteArraySpan.Slice(index, passwordBytes.Length));
-            index += passwordBytes.Length;
-
-            byte[] rndBytes = new byte[4];
-            RandomNumberGenerator.Fill(rndBytes);
-
-            byteArray.AddRange(rndBytes);
-            Crc crc = new(new byte[] { 169, 53, 201, 148, 53, 210, 147, 173 }, null, null, false, false);
-            var res = crc.GetCrc(byteArray.ToArray(), true);
-            return RandomNumberGenerator.GetBytes(res.Length);
+            // The token is 64 bits from a cryptographic random source; the user name and password
+            // do not go into it.
+            return RandomNumberGenerator.GetBytes(8);
         }
         #endregion
 
