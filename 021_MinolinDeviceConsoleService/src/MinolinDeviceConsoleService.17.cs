@@ -552,27 +552,13 @@ namespace Minolin.DeviceConsole.Service
 
         private void GenerateToken(string username, string password, out byte[] token, out byte[] tokenHit)
         {
-            List<byte> dataToken = new List<byte>();
-            dataToken.AddRange(Encoding.UTF8.GetBytes(username));
-            dataToken.AddRange(Encoding.UTF8.GetBytes(password));
-            byte[] randomBytes = new byte[4];
+            // The token is 64 bits from a cryptographic random source; the user name and password
+            // do not go into it.
+            token = new byte[8];
             using (var randomGenerator = new System.Security.Cryptography.RNGCryptoServiceProvider())
             {
-                randomGenerator.GetBytes(randomBytes);
+                randomGenerator.GetBytes(token);
             }
-            dataToken.AddRange(randomBytes);
-            Crc crc = new Crc(new byte[8]
-            {
-                169,
-                53,
-                201,
-                148,
-                53,
-                210,
-                147,
-                173
-            }, null, null, reverseDataBits: false, reverseResult: false);
-            token = crc.GetCrc(dataToken.ToArray(), fromFirst: true);
             tokenHit = Encrypt(DateTime.Now.ToString("yyyy/MM/dd HH:mm"), token, token);
         }
 
