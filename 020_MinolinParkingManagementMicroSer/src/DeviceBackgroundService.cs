@@ -192,7 +192,7 @@ namespace Minolin.ParkingManagement.MicroService
                                     var parameter = new PlugInParameter(parameters.First(n => n.Key == param.Item1).ID, type.ID, param.Item1, param.Item2, param.Item3);
 
                                     var result = plugInParameterController.EditPlugInParameters(new List<PlugInParameter> { parameter });
-                                    if (result?.GetType() != Microsoft.AspNetCore.Http.Results.Ok().GetType())
+                                    if (result is not Microsoft.AspNetCore.Http.HttpResults.Ok)
                                     {
                                         _Logger.AddLog("update device type parameter returned an error.", Core.LoggingLevel.Error);
                                     }
