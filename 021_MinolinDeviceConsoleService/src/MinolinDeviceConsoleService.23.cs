@@ -97,12 +97,7 @@ namespace Minolin.DeviceConsole.Service
             Dictionary<int, IAsyncResult> resultWorks = new Dictionary<int, IAsyncResult>();
             foreach (var deviceID in e.DeviceIDs)
             {
-                DeviceProfile plugInProfile;
-                try
-                {
-                    plugInProfile = prvPlugIns[deviceID];
-                }
-                catch
+                if (!prvPlugIns.TryGetValue(deviceID, out DeviceProfile plugInProfile))
                 {
                     e.resultUpdate.Add(new UpdateDeviceResult { DeviceID = deviceID, UpdateResult = Result.DeviceIsNotExist });
                     continue;
