@@ -15,7 +15,7 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
     private readonly string? _section;
     private readonly string? _file;
     private readonly JsonSerializerOptions _jsonSerializer;
-    private T _value;
+    private T _value = new();
     private readonly Dictionary<string, PropertyInfo> _sections = [];
 
     public WritableOptions(IHostEnvironment? environment,
@@ -38,27 +38,33 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
         // the same name.
         if (section == null)
         {
-            var properties = typeof(T).GetProperties();
-            var instance = (T?)Activator.CreateInstance(typeof(T));
-            if (instance != null && properties != null)
+            foreach (var property in typeof(T).GetProperties())
             {
-                foreach (var property in properties)
-                {
-                    // A get-only property has no section of its own to bind or write.
-                    if (!property.CanWrite)
-                        continue;
+                // A get-only property has no section of its own to bind or write.
+                if (property.CanWrite)
                     _sections.Add(property.Name, property);
-                    // A property whose section is missing is set to null or its type's default,
-                    // overwriting any initializer in T.
-                    property.SetValue(instance, _configuration?.GetSection(property.Name).Get(property.PropertyType));
-                }
             }
+        }
+        Load();
+    }
 
-            _value = instance ?? new T();
+    /// <summary>
+    /// Binds Value from the configuration: the whole section when a section key is given, else
+    /// each property in _sections from the top-level section of its name. A property whose
+    /// section is missing is set to null or its type's default, overwriting any initializer in T.
+    /// </summary>
+    private void Load()
+    {
+        if (_section != null)
+        {
+            _value = _configuration?.GetSection(_section).Get<T>() ?? new T();
         }
         else
         {
-            _value = _configuration?.GetSection(section).Get<T>() ?? new T();
+            foreach (var section in _sections)
+            {
+                section.Value.SetValue(_value, _configuration?.GetSection(section.Key).Get(section.Value.PropertyType));
+            }
         }
     }
 
@@ -114,20 +120,10 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
             // The file is rewritten with indentation, so its original formatting and any comments
             // are lost.
             File.WriteAllText(physicalPath, JsonSerializer.Serialize(root, _jsonSerializer));
-            _configuration?.Reload();
             if (_configuration != null)
             {
-                if (_section != null)
-                {
-                    _value = _configuration.GetSection(_section).Get<T>() ?? new T();
-                }
-                else
-                {
-                    foreach (var section in _sections)
-                    {
-                        section.Value.SetValue(_value, _configuration.GetSection(section.Key).Get(section.Value.PropertyType));
-                    }
-                }
+                _configuration.Reload();
+                Load();
             }
         }
     }
