@@ -584,7 +584,7 @@ namespace Minolin.Core.SDK.SMS
         public async Task<MessageStatus[]> GetSupportedMessageStatusesAsync()
         {
             var result=await RunCommand("AT+CMGL=?");
-            return ExtractParams(result[0]).SelectMany(p => p.IsRange ? Enumerable.Range((int)p[0], p.Length + 1) : p.Select(n => (int)n)).Select(n => (MessageStatus)n).ToArray();
+            return ExtractParams(result[0]).SelectMany(p => p.Numbers).Select(n => (MessageStatus)n).ToArray();
         }
         public async Task<string[]> GetSupportedDeviceCharSetAsync()
         {
@@ -616,7 +616,7 @@ namespace Minolin.Core.SDK.SMS
         public async Task<AddressType[]> GetSupportedAddressTypesAsync()
         {
             var r = await RunCommand("AT+CSTA=?");
-            return ExtractParams(r[0]).SelectMany(p => p.IsRange ? Enumerable.Range((int)p[0], p.Length + 1) : p.Select(n => (int)n)).Select(n => new AddressType((byte)n)).ToArray();
+            return ExtractParams(r[0]).SelectMany(p => p.Numbers).Select(n => new AddressType((byte)n)).ToArray();
         }
         public async Task<AddressTypeEnum> GetCurrentAddressTypeAsync()
         {
@@ -850,6 +850,10 @@ namespace Minolin.Core.SDK.SMS
             }
 
             public object this[int index] => Values[index];
+            /// <summary>
+            /// The listed numbers, with a range "a-b" given as every number from a to b.
+            /// </summary>
+            public IEnumerable<int> Numbers => IsRange ? Enumerable.Range((int)Values[0], Length + 1) : Values.Select(n => (int)n);
             IEnumerator IEnumerable.GetEnumerator()
             {
                 return Values.GetEnumerator();
