@@ -141,8 +141,11 @@ namespace Minolin.Parking.Tests
             Assert.Null(await PlugIn<ILanPosPlugIn>("LanPos").SendPrice("127.0.0.1", port, 5000));
         }
 
-        [Fact]
-        public async Task BixolonPrintsReceiptWithLogoAndCut()
+        /// <summary>
+        /// Prints through the Bixolon plug-in to a loopback listener standing in for the printer
+        /// and returns every byte it received.
+        /// </summary>
+        private static async Task<byte[]> BixolonPrint(string text, bool lfcr, bool hasLogo)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -155,9 +158,16 @@ namespace Minolin.Parking.Tests
                 return received.ToArray();
             });
 
-            PlugIn<IPrinterPlugIn>("BixolonPrinter").Print("Total 5000\nسلام", true, true, "127.0.0.1", port);
+            PlugIn<IPrinterPlugIn>("BixolonPrinter").Print(text, lfcr, hasLogo, "127.0.0.1", port);
             var bytes = await printer.WaitAsync(TimeSpan.FromSeconds(5));
             listener.Stop();
+            return bytes;
+        }
+
+        [Fact]
+        public async Task BixolonPrintsReceiptWithLogoAndCut()
+        {
+            var bytes = await BixolonPrint("Total 5000\nسلام", true, true);
 
             Assert.Equal(new byte[] { 0x1C, 0x70, 0x01, 0x00 }, bytes.Take(4));
             Assert.Equal(new byte[] { 10, 0x1D, 0x56, 0x41, 0x00 }, bytes.TakeLast(5));
@@ -173,21 +183,8 @@ namespace Minolin.Parking.Tests
         [Fact]
         public async Task BixolonPrintsLongSeparatorAndOneLetterLines()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var printer = Task.Run(async () =>
-            {
-                using var client = await listener.AcceptTcpClientAsync();
-                var received = new MemoryStream();
-                await client.GetStream().CopyToAsync(received);
-                return received.ToArray();
-            });
-
             var separator = new string('-', 70);
-            PlugIn<IPrinterPlugIn>("BixolonPrinter").Print(separator + "\nA", true, false, "127.0.0.1", port);
-            var bytes = await printer.WaitAsync(TimeSpan.FromSeconds(5));
-            listener.Stop();
+            var bytes = await BixolonPrint(separator + "\nA", true, false);
 
             Assert.Equal(Encoding.ASCII.GetBytes(separator + "\nA\n").Concat(new byte[] { 0x1D, 0x56, 0x41, 0x00 }), bytes);
         }
