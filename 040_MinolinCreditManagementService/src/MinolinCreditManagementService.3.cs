@@ -248,7 +248,7 @@ namespace Minolin.CreditManagement.Service
                             ItemHasWardrobe = n.IsItemHasWardrobeNull() ? null : (bool?)n.ItemHasWardrobe
                         }).FirstOrDefault();
                     }
-                    if (card.Group != null && entryItem.Group != null)
+                    if (card.Group != null && entryItem.Group != null && new CardGroupToItemGroupTableAdapter { Connection = sqlconnection, Transaction = sqltr }.GetUniqueCardToItem(card.Group.ID, entryItem.Group.ID).FirstOrDefault() != null)
                     {
                         // The card-group to item-group mapping decides the discount and limits for
                         // the exit.
@@ -472,7 +472,8 @@ namespace Minolin.CreditManagement.Service
                     {
                         creditUsed = 0;
                     }
-                    entryItem.Amount = creditUsed;
+                    if (entryItem.ItemType)
+                        entryItem.Amount = creditUsed;
                     // Balances are drawn only for a timed item with a positive charge.
                     if (entryItem.ItemType && entryItem.Amount > 0)
                     {
@@ -835,7 +836,7 @@ namespace Minolin.CreditManagement.Service
                                         // With a fixed count, reaching the allowed count blocks
                                         // the read. A count of 0 always blocks.
                                         if (group_used != null)
-                                            if (grouptogroup.Count <= group_used.UsedCount)
+                                            if (grouptogroup.Count < Usedadvance)
                                                 countExceeded = true;
 
                                         if (grouptogroup.Count == 0)
@@ -1231,6 +1232,8 @@ namespace Minolin.CreditManagement.Service
                             var relayNote = relayRow.IsAliasNull() ? relayRow.RelayIndex.ToString() : relayRow.Alias;
                             var cdate = final_credit.ToCharArray();
                             Array.Reverse(cdate);
+                            row_index = card_itemtype_items.RelayID;
+                            commandByte = card_itemtype_items.RelayIndex;
                             arg.Message = string.Format("شماره کمد -{0}مانده{1}{2}"
                                                         , relayNote.PadLeft(4, ' ')
                                                         , "".PadLeft(10, ' ')
@@ -1389,7 +1392,8 @@ namespace Minolin.CreditManagement.Service
                 // Any failure after the transaction starts rolls back all writes and shows a
                 // generic error.
                 arg.Message = "خطا";
-                sqltr.Rollback();
+                if (sqltr.Connection != null)
+                    sqltr.Rollback();
                 Program.Logger.AddLog("OnCardDrown", ex, LoggingLevel.Verbose);
                 return;
             }
