@@ -71,9 +71,10 @@ namespace Minolin.CreditManagement.Service
                     return Result.CannotConnectToSystem;
                 }
 
-                // This transaction is never committed or passed to the adapter; closing the
-                // connection in the finally block ends it.
+                // The adapter runs on this transaction; closing the connection in the finally
+                // block ends it.
                 var tran = con.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
+                table.Transaction = tran;
 
                 try
                 {
