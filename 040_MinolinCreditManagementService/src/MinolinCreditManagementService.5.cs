@@ -151,6 +151,14 @@ namespace Minolin.CreditManagement.Service
 
                                 printer.Print(printTemplate.GenerateBuffetFactorString(false), true, false);
                             }
+                            else
+                            {
+                                return Result.PrinterNotReady;
+                            }
+                        }
+                        else
+                        {
+                            return Result.NoPrinterInstalled;
                         }
 
                     }
