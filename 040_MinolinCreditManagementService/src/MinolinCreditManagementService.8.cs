@@ -224,12 +224,7 @@ namespace Minolin.CreditManagement.Service
                         }
                         else
                         {
-                            remainingPrice -= card.CreditData.CreditAmount;
-                            card.CreditData.CreditAmount = 0;
-                            if (!keepTemporalCreditAfterCreditExpiration)
-                            {
-                                card.CreditData.CreditExpireDate = null;
-                            }
+                            return Result.NotEnoughCredit;
                         }
                     }
                     // A card with no customer stores a null customer on the invoice.
