@@ -386,10 +386,10 @@ namespace Minolin.CreditManagement.Service
                     MaxReceivedMessageSize = Int32.MaxValue
                 };
 
-                // Exception details and metadata are sent out to clients through this endpoint.
+                // Metadata is sent out to clients through this endpoint; exception details are not.
                 ServiceOptionsClass serviceConfig = new ServiceOptionsClass()
                 {
-                    IncludeExceptionDetail = true,
+                    IncludeExceptionDetail = false,
                     EnableMetaData = true
                 };
 
