@@ -34,7 +34,7 @@ namespace Minolin.CreditManagement.Service
                     ShowConfiguration();
                 }
             }
-            if (args != null && args.Length != 0 &&
+            else if (args != null && args.Length != 0 &&
                 (args[0].ToLower() == "/a" || args[0].ToLower() == "-a" ||
                 args[0].ToLower() == "-activation" || args[0].ToLower() == "/activation"))
                 {
