@@ -18,6 +18,7 @@ namespace Minolin.CreditManagement.Service.PlugIn
         private TimeSpan prvInterval;
         private IRelayPlugIn prvParent;
         private byte prvIndex;
+        private readonly object prvLock = new object();
       
         public RelayIndex(byte index,IRelayPlugIn parent)
         {
@@ -30,6 +31,7 @@ namespace Minolin.CreditManagement.Service.PlugIn
         {
             // While switching off and the board is not alive, retries after 3000 ms so the relay
             // is not left on.
+            lock (prvLock)
             if(!(prvIsBusy.Value)&&!(prvParent.IsAlive()))
             {
                 prvTimer.Change(3000, -1);
@@ -54,10 +56,13 @@ namespace Minolin.CreditManagement.Service.PlugIn
 
         public void Start(TimeSpan startDelay,TimeSpan interval)
         {
-            prvInterval = interval;
-            prvIsBusy = true;
-            // A zero period means one firing after startDelay; calling again restarts the cycle.
-            prvTimer.Change(startDelay, TimeSpan.Zero);
+            lock (prvLock)
+            {
+                prvInterval = interval;
+                prvIsBusy = true;
+                // A zero period means one firing after startDelay; calling again restarts the cycle.
+                prvTimer.Change(startDelay, TimeSpan.Zero);
+            }
         }
 
         public bool? IsBusy
