@@ -265,7 +265,7 @@ internal static class CMessageConvert
                                         {
                                             nextCharacter = (char)(GetMiddleCharacterSyntax(lastCharacter, byNumberBuf));
                                         }
-                                        isLam = IsUniformCharacter(lastCharacter);
+                                        isLam = lastCharacter == 'r' || IsUniformCharacter(lastCharacter);
                                         wordString = wordString.Insert(tempWordsPos, nextCharacter.ToString());
                                         lastCharacter = character;
                                     }
