@@ -87,6 +87,7 @@ namespace Minolin.CreditManagement.UI
                     {
                         ViewModel.Name = e.AccessTemplate.Name;
                         ViewModel.UpdateAccessTemplates(e.AccessTemplate.AccessTemplateDetails);
+                        ViewModel.OriginalAccessTemplate = e.AccessTemplate;
                     }
                     else
                     {
