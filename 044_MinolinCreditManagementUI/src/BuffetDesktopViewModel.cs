@@ -258,14 +258,14 @@ namespace Minolin.CreditManagement.UI
                 return;
             }
             var res = prvClientSocket.GetCards(App.Token, null, SelectedPurchaseTransactionItem.SerialNumber, null, null, null, out List<Card> cards);
-            if (cards != null)
+            if (cards != null && cards.Count > 0)
             {
                 var aCard = cards.First();
                 NewBuffetPurchaseWindow buffetPurchaseTransactionDetailsWindow = new NewBuffetPurchaseWindow(SelectedPurchaseTransactionItem.BuffetPurchaseTransactionDataModel, prvClientSocket, aCard);
                 buffetPurchaseTransactionDetailsWindow.ShowDialog();
                 return;
             }
-            // Reached only when no card list came back. The result code picks the message.
+            // Reached only when no card came back. The result code picks the message.
             ExMessageBoxWpf.ShowMessageBox(prvBuffetDesktopWindow, App.GetMessage(res), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning);
         }
 
