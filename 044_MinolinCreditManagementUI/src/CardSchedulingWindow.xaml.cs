@@ -1,6 +1,7 @@
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.Presentation.Controls;
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -56,7 +57,7 @@ namespace Minolin.CreditManagement.UI
             // The discount's text is split at the dot. 12.5 gives "12" and "5" and passes. 150
             // gives "150" and fails the whole-digit rule. 7.125 gives "7" and "125" and fails the
             // decimal rule.
-            string[] d = subitems.Discount.ToString().Split('.');
+            string[] d = Convert.ToString(subitems.Discount, CultureInfo.InvariantCulture).Split('.');
             if (d.Length > 0)
             {
               // The whole-digit check runs first, so 123.456 reports only the whole-digit error.
