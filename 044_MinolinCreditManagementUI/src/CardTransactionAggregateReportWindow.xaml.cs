@@ -199,7 +199,20 @@ namespace Minolin.CreditManagement.UI
                         // through the Dispatcher.
                         ThreadPool.QueueUserWorkItem(n =>
                                 {
-                                    report.Render();
+                                    try
+                                    {
+                                        report.Render();
+                                    }
+                                    catch (Exception renderEx)
+                                    {
+                                        this.Dispatcher.BeginInvoke(new Action(() =>
+                                            {
+                                                uxBusyIndicator.Hide();
+                                                Program.Logger.AddLog("Error in GetCardTransactionAggregateReportCompleted" + renderEx, Solmevel.LoggingLevel.Error);
+                                                ExMessageBoxWpf.Show(String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                                            }));
+                                        return;
+                                    }
                                     this.Dispatcher.BeginInvoke(new Action(() =>
                                         {
                                             report.ShowWithWpf(true);
