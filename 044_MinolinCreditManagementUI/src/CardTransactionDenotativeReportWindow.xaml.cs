@@ -102,7 +102,20 @@ namespace Minolin.CreditManagement.UI
                         // Dispatcher because they touch WPF objects.
                         ThreadPool.QueueUserWorkItem(n =>
                         {
-                            report.Render();
+                            try
+                            {
+                                report.Render();
+                            }
+                            catch (System.Exception renderEx)
+                            {
+                                this.Dispatcher.BeginInvoke(new System.Action(() =>
+                                {
+                                    this.uxBusyIndicator.Hide();
+                                    Program.Logger.AddLog("Error in GetCardTransactionReportCompleted" + e.Result);
+                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                                }));
+                                return;
+                            }
                             this.Dispatcher.BeginInvoke(new System.Action(() =>
                             {
                                 report.ShowWithWpf(true);
