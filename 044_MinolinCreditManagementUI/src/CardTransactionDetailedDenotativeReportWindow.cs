@@ -117,7 +117,20 @@ namespace Minolin.CreditManagement.UI
                         // because WPF objects belong to the UI thread.
                         ThreadPool.QueueUserWorkItem(n =>
                         {
-                            report.Render();
+                            try
+                            {
+                                report.Render();
+                            }
+                            catch (Exception renderEx)
+                            {
+                                Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    uxBusyIndicator.Hide();
+                                    Program.Logger.AddLog("Error in GetCardTransactionDetailedReportCompleted" + e.Result);
+                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
+                                }));
+                                return;
+                            }
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 report.ShowWithWpf(true);
