@@ -17,7 +17,7 @@ namespace Minolin.CreditManagement.UI
         #region Constants
 
         /// <summary>
-        /// Bytes read per DataReceived call and bytes taken from the queue per frame. Only the
+        /// Bytes read per DataReceived call and length of each frame buffer. Only the
         /// first 14 are parsed as the serial.
         /// </summary>
         private const int FrameLength = 16;
@@ -30,7 +30,7 @@ namespace Minolin.CreditManagement.UI
         private ApplicationCallback prvApplicationCallback;
         private readonly CardViewModel prvViewModel;
         /// <summary>
-        /// Shared by every frame and passed to the pool thread. Each new frame is copied over it.
+        /// Holds a copy of the latest frame. Each new frame is copied over it.
         /// </summary>
         private readonly byte[] buffer = new byte[1024];
         private readonly byte[] buff = new byte[1024];
@@ -189,13 +189,13 @@ namespace Minolin.CreditManagement.UI
                     prvConcurrentQueue.Enqueue(buff[i]);
                 }
             }
-            // A frame is taken when the queued count is a multiple of 14. TryDequeue on an empty
-            // queue sets b to 0, so missing positions are zero-filled.
-            if (prvConcurrentQueue.Count() % 14 == 0)
+            // A 14-byte frame is taken while at least 14 bytes are queued. Positions after the
+            // serial stay zero.
+            while (prvConcurrentQueue.Count() >= 14)
             {
                 byte b;
                 var result = new byte[FrameLength];
-                for (int i = 0; i < FrameLength; ++i)
+                for (int i = 0; i < 14; ++i)
                 {
                     prvConcurrentQueue.TryDequeue(out b);
                     result[i] = b;
@@ -203,7 +203,7 @@ namespace Minolin.CreditManagement.UI
                 Buffer.BlockCopy(result, 0, buffer, 0, FrameLength);
                 
                 // Parsing and the blocking Dispatcher.Invoke run off the serial event thread.
-                ThreadPool.QueueUserWorkItem((o) => prvCardDataReceived?.Invoke(buffer, e));
+                ThreadPool.QueueUserWorkItem((o) => prvCardDataReceived?.Invoke(result, e));
                 
             }
         }
@@ -218,7 +218,6 @@ namespace Minolin.CreditManagement.UI
             uxBusyIndicator.Hide();
             if (e.Error == null)
             {
-                prvViewModel.End = false;
                 prvViewModel.CardRegistered = true;
                 var vm = e.UserState as CardExtraViewModel;
                 vm.Done = true;
