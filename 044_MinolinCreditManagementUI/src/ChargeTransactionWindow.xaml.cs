@@ -20,6 +20,7 @@ namespace Minolin.CreditManagement.UI
         /// </summary>
         private ClientSocketClass prvClientSocket;
         private ChargeTransactionViewModel prvViewModel;
+        private ClientSocketClass.CheckGiftCardCreditExtentionCompletedEventArgs prvGiftCheckResult;
 
         public ChargeTransactionWindow()
         {
@@ -162,11 +163,13 @@ namespace Minolin.CreditManagement.UI
 
                     if (msgResult == MessageResult.Yes)
                     {
+                        prvGiftCheckResult = e;
                         prvClientSocket.CardCreditExtentionAsync(App.Token, prvViewModel.CardID.Value, prvViewModel.Amount.Value, e.GiftAmount, prvViewModel.CreditValidDuration, e.GiftValidDuration
                                                                     , prvViewModel.CreditExpirationDate, e.GiftExpirationDate, prvViewModel.FirstExpireDate, e.FirstGiftDate, null);
                     }
                     else if (msgResult == MessageResult.No)//charge with out gift amount
                     {
+                        prvGiftCheckResult = null;
                         prvClientSocket.CardCreditExtentionAsync(App.Token, prvViewModel.CardID.Value, prvViewModel.Amount.Value, null, prvViewModel.CreditValidDuration, null
                                                                     , prvViewModel.CreditExpirationDate, null, prvViewModel.FirstExpireDate, null, null);
                     }
@@ -280,9 +283,12 @@ namespace Minolin.CreditManagement.UI
 
                     if (LocalSetting.Instance.DefaultPrinterID != null)
                     {
-                        // The gift figure printed is the GiftCreditAmount held in the view model
-                        // when this line runs, which the refresh above has not yet updated.
-                        prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, prvViewModel.GiftCreditAmount, null);
+                        // The gift figure printed is the gift amount granted by this charge, or
+                        // none when the charge was made without gift credit.
+                        if (prvGiftCheckResult != null)
+                            prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, prvGiftCheckResult.GiftAmount, null);
+                        else
+                            prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, null, null);
                     }
                 }
                 else
