@@ -36,8 +36,9 @@ namespace Minolin.CreditManagement.UI
                     , "خطا"
                     , Presentation.Controls.MessageBoxFaButtons.OK
                     , Presentation.Controls.MessageBoxFaIcon.Error);
+                return;
             }
-            // Runs whether or not an error was shown, so a failed save still closes the dialog.
+            // Runs only when no error was shown, so a failed save keeps the dialog open.
             Close();
         }
 
@@ -115,7 +116,7 @@ namespace Minolin.CreditManagement.UI
                 ClientSocket.ClientSocketClass clientSocket = new ClientSocket.ClientSocketClass(ServerAddress, null);
                 try
                 {
-                    clientSocket.SetCallBack(null, LocalSetting.Instance.CallBackAddress);
+                    clientSocket.SetCallBack(null, ClientAddress);
                 }
                 catch (Exception ex)
                 {
