@@ -531,8 +531,8 @@ namespace Minolin.CreditManagement.UI
         private void uxSearchButton_Click(object sender, RoutedEventArgs e)
         {
             string FirstName = null, LastName = null, NationalCode = null, CellPhone = null, Phone = null, SerialNumber = null;
-            // With the status filter off, true is still sent rather than null.
-            bool? status = true;
+            // With the status filter off, null is sent.
+            bool? status = null;
             // The checks run in this order and only the first incomplete filter is reported.
             // Nothing is sent until every checked filter is complete. A checked filter needs an
             // operator selected and non-blank text.
