@@ -77,6 +77,7 @@ namespace Minolin.CreditManagement.UI
                     // without saving.
                     if (ExMessageBoxWpf.ShowMessageBox(this, "در حین ویرایش شما، کاربر دیگری تغییراتی را روی مشتری شمااعمال نمود. آیا مایلید آخرین تغییرات را دریافت نمایید؟", "", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == MessageResult.Yes)
                     {
+                        ViewModel.OrginalCustomer = e.Customer;
                         ViewModel.FirstName = e.Customer.FirstName;
                         ViewModel.LastName = e.Customer.LastName;
                         ViewModel.CardEnabled = false;
