@@ -157,6 +157,7 @@ namespace Minolin.CreditManagement.UI {
                             // fetched again because the fresh model holds no lists.
                             this.ViewModel = new DeviceViewModel();
                             this.DataContext = this.ViewModel;
+                            this.prvEditedRelayDetailsList = null;
                             this.uxBusyIndicator.Show();
                             this.prvClientSocket.GetDeviceCategoriesAsync(App.Token, null);
                         }
@@ -387,7 +388,7 @@ namespace Minolin.CreditManagement.UI {
                 {
                     // RelayCount from the first entry sets how many indexes the relay window works
                     // with.
-                    this.ViewModel.RelayIndexesCount = relayInfoList.FirstOrDefault().RelayCount;
+                    this.ViewModel.RelayIndexesCount = relayInfoList != null && relayInfoList.Count > 0 ? relayInfoList.First().RelayCount : 0;
                     // 0 stands for a device that has not been saved yet.
                     int deviceId = this.ViewModel.OriginalDevice != null ? this.ViewModel.OriginalDevice.ID : 0;
                     SpecialRelayWindow wnd = new SpecialRelayWindow( deviceId
