@@ -357,7 +357,7 @@ namespace Minolin.CreditManagement.UI
                 // The table is copied whenever the list exists, whichever gift mode is selected.
                 if (this.prvViewModel.CreditGifts != null)
                 {
-                    setting.SpecialCreditGift = this.prvViewModel.CreditGifts.ToDictionary(n => n.SpecificAmount, n => n.GiftAmont);
+                    setting.SpecialCreditGift = this.prvViewModel.CreditGifts.GroupBy(n => n.SpecificAmount).ToDictionary(g => g.Key, g => g.First().GiftAmont);
                 }
 
                 // Gift dates are sent whenever set, even outside time-interval mode. An unset date
@@ -379,7 +379,7 @@ namespace Minolin.CreditManagement.UI
                 {
                     // GiftAmont is narrowed to int for this dictionary. In the default unchecked
                     // context, a value above int.MaxValue wraps instead of throwing.
-                    setting.SpecialCreditExpiration = this.prvViewModel.CreditOriginals.ToDictionary(n => n.SpecificAmount, n => (int)n.GiftAmont);
+                    setting.SpecialCreditExpiration = this.prvViewModel.CreditOriginals.GroupBy(n => n.SpecificAmount).ToDictionary(g => g.Key, g => (int)g.First().GiftAmont);
                 }
 
                 setting.CreditExpirationDays = this.prvViewModel.CreditExpirationDays;
