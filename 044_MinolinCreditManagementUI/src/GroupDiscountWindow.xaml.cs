@@ -178,6 +178,8 @@ namespace Minolin.CreditManagement.UI
         /// </summary>
         private void SaveDataClick(object sender, RoutedEventArgs e)
         {
+            if (prvGroupDiscountViewModel.DiscountLists == null)
+                return;
             List<GroupDiscount> zDiscounts = new List<GroupDiscount>();
             foreach (DiscountList zDiscountList in prvGroupDiscountViewModel.DiscountLists)
             {
