@@ -138,11 +138,16 @@ namespace Minolin.CreditManagement.UI
                     else
                     {
                         // Any other type is a card group; its gift and expiry values are written
-                        // into the existing Settings object.
+                        // into its Settings object, made first when the group has none.
                         this.prvViewModel.SelectedGroup.Target = false;
 
                         this.prvViewModel.SelectedGroup.GroupObject.Name = groupWindow.GroupWindowViewModel.GroupName;
                         this.prvViewModel.SelectedGroup.GroupObject.Target = false;
+
+                        if (this.prvViewModel.SelectedGroup.GroupObject.Settings == null)
+                        {
+                            this.prvViewModel.SelectedGroup.GroupObject.Settings = new GroupSetting();
+                        }
 
                         this.prvViewModel.SelectedGroup.GroupObject.Settings.GiftCreditSpecificationType = groupWindow.GroupWindowViewModel.GiftCreditSpecificationType;
                         switch (this.prvViewModel.SelectedGroup.GroupObject.Settings.GiftCreditSpecificationType)
