@@ -14,7 +14,7 @@ namespace Minolin.CreditManagement.UI
     [Dependency(nameof(IsTimeInterval), new string[] { nameof(GiftCreditSpecificationType) })]
     [Dependency(nameof(IsWithoutGiftCredit), new string[] { nameof(GiftCreditSpecificationType) })]
     [Dependency(nameof(IsCreditExpiration), new string[] { nameof(GiftCardExpirationSpecificationType) })]
-    [Dependency(nameof(IsSpecificDays), new string[] { nameof(GiftCardExpirationSpecificationType) })]
+    [Dependency(nameof(IsFallowMainSettingsCard), new string[] { nameof(GiftCardExpirationSpecificationType) })]
     [Dependency(nameof(IsSpecificDays), new string[] { nameof(GiftCardExpirationSpecificationType) })]
     [Dependency(nameof(IswithoutTimeLimit), new string[] { nameof(GiftCardExpirationSpecificationType) })]
     [Dependency(nameof(IsFallowMainSettingsExpiration), new string[] { nameof(CreditExpirationSpecificationType) })]
