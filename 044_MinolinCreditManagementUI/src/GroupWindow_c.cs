@@ -263,8 +263,8 @@ namespace Minolin.CreditManagement.UI
                     {
                         // Keyed by specific amount with the gift amount as value, the reverse of
                         // how the rows were loaded.
-                        group.Settings.SpecialCreditGift = GroupWindowViewModel.CreditGifts.ToDictionary(n=>
-                            n.SpecificAmount,m=>m.GiftAmont);
+                        group.Settings.SpecialCreditGift = GroupWindowViewModel.CreditGifts.GroupBy(n=>
+                            n.SpecificAmount).ToDictionary(g=>g.Key,g=>g.First().GiftAmont);
                     }
 
                     // Each optional value is copied only when present; otherwise the GroupSetting
@@ -381,6 +381,7 @@ namespace Minolin.CreditManagement.UI
                         int row = 1;
                         GroupWindowViewModel.CreditGifts = new ObservableCollection<CreditViewModel>();
 
+                        if (GroupWindowViewModel.OriginalGroup.Settings.SpecialCreditGift != null)
                         GroupWindowViewModel.CreditGifts.AddRange(GroupWindowViewModel.OriginalGroup.Settings.SpecialCreditGift.Select(n =>
                         {
                             var item = new CreditViewModel(false);
@@ -404,6 +405,7 @@ namespace Minolin.CreditManagement.UI
                         row = 1;
                         GroupWindowViewModel.CreditOriginals = new ObservableCollection<CreditViewModel>();
 
+                        if (GroupWindowViewModel.OriginalGroup.Settings.SpecialCreditExpiration != null)
                         GroupWindowViewModel.CreditOriginals.AddRange(GroupWindowViewModel.OriginalGroup.Settings.SpecialCreditExpiration.Select(n =>
                         {
                             var item = new CreditViewModel(false);
