@@ -138,7 +138,6 @@ namespace Minolin.CreditManagement.UI
             else
             {
                 base.OnExecuteCommand(parameters);
-                base.OnExecuteCommand(parameters);
             }
 
         }
