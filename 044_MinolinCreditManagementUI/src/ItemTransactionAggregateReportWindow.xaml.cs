@@ -87,7 +87,23 @@ namespace Minolin.CreditManagement.UI
                         // stays until the viewer opens.
                         ThreadPool.QueueUserWorkItem(n =>
                         {
-                            report.Render();
+                            try
+                            {
+                                report.Render();
+                            }
+                            catch (Exception renderEx)
+                            {
+                                Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    uxBusyIndicator.Hide();
+                                    Program.Logger.AddLog("Error in GetItemTransactionAggregateReportCompleted" + e.Result,
+                                        LoggingLevel.ErrorDetails);
+                                    ExMessageBoxWpf.Show(
+                                        String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx),
+                                        "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                                }));
+                                return;
+                            }
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 report.ShowWithWpf();
