@@ -182,7 +182,23 @@ namespace Minolin.CreditManagement.UI
                         // Dispatcher, so the indicator stays shown until the viewer opens.
                         ThreadPool.QueueUserWorkItem(n =>
                         {
-                            report.Render();
+                            try
+                            {
+                                report.Render();
+                            }
+                            catch (Exception renderEx)
+                            {
+                                Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    uxBusyIndicator.Hide();
+                                    Program.Logger.AddLog("Error in GetItemTransactionReportCompleted" + e.Result,
+                                        LoggingLevel.ErrorDetails);
+                                    ExMessageBoxWpf.Show(
+                                        String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx),
+                                        "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                                }));
+                                return;
+                            }
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 report.ShowWithWpf();
