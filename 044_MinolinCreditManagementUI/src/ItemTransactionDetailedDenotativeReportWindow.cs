@@ -113,7 +113,20 @@ namespace Minolin.CreditManagement.UI
                         // thread through the Dispatcher.
                         System.Threading.ThreadPool.QueueUserWorkItem((n) =>
                         {
-                            Report.Render();
+                            try
+                            {
+                                Report.Render();
+                            }
+                            catch (Exception renderEx)
+                            {
+                                Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    uxBusyIndicator.Hide();
+                                    Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, Solmevel.LoggingLevel.Error);
+                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا",  MessageBoxFaButtons.OK,  MessageBoxFaIcon.Error, Window.GetWindow(this));
+                                }));
+                                return;
+                            }
                             Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 Report.ShowWithWpf(true);
