@@ -354,6 +354,7 @@ namespace Minolin.CreditManagement.UI
                     // true.
                     if (ExMessageBoxWpf.Show("بروزرسانی ناموفق! در حین ویرایش شما، کاربر دیگری تغییراتی را روی ایتم اعمال نمود. آیا مایلید آخرین تغییرات را دریافت نمایید؟", "", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, Window.GetWindow(this)) == MessageResult.Yes)
                     {
+                        ViewModel.OriginalItem = e.Item;
                         ViewModel.Name = e.Item.Name;
                         ViewModel.Duration = e.Item.Duration != null ? e.Item.Duration : null;
                         ViewModel.Amount = e.Item.Amount;
@@ -369,24 +370,13 @@ namespace Minolin.CreditManagement.UI
                         }
                         if (ViewModel.SelectedRelay != null)
                         {
-                            ViewModel.SelectedRelay.ID = e.Item.ReaderID;
-                            ViewModel.SelectedRelay.Name = e.Item.Name;
+                            ViewModel.RelayIndexesList = ViewModel.SelectedRelay.RelayIndexesList;
+                            ViewModel.SelectedRelayIndex = ViewModel.SelectedRelay.RelayIndexesList.FirstOrDefault(n => n.RelayIndex == e.Item.RelayIndex);
                         }
                         ViewModel.RelayIndex = e.Item.RelayIndex;
-                        if (e.Item.PrinterID != null && ViewModel.SelectedPrinter != null)
-                        {
-                            ViewModel.SelectedPrinter.ID = e.Item.PrinterID.Value;
-                        }
-                        if (ViewModel.SelectedPrinter != null)
-                        {
-                            ViewModel.SelectedPrinter.Name = e.Item.PrinterName;
-                        }
+                        ViewModel.SelectedPrinter = ViewModel.Printers.FirstOrDefault(s => s.ID == e.Item.PrinterID);
 
-                        if (ViewModel.SelectedSupportedOutput != null)
-                        {
-                            ViewModel.SelectedSupportedOutput.OutputCode = e.Item.ReaderOutputCode;
-                            ViewModel.SelectedSupportedOutput.Description = e.Item.AuthenticationTypeName;
-                        }
+                        ViewModel.SelectedSupportedOutput = ViewModel.SupportedOutputs.FirstOrDefault(n => n.OutputCode == e.Item.ReaderOutputCode);
                         ViewModel.StartDelay = e.Item.StartDelay;
 
                         ViewModel.ItemType = e.Item.ItemType;
@@ -432,6 +422,7 @@ namespace Minolin.CreditManagement.UI
                     {
                         ViewModel = new ItemViewModel(this);
                         DataContext = ViewModel;
+                        EditedItemCardsList = null;
                         uxBusyIndicator.Show();
                         prvClientSocket.GetDevicesAsync(App.Token, null, null, null, null, null);
                         uxBusyIndicator.Show();
