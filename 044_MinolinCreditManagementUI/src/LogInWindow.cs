@@ -35,6 +35,7 @@ namespace Minolin.CreditManagement.UI
             {
                 if(e.Result == ClientSocket.Result.ProductNotActivated)
                 {
+                    uxBusyIndicator.Hide();
                     ExMessageBoxWpf.Show("برنامه فعالسازی نشده است.");
                 }
                 else
@@ -61,6 +62,7 @@ namespace Minolin.CreditManagement.UI
             }
             else
             {
+                uxBusyIndicator.Hide();
                 Program.Logger.AddLog("Error in prvClientSocket_SetCallBackCompleted", e.Error, Solmevel.LoggingLevel.Error);
                 ExMessageBoxWpf.Show(
                             App.GetMessage(),
