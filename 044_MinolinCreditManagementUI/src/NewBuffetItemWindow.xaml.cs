@@ -131,8 +131,8 @@ namespace Minolin.CreditManagement.UI
         #endregion
         /// <summary>
         /// EditMode is set only when an existing item is passed in. That item is kept as the
-        /// original and sent with every edit request. A null item means add mode with an empty
-        /// form.
+        /// original and sent with every edit request; a conflict answered Yes refreshes it with
+        /// the server's values. A null item means add mode with an empty form.
         /// </summary>
         public NewBuffetItemViewModel(BuffetItem buffetItem, ClientSocketClass clientSocket, NewBuffetItemWindow newBuffetItemWindow)
         {
@@ -176,6 +176,8 @@ namespace Minolin.CreditManagement.UI
                                 "در حین ویرایش شما، کاربر دیگری تغییراتی را روی آیتم مورد نظر اعمال نموده است. آیا مایلید آخرین تغییرات را دریافت نمایید؟", "",
                                 MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question) == MessageResult.Yes)
                         {
+                            prvOriginalBuffetItem.Name = e.BuffetItem.Name;
+                            prvOriginalBuffetItem.Price = e.BuffetItem.Price;
                             this.ID = e.BuffetItem.ID;
                             this.Name = e.BuffetItem.Name;
                             this.Price = e.BuffetItem.Price;
