@@ -130,7 +130,7 @@ namespace Minolin.CreditManagement.UI
                 currRecursionCount--;
             }
 
-            if (keyboardParentControl != null)
+            if (keyboardParentControl is SearchableComboBox)
             {
                 //FoundParentControl
                 SearchableComboBox currElement = keyboardParentControl as SearchableComboBox;
