@@ -160,9 +160,10 @@ namespace Minolin.CreditManagement.UI
                 {
                     try
                     {
-                        SearchText = SelectedListBoxItem.Name;
                         if (SelectedListBoxItem == null)
                             SelectedListBoxItem = BuffetItemsSource.Where(n => n.ID == BuffetItemID).FirstOrDefault();
+                        if (SelectedListBoxItem != null)
+                            SearchText = SelectedListBoxItem.Name;
 
                         if (prvNewBuffetPurchaseViewModel.CheckDuplicateItem() == true)
                         {
