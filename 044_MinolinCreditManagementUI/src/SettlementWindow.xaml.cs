@@ -135,8 +135,9 @@ namespace Minolin.CreditManagement.UI
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
         {
             // Both amounts are cleared together on a date change and set together by the
-            // cash-amount reply. Null here means no check has run for the current date.
-            if (prvViewModel.TotalTransactionAmount == null && prvViewModel.SettlementPayableAmount == null)
+            // cash-amount reply. Null here means no check has run for the current date, or the
+            // payable amount could not be computed.
+            if (prvViewModel.TotalTransactionAmount == null || prvViewModel.SettlementPayableAmount == null)
             {
                 ExMessageBoxWpf.ShowMessageBox(this, "لطفا ابتدا دکمه بررسی را زده و سپس مبلغ تسویه را وارد نمایید",
                    "هشدار", MessageBoxFaButtons.OK, MessageBoxFaIcon.Warning, this);
