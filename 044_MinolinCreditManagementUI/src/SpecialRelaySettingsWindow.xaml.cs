@@ -44,8 +44,8 @@ namespace Minolin.CreditManagement.UI
         }
 
         /// <summary>
-        /// Only the first added or removed item is handled. Additions are checked first, so a
-        /// change with both handles only the addition.
+        /// Only the first added or removed item is handled. Additions are checked first, then
+        /// removals, so a change with both handles each.
         /// </summary>
         private void DataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -64,7 +64,7 @@ namespace Minolin.CreditManagement.UI
                     specialRelaySettingsViewModel.SelectedRelays.Add(rddm);
                 }
             }
-            else if (e.RemovedItems.Count > 0)
+            if (e.RemovedItems.Count > 0)
             {
                 var rddm = ((RelayDetailsViewModel)e.RemovedItems[0]);
                 if (rddm.DisableRelayEdit == false)
