@@ -134,6 +134,7 @@ namespace Minolin.CreditManagement.UI
 
                         if (ExMessageBoxWpf.ShowMessageBox(this, "اعتبار زمانی اعتبار انتقالی جدید محدود است و اعتبار انتقالی موجود در کارت مقصد، نامحدود است. در صورتیکه شارژ انتقالی جدید ثبت شود اعتبار انتقالی موجود در کارت مقصد نیز محدود می شود.آیا تایید می کنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this) == MessageResult.Yes)
                         {
+                            uxBusyIndicator.Show();
                             // The expiry date passed on is the one the server returned with the
                             // check, not one computed here.
                             prvClientSocket.CreditTransferAsync(App.Token, prvViewModel.FromCardID.Value, prvViewModel.ToCardID.Value, prvViewModel.Amount.Value, e.TransferExpireDate);
@@ -143,6 +144,7 @@ namespace Minolin.CreditManagement.UI
                     {
                         if (ExMessageBoxWpf.ShowMessageBox(this, "اعتبار زمانی اعتبار انتقالی جدید، نامحدود است و اعتبار انتقالی موجود در کارت مقصد محدود است. در صورتیکه شارژ انتقالی جدید ثبت شود، انقضای اعتبار انتقالی موجود در کارت مقصد، تغییری نمی کند. آیا تایید می کند؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this) == MessageResult.Yes)
                         {
+                            uxBusyIndicator.Show();
                             prvClientSocket.CreditTransferAsync(App.Token, prvViewModel.FromCardID.Value, prvViewModel.ToCardID.Value, prvViewModel.Amount.Value, e.TransferExpireDate);
                         }
                     }
@@ -150,11 +152,13 @@ namespace Minolin.CreditManagement.UI
                     {
                         if (ExMessageBoxWpf.ShowMessageBox(this, "کارت مبدا دارای اعتبار زمانی محدود است، اعتبار زمانی اعتبار انتقالی بر اساس اعتبار زمانی مقصدمحاسبه میگردد، در صورت ثبت تراکنش، اعتبار انتقالی بصورت نامحدود قابل استفاده خواهد بود آیا تایید میکنید؟", "تاییدیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, this) == MessageResult.Yes)
                         {
+                            uxBusyIndicator.Show();
                             prvClientSocket.CreditTransferAsync(App.Token, prvViewModel.FromCardID.Value, prvViewModel.ToCardID.Value, prvViewModel.Amount.Value, e.TransferExpireDate);
                         }
                     }
                     else if (lcheckResult == 0)
                     {
+                        uxBusyIndicator.Show();
                         prvClientSocket.CreditTransferAsync(App.Token, prvViewModel.FromCardID.Value, prvViewModel.ToCardID.Value, prvViewModel.Amount.Value, e.TransferExpireDate);
                     }
 
