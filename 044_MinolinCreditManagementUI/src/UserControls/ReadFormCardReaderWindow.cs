@@ -118,6 +118,7 @@ namespace Minolin.CreditManagement.UI.UserControls
                         {
                             ExMessageBoxWpf.ShowMessageBox(this, "کارتخوان RF متصل نمی باشد؛ لطفا از طریق تنظیمات، کارتخوان پیش فرض خود را انتخاب نمایید.", "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                             this.Close();
+                            return;
                         }
                         // The callback host receives card reads from the server-side reader and
                         // reports them through prvCallBackServer_OnCardDataReceived.
@@ -256,11 +257,11 @@ namespace Minolin.CreditManagement.UI.UserControls
                         }
                     }
                 }
-                if (prvConcurrentQueue.Count() > 0 && prvConcurrentQueue.Count() % 14 == 0)
+                while (prvConcurrentQueue.Count() >= 14)
                 {
                     byte by;
                     byte[] bArray = new byte[FrameLength];
-                    for (int j = 0; j < FrameLength; j++)
+                    for (int j = 0; j < 14; j++)
                     {
                         prvConcurrentQueue.TryDequeue(out by);
                         bArray[j] = by;
