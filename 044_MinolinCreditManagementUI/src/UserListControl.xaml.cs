@@ -2,6 +2,7 @@ using Solmevel;
 using static Solmevel.Extention;
 using Minolin.CreditManagement.ClientSocket;
 using Minolin.Presentation.Controls;
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,6 +16,7 @@ namespace Minolin.CreditManagement.UI
     {
         ClientSocketClass prvClientSocket;
         UserSearchViewModel prvViewModel;
+        User prvRemovingUser;
 
         public UserListControl()
         {
@@ -93,11 +95,12 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Result.Success)
                 {
-                    // The new status comes back as UserState, which is the fourth argument of
-                    // UserChangeStatusAsync, not as a server value. Both call sites pass a bool,
-                    // so the cast holds. It is applied to whatever row is selected when the reply
-                    // arrives.
-                    prvViewModel.SelectedUser.Status = (bool)e.UserState;
+                    // The row and its new status come back as UserState, which is the fourth
+                    // argument of UserChangeStatusAsync, not as a server value. Both call sites
+                    // pass a Tuple<User, bool>, so the cast holds. It is applied to the row that
+                    // was sent with the request.
+                    Tuple<User, bool> state = (Tuple<User, bool>)e.UserState;
+                    state.Item1.Status = state.Item2;
                 }
                 else
                 {
@@ -161,9 +164,8 @@ namespace Minolin.CreditManagement.UI
 
                 if (e.Result == Result.Success)
                 {
-                    // This removes the row that is selected when the reply arrives. The user
-                    // object sent with ref is not used here.
-                    prvViewModel.Users.Remove(prvViewModel.SelectedUser);
+                    // This removes the row that was selected when the request was sent.
+                    prvViewModel.Users.Remove(prvRemovingUser);
                 }
                 else if (e.Result == Result.DocumentCouldNotFound)
                 {
@@ -265,14 +267,14 @@ namespace Minolin.CreditManagement.UI
                     {
                         uxBusyIndicator.Show();
                         // The third argument is the requested status. The fourth comes back as
-                        // UserState and is written to the row on success.
-                        prvClientSocket.UserChangeStatusAsync(App.Token, prvViewModel.SelectedUser.ID, false, false);
+                        // UserState and carries the row and status written on success.
+                        prvClientSocket.UserChangeStatusAsync(App.Token, prvViewModel.SelectedUser.ID, false, Tuple.Create(prvViewModel.SelectedUser, false));
                     }
                 }
                 else
                 {
                     uxBusyIndicator.Show();
-                    prvClientSocket.UserChangeStatusAsync(App.Token, prvViewModel.SelectedUser.ID, true, true);
+                    prvClientSocket.UserChangeStatusAsync(App.Token, prvViewModel.SelectedUser.ID, true, Tuple.Create(prvViewModel.SelectedUser, true));
                 }
             }
             else
@@ -294,6 +296,7 @@ namespace Minolin.CreditManagement.UI
                 {
                     uxBusyIndicator.Show();
                     User user = prvViewModel.SelectedUser;
+                    prvRemovingUser = user;
                     // C# cannot pass a property by ref, so the selected user is first copied into
                     // a local.
                     prvClientSocket.RemoveUserAsync(App.Token, ref user);
