@@ -138,7 +138,21 @@ namespace Minolin.CreditManagement.UI
                         ThreadPool.QueueUserWorkItem(
                             (n) =>
                             {
-                                report.Render();
+                                try
+                                {
+                                    report.Render();
+                                }
+                                catch (Exception renderEx)
+                                {
+                                    this.Dispatcher.BeginInvoke(new Action(
+                                        () =>
+                                        {
+                                            uxBusyIndicator.Hide();
+                                            Program.Logger.AddLog("Error in GetUserTransactionAggregateReportCompleted" + e.Result, Solmevel.LoggingLevel.Failure);
+                                            ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
+                                        }));
+                                    return;
+                                }
                                 this.Dispatcher.BeginInvoke(new Action(
                                     () =>
                                     {
