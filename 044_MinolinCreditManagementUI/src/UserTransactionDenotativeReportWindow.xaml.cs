@@ -115,12 +115,24 @@ namespace Minolin.CreditManagement.UI
                         report["ReportDateTime"] = DateTime.Now;
                         ThreadPool.QueueUserWorkItem(new WaitCallback(n =>
                         {
-                            report.Render();
-                            Dispatcher.BeginInvoke(new Action(() =>
+                            try
                             {
-                                report.ShowWithWpf(true);
-                                this.uxBusyIndicator.Hide();
-                            }));
+                                report.Render();
+                                Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    report.ShowWithWpf(true);
+                                    this.uxBusyIndicator.Hide();
+                                }));
+                            }
+                            catch (Exception renderEx)
+                            {
+                                Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    this.uxBusyIndicator.Hide();
+                                    Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, LoggingLevel.Normal);
+                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                                }));
+                            }
                         }));
                     }
                     catch (Exception ex)
