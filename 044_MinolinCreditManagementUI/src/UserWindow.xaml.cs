@@ -24,7 +24,6 @@ namespace Minolin.CreditManagement.UI
             InitializeComponent();
             prvClientSocket = new ClientSocketClass(LocalSetting.Instance.ServerAddress, App.BindingOptions);
             ViewModel = new UserViewModel();
-            DataContext = ViewModel;
  			// The handlers are attached before the first request starts, so its completion is
  			// never missed.
  			prvClientSocket.AddUserCompleted += prvClientSocket_AddUserCompleted;
@@ -45,6 +44,7 @@ namespace Minolin.CreditManagement.UI
                 ViewModel.UserName = user.UserName;
                 ViewModel.OrginalUser = user;
             }
+            DataContext = ViewModel;
 
         }
 
@@ -74,6 +74,10 @@ namespace Minolin.CreditManagement.UI
                         // OrginalUser so the next Apply sends them unchanged.
                         ViewModel.OrginalUser.Password = e.User.Password;
                         ViewModel.OrginalUser.Status = e.User.Status;
+                        ViewModel.OrginalUser.FirstName = e.User.FirstName;
+                        ViewModel.OrginalUser.LastName = e.User.LastName;
+                        ViewModel.OrginalUser.UserName = e.User.UserName;
+                        ViewModel.OrginalUser.AccessTemplate = e.User.AccessTemplate;
                     }
                     else
                     {
