@@ -113,11 +113,11 @@ namespace Minolin.CreditManagement.UI
             }
 
 
-            // Rejected only when the new date is on or before both the old expiry and today. With
+            // Rejected when the new date is on or before today, whatever the old expiry. With
             // the old expiry on the 20th and today the 15th, the 12th is rejected and the 18th
             // passes. A card with no old expiry skips this check.
             if (prvViewModel.OldCreditExpireDate != null &&
-                prvViewModel.NewCreditExpireDate <= prvViewModel.OldCreditExpireDate && prvViewModel.NewCreditExpireDate <= DateTime.Today)
+                prvViewModel.NewCreditExpireDate <= DateTime.Today)
             {
                 Minolin.Presentation.Controls.ExMessageBoxWpf.Show("لطفا تاریخ انقضا جدید را بزرگتر از امروز وارد نمایید", "", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Warning, Window.GetWindow(this));
                 return;
