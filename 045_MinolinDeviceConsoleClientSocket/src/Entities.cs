@@ -231,7 +231,7 @@ namespace Minolin.DeviceConsole.ClientSocket
                         }
                         else
                         {
-                            _value = ConvertData(faceShot, _type);
+                            _value = (_item.Type == SqlDbType.Binary || _item.Type == SqlDbType.VarBinary) ? (faceShot ?? (object)DBNull.Value) : ConvertData(faceShot, _type);
                         }
                         prvCommand.Parameters.Add("@FaceShot" + _item.FieldName, _item.Type).Value = _value;
                         break;
@@ -308,7 +308,7 @@ namespace Minolin.DeviceConsole.ClientSocket
                     case ColumnLog.CustomCodeID:
                         // The numeric traffic code is looked up in the custom-code list. When
                         // there is no entry, the number itself is written.
-                        TrafficTypeCustomCode _TrafficCustomType = TrafficTypeCustomCodes.FirstOrDefault(n => n.type == trafficTypeCode);
+                        TrafficTypeCustomCode _TrafficCustomType = TrafficTypeCustomCodes?.FirstOrDefault(n => n.type == trafficTypeCode);
                         if (_TrafficCustomType != null)
                         {
                             _value = _TrafficCustomType.TypeCode;
@@ -326,7 +326,7 @@ namespace Minolin.DeviceConsole.ClientSocket
                         break;
                     case ColumnLog.DeviceCustomID:
                         _value = ConvertData(deviceCustomID, _type);
-                        if (_type == TypeCode.String)
+                        if (_type == TypeCode.String && deviceCustomID != null)
                         {
                             _value = SetPading(_value as string, _item);
                         }
@@ -356,6 +356,7 @@ namespace Minolin.DeviceConsole.ClientSocket
         {
 
             bool isGregorianFormat = false;
+            string _markers = formatting;
             if (!string.IsNullOrEmpty(formatting))
             {
                 // Only a format that starts with "{J}" or "{j}" is rendered in the Shamsi
@@ -474,12 +475,12 @@ namespace Minolin.DeviceConsole.ClientSocket
                 case TypeCode.Decimal:
                     return Decimal.Parse(formatting);
                 case TypeCode.DateTime:
-                    // For DateTime targets the rendered text is only searched for a marker. The
+                    // For DateTime targets the format text is only searched for a marker. The
                     // value returned is built from the original dateTime, not parsed from the
                     // text.
-                    if (formatting.IndexOf("Date") >= 0)
+                    if (_markers.IndexOf("Date") >= 0)
                         return dateTime.Date;
-                    else if (formatting.IndexOf("Time") >= 0)
+                    else if (_markers.IndexOf("Time") >= 0)
                         return dateTime.TimeOfDay;
                     else
                         return dateTime;
