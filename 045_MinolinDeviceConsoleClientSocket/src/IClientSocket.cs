@@ -1957,6 +1957,7 @@ namespace Minolin.DeviceConsole.ClientSocket
         /// The asynchronous form keeps the synchronous parameter order, with callback and state
         /// last.
         /// </summary>
+        [OperationContract(AsyncPattern = true)]
         IAsyncResult BeginGetEmployeeTrafficLogs(long employeeCode, string password, int? deviceID, DateTime? startDate, DateTime? endDate, bool onlyNonTransferredTraffic, bool? isValid, int pageNumber, AsyncCallback callback, object asyncState);
         Result EndGetEmployeeTrafficLogs(out List<Traffic> trafficLogs, out int totalLogs, out bool IsLastPage, IAsyncResult result);
         #endregion
