@@ -145,9 +145,9 @@ namespace Minolin.DeviceConsole.ClientSocket
                         {
                             // Each pass jumps to StartDate plus DayCount times the pass number, so
                             // with StartDate set the first jump is one whole interval after the
-                            // start; without StartDate every pass lands on the current clock.
+                            // start; without StartDate the passes count on from fromDateTime itself.
                             if (DayCount != 0)
-                                currentDateTime = StartDate?.AddDays(DayCount * counter) ?? DateTime.Now;
+                                currentDateTime = StartDate?.AddDays(DayCount * counter) ?? fromDateTime.AddDays(DayCount * (counter - 1));
                         }
                         if ((this.Type.Value & ScheduleType.EveryTime) == ScheduleType.EveryTime)
                         {
@@ -163,15 +163,17 @@ namespace Minolin.DeviceConsole.ClientSocket
                             DateTime nextDateTime = currentDateTime;
 
                             // Steps through one calendar day only; the step that crosses midnight
-                            // ends the inner loop and becomes the next starting point.
+                            // ends the inner loop and becomes the next starting point. It is a run
+                            // too, unless DayCounter starts the next pass afresh.
                             do
                             {
                                 nextDateTime = currentDateTime.AddTicks(result.Ticks);
                                 if (fromDateTime < nextDateTime)
                                 {
+                                    if (nextDateTime.Day == currentDateTime.Day || (this.Type.Value & ScheduleType.DayCounter) != ScheduleType.DayCounter)
+                                        periods.Add((nextDateTime.Ticks - fromDateTime.Ticks) / 10000);
                                     if (nextDateTime.Day == currentDateTime.Day)
                                     {
-                                        periods.Add((nextDateTime.Ticks - fromDateTime.Ticks) / 10000);
                                         currentDateTime = nextDateTime;
                                     }
                                 }
@@ -204,6 +206,12 @@ namespace Minolin.DeviceConsole.ClientSocket
 
                             // Moving to the next midnight keeps the outer loop advancing even when
                             // no time was added.
+                            currentDateTime = currentDateTime.Date.AddDays(1);
+                        }
+                        else
+                        {
+                            // Without a time mode no run is added; moving to the next midnight
+                            // still lets the loop reach the limit.
                             currentDateTime = currentDateTime.Date.AddDays(1);
                         }
                         counter += 1;
