@@ -426,7 +426,7 @@ namespace Minolin.DeviceConsole.PlugIn.AC
                     }
                     else if (((prop & UserProperty.HavePW) == UserProperty.HavePW))
                     {
-                        return IdentificationMode.RF;
+                        return IdentificationMode.FaceOrPW;
                     }
                     else
                         return IdentificationMode.AllTheTime;
