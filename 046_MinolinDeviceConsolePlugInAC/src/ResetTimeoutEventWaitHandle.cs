@@ -29,7 +29,7 @@ namespace Minolin.DeviceConsole.PlugIn.AC
 
                 // Time left is the full timeout minus milliseconds since the last reset (10,000
                 // ticks per ms); a reset during the wait restarts the countdown.
-                var ms = millisecondsTimeout - (int)(div / 10000);
+                var ms = millisecondsTimeout - div / 10000;
 
                 if (ms <= 0)
                     return false;
