@@ -369,7 +369,7 @@ namespace Minolin.DeviceConsole.PlugIn.AC
                         case DeviceIdentificationType.NormalPassword:
                             {
                                 if (info.IdentificationData.Length > 8)
-                                    return Result.Success;
+                                    return Result.InvalidData;
                                 UnmanagedData data1 = new UnmanagedData();
                                 data1.SetBytes(info.IdentificationData, scope);
                                 authData.SetPassword(data1, scope);
