@@ -36,14 +36,17 @@ namespace Minolin.DeviceConsole.PlugIn.CardSearchEngine
         {
             lock (this)
             {
-                // A device can own several codes, but only the first matching entry is removed per
+                // A device can own several codes, so every matching entry is removed per
                 // call.
                 KeyValuePair<string, int> kp = prvCards.FirstOrDefault(n => n.Value == uniqueID);
-                // FirstOrDefault yields a null key when no entry holds this ID, so nothing is
+                // FirstOrDefault yields a null key when no entry holds this ID, so nothing more is
                 // removed then.
-                if (kp.Key != null)
+                while (kp.Key != null)
+                {
                     if (prvCards.ContainsKey(kp.Key))
                         prvCards.Remove(kp.Key);
+                    kp = prvCards.FirstOrDefault(n => n.Value == uniqueID);
+                }
             }
         }
 
