@@ -55,7 +55,7 @@ namespace Minolin.DeviceConsole.PlugIn.Suprema
                 // Each row holds the port as a string; ushort.Parse throws on a non-numeric value
                 // or one above 65535.
                 ushort lvTempInt = ushort.Parse((string)n["DevicePort"]);
-                return lvTempInt == lvDevicePort || lvDevicePort != lvTempInt;
+                return lvTempInt == lvDevicePort;
             });
 
             if (alreadyExist)
