@@ -900,6 +900,8 @@ namespace Minolin.DeviceConsole.PlugIn.Welnebex
 
         public override Result SetGeneralSetting(GeneralSettings setting)
         {
+            if (prvDevice == null)
+                return Result.DeviceDisconnected;
             if (setting.Time != null)
             {
                 var lDateTime = setting.Date;
