@@ -47,7 +47,6 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew {
         private static void TiaraServerManagerPrivate_RemoteAuthAdminExistRequestEvent(object sender) {
             var container = (DeviceSender)sender;
             // The terminal name is trimmed before the lookup, so names are stored without padding.
-            // The password handler does not trim its lookup key.
             if (TiarasPrivate.TryGetValue(container.TerminalName.Trim(), out var server)) {
                 var eventArgs = new DeviceAdminRequestEventArgs();
                 server.OnAdminRequest(eventArgs);
@@ -56,7 +55,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew {
         }
 
         private static void TiaraServerManagerPrivate_RemoteAuthPasswordVerifyEvent(object sender, RemoteAuthRequestEventArgs args) {
-            if (TiarasPrivate.TryGetValue(args.TerminalName, out var server)) {
+            if (TiarasPrivate.TryGetValue(args.TerminalName.Trim(), out var server)) {
                 // Encoding.Default depends on the machine's ANSI code page, so the bytes the
                 // handler receives depend on the server's locale.
                 var eventArgs = new VerifyRequestEventArgs(Encoding.Default.GetBytes(args.RemoteAuthRequestData.Password), DeviceIdentificationType.Password, args.RemoteAuthRequestData.UserId);
