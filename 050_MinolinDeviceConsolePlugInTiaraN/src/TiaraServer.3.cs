@@ -182,9 +182,13 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                     else
                         TiaraServerManagerPrivate.GetFailLogAsyncTask(this.prvTerminalName, new LogRequestModel { Page = page });
                 }, out traffics, "GetFailLogAsyncTask", ExpectedResult.GetFailTraffics);
-                // Unlike the valid-log loop, the result is not checked here. After a failed call,
-                // traffics may be stale or null when it is read below.
+                // As in the valid-log loop, a failed call ends the method before traffics is read.
                 Thread.Sleep(MaxCountSend);
+
+                if (res != Result.Successful)
+                {
+                    return res;
+                }
                 // The fail-log loop always returns Successful once it ends.
                 page = traffics.Page + 1;
                 SendLogToService(traffics, false);
@@ -227,8 +231,12 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                             prvTerminalName,
                             new LogRequestModel { Page = page });
                 }, out traffics, "GetRemainedFailLogAsyncTask", ExpectedResult.GetFailNewTraffics);
-                // As in GetTraffics, a failed rejected-log request is not checked before traffics
+                // As in GetTraffics, a failed rejected-log request ends the method before traffics
                 // is used.
+                if (res != Result.Successful)
+                {
+                    return res;
+                }
                 Thread.Sleep(MaxCountSend);
                 page = traffics.Page + 1;
                 SendLogToService(traffics, false);
@@ -465,8 +473,11 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                         StartId = orderlyUsers[min],
                         EndId = orderlyUsers[max]
                     }), out userInfoSummaries, "GetEmployeeSummaryInformations", ExpectedResult.GetEmployeeSummaryInformations);
-                    // The batch result is not checked before it is enumerated. Only the result of
-                    // the last batch is returned.
+                    // A failed batch ends the method with its result before anything is enumerated.
+                    if (res != Result.Successful)
+                    {
+                        return res;
+                    }
                     foreach (var userInfoSummary in userInfoSummaries)
                     {
                         employeeReadyCallback(new Employee
