@@ -117,15 +117,15 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                 // The pause after each terminal call gives the device time to process before the
                 // next request.
                 Thread.Sleep(Delaytime);
-                // The insert's DoWork result is overwritten, so this branch always reports
-                // success.
-                res = Result.Success;
+                // A failed insert is returned before any message is sent.
+                if (res != Result.Success)
+                    return res;
 
                 foreach (var itemByMessage in byMessageAll)
                 {
                     var usrModel = new MassUserMessageModel();
                     usrModel.UserIds = new long[itemByMessage.Count()];
-                    usrModel.Message = itemByMessage?.Key;
+                    usrModel.Message = itemByMessage.First().EmployeeMessage;
                     int indexUsr = 0;
                     foreach (var item in itemByMessage)
                     {
@@ -146,8 +146,9 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                 }, "SetEmployee", ExpectedResult.SetEmployee);
 
                 Thread.Sleep(Delaytime);
-                // As above, the result of DoWork is discarded and success is always returned.
-                res = Result.Success;
+                // As above, a failed insert is returned to the caller.
+                if (res != Result.Success)
+                    return res;
             }
 
 
