@@ -322,10 +322,9 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                     }
                 }
             }
-            // Success is returned in every path that does not throw, including when the fetch
-            // produced no model. The value of result from DoWork is not consulted, so callers see
-            // an empty dictionary rather than a failure in that case.
-            return Result.Success;
+            // The result from DoWork is returned, so callers see the failure when the fetch
+            // produced no model.
+            return result;
         }
 
         /// <summary>
