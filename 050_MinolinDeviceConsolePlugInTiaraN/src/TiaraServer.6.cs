@@ -25,6 +25,8 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 			var result =
 				DoWork(()=> TiaraServerManagerPrivate.GetTiaraSettingsAsyncTask(prvTerminalName), out TiaraSettingsModel tiaraSettingsModel,
 					"GetSpecialSettings", ExpectedResult.GetSettingTerminal);
+			if (result != Result.Success)
+				return result;
 			SendMessage($"TerminalName: {tiaraSettingsModel.ServerSetting.TerminalName}");
 			SendMessage($"{nameof(tiaraSettingsModel.ServerSetting.ServerPortNumber)}: {tiaraSettingsModel.ServerSetting.ServerPortNumber}");
 			SendMessage($"ServerIP: {tiaraSettingsModel.ServerSetting.ServerIP}");
