@@ -150,6 +150,8 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
             // afterwards, so elapsed runs never overlap even when a pass takes longer than the
             // interval.
             TimeSetTimer.Stop();
+            try
+            {
             foreach (var plugIn in TiarasPrivate.Values)
             {
                 if (plugIn.ConnectionState == ConnectionState.Connected)
@@ -166,7 +168,11 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                         plugIn.UpdateTime();
                 }
             }
-            TimeSetTimer.Start();
+            }
+            finally
+            {
+                TimeSetTimer.Start();
+            }
         }
         private static void ProcessCallback<T>(object deviceObject, bool result, T arg, Func<T, TiaraServer, object> selector = null, ExpectedResult expectedResult = ExpectedResult.None, [System.Runtime.CompilerServices.CallerMemberName] string memberName = "")
         {
