@@ -223,10 +223,10 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
             if (prvUserVerification.EnrollFinger && type != HandleType.Finger)
                 isSuccess = FingerOneToOne(GetFinger());
 
-            if (prvUserVerification.RegisterCard && !isSuccess && type != HandleType.Card)
+            if (!isSuccess && prvUserVerification.RegisterCard && type != HandleType.Card)
                 isSuccess = CardOneToOne(GetCard());
 
-            if (prvUserVerification.RegisterPassword && !isSuccess)
+            if (!isSuccess && prvUserVerification.RegisterPassword)
                 isSuccess = PasswordOneToOne(GetPassword());
 
             return isSuccess;
@@ -286,7 +286,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
             {
 
                 if (prvUserVerification != null)
-                    if (prvUserVerification.IsExpir)
+                    if (!prvUserVerification.IsExpir)
                     {
                         FingerOneToOne(finger);
                         return;
