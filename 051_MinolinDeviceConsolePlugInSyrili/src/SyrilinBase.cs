@@ -858,8 +858,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
         {
             bool CardData = false;
             bool SecondCardData = false;
+            Result result = Result.Success;
 
-            foreach (var itr in setting.Keys)
+            foreach (var itr in setting.Keys.ToList())
             {
 
                 switch (itr)
@@ -875,10 +876,12 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.HardwareVersion, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
                             if (res == VelteVia.CUDP.ResultCode.Success)
                             {
-                                // Adding to the dictionary while it is being enumerated throws
-                                // InvalidOperationException on the next iteration.
-                                setting.Add("MifareActivation", (data[0] == 0).ToString());
+                                // The keys are enumerated from a copy, so this entry is not
+                                // processed again on this call.
+                                setting["MifareActivation"] = (data[0] == 0).ToString();
                             }
+                            else
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "PR_CardKey":
@@ -931,6 +934,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 MiLayout.Format = ((bool.Parse(setting["PR_CardFormat"]) == false) ?
                                     VelteVia.CUDP.MifareFormat.Desfire : VelteVia.CUDP.MifareFormat.Mifare);
                                 VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.MifareCard, MiLayout.GetByteArray(), IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                                if (res != VelteVia.CUDP.ResultCode.Success)
+                                    result = ConvertResult(res, "SetSpecialSetting");
                                 CardData = true;
                             }
                         }
@@ -940,6 +945,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = Convert.ToByte(bool.Parse(setting[itr]));
                             VelteVia.CUDP.ResultCode resD = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.DayLightSaving, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (resD != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(resD, "SetSpecialSetting");
                         }
                         break;
                     case "RFActivation":
@@ -947,6 +954,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = Convert.ToByte(bool.Parse(setting[itr]));
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.RFActivation, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "SR_CardKey":
@@ -999,6 +1008,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 MiLayout.Format = ((bool.Parse(setting["SR_CardFormat"]) == false) ?
                                     VelteVia.CUDP.MifareFormat.Desfire : VelteVia.CUDP.MifareFormat.Mifare);
                                 VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.MifareCard1, MiLayout.GetByteArray(), IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                                if (res != VelteVia.CUDP.ResultCode.Success)
+                                    result = ConvertResult(res, "SetSpecialSetting");
                                 SecondCardData = true;
                             }
                         }
@@ -1008,7 +1019,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[2];
                             data[0] = (bool.Parse(setting[itr]) == false) ? (byte)0 : (byte)1;
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.MifareActivation, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            ConvertResult(res, "SetSpecialSetting");
+                            Result resM = ConvertResult(res, "SetSpecialSetting");
+                            if (resM != Result.Success)
+                                result = resM;
                         }
                         break;
                     case "SecurityPassword":
@@ -1023,6 +1036,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 DevicePasswordValue[i] = (byte)(pass[i] - '0');
                             }
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.DevicePassword, DevicePasswordValue, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "Culture":
@@ -1030,6 +1045,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = byte.Parse(setting[itr]);
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.Culture, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "DateType":
@@ -1037,7 +1054,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = byte.Parse(setting[itr]);
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.DateType, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            setting.Add("DateType", data[0].ToString());
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
+                            setting["DateType"] = data[0].ToString();
                         }
                         break;
                     case "FingerprintActivation":
@@ -1045,23 +1064,31 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = Convert.ToByte(bool.Parse(setting[itr]));
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.FingerprintInterface, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "RejectDuplicateCardIDTimeout":
                         {
                             byte data = byte.Parse(setting[itr]);
-                            SyrilinSDK.SetRejectDuplicateCardIDTimeout(data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            VelteVia.CUDP.ResultCode res = SyrilinSDK.SetRejectDuplicateCardIDTimeout(data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "FactoryDefault":
                         {
-                            SyrilinSDK.FactoryDefault(IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            VelteVia.CUDP.ResultCode res = SyrilinSDK.FactoryDefault(IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "FingerPrintSensorAutoSense":
                         {
                             byte Value = Convert.ToByte(bool.Parse(setting[itr]));
-                            SyrilinSDK.SetFingerPrintSensorAutoSense(Value, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            VelteVia.CUDP.ResultCode res = SyrilinSDK.SetFingerPrintSensorAutoSense(Value, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
+                            if (res != VelteVia.CUDP.ResultCode.Success)
+                                result = ConvertResult(res, "SetSpecialSetting");
                         }
                         break;
                     case "RegisteredTo":
@@ -1074,13 +1101,15 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 var res = SyrilinSDK.SetRegisteredTo(IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry, val, Encoding);
                                 if (res == VelteVia.CUDP.ResultCode.Success)
                                     ConvertResult(res, "SetSpecialSetting");
+                                else
+                                    result = ConvertResult(res, "SetSpecialSetting");
                             }
                         }
                         break;
 
                 }
             }
-            return Result.Success;
+            return result;
         }
         public override Result ExecuteDeviceCommand(string commandName, string commandData, out string commandOutput)
         {
@@ -1413,9 +1442,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                         IPv4 ipv4 = (IPv4)this.GetValue("IPAddress");
                         System.Net.IPAddress ip = new System.Net.IPAddress(ipv4.Binary);
                         PingReply r = p.Send(ip);
-                        // This ping loop has no retry limit. It only exits once the device
-                        // replies.
-                        while (r.Status != IPStatus.Success)
+                        // This ping loop exits once the device replies or the 15 s limit
+                        // has passed.
+                        while (r.Status != IPStatus.Success && st.ElapsedMilliseconds <= 15000)
                         {
                             r = p.Send(ip);
                         }
@@ -1660,6 +1689,10 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 iden.IdentificationData = Minolin.DeviceConsole.Service.PlugIn.CommonUtility.ConvertCardsToBinary(cards);
                                 iden.IdentificationType = DeviceIdentificationType.Card;
                                 identificationInfo.IdentificationInfo = iden;
+                            }
+                            else
+                            {
+                                return ConvertResult(resC, "GeIdentificationFormTerminal");
                             }
                         }
                         break;
@@ -2668,6 +2701,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                     }
                     i++;
                 }
+                else
+                    break;
             } while (i < data.Length);
             SendMessage("do not Find Version", MessageType.Warning);
             return null;
