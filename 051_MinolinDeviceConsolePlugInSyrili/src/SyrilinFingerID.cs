@@ -47,9 +47,11 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 			}
 			set
 			{
-				// Only the packed IDs are reset here; prvFill and prvConflict keep earlier marks,
-				// so values already set still count as occupied.
+				// The packed IDs and the prvFill and prvConflict marks are all reset here,
+				// so only the new value counts as occupied.
 				prvFingerIDs = 0;
+				prvFill = 0;
+				prvConflict = 0;
 				for (int n = 0; n < 10; n++)
 				{
 					ushort bitNum = 0x0001; // For check with Fill
@@ -122,14 +124,15 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 			}
 			set
 			{
-				// An out-of-range index or ID is ignored silently. An ID already in use puts the
+				// An out-of-range index or ID is ignored silently. An ID another slot uses puts the
 				// slot into conflict and leaves its old nibble unchanged.
 				if (index < 10 && value < 11)
 				{
 					// bitNum Used in Conflict(index) and Fill(value)
 					ushort bitNum = 0x0001;
 					bitNum <<= value;
-					if ((bitNum & prvFill) != 0) //FingerID conflict
+					ushort oldID = (ushort)((prvFingerIDs >> (index * 4)) & 0xFUL);
+					if ((bitNum & prvFill) != 0 && oldID != value) //FingerID conflict
 					{
 						bitNum = 0x0001;
 						bitNum <<= index;
@@ -142,7 +145,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 						ulong fingerID = value;
 						fingerID <<= (index * 4);
 						prvFingerIDs = (prvFingerIDs & retrieve) | fingerID;
+						prvFill &= (ushort)~(0x0001 << oldID);
 						prvFill |= bitNum;
+						prvConflict &= (ushort)~(0x0001 << index);
 					}
 				}
 			}
