@@ -196,9 +196,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 
         public override bool IsCorrectFirmware(Version version)
         {
-            // Accepts major 6 with build 6 or later; for example 6.0.6 and 6.2.9 pass, but 6.1.5
-            // fails because the build is checked on its own, and 7.0.0 fails.
-            return version.Major == 6 && version.Minor >= 0 && version.Build >= 6;
+            // Accepts 6.0.6 or later; for example 6.0.6, 6.1.5, 6.2.9 and 7.0.0 pass.
+            return version >= new Version(6, 0, 6);
         }
 
         #region Operation
