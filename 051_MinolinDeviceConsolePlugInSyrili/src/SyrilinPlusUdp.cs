@@ -164,8 +164,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 
 		public override bool IsCorrectFirmware(System.Version version)
 		{
-			// Needs major version 6 with a build number of at least 6.
-			return version.Major == 6 && version.Minor >= 0 && version.Build >= 6;
+			// Needs version 6.0.6 or later.
+			return version.Major > 6 || (version.Major == 6 && (version.Minor > 0 || version.Build >= 6));
 		}
 
 		public override bool SetCard(ref clsUserInfo userInfo, ref DeviceIdentificationType typeI, Employee employee)
