@@ -199,8 +199,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 
         public static void OnLiveTrafficLogDispatcher(string traffic, string deviceIP)
         {
-            // If no device is registered, anyone is null, and an unknown IP then throws when the
-            // message is sent.
+            // If no device is registered, anyone is null, and the unknown-IP message is then
+            // skipped.
             SyrilinServer anyone = Instances.FirstOrDefault().Value;
             if (Instances.TryGetValue(deviceIP.Trim(), out SyrilinServer ds))
             {
@@ -216,7 +216,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
             }
             else
             {
-                anyone.SendMessage($"DeviceIP not Find :{deviceIP}", MessageType.Trace);
+                anyone?.SendMessage($"DeviceIP not Find :{deviceIP}", MessageType.Trace);
             }
         }
 
@@ -365,9 +365,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                     }
                 }
 
-                // This always reports Success once the list call returns, even if reading one user
-                // failed and the loop stopped there.
-                return ConvertResult(VelteVia.CUDP.ResultCode.Success, "GetEmployeeSummaryInformations");
+                // This reports the result of the list call, or of the user read that stopped the
+                // loop.
+                return ConvertResult(rc, "GetEmployeeSummaryInformations");
             }
         }
 
@@ -427,7 +427,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                 if (password != null)
                 {
                     string eming = Encoding.ASCII.GetString(password.IdentificationData);
-                    userInfo.Password = Encoding.ASCII.GetBytes(eming);
+                    userInfo.Password = eming.Select(c => (byte)(c - '0')).ToArray();
                 }
                 else
                 {
@@ -498,11 +498,15 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                     }
 
                     // When the fingerprint data could not be parsed, data stays null, nothing is
-                    // sent, and the result is still Success.
+                    // sent, and Fail is returned.
                     if (data != null)
                     {
                         userInfo.FPID = (long)syrilinFingerID.FingerIDs;
                         res = SyrilinSDK.SendUserAndFingerprintData(userInfo, data, prvIPDevice, prvPortDevice, IsBlocking, prvBlockingTimeout, CountTry);
+                    }
+                    else
+                    {
+                        return Result.Fail;
                     }
                 }
                 else if (employee.IdentificationInfos.Count > 0)
@@ -1497,8 +1501,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 IdentificationType = identificationType,
                             };
                         }
-                        // The card case returns NotSupport even after filling in the card data,
-                        // because res is never updated.
+                        // The card case reports the result of reading the card.
+                        res = ConvertResult(rc, "GeIdentificationFormTerminal GetCardID");
                         break;
                     case DeviceIdentificationType.Password:
                         identificationInfo = null;
