@@ -23,6 +23,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 			// Runs on the thread pool so Connect returns before the terminal has answered.
 			System.Threading.ThreadPool.QueueUserWorkItem(n =>
 			{
+				try
+				{
 				PortDevice = PortConnection;
 				CCommands.Protocol = CUDP.ProtocolType.UDP;
 				base.Connect();
@@ -42,6 +44,12 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 					{
 						OnConnectionState(ConnectionState.Disconnected);
 					}
+				}
+				}
+				catch (Exception e)
+				{
+					SendMessage($"Connect Exception Message: {e.Message} InnerException:{e.InnerException?.Message}", MessageType.Error);
+					OnConnectionState(ConnectionState.Disconnected);
 				}
 				StartTimer();
 			});
