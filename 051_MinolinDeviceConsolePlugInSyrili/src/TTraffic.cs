@@ -18,7 +18,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
         {
             // The UNIC id, device IP and marked flag are optional; a record looks like
             // "UNIC=5","12","08:30:00","01/02/2020","ED","2".
-            sSyrilinTrafficFormat = new Regex(@"(""UNIC=(?<TrafficID>\d*)"",)?""(?<UserID>\d+)"",""(?<Time>[\d:]+)"",""(?<Date>[\d/]+)"",""(?<TrfficType>[\dABCDEF]+)"",""(?<TrafficMode>[\dABCDEF]+)""(,""(?<DeviceIP>[\d\.]+))?""(,""(?<IsMarked>marked|unmarked)"")?", RegexOptions.IgnoreCase);
+            sSyrilinTrafficFormat = new Regex(@"(""UNIC=(?<TrafficID>\d*)"",)?""(?<UserID>\d+)"",""(?<Time>[\d:]+)"",""(?<Date>[\d/]+)"",""(?<TrfficType>[\dABCDEF]+)"",""(?<TrafficMode>[\dABCDEF]+)""(,""(?<DeviceIP>[\d\.]+)"")?(,""(?<IsMarked>marked|unmarked)"")?", RegexOptions.IgnoreCase);
             // Fixed culture, so dates parse the same way whatever the machine locale is.
             sCulture = new CultureInfo("en");
         }
