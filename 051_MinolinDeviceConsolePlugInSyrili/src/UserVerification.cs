@@ -114,7 +114,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
             Modes.Add(P.IdentificationMode.Card_Or_Password_Or_Fingerprint_Reset_Cancel, new Mode()
             { IMFOne = IdentificationModeFlag.Password, IMFTwo = IdentificationModeFlag.Card });
             Modes.Add(P.IdentificationMode.Card_And_Password_And_Fingerprint, new Mode()
-            { IMFOne = IdentificationModeFlag.Card | IdentificationModeFlag.Password | IdentificationModeFlag.And, IMFTwo = IdentificationModeFlag.None });
+            { IMFOne = IdentificationModeFlag.Card | IdentificationModeFlag.Password | IdentificationModeFlag.Fingerprint | IdentificationModeFlag.And, IMFTwo = IdentificationModeFlag.None });
             Modes.Add(P.IdentificationMode.Card_Or_Password_And_Fingerprint_And, new Mode()
             { IMFOne = IdentificationModeFlag.Card | IdentificationModeFlag.Password | IdentificationModeFlag.And, IMFTwo = IdentificationModeFlag.None });
             Modes.Add(P.IdentificationMode.Card_And_Or_Fingerprint, new Mode()
