@@ -141,7 +141,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
 
             if (ConnectionState == ConnectionState.Online)
             {
-                RunAction(() =>
+                isSuccess = RunAction(() =>
                 {
                     var DeviceID = (int)GetValue("DeviceID");
                     // The assignment inside the condition sets isSuccess from the SDK call. The
@@ -278,7 +278,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                             OnTrafficReceived(Traffic);
                         }
                     }
-                });
+                }) && isSuccess;
             }
             else
             {
@@ -335,7 +335,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
             bool isSuccess = true;
             if (ConnectionState == ConnectionState.Online)
             {
-                RunAction(() =>
+                isSuccess = RunAction(() =>
                 {
                     var DeviceID = (int)GetValue("DeviceID");
                     if (employeeCode != null)
@@ -365,7 +365,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                             isSuccess = false;
                         }
                     }
-                });
+                }) && isSuccess;
             }
             else
             {
@@ -395,7 +395,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                 bool NewTrafficCountSuccess = true;
                 bool TrafficCountSuccess = true;
                 bool deviceVersionSuccess = true;
-                RunAction(() =>
+                isSuccess = RunAction(() =>
                 {
                     var DeviceID = (int)GetValue("DeviceID");
                     // isSuccess is overwritten by each of the four calls in turn, so the return
@@ -436,7 +436,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                         SendMessage($"Get Device Info User Count device in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
                         deviceVersionSuccess = false;
                     }
-                });
+                }) && isSuccess;
 
                 if (UserCountSuccess)
                 {
@@ -474,7 +474,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
             if (ConnectionState == ConnectionState.Online)
             {
                 var DeviceID = (int)GetValue("DeviceID");
-                RunAction(() =>
+                bool ran = RunAction(() =>
                 {
                     foreach (var code in employeeCodes)
                     {
@@ -693,8 +693,8 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                     }
                 });
                 // Per-item read failures are overwritten here. The method reports success whenever
-                // the device was online.
-                isSuccess = true;
+                // the device session completed.
+                isSuccess = ran;
             }
             else
             {
@@ -714,7 +714,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
             if (ConnectionState == ConnectionState.Online)
             {
                 var DeviceID = (int)GetValue("DeviceID");
-                RunAction(() =>
+                isSuccess = RunAction(() =>
                 {
                     if (!(isSuccess = prvSDK.Instance.ReadAllUserID(DeviceID)))
                     {
@@ -723,14 +723,14 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                         prvSDK.Instance.GetLastError(ref Error);
                         SendMessage($"GetDeviceTime in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
                     }
-                });
+                }) && isSuccess;
                 if (isSuccess)
                 {
                     // Each summary read rebuilds the buffer that GetEmployees depends on, keyed by
                     // enroll number and holding one entry per backup.
                     prvEmployeeBuffer.Clear();
                     bool EndEmployee = false;
-                    RunAction(() =>
+                    isSuccess = RunAction(() =>
                     {
                         int EnrollNumber = 0, BackupNumber = 0, Privilege = 0, EMachineNumber = 0, ut = 0;
                         do
@@ -777,7 +777,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                                 }
                             }
                         } while (isSuccess);
-                    });
+                    }) && isSuccess;
                     if (EndEmployee)
                     {
                         isSuccess = EndEmployee;
@@ -859,17 +859,18 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                     int.TryParse(tmpPass, out pass);
                 }
 
-                RunAction(() =>
+                isSuccess = RunAction(() =>
                 {
                     if (overwrite)
                     {
-                        if (!(isSuccess = prvSDK.Instance.DeleteEnrollData(DeviceID, (int)employee.EmployeeCode, 0, 12)))
+                        // A failed delete, as for an employee not yet on the device, is only
+                        // reported; the writes below decide the result.
+                        if (!prvSDK.Instance.DeleteEnrollData(DeviceID, (int)employee.EmployeeCode, 0, 12))
                         {
                             IPv4 IP = (IPv4)GetValue("IPAddress");
                             int Error = 0;
                             prvSDK.Instance.GetLastError(ref Error);
                             SendMessage($"Send Employee ({employee.EmployeeCode}) overwrite - Delete Employee device in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
-                            isSuccess = false;
                         }
                     }
 
@@ -878,12 +879,13 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                         object Finger = new VariantWrapper(item);
                         // Fingers use backup numbers 0, 1 and so on in blob order. Faces start at
                         // 20. Card uses 11 and password uses 10.
-                        if (!(isSuccess = prvSDK.Instance.SetEnrollData(DeviceID, (int)employee.EmployeeCode, 1, fingerId, employee.IsAdmin ? 1 : 0, ref Finger, pass)))
+                        if (!prvSDK.Instance.SetEnrollData(DeviceID, (int)employee.EmployeeCode, 1, fingerId, employee.IsAdmin ? 1 : 0, ref Finger, pass))
                         {
                             IPv4 IP = (IPv4)GetValue("IPAddress");
                             int Error = 0;
                             prvSDK.Instance.GetLastError(ref Error);
                             SendMessage($"SetEnrollData in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
+                            isSuccess = false;
                         }
 
                         fingerId++;
@@ -891,7 +893,9 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                     fingerId = 20;
                     foreach (var item in faces)
                     {
-                        SetFace(DeviceID, employee.EmployeeCode, item, pass, fingerId, employee.IsAdmin, ref isSuccess);
+                        bool faceSuccess = true;
+                        SetFace(DeviceID, employee.EmployeeCode, item, pass, fingerId, employee.IsAdmin, ref faceSuccess);
+                        isSuccess &= faceSuccess;
 
                         fingerId++;
                     }
@@ -907,12 +911,13 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                             {
                                 Card = BitConverter.ToInt32(BitConverter.GetBytes(Card).Reverse().ToArray(), 0);
                                 object tmpCard = new VariantWrapper(new object());
-                                if (!(isSuccess = prvSDK.Instance.SetEnrollData(DeviceID, (int)employee.EmployeeCode, 1, 11, employee.IsAdmin ? 1 : 0, ref tmpCard, Card)))
+                                if (!prvSDK.Instance.SetEnrollData(DeviceID, (int)employee.EmployeeCode, 1, 11, employee.IsAdmin ? 1 : 0, ref tmpCard, Card))
                                 {
                                     IPv4 IP = (IPv4)GetValue("IPAddress");
                                     int Error = 0;
                                     prvSDK.Instance.GetLastError(ref Error);
                                     SendMessage($"GetDeviceTime in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
+                                    isSuccess = false;
                                 }
                                 break;
                             }
@@ -924,12 +929,13 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                         if (pass != 0)
                         {
                             object tmpPass = new VariantWrapper(new object());
-                            if (!(isSuccess = prvSDK.Instance.SetEnrollData(DeviceID, (int)employee.EmployeeCode, 1, 10, employee.IsAdmin ? 1 : 0, ref tmpPass, pass)))
+                            if (!prvSDK.Instance.SetEnrollData(DeviceID, (int)employee.EmployeeCode, 1, 10, employee.IsAdmin ? 1 : 0, ref tmpPass, pass))
                             {
                                 IPv4 IP = (IPv4)GetValue("IPAddress");
                                 int Error = 0;
                                 prvSDK.Instance.GetLastError(ref Error);
                                 SendMessage($"SetEnrollData in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
+                                isSuccess = false;
                             }
                         }
                     }
@@ -941,12 +947,13 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                         {
                             string tmpUserName = employee.FullName;
                             object vUserName = new VariantWrapper(tmpUserName);
-                            if (!(isSuccess = prvSDK.Instance.SetUserName(0, DeviceID, (int)employee.EmployeeCode, 1, ref vUserName)))
+                            if (!prvSDK.Instance.SetUserName(0, DeviceID, (int)employee.EmployeeCode, 1, ref vUserName))
                             {
                                 IPv4 IP = (IPv4)GetValue("IPAddress");
                                 int Error = 0;
                                 prvSDK.Instance.GetLastError(ref Error);
                                 SendMessage($"SetUserName in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
+                                isSuccess = false;
                             }
                         }
                     }
@@ -955,7 +962,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                         IPv4 IP = (IPv4)GetValue("IPAddress");
                         SendMessage($"SetEnrollData in IP Address({IP}) Fail (Error {ex.Message} StackTrace:{ex.StackTrace})");
                     }
-                });
+                }) && isSuccess;
             }
             else
             {
@@ -981,7 +988,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
             {
                 if (setting.Time != null || setting.Date != null)
                 {
-                    RunAction(() =>
+                    isSuccess = RunAction(() =>
                     {
                         var DeviceID = (int)GetValue("DeviceID");
                         // The device is set to the SDK's current time. The Time and Date values
@@ -994,7 +1001,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                             SendMessage($"GetDeviceTime in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
                             isSuccess = false;
                         }
-                    });
+                    }) && isSuccess;
                 }
                 else
                 {
@@ -1022,7 +1029,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
             {
                 int Year = 0, Month = 0, Day = 0, Hour = 0, Minute = 0, Dayofweek = 0;
 
-                RunAction(() =>
+                isSuccess = RunAction(() =>
                 {
                     var DeviceID = (int)GetValue("DeviceID");
                     if (!(isSuccess = prvSDK.Instance.GetDeviceTime(DeviceID, ref Year, ref Month, ref Day, ref Hour, ref Minute, ref Dayofweek)))
@@ -1033,7 +1040,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                         SendMessage($"GetDeviceTime in IP Address({IP}) Fail (Error {ConvertValues.ToErrorString(Error)})");
                         isSuccess = false;
                     }
-                });
+                }) && isSuccess;
 
                 if (isSuccess)
                 {
@@ -1113,7 +1120,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
         public override Result GetSpecialSettings(List<string> settingRequest, out Dictionary<string, string> setting)
         {
             var SSetting = new Dictionary<string, string>();
-            RunAction(() =>
+            bool ran = RunAction(() =>
             {
                 var DeviceID = (int)GetValue("DeviceID");
                 foreach (var item in settingRequest)
@@ -1167,12 +1174,12 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                 }
             });
             setting = SSetting;
-            return Result.Success;
+            return ran ? Result.Success : Result.Unsuccess;
         }
 
         public override Result SetSpecialSetting(Dictionary<string, string> setting)
         {
-            RunAction(() =>
+            bool ran = RunAction(() =>
             {
                 var DeviceID = (int)GetValue("DeviceID");
                 foreach (var key in setting.Keys)
@@ -1199,7 +1206,8 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                                 if (int.TryParse(setting[key], out value))
                                 {
                                     // The SetDeviceInfo result is ignored, and values that fail to
-                                    // parse are skipped. The method always reports success.
+                                    // parse are skipped. The method reports success whenever the
+                                    // device session completed.
                                     prvSDK.Instance.SetDeviceInfo(DeviceID, (int)result, value);
                                 }
                                 break;
@@ -1223,7 +1231,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                 }
             });
 
-            return Result.Success;
+            return ran ? Result.Success : Result.Unsuccess;
         }
 
         bool CheckPing()
@@ -1311,8 +1319,8 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                 prvSDK.Instance.CloseCommPort();
                 return true;
             }, null, out result);
-            // Callers ignore this result. A connection failure shows up only as a message, while
-            // their own isSuccess keeps its initial true.
+            // Callers fold this result into their own outcome, so a connection failure makes
+            // them report failure.
             return result;
         }
 
