@@ -123,9 +123,9 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
             // The buffer must be freed on every path. Each branch below calls FreeHGlobal itself,
             // so a new early return must do the same.
             var ptr =  Marshal.AllocHGlobal(400800);
-            // The assignment stores the negated SDK result, so isSuccess ends up true exactly when
-            // the call failed. Only the later branches change it.
-            if (isSuccess = prvSDK.Instance.GetEnrollPhotoCS(extra.EMachineNumber, (int)code, ref ph, ptr)==false)
+            // The assignment stores the SDK result, so isSuccess ends up true exactly when
+            // the call succeeded. Only the later branches change it.
+            if ((isSuccess = prvSDK.Instance.GetEnrollPhotoCS(extra.EMachineNumber, (int)code, ref ph, ptr))==false)
             {
                 var Address = (Solmevel.IPv4)GetValue("IPAddress");
                 int error = 0;
@@ -164,9 +164,9 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
             var ptr = Marshal.AllocHGlobal(Math.Max(400800, face.Length));
             Marshal.Copy(face, 0, ptr, face.Length);
 
-            // The same negated assignment as in GetFace applies here, and the code is cast to int,
+            // The same assignment as in GetFace applies here, and the code is cast to int,
             // so values beyond int range wrap.
-            if ( isSuccess = prvSDK.Instance.SetEnrollPhotoCS(DeviceID, (int)code, face.Length, ptr)==false)
+            if ( (isSuccess = prvSDK.Instance.SetEnrollPhotoCS(DeviceID, (int)code, face.Length, ptr))==false)
             {
                 var Address = (Solmevel.IPv4)GetValue("IPAddress");
                 int error = 0;
