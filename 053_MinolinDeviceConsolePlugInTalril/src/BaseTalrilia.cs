@@ -98,7 +98,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
             var isSuccess = true;
             if (ConnectionState == ConnectionState.Connected)
             {
-                RunAction((handleIndex) =>
+                if (!RunAction((handleIndex) =>
                 {
                     var prmDeviceID = (Int32)this.GetValue("DeviceID");
 
@@ -186,20 +186,21 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                                 var id = (anEnrollNumber) / (int)Math.Pow(10, 8);
                                 if (id < 3)
                                     if ((from == null || anDateTime >= from) &&
-                                        (to == null || anDateTime <= to) &&
-                                        IsRead != null)
-                                        IsRead = true;
-                                    else
-                                    {
-                                        prvAnManipulateItem = anManipulateItem;
-                                        prvAnEnrollNumber = anEnrollNumber % maxId;
-                                        prvAnSEnrollIndex = anSEnrollIndex;
-                                        prvAnDateTime = anDateTime;
-                                        prvAnDevicePort = anDevicePort;
-                                        prvAnEventItem = anEventItem;
-                                        prvAnWorkCode = anWorkCode;
-                                        IsRead = false;
-                                    }
+                                        (to == null || anDateTime <= to))
+                                        if (IsRead != null)
+                                            IsRead = true;
+                                        else
+                                        {
+                                            prvAnManipulateItem = anManipulateItem;
+                                            prvAnEnrollNumber = anEnrollNumber % maxId;
+                                            prvAnSEnrollIndex = anSEnrollIndex;
+                                            prvAnDateTime = anDateTime;
+                                            prvAnDevicePort = anDevicePort;
+                                            prvAnEventItem = anEventItem;
+                                            prvAnWorkCode = anWorkCode;
+                                            IsRead = false;
+                                            ++readCount;
+                                        }
                             }
                             else
                             {
@@ -224,7 +225,8 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                             OnTrafficReceived(trf1);
                         }
                     }
-                });
+                }))
+                    isSuccess = false;
             }
             else
                 return Result.NeedReconnect;
@@ -544,6 +546,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                                         {
                                             var prmIP = (IPv4)this.GetValue("IPAddress");
                                             SendMessage($"GetDeviceTime in IP Address({prmIP}) Fail (Error {error.ToErrorString()})");
+                                            isSuccess = false;
                                         }
                                         else
                                             EndEmployee = true;
@@ -615,6 +618,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                         {
                             var prmIP = (IPv4)this.GetValue("IPAddress");
                             SendMessage($"PutEnrollData (Face) in IP Address({prmIP}) Fail (Error {err2.ToErrorString()})");
+                            isSuccess = false;
                         }
                         if (++faceIndex >= 3)
                             break;
@@ -656,6 +660,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                                 {
                                     var prmIP = (IPv4)this.GetValue("IPAddress");
                                     SendMessage($"PutEnrollData (Card) in IP Address({prmIP}) Fail (Error {err2.ToErrorString()})");
+                                    isSuccess = false;
                                 }
                                 break;
                             }
@@ -683,6 +688,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                             {
                                 var prmIP = (IPv4)this.GetValue("IPAddress");
                                 SendMessage($"PutEnrollData (Password) in IP Address({prmIP}) Fail (Error {err2.ToErrorString()})");
+                                isSuccess = false;
                             }
                         }
                     }
@@ -691,6 +697,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                     {
                         var prmIP = (IPv4)this.GetValue("IPAddress");
                         SendMessage($"SaveEnrollData (Face) in IP Address({prmIP}) Fail (Error {err3.ToErrorString()})");
+                        isSuccess = false;
                     }
                 });
             }
