@@ -65,7 +65,7 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
         // gives 43200000 ms.
         private void ReconectTimer(object f)
         {
-            Disconnect();
+            DisconnectPrivate(invokeWait: true);
             Connect();
             prvTimerReconnectPeriod.Change(this.GetValue("ReconnectPeriod").CastDir<byte>() * 3600000, -1);
         }
@@ -137,16 +137,19 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
                                         }
                                         if (!prvFace.EnableDevice(0, true))
                                         {
+                                            OnConnectionState(ConnectionState.Connecting);
                                             GetErorrAndReconnect(DelayReconect: true);
                                         }
                                     }
                                     else
                                     {
+                                        OnConnectionState(ConnectionState.Connecting);
                                         GetErorrAndReconnect(DelayReconect: true, enableDevice: true);
                                     }
                                 }
                                 else
                                 {
+                                    OnConnectionState(ConnectionState.Connecting);
                                     GetErorrAndReconnect(DelayReconect: true);
                                 }
                             }
@@ -722,8 +725,11 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
                                 // In-loop records use a progress value offset by 16383 from the
                                 // final one. With num2 = 3, for example, this sends 16389, while
                                 // the last record is sent with 6.
-                                TrafficAvailableEventArgs employeeCodeEventArgs = new TrafficAvailableEventArgs(this, (uint)(16383 + num2 * 2), 1u, dateTime, long.Parse(text), ConvertTrafficType(num4), num4, null, ConvertIdentificationType(num3), true, false, null, false);
-                                OnTrafficReceived(employeeCodeEventArgs);
+                                if (text != null)
+                                {
+                                    TrafficAvailableEventArgs employeeCodeEventArgs = new TrafficAvailableEventArgs(this, (uint)(16383 + num2 * 2), 1u, dateTime, long.Parse(text), ConvertTrafficType(num4), num4, null, ConvertIdentificationType(num3), true, false, null, false);
+                                    OnTrafficReceived(employeeCodeEventArgs);
+                                }
                                 num3 = idwVerifyMode;
                                 num4 = idwInOutMode;
                                 dateTime = new DateTime(idwYear, idwMonth, idwDay, idwHour, idwMinute, idwSecond);
@@ -738,14 +744,6 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
                                 if ((!n.Arg.from.HasValue || !(dateTime3 < n.Arg.from)) && (!n.Arg.to.HasValue || !(dateTime3 > n.Arg.to)))
                                 {
                                     flag = true;
-                                }
-                                else
-                                {
-                                    num3 = idwVerifyMode;
-                                    num4 = idwInOutMode;
-                                    dateTime = dateTime3;
-                                    text = idwEnrollNumber;
-                                    flag = false;
                                 }
                             }
                             prvDispatcher.DoEvents();
@@ -1010,6 +1008,10 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
                                         prvFace.SetStrCardNumber(string.Empty);
                                     }
                                 }
+                                else
+                                {
+                                    prvFace.SetStrCardNumber(string.Empty);
+                                }
                                 if (flag)
                                 {
                                     string userInfo = item?.FullName ?? "";
@@ -1037,9 +1039,9 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
                                     if (prvFace.SSR_SetUserInfo(0, item.EmployeeCode.ToString(), userInfo, text, item.IsAdmin ? 3 : 0, Enabled: true))
                                     {
                                         SendMessage("SetEmployee SSR_SetUserInfo true");
-                                        // IdentificationInfos is read here even when it is null,
-                                        // unlike the null check above.
-                                        IdentificationInfo identificationInfo2 = item.IdentificationInfos.FirstOrDefault((IdentificationInfo m) => m.IdentificationType == DeviceIdentificationType.Callcatch_ZKFaceTemplate);
+                                        // IdentificationInfos may be null here, so it is read
+                                        // with a null check, like the check above.
+                                        IdentificationInfo identificationInfo2 = item.IdentificationInfos?.FirstOrDefault((IdentificationInfo m) => m.IdentificationType == DeviceIdentificationType.Callcatch_ZKFaceTemplate);
                                         if (identificationInfo2 != null)
                                         {
                                             byte[] identificationData = identificationInfo2.IdentificationData;
@@ -1063,7 +1065,7 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
                                                 flag = false;
                                             }
                                         }
-                                        IdentificationInfo identificationInfo3 = item.IdentificationInfos.FirstOrDefault((IdentificationInfo m) => m.IdentificationType == DeviceIdentificationType.Callcatch_ZKTemplate);
+                                        IdentificationInfo identificationInfo3 = item.IdentificationInfos?.FirstOrDefault((IdentificationInfo m) => m.IdentificationType == DeviceIdentificationType.Callcatch_ZKTemplate);
                                         if (identificationInfo3 != null)
                                         {
                                             // The template blob is a sequence of records, each an
@@ -1175,7 +1177,7 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
 
         // Central failure handler for SDK calls. It reads the SDK's last error code. AccptError
         // names one code that is treated as expected: with it, a ReadyToRun connection is not
-        // short-circuited to Succeed, and a non-reconnecting call with that code returns
+        // short-circuited, and a non-reconnecting call with that code returns
         // GeneralError. A -6 code moves the state to ConnectedWithoutDevice before anything else
         // is decided.
         private Result GetErorrAndReconnect(bool DelayReconect = false, bool enableDevice = false, int AccptError = 0)
@@ -1189,14 +1191,14 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
                     OnConnectionState(ConnectionState.ConnectedWithoutDevice);
                 }
                 // When the code differs from AccptError and the connection is still ReadyToRun,
-                // the failure is only logged and Succeed is returned. Callers that assign n.Result
-                // from this call therefore report success for most device errors while connected.
+                // the failure is logged and GeneralError is returned. Callers that assign n.Result
+                // from this call therefore report the device error while connected.
                 if (AccptError != pwsLastErrorCode)
                 {
                     SendMessage("Error. Code: " + pwsLastErrorCode, MessageType.Debug);
                     if (base.ConnectionState == ConnectionState.ReadyToRun)
                     {
-                        return Result.Succeed;
+                        return Result.GeneralError;
                     }
                 }
             }
