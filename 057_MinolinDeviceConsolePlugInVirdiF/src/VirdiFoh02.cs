@@ -230,7 +230,7 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
                         }
                     }
                 }
-                return Result.Error;
+                return Result.Successful;
             }
             catch (Exception ex)
             {
