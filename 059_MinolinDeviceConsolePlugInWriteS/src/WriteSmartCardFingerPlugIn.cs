@@ -90,7 +90,7 @@ namespace Minolin.DeviceConsole.PlugIn.WriteSmartCardFinger
                     // 4000 bytes after the 32-byte header.
                     foreach (byte[] item in fingers)
                     {
-                        bw.Write(item);
+                        bw.Write(item ?? new byte[400]);
                     }
 
                     // A KeyType of 0 maps to key A and any other value maps to key B.
@@ -135,7 +135,7 @@ namespace Minolin.DeviceConsole.PlugIn.WriteSmartCardFinger
                     }
                 }
 
-                return Result.NotOk;
+                return Result.Ok;
             }
             catch (Exception ex)
             {
