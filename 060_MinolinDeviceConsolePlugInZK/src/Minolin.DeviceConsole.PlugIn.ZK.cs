@@ -59,9 +59,9 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
         {
             return identificationType switch
             {
-                VerificationMode.Password => IdentificationMode.Card,
+                VerificationMode.Password => IdentificationMode.Password,
                 VerificationMode.Fingerprint => IdentificationMode.FingerPrint,
-                VerificationMode.Card => IdentificationMode.Pin,
+                VerificationMode.Card => IdentificationMode.Card,
                 VerificationMode.Face => IdentificationMode.Face,
                 _ => IdentificationMode.Password
             };
