@@ -182,9 +182,11 @@ namespace Minolin.DeviceConsole.PlugIn.ZK.PushSDK
         {
             get
             {
-                // Boolean.Parse accepts only "True" or "False" in any case; "1" or "0" throws
-                // FormatException.
-                return Boolean.Parse(DataFields["valid"]);
+                // A numeric flag is true when nonzero; otherwise Boolean.Parse accepts only "True"
+                // or "False" in any case.
+                String valid = DataFields["valid"];
+                Int32 number;
+                return Int32.TryParse(valid, out number) ? number != 0 : Boolean.Parse(valid);
             }
         }
 
@@ -330,7 +332,9 @@ namespace Minolin.DeviceConsole.PlugIn.ZK.PushSDK
         {
             get
             {
-                return Boolean.Parse(DataFields["valid"]);
+                String valid = DataFields["valid"];
+                Int32 number;
+                return Int32.TryParse(valid, out number) ? number != 0 : Boolean.Parse(valid);
             }
         }
 
