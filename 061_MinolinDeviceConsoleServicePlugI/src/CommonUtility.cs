@@ -24,9 +24,9 @@ namespace Minolin.DeviceConsole.Service.PlugIn
                 bw.Write(count);
                 foreach (var item in cards)
                 {
-                    // The count is a byte, so a 257th card wraps it back to 1 and the decoder
-                    // would read only part of the list.
-                    count++;
+                    // The count is a byte, so a 256th card cannot be counted and raises an
+                    // OverflowException instead of wrapping.
+                    count = checked((Byte)(count + 1));
                     var data = item;
                     // A card longer than 65535 bytes has its length truncated by the cast while
                     // all its bytes are still written, which breaks the layout for every card
