@@ -320,9 +320,9 @@ namespace Minolin.DeviceConsole.UI
                 // parent's detail list, so the saved data holds only the selected branches.
                 ItemTreeEntity.ScanningItemTree(this.prvViewModel.AccessTree, this.SelectedAccess);
 
-                // Only root nodes are filtered here; selected descendants go with their roots
-                // through the detail lists built by the scan.
-                List<AccessTemplateDetail> lstAccess = this.prvViewModel.AccessTree.Where(a => a.IsSelected == true).Select(a => (AccessTemplateDetail)a.ObjectTree).ToList();
+                // Only root nodes are filtered here, undetermined ones kept as in the scan; selected
+                // descendants go with their roots through the detail lists built by the scan.
+                List<AccessTemplateDetail> lstAccess = this.prvViewModel.AccessTree.Where(a => a.IsSelected != false).Select(a => (AccessTemplateDetail)a.ObjectTree).ToList();
 
                 if (lstAccess != null && lstAccess.Count > 0)
                 {
@@ -392,9 +392,9 @@ namespace Minolin.DeviceConsole.UI
             AccessTemplateDetail SelecetedTemplate = new AccessTemplateDetail();
             if ((itemtree != null) && (template != null))
             {
-                // The explicit cast throws if IsSelected is null, so a node left in an
-                // undetermined state cannot be saved.
-                if ((bool)itemtree.IsSelected)
+                // A node left in an undetermined state is rebuilt like a selected one, so its
+                // selected children have a rebuilt detail to be added to.
+                if (itemtree.IsSelected != false)
                 {
 
                     SelecetedTemplate.AccessID = template.AccessID;
