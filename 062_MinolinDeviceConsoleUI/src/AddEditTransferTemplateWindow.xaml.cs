@@ -493,10 +493,12 @@ namespace Minolin.DeviceConsole.UI
                                     {
                                         foreach (FieldTransffer item in TemplateTransffer.TransferFields)
                                         {
-                                            // First throws when a saved field no longer exists in
-                                            // the table. The catch below logs it, and the
-                                            // remaining saved fields are not applied.
-                                            AddEditTransferTemplateWindowDataView newItem = prvViewModel.TransferTemplates.First(k => k.DestinationField == item.FieldName);
+                                            // A saved field that no longer exists in the table is
+                                            // skipped, and the remaining saved fields are still
+                                            // applied.
+                                            AddEditTransferTemplateWindowDataView newItem = prvViewModel.TransferTemplates.FirstOrDefault(k => k.DestinationField == item.FieldName);
+                                            if (newItem == null)
+                                                continue;
 
                                             // The enum value is cast to int to match the
                                             // NameIDPair IDs built from the ColumnLog resources.
@@ -751,6 +753,25 @@ namespace Minolin.DeviceConsole.UI
                     }
                 });
             }
+            else
+            {
+                uxBusyIndicator.Hide();
+                prvViewModel.SqlControleViewModel.IsNotInProcess = true;
+                prvViewModel.SqlControleViewModel.EnablePropertyChanged();
+            }
+        }
+
+        private static SqlDbType GetSqlDbType(string fieldType)
+        {
+            if (Enum.TryParse(fieldType, true, out SqlDbType type))
+                return type;
+            switch (fieldType?.ToLowerInvariant())
+            {
+                case "numeric": return SqlDbType.Decimal;
+                case "sql_variant": return SqlDbType.Variant;
+                case "rowversion": return SqlDbType.Timestamp;
+                default: return SqlDbType.Udt;
+            }
         }
         /// <summary>
         /// Init Group Data view
@@ -825,7 +846,7 @@ namespace Minolin.DeviceConsole.UI
                     FullCharCount = n.NumberOfFixedcharacters.HasValue ? n.NumberOfFixedcharacters.Value : (byte)0,
                     Format = n.SelectedConvertType != null ? n.SelectedConvertType : n.ConvertTypeText?.Replace('[', ' ').Replace(']', ' ').Trim(),
                     ConstData = n.ConstData,
-                    Type = (SqlDbType)Enum.Parse(typeof(SqlDbType), n.FieldType, true)
+                    Type = GetSqlDbType(n.FieldType)
                 }
                 ).ToList();
                 // At least one mapped column is required before the dialog can close with success.
@@ -834,9 +855,9 @@ namespace Minolin.DeviceConsole.UI
                     //find selected devices
                     ObservableCollection<ItemTreeEntity> treeList = ItemTreeEntity.GetTreeToList(prvViewModel.Groups.First().Childnode);
 
-                    // Every node in the list whose IsSelected is true adds its ObjectID; an unset
-                    // (null) state counts as not selected.
-                    TemplateTransffer.DeviceIDs = treeList.Where(n => n.IsSelected.HasValue && n.IsSelected.Value).Select(n => n.ObjectID.Value).ToList();
+                    // Every device node in the list whose IsSelected is true adds its ObjectID; an
+                    // unset (null) state counts as not selected.
+                    TemplateTransffer.DeviceIDs = treeList.Where(n => n.IsEditVisibel == Visibility.Visible && n.IsSelected.HasValue && n.IsSelected.Value).Select(n => n.ObjectID.Value).ToList();
 
                     // Setting DialogResult closes the dialog. The caller reads the result from
                     // TemplateTransffer.
