@@ -139,10 +139,10 @@ namespace Minolin.DeviceConsole.UI
                         prvDivices.AddRange(e.Devices);
                     }
 
-                    // Paging stops once the gathered count reaches TotalDevices - 1. For example,
-                    // with TotalDevices = 50, it stops at 49 or more and goes on to fetch the
+                    // Paging stops once the gathered count reaches TotalDevices. For example,
+                    // with TotalDevices = 50, it stops at 50 or more and goes on to fetch the
                     // applications.
-                    if (!(prvDivices.Count<(e.TotalDevices - 1)))
+                    if (!(prvDivices.Count<e.TotalDevices))
                     {
                         prvClientSocket.GetCallbacksAsync(App.Token, null, null);
                     }
