@@ -49,7 +49,7 @@ namespace Minolin.DeviceConsole.UI
                 prvViewModel.HttpApi = prvCallBackInfo.HttpApi;
                 // Stored IDs with no matching row are dropped. A duplicate ID just marks the same
                 // row again.
-                if (prvCallBackInfo.DeviceIDs != null)
+                if (prvCallBackInfo.DeviceIDs != null && prvViewModel.SubItems != null)
                 {
                     var tmpItems = new List<AppConnectDeviceListBox>();
                     foreach (int id in prvCallBackInfo.DeviceIDs)
@@ -169,7 +169,7 @@ namespace Minolin.DeviceConsole.UI
                     Address = prvViewModel.Address,
                     DeviceIDs = selectedDevicesId,
                     Status = prvCallBackInfo.Status,
-                    HttpApi=prvCallBackInfo.HttpApi
+                    HttpApi=prvViewModel.HttpApi
                 };
                 // The entry as it was is sent together with the new values.
                 prvClientSocket.EditCallbackAsync(App.Token, prvCallBackInfo,tmpCallback,tmpCallback);
