@@ -109,6 +109,8 @@ namespace Minolin.DeviceConsole.UI
                         }
 
                     }
+                else
+                    uxBusyIndicator.Hide();
                 }
             else
                 uxBusyIndicator.Hide("GetSummaryEmployeesCompleted", Resource.Properties.Resources.Err_ConnectinonError);
@@ -158,14 +160,20 @@ namespace Minolin.DeviceConsole.UI
                             stop = cellvalue != null && cellNewCode != null;
                             if (stop)
                                 {
-                                // Convert.ToInt64 throws on text that is not numeric, unlike the
-                                // TryParse used for row 1.
-                                long OldCode = Convert.ToInt64(cellvalue);
-                                long NewCode = Convert.ToInt64(cellNewCode);
-                                // A row whose new code equals its old code is not a change, so it
-                                // is dropped.
-                                if (OldCode != NewCode)
-                                    codelist.Add(new CheckEMCodeItem() { Item = new ChangeEmployeeCode() { Code = OldCode, NewCode = NewCode } });
+                                // Convert.ToInt64 throws on text that is not numeric.
+                                try
+                                    {
+                                    long OldCode = Convert.ToInt64(cellvalue);
+                                    long NewCode = Convert.ToInt64(cellNewCode);
+                                    // A row whose new code equals its old code is not a change, so it
+                                    // is dropped.
+                                    if (OldCode != NewCode)
+                                        codelist.Add(new CheckEMCodeItem() { Item = new ChangeEmployeeCode() { Code = OldCode, NewCode = NewCode } });
+                                    }
+                                catch (FormatException)
+                                    {
+                                    // A row with non-numeric text is skipped, as row 1 is.
+                                    }
                                 }
                             index++;
                             }
@@ -177,6 +185,11 @@ namespace Minolin.DeviceConsole.UI
                     // see the same item objects.
                     var codelistOrderByCode = codelist.OrderBy(x => x.Item.Code);
                     var codelistOrderByNewCode = codelist.OrderBy(x => x.Item.NewCode);
+                    if (codelist.GroupBy(x => x.Item.NewCode).Any(g => g.Count() > 1))
+                        {
+                        ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.DuplicatePersonnelNewCode, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                        return;
+                        }
                     CheckEMCodeItem prev = null;
                     CheckEMCodeItem nextItem = null;
                     // Walking by old code puts equal codes next to each other, so a repeated old
@@ -313,7 +326,7 @@ namespace Minolin.DeviceConsole.UI
                     rowIndex++;
                     // Exports only the current codes; the new code column stays blank for the user
                     // to fill in before importing.
-                    foreach (var employee in prvEmployees)
+                    foreach (var employee in prvEmployees ?? new List<Employee>())
                         {
                         worksheet.Cells[rowIndex, 1].Value = employee.Code;
                         worksheet.Cells[rowIndex, 1].Style.HorizontalAlignment = horizontalAlignment;
