@@ -111,6 +111,8 @@ namespace Minolin.DeviceConsole.UI
 
         private void uxSaveAndExit_Click(object sender, RoutedEventArgs e)
         {
+            if (prvViewModel == null)
+                return;
             // With one shared key, every sector takes sector 1's key before validation and
             // sending.
             if (prvViewModel.KeyForAllSector)
