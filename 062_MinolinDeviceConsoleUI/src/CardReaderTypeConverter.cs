@@ -27,11 +27,13 @@ namespace Minolin.DeviceConsole.UI
         }
 
         /// <summary>
-        /// Returns the member named by the parameter whatever the value is. On failure it falls
-        /// back to Desimal.
+        /// Returns the member named by the parameter, or Binding.DoNothing when the value is false.
+        /// On failure it falls back to Desimal.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
+            if (value is bool && !(bool)value)
+                return Binding.DoNothing;
             try
             {
                 CardReaderType Parameter = (CardReaderType)Enum.Parse(typeof(CardReaderType), (string)parameter);
