@@ -225,7 +225,7 @@ namespace Minolin.DeviceConsole.UI
                     // Indeterminate devices keep whatever this employee already had: an existing
                     // admin ID is kept only if that device is still in the indeterminate list. A
                     // device left unchecked is dropped from every employee.
-                    groups.AddRange(e.Employee.AdminDeviceIDs.Where(n => info.Item1.Any(i => i.Device.ID == n)));
+                    groups.AddRange((e.Employee.AdminDeviceIDs ?? Enumerable.Empty<int>()).Where(n => info.Item1.Any(i => i.Device.ID == n)));
                     e.Employee.AdminDeviceIDs = groups;
                     // A null mode means the staff had differing modes and the user picked none, so
                     // each employee keeps its own.
@@ -233,10 +233,10 @@ namespace Minolin.DeviceConsole.UI
                     {
                         e.Employee.IdentificationType = info.Item3.Value;
                     }
-                    // The fresh server record is trimmed to the identification kinds still present
-                    // on the local copy, which is how removals made in
+                    // The fresh server record is trimmed to the identification kind/category pairs
+                    // still present on the local copy, which is how removals made in
                     // IdentificatonInfo_EventRequest reach the server.
-                    e.Employee.IdentificationInfos = e.Employee.IdentificationInfos.Where(n => emp.Original.IdentificationInfos.Any(s => s.IdentificationTypeID == n.IdentificationTypeID)).ToList();
+                    e.Employee.IdentificationInfos = e.Employee.IdentificationInfos.Where(n => emp.Original.IdentificationInfos.Any(s => s.IdentificationTypeID == n.IdentificationTypeID && s.CategoryID == n.CategoryID)).ToList();
                     e.Employee.ExtraInfos = info.Item4;
                     prvClientSocket.EditEmployeeAsync(App.Token, emp.Original, e.Employee, info);
                     prvWindow.BusyIndicatorShow();
