@@ -16,6 +16,7 @@ namespace Minolin.DeviceConsole.UI
     {
         private const int PartSize = 1024 * 1024 * 1; // 1MB
         private string prvFileAddress;
+        private bool prvKeepTail;
         public ConvertTraffic(string fileAddress)
         {
             prvFileAddress = fileAddress;
@@ -56,6 +57,7 @@ namespace Minolin.DeviceConsole.UI
                     }
 
                     int lastIndex = 0;
+                    prvKeepTail = i < prvnumberOfParts - 1;
                     List<ExtraTrafficDateView> records = GetRecords(restOfBuffer, out lastIndex);
                     prvdata.AddRange(records);
                     // Keeps the trailing text after the last separator found for the next chunk.
@@ -106,6 +108,8 @@ namespace Minolin.DeviceConsole.UI
             }
             #endregion
             List<ExtraTrafficDateView> list = new List<ExtraTrafficDateView>();
+            if (Buffer.Length == 0)
+                return list;
             do
             {
                 // The search starts at index + 1, so a separator sitting at position 0 of the
@@ -114,17 +118,18 @@ namespace Minolin.DeviceConsole.UI
                 string Record = String.Empty;
                 if (newIndex >= 0)
                 {
-                    // The length newIndex - (index + 1) stops one char before the separator, so
-                    // the last char of each record is dropped. For the first record with a
-                    // separator at 10 this gives Substring(0, 9).
-                    Record = Buffer.Substring(index, newIndex - (index + 1));
+                    // The length newIndex - index stops right before the separator. For the first
+                    // record with a separator at 10 this gives Substring(0, 10). The '\r' of a
+                    // Windows line end is dropped too.
+                    Record = Buffer.Substring(index, newIndex - index).TrimEnd('\r');
                 }
                 else
                 {
                     Record = Buffer.Substring(index);
                 }
 
-                ExtraTrafficDateView temp = GetField(Record);
+                // While more chunks follow, the text after the last separator is left for the next chunk.
+                ExtraTrafficDateView temp = newIndex < 0 && prvKeepTail ? null : GetField(Record);
                 if (temp != null && temp.PersonnelCode != null && temp.Date != null && temp.Time != null)
                     list.Add(temp);
 
@@ -138,8 +143,9 @@ namespace Minolin.DeviceConsole.UI
             return list;
         }
         /// <summary>
-        /// Cuts one record into fields and maps them by position onto a view. Returns null only
-        /// when a fixed-layout field has neither a marker pair nor a width.
+        /// Cuts one record into fields and maps them by position onto a view. Returns null when a
+        /// fixed-layout field has neither a marker pair nor a width, when a marker pair is not
+        /// found, or when the personnel code is not numeric.
         /// </summary>
         public ExtraTrafficDateView GetField(string Record)
         {
@@ -184,11 +190,14 @@ namespace Minolin.DeviceConsole.UI
                 {
                     if (!String.IsNullOrEmpty(Field.LeftText) && !String.IsNullOrEmpty(Field.RightText))
                     {
-                        // If LeftText is absent, IndexOf returns -1 and leftIndex becomes
-                        // LeftText.Length - 1, so the field is read from near the start of the
-                        // record.
-                        leftIndex = Record.IndexOf(Field.LeftText, rightIndex) + Field.LeftText.Length;
+                        // If either marker text is absent, the record does not match the layout.
+                        leftIndex = Record.IndexOf(Field.LeftText, rightIndex);
+                        if (leftIndex < 0)
+                            return null;
+                        leftIndex += Field.LeftText.Length;
                         rightIndex = Record.IndexOf(Field.RightText, leftIndex);
+                        if (rightIndex < 0)
+                            return null;
                         fields.Add(Record.Substring(leftIndex, rightIndex - leftIndex));
                         rightIndex += Field.RightText.Length;
                     }
@@ -232,7 +241,8 @@ namespace Minolin.DeviceConsole.UI
                     if (!String.IsNullOrEmpty(Fields[i].RightText))
                     {
                         var rIndex = rColumns[i].IndexOf(Fields[i].RightText);
-                        rColumns[i] = rColumns[i].Substring(0, rIndex);
+                        if (rIndex >= 0)
+                            rColumns[i] = rColumns[i].Substring(0, rIndex);
                     }
                     fields.Add(rColumns[i]);
                 }
@@ -246,9 +256,11 @@ namespace Minolin.DeviceConsole.UI
                 switch (Fields[i].Field.ID)
                 {
                     case 1:
-                        // Throws on a non-numeric code, and the exception is not handled in this
-                        // class.
-                        rows.PersonnelCode = long.Parse(fields[i]);
+                        // A non-numeric code, such as in a header line, makes the record invalid.
+                        long personnelCode;
+                        if (!long.TryParse(fields[i], out personnelCode))
+                            return null;
+                        rows.PersonnelCode = personnelCode;
                         rows.Original.EmployeeCode = rows.PersonnelCode;
                         break;
                     // When Date and Time fields come separately, the final TrafficDate depends on
