@@ -26,8 +26,8 @@ namespace Minolin.DeviceConsole.UI
 		/// </summary>
 		private ClientSocketClass prvClientSocket;
 		/// <summary>
-		/// Reset to zero at the start of every write round and decremented once per write
-		/// completion.
+		/// Reset to zero at the start of every write round, incremented once per write sent and
+		/// decremented once per write completion.
 		/// </summary>
 		private int prvCounter = 0;
 
@@ -159,6 +159,7 @@ namespace Minolin.DeviceConsole.UI
 		/// </summary>
 		void prvClientSocket_SetGeneralSettingCompleted(object sender, ClientSocketClass.SetGeneralSettingCompletedEventArgs e)
 		{
+			prvCounter--;
 			if (e.Error == null)
 			{
 				if (e.Result == Result.DONE)
@@ -190,7 +191,6 @@ namespace Minolin.DeviceConsole.UI
 			}
 
 			uxBusyIndecator.Hide();
-			prvCounter--;
 		}
 
 		/// <summary>
@@ -276,7 +276,7 @@ namespace Minolin.DeviceConsole.UI
                             // A value is shown only when all devices agree. For example, dates of
                             // 1 May, 1 May and 2 May leave the picker empty while still allowing a
                             // new date to be set.
-                            if (!settings.Any(s => s.Date.Value != setting.Date.Value))
+                            if (!settings.Any(s => s.Date != setting.Date))
                             {
                                 prvViewModel.Date = setting.Date;
                             }
@@ -291,7 +291,7 @@ namespace Minolin.DeviceConsole.UI
                         {
                             prvViewModel.IsTimeEnable = true;
                             prvViewModel.IsTimeChecked = true;
-                            if (!settings.Any(s => s.Time.Value != setting.Time.Value))
+                            if (!settings.Any(s => s.Time != setting.Time))
                             {
                                 prvViewModel.GeneralTime = setting.Time;
                             }
@@ -308,7 +308,7 @@ namespace Minolin.DeviceConsole.UI
                             prvViewModel.IsFunctionModeEnable = true;
                             prvViewModel.IsFunctionModeChecked = true;
 
-                            if (!settings.Any(s => s.FunctionMode.Value != setting.FunctionMode.Value))
+                            if (!settings.Any(s => s.FunctionMode != setting.FunctionMode))
                             {
                                 prvViewModel.SeletedFunctionMode = prvViewModel.FunctionModes.FirstOrDefault(f => f.ID == (int)setting.FunctionMode);
                             }
@@ -324,7 +324,7 @@ namespace Minolin.DeviceConsole.UI
                             prvViewModel.IsLanguageChecked = true;
                             prvViewModel.IsLanguageEnable = true;
 
-                            if (!settings.Any(s => s.Language.Value != setting.Language.Value))
+                            if (!settings.Any(s => s.Language != setting.Language))
                             {
                                 prvViewModel.SelectedLanguage = prvViewModel.Language.FirstOrDefault(f => f.ID == (int)setting.Language);
                             }
@@ -365,7 +365,7 @@ namespace Minolin.DeviceConsole.UI
                             // example, 10:15:30.750 is sent as 10:15:30.
                             prvSetting.Date = new DateTime(prvViewModel.Date.Value.Year, prvViewModel.Date.Value.Month, prvViewModel.Date.Value.Day);
 						}
-						else if (prvViewModel.IsDateEnable && selSetting != null)
+						else if (prvViewModel.IsDateEnable && selSetting != null && selSetting.Date != null)
 						{
 							prvSetting.Date = new DateTime(selSetting.Date.Value.Year, selSetting.Date.Value.Month, selSetting.Date.Value.Day);
 						}
@@ -381,16 +381,17 @@ namespace Minolin.DeviceConsole.UI
 
 						// Language and function mode are sent only when checked, so an unchecked
 						// field stays at its default in the new setting.
-						if (prvViewModel.IsLanguageEnable && prvViewModel.IsLanguageChecked)
+						if (prvViewModel.IsLanguageEnable && prvViewModel.IsLanguageChecked && prvViewModel.SelectedLanguage != null)
 						{
 							prvSetting.Language = (Language)prvViewModel.SelectedLanguage.ID;
 						}
-						if (prvViewModel.IsFunctionModeEnable && prvViewModel.IsFunctionModeChecked)
+						if (prvViewModel.IsFunctionModeEnable && prvViewModel.IsFunctionModeChecked && prvViewModel.SeletedFunctionMode != null)
 						{
 							prvSetting.FunctionMode = (DeviceFunctionMode)prvViewModel.SeletedFunctionMode.ID;
 						}
 
 						uxBusyIndecator.Show();
+						prvCounter++;
 						prvClientSocket.SetGeneralSettingAsync(App.Token, selectedDeviceID, prvSetting, selectedDeviceID);
 					}
 				}
