@@ -7,8 +7,8 @@ using System;
 namespace Minolin.DeviceConsole.UI
 {
     /// <summary>
-    /// This class is its own enumerator, so only one walk over the rows can run at a time. Starting
-    /// a new walk resets the shared row index.
+    /// Walks over the rows use this class's own row index, so only one walk can run at a time.
+    /// Starting a new walk resets the shared row index.
     /// </summary>
     public class ExcelContainer : IEnumerable<ExcelContainer.ExcelRow>, IEnumerator<ExcelContainer.ExcelRow>
     {
@@ -93,7 +93,10 @@ namespace Minolin.DeviceConsole.UI
         public void Save()
         {
             // prvFilePath is set only when the container was created with createNew.
-            prvWorkBook.SaveAs(prvFilePath);
+            if (prvFilePath == null)
+                prvWorkBook.Save();
+            else
+                prvWorkBook.SaveAs(prvFilePath);
             prvWorkBook.Saved = true;
         }
         #endregion
@@ -129,13 +132,20 @@ namespace Minolin.DeviceConsole.UI
         IEnumerator<ExcelRow> IEnumerable<ExcelRow>.GetEnumerator()
         {
             prvIndex = 0;
-            return this;
+            return WalkRows();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
             prvIndex = 0;
-            return this;
+            return WalkRows();
+        }
+
+        private IEnumerator<ExcelRow> WalkRows()
+        {
+            IEnumerator<ExcelRow> rows = this;
+            while (rows.MoveNext())
+                yield return rows.Current;
         }
 
         bool IEnumerator.MoveNext()
