@@ -93,7 +93,7 @@ namespace Minolin.DeviceConsole.UI
             if (formatting.Substring(0, 3) == "{J}" || formatting.Substring(0, 3) == "{G}")
                 formatting = formatting.Substring(3);
 
-            if (isGreg)
+            if (!isGreg)
             {
                 var date = Solmevel.Localization.ShamsiDate.FromGregorian(dateTime);
                 // Longer tokens are replaced before shorter ones, such as yyyy before yy and MM
