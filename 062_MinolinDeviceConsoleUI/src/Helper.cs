@@ -38,7 +38,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 do
                 {
-                    mid = (hi - lo) / 2;
+                    mid = lo + (hi - lo) / 2;
                     int Result = collection[mid].CompareTo(item);
 
                     if (Result != 0)
@@ -57,8 +57,8 @@ namespace Minolin.DeviceConsole.UI
 
                 } while (lo != hi && lo + 1 != hi);
 
-                mid = (hi - lo) / 2;
-                mid = mid - 1 > 0 ? mid - 1 : 0;
+                mid = lo;
+                mid = lo != hi && collection[lo].CompareTo(item) >= 0 ? hi : mid;
             }
             collection.Insert(mid, item);
 
