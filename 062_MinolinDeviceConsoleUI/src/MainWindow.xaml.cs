@@ -948,7 +948,9 @@ namespace Minolin.DeviceConsole.UI
                 });
                 ThreadPool.QueueUserWorkItem((n) =>
                 {
-                    using (System.IO.FileStream stream = new System.IO.FileStream(ofd.FileName, System.IO.FileMode.Open))
+                    try
+                    {
+                    using (System.IO.FileStream stream = new System.IO.FileStream(ofd.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                     {
                         Minolin.Utility.Fingerprint.Union.FingerPrintProfile[] f = Minolin.Utility.Fingerprint.Union.FingerPrintProfile.ImportFromVirdiSensor(stream);
                         // Progress counters are reset for each import. The reply handler reads
@@ -980,6 +982,14 @@ namespace Minolin.DeviceConsole.UI
                                 uxBusyIndicator.Show();
                             });
                         }
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        this.Dispatcher.Invoke(() =>
+                        {
+                            ExMessageBoxWpf.ShowMessageBox(this, ex.Message, Res.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
+                        });
                     }
                 });
             }
