@@ -103,6 +103,9 @@ namespace Minolin.DeviceConsole.UI {
         private void prvClientSocket_GetCallbacksCompleted(object sender, ClientSocketClass.GetCallbacksCompletedEventArgs e) {
             if (e.Error == null) {
                 try {
+                    if (this.prvApplicationCallback == null) {
+                        return;
+                    }
                     string urlCallBack = string.Empty;
                     urlCallBack = string.Format("http://{0}", ApplicationSettings.Instance.OnlineTrafficAddress);
 
