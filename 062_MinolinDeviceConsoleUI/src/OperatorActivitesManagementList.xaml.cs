@@ -105,8 +105,8 @@ namespace Minolin.DeviceConsole.UI
                     {
                         OperatorActivateDataView operatorActivateDataView = new OperatorActivateDataView();
                         // This lookup needs Operators to be loaded; a log that arrives before the
-                        // operator reply would find a null list here.
-                        var _Operator = prvViewModel.Operators.FirstOrDefault(n => n.ID == item.UserID);
+                        // operator reply finds no operator and shows empty operator fields.
+                        var _Operator = prvViewModel.Operators == null ? null : prvViewModel.Operators.FirstOrDefault(n => n.ID == item.UserID);
                         var _Actions = prvViewModel.Actions.FirstOrDefault(A => A.ID == item.ActionID);
                         var _Entities = prvViewModel.Entities.FirstOrDefault(E => E.ID == item.EntityID);
                         // An ID with no matching operator, action or entity shows as an empty
