@@ -303,7 +303,7 @@ namespace Minolin.DeviceConsole.UI
                                         UserName = oPerator.UserName,
                                         OperatorID = oPerator.ID,
                                         Status = oPerator.IsLocked ? statuses[2] : oPerator.IsActive ? statuses[0] : statuses[1],
-                                        AccessTemplate = prvViewModel.AccseeTemplates.Where(a => a.ID == oPerator.AccessTemplateID).Select(a => a.Name).FirstOrDefault()
+                                        AccessTemplate = prvViewModel.AccseeTemplates == null ? null : prvViewModel.AccseeTemplates.Where(a => a.ID == oPerator.AccessTemplateID).Select(a => a.Name).FirstOrDefault()
                                     };
 
                                     // Inner join of the operator's group IDs with the flat group
