@@ -357,9 +357,24 @@ namespace Minolin.DeviceConsole.UI
             }
           
 
-            // The first root is read from prvViewModel.Groups, which may be the filtered search
-            // tree. Only the ticks visible in that tree are collected then.
-            ItemTreeEntity group = prvViewModel.Groups.FirstOrDefault();
+            // Ticks shown in a filtered search tree are first copied onto the full tree by ID,
+            // and the first root is then read from the full tree.
+            if (prvGroups != null && prvGroups != prvViewModel.Groups)
+            {
+                var fullGroups = ItemTreeEntity.GetTreeToList(prvGroups);
+                foreach (var shownGroup in ItemTreeEntity.GetTreeToList(prvViewModel.Groups))
+                {
+                    if (shownGroup.ObjectID > 0)
+                    {
+                        var originalGroup = fullGroups.FirstOrDefault(n => n.ObjectID == shownGroup.ObjectID);
+                        if (originalGroup != null)
+                        {
+                            originalGroup.IsSelected = shownGroup.IsSelected;
+                        }
+                    }
+                }
+            }
+            ItemTreeEntity group = (prvGroups ?? prvViewModel.Groups).FirstOrDefault();
             List<int> groupIDs=new List<int>();
             if(group != null)
             {
