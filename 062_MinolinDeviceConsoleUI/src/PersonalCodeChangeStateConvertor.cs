@@ -33,11 +33,15 @@ namespace Minolin.DeviceConsole.UI
         }
 
         /// <summary>
-        /// Returns the parameter regardless of value, so the control that was checked sets the
+        /// Returns the parameter when the value is true, so the control that was checked sets the
         /// state.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
+            if (!(value is bool) || !(bool)value)
+            {
+                return Binding.DoNothing;
+            }
             var Param = (ChangeEmployeeCodeState)parameter;
             return Param;
         }
