@@ -246,7 +246,7 @@ namespace Minolin.DeviceConsole.UI
                     // While a search is active, Groups holds a pruned, cloned tree. prvGroups
                     // still holds the full tree, so check states from the visible tree are copied
                     // back into the full tree before the lists are built.
-                    var groupsAfter = ItemTreeEntity.GetTreeToList(this.prvViewModel.Groups[0].Childnode);
+                    var groupsAfter = ItemTreeEntity.GetTreeToList(this.prvViewModel.Groups);
                     var groupsBeforList = ItemTreeEntity.GetTreeToList(this.prvGroups.First().Childnode);
                     if (this.prvGroups != this.prvViewModel.Groups)
                     {
