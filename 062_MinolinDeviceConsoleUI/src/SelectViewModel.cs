@@ -41,7 +41,8 @@ namespace Minolin.DeviceConsole.UI
                 if (arg.Value != null)
                 {
                     // Seeds the internal selection with items of the incoming list already flagged
-                    // InternallyIsSelected; the previous entries are kept.
+                    // InternallyIsSelected; the previous entries are dropped.
+                    prvInternallySelected.Clear();
                     prvInternallySelected.AddRange(((ObservableCollection<T>)arg.Value).Where(n => n.InternallyIsSelected));
                     // The count restarts at zero for a new list and is only rebuilt by later
                     // selection changes.
@@ -108,9 +109,9 @@ namespace Minolin.DeviceConsole.UI
                             {
                                 item.IsSelected = IsAllChecked.Value;
                             }
-                            // Sets the count to the whole list size even when unchecking all, e.g.
-                            // 5 items cleared still gives 5.
-                            SelectedCount = SubItems.Count;
+                            // Sets the count to the whole list size when checking all, and to zero
+                            // when unchecking all.
+                            SelectedCount = IsAllChecked.Value ? SubItems.Count : 0;
                         }
                     }
                     else
