@@ -125,6 +125,7 @@ namespace Minolin.DeviceConsole.UI.SettingProvider
                 if (!(String.IsNullOrEmpty(combo.DefaultValue) || combo.SettingValues == null))
                 {
                     comboBox.SelectedItem = combo.SettingValues.FirstOrDefault(n => n.Value.ToString() == combo.DefaultValue);
+                    this.BindingObject[combo.UniqueName] = comboBox.SelectedItem;
                 }
             }
 
@@ -141,6 +142,7 @@ namespace Minolin.DeviceConsole.UI.SettingProvider
                     if (int.TryParse(numeric.DefaultValue, out i))
                     {
                         numericUpDown.Value = i;
+                        this.BindingObject[numeric.UniqueName] = numericUpDown.Value;
                     }
 
                 }
@@ -450,6 +452,7 @@ namespace Minolin.DeviceConsole.UI.SettingProvider
                                 var ars = this.prvSettingInfo.SettingItems.Where(n => n.CategoryID == cat).Select(n => n.UniqueName);
                                 foreach (string s in ars)
                                 {
+                                    if (!this.BindingObject.ContainsKey(s) || this.BindingObject[s] == null) continue;
                                     // Every item of the category is sent together in one event,
                                     // each by its own name.
                                     if (this.BindingObject[s] is SettingValue)
