@@ -74,6 +74,8 @@ namespace Minolin.DeviceConsole.UI
                     // UserState is the device type ID passed with the request, so each reply fills
                     // in only the devices of that type.
                     int deviceTypeID = (int)e.UserState;
+                    if (prvDevices == null || prvViewModel.DeviceDataView == null)
+                        return;
                     List<Device> dvs = prvDevices.Where((n) => n.TypeID == deviceTypeID).ToList();
                     foreach (Device dev in dvs)
                     {
@@ -189,6 +191,8 @@ namespace Minolin.DeviceConsole.UI
                     }
                     else
                     {
+                        if (prvDevices == null || prvViewModel.DeviceDataView == null)
+                            return;
                         e.Devices.ForEach(n => prvViewModel.DeviceDataView.Add(
                         new DeviceStateDataView()
                         {
