@@ -29,6 +29,8 @@ namespace Minolin.DeviceConsole.UI
         ConcurrentQueue<CallItem> prvQueuefunctions;
         int prvCounterCall;
 
+        public event EventHandler<Minolin.DeviceConsole.ClientSocket.ClientSocketClass.GetGroupCompletedEventArgs> GetGroupCompleted;
+
         public SliderAlgorithm()
         {
             prvQueuefunctions = new ConcurrentQueue<CallItem>();
@@ -57,6 +59,11 @@ namespace Minolin.DeviceConsole.UI
             {
                 // Starts the queued call outside the lock.
                 item.Run();
+            }
+            var handler = GetGroupCompleted;
+            if (handler != null)
+            {
+                handler(this, e);
             }
 
         }
