@@ -193,7 +193,7 @@ namespace Minolin.DeviceConsole.UI
                     prvViewModel.IsActiveArchiveTrafficLog = e.Setting.IsActiveArchiveTrafficLog;
                     // A nonzero MaxLogCount selects the count limit and a nonzero MaxLogDay
                     // selects the day limit. When both are zero, neither radio button is checked.
-                    if (e.Setting.MaxLogCount != 0)
+                    if ((e.Setting.MaxLogCount ?? 0) != 0)
                     {
                         prvViewModel.IsMaxServiceLogEnable = true;
                         prvViewModel.MaxServiceLog = e.Setting.MaxLogCount ?? 0;
@@ -261,6 +261,8 @@ namespace Minolin.DeviceConsole.UI
             ApplicationSettings.Instance.CardReaderType = prvViewModel.CardReaderType;
             ApplicationSettings.Instance.SaveData();
 
+            if (prvSetting == null)
+                return;
             prvSetting.DefaultPassword = prvViewModel.DefultPassword;
 
             // The casts truncate instead of checking range. For example, an entered count of 300
