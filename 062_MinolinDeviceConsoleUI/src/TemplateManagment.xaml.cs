@@ -140,8 +140,8 @@ namespace Minolin.DeviceConsole.UI
             {
                 if (e.Result == ClientSocket.Result.Success)
                 {
-                    // Polling stops only when the server reports success. On an error result or a
-                    // connection error, the timer is left as it was; only the indicator is hidden.
+                    // Polling stops when the request completes, whatever the outcome, and the
+                    // indicator is hidden.
                     prvTimer.IsEnabled = false;
                 }
                 else
@@ -154,6 +154,7 @@ namespace Minolin.DeviceConsole.UI
                 ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
+            prvTimer.IsEnabled = false;
             uxBusyIndicator.Hide();
         }
 
@@ -330,7 +331,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 // Only checked rows are sent for retransfer, together with the date range and the
                 // only-non-transferred flag from the dialog.
-                var transferTemplates = prvViewModel.SubItems.Where(n => n.IsSelected).Select(n => n.TemplateTransffer).ToList();
+                var transferTemplates = (prvViewModel.SubItems ?? new ObservableCollection<TemplateManagmentViewData>()).Where(n => n.IsSelected).Select(n => n.TemplateTransffer).ToList();
                 if (transferTemplates.Count > 0)
                 {
                     prvClientSocket.RetransferTrafficsAsync(App.Token, window.ViewModel.DateFrom, window.ViewModel.DateTo, window.ViewModel.OnlyNonTransferredTraffic, transferTemplates, null);
