@@ -92,7 +92,8 @@ namespace Minolin.DeviceConsole.UI
             foreach (var item in comboBoxes)
             {
                 ComboBox comboBox = element.FindName($@"{ComboBoxDefualtName}{item.UniqueName}") as ComboBox;
-                comboBox.ItemsSource = item.SettingValues;
+                if (comboBox != null)
+                    comboBox.ItemsSource = item.SettingValues;
             }
             // Every generated binding reads BindingObject[...] and every button binds Command to
             // "{Binding}", so the data context must be this instance for the fields to show values
