@@ -13,10 +13,10 @@ namespace Minolin.DeviceConsole.UI.PlugIn
         public DeviceCategoryAttribute(int id, string description, params IdentificationType[] identificationType)
         {
             if (id <= 0)
-                new ArgumentException("ID Can not be lower from 1");
+                throw new ArgumentException("ID Can not be lower from 1");
 
             if (String.IsNullOrEmpty(description))
-                new ArgumentException("description can not be null or empty");
+                throw new ArgumentException("description can not be null or empty");
 
             this.ID = id;
             this.Description = description;
