@@ -150,7 +150,6 @@ public static class Extensions
 			IConfigurationRoot config = configBuilder.Build();
 			settings = new(config);
 
-			File.AppendAllText(@"c:\text1.txt", $"IP :{settings.IPAddress} Port:{settings.ApiPort}");
 			builder.ConfigureServices(services => services
 				.AddSingleton<IConfiguration>(sp => config)
 				.ConfigureDefaultWebApiSettings(settings));
