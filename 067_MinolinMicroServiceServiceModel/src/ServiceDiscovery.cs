@@ -111,9 +111,12 @@ namespace Minolin.MicroService.ServiceModel
 		
 		public async Task RefreshAsync(int timeout=2000)
 		{
-			var t = Interlocked.CompareExchange(ref prvTaskCompletionSource, new TaskCompletionSource(), null);
-			if(t!= null)
+			var tcs = new TaskCompletionSource();
+			TaskCompletionSource? t;
+			while((t = Interlocked.CompareExchange(ref prvTaskCompletionSource, tcs, null)) != null)
 				await t.Task;
+			try
+			{
 			using UdpClient udpClient = new UdpClient();
 			udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, true);
 			udpClient.EnableBroadcast = true;
@@ -145,10 +148,14 @@ namespace Minolin.MicroService.ServiceModel
 				try
 				{
 					res = await Task.WhenAny(m, delay);
+					if (res == m)
+						await m;
 				}
 				catch (Exception ex)
 				{
 					prvLogger.AddLog("In Refresh - failed to receive",ex,LoggingLevel.Error);
+					if (delay.IsCompleted)
+						break;
 					await Task.Delay(100);
 					continue;
 				}
@@ -167,8 +174,12 @@ namespace Minolin.MicroService.ServiceModel
 				res= null;
 			}
 			udpClient.Close();
-			prvTaskCompletionSource?.SetResult();
-			Interlocked.Exchange(ref prvTaskCompletionSource, null);
+			}
+			finally
+			{
+				Interlocked.Exchange(ref prvTaskCompletionSource, null);
+				tcs.SetResult();
+			}
 		}
 
 		private void UpdateServiceInfo(ServiceInfo? m)
