@@ -145,8 +145,16 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				var error = res.Content.ReadFromJsonAsync<HttpError>().Result;
 				outParam = null;
+				HttpError? error;
+				try
+				{
+					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				}
+				catch (Exception)
+				{
+					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+				}
 				if (error == null)
 					return new Result(500,"Cannot read result from http response");
 				return new Result(error.Status??0, error.Title ?? error.Detail ??"No error message setted for this status code");
@@ -173,7 +181,15 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				var error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				HttpError? error;
+				try
+				{
+					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				}
+				catch (Exception)
+				{
+					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+				}
 				if (error == null)
 					return new Result(500, "Cannot read result from http response");
 				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
@@ -210,8 +226,16 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				var error = res.Content.ReadFromJsonAsync<HttpError>().Result;
 				outParam = default(byte[]);
+				HttpError? error;
+				try
+				{
+					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				}
+				catch (Exception)
+				{
+					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+				}
 				if (error == null)
 					return new Result(500, "Cannot read result from http response");
 				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
@@ -238,7 +262,15 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				var error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				HttpError? error;
+				try
+				{
+					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				}
+				catch (Exception)
+				{
+					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+				}
 				if (error == null)
 					return new Result(500, "Cannot read result from http response");
 				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
@@ -265,7 +297,15 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				var error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				HttpError? error;
+				try
+				{
+					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+				}
+				catch (Exception)
+				{
+					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+				}
 				if (error == null)
 					return new Result(500, "Cannot read result from http response");
 				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
