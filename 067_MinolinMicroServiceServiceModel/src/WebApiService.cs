@@ -146,7 +146,14 @@ namespace Minolin.MicroService.ServiceModel
         }
         internal async Task RequestHandlerAsync(HttpContext context, RequestDelegate next)
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(context.Request.GetTypedHeaders().AcceptLanguage.OrderByDescending(x => x.Quality ?? 1).Select(x => x.Value.ToString()).FirstOrDefault() ?? "en");
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(context.Request.GetTypedHeaders().AcceptLanguage.OrderByDescending(x => x.Quality ?? 1).Select(x => x.Value.ToString()).FirstOrDefault() ?? "en");
+            }
+            catch (CultureNotFoundException)
+            {
+                Thread.CurrentThread.CurrentCulture = enCulture;
+            }
             if (!context.Request.Path.HasValue)
             {
                 await next(context);
@@ -243,9 +250,10 @@ namespace Minolin.MicroService.ServiceModel
 
                                             if (!isSuccess)
                                             {
+                                                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
                                                 await context.Response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
                                             }
-                                            else
+                                            else if (values != null && values.Length > 0)
                                             {
                                                 values[0] = userInfo!;
                                             }
@@ -442,7 +450,7 @@ namespace Minolin.MicroService.ServiceModel
                                                     {
                                                         if (value != null)
                                                         {
-                                                            var t1 = outInfos[0].ParameterType;
+                                                            var t1 = outInfos[0].ParameterType.IsByRef ? outInfos[0].ParameterType.GetElementType()! : outInfos[0].ParameterType;
                                                             if (t1 == typeof(byte[]))
                                                             {
                                                                 var d = value as byte[];
@@ -529,7 +537,7 @@ namespace Minolin.MicroService.ServiceModel
                                 var h1 = methodInfo.ParameterInfos[i].GetCustomAttribute<HeaderAttribute>();
                                 if (h1 == null)
                                 {
-                                    objs[i] = JsonSerializer.Deserialize(jsonNode!, info.ParameterType, prvJsonSerializerOptions);
+                                    objs[i] = JsonSerializer.Deserialize(jsonNode!, methodInfo.ParameterInfos[i].ParameterType, prvJsonSerializerOptions);
                                 }
                                 else
                                 {
