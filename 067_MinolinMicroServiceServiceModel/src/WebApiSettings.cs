@@ -76,7 +76,7 @@ namespace Minolin.MicroService.ServiceModel
             ReceivePort = section.GetValue<ushort?>("ReceivePort") ?? (ushort)((ushort)SendPort + 1);
             // An absent Descriptors entry yields one default descriptor rather than an empty
             // array.
-            Descriptors = section.GetValue<DescriptorItem[]?>("Descriptors") ?? CreateDefaultDescriptors();
+            Descriptors = section.GetSection("Descriptors").Get<DescriptorItem[]?>() ?? CreateDefaultDescriptors();
         }
         public X509Certificate2? Certificate { get; set; }
         public ushort ApiPort { get; set; }
