@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 namespace Minolin.Sdk.Welnebex
@@ -53,7 +54,7 @@ namespace Minolin.Sdk.Welnebex
 						// Exchange takes the continuation and clears it, so one waiting consumer
 						// is resumed once per wake-up.
 						var login = Interlocked.Exchange(ref prvCountnute, null);
-						prvContext.Post((n) => login(), null);
+						prvContext.Post((n) => login?.Invoke(), null);
 					}
 					else
 					{
@@ -61,7 +62,7 @@ namespace Minolin.Sdk.Welnebex
 
 						ThreadPool.QueueUserWorkItem((n) =>
 						{
-							login();
+							login?.Invoke();
 						});
 					}
 				}
@@ -81,12 +82,12 @@ namespace Minolin.Sdk.Welnebex
 					if (prvContext != null)
 					{
 						var login = Interlocked.Exchange(ref prvCountnute, null);
-						prvContext.Post((n) => login(), null);
+						prvContext.Post((n) => login?.Invoke(), null);
 					}
 					else
 					{
 						var login = Interlocked.Exchange(ref prvCountnute, null);
-						login();
+						login?.Invoke();
 					}
 				}
 				else if (prvResetEvent != null)
@@ -143,6 +144,12 @@ namespace Minolin.Sdk.Welnebex
 
 			Interlocked.Exchange(ref prvContext, SynchronizationContext.Current);
 			Interlocked.Exchange(ref prvCountnute, continuation);
+
+			if (!prvIsRunning || !prvQueue.IsEmpty)
+			{
+				var login = Interlocked.Exchange(ref prvCountnute, null);
+				login?.Invoke();
+			}
 		}
 
 		/// <summary>
@@ -152,7 +159,20 @@ namespace Minolin.Sdk.Welnebex
 		/// <summary>
 		/// False means the queue was empty, which after completion marks the end of the items.
 		/// </summary>
-		bool IAwaiterCollection<T>.GetResult() => prvQueue.TryDequeue(out prvLastValue);
+		bool IAwaiterCollection<T>.GetResult()
+		{
+			if (prvQueue.TryDequeue(out prvLastValue))
+				return true;
+			ThrowIfFaulted();
+			return false;
+		}
+
+		private void ThrowIfFaulted()
+		{
+			var exception = prvException;
+			if (exception != null)
+				ExceptionDispatchInfo.Capture(exception).Throw();
+		}
 
 		IEnumerator<T> IEnumerable<T>.GetEnumerator()
 		{
@@ -183,12 +203,16 @@ namespace Minolin.Sdk.Welnebex
 					// The event is created lazily on first wait; CompareExchange keeps one
 					// instance if two threads race here.
 					Interlocked.CompareExchange(ref prvResetEvent, new ManualResetEventSlim(false), null);
-					prvResetEvent.Wait();
+					if (prvIsRunning && prvQueue.IsEmpty)
+						prvResetEvent.Wait();
 					// Reset after waking, so the next empty wait blocks again until another Add or
 					// TaskComplete.
 					prvResetEvent.Reset();
 					if (!prvIsRunning && prvQueue.IsEmpty)
+					{
+						ThrowIfFaulted();
 						return false;
+					}
 
 					if (prvQueue.TryDequeue(out prvLastValue))
 						return true;
@@ -196,6 +220,8 @@ namespace Minolin.Sdk.Welnebex
 
 			} while (prvIsRunning);
 
+			if (prvQueue.IsEmpty)
+				ThrowIfFaulted();
 			return !prvQueue.IsEmpty;
 		}
 
