@@ -32,11 +32,11 @@ namespace Minolin.Sdk.Welnebex
                     prvMacBytes[Index] = valid;
                     long macPart = valid;
                     long removeMask = 0xFF;
-                    // Through the indexer, byte i goes into bits i*8 upward, so byte 0 is the
-                    // lowest; FromString packs byte 0 as the highest, so the same address built
-                    // the two ways gives different numbers.
-                    macPart = macPart << (Index * 8);
-                    removeMask = removeMask << (Index * 8);
+                    // Through the indexer, byte i goes into bits (5-i)*8 upward, so byte 0 is the
+                    // highest, as FromString packs it, and the same address built the two ways
+                    // gives the same number.
+                    macPart = macPart << ((5 - Index) * 8);
+                    removeMask = removeMask << ((5 - Index) * 8);
 
                     // Clears the old byte with the mask before OR-ing in the new one so stale bits
                     // do not remain.
@@ -102,9 +102,9 @@ namespace Minolin.Sdk.Welnebex
         }
 
         /// <summary>
-        /// The hash is per instance, so equal MACs can hash differently.
+        /// The hash comes from the packed number, so equal MACs hash the same.
         /// </summary>
-        public override int GetHashCode() => base.GetHashCode();
+        public override int GetHashCode() => prvMacNumber.GetHashCode();
 
         public int CompareTo(object obj)
         {
@@ -124,7 +124,7 @@ namespace Minolin.Sdk.Welnebex
             if (other == null)
                 return 0;
             else
-                return (int)(other.prvMacNumber - prvMacNumber);
+                return prvMacNumber.CompareTo(other.prvMacNumber);
         }
 
         /// <summary>
