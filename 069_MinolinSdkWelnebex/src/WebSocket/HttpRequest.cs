@@ -11,6 +11,7 @@ namespace Minolin.Sdk.Welnebex.WebSocket
     internal class HttpRequest
     {
         private static SHA1 _SHA1;
+        private static readonly object _SHA1Lock = new object();
         private const string SHA1_GUID_KEY = "258EAFA5-E914-47DA-95CA-C5AB0DC85B11";
         private Socket _Socket;
         #region Internal
@@ -36,7 +37,7 @@ namespace Minolin.Sdk.Welnebex.WebSocket
             if (Headers?.ContainsKey("Connection") ?? false)
             {
                 var connection = Headers["Connection"];
-                if (connection?.Trim() == "Upgrade")
+                if (connection != null && Array.Exists(connection.Split(','), t => string.Equals(t.Trim(), "Upgrade", StringComparison.OrdinalIgnoreCase)))
                 {
                     if (Headers?.ContainsKey("Upgrade") ?? false)
                     {
@@ -58,11 +59,14 @@ namespace Minolin.Sdk.Welnebex.WebSocket
                     && Headers.ContainsKey("Sec-WebSocket-Version"))
                 {
                     var key = Encoding.UTF8.GetBytes(Headers["Sec-WebSocket-Key"] + SHA1_GUID_KEY);
-                    if (_SHA1 == null)
+                    lock (_SHA1Lock)
                     {
-                        _SHA1 = SHA1.Create();
+                        if (_SHA1 == null)
+                        {
+                            _SHA1 = SHA1.Create();
+                        }
+                        key = _SHA1.ComputeHash(key);
                     }
-                    key = _SHA1.ComputeHash(key);
                     if (Response.Headers == null)
                     {
                         Response.Headers = new Dictionary<string, string>();
