@@ -265,7 +265,9 @@ namespace Minolin.Talrilia.Fingerprint.IPC
                     }
                     catch (Exception ex)
                     {
+                        exitCode = ActionResult.InternalError;
                         Program.Logger.AddLog("ClearLogs Exception", ex);
+                        ReleaseDevice();
                     }
                 }
                 // With no subscriber or no caller dispatcher, the result is dropped.
@@ -445,13 +447,16 @@ namespace Minolin.Talrilia.Fingerprint.IPC
                                     Program.Logger.AddLog("ReadGeneralLogData Error(" + this.GetLastError() + ").");
                                 }
                                 EnableDevice();
-                                Disconnect();
                             }
+                            Disconnect();
                         }
                     }
                     catch (Exception ex)
                     {
+                        exitCode = ActionResult.InternalError;
+                        traffics.Clear();
                         Program.Logger.AddLog("GetNewTraffics Exception", ex);
+                        ReleaseDevice();
                     }
                 }
                 // Unlike the other operations, this one raises the event directly on the STA
@@ -541,13 +546,16 @@ namespace Minolin.Talrilia.Fingerprint.IPC
                                 }
                                 EnableDevice();
                                 Program.Logger.AddLog("GetTraffics Network EnableDevice");
-                                Disconnect();
                             }
+                            Disconnect();
                         }
                     }
                     catch (Exception ex)
                     {
+                        exitCode = ActionResult.InternalError;
+                        traffics.Clear();
                         Program.Logger.AddLog("GetTraffics Exception", ex);
+                        ReleaseDevice();
                     }
                 }
                 // As with new traffics, the event is raised on the STA thread when there is no
@@ -600,6 +608,7 @@ namespace Minolin.Talrilia.Fingerprint.IPC
                     }
                     catch (Exception ex)
                     {
+                        exitCode = ActionResult.InternalError;
                         Program.Logger.AddLog("SetDateTimeToCurrent Exception", ex);
                     }
                 }
@@ -655,6 +664,22 @@ namespace Minolin.Talrilia.Fingerprint.IPC
         {
             prvTalrilia.CloseCommPort();
             Program.Logger.AddLog("Disconnected");
+        }
+
+        /// <summary>
+        /// Re-enables the clock and closes the port after an operation threw.
+        /// </summary>
+        private void ReleaseDevice()
+        {
+            try
+            {
+                EnableDevice();
+                Disconnect();
+            }
+            catch (Exception ex)
+            {
+                Program.Logger.AddLog("ReleaseDevice Exception", ex);
+            }
         }
 
         /// <summary>
