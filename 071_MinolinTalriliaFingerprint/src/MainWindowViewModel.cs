@@ -238,10 +238,10 @@ namespace Minolin.Talrilia.Fingerprint
                 if (toFile)
                 {
                     var arr = ToSyrilin(e.Traffics);
-                    // The StreamWriter overwrites the chosen file, so when several devices are
-                    // downloaded to file each completion replaces the previous device's records
-                    // and only the last device's records remain.
-                    using (StreamWriter sw = new StreamWriter(prvFileName))
+                    // The StreamWriter appends to the chosen file, which is emptied when it is
+                    // chosen, so when several devices are downloaded to file each completion adds
+                    // its records after the previous device's records.
+                    using (StreamWriter sw = new StreamWriter(prvFileName, true))
                     {
                         foreach (var item in arr)
                         {
@@ -760,6 +760,7 @@ namespace Minolin.Talrilia.Fingerprint
                 if (prvSaveFileDialog.ShowDialog(prvMainWindow).GetValueOrDefault())
                 {
                     prvFileName = prvSaveFileDialog.FileName;
+                    File.WriteAllText(prvFileName, string.Empty);
                 }
                 else
                 {
@@ -840,6 +841,12 @@ namespace Minolin.Talrilia.Fingerprint
                     catch (Exception ex)
                     {
                         Program.Logger.AddLog("Sql Connection Error", ex);
+                        prvMainWindow.Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            MessageBox.Show(Properties.Resources.ConnectionFailMessage);
+                            StatusBarMessage = "";
+                            ImportFromFileEnabled = true;
+                        }));
                     }
                     if (connection.State == ConnectionState.Open)
                     {
