@@ -51,6 +51,7 @@ namespace Minolin.Talrilia.Fingerprint.Service
         /// </summary>
         public bool GetNewTraffics(DeviceEntity entity, System.Action<Traffic> trafficAvailable)
         {
+            bool commPortOpen = false;
             try
             {
                 string address = entity.IpAddress.ToString();
@@ -73,6 +74,7 @@ namespace Minolin.Talrilia.Fingerprint.Service
                     }
                     else
                     {
+                        commPortOpen = true;
                         axFP_CLOCK.ReadMark = true;
                         // A second argument of 0 disables the device while it is read. Each return
                         // path below passes 1 to enable it again before the port is closed.
@@ -129,6 +131,11 @@ namespace Minolin.Talrilia.Fingerprint.Service
             catch (Exception exp)
             {
                 Program.Logger.AddLog($"GetNewTraffics Device Name:{entity.Name} IP:{entity.IpAddress} Exception", exp);
+                if (commPortOpen)
+                {
+                    axFP_CLOCK.EnableDevice((int)entity.ID, 1);
+                    axFP_CLOCK.CloseCommPort();
+                }
                 return false;
             }
         }
@@ -138,6 +145,7 @@ namespace Minolin.Talrilia.Fingerprint.Service
         /// </summary>
         public bool GetTraffics(DeviceEntity entity, System.Action<Traffic> trafficAvailable)
         {
+            bool commPortOpen = false;
             try
             {
                 string address = entity.IpAddress.ToString();
@@ -158,6 +166,7 @@ namespace Minolin.Talrilia.Fingerprint.Service
                     }
                     else
                     {
+                        commPortOpen = true;
                         // As in GetNewTraffics, the device is disabled with 0 while reading and
                         // enabled again with 1 before the port is closed.
                         if (!axFP_CLOCK.EnableDevice((int)entity.ID, 0))
@@ -206,6 +215,11 @@ namespace Minolin.Talrilia.Fingerprint.Service
             catch (Exception exp)
             {
                 Program.Logger.AddLog($"GetNewTraffics Device Name:{entity.Name} IP:{entity.IpAddress} Exception", exp);
+                if (commPortOpen)
+                {
+                    axFP_CLOCK.EnableDevice((int)entity.ID, 1);
+                    axFP_CLOCK.CloseCommPort();
+                }
                 return false;
             }
         }
