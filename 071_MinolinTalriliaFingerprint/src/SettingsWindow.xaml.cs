@@ -43,6 +43,7 @@ namespace Minolin.Talrilia.Fingerprint {
 			prvTimer.Tick += PrvTimer_Tick;
 			prvTimer.Interval = new TimeSpan(0, 0, 1);
 			prvTimer.Start();
+			settingsWindow.Closed += (s, e) => prvTimer.Stop();
 		}
 
 		/// <summary>
