@@ -152,7 +152,7 @@ namespace Minolin.Talrilia.Fingerprint
         }
         private bool Validate()
         {
-            // The same list instance is reused across runs and handed to ErrorItems. It is cleared
+            // The same list instance is reused across runs and a copy is handed to ErrorItems. It is cleared
             // first so errors from an earlier run do not pile up.
             prvErrorItems.Clear();
 
@@ -227,23 +227,16 @@ namespace Minolin.Talrilia.Fingerprint
             {
                 if (prvOriginal.ID == 0)
                 {//Add new device
-                    // Only the first device with this address is checked. If a later device shares
-                    // the address and port, it is not caught here.
-                    int? portNumber = prvDevices.FirstOrDefault(n => n.IpAddress == IpAddress)?.Port;
-                    if (portNumber == Port)
+                    // Any device with this address and port counts as a duplicate.
+                    if (prvDevices.Any(n => n.IpAddress == IpAddress && n.Port == Port))
                         prvErrorItems.Add(new ErrorItemViewModel() { Title = Minolin.Talrilia.Fingerprint.Properties.Resources.IpAddress, Description = Minolin.Talrilia.Fingerprint.Properties.Resources.DuplicateIpAddress });
                 }
                 else
                 {//Edit a device
-                    if (prvDevices.Any(n => n.IpAddress == IpAddress && n != prvOriginal))
+                    // Any other device with this address and port counts as a duplicate.
+                    if (prvDevices.Any(n => n.IpAddress == IpAddress && n.Port == Port && n != prvOriginal))
                     {
-                        int? portNumber = prvDevices.FirstOrDefault(n => n.IpAddress == IpAddress)?.Port;
-                        int? portNumber2 = Port;
-                        // This compares against the first device with this address. If that device
-                        // is the original being edited, no error is added, even when another
-                        // device has the same address and port.
-                        if (portNumber == portNumber2 && prvDevices.First(n => n.IpAddress == IpAddress) != prvOriginal)
-                            prvErrorItems.Add(new ErrorItemViewModel() { Title = Minolin.Talrilia.Fingerprint.Properties.Resources.IpAddress, Description = Minolin.Talrilia.Fingerprint.Properties.Resources.DuplicateIpAddress });
+                        prvErrorItems.Add(new ErrorItemViewModel() { Title = Minolin.Talrilia.Fingerprint.Properties.Resources.IpAddress, Description = Minolin.Talrilia.Fingerprint.Properties.Resources.DuplicateIpAddress });
                     }
                 }
             }
@@ -251,7 +244,7 @@ namespace Minolin.Talrilia.Fingerprint
             // list stays visible until CloseError clears it.
             if (prvErrorItems.Count > 0)
             {
-                ErrorItems = prvErrorItems;
+                ErrorItems = new List<ErrorItemViewModel>(prvErrorItems);
             }
             return (prvErrorItems.Count == 0);
         }
