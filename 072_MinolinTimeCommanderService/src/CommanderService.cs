@@ -39,8 +39,15 @@ namespace Minolin.Time.Commander.Service
 			{
 				Program.AddLog("Auto Traffic is Started");
 				// prvHost is assigned only in PrepareService. If host setup failed, this throws on
-				// the timer thread, and the Change call below is then skipped, so the timer stops.
-				prvHost.Client.AutoTrafficAsync();
+				// the timer thread; the error is logged and the timer is still re-armed below.
+				try
+				{
+					prvHost.Client.AutoTrafficAsync();
+				}
+				catch (Exception ex)
+				{
+					Program.AddLog("Faild to run Auto Traffic.", ex);
+				}
 			}
 			// The timer is re-armed 4 hours (14400000 ms) ahead whether or not the job ran. Only
 			// ticks that land between 01:00 and 06:59 start a job.
@@ -65,7 +72,14 @@ namespace Minolin.Time.Commander.Service
 			if (IsRunHour(DateTime.Now))
 			{
 				Program.AddLog("Start Process");
-				prvHost.Client.ProcessAsync();
+				try
+				{
+					prvHost.Client.ProcessAsync();
+				}
+				catch (Exception ex)
+				{
+					Program.AddLog("Faild to run Process.", ex);
+				}
 			}
 			prvProcessTimer.Change(14400000, Timeout.Infinite);
 		}
@@ -166,7 +180,7 @@ namespace Minolin.Time.Commander.Service
 					// credentials, so none is set.
 					tcpBinding = new BasicHttpBinding() { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0) };
 				if (winServiceAddress.ToLower().Contains("https"))
-					hostBinding = new WSHttpBinding() { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0) };
+					hostBinding = new WSHttpBinding(SecurityMode.Transport) { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0) };
 				else
 					hostBinding = new BasicHttpBinding() { SendTimeout = new TimeSpan(1, 0, 0), ReceiveTimeout = new TimeSpan(1, 0, 0) };
 				prvHost = new CommanderSide<CommanderControl>(ConfigurationManager.AppSettings["WinServiceAddress"],hostBinding,ConfigurationManager.AppSettings["RemoteServiceAddress"],tcpBinding);
