@@ -27,7 +27,7 @@ namespace Minolin.Time.Commander.Socket
 
         /// <summary>
         /// Listens at baseAddress + "/Notification". Note that the endpoint contract given here is
-        /// ICommanderControl, not the ICommanderRequest constraint on TT.
+        /// ICommanderRequest, the constraint on TT.
         /// </summary>
         class ClientHost<TT> : ServiceHost where TT : ICommanderRequest
         {
@@ -40,7 +40,7 @@ namespace Minolin.Time.Commander.Socket
                 binding.ReceiveTimeout = new TimeSpan(1, 0, 0);
                 // For ServiceHost to accept this endpoint, the contract it names must be
                 // implemented by TT.
-                this.AddServiceEndpoint(typeof(ICommanderControl), binding, "Notification");
+                this.AddServiceEndpoint(typeof(ICommanderRequest), binding, "Notification");
             }
         }
 
