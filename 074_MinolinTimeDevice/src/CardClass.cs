@@ -140,6 +140,8 @@ namespace Minolin.Time.Device
             // so that exactly one Monitor.Exit runs on each path.
             Monitor.Enter(CardAsync); lockActive = true;
             try
+            {
+            try
             { cn.Open(); }
             catch (Exception ex)
             { Utility.SetResultByException(result, Entity.Card, ex); }
@@ -199,11 +201,14 @@ namespace Minolin.Time.Device
                 }
                 finally { cn.Close(); }
             }
+            }
+            finally
+            {
             // This exit covers every path that did not reach the early release: the connection
-            // failed to open, a duplicate or unreturned card was found, or an exception was thrown
-            // before line 143.
+            // failed to open, a duplicate or unreturned card was found, or an exception was thrown.
             if (lockActive)
                 Monitor.Exit(CardAsync);
+            }
 
             return result;
         }
