@@ -390,6 +390,7 @@ namespace Minolin.Time.Device.Service
                                 plugIn.DeviceID = info.DeviceID;
                                 plugIn.ConnectionStateChanged += p_ConnectionStateChanged;
                                 plugIn.OnAuthentication += p_OnAuthentication;
+                                plugIn.Message += p_Message;
                                 prvPlugIns.Add(plugIn);
                             }
                         }
