@@ -25,6 +25,7 @@ namespace Minolin.Time.Device.Service
         /// </summary>
         bool EndNotify(IAsyncResult result);
 
+        [OperationContract]
         void NotifyConnectionState(int deviceID, DeviceConnectionState state);
 
         [OperationContract(AsyncPattern = true)]
