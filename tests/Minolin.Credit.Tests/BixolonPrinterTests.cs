@@ -83,6 +83,29 @@ namespace Minolin.Credit.Tests
         }
 
         [Fact]
+        public void PrintsTheLetterAfterLamAlefAsAfterANonJoiningLetter()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var printer = CreatePrinter(((IPEndPoint)listener.LocalEndpoint).Port);
+                var job = ServeOnce(listener, 0, null);
+
+                // Lam alef beh: the ligature (0xF2) does not join forward, so beh takes 0x93, not
+                // its joined final form 0x92. Glyphs go out right to left.
+                printer.Print("\u0644\u0627\u0628", true, false);
+
+                Assert.True(job.Wait(10000));
+                Assert.Equal(new byte[] { 0x93, 0xF2, 0x0A, 0x1D, 0x56, 0x41, 0x00 }, job.Result);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void ReadsThePrinterStatusFromItsStatusReply()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
