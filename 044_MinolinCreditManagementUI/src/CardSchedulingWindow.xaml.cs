@@ -93,7 +93,7 @@ namespace Minolin.CreditManagement.UI
             {
               if (subSubItem.HasDiscount == true)
               {
-                string[] d = subSubItem.Discount.ToString().Split('.');
+                string[] d = Convert.ToString(subSubItem.Discount, CultureInfo.InvariantCulture).Split('.');
                 if (d.Length > 0)
                  {
                    if (d[0].Length > 2)
@@ -126,7 +126,7 @@ namespace Minolin.CreditManagement.UI
               // Morning, noon and evening are checked independently, in that order.
               if (subSubItem.AllMornings == true && subSubItem.AllMorningsHasDiscount == true)
               {
-                string[] d = subSubItem.AllMorningsDiscount.ToString().Split('.');
+                string[] d = Convert.ToString(subSubItem.AllMorningsDiscount, CultureInfo.InvariantCulture).Split('.');
                 if (d.Length > 0)
                 {
                   if (d[0].Length > 2)
@@ -154,7 +154,7 @@ namespace Minolin.CreditManagement.UI
               }
               if (subSubItem.AllNoons == true && subSubItem.AllNoonsHasDiscount == true)
               {
-                string[] d = subSubItem.AllNoonsDiscount.ToString().Split('.');
+                string[] d = Convert.ToString(subSubItem.AllNoonsDiscount, CultureInfo.InvariantCulture).Split('.');
                 if (d.Length > 0)
                 {
                   if (d[0].Length > 2)
@@ -182,7 +182,7 @@ namespace Minolin.CreditManagement.UI
               }
               if (subSubItem.AllEvenings == true && subSubItem.AllEveningsHasDiscount == true)
               {
-                string[] d = subSubItem.AllEveningsDiscount.ToString().Split('.');
+                string[] d = Convert.ToString(subSubItem.AllEveningsDiscount, CultureInfo.InvariantCulture).Split('.');
                 if (d.Length > 0)
                 {
                   if (d[0].Length > 2)
