@@ -98,7 +98,7 @@ namespace Minolin.CreditManagement.UI {
                        Result result= this.prvClientSocket.GetRelayInfoByDeviceType(App.Token,this.ViewModel.SelectedDeviceType.ID,out relayInfoList);
                         if (result == Result.Success)
                         {
-                            this.ViewModel.RelayIndexesCount=relayInfoList.FirstOrDefault().RelayCount;
+                            this.ViewModel.RelayIndexesCount = relayInfoList != null && relayInfoList.Count > 0 ? relayInfoList.First().RelayCount : 0;
                             int deviceId = this.ViewModel.OriginalDevice != null ? this.ViewModel.OriginalDevice.ID : 0;
                             SpecialRelayWindow wnd = new SpecialRelayWindow(deviceId
                                 , this.ViewModel.RelayIndexesCount.Value, prvOriginalRelayDetailsList, this.prvEditedRelayDetailsList);
