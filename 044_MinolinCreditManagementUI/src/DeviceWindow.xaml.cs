@@ -125,6 +125,7 @@ namespace Minolin.CreditManagement.UI {
                         this.ViewModel.IP = e.Device.IP;
                         this.ViewModel.Port = e.Device.Port;
                         this.ViewModel.IsLocal = e.Device.IsLocalDevice;
+                        this.ViewModel.OriginalDevice = e.Device;
                     }
                 }
                 else
