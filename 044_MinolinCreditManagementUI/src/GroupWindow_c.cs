@@ -290,8 +290,8 @@ namespace Minolin.CreditManagement.UI
                     {
                         // The expiration table stores its values as int, so the gift amount is
                         // cast.
-                        group.Settings.SpecialCreditExpiration = GroupWindowViewModel.CreditOriginals.ToDictionary(n =>
-                            n.SpecificAmount, m => (int)m.GiftAmont);
+                        group.Settings.SpecialCreditExpiration = GroupWindowViewModel.CreditOriginals.GroupBy(n =>
+                            n.SpecificAmount).ToDictionary(g => g.Key, g => (int)g.First().GiftAmont);
                     }
 
                     if (GroupWindowViewModel.CountDayChargeOriginal.HasValue)
