@@ -56,5 +56,19 @@ namespace Minolin.CreditUI.Tests
             search.AmountCheckBox = false;
             Assert.False(search.ToAmountEnabled);
         }
+
+        [Fact]
+        public void GroupGiftCardExpirationRadiosRefreshTheFollowMainSettingsRadio()
+        {
+            var group = new GroupWindowViewModel();
+            var changed = new System.Collections.Generic.List<string>();
+            group.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            group.IsSpecificDays = true;
+
+            // The follow-main-settings radio is told to uncheck itself.
+            Assert.Contains(nameof(GroupWindowViewModel.IsFallowMainSettingsCard), changed);
+            Assert.False(group.IsFallowMainSettingsCard);
+        }
     }
 }
