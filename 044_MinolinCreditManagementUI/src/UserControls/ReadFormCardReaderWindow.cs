@@ -271,7 +271,7 @@ namespace Minolin.CreditManagement.UI.UserControls
                     // The lookup is handed to the thread pool so this serial thread returns at
                     // once. OnDataCompleted sends the UI and socket work back through the
                     // Dispatcher.
-                    ThreadPool.QueueUserWorkItem(n => { prvCardDataReceived(buffer, e); });
+                    ThreadPool.QueueUserWorkItem(n => { prvCardDataReceived(bArray, e); });
                 }
             }
             catch(Exception ex)
