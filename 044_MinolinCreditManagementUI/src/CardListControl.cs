@@ -122,8 +122,8 @@ namespace Minolin.CreditManagement.UI
         }
 
         /// <summary>
-        /// UserState is the last argument of CardChangeStatusAsync, which is always the same as the
-        /// requested status. It is applied to whichever card is selected when the reply arrives.
+        /// UserState is the last argument of CardChangeStatusAsync: the card row and the requested
+        /// status, applied to that row when the reply arrives.
         /// </summary>
         private void prvClientSocket_CardChangeStatusCompleted(object sender, ClientSocketClass.CardChangeStatusCompletedEventArgs e)
         {
@@ -132,7 +132,8 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Result.Success)
                 {
-                    prvViewModel.SelectedCard.Status = (bool)e.UserState;
+                    var state = (Tuple<CardsViewModel, bool>)e.UserState;
+                    state.Item1.Status = state.Item2;
                 }
                 else
                 {
@@ -158,7 +159,7 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Result.Success)
                 {
-                    prvViewModel.Cards.Remove(prvViewModel.SelectedCard);
+                    prvViewModel.Cards.Remove((CardsViewModel)e.UserState);
                 }
                 else if (e.Result == Result.RecordNeedRefresh)
                 {
@@ -253,13 +254,13 @@ namespace Minolin.CreditManagement.UI
                     if (ExMessageBoxWpf.Show("آیا برای غیر فعال کردن کارت موردنظر اطمینان دارید؟", "هشدار", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, Window.GetWindow(this)) == MessageResult.Yes)
                     {
                         uxBusyIndicator.Show();
-                        prvClientSocket.CardChangeStatusAsync(App.Token, prvViewModel.SelectedCard.ID, false, false);
+                        prvClientSocket.CardChangeStatusAsync(App.Token, prvViewModel.SelectedCard.ID, false, Tuple.Create(prvViewModel.SelectedCard, false));
                     }
                 }
                 else
                 {
                     uxBusyIndicator.Show();
-                    prvClientSocket.CardChangeStatusAsync(App.Token, prvViewModel.SelectedCard.ID, true, true);
+                    prvClientSocket.CardChangeStatusAsync(App.Token, prvViewModel.SelectedCard.ID, true, Tuple.Create(prvViewModel.SelectedCard, true));
                 }
             }
             else
@@ -278,7 +279,7 @@ namespace Minolin.CreditManagement.UI
                     var prvCard = prvViewModel.SelectedCard.CardDataModel;
                     // RemoveCardAsync takes its argument by ref, and a property cannot be passed
                     // by ref, so the model is copied into a local first.
-                    prvClientSocket.RemoveCardAsync(App.Token, ref prvCard);
+                    prvClientSocket.RemoveCardAsync(App.Token, ref prvCard, prvViewModel.SelectedCard);
                 }
             }
             else
