@@ -55,7 +55,7 @@ public partial class ItemListControl : UserControl
         {
             if (e.Result == Result.Success)
             {
-                prvViewModel.Items.Remove(prvViewModel.SelectedItem);
+                prvViewModel.Items.Remove((Item)e.UserState);
                 
             }
             else if(e.Result == Result.TransactionConflict)
@@ -180,9 +180,10 @@ public partial class ItemListControl : UserControl
         {
             if (e.Result == Result.Success)
             {
-                // UserState is the last argument given to ItemChangeStatusAsync, so it must always
-                // match the status that was requested.
-                prvViewModel.SelectedItem.Status = (bool)e.UserState;                       
+                // UserState is the last argument given to ItemChangeStatusAsync: the item row and
+                // the status that was requested.
+                var state = (Tuple<Item, bool>)e.UserState;
+                state.Item1.Status = state.Item2;
             }
             else
             {
@@ -309,7 +310,7 @@ public partial class ItemListControl : UserControl
                 var selectedItem = prvViewModel.SelectedItem;
                 // The service call takes the item by ref, and a property cannot be passed by ref,
                 // so a local copy of the reference is used.
-                prvClientSocket.RemoveItemAsync(App.Token, ref selectedItem);
+                prvClientSocket.RemoveItemAsync(App.Token, ref selectedItem, selectedItem);
             }
         }
         else
@@ -330,13 +331,13 @@ public partial class ItemListControl : UserControl
                     uxBusyIndicator.Show();
                     // Only disabling asks for confirmation; enabling goes straight to the service.
                     // The last argument comes back as UserState.
-                    prvClientSocket.ItemChangeStatusAsync(App.Token, prvViewModel.SelectedItem.ID, false, false);
+                    prvClientSocket.ItemChangeStatusAsync(App.Token, prvViewModel.SelectedItem.ID, false, Tuple.Create(prvViewModel.SelectedItem, false));
                 }
             }
             else
             {
                 uxBusyIndicator.Show();
-                prvClientSocket.ItemChangeStatusAsync(App.Token, prvViewModel.SelectedItem.ID, true, true);
+                prvClientSocket.ItemChangeStatusAsync(App.Token, prvViewModel.SelectedItem.ID, true, Tuple.Create(prvViewModel.SelectedItem, true));
             }
         }
         else
