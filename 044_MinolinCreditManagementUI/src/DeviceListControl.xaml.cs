@@ -77,7 +77,7 @@ namespace Minolin.CreditManagement.UI
             if (e.Error == null)
             {
                 if (e.Result == Result.Done)
-                    prvViewModel.Devices.Remove(prvViewModel.SelectedDevice);
+                    prvViewModel.Devices.Remove((Device)e.UserState);
                 else if (e.Result == Result.OldData)
                 {
                     // OldData means the device changed on the server since it was loaded, and
@@ -186,7 +186,7 @@ namespace Minolin.CreditManagement.UI
                     var Device = prvViewModel.SelectedDevice;
                     // A property can't be passed by ref, so the selection is copied to a local
                     // first.
-                    prvClientSocket.RemoveDeviceAsync(App.Token, ref Device);
+                    prvClientSocket.RemoveDeviceAsync(App.Token, ref Device, Device);
                 }
             }
             else
