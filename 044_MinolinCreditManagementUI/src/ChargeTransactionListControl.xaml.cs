@@ -41,7 +41,7 @@ namespace Minolin.CreditManagement.UI
                 {
                     // Removes the cancelled charge locally instead of reloading the list from the
                     // server.
-                    prvViewModel.Charges.Remove(prvViewModel.SelectedCharge);
+                    prvViewModel.Charges.Remove((ChargeTransaction)e.UserState);
                 }
                 else
                 {
@@ -89,7 +89,7 @@ namespace Minolin.CreditManagement.UI
                     + " ریال در تاریخ:  " + ShamsiDate.FromGregorian(prvViewModel.SelectedCharge.DateTime) + " اطمینان دارید؟", "هشدار", MessageBoxFaButtons.YesNoCancel, MessageBoxFaIcon.Question)==MessageResult.Yes)
                 {
                     uxBusyIndicator.Show();
-                    prvClientSocket.RevokeCreditExtentionAsync(App.Token, prvViewModel.SelectedCharge.ID);
+                    prvClientSocket.RevokeCreditExtentionAsync(App.Token, prvViewModel.SelectedCharge.ID, prvViewModel.SelectedCharge);
                 }
             }
             else
