@@ -40,8 +40,8 @@ namespace Minolin.CreditManagement.UI
                 if (e.Result == ClientSocket.Result.OK)
                 {
                     // Drops the row locally instead of running the search again. It removes
-                    // whatever row is selected when the reply arrives.
-                    prvViewModel.RefundTransactions.Remove(prvViewModel.SelectedRefundTransAction);
+                    // the row that was sent with the request.
+                    prvViewModel.RefundTransactions.Remove((RefundTransaction)e.UserState);
                 }
                 else
                 {
@@ -121,7 +121,7 @@ namespace Minolin.CreditManagement.UI
 
                     // The reply is handled in prvClientSocket_RevokeRefundCompleted, which hides
                     // the busy indicator again.
-                    prvClientSocket.RevokeRefundAsync(App.Token, this.prvViewModel.SelectedRefundTransAction.ID);
+                    prvClientSocket.RevokeRefundAsync(App.Token, this.prvViewModel.SelectedRefundTransAction.ID, this.prvViewModel.SelectedRefundTransAction);
                 }
             }
             else
