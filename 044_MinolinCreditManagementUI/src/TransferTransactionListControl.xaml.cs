@@ -39,7 +39,7 @@ namespace Minolin.CreditManagement.UI
                 {
                     // Only a successful result removes the row locally. The list is not reloaded
                     // from the server.
-                    prvViewModel.CreditTransferList.Remove(prvViewModel.SelectedCreditTransfer);
+                    prvViewModel.CreditTransferList.Remove((CreditTransferTransaction)e.UserState);
                 }
                 else
                 {
@@ -86,7 +86,7 @@ namespace Minolin.CreditManagement.UI
                 if (ExMessageBoxWpf.Show("آیا از لغو انتقال با مبلغ " + prvViewModel.SelectedCreditTransfer.Amount.ToString("C0", new NumberFormatInfo { CurrencySymbol = "" }) + " ریال در تاریخ:  " + ShamsiDate.FromGregorian(prvViewModel.SelectedCreditTransfer.DateTime) + " اطمینان دارید؟", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question, Window.GetWindow(this)) == MessageResult.Yes)
                 {
                     uxBusyIndicator.Show();
-                    prvClientSocket.RevokeCreditTransferAsync(App.Token, prvViewModel.SelectedCreditTransfer.ID, null);
+                    prvClientSocket.RevokeCreditTransferAsync(App.Token, prvViewModel.SelectedCreditTransfer.ID, prvViewModel.SelectedCreditTransfer);
                 }
             }
             else
