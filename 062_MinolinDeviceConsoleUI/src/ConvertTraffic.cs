@@ -144,8 +144,8 @@ namespace Minolin.DeviceConsole.UI
         }
         /// <summary>
         /// Cuts one record into fields and maps them by position onto a view. Returns null when a
-        /// fixed-layout field has neither a marker pair nor a width, when a marker pair is not
-        /// found, or when the personnel code is not numeric.
+        /// fixed-layout field has neither a marker pair nor a width, when its marker is not found,
+        /// or when the personnel code is not numeric.
         /// </summary>
         public ExtraTrafficDateView GetField(string Record)
         {
@@ -203,13 +203,18 @@ namespace Minolin.DeviceConsole.UI
                     }
                     else if (!String.IsNullOrEmpty(Field.LeftText) && Field.CharCount != 0)
                     {
-                        leftIndex = Record.IndexOf(Field.LeftText, rightIndex) + Field.LeftText.Length;
+                        leftIndex = Record.IndexOf(Field.LeftText, rightIndex);
+                        if (leftIndex < 0)
+                            return null;
+                        leftIndex += Field.LeftText.Length;
                         fields.Add(Record.Substring(leftIndex, Field.CharCount));
                         rightIndex = Field.CharCount + leftIndex;
                     }
                     else if (!String.IsNullOrEmpty(Field.RightText) && Field.CharCount != 0)
                     {
                         rightIndex = Record.IndexOf(Field.RightText, rightIndex);
+                        if (rightIndex < 0)
+                            return null;
                         // The field is the CharCount characters directly before RightText, e.g.
                         // RightText at 12 with CharCount 4 reads positions 8 to 11.
                         fields.Add(Record.Substring(rightIndex - Field.CharCount, Field.CharCount));
@@ -236,7 +241,8 @@ namespace Minolin.DeviceConsole.UI
                     if (!String.IsNullOrEmpty(Fields[i].LeftText))
                     {
                         var lIndex = rColumns[i].IndexOf(Fields[i].LeftText);
-                        rColumns[i] = rColumns[i].Substring(lIndex + Fields[i].LeftText.Length, rColumns[i].Length - (lIndex + Fields[i].LeftText.Length));
+                        if (lIndex >= 0)
+                            rColumns[i] = rColumns[i].Substring(lIndex + Fields[i].LeftText.Length, rColumns[i].Length - (lIndex + Fields[i].LeftText.Length));
                     }
                     if (!String.IsNullOrEmpty(Fields[i].RightText))
                     {
@@ -337,7 +343,7 @@ namespace Minolin.DeviceConsole.UI
         /// <summary>
         /// Reads a date character by character against a format mask. Y/y, M, D/d, H/h, m and s
         /// each collect a digit. Any other format char must match the input char exactly, or the
-        /// result is null.
+        /// result is null; so is a field that is not a number, such as header text.
         /// </summary>
         public DateTime? ConvertDateTime(string date, string format)
         {
@@ -426,7 +432,8 @@ namespace Minolin.DeviceConsole.UI
             int nYear = 0, nMonth = 0, nDay = 0, nHour = 0, nMinute = 0, nSecond = 0;
             if (!string.IsNullOrEmpty(year))
             {
-                nYear = int.Parse(year);
+                if (!int.TryParse(year, out nYear))
+                    return null;
                 // Short years are widened by adding 2000 or 1400, so "05" becomes 2005 when
                 // Gregorian and 1405 otherwise.
                 if (year.Length < 4)
@@ -443,23 +450,28 @@ namespace Minolin.DeviceConsole.UI
             }
             if (!string.IsNullOrEmpty(month))
             {
-                nMonth = int.Parse(month);
+                if (!int.TryParse(month, out nMonth))
+                    return null;
             }
             if (!string.IsNullOrEmpty(day))
             {
-                nDay = int.Parse(day);
+                if (!int.TryParse(day, out nDay))
+                    return null;
             }
             if (!string.IsNullOrEmpty(hour))
             {
-                nHour = int.Parse(hour);
+                if (!int.TryParse(hour, out nHour))
+                    return null;
             }
             if (!string.IsNullOrEmpty(minute))
             {
-                nMinute = int.Parse(minute);
+                if (!int.TryParse(minute, out nMinute))
+                    return null;
             }
             if (!string.IsNullOrEmpty(second))
             {
-                nSecond = int.Parse(second);
+                if (!int.TryParse(second, out nSecond))
+                    return null;
             }
             if (IsGregorian)
             {
