@@ -42,9 +42,8 @@ namespace Minolin.DeviceConsole.UI.Tests
             var file = Path.GetTempFileName();
             try
             {
-                // Comma between fields, new line between records (the last character of each
-                // record before its separator is dropped, so each line ends with a spare one).
-                File.WriteAllText(file, "1001,2024/03/05,08:30,O;\n1002,2024/03/06,17:05,I;\n");
+                // Comma between fields, new line between records.
+                File.WriteAllText(file, "1001,2024/03/05,08:30,O\n1002,2024/03/06,17:05,I\n");
                 var traffics = Converter(file, 7, 1, Field(1), Field(3), Field(4), Field(5)).Convert();
 
                 Assert.Equal(2, traffics.Count);
@@ -54,6 +53,44 @@ namespace Minolin.DeviceConsole.UI.Tests
                 Assert.Equal(new DateTime(2024, 3, 6, 17, 5, 0), traffics[1].Original.TrafficDate);
                 // A code the format does not map is taken as a check-in.
                 Assert.Equal(TrafficType.CheckIn, traffics[1].Original.TrafficType);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void HeaderLineIsSkippedAndWindowsLineEndsAreRead()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(file, "Code,Date,Time,Type\r\n1001,2024/03/05,08:30,O\r\n");
+                var traffics = Converter(file, 7, 1, Field(1), Field(3), Field(4), Field(5)).Convert();
+
+                Assert.Equal(1001, traffics.Single().Original.EmployeeCode);
+                Assert.Equal(TrafficType.Exit, traffics[0].Original.TrafficType);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void RecordAcrossTheOneMegabyteChunkIsReadOnce()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                // 26 characters a record, so the first 1MB chunk ends inside record 40330,
+                // after "08:3".
+                File.WriteAllText(file, string.Concat(Enumerable.Repeat("100001,2024/03/05,08:30,O\n", 41000)));
+                var traffics = Converter(file, 7, 1, Field(1), Field(3), Field(4), Field(5)).Convert();
+
+                Assert.Equal(41000, traffics.Count);
+                Assert.All(traffics, t => Assert.Equal(new DateTime(2024, 3, 5, 8, 30, 0), t.Original.TrafficDate));
             }
             finally
             {
