@@ -64,8 +64,8 @@ namespace Minolin.DeviceConsole.UI
             }
         }
         /// <summary>
-        /// On success, Description, Address and DeviceIDs from UserState are copied onto the
-        /// caller's entry. The dialog closes only when both objects are non-null.
+        /// On success, Description, Address, DeviceIDs and HttpApi from UserState are copied onto
+        /// the caller's entry. The dialog closes only when both objects are non-null.
         /// </summary>
         private void prvClientSocket_EditCallbackCompleted(object sender, ClientSocketClass.EditCallbackCompletedEventArgs e)
         {
@@ -80,6 +80,7 @@ namespace Minolin.DeviceConsole.UI
                         prvCallBackInfo.Description = callback.Description;
                         prvCallBackInfo.Address = callback.Address;
                         prvCallBackInfo.DeviceIDs = callback.DeviceIDs;
+                        prvCallBackInfo.HttpApi = callback.HttpApi;
                         try
                         {
                             DialogResult = true;
