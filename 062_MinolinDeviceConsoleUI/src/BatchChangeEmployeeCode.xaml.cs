@@ -279,7 +279,10 @@ namespace Minolin.DeviceConsole.UI
                         } while (codelist.Count > 0);
 
                     // Grid now shows the renames in the order they will be sent.
-                    prvVM.EmployeeCodes.Clear();
+                    if (prvVM.EmployeeCodes == null)
+                        prvVM.EmployeeCodes = new System.Collections.ObjectModel.ObservableCollection<EmployeeCodeChangeItem>();
+                    else
+                        prvVM.EmployeeCodes.Clear();
                     foreach (var item in resultList)
                         {
                         prvVM.EmployeeCodes.Add(new EmployeeCodeChangeItem() { Code = item.Code, NewCode = item.NewCode });
