@@ -127,7 +127,7 @@ namespace Minolin.DeviceConsole.UI
 					{
 						List<DeviceSetting> settings = prvSettings.Select(s => s.Value).ToList();
 						var setting = settings.FirstOrDefault();
-						if (!settings.Any(s => s.Time.Value != setting.Time.Value))
+						if (!settings.Any(s => s.Time != setting.Time))
 						{
 							prvViewModel.GeneralTime = setting.Time;
 						}
@@ -144,7 +144,7 @@ namespace Minolin.DeviceConsole.UI
 					{
 						List<DeviceSetting> settings = prvSettings.Select(s => s.Value).ToList();
 						var setting = settings.FirstOrDefault();
-						if (!settings.Any(s => s.Date.Value != setting.Date.Value))
+						if (!settings.Any(s => s.Date != setting.Date))
 						{
 							prvViewModel.Date = setting.Date;
 						}
@@ -374,7 +374,7 @@ namespace Minolin.DeviceConsole.UI
 						{
 							prvSetting.Time = new TimeSpan(prvViewModel.GeneralTime.Value.Hours, prvViewModel.GeneralTime.Value.Minutes, prvViewModel.GeneralTime.Value.Seconds);
 						}
-						else if (prvViewModel.IsTimeEnable && selSetting != null)
+						else if (prvViewModel.IsTimeEnable && selSetting != null && selSetting.Time != null)
 						{
 							prvSetting.Time = new TimeSpan(selSetting.Time.Value.Hours, selSetting.Time.Value.Minutes, selSetting.Time.Value.Seconds);
 						}
