@@ -121,6 +121,8 @@ namespace Minolin.DeviceConsole.UI
             {
                 if (e.Result == Result.Success)
                 {
+                    if (prvViewModel.DeviceDataView == null)
+                        return;
                     // Rows with no matching status get a fixed "UnKnow" text and keep their
                     // previous ConectionStateByte.
                     foreach (DeviceStateDataView devicedw in prvViewModel.DeviceDataView)
