@@ -198,7 +198,7 @@ namespace Minolin.DeviceConsole.UI
                         prvViewModel.IsMaxServiceLogEnable = true;
                         prvViewModel.MaxServiceLog = e.Setting.MaxLogCount ?? 0;
                     }
-                    if (e.Setting.MaxLogDay != 0)
+                    if ((e.Setting.MaxLogDay ?? 0) != 0)
                     {
                         prvViewModel.IsServiceValidityDurationEnable = true;
                         prvViewModel.ServiceValidityDuration = e.Setting.MaxLogDay ?? 0;
