@@ -182,9 +182,6 @@ namespace Minolin.DeviceConsole.UI
                     {
                         lvImports[i].Description = Helper.GetMessage(e.Results[i]);
                     }
-                    // The timer stops only on success. On an error or connection failure it keeps
-                    // polling progress.
-                    prvTimer.IsEnabled = false;
                 }
                 else
                 {
@@ -195,6 +192,8 @@ namespace Minolin.DeviceConsole.UI
             {
                 ExMessageBoxWpf.ShowMessageBox(this, ResourcePack.Err_ConnectinonError, ResourcePack.Error, Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error);
             }
+            // Progress polling stops whatever the outcome.
+            prvTimer.IsEnabled = false;
             uxBusyIndicator.Hide();
         }
         #endregion
