@@ -372,7 +372,7 @@ namespace Minolin.DeviceConsole.UI
                 // The editor gets the cached Operator instance itself. After a successful dialog
                 // the row is refreshed from that same instance.
                 var opd = prvOperators.FirstOrDefault(O => O.ID == (uxOperatorDataGrid.SelectedItem as OperatorDataView).OperatorID);
-                OperatorWindow win = new OperatorWindow(opd, prvGroups, prvViewModel.AccseeTemplates.ToList());
+                OperatorWindow win = new OperatorWindow(opd, prvGroups, prvViewModel.AccseeTemplates?.ToList() ?? new System.Collections.Generic.List<AccessTemplate>());
                 if (win.ShowDialog() == true)
                 {
                     var operatorChange = opd;
@@ -386,7 +386,7 @@ namespace Minolin.DeviceConsole.UI
                         (uxOperatorDataGrid.SelectedItem as OperatorDataView).FirstName = operatorChange.FirstName;
                         (uxOperatorDataGrid.SelectedItem as OperatorDataView).LastName = operatorChange.LastName;
                         (uxOperatorDataGrid.SelectedItem as OperatorDataView).UserName = operatorChange.UserName;
-                        (uxOperatorDataGrid.SelectedItem as OperatorDataView).AccessTemplate = prvViewModel.AccseeTemplates.Where(a => a.ID == operatorChange.AccessTemplateID).Select(a => a.Name).FirstOrDefault();
+                        (uxOperatorDataGrid.SelectedItem as OperatorDataView).AccessTemplate = prvViewModel.AccseeTemplates?.Where(a => a.ID == operatorChange.AccessTemplateID).Select(a => a.Name).FirstOrDefault();
                         
                         // Group names are rebuilt only when the operator has group IDs. With null
                         // IDs the row keeps its old group names.
@@ -644,7 +644,7 @@ namespace Minolin.DeviceConsole.UI
             {
                 // Matches the row back to its cached operator by ID, as the Edit button does.
                 var opd = prvOperators.FirstOrDefault(O => O.ID == (uxOperatorDataGrid.SelectedItem as OperatorDataView).OperatorID);
-                OperatorWindow win = new OperatorWindow(opd, prvGroups,prvViewModel.AccseeTemplates.ToList());
+                OperatorWindow win = new OperatorWindow(opd, prvGroups,prvViewModel.AccseeTemplates?.ToList() ?? new System.Collections.Generic.List<AccessTemplate>());
                 if (win.ShowDialog()==true)
                 {
                     var operatorChange = opd;
@@ -656,7 +656,7 @@ namespace Minolin.DeviceConsole.UI
                         (uxOperatorDataGrid.SelectedItem as OperatorDataView).FirstName = operatorChange.FirstName;
                         (uxOperatorDataGrid.SelectedItem as OperatorDataView).LastName = operatorChange.LastName;
                         (uxOperatorDataGrid.SelectedItem as OperatorDataView).UserName = operatorChange.UserName;
-                        (uxOperatorDataGrid.SelectedItem as OperatorDataView).AccessTemplate = prvViewModel.AccseeTemplates.Where(a => a.ID == operatorChange.AccessTemplateID).Select(a => a.Name).FirstOrDefault();
+                        (uxOperatorDataGrid.SelectedItem as OperatorDataView).AccessTemplate = prvViewModel.AccseeTemplates?.Where(a => a.ID == operatorChange.AccessTemplateID).Select(a => a.Name).FirstOrDefault();
 
                         if (operatorChange.GroupIDs != null)
                             (uxOperatorDataGrid.SelectedItem as OperatorDataView).Groups = (operatorChange.GroupIDs as System.Collections.Generic.IEnumerable<int>).Join(prvViewModel.GroupsList,
