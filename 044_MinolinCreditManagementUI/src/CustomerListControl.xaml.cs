@@ -22,6 +22,8 @@ namespace Minolin.CreditManagement.UI
         /// </summary>
         private CustomerSearchViewModel prvViewModel;
         private ClientSocketClass prvClientSocket;
+        private FullCustomerDataViewModel prvStatusCustomer;
+        private FullCustomerDataViewModel prvRemovingCustomer;
         public CustomerListControl()
         {
             this.InitializeComponent();
@@ -60,7 +62,7 @@ namespace Minolin.CreditManagement.UI
                     // no-card branch of the status button sends. The "DoNHaveCard" and
                     // "DoHaveCard" tags skip it. Status still holds the old value here, so false
                     // means the customer has just been activated.
-                    if (e.UserState != null && (((string)e.UserState) == "DoNotHaveCard" && prvViewModel.SelectedCustomer.Status == false))
+                    if (e.UserState != null && (((string)e.UserState) == "DoNotHaveCard" && prvStatusCustomer.Status == false))
                     {
                         ExMessageBoxWpf.ShowMessageBox(this,
                             "مشتری مورد نظر فعال  و فاقد کارت میباشد. لطفا در اسرع وقت به مشتری کارت تخصیص دهید.", "هشدار",
@@ -70,7 +72,7 @@ namespace Minolin.CreditManagement.UI
                     // The local flag is flipped only after the server reports success, and only
                     // after the check above has read the old value. Moving this line earlier would
                     // invert that check.
-                    prvViewModel.SelectedCustomer.Status = !prvViewModel.SelectedCustomer.Status;
+                    prvStatusCustomer.Status = !prvStatusCustomer.Status;
 
                 }
                 else
@@ -108,27 +110,27 @@ namespace Minolin.CreditManagement.UI
                     // and the status stays unchanged.
                     if (e.UserState != null && e.Cards.Count > 0 && e.UserState.ToString() == "StatusChange")
                     {
-                        if (prvViewModel.SelectedCustomer != null)
+                        if (prvStatusCustomer != null)
                         {
                             MessageResult result;
                             // The indicator is shown before the modal question so it covers the
                             // request that follows. Each Cancel branch hides it again.
                             this.uxBusyIndicator.Show();
-                            if (prvViewModel.SelectedCustomer.Status)
+                            if (prvStatusCustomer.Status)
                             {
                                 // For an active customer, Yes deactivates the customer with the
                                 // card flag true, No refunds the card credit and deactivates
                                 // afterwards, and Cancel does nothing. The amount shown comes from
                                 // the first card only.
                                 result = ExMessageBoxWpf.ShowMessageBox(this,
-                                        string.Format("کارت متعلق به مشتری {0} {1} دارای {2} ریال اعتبار می باشد. کارت مورد نظر هم غیر فعال گردد یا فقط کارت از تخصیص مشتری در بیاید. \n بله:غیر فعال کردن کارت \n خیر :در آوردن از تخصیص ", prvViewModel.SelectedCustomer.FirstName,
-                                            prvViewModel.SelectedCustomer.LastName, e.Cards.First().CreditData.CreditAmount),
+                                        string.Format("کارت متعلق به مشتری {0} {1} دارای {2} ریال اعتبار می باشد. کارت مورد نظر هم غیر فعال گردد یا فقط کارت از تخصیص مشتری در بیاید. \n بله:غیر فعال کردن کارت \n خیر :در آوردن از تخصیص ", prvStatusCustomer.FirstName,
+                                            prvStatusCustomer.LastName, e.Cards.First().CreditData.CreditAmount),
                                             "سوال",
                                            MessageBoxFaButtons.YesNoCancel,
                                            MessageBoxFaIcon.Question);
                                 if (result == MessageResult.Yes)
                                 {
-                                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvViewModel.SelectedCustomer.ID, !prvViewModel.SelectedCustomer.Status, true, "DoNHaveCard");
+                                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvStatusCustomer.ID, !prvStatusCustomer.Status, true, "DoNHaveCard");
                                 }
                                 else if (result == MessageResult.No)
                                 {
@@ -154,11 +156,11 @@ namespace Minolin.CreditManagement.UI
                                       MessageBoxFaIcon.Question);
                                 if (result == MessageResult.Yes)
                                 {
-                                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvViewModel.SelectedCustomer.ID, !prvViewModel.SelectedCustomer.Status, false, "DoNHaveCard");
+                                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvStatusCustomer.ID, !prvStatusCustomer.Status, false, "DoNHaveCard");
                                 }
                                 else if (result == MessageResult.No)
                                 {
-                                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvViewModel.SelectedCustomer.ID, !prvViewModel.SelectedCustomer.Status, true, "DoHaveCard");
+                                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvStatusCustomer.ID, !prvStatusCustomer.Status, true, "DoHaveCard");
                                 }
                                 else
                                 {
@@ -198,9 +200,8 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Result.Success)
                 {
-                    // This removes whichever row is selected when the reply arrives, not
-                    // necessarily the customer that was sent.
-                    this.prvViewModel.Customers.Remove(this.prvViewModel.SelectedCustomer);
+                    // This removes the row that was selected when the request was sent.
+                    this.prvViewModel.Customers.Remove(this.prvRemovingCustomer);
                 }
                 else
                 {
@@ -341,9 +342,9 @@ namespace Minolin.CreditManagement.UI
                 if (e.Result == Result.Success)
                 {
                     // This is the second step of the "No" choice for an active customer, and it
-                    // runs only after a successful refund. SelectedCustomer is read again now, so
-                    // the request targets the row selected when the refund completes.
-                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvViewModel.SelectedCustomer.ID, !prvViewModel.SelectedCustomer.Status, false, "DoHaveCard");
+                    // runs only after a successful refund, for the customer the status button was
+                    // pressed for.
+                    this.prvClientSocket.CustomerChangeStatusAsync(App.Token, prvStatusCustomer.ID, !prvStatusCustomer.Status, false, "DoHaveCard");
 
                 }
                 else
@@ -413,6 +414,7 @@ namespace Minolin.CreditManagement.UI
         {
             if (prvViewModel.SelectedCustomer != null)
             {
+                prvStatusCustomer = prvViewModel.SelectedCustomer;
                 // A customer with a card needs the card data first, so the question and the
                 // request continue in prvClientSocket_GetCardsCompleted under the "StatusChange"
                 // tag.
@@ -458,6 +460,7 @@ namespace Minolin.CreditManagement.UI
                            )
                 {
                     this.uxBusyIndicator.Show();
+                    prvRemovingCustomer = prvViewModel.SelectedCustomer;
                     // The server gets a snapshot of the row, and its reply is handled in
                     // prvClientSocket_RemoveCustomerCompleted.
                     var customer = new Customer

@@ -343,10 +343,10 @@ namespace Minolin.CreditManagement.UI
                 else if (e.Result == Result.Error)
                 {
                     // For Result.Error the user decides whether the row still leaves the list;
-                    // this removes the current selection, not the user-state row.
+                    // this removes the user-state row, as on success.
                     if (MessageResult.Yes == ExMessageBoxWpf.ShowMessageBox(this, "آیا فیلد قبلا پاک شده است,آیا میخواهی آن  جدول پاک  کنم؟", "اطلاعیه", MessageBoxFaButtons.YesNo, MessageBoxFaIcon.Question))
                     {
-                        this.prvViewModel.SorceGroups.Remove(this.prvViewModel.SelectedGroup);
+                        this.prvViewModel.SorceGroups.Remove((GroupViewModel)e.UserState);
                     }
                 }
                 else
