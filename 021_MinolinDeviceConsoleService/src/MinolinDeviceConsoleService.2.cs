@@ -41,9 +41,9 @@ namespace Minolin.DeviceConsole.Service
                 bindingOptions.ReceiveTimeout = new TimeSpan(1, 0, 0);
 
                 ServiceOptionsClass serviceOptions = new ServiceOptionsClass();
-                // Exception details are returned to callers in faults, and metadata publishing is
+                // Exception details are not returned to callers in faults. Metadata publishing is
                 // on, so clients can generate proxies from the endpoint.
-                serviceOptions.IncludeExceptionDetail = true;
+                serviceOptions.IncludeExceptionDetail = false;
                 serviceOptions.EnableMetaData = true;
 
                 string bindingAdress = Properties.Settings.Default.BindingAddress;

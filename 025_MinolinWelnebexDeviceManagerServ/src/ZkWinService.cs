@@ -44,7 +44,7 @@ namespace Minolin.Welnebex.DeviceManager.Server.Service
         {
             serviceOptions = new ServiceOptions()
             {
-                IncludeExceptionDetail = true,
+                IncludeExceptionDetail = false,
                 EnableMetaData = false,
                 MaxReceivedMessageSize = System.Int32.MaxValue,
                 MaxBufferPoolSize = System.Int32.MaxValue,

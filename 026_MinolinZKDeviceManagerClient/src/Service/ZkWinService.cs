@@ -241,7 +241,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
 		protected override void GetWcfSettings(out string baseAddress, out ServiceOptions serviceOptions)
 		{
 			serviceOptions = new ServiceOptions();
-			serviceOptions.IncludeExceptionDetail = true;
+			serviceOptions.IncludeExceptionDetail = false;
 			serviceOptions.EnableMetaData = false;
 			serviceOptions.MaxReceivedMessageSize = int.MaxValue;
 			serviceOptions.MaxBufferPoolSize = int.MaxValue;

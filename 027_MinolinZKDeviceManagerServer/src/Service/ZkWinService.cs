@@ -42,7 +42,7 @@ namespace Minolin.ZK.DeviceManager.Server.Service
 		protected override void GetWcfSettings(out string baseAddress, out ServiceOptions serviceOptions)
 		{
 			serviceOptions = new ServiceOptions();
-			serviceOptions.IncludeExceptionDetail = true;
+			serviceOptions.IncludeExceptionDetail = false;
 			serviceOptions.EnableMetaData = false;
 
 			serviceOptions.MaxReceivedMessageSize = int.MaxValue;
