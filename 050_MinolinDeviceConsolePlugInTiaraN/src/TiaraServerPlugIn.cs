@@ -123,8 +123,8 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 
         #region implment overrides...
         /// <summary>
-        /// Sends employees in batches of at most fifty, then sets on-screen messages. The returned
-        /// Result is from the last batch sent; message calls do not change it.
+        /// Sends employees in batches of at most fifty, then sets on-screen messages. A failed batch
+        /// is returned at once, before any message is sent; message calls do not change the Result.
         /// </summary>
         public override Result SetEmployee(bool overwrite, List<Employee> employees)
         {
@@ -285,6 +285,8 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                         CleanResult();
                         TiaraServerManagerPrivate.MassUserInsertTask(TerminalName, massUserInfoMode);
                     }, "SetEmployee", ExpectedResult.SetEmployee);
+                    if (result != Result.Successful)
+                        return result;
                     // After a full batch, if fewer than fifty employees remain, the buffer shrinks
                     // to exactly the remainder. For example, with 120 employees, batches go out at
                     // 50 and 100, a 20-slot buffer follows, and it is sent after the loop. With an
@@ -305,6 +307,8 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                     CleanResult();
                     TiaraServerManagerPrivate.MassUserInsertTask(TerminalName, massUserInfoMode);
                 }, "SetEmployee", ExpectedResult.SetEmployee);
+                if (result != Result.Successful)
+                    return result;
             }
             // Waits before sending messages, after the user inserts have been issued.
             System.Threading.Thread.Sleep(Delaytime);
