@@ -96,6 +96,29 @@ namespace Minolin.DeviceConsole.Contracts.Tests
             Assert.Equal("", connection.Password);
         }
 
+        /// <summary>
+        /// A template as it arrives over the service (no custom-code list), with a photo column,
+        /// a device custom ID column and a time-only column, for a device without custom ID.
+        /// </summary>
+        [Fact]
+        public void APhotoATimeColumnAndAMissingDeviceCustomIdAreBound()
+        {
+            var template = NewTemplate();
+            template.TransferFields = new List<FieldTransffer>
+            {
+                new FieldTransffer { FieldName = "Photo", Type = SqlDbType.VarBinary, Data = ColumnLog.FaceShot },
+                new FieldTransffer { FieldName = "Dev", Type = SqlDbType.NVarChar, Data = ColumnLog.DeviceCustomID, FullCharCount = 4, FullChar = '0', Direction = true },
+                new FieldTransffer { FieldName = "Code", Type = SqlDbType.Int, Data = ColumnLog.CustomCodeID },
+                new FieldTransffer { FieldName = "At", Type = SqlDbType.Time, Data = ColumnLog.TrafficDateTime, Format = "Time" },
+            };
+            var photo = new byte[] { 1, 2, 3 };
+            var values = Values(template.GetCommand("Main gate", 1001, photo, TrafficType.Enter, IdentificationType.Card, new DateTime(2024, 4, 24, 8, 30, 0), 5, null, new Logger("ContractsTests.log")));
+            Assert.Equal(photo, values["@FaceShotPhoto"]);
+            Assert.Equal(DBNull.Value, values["@DeviceCustomIDDev"]);
+            Assert.Equal(5, values["@CustomCodeIDCode"]);
+            Assert.Equal(new TimeSpan(8, 30, 0), values["@TrafficDateTimeAt"]);
+        }
+
         [Fact]
         public void MinutesOfTheDayAreWrittenAtTheGivenWidth()
         {
