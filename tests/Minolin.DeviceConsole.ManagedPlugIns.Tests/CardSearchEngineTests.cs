@@ -44,5 +44,15 @@ namespace Minolin.DeviceConsole.ManagedPlugIns.Tests
             Assert.Null(engine.Find(Card("BBBB")));
             engine.RemoveIdentificationInfo(3);
         }
+
+        [Fact]
+        public void RemovingAnEmployeeRemovesEveryCardOfIt()
+        {
+            var engine = Create();
+            engine.AddIdentificationInfo(CommonUtility.ConvertCardsToBinary(new[] { "00A1B2C3", "00D4E5F6" }), 7);
+            engine.RemoveIdentificationInfo(7);
+            Assert.Null(engine.Find(Card("00A1B2C3")));
+            Assert.Null(engine.Find(Card("00D4E5F6")));
+        }
     }
 }
