@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Minolin.DeviceConsole.Service.PlugIn;
@@ -47,6 +48,28 @@ namespace Minolin.DeviceConsole.ManagedPlugIns.Tests
             Assert.True(traffic.IsSuccessful);
             Assert.True(traffic.IsRealTime);
             Assert.Equal(IdentificationMode.Card, traffic.IdentificationType);
+        }
+
+        [Fact]
+        public async Task EmployeesSentTogetherGetTheirMessageAsWritten()
+        {
+            var factory = PlugInFolder.Load("PlugIns", "Minolin.DeviceConsole.PlugIn.TiaraNew.dll", n => new DevicePlugInFactory(n));
+            var device = factory.CreatePlugInInstance("TiaraUnion400");
+            device.SetParameterVaue("DeviceName", "T-2");
+            device.SetParameterVaue("Timeout", "5");
+            var connected = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            device.ConnectionStateChanged += (s, e) => { if (e.ConnectionState == Solmevel.PlugInManagement.ConnectionState.Connected) connected.TrySetResult(true); };
+            device.Connect();
+            Assert.True(TiaraServerManager.Current.ConnectTerminal("T-2", "", "127.0.0.1", "SN-2"));
+            await connected.Task.WithTimeout();
+
+            var employees = new List<Employee>
+            {
+                new Employee { EmployeeCode = 1, FullName = "A", Inclusive = true, EmployeeMessage = "Welcome Sara" },
+                new Employee { EmployeeCode = 2, FullName = "B", Inclusive = true, EmployeeMessage = "Hi" },
+            };
+            Assert.Equal(Result.Done, device.SetEmployee(false, employees));
+            Assert.Equal(new[] { "Welcome Sara", "Hi" }, TiaraServerManager.Current.GetMessages("T-2").Select(n => n.Message));
         }
     }
 }
