@@ -187,5 +187,39 @@ namespace Minolin.DeviceConsole.PlugIns.Tests
                 device.Dispose();
             }
         }
+
+        [Fact]
+        public void APasswordUserOfTheBioXPro2OnTheDeviceSettingReadsBackAsFaceOrPassword()
+        {
+            var device = Connect("BioXPro2", 16, out var terminal);
+            try
+            {
+                Assert.Equal(Result.Succeed, device.SetEmployee(true, Employee(31, IdentificationMode.Default,
+                    new IdentificationInfo { IdentificationType = DeviceIdentificationType.Password, IdentificationData = new byte[] { 1, 2, 3, 4 } })));
+                Employee read = null;
+                device.GetEmployees(new List<long> { 31 }, n => { read = n; return true; });
+                Assert.Equal(IdentificationMode.FaceOrPW, read.IdentificationType);
+            }
+            finally
+            {
+                device.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheIrisTerminalReportsAnEmployeeItLeftOutForATooLongPassword()
+        {
+            var device = Connect("UBioXIris", 17, out var terminal);
+            try
+            {
+                Assert.Equal(Result.InvalidData, device.SetEmployee(true, Employee(32, IdentificationMode.Password,
+                    new IdentificationInfo { IdentificationType = DeviceIdentificationType.NormalPassword, IdentificationData = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 } })));
+                Assert.False(terminal.Users.ContainsKey(32));
+            }
+            finally
+            {
+                device.Dispose();
+            }
+        }
     }
 }
