@@ -103,6 +103,14 @@ namespace Minolin.DeviceConsole.ManagedPlugIns.Tests
         }
 
         [Fact]
+        public void SettingTheClockBeforeTheTerminalComesIsRefusedAsDisconnected()
+        {
+            var factory = PlugInFolder.Load("PlugIns", "Minolin.DeviceConsole.PlugIn.Welnebex.dll", n => new DevicePlugInFactory(n));
+            var device = factory.CreatePlugInInstance("Welnebex");
+            Assert.Equal(Result.DeviceDisconnected, device.SetGeneralSetting(new GeneralSettings { Time = new TimeSpan(8, 0, 0) }));
+        }
+
+        [Fact]
         public async Task TerminalTrafficIsRaisedAndAcknowledged()
         {
             var (device, ws) = await Connect("WN-11");
