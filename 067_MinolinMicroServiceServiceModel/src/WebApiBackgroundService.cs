@@ -214,7 +214,14 @@ namespace Minolin.MicroService.ServiceModel
                                     .OrderByDescending(x => x.Quality ?? 1)
                                     .Select(x => x.Value.ToString())
                                     .FirstOrDefault();
-                Thread.CurrentThread.CurrentCulture = new CultureInfo(culture ?? "en");
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(culture ?? "en");
+                }
+                catch (CultureNotFoundException)
+                {
+                    Thread.CurrentThread.CurrentCulture = EnCulture;
+                }
                 // An override of GetMiddleware takes over API routing completely; its delegate is
                 // not given the next middleware.
                 var custom = GetMiddleware();
@@ -522,9 +529,10 @@ namespace Minolin.MicroService.ServiceModel
                                                     isSuccess = r.StatusCode == 200;
                                                     if (!isSuccess)
                                                     {
+                                                        context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
                                                         await context.Response.WriteAsJsonAsync(new HttpError((int)r.StatusCode, r.Message, ""));
                                                     }
-                                                    else
+                                                    else if (values != null && values.Length > 0)
                                                     {
                                                         // The validated user replaces whatever was bound in
                                                         // slot 0.
@@ -735,7 +743,7 @@ namespace Minolin.MicroService.ServiceModel
                                                             {
                                                                 if (value != null)
                                                                 {
-                                                                    var t = parameters[0].ParameterType;
+                                                                    var t = parameters[0].ParameterType.IsByRef ? parameters[0].ParameterType.GetElementType() : parameters[0].ParameterType;
 
                                                                     if (t == typeof(byte[]))
                                                                     {
@@ -807,6 +815,7 @@ namespace Minolin.MicroService.ServiceModel
             {
                 // On failure the validation status and message are written as a JSON HttpError,
                 // and the caller skips invoking the method.
+                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
                 await context.Response.WriteAsJsonAsync(new HttpError((int)r.StatusCode, r.Message, ""));
                 return false;
             }

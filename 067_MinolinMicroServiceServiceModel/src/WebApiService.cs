@@ -354,6 +354,7 @@ namespace Minolin.MicroService.ServiceModel
                                             Result r = userService!.ValidateToken(token!, out UserInfo? userInfo);
                                             if (r.StatusCode != 200)
                                             {
+                                                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
                                                 await context.Response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
                                                 return;
                                             }
@@ -418,6 +419,7 @@ namespace Minolin.MicroService.ServiceModel
                                             Result r = userService!.ValidateToken(token!, out UserInfo? userInfo);
                                             if (r.StatusCode != 200)
                                             {
+                                                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
                                                 await context.Response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
                                                 return;
                                             }
