@@ -65,7 +65,15 @@ namespace Minolin.MicroService.ServiceModel
 				userInfo = null;
 				if (res.Content.Headers.ContentLength > 0)
 				{
-					var error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+					HttpError? error;
+					try
+					{
+						error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+					}
+					catch (Exception)
+					{
+						return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+					}
 					if (error == null)
 						return new Result(500, "Cannot read result from http response");
 					return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
@@ -104,7 +112,15 @@ namespace Minolin.MicroService.ServiceModel
 				outParam = default(T)!;
 				if (res.Content.Headers.ContentLength > 0)
 				{
-					var error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+					HttpError? error;
+					try
+					{
+						error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+					}
+					catch (Exception)
+					{
+						return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+					}
 					if (error == null)
 						return new Result(500, "Cannot read result from http response");
 					return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
