@@ -113,7 +113,7 @@ namespace Minolin.Sdk.Welnebex
                 if (mAC == null)
                     return 0;
                 else
-                    return (int)(mAC.prvMacNumber - prvMacNumber);
+                    return prvMacNumber.CompareTo(mAC.prvMacNumber);
             }
             else
                 return 0;
