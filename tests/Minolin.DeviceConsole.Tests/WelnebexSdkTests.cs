@@ -159,6 +159,41 @@ namespace Minolin.DeviceConsole.Tests
                 Assert.True(device.IsConnected);
             }
         }
+        [Fact]
+        public async Task UpgradeIsFoundInAConnectionTokenList()
+        {
+            var port = FreePort();
+            new SDKWelnebex().Initializer(port);
+            using (var tcp = new TcpClient())
+            {
+                await tcp.ConnectAsync(IPAddress.Loopback, port);
+                var stream = tcp.GetStream();
+                var request = "GET / HTTP/1.1\r\nHost: 127.0.0.1\r\nConnection: keep-alive, Upgrade\r\nUpgrade: websocket\r\n" +
+                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n";
+                await stream.WriteAsync(Encoding.ASCII.GetBytes(request), 0, request.Length);
+                var buffer = new byte[1024];
+                var read = await stream.ReadAsync(buffer, 0, buffer.Length).WithTimeout();
+                var answer = Encoding.ASCII.GetString(buffer, 0, read);
+                Assert.StartsWith("HTTP/1.1 101", answer);
+                Assert.Contains("s3pPLMBiTxaQ9kYGzzhZRbK+xOo=", answer);
+            }
+        }
+
+        [Fact]
+        public void MacBuiltByteByByteEqualsTheParsedOneAndSortsByValue()
+        {
+            var built = new MAC();
+            byte[] bytes = { 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E };
+            for (int i = 0; i < 6; i++)
+                built[i] = bytes[i];
+            MAC parsed = "00-1A-2B-3C-4D-5E";
+
+            Assert.True(built.Equals(parsed));
+            Assert.Contains(built, new System.Collections.Generic.HashSet<MAC> { parsed });
+            var list = new System.Collections.Generic.List<MAC> { "FF-00-00-00-00-01", "00-00-00-00-00-02", "00-00-00-00-00-01" };
+            list.Sort();
+            Assert.Equal(new[] { "00-00-00-00-00-01", "00-00-00-00-00-02", "FF-00-00-00-00-01" }, list.Select(n => n.ToString()));
+        }
     }
 
     static class TaskTimeout
