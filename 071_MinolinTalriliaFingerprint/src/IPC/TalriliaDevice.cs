@@ -327,6 +327,7 @@ namespace Minolin.Talrilia.Fingerprint.IPC
                     {
                         exitCode = ActionResult.InternalError;
                         Program.Logger.AddLog("GetDateTime Exception", ex);
+                        ReleaseDevice();
                     }
                 }
                 if (OnGetDateTimeCompleted != null && prvDispatcher != null)
@@ -374,6 +375,7 @@ namespace Minolin.Talrilia.Fingerprint.IPC
                     {
                         exitCode = ActionResult.InternalError;
                         Program.Logger.AddLog("GetDeviceVersion Exception", ex);
+                        ReleaseDevice();
                     }
                 }
                 if (this.OnGetDeviceVersionCompleted != null && this.prvDispatcher != null)
@@ -610,6 +612,7 @@ namespace Minolin.Talrilia.Fingerprint.IPC
                     {
                         exitCode = ActionResult.InternalError;
                         Program.Logger.AddLog("SetDateTimeToCurrent Exception", ex);
+                        ReleaseDevice();
                     }
                 }
                 if (OnSetDateTimeToCurrentCompleted != null && prvDispatcher != null)
