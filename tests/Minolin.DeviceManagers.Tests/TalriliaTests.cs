@@ -45,6 +45,18 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public void PullThatFailsOnARecordEnablesTheTerminalAgain()
+        {
+            var terminal = FP_CLOCKLib.Terminal.At("127.0.0.1", 15009);
+            terminal.Punch(1001, 0, 1, new DateTime(2024, 3, 7, 8, 14, 37));
+
+            using (var form = new OcxHostForm())
+                Assert.False(form.GetTraffics(Device(8, 15009), n => throw new InvalidOperationException("insert failed")));
+
+            Assert.True(terminal.Enabled);
+        }
+
+        [Fact]
         public void ReceivedLogIsHandedOnThenAcknowledged()
         {
             using (var form = new OcxHostForm())
