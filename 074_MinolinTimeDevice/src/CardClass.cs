@@ -223,6 +223,8 @@ namespace Minolin.Time.Device
             // writes, and released before logging and commit.
             Monitor.Enter(CardAsync); lockActive = true;
             try
+            {
+            try
             { cn.Open(); }
             catch (Exception ex)
             { Utility.SetResultByException(result, Entity.Card, ex); }
@@ -272,8 +274,12 @@ namespace Minolin.Time.Device
                 }
                 finally { cn.Close(); }
             }
+            }
+            finally
+            {
             if (lockActive)
                 Monitor.Exit(CardAsync);
+            }
 
             return result;
         }
@@ -286,6 +292,8 @@ namespace Minolin.Time.Device
             var cn = tableAdapter.Connection;
             // The lock follows the same rules as in AddCard. Only the delete runs under it.
             Monitor.Enter(CardAsync); lockActive = true;
+            try
+            {
             try
             { cn.Open(); }
             catch (Exception ex)
@@ -313,8 +321,12 @@ namespace Minolin.Time.Device
                 }
                 finally { cn.Close(); }
             }
+            }
+            finally
+            {
             if (lockActive)
                 Monitor.Exit(CardAsync);
+            }
 
             return result;
         }
@@ -411,6 +423,8 @@ namespace Minolin.Time.Device
             // The lock follows the same rules as in AddCard.
             Monitor.Enter(CardAsync); lockActive = true;
             try
+            {
+            try
             { cn.Open(); }
             catch (Exception ex)
             { Utility.SetResultByException(result, Entity.Card, ex); }
@@ -447,8 +461,12 @@ namespace Minolin.Time.Device
                 }
                 finally { cn.Close(); }
             }
+            }
+            finally
+            {
             if (lockActive)
                 Monitor.Exit(CardAsync);
+            }
 
             return result;
         }

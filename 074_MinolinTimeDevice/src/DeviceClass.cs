@@ -239,6 +239,8 @@ namespace Minolin.Time.Device
             minolin_shalatebeg_anjam_mishe = true;
             try
             {
+            try
+            {
                 conn.Open();
             }
             catch (Exception ex)
@@ -328,12 +330,16 @@ namespace Minolin.Time.Device
                 }
             }
 
+            }
+            finally
+            {
             // This is reached when the connection failed to open, when a duplicate was found, or
             // when an exception was thrown before the early release. In each of those cases the
             // lock is still held.
             if (minolin_shalatebeg_anjam_mishe == true)
             {
                 Monitor.Exit(DeviceAsync);
+            }
             }
             return res;
         }
@@ -414,6 +420,8 @@ namespace Minolin.Time.Device
             // their duplicate checks and their writes.
             Monitor.Enter(DeviceAsync);
             minolin_shalatebeg_anjam_mishe = true;
+            try
+            {
             try
             {
                 conn.Open();
@@ -503,11 +511,15 @@ namespace Minolin.Time.Device
                 }
             }
 
+            }
+            finally
+            {
             // This releases the lock on every path that skipped the early exit. Those paths are an
             // open failure, duplicates, zero rows updated, or an exception.
             if (minolin_shalatebeg_anjam_mishe == true)
             {
                 Monitor.Exit(DeviceAsync);
+            }
             }
             return res;
         }
