@@ -76,5 +76,26 @@ namespace Minolin.ServiceModel.Tests
             }
             finally { host.Close(); }
         }
+
+        [Fact]
+        public void CommanderSideClientRunsProcessOnClientSideNotification()
+        {
+            var address = FreeAddress();
+            var client = new ClientSide<Request>(address);
+            client.Host.Open();
+            try
+            {
+                var side = new CommanderSide<Control>(FreeAddress(), address + "Notification");
+                var done = new ManualResetEventSlim();
+                Exception error = new Exception("not completed");
+                side.Client.ProcessCompleted += (s, e) => { error = e.Error; done.Set(); };
+                int before = Request.Processed;
+                side.Client.ProcessAsync();
+                Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
+                Assert.Null(error);
+                Assert.Equal(before + 1, Request.Processed);
+            }
+            finally { client.Host.Close(); }
+        }
     }
 }
