@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Configuration;
 using Minolin.MicroService.ServiceModel;
 using Minolin.MicroService.ServiceModel.Records;
 using Xunit;
@@ -125,6 +126,29 @@ namespace Minolin.Parking.Tests
             Assert.Equal(HttpStatusCode.NotFound, (await prvClient.GetAsync("vehicle/missing")).StatusCode);
             var text = new HttpRequestMessage(HttpMethod.Post, "vehicle") { Content = new StringContent("x") };
             Assert.Equal(HttpStatusCode.BadRequest, (await prvClient.SendAsync(text)).StatusCode);
+        }
+
+        [Fact]
+        public async Task WildcardLanguageIsServed()
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, "Vehicle/CountVehicles?minCapacity=3");
+            request.Headers.Add("Accept-Language", "*");
+            var response = await prvClient.SendAsync(request);
+            Assert.Equal("1", await response.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
+        public void SettingsReadConfiguredDescriptors()
+        {
+            var config = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
+            {
+                ["WebApi:Descriptors:0:Culture"] = "fa",
+                ["WebApi:Descriptors:0:CodePage"] = "1256",
+                ["WebApi:Descriptors:0:Description"] = "Parking"
+            }).Build();
+            var descriptor = Assert.Single(new WebApiSettings(config).Descriptors);
+            Assert.Equal("Parking", descriptor.Description);
+            Assert.Equal(1256, descriptor.CodePage);
         }
 
         [Fact]
