@@ -4,12 +4,14 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 using Minolin.MicroService.ServiceModel;
 using Minolin.MicroService.ServiceModel.Records;
 using Xunit;
@@ -81,8 +83,9 @@ namespace Minolin.Parking.Tests
     public class WebApiServiceTests : IClassFixture<WebApiHost>
     {
         readonly HttpClient prvClient;
+        readonly IServiceProvider prvServices;
 
-        public WebApiServiceTests(WebApiHost host) => prvClient = host.Client;
+        public WebApiServiceTests(WebApiHost host) => (prvClient, prvServices) = (host.Client, host.App.Services);
 
         HttpRequestMessage Request(HttpMethod method, string uri, object body = null)
         {
@@ -149,6 +152,16 @@ namespace Minolin.Parking.Tests
             var descriptor = Assert.Single(new WebApiSettings(config).Descriptors);
             Assert.Equal("Parking", descriptor.Description);
             Assert.Equal(1256, descriptor.CodePage);
+        }
+
+        [Fact]
+        public async Task RefreshRunsAgainAfterAFailedOne()
+        {
+            var discovery = prvServices.GetRequiredService<IServiceDiscovery>();
+            using (new UdpClient(new IPEndPoint(IPAddress.Loopback, prvServices.GetRequiredService<IWebApiSettings>().SendPort)))
+                await Assert.ThrowsAnyAsync<SocketException>(() => discovery.RefreshAsync(100));
+            var again = discovery.RefreshAsync(100);
+            Assert.Same(again, await Task.WhenAny(again, Task.Delay(5000)));
         }
 
         [Fact]
