@@ -45,6 +45,13 @@ namespace Minolin.Parking.Tests
             return Results.Ok();
         }
 
+        [HttpGet(produces: ContentTypes.ApplicationOctetStream)]
+        public IResult Plate(long id, out byte[] plate)
+        {
+            plate = System.Text.Encoding.ASCII.GetBytes(prvVehicles.Single(n => n.ID == id).Plate);
+            return Results.Ok();
+        }
+
         [HttpPost]
         public IResult AddVehicle(UserInfo userInfo, Vehicle vehicle, [Header("token")] string token, out long vehicleID)
         {
@@ -109,6 +116,12 @@ namespace Minolin.Parking.Tests
         public async Task NamedGetRoutesByMethodNameAndWritesValueOut()
         {
             Assert.Equal("1", await prvClient.GetStringAsync("Vehicle/CountVehicles?minCapacity=3"));
+        }
+
+        [Fact]
+        public async Task BinaryGetWritesByteArrayOut()
+        {
+            Assert.Equal("22B55522", await prvClient.GetStringAsync("Vehicle/Plate?id=2"));
         }
 
         [Fact]
