@@ -43,13 +43,14 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
 
         public static IdentificationMode IdentificationType(this int identificationType)
         {
-            // Two device codes, 2 and 4, both map to Pin. Every unlisted code becomes Password
-            // rather than raising an error.
+            // Codes 0 and 4 are password and card, as in VerificationMode. Every unlisted code
+            // becomes Password rather than raising an error.
             return identificationType switch
             {
-                0 => IdentificationMode.Card,
+                0 => IdentificationMode.Password,
                 1 => IdentificationMode.FingerPrint,
-                2 or 4 => IdentificationMode.Pin,
+                2 => IdentificationMode.Pin,
+                4 => IdentificationMode.Card,
                 15 => IdentificationMode.Face,
                 _ => IdentificationMode.Password
             };
