@@ -939,6 +939,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
         {
             ThreadPool.QueueUserWorkItem(n =>
             {
+                try
+                {
                 // The configured Port is read and then replaced by the fixed Port constant. The
                 // shared SDK listens on that port minus 1, that is 999.
                 ushort port = (ushort)GetValue("Port");
@@ -970,6 +972,12 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                     {
                         OnConnectionState(ConnectionState.Fail);
                     }
+                }
+                }
+                catch (Exception e)
+                {
+                    SendMessage($"Connect Exception Message: {e.Message} InnerException:{e.InnerException?.Message}", MessageType.Trace);
+                    OnConnectionState(ConnectionState.Fail);
                 }
                 StartTimer();
             });

@@ -14,6 +14,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 		{
 			System.Threading.ThreadPool.QueueUserWorkItem(n =>
 			{
+				try
+				{
 				// The port comes from the Port parameter rather than a fixed value.
 				PortDevice = (ushort)GetValue("Port");
 				VelteVia.CCommands.Protocol = VelteVia.CUDP.ProtocolType.TCP;
@@ -35,6 +37,12 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 				}
 				else
 				{
+					OnConnectionState(ConnectionState.Disconnected);
+				}
+				}
+				catch (Exception e)
+				{
+					SendMessage($"Connect Exception Message: {e.Message} InnerException:{e.InnerException?.Message}", MessageType.Error);
 					OnConnectionState(ConnectionState.Disconnected);
 				}
 				StartTimer();
