@@ -264,7 +264,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
         {
             var isSuccess = true;
             if (ConnectionState == ConnectionState.Connected)
-            RunAction((handleIndex) =>
+            isSuccess = RunAction((handleIndex) =>
             {
                 var prmDeviceID = (Int32)this.GetValue("DeviceID");
                 int result = 1;
@@ -287,7 +287,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                     SendMessage($"Delete Employee ({employeeCode}) device in IP Address({prmIP}) Fail (Error {result.ToErrorString()})");
                     isSuccess = false;
                 }
-            });
+            }) && isSuccess;
             else
                 return Result.NeedReconnect;
             if (isSuccess)
@@ -308,7 +308,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                 bool UserCountSuccess = isSuccess;
                 bool TrafficCountSuccess = isSuccess;
                 bool NewTrafficCountSuccess = isSuccess;
-                RunAction((handleIndex) =>
+                if (!RunAction((handleIndex) =>
                 {
                     var prmDeviceID = (Int32)this.GetValue("DeviceID");
 
@@ -343,7 +343,8 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                         SendMessage($"Get Device Info User Count device in IP Address({prmIP}) Fail (Error {Status.ToErrorString()})");
                         NewTrafficCountSuccess = false;
                     }
-                });
+                }))
+                    isSuccess = false;
 
                 if (UserCountSuccess)
                     deviceInfo.UserCount = UserCount + ManagerUserCount;
@@ -367,7 +368,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
             {
                 var DeviceID = (Int32)this.GetValue("DeviceID");
 
-                RunAction((handleIndex) =>
+                if (!RunAction((handleIndex) =>
                 {
                     foreach (Int32 employeeCode in employeeCodes)
                     {
@@ -472,7 +473,8 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                             employeeReadyCallback.Invoke(TrafficData);
                         }
                     }
-                });
+                }))
+                    isSuccess = false;
             }
             else
                 return Result.NeedReconnect;
@@ -495,7 +497,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                 prvEmployeeBuffer.Clear();
                 bool EndEmployee = false;
                 int? faceON = null;
-                RunAction((handelIndex) =>
+                if (!RunAction((handelIndex) =>
                 {
 
                     int error = TalriliaSDK.ReadAllUserID(handelIndex);
@@ -555,7 +557,8 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                             }
                         } while (error == 1);
                     }
-                });
+                }))
+                    isSuccess = false;
                 if (EndEmployee)
                     isSuccess = EndEmployee;
             }
@@ -596,7 +599,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                 int faceIndex = 0;
                 int pass = 0;
                 Int32 employeeCode = (Int32)employee.EmployeeCode;
-                RunAction((handlelIndex) =>
+                if (!RunAction((handlelIndex) =>
                 {
                     faceIndex = 1;
                     foreach (var face in faces)
@@ -699,7 +702,8 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                         SendMessage($"SaveEnrollData (Face) in IP Address({prmIP}) Fail (Error {err3.ToErrorString()})");
                         isSuccess = false;
                     }
-                });
+                }))
+                    isSuccess = false;
             }
             else
                 return Result.NeedReconnect;
@@ -720,7 +724,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
             {
                 if (setting.Time != null && setting.Date != null)
                 {
-                    RunAction((handelIndex) =>
+                    if (!RunAction((handelIndex) =>
                     {
                         var prmDeviceID = (Int32)this.GetValue("DeviceID");
 
@@ -732,11 +736,12 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                             SendMessage($"SetDeviceTime in IP Address({prmIP}) Fail (Error {result.ToErrorString()})");
                             isSuccess = false;
                         }
-                    });
+                    }))
+                        isSuccess = false;
                 }
                 else if (setting.Time != null)
                 {
-                    RunAction((handelIndex) =>
+                    if (!RunAction((handelIndex) =>
                     {
                         var prmDeviceID = (Int32)this.GetValue("DeviceID");
 
@@ -761,11 +766,12 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                                 isSuccess = false;
                             }
                         }
-                    });
+                    }))
+                        isSuccess = false;
                 }
                 else if (setting.Date != null)
                 {
-                    RunAction((handelIndex) =>
+                    if (!RunAction((handelIndex) =>
                     {
                         var prmDeviceID = (Int32)this.GetValue("DeviceID");
 
@@ -790,12 +796,13 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                                 isSuccess = false;
                             }
                         }
-                    });
+                    }))
+                        isSuccess = false;
                 }
                 else if (setting.Time == null && setting.Date == null && setting.Language == null
                     && setting.FunctionMode == null)
                 {
-                    RunAction((handelIndex) =>
+                    if (!RunAction((handelIndex) =>
                     {
                         var prmDeviceID = (Int32)this.GetValue("DeviceID");
 
@@ -806,7 +813,8 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                             SendMessage($"SetDeviceTime in IP Address({prmIP}) Fail (Error {result.ToErrorString()})");
                             isSuccess = false;
                         }
-                    });
+                    }))
+                        isSuccess = false;
                 }
                 else
                     return Result.InvalidActionRequest;
@@ -825,7 +833,7 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
             if (ConnectionState == ConnectionState.Connected)
             {
                 var deviceTime = DateTime.Now;
-                RunAction((handelIndex) =>
+                if (!RunAction((handelIndex) =>
                 {
                     var prmDeviceID = (Int32)this.GetValue("DeviceID");
 
@@ -836,7 +844,8 @@ namespace Minolin.DeviceConsole.PlugIn.TalriliaDFace
                         SendMessage($"GetDeviceTime in IP Address({prmIP}) Fail (Error {result.ToErrorString()})");
                         isSuccess = false;
                     }
-                });
+                }))
+                    isSuccess = false;
                 
                 if (isSuccess)
                 {
