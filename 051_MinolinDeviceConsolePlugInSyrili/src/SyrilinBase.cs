@@ -106,8 +106,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 
         public static void OnLiveTrafficLogDispatcher(string traffic, string deviceIP)
         {
-            // first is null when no instance is registered. In that case a traffic from an unknown
-            // IP throws here.
+            // first is null when no instance is registered. In that case the unknown-IP message is
+            // skipped.
             var first = SyrilinBase.Instances.FirstOrDefault().Value;
             SyrilinBase subsInstance;
             if (SyrilinBase.Instances.TryGetValue(deviceIP.Trim(), out subsInstance))
@@ -120,7 +120,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                 subsInstance.SendMessage(string.Format("OnLiveTrafficLog send {0}", DateTime.Now), MessageType.Success);
             }
             else
-                first.SendMessage("DeviceIP not Find :" + deviceIP, MessageType.Warning);
+                first?.SendMessage("DeviceIP not Find :" + deviceIP, MessageType.Warning);
         }
         public override Result GetNewTraffics()
         {
