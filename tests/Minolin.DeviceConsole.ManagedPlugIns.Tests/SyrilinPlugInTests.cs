@@ -61,5 +61,16 @@ namespace Minolin.DeviceConsole.ManagedPlugIns.Tests
             Assert.Equal("Syrilin", extra.UniqueDeviceType);
             Assert.Contains(extra.SettingItems, n => n.UniqueName == "RelayOne");
         }
+
+        [Fact]
+        public void ALogRecordWithoutTheDeviceAddressIsRead()
+        {
+            var factory = PlugInFolder.Load("PlugIns", "Minolin.DeviceConsole.PlugIn.SyrilinServer.dll", n => new DevicePlugInFactory(n));
+            var type = factory.CreatePlugInInstance("SyrilinUDP").GetType().Assembly.GetType("Minolin.DeviceConsole.PlugIn.SyrilinServer.TTraffic");
+            var record = Activator.CreateInstance(type, "\"UNIC=5\",\"12\",\"08:30:00\",\"01/02/2020\",\"ED\",\"2\"");
+
+            Assert.Equal(12L, type.GetProperty("UserID").GetValue(record));
+            Assert.Equal(new DateTime(2020, 1, 2, 8, 30, 0), type.GetProperty("DateTime").GetValue(record));
+        }
     }
 }
