@@ -60,6 +60,23 @@ namespace Minolin.DeviceConsole.PlugIns.Tests
         }
 
         [Fact]
+        public void FingersTheEmployeeLacksAreWrittenAsEmptySlots()
+        {
+            var cardKey = new Mifare.SmartCardKey { Key = Mifare.UseKey.KeyB, Value = new byte[] { 6, 5, 4, 3, 2, 1 } };
+            var writer = new Mifare.UCBioApi.InputDevice("Virdi FOH02 slots", cardKey, 90);
+            writer.Connect();
+            var plugIn = Create();
+            plugIn.QueryDevices(out List<LocalDeviceKey> devices);
+            plugIn.ExtractFinger(Fingers(2), 1002, out byte[][] fingers);
+            var keys = Enumerable.Range(0, 90).Select(i => new SmartCardKey { SectorNumber = (byte)i, KeyType = 1, Value = cardKey.Value }).ToList();
+
+            Assert.Equal(Result.Ok, plugIn.WriteCard(devices.Single(n => n.DeviceName.StartsWith("Virdi FOH02 slots")), 1002, keys, fingers));
+            var card = writer.Sectors.Where(n => n != null).SelectMany(n => n).ToArray();
+            Assert.Equal(new byte[400], card.Skip(32).Take(400));
+            Assert.Equal(Enumerable.Repeat((byte)2, 400), card.Skip(432).Take(400));
+        }
+
+        [Fact]
         public void ARecordThatIsNoFingerprintGivesNoFingers()
         {
             Assert.Equal(Result.NotOk, Create().ExtractFinger(new IdentificationInfo { IdentificationData = new byte[10] }, 1, out byte[][] fingers));
