@@ -80,6 +80,23 @@ namespace Minolin.DeviceConsole.VendorPlugIns.Tests
         }
 
         [Fact]
+        public void T601OverwritesAnEmployeeNotYetOnTheTerminal()
+        {
+            var device = Connected(TalriliaFile, "T601", 4, 5405);
+            var employee = new Employee
+            {
+                EmployeeCode = 1004,
+                FullName = "Reza Ahmadi",
+                IdentificationInfos = new List<IdentificationInfo>
+                {
+                    new IdentificationInfo { IdentificationType = DeviceIdentificationType.Card, IdentificationData = CommonUtility.ConvertCardsToBinary(new[] { "0012AB35" }) }
+                }
+            };
+
+            Assert.Equal(Result.Success, device.SetEmployee(true, employee));
+        }
+
+        [Fact]
         public void T601PunchReportedToTheOnlinePortIsRaisedAsTraffic()
         {
             var device = Connected(TalriliaFile, "T601", 3, 5305, realTime: true);
