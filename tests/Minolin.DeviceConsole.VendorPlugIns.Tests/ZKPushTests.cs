@@ -52,5 +52,14 @@ namespace Minolin.DeviceConsole.VendorPlugIns.Tests
             Assert.Equal(new DateTime(2025, 3, 20, 8, 30, 0), upload.Data[0].DateTime);
             Assert.Equal(AttendanceType.ClockOut, upload.Data[0].Type);
         }
+
+        [Fact]
+        public void PasswordAndCardLogsKeepTheirIdentificationModes()
+        {
+            Assert.Equal(Service.PlugIn.IdentificationMode.Password, PlugIn.ZK.Convertors.IdentificationType(VerificationMode.Password));
+            Assert.Equal(Service.PlugIn.IdentificationMode.Card, PlugIn.ZK.Convertors.IdentificationType(VerificationMode.Card));
+            Assert.Equal(Service.PlugIn.IdentificationMode.Password, PlugIn.ZK.Convertors.IdentificationType(0));
+            Assert.Equal(Service.PlugIn.IdentificationMode.Card, PlugIn.ZK.Convertors.IdentificationType(4));
+        }
     }
 }
