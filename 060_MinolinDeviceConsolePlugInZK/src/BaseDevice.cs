@@ -439,19 +439,22 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
                             if (lc)
                             {
                                 DateTime currentDate = new DateTime(year, month, day, hour, minute, second);
-                                if ((from == null || currentDate >= from) && (to == null || currentDate <= to) && inFrefrence.HasValue)
+                                if ((from == null || currentDate >= from) && (to == null || currentDate <= to))
                                 {
-                                    inFrefrence = true;
-                                }
-                                else
-                                {
-                                    firstVerifyMode = verifyMode;
-                                    firstInOutMode = inOutMode;
-                                    firstWorkCode = workCode;
-                                    dateTimeFirst = currentDate;
-                                    enrollNumberFirst = enrollNumber;
-                                    inFrefrence = false;
-
+                                    if (inFrefrence.HasValue)
+                                    {
+                                        inFrefrence = true;
+                                    }
+                                    else
+                                    {
+                                        firstVerifyMode = verifyMode;
+                                        firstInOutMode = inOutMode;
+                                        firstWorkCode = workCode;
+                                        dateTimeFirst = currentDate;
+                                        enrollNumberFirst = enrollNumber;
+                                        inFrefrence = false;
+                                        count++;
+                                    }
                                 }
                             }
                         } while (lc);
