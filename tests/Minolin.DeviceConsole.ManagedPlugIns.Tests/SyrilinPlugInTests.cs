@@ -63,6 +63,19 @@ namespace Minolin.DeviceConsole.ManagedPlugIns.Tests
         }
 
         [Fact]
+        public void AFirmwareImageEndingInAHashHasNoVersion()
+        {
+            var factory = PlugInFolder.Load("PlugIns", "Minolin.DeviceConsole.PlugIn.SyrilinServer.dll", n => new DevicePlugInFactory(n));
+            var device = factory.CreatePlugInInstance("SyrilinUDP");
+            device.SetParameterVaue("IPAddress", "127.0.0.1");
+            var image = System.Text.Encoding.ASCII.GetBytes("FIRMWARE#V1");
+
+            var read = Task.Run(() => device.GetType().GetMethod("GetFirmwareVersion").Invoke(device, new object[] { image }));
+            Assert.True(read.Wait(5000));
+            Assert.Null(read.Result);
+        }
+
+        [Fact]
         public void ALogRecordWithoutTheDeviceAddressIsRead()
         {
             var factory = PlugInFolder.Load("PlugIns", "Minolin.DeviceConsole.PlugIn.SyrilinServer.dll", n => new DevicePlugInFactory(n));
