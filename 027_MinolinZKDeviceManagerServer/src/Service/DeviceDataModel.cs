@@ -13,7 +13,7 @@ namespace Minolin.ZK.DeviceManager.Server.Service {
 	public class FingerprintData:DeviceData {
 		public long UserID { get { return Int64.Parse(DataFields["fp pin"]); } }
 		public int FingerprintID { get { return Int32.Parse(DataFields["fid"]); } }
-		public bool IsValid { get { return Boolean.Parse(DataFields["valid"]); } }
+		public bool IsValid { get { int number; return Int32.TryParse(DataFields["valid"], out number) ? number != 0 : Boolean.Parse(DataFields["valid"]); } }
 		public byte[] FingerprintImage { get { return Convert.FromBase64String(DataFields["tmp"]); } }
 	}
 	public class OperationLogData:DeviceData {
@@ -35,7 +35,7 @@ namespace Minolin.ZK.DeviceManager.Server.Service {
 		public long UserID { get { return Int64.Parse(DataFields["face pin"]); } }
 		public Int32 FaceID { get { return Int32.Parse(DataFields["fid"]); } }
 		public Int32 Size { get { return Int32.Parse(DataFields["size"]); } }
-		public bool IsValid { get { return Boolean.Parse(DataFields["valid"]); } }
+		public bool IsValid { get { int number; return Int32.TryParse(DataFields["valid"], out number) ? number != 0 : Boolean.Parse(DataFields["valid"]); } }
 		public byte[] FaceImage { get { return Convert.FromBase64String(DataFields["tmp"]); } }
 	}
 }
