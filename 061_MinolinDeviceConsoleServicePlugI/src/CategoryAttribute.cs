@@ -6,18 +6,16 @@ namespace Minolin.DeviceConsole.Service.PlugIn
     public class CategoryAttribute : Attribute
     {
         /// <summary>
-        /// The checks below build exceptions but never throw them, so invalid arguments are still
-        /// stored.
+        /// An empty keyName throws. The id and identificationTypes checks build exceptions but never
+        /// throw them: category 0 is in use.
         /// </summary>
         public CategoryAttribute(int id, string keyName, params DeviceIdentificationType[] identificationTypes)
         {
             if (id <= 0)
                 new ArgumentException("ID Can not be lower from 1");
 
-            // This reads the property before it is assigned, so it tests null, not the keyName
-            // argument.
-            if (string.IsNullOrEmpty(this.KeyName))
-                new ArgumentException("description can not be null or empty");
+            if (string.IsNullOrEmpty(keyName))
+                throw new ArgumentException("description can not be null or empty");
 
             if (identificationTypes == null)
                 new ArgumentException("identificationTypes can not be null or empty");
