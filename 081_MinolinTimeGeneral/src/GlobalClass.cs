@@ -225,6 +225,8 @@ namespace Minolin.Time.General
 
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception ex)
@@ -369,9 +371,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(LawAsync);
+            }
             }
 
             return result;
@@ -388,6 +394,8 @@ namespace Minolin.Time.General
             System.Threading.Monitor.Enter(LawAsync);
             block = true;
 
+            try
+            {
             try
             {
                 connection.Open();
@@ -493,9 +501,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(LawAsync);
+            }
             }
 
             return result;
@@ -752,6 +764,8 @@ namespace Minolin.Time.General
 
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception ex)
@@ -802,9 +816,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(EmploymentTypeAsync);
+            }
             }
 
             return result;
@@ -820,6 +838,8 @@ namespace Minolin.Time.General
             System.Threading.Monitor.Enter(EmploymentTypeAsync);
             block = true;
 
+            try
+            {
             try
             {
                 connection.Open();
@@ -873,9 +893,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(EmploymentTypeAsync);
+            }
             }
             return result;
         }
@@ -981,6 +1005,8 @@ namespace Minolin.Time.General
 
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception ex)
@@ -1031,9 +1057,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(HolidayAsync);
+            }
             }
 
             return result;
@@ -1049,6 +1079,8 @@ namespace Minolin.Time.General
             System.Threading.Monitor.Enter(HolidayAsync);
             block = true;
 
+            try
+            {
             try
             {
                 connection.Open();
@@ -1102,9 +1134,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(HolidayAsync);
+            }
             }
             return result;
         }
@@ -1208,6 +1244,8 @@ namespace Minolin.Time.General
 
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception ex)
@@ -1258,9 +1296,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(CityAsync);
+            }
             }
 
             return result;
@@ -1276,6 +1318,8 @@ namespace Minolin.Time.General
             System.Threading.Monitor.Enter(CityAsync);
             block = true;
 
+            try
+            {
             try
             {
                 connection.Open();
@@ -1329,9 +1373,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(CityAsync);
+            }
             }
 
             return result;
@@ -1435,6 +1483,8 @@ namespace Minolin.Time.General
 
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception ex)
@@ -1485,9 +1535,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(ProvinceAsync);
+            }
             }
 
             return result;
@@ -1503,6 +1557,8 @@ namespace Minolin.Time.General
             System.Threading.Monitor.Enter(ProvinceAsync);
             block = true;
 
+            try
+            {
             try
             {
                 connection.Open();
@@ -1556,9 +1612,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(ProvinceAsync);
+            }
             }
 
             return result;
@@ -1663,6 +1723,8 @@ namespace Minolin.Time.General
 
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception ex)
@@ -1713,9 +1775,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(CountryAsync);
+            }
             }
 
             return result;
@@ -1731,6 +1797,8 @@ namespace Minolin.Time.General
             System.Threading.Monitor.Enter(CountryAsync);
             block = true;
 
+            try
+            {
             try
             {
                 connection.Open();
@@ -1784,9 +1852,13 @@ namespace Minolin.Time.General
                 }
             }
 
+            }
+            finally
+            {
             if (block)
             {
                 System.Threading.Monitor.Exit(CountryAsync);
+            }
             }
 
             return result;
