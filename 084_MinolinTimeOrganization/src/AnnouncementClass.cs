@@ -347,6 +347,8 @@ namespace Minolin.Time.Organization
             acquiredLock = true;
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception err)
@@ -421,9 +423,13 @@ namespace Minolin.Time.Organization
                 }
             }
 
+            }
+            finally
+            {
             if (acquiredLock)
             {
                 Monitor.Exit(AnnouncementAsync);
+            }
             }
 
             return result;
@@ -444,6 +450,8 @@ namespace Minolin.Time.Organization
             announcementTargetTableAdapter.Connection = connection;
             Monitor.Enter(AnnouncementAsync);
             acquiredLock = true;
+            try
+            {
             try
             {
                 connection.Open();
@@ -515,9 +523,13 @@ namespace Minolin.Time.Organization
                 }
             }
 
+            }
+            finally
+            {
             if (acquiredLock)
             {
                 Monitor.Exit(AnnouncementAsync);
+            }
             }
 
             return result;

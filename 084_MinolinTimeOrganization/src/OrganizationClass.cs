@@ -113,10 +113,12 @@ namespace Minolin.Time.Organization
             OrganizationDataSetTableAdapters.OrganizationTableAdapter adapter = new OrganizationDataSetTableAdapters.OrganizationTableAdapter();
 
             SqlConnection con = adapter.Connection;
-            // asyncTaken records whether this call still holds the lock, so that the release after
-            // the try block runs only when the success path has not already released it.
+            // asyncTaken records whether this call still holds the lock, so that the release in
+            // the finally block runs only when the success path has not already released it.
             Monitor.Enter(OrganizationAsync);
             bool asyncTaken = true;
+            try
+            {
             try
             {
                 con.Open();
@@ -179,9 +181,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(OrganizationAsync);
+            }
             }
             return result;
         }
@@ -267,6 +273,8 @@ namespace Minolin.Time.Organization
             SqlConnection con = adapter.Connection;
             Monitor.Enter(OrganizationAsync);
             bool asyncTaken = true;
+            try
+            {
             try
             {
                 con.Open();
@@ -378,9 +386,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(OrganizationAsync);
+            }
             }
             return results;
         }
@@ -572,6 +584,8 @@ namespace Minolin.Time.Organization
             bool asyncTaken = true;
             try
             {
+            try
+            {
                 con.Open();
             }
             catch (Exception ex)
@@ -624,9 +638,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(TitleAsync);
+            }
             }
             return result;
         }
@@ -640,6 +658,8 @@ namespace Minolin.Time.Organization
             SqlConnection con = adapter.Connection;
             Monitor.Enter(TitleAsync);
             bool asyncTaken = true;
+            try
+            {
             try
             {
                 con.Open();
@@ -696,9 +716,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(TitleAsync);
+            }
             }
             return result;
         }
@@ -816,6 +840,8 @@ namespace Minolin.Time.Organization
             asyncTaken = true;
             try
             {
+            try
+            {
                 con.Open();
             }
             catch (Exception ex)
@@ -868,9 +894,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(TransportServiceAsync);
+            }
             }
             return result;
         }
@@ -886,6 +916,8 @@ namespace Minolin.Time.Organization
             SqlConnection con = adapter.Connection;
             Monitor.Enter(TransportServiceAsync);
             asyncTaken = true;
+            try
+            {
             try
             {
                 con.Open();
@@ -941,9 +973,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(TransportServiceAsync);
+            }
             }
 
             return result;
@@ -1153,6 +1189,8 @@ namespace Minolin.Time.Organization
             asyncTaken = true;
             try
             {
+            try
+            {
                 con.Open();
             }
             catch (Exception ex)
@@ -1203,9 +1241,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(OfficeAsync);
+            }
             }
             return result;
         }
@@ -1222,6 +1264,8 @@ namespace Minolin.Time.Organization
 
             Monitor.Enter(OfficeAsync);
             asyncTaken = true;
+            try
+            {
             try
             {
                 con.Open();
@@ -1276,9 +1320,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(OfficeAsync);
+            }
             }
             return result;
         }
@@ -1465,6 +1513,8 @@ namespace Minolin.Time.Organization
             asyncTaken = true;
             try
             {
+            try
+            {
                 con.Open();
             }
             catch (Exception ex)
@@ -1516,9 +1566,13 @@ namespace Minolin.Time.Organization
                 }
             }
 
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(ZoneAsync);
+            }
             }
 
             return result;
@@ -1534,6 +1588,8 @@ namespace Minolin.Time.Organization
             SqlConnection con = adapter.Connection;
             Monitor.Enter(ZoneAsync);
             asyncTaken = true;
+            try
+            {
             try
             {
                 con.Open();
@@ -1588,9 +1644,13 @@ namespace Minolin.Time.Organization
                     con.Close();
                 }
             }
+            }
+            finally
+            {
             if (asyncTaken)
             {
                 Monitor.Exit(ZoneAsync);
+            }
             }
             return result;
         }
