@@ -290,6 +290,8 @@ namespace Minolin.Time.Request
                     SqlTransaction sqlTransaction = sqlConnection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
                     try
                     {
+                    try
+                    {
                         // Assumes RequestStartDate has a value and there is at least one target.
                         // Work groups are processed for the first target over one day starting at
                         // StartDate.
@@ -569,10 +571,14 @@ namespace Minolin.Time.Request
                         // Closing the connection runs on every path after the transaction starts.
                         sqlConnection.Close();
                     }
+                    }
+                    finally
+                    {
                     // Releases the lock only when a successful path or an exception left it held.
                     // The early-release paths clear relock, so the lock is never exited twice.
                     if (relock)
                         Monitor.Exit(RequestSync);
+                    }
                 }
                 else
                 {

@@ -29,7 +29,7 @@ namespace Minolin.Time.Request {
         /// </summary>
         public static Result UpdateRequest(Request request, int actorID, bool confirmed, bool fromCustoemrService = false) {
             var result = new Result {IsSucceeded = true};
-            // Tracks whether RequestSync is held, so the single Monitor.Exit after the finally
+            // Tracks whether RequestSync is held, so the single Monitor.Exit in the outer finally
             // block releases it only when no earlier branch already did.
             var syncIsLocked = false;
 
@@ -42,6 +42,7 @@ namespace Minolin.Time.Request {
             // same transaction.
             requestUserDetailTableAdapter.Connection = connection;
 
+            try {
             try {
                 connection.Open();
             } catch(Exception exc) {
@@ -313,8 +314,10 @@ namespace Minolin.Time.Request {
                 }
             }
 
+            } finally {
             if(syncIsLocked) {
                 Monitor.Exit(RequestSync);
+            }
             }
 
             return result;
@@ -555,6 +558,7 @@ namespace Minolin.Time.Request {
             var requestTableAdapter = new RequestTableAdapter();
             var connection = requestTableAdapter.Connection;
             try {
+            try {
                 connection.Open();
             } catch(Exception exc) {
                 Result.Logger.AddLog("RevokeRequest :", exc, LoggingLevel.ERROR);
@@ -606,7 +610,7 @@ namespace Minolin.Time.Request {
                                 result.IsSucceeded = false;
                                 result.ErrorType = ErrorType.HistoryModified;
                                 // On this path the lock stays held and is released by the check
-                                // after finally.
+                                // in the outer finally.
                                 transaction.Rollback();
                             }
                         } else {
@@ -627,8 +631,10 @@ namespace Minolin.Time.Request {
                 }
             }
 
+            } finally {
             if(syncIsLocked) {
                 Monitor.Exit(RequestSync);
+            }
             }
             return result;
         }

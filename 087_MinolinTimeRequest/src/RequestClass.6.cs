@@ -152,6 +152,7 @@ namespace Minolin.Time.Request
             SqlConnection conn = requestTableAdapter.Connection;
             bool tr1 = tr == null;
             try {
+            try {
                 if (tr == null)
                     conn.Open();
                 else {
@@ -323,11 +324,11 @@ namespace Minolin.Time.Request
                                         // made above.
                                         if (UserUtil.CanUpdateHistory(date)) {
                                             // The lock is released just before the commit, and
-                                            // locked is cleared so the release after the try block
+                                            // locked is cleared so the release in the outer finally
                                             // does not run a second time.
                                             Monitor.Exit(RequestSync);
-                                            tr.Commit();
                                             locked = false;
+                                            tr.Commit();
                                             // Attendance is recalculated from the earliest
                                             // affected date, and only after the commit, so it
                                             // reads the approved state.
@@ -342,8 +343,8 @@ namespace Minolin.Time.Request
                                 } else {
                                     if (tr1) {
                                         Monitor.Exit(RequestSync);
-                                        tr.Rollback();
                                         locked = false;
+                                        tr.Rollback();
                                     }
                                     LogClass.AddLog(actorID, LogAction.ApproveRequest, Entity.Request, info.RequestID);
                                 }
@@ -366,10 +367,12 @@ namespace Minolin.Time.Request
                     res.ErrorType = ErrorType.NoGrantAccess;
                 }
             }
+            } finally {
             // This catches every path that still holds the lock, such as an exception after
             // Monitor.Enter, where the catch block rolls back but never releases it.
             if(locked)
                 Monitor.Exit(RequestSync);
+            }
             return res;
         }
 
@@ -446,6 +449,7 @@ namespace Minolin.Time.Request
             RequestDataSetTableAdapters.RequestTableAdapter requestTableAdapter = new RequestDataSetTableAdapters.RequestTableAdapter();
             SqlConnection conn = requestTableAdapter.Connection;
             bool tr1 = tr == null;
+            try {
             try {
                 if (tr == null)
                     conn.Open();
@@ -564,9 +568,11 @@ namespace Minolin.Time.Request
                         conn.Close();
                 }
             }
+            } finally {
             // This releases the lock on paths that return or throw without releasing it.
             if (canUpdate && tr1)
                 Monitor.Exit(RequestSync);
+            }
             return res;
         }
     }
