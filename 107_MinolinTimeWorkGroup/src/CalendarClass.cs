@@ -161,6 +161,8 @@ namespace Minolin.Time.WorkGroup
             isLocked = true;
             try
             {
+            try
+            {
                 myConnection.Open();
             }
             catch (Exception ex)
@@ -222,9 +224,13 @@ namespace Minolin.Time.WorkGroup
                     myConnection.Close();
                 }
             }
+            }
+            finally
+            {
             if (isLocked)
             {
                 Monitor.Exit(CalendarAsync);
+            }
             }
             return res;
         }
@@ -241,6 +247,8 @@ namespace Minolin.Time.WorkGroup
             SqlConnection myConnection = calendarAdapter.Connection;
             bool isLocked = true;
             Monitor.Enter(CalendarAsync);
+            try
+            {
             try
             {
                 myConnection.Open();
@@ -367,9 +375,13 @@ namespace Minolin.Time.WorkGroup
                     myConnection.Close();
                 }
             }
+            }
+            finally
+            {
             if (isLocked)
             {
                 Monitor.Exit(CalendarAsync);
+            }
             }
             return res;
         }

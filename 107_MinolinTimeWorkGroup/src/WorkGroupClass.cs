@@ -513,6 +513,8 @@ namespace Minolin.Time.WorkGroup
             calendarAsyncLock = true;
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception exception)
@@ -591,11 +593,15 @@ namespace Minolin.Time.WorkGroup
                 }
 
             }
+            }
+            finally
+            {
             // This releases the lock only when it is still held: if the connection failed to open,
             // or if an exception occurred before the early release.
             if (calendarAsyncLock)
             {
                 Monitor.Exit(WorkGroupAsync);
+            }
             }
             return result;
         }
@@ -615,6 +621,8 @@ namespace Minolin.Time.WorkGroup
             SqlConnection connection = workGroupCalendarTableAdapter.Connection;
             Monitor.Enter(WorkGroupAsync);
             calendarAsyncLock = true;
+            try
+            {
             try
             {
                 connection.Open();
@@ -731,9 +739,13 @@ namespace Minolin.Time.WorkGroup
                 }
 
             }
+            }
+            finally
+            {
             if (calendarAsyncLock)
             {
                 Monitor.Exit(WorkGroupAsync);
+            }
             }
             return result;
         }
@@ -1020,6 +1032,8 @@ namespace Minolin.Time.WorkGroup
             calendarAsyncLock = true;
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception exception)
@@ -1115,9 +1129,13 @@ namespace Minolin.Time.WorkGroup
                 }
 
             }
+            }
+            finally
+            {
             if (calendarAsyncLock)
             {
                 Monitor.Exit(WorkGroupAsync);
+            }
             }
             return result;
         }
@@ -1134,6 +1152,8 @@ namespace Minolin.Time.WorkGroup
             Result result = new Result();
             WorkGroupTableAdapter workGroupTableAdapter = new WorkGroupTableAdapter();
             SqlConnection connection = workGroupTableAdapter.Connection;
+            try
+            {
             try
             {
                 connection.Open();
@@ -1212,9 +1232,13 @@ namespace Minolin.Time.WorkGroup
                 }
 
             }
+            }
+            finally
+            {
             if (calendarAsyncLock)
             {
                 Monitor.Exit(WorkGroupAsync);
+            }
             }
             return result;
         }
@@ -1408,6 +1432,8 @@ namespace Minolin.Time.WorkGroup
 
             try
             {
+            try
+            {
                 connection.Open();
             }
             catch (Exception exception)
@@ -1457,9 +1483,13 @@ namespace Minolin.Time.WorkGroup
                 }
 
             }
+            }
+            finally
+            {
             if (lockSuccess)
             {
                 Monitor.Exit(UserTemporaryWorkGroupAsync);
+            }
             }
             return result;
         }
@@ -1478,6 +1508,8 @@ namespace Minolin.Time.WorkGroup
             SqlConnection connection = userTemporaryWorkGroupTableAdapter.Connection;
             Monitor.Enter(UserTemporaryWorkGroupAsync);
             lockSuccess = true;
+            try
+            {
             try
             {
                 connection.Open();
@@ -1532,9 +1564,13 @@ namespace Minolin.Time.WorkGroup
                 }
 
             }
+            }
+            finally
+            {
             if (lockSuccess)
             {
                 Monitor.Exit(UserTemporaryWorkGroupAsync);
+            }
             }
             return result;
         }
