@@ -65,18 +65,7 @@ namespace Minolin.MicroService.ServiceModel
 				userInfo = null;
 				if (res.Content.Headers.ContentLength > 0)
 				{
-					HttpError? error;
-					try
-					{
-						error = res.Content.ReadFromJsonAsync<HttpError>().Result;
-					}
-					catch (Exception)
-					{
-						return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
-					}
-					if (error == null)
-						return new Result(500, "Cannot read result from http response");
-					return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
+					return ReadError(res);
 				}
 				else
 					return new Result((int)res.StatusCode, res.ReasonPhrase??string.Empty);
@@ -112,18 +101,7 @@ namespace Minolin.MicroService.ServiceModel
 				outParam = default(T)!;
 				if (res.Content.Headers.ContentLength > 0)
 				{
-					HttpError? error;
-					try
-					{
-						error = res.Content.ReadFromJsonAsync<HttpError>().Result;
-					}
-					catch (Exception)
-					{
-						return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
-					}
-					if (error == null)
-						return new Result(500, "Cannot read result from http response");
-					return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
+					return ReadError(res);
 				}
 				else
 					return new Result((int)res.StatusCode, res.ReasonPhrase??string.Empty);
@@ -162,18 +140,7 @@ namespace Minolin.MicroService.ServiceModel
 			else
 			{
 				outParam = null;
-				HttpError? error;
-				try
-				{
-					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
-				}
-				catch (Exception)
-				{
-					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
-				}
-				if (error == null)
-					return new Result(500,"Cannot read result from http response");
-				return new Result(error.Status??0, error.Title ?? error.Detail ??"No error message setted for this status code");
+				return ReadError(res);
 			}
 		}
 		public Result Post<T>(byte[] token, string releativeUri, T value)
@@ -197,18 +164,7 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				HttpError? error;
-				try
-				{
-					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
-				}
-				catch (Exception)
-				{
-					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
-				}
-				if (error == null)
-					return new Result(500, "Cannot read result from http response");
-				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
+				return ReadError(res);
 			}
 		}
 		public Result Put<T>(byte[] token, string releativeUri, T value, out byte[]? outParam)
@@ -243,18 +199,7 @@ namespace Minolin.MicroService.ServiceModel
 			else
 			{
 				outParam = default(byte[]);
-				HttpError? error;
-				try
-				{
-					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
-				}
-				catch (Exception)
-				{
-					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
-				}
-				if (error == null)
-					return new Result(500, "Cannot read result from http response");
-				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
+				return ReadError(res);
 			}
 		}
 		public Result Put<T>(byte[] token, string releativeUri, T value)
@@ -278,18 +223,7 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				HttpError? error;
-				try
-				{
-					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
-				}
-				catch (Exception)
-				{
-					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
-				}
-				if (error == null)
-					return new Result(500, "Cannot read result from http response");
-				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
+				return ReadError(res);
 			}
 		}
 		public Result Delete<T>(byte[] token, string releativeUri, T value)
@@ -313,21 +247,26 @@ namespace Minolin.MicroService.ServiceModel
 			}
 			else
 			{
-				HttpError? error;
-				try
-				{
-					error = res.Content.ReadFromJsonAsync<HttpError>().Result;
-				}
-				catch (Exception)
-				{
-					return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
-				}
-				if (error == null)
-					return new Result(500, "Cannot read result from http response");
-				return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
+				return ReadError(res);
 			}
 		}
 
+		// An error body is read as a JSON HttpError; a body that is not JSON gives the HTTP status.
+		private static Result ReadError(HttpResponseMessage res)
+		{
+			HttpError? error;
+			try
+			{
+				error = res.Content.ReadFromJsonAsync<HttpError>().Result;
+			}
+			catch (Exception)
+			{
+				return new Result((int)res.StatusCode, res.ReasonPhrase ?? string.Empty);
+			}
+			if (error == null)
+				return new Result(500, "Cannot read result from http response");
+			return new Result(error.Status ?? 0, error.Title ?? error.Detail ?? "No error message setted for this status code");
+		}
 		public bool IsValid => ServiceID != Guid.Empty && !string.IsNullOrWhiteSpace(Description) && !string.IsNullOrWhiteSpace(Url) && prvCodePage > 0;
 		public Guid ServiceID { get; }
 		public string? Url { get; }
