@@ -16,7 +16,6 @@ namespace Minolin.DeviceConsole.UI
     {
         private const int PartSize = 1024 * 1024 * 1; // 1MB
         private string prvFileAddress;
-        private bool prvKeepTail;
         public ConvertTraffic(string fileAddress)
         {
             prvFileAddress = fileAddress;
@@ -57,8 +56,7 @@ namespace Minolin.DeviceConsole.UI
                     }
 
                     int lastIndex = 0;
-                    prvKeepTail = i < prvnumberOfParts - 1;
-                    List<ExtraTrafficDateView> records = GetRecords(restOfBuffer, out lastIndex);
+                    List<ExtraTrafficDateView> records = GetRecords(restOfBuffer, i < prvnumberOfParts - 1, out lastIndex);
                     prvdata.AddRange(records);
                     // Keeps the trailing text after the last separator found for the next chunk.
                     // After the last chunk this remainder is not parsed again.
@@ -72,9 +70,10 @@ namespace Minolin.DeviceConsole.UI
         /// <summary>
         /// Splits the buffer into records on the configured separator and returns only records that
         /// parsed with personnel code, date and time. lastIndex is set one past the last separator
-        /// found, or 0 if none was found.
+        /// found, or 0 if none was found. With keepTail, the text after the last separator is left
+        /// unparsed for the next chunk.
         /// </summary>
-        public List<ExtraTrafficDateView> GetRecords(string Buffer, out int lastIndex)
+        public List<ExtraTrafficDateView> GetRecords(string Buffer, bool keepTail, out int lastIndex)
         {
             int index = lastIndex = 0;
             string RecordSeparator = "";
@@ -128,8 +127,7 @@ namespace Minolin.DeviceConsole.UI
                     Record = Buffer.Substring(index);
                 }
 
-                // While more chunks follow, the text after the last separator is left for the next chunk.
-                ExtraTrafficDateView temp = newIndex < 0 && prvKeepTail ? null : GetField(Record);
+                ExtraTrafficDateView temp = newIndex < 0 && keepTail ? null : GetField(Record);
                 if (temp != null && temp.PersonnelCode != null && temp.Date != null && temp.Time != null)
                     list.Add(temp);
 
