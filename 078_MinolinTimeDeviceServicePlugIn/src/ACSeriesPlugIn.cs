@@ -217,6 +217,9 @@ namespace Minolin.Time.Device.Service.PlugIn
             // wParam is treated as a pointer to the common header for every event type, including
             // Connected and Disconnected.
             CallbackParam0 param0 = (CallbackParam0)Marshal.PtrToStructure(new IntPtr(wParam), typeof(CallbackParam0));
+            // The Dispatcher also reads and writes both dictionaries, so every event is handled
+            // under a lock on ACSeriesPlugIns.
+            lock (ACSeriesPlugIns)
             switch (eventType)
             {
                 case CallbackEventType.Connected:
@@ -342,16 +345,19 @@ namespace Minolin.Time.Device.Service.PlugIn
                                            // Add throws on a second instance with the same
                                            // IPAddress; that exception is raised on the
                                            // Dispatcher, not returned to the caller.
-                                           ACSeriesPlugIns.Add((string)ds.GetValue("IPAddress"), ds);
-
-                                           // Claims a terminal that connected before this instance
-                                           // was registered, moving it out of the parked set.
-                                           if (ConnectedDevices.ContainsValue(ip))
+                                           lock (ACSeriesPlugIns)
                                            {
-                                               ds.ChangeConnectionState(ConnectionState.Connected);
-                                               KeyValuePair<uint, string> pair = ConnectedDevices.First(n => n.Value == ip);
-                                               ConnectedDevices.Remove(pair.Key);
-                                               ds.prvTerminalID = pair.Key;
+                                               ACSeriesPlugIns.Add((string)ds.GetValue("IPAddress"), ds);
+
+                                               // Claims a terminal that connected before this instance
+                                               // was registered, moving it out of the parked set.
+                                               if (ConnectedDevices.ContainsValue(ip))
+                                               {
+                                                   ds.ChangeConnectionState(ConnectionState.Connected);
+                                                   KeyValuePair<uint, string> pair = ConnectedDevices.First(n => n.Value == ip);
+                                                   ConnectedDevices.Remove(pair.Key);
+                                                   ds.prvTerminalID = pair.Key;
+                                               }
                                            }
                                        }, instance);
         }
@@ -365,14 +371,17 @@ namespace Minolin.Time.Device.Service.PlugIn
             Dispatcher.Invoke(n =>
                                   {
                                       string ip = (string)instance.GetValue("IPAddress");
-                                      if (instance.prvConnectionState == ConnectionState.Connected)
+                                      lock (ACSeriesPlugIns)
                                       {
-                                          // A connected terminal is parked again, so a later
-                                          // instance with the same IP can take it over without a
-                                          // new Connected event.
-                                          ConnectedDevices.Add(instance.prvTerminalID, ip);
+                                          if (instance.prvConnectionState == ConnectionState.Connected || instance.prvConnectionState == ConnectionState.Disconnecting)
+                                          {
+                                              // A connected terminal is parked again, so a later
+                                              // instance with the same IP can take it over without a
+                                              // new Connected event.
+                                              ConnectedDevices.Add(instance.prvTerminalID, ip);
+                                          }
+                                          ACSeriesPlugIns.Remove(ip);
                                       }
-                                      ACSeriesPlugIns.Remove(ip);
 
                                       instance.ChangeConnectionState(ConnectionState.Disconnected);
 
@@ -588,6 +597,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                     result = DeviceErrorType.ConnectionError;
                 }
 
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
+
                 // Also returns whatever arrived before a timeout or error.
                 userInformations = prvList.Cast<UserInformation>().ToArray();
             }
@@ -669,6 +685,10 @@ namespace Minolin.Time.Device.Service.PlugIn
 
             lock (this)
             {
+                if (userInformation.FingerPrints != null && userInformation.FingerPrints.Any(n => Deserialize(n.Data) == null))
+                {
+                    return DeviceErrorType.InvalidParameter;
+                }
                 prvExpectedCallback = CallbackEventType.AddUser;
 
                 prvResult = DeviceErrorType.NoError;
@@ -1548,11 +1568,11 @@ namespace Minolin.Time.Device.Service.PlugIn
                     // Errors on the two paged reads (access logs and user list) do not end the
                     // command here. They fall through to the paging code, which still completes
                     // once CurrentIndex reaches TotalNumber. Any other failing command ends at
-                    // once and returns whatever prvResult holds, which is NoError unless something
-                    // else set it.
+                    // once and returns ConnectionError.
                     if (eventType != CallbackEventType.GetAccessLog && eventType != CallbackEventType.GetUserInfoList)
                     {
                         SendMessage("DeviceID: " + prvTerminalID + " Error:" + param0.ErrorCode + " Event: " + eventType, MessageType.Error);
+                        prvResult = DeviceErrorType.ConnectionError;
                         prvCommandCompletedEvent.Set();
                         prvExpectedCallback = CallbackEventType.None;
                         return;
