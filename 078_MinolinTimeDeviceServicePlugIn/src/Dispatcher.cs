@@ -46,8 +46,8 @@ namespace Minolin.Time.Device.Service.PlugIn
         /// </summary>
         private readonly ConcurrentDictionary<uint, Action> prvTimerActions;
         /// <summary>
-        /// All synchronous Invoke callers share this event. It is set after any message with WParam
-        /// 1 has been handled.
+        /// It is set after any message with WParam 1 has been handled. Each synchronous Invoke
+        /// caller waits on its own event, set when its action has run.
         /// </summary>
         private readonly AutoResetEvent prvInvokeEvent;
         /// <summary>
@@ -89,8 +89,8 @@ namespace Minolin.Time.Device.Service.PlugIn
         {
             public IntPtr HWND;
             public uint Message;
-            public uint WParam;
-            public uint LParam;
+            public UIntPtr WParam;
+            public UIntPtr LParam;
             public uint Time;
             public Point Point;
         }
@@ -193,7 +193,7 @@ namespace Minolin.Time.Device.Service.PlugIn
             prvTimerActions = new ConcurrentDictionary<uint, Action>();
             prvDispatcherStarting = dispatcherStarting;
             prvDispatcherStopping = dispatcherStopping;
-            prvEnsureDispatcherStopEvent = new ManualResetEvent(true);
+            prvEnsureDispatcherStopEvent = new ManualResetEvent(false);
             prvDispatcherStartedEvent = new ManualResetEvent(false);
             // The thread starts before the constructor returns. Until it has run, SystemThreadID
             // is 0 and posting to it fails.
@@ -225,14 +225,14 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else if (msg.Message == WmInvoke)
                 {
                     Tuple<Action<object>, object> ac = null;
-                    if (prvInvokeActions.TryRemove((int)msg.LParam, out ac))
+                    if (prvInvokeActions.TryRemove((int)msg.LParam.ToUInt64(), out ac))
                     {
                         ac.Item1(ac.Item2);
                     }
 
-                    // WParam 1 marks a synchronous Invoke whose caller is blocked on
-                    // prvInvokeEvent. The event is set even when no action was found for the id.
-                    if (msg.WParam == 1)
+                    // WParam 1 marks a synchronous Invoke whose caller is blocked until its
+                    // action has run. prvInvokeEvent is set even when no action was found for the id.
+                    if (msg.WParam.ToUInt64() == 1)
                     {
                         prvInvokeEvent.Set();
                     }
@@ -242,7 +242,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                     Action action;
                     // For a thread timer, WParam holds the timer id. The system keeps posting
                     // WM_TIMER until KillTimer, but those later ticks find no action to run.
-                    if (prvTimerActions.TryRemove(msg.WParam, out action))
+                    if (prvTimerActions.TryRemove((uint)msg.WParam.ToUInt64(), out action))
                     {
                         action();
                     }
@@ -308,12 +308,12 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else if (msg.Message == WmInvoke)
                 {
                     Tuple<Action<object>, object> ac = null;
-                    if (prvInvokeActions.TryRemove((int)msg.LParam, out ac))
+                    if (prvInvokeActions.TryRemove((int)msg.LParam.ToUInt64(), out ac))
                     {
                         ac.Item1(ac.Item2);
                     }
 
-                    if (msg.WParam == 1)
+                    if (msg.WParam.ToUInt64() == 1)
                     {
                         prvInvokeEvent.Set();
                     }
@@ -321,7 +321,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else if (msg.Message == WmTimer)
                 {
                     Action action;
-                    if (prvTimerActions.TryRemove(msg.WParam, out action))
+                    if (prvTimerActions.TryRemove((uint)msg.WParam.ToUInt64(), out action))
                     {
                         action();
                     }
@@ -417,7 +417,18 @@ namespace Minolin.Time.Device.Service.PlugIn
             {
                 uint ret = 0;
                 var id = Interlocked.Increment(ref prvIndex);
-                prvInvokeActions.TryAdd(id, Tuple.Create(action, arg));
+                var done = new ManualResetEvent(false);
+                prvInvokeActions.TryAdd(id, Tuple.Create<Action<object>, object>(a =>
+                {
+                    try
+                    {
+                        action(a);
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
+                }, arg));
                 if (!PostThreadMessage(prvSystemThreadID, WmInvoke, 1, (uint)id))
                 {
                     Tuple<Action<object>, object> ac = null;
@@ -426,7 +437,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 }
                 else
                 {
-                    prvInvokeEvent.WaitOne();
+                    done.WaitOne();
                 }
                 return ret;
             }
