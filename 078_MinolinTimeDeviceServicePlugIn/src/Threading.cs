@@ -33,15 +33,21 @@ namespace Minolin.Time.Device.Service.PlugIn
             }
 
             var info = new TaskInfo();
-            info.Handle = ThreadPool.RegisterWaitForSingleObject(Infinity,
-                (n, m) =>
-                {
-                    var tmp = (TaskInfo)n;
-                    // Frees the registration; executeOnlyOnce keeps the callback from repeating.
-                    tmp.Handle.Unregister(null);
-                    action();
-                },
-                info, timeout, true);
+            lock (info)
+            {
+                info.Handle = ThreadPool.RegisterWaitForSingleObject(Infinity,
+                    (n, m) =>
+                    {
+                        var tmp = (TaskInfo)n;
+                        lock (tmp)
+                        {
+                            // Frees the registration; executeOnlyOnce keeps the callback from repeating.
+                            tmp.Handle.Unregister(null);
+                        }
+                        action();
+                    },
+                    info, timeout, true);
+            }
         }
 
         public static void DeferedInvoke<T>(this Action<T> action, T param, int timeout)
@@ -56,14 +62,20 @@ namespace Minolin.Time.Device.Service.PlugIn
             }
             var info = new TaskInfo();
             info.State = param;
-            info.Handle = ThreadPool.RegisterWaitForSingleObject(Infinity,
-                (n, m) =>
-                {
-                    var tmp = (TaskInfo)n;
-                    tmp.Handle.Unregister(null);
-                    action((T)tmp.State);
-                },
-                info, timeout, true);
+            lock (info)
+            {
+                info.Handle = ThreadPool.RegisterWaitForSingleObject(Infinity,
+                    (n, m) =>
+                    {
+                        var tmp = (TaskInfo)n;
+                        lock (tmp)
+                        {
+                            tmp.Handle.Unregister(null);
+                        }
+                        action((T)tmp.State);
+                    },
+                    info, timeout, true);
+            }
         }
     }
 }
