@@ -288,7 +288,10 @@ namespace Minolin.Time.Device.Service.PlugIn.WinApi
             get
             {
                 var ret = new byte[this.prvLength];
-                Marshal.Copy(this.prvData, ret, 0, (int)this.prvLength);
+                if (this.prvLength != 0)
+                {
+                    Marshal.Copy(this.prvData, ret, 0, (int)this.prvLength);
+                }
                 return ret;
             }
             set
