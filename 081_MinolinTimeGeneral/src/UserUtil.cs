@@ -479,7 +479,7 @@ namespace Minolin.Time.General
 
         public static byte GetEmploymentStatusID(int userID, DateTime datetime)
         {
-            var employmentHistory = (EmploymentAdapter.GetLastEmploymentHistory(userID, DateTime.Today)).FirstOrDefault();
+            var employmentHistory = (EmploymentAdapter.GetLastEmploymentHistory(userID, datetime)).FirstOrDefault();
             if (employmentHistory == null)
             {
                 employmentHistory = EmploymentAdapter.GetFirstEmploymentHistory(userID).First();
