@@ -67,7 +67,7 @@ namespace Minolin.Time.Process
             // An employment date of today leaves nothing to process, so the run stops before any
             // database work.
             if (startDate == DateTime.Today) return true;
-            Process(userID, ref startDate, ref endDate, law, new Settings(userID), out calendarDayItems);
+            if (!Process(userID, ref startDate, ref endDate, law, new Settings(userID), out calendarDayItems)) return true;
             var userMonthlyInfo = new UserMonthlyInfoTableAdapter();
             var userYearlyInfo = new UserYearlyInfoTableAdapter();
             var userDailyInfo = new UserDailyInfoTableAdapter();
@@ -214,8 +214,9 @@ namespace Minolin.Time.Process
             if (lawUtility == null) lawUtility = new LawUtility(LawType.Irregular);
             List<OccuredItem> occuredItems = CreateOccuredItems(userID, lawUtility, ref startDate, ref endDate, ref settings, out calendarDays);
             CalendarDayItem preCalendarDay = null;
-            // This assumes at least one calendar day. CreateOccuredItems returns an empty list
-            // when no irregular work group exists, and indexing [0] would then throw.
+            // CreateOccuredItems returns an empty list when no irregular work group exists, and
+            // the run then stops here with nothing to process.
+            if (occuredItems == null || calendarDays.Count == 0) return false;
             CalendarDayItem calendarDay = calendarDays[0];
 
             TimeSpan preRightfulVacationMinutes = TimeSpan.Zero, postRightfulVacationMinutes = TimeSpan.Zero;
@@ -522,7 +523,7 @@ namespace Minolin.Time.Process
                                         foreach (OccuredItem work in preWorkItem.OccuredItems.Where(n => n.TrafficItem != null))
                                         {
                                             work.Clear();
-                                            item.Add(ProcessResultType.Over, ExtraWorkType.Duty, 889);
+                                            item.Add(ProcessResultType.Extra, ExtraWorkType.Duty, 889);
                                         }
                                     }
                                 }
@@ -610,9 +611,10 @@ namespace Minolin.Time.Process
                         item.Add(ProcessResultType.None, ExtraWorkType.Off);
                     }
                 }
-                // This is tracked per slice, so for a split shift's second part it points at the
-                // first part's item only when the slices are adjacent.
-                preWorkItem = item.WorkItem;
+                // This is tracked per slice. A split shift's continuation never replaces it, so
+                // every slice of the second part points at the first part's item.
+                if (item.WorkItem == null || !item.WorkItem.FirstValue.HasValue || (item.WorkItem.FirstValue.Value & 128) != 128)
+                    preWorkItem = item.WorkItem;
             }
 
             // The second pass accumulates monthly shortfall, applies entitlement rate changes, and
@@ -620,6 +622,7 @@ namespace Minolin.Time.Process
             // saved leave.
             foreach (CalendarDayItem day in calendarDays)
             {
+                if (day.RelativeDay == 1) cumulativeMonthlyLack = TimeSpan.Zero;
                 cumulativeMonthlyLack += (from n in day.OccuredItems
                                           from m in n
                                           where m.ProcessResultType == ProcessResultType.Lack
@@ -927,8 +930,8 @@ namespace Minolin.Time.Process
                     // A turn fully inside a non-suspended day becomes one item. A turn crossing
                     // the day end is split into two items, the second flagged with 128, which the
                     // processor and InsertDailyOccuredItems use to recognise the continuation.
-                    if (calendarDay_Enumerator.Current != null && calendarDay_Enumerator.Current.ProcessedStart < work.Start &&
-                        calendarDay_Enumerator.Current.ProcessedEnd > work.End && calendarDay_Enumerator.Current.Status != DayStatus.Suspend)
+                    if (calendarDay_Enumerator.Current != null && calendarDay_Enumerator.Current.ProcessedStart <= work.Start &&
+                        calendarDay_Enumerator.Current.ProcessedEnd >= work.End && calendarDay_Enumerator.Current.Status != DayStatus.Suspend)
                     {
                         workItems.Add(new ProcessedWorkItem
                         {
