@@ -603,14 +603,13 @@ namespace Minolin.Time.Process
 
                     if (subjectCode != 0)
                     {
-                        // Errors from this last insert are swallowed, so a failed vacation or
-                        // extra row is dropped without notice. The earlier inserts are not
-                        // guarded.
+                        // Errors from this last insert are passed on to the caller. The earlier
+                        // inserts are not guarded.
                         try
                         {
                             dailyOccuredItemAdapter.InsertData(subjectCode, occuredItem.SpecialTime.ID, itemStart, (int)item.ProcessedValue.TotalMinutes, coef, userID, holidayType);
                         }
-                        catch (Exception) { }
+                        catch (Exception) { throw; }
                         subjectCode = 0;
                         coef = 1;
                     }
