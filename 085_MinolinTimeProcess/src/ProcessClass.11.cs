@@ -269,7 +269,7 @@ namespace Minolin.Time.Process
                         else if ((bool)profile.Detail[513])
                         {
                             if (startDate - currdate > dayOffset)
-                                results.Add(new ValidationInfo(InvalidReason.BeforeMax, (int)profile.Detail[516]));
+                                results.Add(new ValidationInfo(InvalidReason.BeforeMax, (int)profile.Detail[515]));
                         }
                     }
                     if ((bool)profile.Detail[517])
@@ -295,9 +295,8 @@ namespace Minolin.Time.Process
                             results.Add(new ValidationInfo(InvalidReason.After, 0));
                     }
                 }
-                else
                 {
-                    // The per-subtype permission is consulted only when rule 510 is off.
+                    // The per-subtype permission is consulted whether or not rule 510 is on.
                     if (profiles.Any(n => !(bool)n.Detail[requestSubTypeID]))
                         results.Add(new ValidationInfo(InvalidReason.NotAllowed, 0));
                 }
