@@ -123,6 +123,14 @@ namespace Minolin.Time.Process
                     {
                         if (lastTime != null)
                         {
+                            // Items that ended at or before the slice start are passed over first.
+                            var requestsLeft = true;
+                            while (requestsLeft && requestsEnum.Current.End <= lastTime)
+                                requestsLeft = requestsEnum.MoveNext();
+                            if (!requestsLeft)
+                                break;
+                            while (lawProfileEnumC.Current.ProcessedEnd <= lastTime && lawProfileEnumC.MoveNext()) { }
+                            while (calendarDayEnumC.Current.ProcessedEnd <= lastTime && calendarDayEnumC.MoveNext()) { }
 
                             // The slice runs from lastTime to d. It is treated as covered when the
                             // current request starts at or before its beginning and ends after it.
