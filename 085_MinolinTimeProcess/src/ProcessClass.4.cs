@@ -553,6 +553,29 @@ namespace Minolin.Time.Process
                                         shiftItem.LastMandatoryIndex = workItems.Count;
                                     }
                                 }
+                                else
+                                {
+                                    workItem.WorkTypeID = wt;
+
+                                    if (workItem.WorkTypeID == WorkType.Duty)
+                                    {
+                                        if (shiftItem.FirstDutyIndex == -1)
+                                        {
+                                            shiftItem.FirstDutyIndex = workItems.Count;
+                                        }
+
+                                        shiftItem.LastDutyIndex = workItems.Count;
+                                    }
+                                    else if (workItem.WorkTypeID == WorkType.Mandatory)
+                                    {
+                                        if (shiftItem.FirstMandatoryIndex == -1)
+                                        {
+                                            shiftItem.FirstMandatoryIndex = workItems.Count;
+                                        }
+
+                                        shiftItem.LastMandatoryIndex = workItems.Count;
+                                    }
+                                }
                             }
                         }
                     }
