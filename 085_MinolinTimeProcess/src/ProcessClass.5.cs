@@ -76,7 +76,7 @@ namespace Minolin.Time.Process
                     var changedDates = userProfiles
                         .Union(workGroupProfiles)
                         .SelectMany(n => new[] { n.StartDate, n.IsEndDateNull() ? item.ProcessedEnd : n.EndDate })
-                        .Where(n => n >= item.ProcessedStart)
+                        .Where(n => n >= item.ProcessedStart && n <= item.ProcessedEnd)
                         .Distinct()
                         .OrderBy(n => n)
                         .ToList();
