@@ -364,14 +364,14 @@ namespace Minolin.Time.Process
             var _l = new List<ProcessedShiftItem>();
 
             // This leading trim assumes shiftItems is sorted by start. It stops at the first item
-            // that begins at or after start.
+            // that ends after start, so a shift straddling start is kept for the alignment below.
             foreach (var item in shiftItems)
             {
                 if (item.ProcessedEnd < start)
                 {
                     _l.Add(item);
                 }
-                else if (item.ProcessedStart < start)
+                else if (item.ProcessedStart < start && item.ProcessedEnd <= start)
                 {
                     _l.Add(item);
                 }
@@ -705,14 +705,14 @@ namespace Minolin.Time.Process
                     {
                         var item = requestEnumerator.Current.Items.OrderBy(n => n.Rank).First();
 
-                        // Under MatchShiftItemStart, a full-day daily request whose end time of
-                        // day reads 24 * 60 minutes is held until the shift item reaches or passes
+                        // Under MatchShiftItemStart, a full-day daily request whose end falls at
+                        // midnight is held until the shift item reaches or passes
                         // its end. A shift starting late in the day therefore still sees that
                         // request. All other requests advance on their exact end.
                         if ((lawUtility.IsDailyMission(item.RequestSubTypeID) || lawUtility.IsDailyVacation(item.RequestSubTypeID)) &&
-                             requestEnumerator.Current.End.TimeOfDay.TotalMinutes == (24 * 60))
+                             requestEnumerator.Current.End.TimeOfDay == TimeSpan.Zero)
                         {
-                            if (shiftItemEnumerator.Current.ProcessedStart >= requestEnumerator.Current.End)
+                            if (shiftItemEnumerator.Current == null || shiftItemEnumerator.Current.ProcessedStart >= requestEnumerator.Current.End)
                             {
                                 move_Request = requestEnumerator.MoveNext();
                             }
