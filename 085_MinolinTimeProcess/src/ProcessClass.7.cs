@@ -233,9 +233,8 @@ namespace Minolin.Time.Process
                 if (firstDay.RelativeDayOfYear != 1)
                 {
                     remainingMedicalVacation = (short)((firstDay.YearInfo.Days - firstDay.RelativeDayOfYear + 1) * prevMedicalVacationCount / firstDay.YearInfo.Days);
-                    // Unlike the medical line, this one scales by days already passed rather than
-                    // days remaining.
-                    remainingMiddleVacation = (short)(firstDay.RelativeDayOfYear * prevMiddleVacationCount / firstDay.YearInfo.Days);
+                    // Like the medical line, this one scales by days remaining.
+                    remainingMiddleVacation = (short)((firstDay.YearInfo.Days - firstDay.RelativeDayOfYear + 1) * prevMiddleVacationCount / firstDay.YearInfo.Days);
                 }
             }
 
@@ -828,7 +827,7 @@ namespace Minolin.Time.Process
 
                         foreach (var item in shift.OccuredItems.SelectMany(n => n).Where(n => n.SubjectLaw != 617 && Contains(n.ProcessResultType, ProcessResultType.Extra) && n.ExtraWorkType == ExtraWorkType.Over))
                         {
-                            if (overDay == null)
+                            if (overDay == null || (settings.DailyProcessType != DailyProcessType.MatchShiftItemStart && settings.DailyProcessType != DailyProcessType.MathcShiftItemEnd))
                                 overDay = item.OccuredItem.DayItem;
 
                             if (!overDay.HolidayTypeID.HasValue)
@@ -1581,10 +1580,9 @@ namespace Minolin.Time.Process
 
                 totalMonthlyLack = totalMonthlyLack + Sum(day.OccuredItems.SelectMany(n => n).Where(n => n.ProcessResultType == ProcessResultType.Lack), n => n.ProcessedValue);
 
-                // The cumulative lack is written to the month only on its first day, because the
-                // total has just been reset.
-                if (day.RelativeDay == 1)
-                    day.MonthInfo.TotalLack = totalMonthlyLack;
+                // The cumulative lack is written to the month on every day, so the month holds
+                // the latest total.
+                day.MonthInfo.TotalLack = totalMonthlyLack;
 
                 day.TotalSpentSavedVacation = totalSpentSavedVacation;
                 day.RemainingRightfulVacation = totalRedeemableVacation;
