@@ -197,13 +197,13 @@ namespace Minolin.Time.Process
             monthlyAdapter.Connection = connection;
             yearlyAdapter.Connection = connection;
 
-            // An open failure is swallowed. If the connection is not open, nothing is deleted or
-            // written.
+            // An open failure is passed on to the caller. If the connection is not open, nothing
+            // is deleted or written.
             try
             {
                 connection.Open();
             }
-            catch { }
+            catch { throw; }
             if (connection.State == ConnectionState.Open)
             {
                 try
