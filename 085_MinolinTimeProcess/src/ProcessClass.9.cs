@@ -228,6 +228,7 @@ namespace Minolin.Time.Process
                                     item.RequestCode = 60;
                                 //recalc day
                                 PrepareDay(cday,lawUtility, ref remainingVacation,ref remainingMedicalVacation,ref totalSpentSavedVacation,ref remainingIncentiveVacation,ref remainingOver);
+                                return;
 
 
                             }
@@ -325,6 +326,7 @@ namespace Minolin.Time.Process
                                 }
                                 //recalc day
                                 PrepareDay(cday, lawUtility, ref remainingVacation, ref remainingMedicalVacation, ref totalSpentSavedVacation, ref remainingIncentiveVacation, ref remainingOver);
+                                return;
 
 
                             }
@@ -347,6 +349,7 @@ namespace Minolin.Time.Process
                                 // The nested call takes whichever branch code 60 falls into, with
                                 // the same balances.
                                 PrepareDay(cday, lawUtility, ref remainingVacation, ref remainingMedicalVacation, ref totalSpentSavedVacation, ref remainingIncentiveVacation, ref remainingOver);
+                                return;
 
                             }
                         }
@@ -357,8 +360,8 @@ namespace Minolin.Time.Process
                         // summed by their processed value.
                         equiAbsence = cday.OccuredItems.SelectMany(n => n).Where(n => n.RequestCode.HasValue && lawUtility.IsNoSalaryDailyVacation(n.RequestCode.Value)).Sum(n => n.ProcessedValue);
                     }
-                    // Overtime capping runs for every vacation-day outcome, including after a
-                    // nested call has already processed the day.
+                    // Overtime capping runs for every vacation-day outcome that was not already
+                    // handed to a nested call.
                     var occuredItems3 = cday.OccuredItems.SelectMany(n => n).ToList();
                     foreach (var occurd in occuredItems3)
                     {
