@@ -138,7 +138,7 @@ namespace Minolin.Time.Process
 
             ShamsiDate beginning = new ShamsiDate(1, 1, current.Year);
 
-            if (current.DayOfYear <= beginning.DayOfWeek + 1)
+            if (current.DayOfYear <= 7 - beginning.DayOfWeek)
             {
                 week = 1;
                 start = beginning.ToDateTime();
@@ -146,8 +146,8 @@ namespace Minolin.Time.Process
             else
             {
                 // Integer division. For example, day of year 20 with a beginning day of week of 3
-                // gives 22 / 7, which is week 3.
-                week = (byte)((current.DayOfYear + beginning.DayOfWeek - 1) / 7);
+                // gives 22 / 7 + 1, which is week 4.
+                week = (byte)((current.DayOfYear + beginning.DayOfWeek - 1) / 7 + 1);
                 start = current.ToDateTime().AddDays(-current.DayOfWeek);
             }
             end = current.ToDateTime().AddDays(7 - current.DayOfWeek);
@@ -350,9 +350,8 @@ namespace Minolin.Time.Process
                 int workGroupID = prvWorkGroupProfileAdapter.GetWorkGroupByDate(start, prvUserId).Value;
                 var monthLawProfileByPeriodID = this.prvLawProfileAdapter.GetLawProfileByDate(workGroupID, start, prvUserId);
 
-                // A user-specific value overrides the work group value of the same law, as far as
-                // the typed rows compare equal.
-                var lPeriods = monthLawProfileByPeriodID.GroupJoin(monthLawProfileByUserID, n => n, l => l, (k, j) => new
+                // A user-specific value overrides the work group value of the same law.
+                var lPeriods = monthLawProfileByPeriodID.GroupJoin(monthLawProfileByUserID, n => n.LawID, l => l.LawID, (k, j) => new
                 {
                     k.LawID,
                     k.ControlTypeID,
