@@ -268,7 +268,7 @@ namespace Minolin.Time.Process
                         siTable[siTable.Count - 1].Length);
                     int currentTime = (int)
                         (lastShift.Offset +
-                        (lastShift.ProcessedStart - lastShift.ProcessedEnd).TotalDays);
+                        (lastShift.ProcessedEnd - (DateTime)lastShift.Start).TotalDays);
                     int modulo = currentTime % (length / MinutesOfDay);
                     if (modulo == 0)
                     {
@@ -280,8 +280,8 @@ namespace Minolin.Time.Process
                     }
                     // If any item of the last shift is still running at the computed cycle minute,
                     // the range is extended by one day so that item is not cut off.
-                    if (siTable.Any(n => n.StartTime < currentTime
-                        && n.StartTime + n.Length > currentTime))
+                    if (siTable.Any(n => n.StartTime < modulo
+                        && n.StartTime + n.Length > modulo))
                     {
                         has0000 = true;
                         end = end.AddDays(1);
@@ -497,6 +497,11 @@ namespace Minolin.Time.Process
                             else if (lip2[0].ProcessedStart >= ps.ProcessedStart)
                             {
                                 lip.Remove(lip0);
+                                if (lip.Count == 0)
+                                {
+                                    break;
+                                }
+                                lip0 = lip[lip.Count - 1];
                             }
                             else if (lip2[0].ProcessedEnd <= lip0.ProcessedEnd)
                             {
@@ -539,13 +544,13 @@ namespace Minolin.Time.Process
         {
             length = startTime + length;
             int modulo = length % MinutesOfDay;
-            if (modulo <= startTime)
+            if (modulo <= startTime % MinutesOfDay)
             {
                 length -= modulo;
             }
             else
             {
-                if (modulo > startTime)
+                if (modulo > startTime % MinutesOfDay)
                 {
                     length += MinutesOfDay - modulo;
                 }
@@ -647,9 +652,9 @@ namespace Minolin.Time.Process
                                     {
                                         psn = pair.Item2.GetEnumerator();
                                         psn.MoveNext();
-                                        pst = psn.Current;
                                         startMinutes += pair.Item1;
                                     }
+                                    pst = psn.Current;
                                 }
                                 else
                                 {
