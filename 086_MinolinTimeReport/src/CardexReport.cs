@@ -136,9 +136,9 @@ namespace Minolin.Time.Report
 
                 var occuredItems = adapterLogOc.GetUserOccuredInfos(fromDate, toDate, user.UserID).ToList();
 
-                // This is overwritten for each user, so after the loop it reflects only the last
-                // user that got this far, not any user in the report.
-                hasInvalidProcess = dr.Any(n => !n.IsValid);
+                // This accumulates over users, so after the loop it reflects any user that got
+                // this far in the report.
+                hasInvalidProcess |= dr.Any(n => !n.IsValid);
                 // confirmCoef is always false here, so every occurred item is counted with
                 // coefficient 1 and Length is summed as is.
                 if (!confirmCoef)
@@ -338,11 +338,10 @@ namespace Minolin.Time.Report
 
                 newRow.EndEdit();
                 // A row is dropped only when at least one included profile column is flagged
-                // WithoutZeroValue and every such flagged column renders as "0". Because All
-                // covers every profile row, one non-export row during export makes the condition
-                // false, so nothing is dropped in that case.
-                if (profile.Any(n => (!isExport || n.IsExport) && n.WithoutZeroValue) &&
-                    profile.All(n => (!isExport || n.IsExport) && (!n.WithoutZeroValue || newRow[n.ColumnName].ToString() == "0")))
+                // WithoutZeroValue and every such flagged column renders as "0". Profile rows
+                // that are not included or have no column in the table are ignored by the check.
+                if (profile.Any(n => (!isExport || n.IsExport) && n.WithoutZeroValue && retval.Columns.Contains(n.ColumnName)) &&
+                    profile.All(n => !((!isExport || n.IsExport) && retval.Columns.Contains(n.ColumnName)) || !n.WithoutZeroValue || newRow[n.ColumnName].ToString() == "0"))
                 {
                     continue;
                 }
