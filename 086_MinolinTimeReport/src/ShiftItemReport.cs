@@ -613,8 +613,8 @@ namespace Minolin.Time.Report
                case 350:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (!n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
@@ -622,32 +622,32 @@ namespace Minolin.Time.Report
                case 352:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 1 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 1 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
                case 354:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 2 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 2 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
                case 356:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 3 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 3 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
                case 358:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 4 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 4 && !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2 && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
@@ -662,32 +662,32 @@ namespace Minolin.Time.Report
                case 372:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 1 && !n.IsHolidayTypeIDNull() && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 1 && !n.IsHolidayTypeIDNull() && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
                case 374:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 2 && !n.IsHolidayTypeIDNull() && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 2 && !n.IsHolidayTypeIDNull() && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
                case 376:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 3 && !n.IsHolidayTypeIDNull() && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 3 && !n.IsHolidayTypeIDNull() && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
                case 378:
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
-                                                        .Where(n => (n.SpecialTimeID == 4 && !n.IsHolidayTypeIDNull() && n.InfoID == -6550) ||
-                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585)
+                                                        .Where(n => n.SpecialTimeID == 4 && !n.IsHolidayTypeIDNull() && (n.InfoID == -6550 ||
+                                                            n.InfoID == -6555 || n.InfoID == -6560 || n.InfoID == -6561 || n.InfoID == -6562 || n.InfoID == -6563 || n.InfoID == -6575 || n.InfoID == -6580 || n.InfoID == -6585))
                                                         .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
@@ -1139,7 +1139,7 @@ namespace Minolin.Time.Report
                   {
                      r[reportDetailRow.ColumnName] = dailyOccureds
                                                    .Where(n => !n.IsHolidayTypeIDNull() && n.HolidayTypeID > 2
-                                                               && hourlyMissions.Any(m => -(-100000 + m) == n.InfoID))
+                                                               && hourlyMissions.Any(m => (-100000 + m) == n.InfoID))
                                                    .Sum(n => (n.Length * n.Coefficient)).ToString("F0");
                      break;
                   }
