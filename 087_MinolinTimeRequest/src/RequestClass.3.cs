@@ -374,7 +374,7 @@ namespace Minolin.Time.Request
                     // Rows with a null StartDate are kept only when no startDate filter is given.
                     // Duplicate RequestIDs from the merged queries are grouped, and only the first
                     // row of each group supplies the fields.
-                    foreach (var _r in requestData.Where(n => !startDate.HasValue || n.StartDate >= startDate).GroupBy(n => n.RequestID))
+                    foreach (var _r in requestData.Where(n => !startDate.HasValue || (!n.IsStartDateNull() && n.StartDate >= startDate)).GroupBy(n => n.RequestID))
                     {
                         var row = _r.First();
                         var data = new RequestData();
@@ -479,10 +479,8 @@ namespace Minolin.Time.Request
                             }
                             else
                             {
-                                // When VerifierID is null but referrals exist, the row's
-                                // VerifierID getter may throw. That throw would reach the catch
-                                // and replace the whole list with the -1 marker.
-                                data.CanRevoke = row.VerifierID == actorID;
+                                // When VerifierID is null but referrals exist, CanRevoke is false.
+                                data.CanRevoke = !row.IsVerifierIDNull() && row.VerifierID == actorID;
                             }
                         }
                         else
