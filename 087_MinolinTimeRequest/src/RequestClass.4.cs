@@ -33,12 +33,12 @@ namespace Minolin.Time.Request
         public static List<RequestDataInfo> GetRequestDataInfos(byte? categoryID, byte? requestTypeID, int? requestSubTypeID, string personnelCode, DateTime? startDate, DateTime? endDate, int actorID)
         {
             RequestDataSetTableAdapters.RequestDataInfoTableAdapter requestDataInfoTableAdapter = new RequestDataSetTableAdapters.RequestDataInfoTableAdapter();
-            if (!string.IsNullOrEmpty(personnelCode))
-                personnelCode = long.Parse(personnelCode).ToString("D" + TimeSettings.Instance.MaxPersonelCodeLength);
             List<RequestDataInfo> requestDataInfos;
             RequestDataSet.RequestDataInfoDataTable requestDataInfoDataTable = null;
             try
             {
+                if (!string.IsNullOrEmpty(personnelCode))
+                    personnelCode = long.Parse(personnelCode).ToString("D" + TimeSettings.Instance.MaxPersonelCodeLength);
                 switch (categoryID)
                 {
                     case 3:
@@ -584,6 +584,7 @@ namespace Minolin.Time.Request
                 {
                     result.IsSucceeded = false;
                     result.ErrorType = ErrorType.RequestDeniedByUserRight;
+                    sqlConnection.Close();
                 }
             }
             return result;
