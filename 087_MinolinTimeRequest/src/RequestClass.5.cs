@@ -184,6 +184,9 @@ namespace Minolin.Time.Request {
                                         // can be re-approved after the update. This replaces
                                         // result, so a failure here skips the update.
                                         result = CancelApproveRequest(request.RequestID, actorID, transaction);
+                                        if(result.IsSucceeded && !string.IsNullOrEmpty(result.Value)) {
+                                            processedThresholdDate = DateTime.Parse(result.Value);
+                                        }
                                     }
 
                                     // For hourly traffic the start date is checked for an existing
@@ -238,7 +241,10 @@ namespace Minolin.Time.Request {
                                                         // A non-empty Value from ApproveRequest is parsed as
                                                         // the earliest date whose processing must be redone
                                                         // after commit.
-                                                        processedThresholdDate = DateTime.Parse(result.Value);
+                                                        var approvedThresholdDate = DateTime.Parse(result.Value);
+                                                        if(processedThresholdDate == null || approvedThresholdDate < processedThresholdDate.Value) {
+                                                            processedThresholdDate = approvedThresholdDate;
+                                                        }
                                                     }
                                                 }
                                             } else if(!TimeSettings.Instance.IsChoiceVerifierMode) {
@@ -260,10 +266,11 @@ namespace Minolin.Time.Request {
 
                                             if(result.IsSucceeded) {
                                                 LogClass.AddLog(actorID, LogAction.EditRequest, Entity.Request, request.RequestID, transaction);
-                                                // The history check uses the request start date. If
-                                                // history before that day may no longer change,
-                                                // everything is rolled back.
-                                                if(UserUtil.CanUpdateHistory(request.StartDate.Value)) {
+                                                // The history check uses the earlier of the request
+                                                // start date and the reprocessing date. If history
+                                                // before that day may no longer change, everything is
+                                                // rolled back.
+                                                if(UserUtil.CanUpdateHistory(processedThresholdDate != null && processedThresholdDate.Value < request.StartDate.Value ? processedThresholdDate.Value : request.StartDate.Value)) {
                                                     result.IsSucceeded = true;
                                                     // On success Value is "requestID;isRefered", for
                                                     // example "42;True".
