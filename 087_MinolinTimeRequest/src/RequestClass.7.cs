@@ -31,17 +31,21 @@ namespace Minolin.Time.Request
                 var shiftItem = samegroups[0];
 
                 // If the first group ends at or before start, it lies wholly outside the range and
-                // is dropped. Otherwise it is clipped so it starts at start. This needs at least
-                // two groups whenever the first one is dropped.
+                // is dropped. Otherwise it is clipped so it starts at start. If that group is the
+                // whole first run, the run itself is dropped.
                 if (shiftItem.WorkGroups[0].ProcessedEnd <= start)
                 {
                     // A different shift type just after the dropped group marks the first run as
                     // special, and ProcessShifts receives that flag for the run at index 0.
-                    if (shiftItem.WorkGroups[0].ShiftTypeID != shiftItem.WorkGroups[1].ShiftTypeID)
+                    if (shiftItem.WorkGroups.Count == 1)
                     {
                         firstSpecial = true;
+                        samegroups.RemoveAt(0);
                     }
-                    shiftItem.WorkGroups.RemoveAt(0);
+                    else
+                    {
+                        shiftItem.WorkGroups.RemoveAt(0);
+                    }
                 }
                 else
                 {
@@ -50,15 +54,19 @@ namespace Minolin.Time.Request
 
                 shiftItem = samegroups[samegroups.Count - 1];
                 // The same trimming applies to the last run at the end boundary. When its last
-                // group starts at or after end, the whole last run is removed, not only that
-                // group.
+                // group starts at or after end, that group is removed, and the whole last run
+                // only when it holds no other group.
                 if (shiftItem.WorkGroups[shiftItem.WorkGroups.Count - 1].ProcessedStart >= end)
                 {
-                    if (shiftItem.WorkGroups[shiftItem.WorkGroups.Count - 1].ShiftTypeID != shiftItem.WorkGroups[shiftItem.WorkGroups.Count - 2].ShiftTypeID)
+                    if (shiftItem.WorkGroups.Count == 1)
                     {
                         lastSpecial = true;
+                        samegroups.RemoveAt(samegroups.Count - 1);
                     }
-                    samegroups.RemoveAt(samegroups.Count - 1);
+                    else
+                    {
+                        shiftItem.WorkGroups.RemoveAt(shiftItem.WorkGroups.Count - 1);
+                    }
                 }
                 else
                 {
@@ -110,8 +118,11 @@ namespace Minolin.Time.Request
                     intervals.RemoveBy(n => n.ProcessedEnd <= start);
                     intervals.RemoveBy(n => n.ProcessedStart < start);
 
-                    // This throws when a run produces no intervals inside the range. The outer
-                    // catch then logs it and returns an empty list for the whole call.
+                    // A run that produces no intervals inside the range adds nothing.
+                    if (intervals.Count == 0)
+                    {
+                        continue;
+                    }
                     var fInterval = intervals[0];
                     var lastInterval = intervals[intervals.Count - 1];
                     // The lookup window runs from the day of the first interval to the end of the
@@ -178,10 +189,8 @@ namespace Minolin.Time.Request
 
 
             var shiftItem = samegroups[0];
-            // From this point shiftItem refers to the last run, and both boundary checks below
-            // read it. The first-boundary check tests that run's first group but removes
-            // samegroups[0].
-            shiftItem = samegroups[samegroups.Count - 1];
+            // The first-boundary check below reads the first run; the end-boundary check reads
+            // the last run.
             // When start is the employment date, the start boundary is skipped: nothing is trimmed
             // and the first run is flagged special.
             if (start == firstDay)
@@ -205,6 +214,7 @@ namespace Minolin.Time.Request
             }
 
             // This is the end-boundary trim. The day ends at start plus one day.
+            shiftItem = samegroups[samegroups.Count - 1];
             if (shiftItem.WorkGroups[shiftItem.WorkGroups.Count - 1].ProcessedStart >= end)
             {
                 if (shiftItem.WorkGroups[shiftItem.WorkGroups.Count - 1].ShiftTypeID != shiftItem.WorkGroups[shiftItem.WorkGroups.Count - 2].ShiftTypeID)
