@@ -258,10 +258,8 @@ namespace Minolin.Time.Request
                         case 6:
                             // Subtracting DayOfWeek moves the date back to the week's first day,
                             // and adding 6 then gives its last day.
-                            date.Day = (byte)(date.Day - date.DayOfWeek);
-                            fromDate = date.ToDateTime();
-                            date.Day = (byte)(date.Day + 6);
-                            toDate = date.ToDateTime();
+                            fromDate = date.ToDateTime().AddDays(-date.DayOfWeek);
+                            toDate = fromDate.Value.AddDays(6);
                             break;
                         case 7:
                             date.Day = 1;
@@ -318,7 +316,7 @@ namespace Minolin.Time.Request
 
                 if (!isSurvey)
                 {
-                    if ((request.EndDate.Value - request.StartDate.Value).TotalMinutes > (int)profiles[0].Detail[request.RequestSubTypeID + 1])
+                    if ((request.EndDate.Value - request.StartDate.Value).TotalHours > (int)profiles[0].Detail[request.RequestSubTypeID + 1])
                     {
                         TimeSpan maximum = TimeSpan.FromHours((int)profiles[0].Detail[request.RequestSubTypeID + 1]);
                         return Tuple.Create(ErrorType.VacationDurationExceeded, $"{maximum.TotalHours}:{maximum.Minutes}");
@@ -335,10 +333,8 @@ namespace Minolin.Time.Request
                             toDate = DateTime.Today;
                             break;
                         case 6:
-                            date.Day = (byte)(date.Day - date.DayOfWeek);
-                            fromDate = date.ToDateTime();
-                            date.Day = (byte)(date.Day + 6);
-                            toDate = date.ToDateTime();
+                            fromDate = date.ToDateTime().AddDays(-date.DayOfWeek);
+                            toDate = fromDate.Value.AddDays(6);
                             break;
                         case 7:
                             date.Day = 1;
@@ -415,7 +411,7 @@ namespace Minolin.Time.Request
                     // Unlike the vacation check, this uses a strict comparison. With
                     // requestDateLaws[506] = 3, a start exactly 3 days after filing passes here.
                     // The same gap would fail the vacation rule.
-                    if (request.RequestDate.Date < request.StartDate.Value.Date && (request.StartDate.Value.Date - request.RequestDate).Days < (int)requestDateLaws[506])
+                    if (request.RequestDate.Date < request.StartDate.Value.Date && (request.StartDate.Value.Date - request.RequestDate.Date).Days < (int)requestDateLaws[506])
                     {
                         return Tuple.Create(ErrorType.ExcessiveVacationApplication, requestDateLaws[506].ToString());
                     }
