@@ -173,16 +173,16 @@ namespace Minolin.Time.Request
             #endregion
 
             #region Product Line 10
-            RequestDuplicateArray[8, 0] = null;
-            RequestDuplicateArray[8, 1] = null;
-            RequestDuplicateArray[8, 2] = null;
-            RequestDuplicateArray[8, 3] = null;
-            RequestDuplicateArray[8, 4] = null;
-            RequestDuplicateArray[8, 5] = null;
-            RequestDuplicateArray[8, 6] = null;
-            RequestDuplicateArray[8, 7] = null;
-            RequestDuplicateArray[8, 8] = null;
-            RequestDuplicateArray[8, 9] = 5013;
+            RequestDuplicateArray[9, 0] = null;
+            RequestDuplicateArray[9, 1] = null;
+            RequestDuplicateArray[9, 2] = null;
+            RequestDuplicateArray[9, 3] = null;
+            RequestDuplicateArray[9, 4] = null;
+            RequestDuplicateArray[9, 5] = null;
+            RequestDuplicateArray[9, 6] = null;
+            RequestDuplicateArray[9, 7] = null;
+            RequestDuplicateArray[9, 8] = null;
+            RequestDuplicateArray[9, 9] = 5013;
             #endregion
 
 
