@@ -253,9 +253,9 @@ namespace Minolin.Time.Setting
                 {
                     adapter.Transaction = tr;
 
-                    // The personnel code length check runs only when key is empty. It uses the
-                    // stored default as the target length.
-                    if (key != "" || ValidatePersonelCodeLength(adapter, byte.Parse(adapter.GetSettingByName("MaxPersonelCodeLength").First().DefaultValue)))
+                    // The personnel code length check runs only when key is MaxPersonelCodeLength.
+                    // It uses the new value as the target length.
+                    if (key != "MaxPersonelCodeLength" || ValidatePersonelCodeLength(adapter, byte.Parse(value)))
                     {
                         // Success requires exactly one affected row. An unknown key affects none
                         // and is reported as NoEffectedItem.
@@ -574,9 +574,10 @@ namespace Minolin.Time.Setting
         private static bool ValidatePersonelCodeLength(SettingTableAdapter adapter, byte length)
         {
             var currentLength = byte.Parse(adapter.GetSettingByName("MaxPersonelCodeLength").First().SettingValue);
-            // This adapter keeps its default connection and is not enlisted in the caller's
-            // transaction.
+            // This adapter shares the caller's connection and transaction.
             QueriesTableAdapter queriesAdapter = new QueriesTableAdapter();
+            queriesAdapter.Connection = adapter.Connection;
+            queriesAdapter.Transaction = adapter.Transaction;
             var result = true;
 
             if (length > currentLength)
