@@ -238,9 +238,8 @@ namespace Minolin.Time.Setting
         {
             get
             {
-                // The stored value is read as a byte and widened to int, so it must fit 0 to 255
-                // when read.
-                return GetOption<byte>("MaxLogCount");
+                // The stored value is read as an int, matching the type the setter writes.
+                return GetOption<int>("MaxLogCount");
             }
             set
             {
