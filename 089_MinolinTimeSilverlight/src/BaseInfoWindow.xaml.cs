@@ -50,9 +50,9 @@ namespace Minolin.Time.Silverlight
                 {
                     // Only users present both on the server and in the file are kept, matched by
                     // personnel code as a number, so "007" and "7" match. A non-numeric code on
-                    // either side makes long.Parse throw here, and a duplicated code yields one
+                    // either side leaves that row out, and a duplicated code yields one
                     // row per pair.
-                    prvViewModel.Users = e.Result.Join(prvViewModel.FileUsers, n => long.Parse(n.PersonelCode), m => long.Parse(m.PersonnelCode), (n, m) => new General.UserServiceReference.UserBaseInfo() { PersonnelCode = n.PersonelCode, UserID=n.UserID, FirstName=n.FirstName, LastName=n.LastName, MedicalVacation=m.MedicalVacation, SavedVacation=m.SavedVacation, UsedVacation=m.UsedVacation, EmploymentStartDate=m.EmploymentStartDate}).ToObservableCollection();
+                    prvViewModel.Users = e.Result.Where(n => IsNumericCode(n.PersonelCode)).Join(prvViewModel.FileUsers.Where(m => IsNumericCode(m.PersonnelCode)), n => long.Parse(n.PersonelCode), m => long.Parse(m.PersonnelCode), (n, m) => new General.UserServiceReference.UserBaseInfo() { PersonnelCode = n.PersonelCode, UserID=n.UserID, FirstName=n.FirstName, LastName=n.LastName, MedicalVacation=m.MedicalVacation, SavedVacation=m.SavedVacation, UsedVacation=m.UsedVacation, EmploymentStartDate=m.EmploymentStartDate}).ToObservableCollection();
                 }
 
                 uxBusyIndicator.Hide();
@@ -92,6 +92,12 @@ namespace Minolin.Time.Silverlight
             }
         }
         #endregion
+
+        private static bool IsNumericCode(string code)
+        {
+            long value;
+            return long.TryParse(code, out value);
+        }
 
         #region Control's Click handlers
 
