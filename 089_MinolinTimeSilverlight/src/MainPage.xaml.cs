@@ -198,7 +198,7 @@ namespace Minolin.Time.Silverlight
                     for (var i = 0; i < this.uxToolbarListBox.Items.Count; i++)
                     {
                         Button b = GlobalClass.FindDescendant<Button>(this.uxToolbarListBox.ItemContainerGenerator.ContainerFromIndex(i) as ListBoxItem);
-                        if (b.Tag.ToString() == "Announcement")
+                        if (b != null && b.Tag.ToString() == "Announcement")
                         {
                             btn = b.Content as Image;
                             break;
@@ -345,7 +345,7 @@ namespace Minolin.Time.Silverlight
         /// </summary>
         private void prvLogInClient_NotifyConnectionStateReceived(Object sender, NotifyConnectionStateReceivedEventArgs e)
         {
-            if (e.Error == null)
+            if (e.Error == null && this.prvOrganizationDevices != null)
             {
                 var device = this.prvOrganizationDevices.FirstOrDefault(n => n.DeviceID == e.deviceID);
                 if (device != null)
