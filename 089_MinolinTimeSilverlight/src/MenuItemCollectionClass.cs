@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 
@@ -24,6 +25,12 @@ namespace Minolin.Time.Silverlight
             // Only Visible changes matter here, so other property changes raise nothing.
             if (e.PropertyName == "Visible")
                 this.OnPropertyChanged(new PropertyChangedEventArgs("FilteredMenuItems"));
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnCollectionChanged(e);
+            this.OnPropertyChanged(new PropertyChangedEventArgs("FilteredMenuItems"));
         }
 
         /// <summary>
