@@ -514,15 +514,18 @@ namespace Minolin.Time.Silverlight.Controls
                         }
                         else if (_shift.Length == TimeSpan.Zero)
                         {
-                            _shift.Pre.Next = _shift.Next;
-                            _shift.Next.Pre = _shift.Pre;
-                            if (_shift.Pre.Type == LimitType.Right)
+                            if (_shift.Pre != null)
+                                _shift.Pre.Next = _shift.Next;
+                            if (_shift.Next != null)
+                                _shift.Next.Pre = _shift.Pre;
+                            if (_shift.Pre != null && _shift.Pre.Type == LimitType.Right)
                                 _shift.Pre.Type = LimitType.Full;
-                            else if (_shift.Pre.Type == LimitType.NoLimit)
+                            else if (_shift.Pre != null && _shift.Pre.Type == LimitType.NoLimit)
                                 _shift.Pre.Type = LimitType.Left;
                             Borders.RemoveBy(n => n.Content == _shift.Parent.ShiftItems[index]);
                             _shift.Parent.ShiftItems.RemoveAt(index);
-                            _shift.Pre.BorderThickness = new Thickness(_shift.Pre.BorderThickness.Left, 0, 2, 0);
+                            if (_shift.Pre != null)
+                                _shift.Pre.BorderThickness = new Thickness(_shift.Pre.BorderThickness.Left, 0, 2, 0);
 
 
                         }
