@@ -94,9 +94,9 @@ namespace Minolin.Time.Silverlight.Controls
                     }
                     else
                     {
-                        // An overlong length becomes Start's hours and minutes, not 24h minus
-                        // Start; Start 20:30 with length 5h stores 20:30.
-                        SetValue("Length", new TimeSpan(Start.Hours, Start.Minutes, 0));
+                        // An overlong length is cut to the time left until 24:00; Start 20:30
+                        // with length 5h stores 3:30.
+                        SetValue("Length", TimeSpan.FromHours(24) - Start);
                     } 
                 }
                 else
