@@ -47,11 +47,11 @@ namespace Minolin.Time.Silverlight.Controls
             get { return base.GetValue<TimeSpan>("Start"); }
             set
             {
-                // Left is raised only when a negative start is clamped; a valid start raises
-                // nothing.
+                // A negative start is clamped to zero; Left is raised in both cases.
                 if (value >= TimeSpan.Zero)
                 {
                     SetValue("Start", value);
+                    OnNotifyPropertyChanged("Left");
                 }
                 else
                 {
