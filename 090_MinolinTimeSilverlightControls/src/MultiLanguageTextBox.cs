@@ -242,21 +242,14 @@ namespace Minolin.Time.Silverlight.Controls
                 this.prvCurentCultureText = this.prvCultureTextList[cultureName];
             }
 
-            // The binding object is reused across template reapplications; only its source is
-            // replaced.
-            if (this.prvBindingText == null)
+            // A fresh binding object is created on each template application, since a binding in
+            // use cannot have its source replaced.
+            this.prvBindingText = new Binding()
             {
-                this.prvBindingText = new Binding()
-                {
-                    Source = this.prvCurentCultureText,
-                    Path = new PropertyPath("Text"),
-                    Mode = BindingMode.TwoWay
-                };
-            }
-            else
-            {
-                this.prvBindingText.Source = this.prvCurentCultureText;
-            }
+                Source = this.prvCurentCultureText,
+                Path = new PropertyPath("Text"),
+                Mode = BindingMode.TwoWay
+            };
             this.prvTextBox.SetBinding(TextBox.TextProperty, this.prvBindingText);
 
             this.prvPageCanvas = new Canvas() { Background = new SolidColorBrush(Colors.Transparent) };
