@@ -55,7 +55,7 @@ namespace Minolin.Time.Silverlight.Controls
             {
                 // With a converter, a group named by the value "A" holding 3 items gets the header
                 // "A (3)"; without one, the header is left as the grid supplies it.
-                e.HeaderText = this.Converter.Convert(e.CollectionViewGroup.Name, null, null, null).ToString() +
+                e.HeaderText = System.Convert.ToString(this.Converter.Convert(e.CollectionViewGroup.Name, null, null, null)) +
                 " ("+ e.CollectionViewGroup.ItemCount + ")";
             }
         }
