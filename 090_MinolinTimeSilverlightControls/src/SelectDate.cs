@@ -174,7 +174,7 @@ namespace Minolin.Time.Silverlight.Controls
                             prvCultureTexts.Add(item.ToLower(), parameter);
                         }
                     }
-                    CollectionChanged?.Invoke(this, null);
+                    CollectionChanged?.Invoke(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
                 }
                 catch { }
             }
