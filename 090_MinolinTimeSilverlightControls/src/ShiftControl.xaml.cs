@@ -1007,7 +1007,7 @@ namespace Minolin.Time.Silverlight.Controls
 
                     // Touching ends count as no overlap. For example, 08:00–12:00 next to
                     // 12:00–13:00 is accepted, while 08:00–12:00 against 11:00–13:00 throws.
-                    if (prvParent.prvShiftItems.Count == 1 || prvParent.prvShiftItems.Where(n => n != this).All(n => n.prvStart >= prvEnd || n.prvEnd <= prvStart))
+                    if ((prvParent.prvShiftItems.Count == 1 && prvParent.prvShiftItems[0] == this) || prvParent.prvShiftItems.Where(n => n != this).All(n => n.prvStart >= prvEnd || n.prvEnd <= prvStart))
                     {
                         double start = prvStart.TotalMinutes * scaleFactor;
                         double end = prvEnd.TotalMinutes * scaleFactor;
@@ -1680,18 +1680,18 @@ namespace Minolin.Time.Silverlight.Controls
                     work.Add(((IShiftDay)this).AddShiftBar(start, new TimeSpan(23, 59, 0)));
                     total = total.Add(-new TimeSpan(24, 0, 0));
                     int index = parent.prvRows.IndexOf(this);
-                    for (int i = 1; i <= total.Days; i++)
+                    for (int i = 1, days = total.Days; i <= days; i++)
                     {
                         IShiftDay day;
                         // A missing next row is appended with AddRow, which places it at the end
                         // of prvRows.
-                        if (parent.prvRows.Count <= index + i)
+                        if (parent.prvRows.Count <= index + 1)
                         {
                             day = parent.AddRow();
                         }
                         else
                         {
-                            day = parent.prvRows[index + i];
+                            day = parent.prvRows[index + 1];
                         }
                         work.Add(day.AddShiftBar(new Time(0, 0, 0), new Time(23, 59, 0)));
                         total = total.Add(new TimeSpan(-1, 0, 0, 0));
@@ -1795,11 +1795,19 @@ namespace Minolin.Time.Silverlight.Controls
 
             void IShiftDay.ClearShiftBars()
             {
+                foreach (ShiftBar bar in prvShiftBars.ToList())
+                {
+                    bar.Remove();
+                }
                 prvShiftBars.Clear();
             }
 
             void IShiftDay.ClearTimeLines()
             {
+                foreach (ShiftTimeLineItem item in prvShiftItems.ToList())
+                {
+                    item.Remove();
+                }
                 prvShiftItems.Clear();
             }
 
