@@ -125,15 +125,17 @@ namespace Minolin.Time.Silverlight.Controls
 						}
 						else if (LabelType == LabelType.Date)
 						{
+							// Each new row's date label reads StartDateTime plus the row index.
+							var rowDate = StartDateTime.AddDays(prvDays.Count);
 							if (GlobalData.UICulture == "en")
 							{
-								c.TextOne = StartDateTime.ToString("yyyy/MM/dd");
-								c.TextTwo = StartDateTime.DayOfWeek.ToString();
+								c.TextOne = rowDate.ToString("yyyy/MM/dd");
+								c.TextTwo = rowDate.DayOfWeek.ToString();
 							}
 							else
 							{
-								c.TextOne = ShamsiDate.FromGregorian(StartDateTime).ToString();
-								c.TextTwo = ShamsiDate.FromGregorian(StartDateTime).DayOfWeekName;
+								c.TextOne = ShamsiDate.FromGregorian(rowDate).ToString();
+								c.TextTwo = ShamsiDate.FromGregorian(rowDate).DayOfWeekName;
 							}
 							c.RowHeight = 40;
 							c.TextTwoVisibility = Visibility.Visible;
@@ -142,10 +144,6 @@ namespace Minolin.Time.Silverlight.Controls
 
 						if (dd != null)
 							c.Start = dd.Start + t;
-
-						// This advances the public StartDateTime once per new row, so every date
-						// label reads the next day.
-						StartDateTime = StartDateTime.AddDays(1);
 					}
 
 					var q = new LShiftItem(ControlAcutalWidth, c, item.IsGap);
@@ -226,7 +224,7 @@ namespace Minolin.Time.Silverlight.Controls
 							var t2 = ArrowType.FullUpArrow;
 							// Records within 6 minutes of their neighbour get half arrows so
 							// adjacent arrows do not overlap.
-							if (r4 != null && (r4.Start + r4.Length - k1.Start).TotalMinutes <= 6)
+							if (r4 != null && (k1.Start - (r4.Start + r4.Length)).TotalMinutes <= 6)
 								t1 = ArrowType.HalfDownArrow;
 							if (r5 != null && (r5.Start - (k1.Start + k1.Length)).TotalMinutes <= 6)
 								t2 = ArrowType.HalfUpArrow;
@@ -309,6 +307,7 @@ namespace Minolin.Time.Silverlight.Controls
 				// A row holding only this shift is dropped whole. Otherwise only this shift's
 				// parts are removed from it.
 				var rs = prvDays.Where(n => n.ShiftItems.Any(m => m.ShiftItem == e.OldItems[0])).ToList();
+				(e.OldItems[0] as InternalShiftItem).WorkItems.CollectionChanged -= WorkItems_CollectionChanged;
 
 				foreach (var r in rs)
 				{
@@ -494,7 +493,7 @@ namespace Minolin.Time.Silverlight.Controls
 			bool loopFlag = false;
 			while (!loopFlag)
 			{
-				if (needReturn && Math.Ceiling((r1 + rs + 1) / rd) == Math.Ceiling((r1 + rs + r2) / rd))
+				if (needReturn && (r2 == 0 || Math.Ceiling((r1 + rs + 1) / rd) == Math.Ceiling((r1 + rs + r2) / rd)))
 				{
 					rl.Add(new LTraffic(1, null)
 					{
@@ -718,18 +717,18 @@ namespace Minolin.Time.Silverlight.Controls
 						item = new InternalShiftItem();
 						item.Start = shift.Start + day.Start;
 						item.Length = shift.Length;
-						item.WorkItems.AddRange(shift.WorkItems.Where(n => n.Type == LimitType.Full).Select(n => new InternalWorkItem { Color = n.Color, Length = n.Length, Start = n.Start })
+						item.WorkItems.AddRange(shift.WorkItems.Where(n => n.Type == LimitType.Full).Select(n => new InternalWorkItem { Color = n.Color, Length = n.Length, Start = n.Start + shift.TempLength })
 							.ToNotifyCollection());
 					}
 					else if (shift.Type == LimitType.NoLimit)// Middle
 					{
-						item.WorkItems.AddRange(shift.WorkItems.Where(n => n.Type == LimitType.Full).Select(n => new InternalWorkItem { Color = n.Color, Length = n.Length, Start = n.Start })
+						item.WorkItems.AddRange(shift.WorkItems.Where(n => n.Type == LimitType.Full).Select(n => new InternalWorkItem { Color = n.Color, Length = n.Length, Start = n.Start + shift.TempLength })
 							.ToNotifyCollection());
 						item.Length += shift.Length;
 					}
 					else//Last
 					{
-						item.WorkItems.AddRange(shift.WorkItems.Where(n => n.Type == LimitType.Full).Select(n => new InternalWorkItem { Color = n.Color, Length = n.Length, Start = n.Start })
+						item.WorkItems.AddRange(shift.WorkItems.Where(n => n.Type == LimitType.Full).Select(n => new InternalWorkItem { Color = n.Color, Length = n.Length, Start = n.Start + shift.TempLength })
 							.ToNotifyCollection());
 						item.Length += shift.Length;
 						l.Add(item);
