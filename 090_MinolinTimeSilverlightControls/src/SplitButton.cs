@@ -79,9 +79,9 @@ namespace Minolin.Time.Silverlight.Controls
 			}
 			else
 			{
-				// A release outside the split part is passed to the base as a button-down, not a
+				// A release outside the split part is passed to the base as a normal
 				// button-up.
-				base.OnMouseLeftButtonDown(e);
+				base.OnMouseLeftButtonUp(e);
 			}
 		}
 
