@@ -139,16 +139,15 @@ namespace Minolin.Time.Silverlight.Controls
         {
             if (prvSearchUser.KeyWord == null || prvSearchUser.KeyWord.Trim() == string.Empty)
                 uxValidationSummery.Show(TextResource.Resources.PleaseEnterKeyWord);
-            else
+            else if (prvSearchUser.HasValidSearchTarget)
             {
                 // The trimmed keyword is written back, so the search sends the same text the model
                 // holds.
                 prvSearchUser.KeyWord = prvSearchUser.KeyWord.Trim();
                 uxBusyIndicator.Show(TextResource.Resources.LoadingData, 1);
                 // The keyword has already been trimmed and checked to be non-empty. SearchTarget
-                // is cast without a null check, so this call depends on the search button being
-                // enabled only while HasValidSearchTarget is true. Pressing Enter in the keyword
-                // box skips that guard and comes here even when no search type is chosen.
+                // is cast only after HasValidSearchTarget is checked above, so pressing Enter in
+                // the keyword box with no search type chosen does not start a search.
                 prvUserClient.AdvanceSearchUserAsync(GlobalData.CurrentUser.Token, (SearchParameter)prvSearchUser.SearchTarget, prvSearchUser.KeyWord, prvSearchUser.WorkGroupID, prvSearchUser.OfficeID, prvSearchUser.OrganizationID);
             }
         }
