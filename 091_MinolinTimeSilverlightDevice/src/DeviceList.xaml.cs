@@ -216,7 +216,7 @@ namespace Minolin.Time.Silverlight.Device
                         // The new device is added to the visible list only when it belongs to the
                         // zone on screen. The zone's count is updated in either case, if that zone
                         // is listed.
-                        if (this.prvViewModel.SelectedZone != null && this.prvViewModel.SelectedZone.ZoneID == wnd.Device.ZoneID)
+                        if (this.prvViewModel.SelectedZone != null && this.prvViewModel.SelectedZone.ZoneID == wnd.Device.ZoneID && this.prvViewModel.DeviceInfoes != null)
                         {
                             this.prvViewModel.DeviceInfoes.Add(wnd.DeviceItem);
                         }
