@@ -267,6 +267,10 @@ namespace Minolin.Time.Silverlight.Device
         /// </summary>
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
         {
+            if (prvViewModel == null)
+            {
+                return;
+            }
             var vErrors = new List<string>();
             if (prvViewModel.DeviceName == null || prvViewModel.DeviceName.Trim() == string.Empty)
             {
