@@ -48,6 +48,7 @@ namespace Minolin.Time.Silverlight.General
         }
         public void Activate()
         {
+            bool completed = false;
             lock (this)
             {
                 if (prvCompleted)
@@ -65,11 +66,12 @@ namespace Minolin.Time.Silverlight.General
                 {
                     prvActice = false;
                     prvCompleted = true;
+                    completed = true;
                 }
             }
             // The callback runs outside the lock so it can call Reset or read Results without
             // deadlock.
-            if (prvCompleted)
+            if (completed)
             {
                 prvCallBack(this, prvResults.ToArray());
             }
@@ -101,6 +103,7 @@ namespace Minolin.Time.Silverlight.General
         /// </summary>
         public void Release()
         {
+            bool completed = false;
             lock (this)
             {
                 if (prvCompleted)
@@ -111,15 +114,17 @@ namespace Minolin.Time.Silverlight.General
                 if (prvActice && prvCounter == 0)
                 {
                     prvCompleted = true;
+                    completed = true;
                 }
             }
-            if (prvCompleted)
+            if (completed)
             {
                 prvCallBack(this, prvResults.ToArray());
             }
         }
         public void Release(TOperationResult result)
         {
+            bool completed = false;
             lock (this)
             {
                 if (prvCompleted)
@@ -140,9 +145,10 @@ namespace Minolin.Time.Silverlight.General
                 if (prvActice && prvCounter == 0)
                 {
                     prvCompleted = true;
+                    completed = true;
                 }
             }
-            if (prvCompleted)
+            if (completed)
             {
                 prvCallBack(this, prvResults.ToArray());
             }
