@@ -186,6 +186,7 @@ namespace Minolin.Time.Silverlight.General.BugServiceReference {
     /// <remarks/>
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.34038")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="BugStatusList", Namespace="http://www.vendor.example/TimeWebSite/")]
     public partial class BugStatusList : object, System.ComponentModel.INotifyPropertyChanged {
         
         private byte CountField;
@@ -246,6 +247,7 @@ namespace Minolin.Time.Silverlight.General.BugServiceReference {
     /// <remarks/>
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.34038")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="BugList", Namespace="http://www.vendor.example/TimeWebSite/")]
     public partial class BugList : object, System.ComponentModel.INotifyPropertyChanged {
         
         private string ActorNameField;
