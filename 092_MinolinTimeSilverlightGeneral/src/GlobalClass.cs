@@ -111,6 +111,8 @@ namespace Minolin.Time.Silverlight.General
             // A user ID of int.MaxValue never starts the timer. The first tick comes after
             // CheckInPeriod seconds, and later ticks come every twice that. With a period of 30,
             // the first tick is at 30 s and then every 60 s.
+            LogInClientPrivate.UpdateLastCheckInCompleted -= new EventHandler<UpdateLastCheckInCompletedEventArgs>(prvLogInClient_UpdateLastCheckInCompleted);
+            LogInClientPrivate.UpdateLastCheckInCompleted += new EventHandler<UpdateLastCheckInCompletedEventArgs>(prvLogInClient_UpdateLastCheckInCompleted);
             if (GlobalData.CurrentUser.UserID != int.MaxValue)
                 CheckInTimer.Change((GlobalData.Settings.CheckInPeriod) * 1000, (GlobalData.Settings.CheckInPeriod) * 2000);
         }
@@ -999,9 +1001,9 @@ namespace Minolin.Time.Silverlight.General
                 ShamsiDate sh = new ShamsiDate((byte)workYearStartDay, (byte)monthID, (ushort)yearID);
                 ShamsiDate firstDate, secondDate;
                 byte monthID1 = sh.Month;
-                // A start day above 14 gives a range that ends in the named month. A lower start
+                // A start day above 15 gives a range that ends in the named month. A lower start
                 // day gives a range that starts in it.
-                if (workYearStartDay > 14)
+                if (workYearStartDay > 15)
                 {
                     if (ShamsiDate.CheckDate(workYearStartDay, sh.Month, sh.Year))
                         sh.Day = (byte)workYearStartDay;
