@@ -25,9 +25,8 @@ namespace Minolin.Time.Silverlight.General
             get { return prvFullName; }
             set
             {
-                // Throws if FullName was set to null earlier, because Equals is then called on
-                // null.
-                if (!prvFullName.Equals(value))
+                // string.Equals also accepts null on either side.
+                if (!string.Equals(prvFullName, value))
                 {
                     prvFullName = value;
                     RaisePropertyChanged("FullName");
@@ -219,6 +218,13 @@ namespace Minolin.Time.Silverlight.General
             return base.GetHashCode();
         }
 
+        private static int IndexOfReference(IList<PositionTree> list, PositionTree node)
+        {
+            for (int i = 0; i < list.Count; i++)
+                if (ReferenceEquals(list[i], node)) return i;
+            return -1;
+        }
+
         public PositionTree()
             : base()
         { }
@@ -346,6 +352,8 @@ namespace Minolin.Time.Silverlight.General
             if (Parent == null)
             {
                 PositionTree q = Clone();
+                q.Parent = this;
+                foreach (PositionTree child in q.Children) child.Parent = q;
 
                 PositionName = string.Empty;
                 StatusID = 1;
@@ -375,7 +383,7 @@ namespace Minolin.Time.Silverlight.General
 
                 Parent.Children.Insert(index, pt);
 
-                Parent.Children.Remove(this);
+                Parent.Children.RemoveAt(IndexOfReference(Parent.Children, this));
 
                 pt.Children.Add(this);
 
@@ -406,7 +414,7 @@ namespace Minolin.Time.Silverlight.General
             }
             else
             {
-                Parent.Children.Remove(this);
+                Parent.Children.RemoveAt(IndexOfReference(Parent.Children, this));
             }
         }
 
