@@ -216,9 +216,9 @@ namespace Minolin.Time.Silverlight.General
             if (list != null)
                 foreach (object item in list)
                 {
-                    // The bound value is matched against the whole item, not against the IdPath
-                    // property.
-                    if (object.Equals(value, item))
+                    // The bound value is matched against the IdPath property when it is known,
+                    // otherwise against the whole item.
+                    if (object.Equals(value, prvIdProperty == null ? item : prvIdProperty.GetValue(item, null)))
                     {
                         if (prvNameProperty == null)
                             result = item;
