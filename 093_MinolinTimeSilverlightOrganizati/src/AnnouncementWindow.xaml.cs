@@ -114,6 +114,11 @@ namespace Minolin.Time.Silverlight.Organization
 
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
         {
+            if (prvViewModel == null)
+            {
+                SolmevelMessageBox.Show(TextResources.FetchException);
+                return;
+            }
             // Every check runs and gathers its message, so the summary lists all problems at once
             // and not just the first.
             var errors = new List<string>();
