@@ -130,7 +130,7 @@ namespace Minolin.Time.Silverlight.Organization
             // Runs after the type and organization are set, because those assignments rebuild
             // Targets through OnNotifyPropertyChanged; matching IDs from otherInfo.Targets are
             // then ticked, and IDs with no match in the rebuilt list are dropped silently.
-            foreach (var item in this.Targets.Join(otherInfo.Targets, n => n.TargetID, n => n, (m, n) => new { Item = m }))
+            foreach (var item in (this.Targets ?? new List<AnnouncementTarget>()).Join(otherInfo.Targets, n => n.TargetID, n => n, (m, n) => new { Item = m }))
             {
                 item.Item.Select = true;
             }
