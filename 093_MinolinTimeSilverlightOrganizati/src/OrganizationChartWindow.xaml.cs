@@ -243,11 +243,11 @@ namespace Minolin.Time.Silverlight.Organization
                 {
                   // A non-empty Value on any result means per-position errors; each Value is
                   // parsed as a PositionID that must exist in AuthorizedPositions, and one message
-                  // is built per result.
+                  // is built per result that carries a Value.
                   if (e.Result.Any(n=>!string.IsNullOrEmpty(n.Value)))
                     {
                         List<string> errs = new List<string>(); 
-                        foreach (var item in e.Result)
+                        foreach (var item in e.Result.Where(n => !string.IsNullOrEmpty(n.Value)))
                         {
                             errs.Add(string.Format(Minolin.Time.TextResource.Resources.PositionHasMoreThanOneUser, 
                                 GlobalData.AuthorizedPositions.First(n => n.PositionID == int.Parse(item.Value)).PositionName));
@@ -411,7 +411,10 @@ namespace Minolin.Time.Silverlight.Organization
         {
             // Selecting a position expands it so its children are visible for editing.
             var container = uxPositionTreeView.GetContainerFromItem(e.NewValue);
-            container.IsExpanded = true;
+            if (container != null)
+            {
+                container.IsExpanded = true;
+            }
         }
         
         /// <summary>
