@@ -28,9 +28,9 @@ namespace Minolin.Time.Silverlight.Process
 			{
 				case "SelectedOrganization":
 					// Reruns on every organization change and reads
-					// SelectedOrganization.OrganizationID, so setting the organization to null
-					// throws here.
-					FilteredWorkGroups = Silverlight.General.GlobalData.AuthorizedWorkGroups.Where(n => n.OrganizationID == SelectedOrganization.OrganizationID).ToList();
+					// SelectedOrganization.OrganizationID; a null organization yields
+					// an empty list.
+					FilteredWorkGroups = Silverlight.General.GlobalData.AuthorizedWorkGroups.Where(n => SelectedOrganization != null && n.OrganizationID == SelectedOrganization.OrganizationID).ToList();
 					break;
 			}
 		}
