@@ -21,6 +21,7 @@ namespace Minolin.Time.Silverlight.Process
 		private UserServiceClient prvUserServiceClient = new UserServiceClient();
 		private ProcessServiceClient prvProcessServiceClient = new ProcessServiceClient();
 		private bool prvCancelPending;
+		private DateTime prvRunStartDate;
 		#endregion  Private Fields
 
 		#region Constructors
@@ -63,9 +64,9 @@ namespace Minolin.Time.Silverlight.Process
 							users.Current.InProgressVisibility = Visibility.Visible;
 							users.Current.DoneVisibility = Visibility.Collapsed;
 							uxUserListDataGrid.ScrollIntoView(users.Current, uxUserListDataGrid.Columns[0]);
-							// The start date is read again for every user, so changing it mid-run
-							// affects the users that remain.
-							prvProcessServiceClient.ProcessAsync(GlobalData.CurrentUser.Token, users.Current.UserID, prvViewModel.ProcessStartDate.Value, users);
+							// The start date is taken once when the run begins, so changing it mid-run
+							// does not affect the users that remain.
+							prvProcessServiceClient.ProcessAsync(GlobalData.CurrentUser.Token, users.Current.UserID, prvRunStartDate, users);
 						}
 						else
 						{
@@ -103,7 +104,7 @@ namespace Minolin.Time.Silverlight.Process
 								users.Current.InProgressVisibility = Visibility.Visible;
 								users.Current.DoneVisibility = Visibility.Collapsed;
 								uxUserListDataGrid.ScrollIntoView(users.Current, uxUserListDataGrid.Columns[0]);
-								prvProcessServiceClient.ProcessAsync(GlobalData.CurrentUser.Token, users.Current.UserID, prvViewModel.ProcessStartDate.Value, users);
+								prvProcessServiceClient.ProcessAsync(GlobalData.CurrentUser.Token, users.Current.UserID, prvRunStartDate, users);
 							}
 							else
 							{
@@ -204,10 +205,11 @@ namespace Minolin.Time.Silverlight.Process
 			if (users.MoveNext())
 			{
 				prvViewModel.InProgress = true;
+				prvRunStartDate = prvViewModel.ProcessStartDate.Value;
 				users.Current.InProgressVisibility = Visibility.Visible;
 				users.Current.DoneVisibility = Visibility.Collapsed;
 				uxUserListDataGrid.ScrollIntoView(users.Current, uxUserListDataGrid.Columns[0]);
-				prvProcessServiceClient.ProcessAsync(GlobalData.CurrentUser.Token, users.Current.UserID, prvViewModel.ProcessStartDate.Value, users);
+				prvProcessServiceClient.ProcessAsync(GlobalData.CurrentUser.Token, users.Current.UserID, prvRunStartDate, users);
 			}
 		}
 
