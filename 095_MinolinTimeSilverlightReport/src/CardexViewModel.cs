@@ -181,6 +181,7 @@ namespace Minolin.Time.Silverlight.Report
                 if (SelectedOrganization != null)
                 {
                     SelectedOffice = null;
+                    SelectedZone = null;
                     PositionID = null;
                     SelectedWorkGroup = null;
                     // Any organization change, including one from the search dialog, wipes the
