@@ -189,9 +189,11 @@ namespace Minolin.Time.Silverlight.Report
          inp.Add("ZoneID", prvModelView.SelectedZone == null ? null : prvModelView.SelectedZone.ZoneID.ToString());
          inp.Add("OfficeID", prvModelView.SelectedOffice == null ? null : prvModelView.SelectedOffice.OfficeID.ToString());
          // Daily mode sends a date range and monthly mode sends year and month, never both.
-         // FromDate and ToDate must both have values here, or .Value throws.
+         // In daily mode nothing is requested unless FromDate and ToDate both have values.
          if (prvModelView.IsDaily)
          {
+            if (!prvModelView.FromDate.HasValue || !prvModelView.ToDate.HasValue)
+               return;
             // ToShortDateString follows the current culture's short date format.
             inp.Add("FromDate", prvModelView.FromDate.Value.ToShortDateString());
             inp.Add("ToDate", prvModelView.ToDate.Value.ToShortDateString());
