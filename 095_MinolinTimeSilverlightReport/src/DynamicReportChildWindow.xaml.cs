@@ -461,6 +461,7 @@ namespace Minolin.Time.Silverlight.Report
                 prvReportClient.AddReportTemplateAsync(GlobalData.CurrentUser.Token, new ReportTemplate()
                 {
                     ReportTemplateName = ReportTemplateExtend.ReportTemplateName,
+                    ReportID = ReportTemplateExtend.Report.ReportID,
                     UserID = GlobalData.CurrentUser.UserID,
                     TemplateOutputs = ReportTemplateExtend.SelectedColumns,
                     IsPortrait = ReportTemplateExtend.IsPortrait,
