@@ -84,9 +84,14 @@ namespace Minolin.Time.Silverlight.Report
             if (n != null)
             {
                 // Assigned before the code so the view model's organization change handling runs
-                // first. Throws if the employee's organization is not authorized for the current
-                // user.
-                this.prvViewModel.SelectedOrganization = GlobalData.AuthorizedOrganizations.First(m=>m.OrganizationID == n.OrganizationID);
+                // first. The choice is ignored if the employee's organization is not authorized
+                // for the current user.
+                var organization = GlobalData.AuthorizedOrganizations.FirstOrDefault(m=>m.OrganizationID == n.OrganizationID);
+                if (organization == null)
+                {
+                    return;
+                }
+                this.prvViewModel.SelectedOrganization = organization;
                 prvViewModel.PersonelCode = n.PersonelCode;
             }
         }
