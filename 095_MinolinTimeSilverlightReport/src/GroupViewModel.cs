@@ -78,7 +78,7 @@ namespace Minolin.Time.Silverlight.Report
                 SelectedOffice = null;
                 if (SelectedZone != null)
                     this.FilteredOffices = GlobalData.AuthorizedOffices.Where(n => n.ZoneID == this.SelectedZone.ZoneID).ToList();
-                if (this.FilteredOffices.Count == 1)
+                if (SelectedZone != null && this.FilteredOffices.Count == 1)
                 {
                     SelectedOffice = this.FilteredOffices[0];
                 }
