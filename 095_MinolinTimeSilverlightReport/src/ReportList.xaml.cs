@@ -218,9 +218,15 @@ namespace Minolin.Time.Silverlight.Report
         {
             if (this.uxReportTemplateDataGrid.SelectedItems.Count > 0)
             {
-                // Relies on the template detail already loaded by SelectionChanged. If that fetch
-                // has not completed, this may be null or belong to the previous selection.
+                // Relies on the template detail already loaded by SelectionChanged, and only
+                // proceeds when that detail belongs to the selected row.
                 var reportTemplate = this.uxTemplateOutputDataGrid.DataContext as ReportTemplate;
+                var selectedInfo = this.uxReportTemplateDataGrid.SelectedItem as ReportTemplateInfo;
+                if (reportTemplate == null || selectedInfo == null || reportTemplate.ReportTemplateID != selectedInfo.ReportTemplateID)
+                {
+                    SolmevelMessageBox.Show(TextResource.Resources.FetchException);
+                    return;
+                }
                 var form = new DynamicReportChildWindow(reportTemplate, this.prvReportInfos);
                 form.Closed += (s, ee) =>
                 {
