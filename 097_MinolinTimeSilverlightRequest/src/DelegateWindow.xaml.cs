@@ -90,7 +90,7 @@ namespace Minolin.Time.Silverlight.Request
             }
             else
             {
-                // prvViewModel stays null here, so pressing OK afterwards fails.
+                // prvViewModel stays null here, so pressing OK afterwards does nothing.
                 SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
             }
         }
@@ -103,6 +103,8 @@ namespace Minolin.Time.Silverlight.Request
 
         private void uxOKButton_Click(object sender, RoutedEventArgs e)
         {
+            if (prvViewModel == null)
+                return;
             uxBusyIndicator.Show(TextResource.Resources.Updating);
             // The busy indicator is hidden again in the edit completion handler.
             prvClient.EditDelegateOptionAsync(General.GlobalData.CurrentUser.Token, prvViewModel.UpdateDelegateOption());
