@@ -176,9 +176,9 @@ namespace Minolin.Time.Silverlight.Request
             // it and forces a reload.
             if (propertyName == "SelectedOrganization" ||
                 propertyName == "SelectedRequestSubType" ||
-                propertyName == "WorkGroupID" ||
-                propertyName == "TransportServiceID" ||
-                propertyName == "OfficeID" ||
+                propertyName == "SelectedWorkGroup" ||
+                propertyName == "SelectedTransportService" ||
+                propertyName == "SelectedOffice" ||
                 ((SelectedRequestSubType != null && (SelectedRequestSubType.RequestTypeID == -10006 || SelectedRequestSubType.RequestTypeID == -10007)) && (propertyName == "ToDate" || propertyName == "ToTime" || propertyName == "FromDate" || propertyName == "FromTime")))
             {
                 RequestTargets = null;
@@ -196,7 +196,7 @@ namespace Minolin.Time.Silverlight.Request
                 {
                     FilteredTransportServices = GlobalData.AuthorizedTransportServices.Where(n => n.OrganizationID == SelectedOrganization.OrganizationID).ToList();
                     // Office names are shown with their zone prefixed, as "Zone - Office".
-                    FilteredOffices = GlobalData.AuthorizedZones.Join(GlobalData.AuthorizedOffices, n => n.ZoneID, m => m.ZoneID, (n, m) => new Office()
+                    FilteredOffices = GlobalData.AuthorizedZones.Where(n => n.OrganizationID == SelectedOrganization.OrganizationID).Join(GlobalData.AuthorizedOffices, n => n.ZoneID, m => m.ZoneID, (n, m) => new Office()
                     {
                         OfficeID = m.OfficeID,
                         OfficeName = n.ZoneName + " - " + m.OfficeName
