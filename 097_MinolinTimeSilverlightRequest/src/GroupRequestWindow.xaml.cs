@@ -161,11 +161,12 @@ namespace Minolin.Time.Silverlight.Request
         {
             if (e.Error == null)
             {
-                // A RequestID of -1 marks a failed load. The view model is then left unset, and
-                // the window's buttons will fail on a null view model.
+                // A RequestID of -1 marks a failed load. The view model is then left unset, so
+                // the window is closed.
                 if (e.Result.RequestID == -1)
                 {
                     SolmevelMessageBox.Show(TextResources.FetchException, null);
+                    this.DialogResult = false;
                 }
                 else
                 {
