@@ -26,6 +26,7 @@ namespace Minolin.Time.Silverlight.Request
         InOutViewModel prvViewModel;
         Timer prvTimer;
         RequestServiceClient prvClient;
+        bool prvClosed;
 
         public InOutWindow()
         {
@@ -41,6 +42,7 @@ namespace Minolin.Time.Silverlight.Request
             DataContext = prvViewModel;
             // One-shot timer: the first poll fires after 1 second, and each later poll is re-armed
             // only after the previous reply has been applied. Calls therefore never overlap.
+            prvClosed = false;
             prvTimer = new Timer(new TimerCallback(TimerCallback), null, 1000, Timeout.Infinite);
             
         }
@@ -173,12 +175,13 @@ namespace Minolin.Time.Silverlight.Request
                     }
 
                     // Re-arms the next poll for 3 seconds after this reply has been applied.
-                    prvTimer.Change(3000, Timeout.Infinite);
+                    if (!prvClosed)
+                        prvTimer.Change(3000, Timeout.Infinite);
 
                 });
             }
             else
-                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError, null);
+                Dispatcher.BeginInvoke(() => SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError, null));
 
         }
 
@@ -198,6 +201,7 @@ namespace Minolin.Time.Silverlight.Request
         {
             // Passing -1 for both values (Timeout.Infinite) stops the timer, so no poll starts
             // after the window closes.
+            prvClosed = true;
             prvTimer.Change(-1, -1);
             base.OnClosed(e);
         }
