@@ -395,6 +395,7 @@ namespace Minolin.Time.Silverlight.Request
                                 RequestID = myReq.RequestID,
                                 RequestSubTypeID = myReq.RequestSubTypeID,
                                 RequestTypeID = myReq.RequestTypeID,
+                                IsGroup = true,
                             });
                         }
                         this.prvViewModel.RequestCategories.First(n => n.RequestCategoryID == newReqCategoryID).RequestCount++;
