@@ -167,6 +167,9 @@ namespace Minolin.Time.Silverlight.Request
                     // relies on AccessID 146 in the same way.
                     vm.RevokeEnable = vm.SelectedRequest.CanRevoke && GlobalData.UserAccessProfile.First(n => n.AccessID == 100).IsGranted;
                     vm.RecoverEnable = (GlobalData.CurrentUser.RoleID == 4);
+                    vm.EditEnable = false;
+                    vm.ApproveEnable = false;
+                    vm.RevokeState = 0;
 
                     // A null RequestStatus is taken as not yet decided. Edit is then allowed for
                     // role 4 only when the request has no referral data.
