@@ -135,10 +135,10 @@ namespace Minolin.Time.Silverlight.Request
 
                     ToDate = request.EndDate;
                     ToTime = (request.EndDate.Value.TimeOfDay.TotalSeconds != 0) ? (DateTime?)(request.EndDate.Value) : null;
-                    // With neither time set, the range is whole days. The stored end is the
+                    // With no end time set, the end is a whole day. The stored end is the
                     // exclusive following day, because UpdateRequest adds one day. The form shows
                     // the inclusive last day, so a stored end of the 4th is shown as the 3rd.
-                    if (ToTime == null && FromTime == null)
+                    if (ToTime == null)
                         ToDate = (new DateTime?(request.EndDate.Value.AddDays(-1)));
                     break;
             }
