@@ -264,10 +264,10 @@ namespace Minolin.Time.Silverlight.Request
                             if (dr == Solmevel.Silverlight.Controls.DialogResult.Yes)
                             {
                                 // On a conflict warning, confirming resends the request with the
-                                // force flag set to true. This goes through AddRequestAsync even
+                                // force flag set to true. This goes through UpdateRequestAsync
                                 // inside the update handler, and the original exitForm state is
                                 // passed on.
-                                prvRequestClient.AddRequestAsync(GlobalData.CurrentUser.Token, prvViewModel.UpdateRequest(), true, e.UserState);
+                                prvRequestClient.UpdateRequestAsync(GlobalData.CurrentUser.Token, prvViewModel.UpdateRequest(), true, e.UserState);
                             }
                         }
                     );
@@ -685,7 +685,7 @@ namespace Minolin.Time.Silverlight.Request
             {
                 uxValidationSummary.Show(TextResource.Resources.DateIsLessThanMinimumDate);
             }
-            else if (uxSearchControl.UserInfo.EmploymentStartDate > prvViewModel.FromDate.Value)
+            else if (uxSearchControl.UserInfo != null && uxSearchControl.UserInfo.EmploymentStartDate > prvViewModel.FromDate.Value)
             {
                 uxValidationSummary.Show(TextResource.Resources.DateMustBeGreaterThanEmploymentStartDate);
             }
