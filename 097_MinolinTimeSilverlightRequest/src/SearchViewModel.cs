@@ -174,9 +174,9 @@ namespace Minolin.Time.Silverlight.Request
                 {
                     if (item.IsSelected)
                     {
-                        // First throws when no other selected item shares the sequence; this
-                        // branch runs only when a clash exists.
-                        var dublicate = Ordering.First(n => n.Sequence == item.Sequence && n.IsSelected && n != item);
+                        // Null when no other selected item shares the sequence; then nothing is
+                        // moved.
+                        var dublicate = Ordering.FirstOrDefault(n => n.Sequence == item.Sequence && n.IsSelected && n != item);
                         byte missingSequence = 1;
                         // Finds the smallest number not yet in use, starting at 1. Example:
                         // selected sequences {1,2,4} give 3; {2,3} give 1.
@@ -191,7 +191,8 @@ namespace Minolin.Time.Silverlight.Request
                         // Without the flag, moving the clashing item would fire this handler again
                         // and shuffle other items.
                         prvOverride = true;
-                        dublicate.Sequence = missingSequence;
+                        if (dublicate != null)
+                            dublicate.Sequence = missingSequence;
                         prvOverride = false;
                     }
                 }
