@@ -66,6 +66,7 @@ namespace Minolin.Time.Silverlight.Setting
                 // tracks, because each track's gradient is built from the other channels.
                 SetValue<byte>("R", value);
                 OnNotifyPropertyChanged("Color");
+                OnNotifyPropertyChanged("ColorString");
                 OnNotifyPropertyChanged("GB");
                 OnNotifyPropertyChanged("BB");
             }
@@ -81,6 +82,7 @@ namespace Minolin.Time.Silverlight.Setting
             {
                 SetValue<byte>("G", value);
                 OnNotifyPropertyChanged("Color");
+                OnNotifyPropertyChanged("ColorString");
                 OnNotifyPropertyChanged("RB");
                 OnNotifyPropertyChanged("BB");
             }
@@ -96,6 +98,7 @@ namespace Minolin.Time.Silverlight.Setting
             {
                 SetValue<byte>("B", value);
                 OnNotifyPropertyChanged("Color");
+                OnNotifyPropertyChanged("ColorString");
                 OnNotifyPropertyChanged("RB");
                 OnNotifyPropertyChanged("GB");
             }
