@@ -48,12 +48,12 @@ namespace Minolin.Time.Silverlight.Setting
 
         public void AcceptChanges(MissionLawItem source)
         {
+            ParentID = source.ParentID;
             InCoefficient = source.InCoefficient;
             OutCoefficient = source.OutCoefficient;
             OfficialHolidayCoefficient = source.OfficialHolidayCoefficient;
             AgreementalHolidayCoefficient = source.AgreementalHolidayCoefficient;
             Title = source.Title;
-            ParentID = source.ParentID;
         }
 
         /// <summary>
