@@ -142,7 +142,9 @@ namespace Minolin.Time.Silverlight.Setting
                     // A new zone gets zero counts, which are the defaults, because no employees or
                     // devices use it yet.
                     GlobalData.AuthorizedZones.Add(form.Zone);
-                    // Adding to prvZoneGridSource assumes the initial load has already completed.
+                    // prvZoneGridSource is created empty if the initial load has not filled it yet.
+                    if (this.prvZoneGridSource == null)
+                    { this.prvZoneGridSource = new ObservableCollection<ZoneUsedCountInfo>(); }
                     this.prvZoneGridSource.Add(new ZoneUsedCountInfo {Description=form.Zone.Description, OrganizationID=form.Zone.OrganizationID, ZoneID=form.Zone.ZoneID, ZoneName=form.Zone.ZoneName });
                     this.RefreshZoneDataGrid();
                 }
