@@ -176,6 +176,8 @@ namespace Minolin.Time.Silverlight.Shift
 					}
 
 					ShamsiDate date = Date;
+					if(Columns != null)
+						Columns.Clear();
 					// Adds one column per day, labelled with the date that many days after Date.
 					for(int i = 0; i < dayofmonth; i++)
 					{
@@ -199,6 +201,10 @@ namespace Minolin.Time.Silverlight.Shift
 			{
 				OnNotifyPropertyChanged("Date");
 				OnNotifyPropertyChanged("HeightSumTurnDay");
+				OnNotifyPropertyChanged("HeightScroll");
+				OnNotifyPropertyChanged("ScrollVisible");
+				OnNotifyPropertyChanged("MaxValueScroll");
+				OnNotifyPropertyChanged("ShowPersonels");
 				TotalSumTurnWorkPersonnel = new ObservableCollection<int>();
 				if(TurnWork != null)
 				{
@@ -419,6 +425,11 @@ namespace Minolin.Time.Silverlight.Shift
 			month = month + shamisDate.Month - 1;
 			int y = month / 12;
 			month = month % 12;
+			if(month < 0)
+			{
+				month += 12;
+				y--;
+			}
 			shamisDate = new ShamsiDate(shamisDate.Day, (byte)(month + 1), (ushort)(shamisDate.Year + y));
 			return shamisDate;
 		}
