@@ -635,6 +635,7 @@ namespace Minolin.Time.Silverlight.Shift
             WorkGroupShift ws = null;
             if (!prvWorkGroupShiftExtend.IsTemporary)
             {
+                prvWorkGroupShiftExtend.EndDate = null;
                 ws = prvWorkGroupShiftExtend.WorkGroupShifts.OrderBy(n => n.StartDate).FirstOrDefault(n => !n.IsTemporary);
                 if (ws != null)
                 {
