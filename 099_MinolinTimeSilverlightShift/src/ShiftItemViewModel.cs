@@ -12,15 +12,19 @@ namespace Minolin.Time.Silverlight.Shift
             ShiftItemEndDay = endDayIndex;
             if (endTime != null)
             {
-                // An end exactly on midnight is shown as 00:00 of the previous day, so
+                // An end exactly on midnight is shown as 24:00 of the previous day, so
                 // ShiftItemEndDay is lowered by one; e.g. an end of 2.00:00 passed with day index
-                // 3 becomes day 2 at 00:00.
+                // 3 becomes day 2 at 24:00.
                 if (endTime.Value.TotalMinutes % (1440) == 0)
                 {
                     ShiftItemEndDay--;
+                    ShiftItemEnd = TimeSpan.FromDays(1);
                 }
-                // Keeps only the time of day; whole days are carried by ShiftItemEndDay instead.
-                ShiftItemEnd = (DateTime.Today + endTime).Value.TimeOfDay;
+                else
+                {
+                    // Keeps only the time of day; whole days are carried by ShiftItemEndDay instead.
+                    ShiftItemEnd = (DateTime.Today + endTime).Value.TimeOfDay;
+                }
             }
             else
             {
