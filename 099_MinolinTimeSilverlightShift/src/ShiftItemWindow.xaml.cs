@@ -54,8 +54,9 @@ namespace Minolin.Time.Silverlight.Shift
             {
                 // Only same-day segments are checked here; when the end day is later, the end is
                 // assumed to fall after the start.
-                if (prvViewModel.ShiftItemEndDay == prvViewModel.ShiftItemStartDay &&
-                    prvViewModel.ShiftItemStart.Value.TimeOfDay >= prvViewModel.ShiftItemEnd.Value)
+                if (prvViewModel.ShiftItemStart == null ||
+                    (prvViewModel.ShiftItemEndDay == prvViewModel.ShiftItemStartDay &&
+                     prvViewModel.ShiftItemStart.Value.TimeOfDay >= prvViewModel.ShiftItemEnd.Value))
                 {
                     SolmevelMessageBox.Show(TextResource.Resources.ShiftTimeValueNotInRange);
                 }
