@@ -100,6 +100,11 @@ namespace Minolin.Time.Silverlight.Shift
                 }
                 uxWorkTypeComboBox.ItemsSource = source;
             }
+            else
+            {
+                uxWorkTypeComboBox.ItemsSource = null;
+                WorkItem = null;
+            }
         }
 
         private void uxWorkTypeComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
