@@ -575,12 +575,13 @@ namespace Minolin.Time.Silverlight.Shift
         {
             if (prvSelectedWorkItem != null)
             {
-                // The start is the picked time of day plus WorkItemStartDay whole days.
-                var start = this.ViewModel.WorkItemStart.Value.TimeOfDay.Add(new TimeSpan(this.ViewModel.WorkItemStartDay, 0, 0, 0));
-                // The length is the day difference in minutes plus the time-of-day difference from
-                // start. For example, start day 1 at 22:00 (22h plus 1 day = 46h) and end day 2 at
-                // 06:00: 1440 minutes + (6h − 46h) = 24h − 40h, which is negative.
-                var length = ((this.ViewModel.WorkItemEndDay - this.ViewModel.WorkItemStartDay) * 24 * 60).ToTimeSpan() + (this.ViewModel.WorkItemEnd.Value.TimeOfDay - start);
+                // The start is the picked time of day plus the whole days before WorkItemStartDay,
+                // taken relative to the day's own start.
+                var start = this.ViewModel.WorkItemStart.Value.TimeOfDay.Add(new TimeSpan(this.ViewModel.WorkItemStartDay - 1, 0, 0, 0)) - prvSelectedShiftItem.Start;
+                // The length is the day difference in minutes plus the time-of-day difference
+                // between end and start. For example, start day 1 at 22:00 and end day 2 at
+                // 06:00: 1440 minutes + (6h − 22h) = 8h.
+                var length = ((this.ViewModel.WorkItemEndDay - this.ViewModel.WorkItemStartDay) * 24 * 60).ToTimeSpan() + (this.ViewModel.WorkItemEnd.Value.TimeOfDay - this.ViewModel.WorkItemStart.Value.TimeOfDay);
 
                 // Intervals are treated as half-open, so items that only touch do not overlap. The
                 // selected item itself is left out of the check by its start time, so any other
@@ -614,9 +615,9 @@ namespace Minolin.Time.Silverlight.Shift
             {
                 // Keeps the day offset and replaces the hour and minute. Seconds are dropped.
                 prvSelectedShiftItem.Start = new TimeSpan(prvSelectedShiftItem.Start.Days, this.ViewModel.ShiftItemStart.Value.TimeOfDay.Hours, this.ViewModel.ShiftItemStart.Value.TimeOfDay.Minutes, 0);
-                // The length is the end time of day plus ShiftItemDay whole days, without
-                // subtracting the start.
-                prvSelectedShiftItem.Length = this.ViewModel.ShiftItemEnd.Value.TimeOfDay.Add(new TimeSpan(this.ViewModel.ShiftItemDay, 0, 0, 0));
+                // The length is the end time of day plus the whole days before ShiftItemDay, minus
+                // the start.
+                prvSelectedShiftItem.Length = this.ViewModel.ShiftItemEnd.Value.TimeOfDay.Add(new TimeSpan(this.ViewModel.ShiftItemDay - 1, 0, 0, 0)) - prvSelectedShiftItem.Start;
                 uxShift.SelectShiftItem(prvSelectedShiftItem);
 
             }
