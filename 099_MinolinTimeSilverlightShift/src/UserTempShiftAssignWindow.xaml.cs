@@ -155,9 +155,9 @@ namespace Minolin.Time.Silverlight.Shift
                             lst.AddRange(uxShiftControl.ShiftItems.Where(n => n.Start < sh1.Start));
                             foreach (var item in e.Result.ShiftItems)
                             {
-                                // Template starts are taken as they are, relative to the template
-                                // rather than shifted onto the selected day.
-                                InternalShiftItem shsh = new InternalShiftItem { Start = item.StartTime, Length = item.Length };
+                                // Template starts are shifted by the selected item's whole days,
+                                // so they land on the selected day.
+                                InternalShiftItem shsh = new InternalShiftItem { Start = item.StartTime + new TimeSpan(sh1.Start.Days, 0, 0, 0), Length = item.Length };
 
                                 shsh.WorkItems.AddRange(item.WorkItems.Select(n => new InternalWorkItem
                                 {
@@ -183,7 +183,7 @@ namespace Minolin.Time.Silverlight.Shift
                         // The selected work day's ID is used directly as an index into the
                         // template items, so the IDs must match the template's item order and stay
                         // within its count.
-                        var item = e.Result.ShiftItems[prvViewModel.SelectedWorkDay.ID];
+                        var item = e.Result.ShiftItems[prvViewModel.SelectedWorkDay.ID - 1];
                         // Only the work items are copied, and only when the template day has the
                         // same start time of day and the same length as the selected item.
                         if (item.StartTime.Hours == sh1.Start.Hours && item.StartTime.Minutes == sh1.Start.Minutes && item.Length == sh1.Length)
@@ -309,13 +309,14 @@ namespace Minolin.Time.Silverlight.Shift
                     // It is placed at the running offset plus the previous item's time of day.
                     if (workItem != null && workItem.EndDate < shiftItem.StartDate)
                     {
-                        // This item stands in as the gap; the real shift item that follows is not
-                        // added on this pass.
-                        internalShiftItem.Start = start + workItem.StartDate.TimeOfDay;
-                        internalShiftItem.Length = shiftItem.StartDate - workItem.EndDate;
-                        internalShiftItem.IsGap = true;
+                        // The gap is added first; the real shift item follows it on this pass.
+                        InternalShiftItem gapItem = new InternalShiftItem();
+                        gapItem.Start = start + workItem.StartDate.TimeOfDay;
+                        gapItem.Length = shiftItem.StartDate - workItem.EndDate;
+                        gapItem.IsGap = true;
+                        start += gapItem.Length;
+                        uxShiftControl.ShiftItems.Add(gapItem);
                     }
-                    else
                     {
                         // A second item on the same calendar day continues from the running
                         // offset.
@@ -468,7 +469,7 @@ namespace Minolin.Time.Silverlight.Shift
 
         private void uxApplyButton_Click(object sender, RoutedEventArgs e)
         {
-            if (prvViewModel.SelectedShiftItem != null)
+            if (prvViewModel.SelectedShift != null)
             {
                 if (prvViewModel.SelectedShiftItem != null)
                 {
@@ -508,9 +509,9 @@ namespace Minolin.Time.Silverlight.Shift
                     {
                         day = 30;
                     }
-                    // The end date is the month's last day, whereas CalculateMonthStartDate ends
-                    // at the next month's first day.
-                    prvEndDate = new ShamsiDate(day, (byte)windows.ViewModel.MonthID, (ushort)windows.ViewModel.SelectedCalendar.ID).ToDateTime();
+                    // The end date is the day after the month's last day, the next month's first
+                    // day, as in CalculateMonthStartDate.
+                    prvEndDate = new ShamsiDate(day, (byte)windows.ViewModel.MonthID, (ushort)windows.ViewModel.SelectedCalendar.ID).ToDateTime().AddDays(1);
                     prvTrafficClient.GetTrafficShiftItemsAsync(GlobalData.CurrentUser.Token, prvViewModel.SelectedUserInfo.UserID, prvStartDate, prvEndDate);
                 }
             });
