@@ -207,8 +207,8 @@ namespace Minolin.Time.Silverlight.Shift
         }
 
         /// <summary>
-        /// Only users whose work group has shift type 3 are loaded. First throws if the user's work
-        /// group is not among the authorized groups.
+        /// Only users whose work group has shift type 3 are loaded. Users whose work group is not
+        /// among the authorized groups are ignored.
         /// </summary>
         void prvUserClient_GetUserByPersonelCodeCompleted(object sender, GetUserByPersonelCodeCompletedEventArgs e)
         {
@@ -218,7 +218,7 @@ namespace Minolin.Time.Silverlight.Shift
                 {
                     // prvUser is set only when the user is accepted. Back and Next do nothing
                     // until then.
-                    if (GlobalData.AuthorizedWorkGroups.First(g => g.WorkGroupID == e.Result.WorkGroupID).ShiftTypeID == ShiftTypeID)
+                    if (GlobalData.AuthorizedWorkGroups.Any(g => g.WorkGroupID == e.Result.WorkGroupID && g.ShiftTypeID == ShiftTypeID))
                     {
                         prvUser = e.Result;
                         GetEmployeeTimeLines(e.Result.UserID);
@@ -603,13 +603,13 @@ namespace Minolin.Time.Silverlight.Shift
                     {
                         error += string.Format("تاریخ {0} دارای مشکل اضافه کار اول در گروه {1} کاری میباشد",
                                 Solmevel.Silverlight.Localization.ShamsiDate.FromGregorian(timeline.Date),
-                                GlobalData.AuthorizedWorkGroups.FirstOrDefault(n => n.WorkGroupID == timeline.GroupOrUserID).WorkGroupName);
+                                prvUser.UserName);
                     }
                     if (timeline.LastOverDuration != null && timeline.LastOverDuration > daymin)
                     {
                         error += string.Format("تاریخ {0} دارای مشکل اضافه کار اخر در گروه {1} کاری میباشد",
                                 Solmevel.Silverlight.Localization.ShamsiDate.FromGregorian(timeline.Date),
-                                GlobalData.AuthorizedWorkGroups.FirstOrDefault(n => n.WorkGroupID == timeline.GroupOrUserID).WorkGroupName);
+                                prvUser.UserName);
                     }
                     // Early overtime starts before DutyStart. It must not begin before the minute
                     // where the day before's work, carried into this day, ends.
@@ -627,7 +627,7 @@ namespace Minolin.Time.Silverlight.Shift
                     {
                         error += string.Format("تاریخ {0} دارای مشکل اضافه کار میانی  در گروه{1} کاری میباشد",
                                 Solmevel.Silverlight.Localization.ShamsiDate.FromGregorian(timeline.Date),
-                                GlobalData.AuthorizedWorkGroups.FirstOrDefault(n => n.WorkGroupID == timeline.GroupOrUserID).WorkGroupName);
+                                prvUser.UserName);
                     }
                     // This sets the carry-over for the next day, from this day's midnight: duty
                     // start, then duty span, then late overtime. The middle block is not counted
