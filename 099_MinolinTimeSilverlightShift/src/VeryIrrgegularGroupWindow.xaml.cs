@@ -71,7 +71,7 @@ namespace Minolin.Time.Silverlight.Shift
                 if (prvViewModel.TabIndex==0)
                 {
                     //اگر تاب کارمندان است باید از سرور دریافت کرد
-                    int groupID = prvViewModel.IrregularGroups[prvViewModel.SelectedItem.IndexGroup].GroupID;
+                    int groupID = GlobalData.AuthorizedWorkGroups[prvViewModel.SelectedItem.IndexGroup].WorkGroupID;
                     DateTime dayOfDate = prvViewModel.Days[prvViewModel.SelectedItem.IndexDay].ToDateTime();
                     prvShiftService.GetEmployeeTimeLineByGroupIDAsync(GlobalData.CurrentUser.Token, groupID,dayOfDate,dayOfDate);
                     prvViewModel.Title = ShamsiDate.FromGregorian(dayOfDate).ToString();
@@ -144,9 +144,12 @@ namespace Minolin.Time.Silverlight.Shift
                 {
                     // Matches the reply by user ID against the list built in
                     // GetEmployeeTimeLineByGroupIDCompleted.
-                    IrregularGroupModel m = prvViewModel.IrregularEmployees.FirstOrDefault(n => n.GroupID == e.Result.UserID);
-                    m.Name = e.Result.FirstName + " " + e.Result.LastName;
-                    m.PersonelCode = e.Result.PersonelCode;
+                    IrregularGroupModel m = prvViewModel.IrregularEmployees == null ? null : prvViewModel.IrregularEmployees.FirstOrDefault(n => n.GroupID == e.Result.UserID);
+                    if (m != null)
+                    {
+                        m.Name = e.Result.FirstName + " " + e.Result.LastName;
+                        m.PersonelCode = e.Result.PersonelCode;
+                    }
                 }
             }
         }
@@ -157,26 +160,27 @@ namespace Minolin.Time.Silverlight.Shift
         /// </summary>
         void prvShiftService_AddGroupTimeLineCompleted(object sender, AddGroupTimeLineCompletedEventArgs e)
         {
-            if (e.Error==null)
+            if (e.Error==null && e.Result.IsSucceeded)
             {
-                if (e.Result.IsSucceeded)
-                {
-                    int current = (int)e.UserState;
-                    SetTimeLine(current + 1);
-
-                }
+                int current = (int)e.UserState;
+                SetTimeLine(current + 1);
+            }
+            else
+            {
+                MessageBox.Show("ذخیره اطلاعات با مشکل مواجه شد");
             }
         }
 
         void prvShiftService_EditGroupTimeLineCompleted(object sender, EditGroupTimeLineCompletedEventArgs e)
         {
-            if (e.Error==null)
+            if (e.Error==null && e.Result.IsSucceeded)
             {
-                if (e.Result.IsSucceeded)
-                {
-                    int current = (int)e.UserState;
-                    SetTimeLine(current + 1);
-                }
+                int current = (int)e.UserState;
+                SetTimeLine(current + 1);
+            }
+            else
+            {
+                MessageBox.Show("ذخیره اطلاعات با مشکل مواجه شد");
             }
         }
 
