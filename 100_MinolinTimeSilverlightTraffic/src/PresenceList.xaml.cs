@@ -177,10 +177,13 @@ namespace Minolin.Time.Silverlight.Traffic
                         {
                             foreach (var item in e.Result)
                             {
-                                // First throws if a returned user is not in the current list. The
-                                // catch below then ends the whole loop, so the remaining items in
-                                // this reply are not applied.
-                                var cUser = this.prvViewModel.Users.First(n => n.UserID == item.UserID);
+                                // A returned user that is not in the current list is skipped, and
+                                // the remaining items in this reply are still applied.
+                                var cUser = this.prvViewModel.Users.FirstOrDefault(n => n.UserID == item.UserID);
+                                if (cUser == null)
+                                {
+                                    continue;
+                                }
                                 cUser.Last = item.Last;
                                 cUser.Count = item.Count;
                                 cUser.Presence = item.Presence;
