@@ -71,6 +71,11 @@ namespace Minolin.Time.Silverlight.User
 
                 }
             }
+            else
+            {
+                uxOKButton.IsEnabled = false;
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
+            }
         }
 
         void prvBugServiceClient_EditBugCompleted(object sender, EditBugCompletedEventArgs e)
