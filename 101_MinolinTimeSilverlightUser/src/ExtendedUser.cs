@@ -93,7 +93,7 @@ namespace Minolin.Time.Silverlight.User
                 {
                     // String.Contains is ordinal and case-sensitive, so "ali" does not match
                     // "Ali".
-                    Targets = prvAllTargets.Where(n => string.IsNullOrEmpty(this.FilterKey) || n.TargetName.Contains(this.FilterKey)).ToList();
+                    Targets = prvAllTargets?.Where(n => string.IsNullOrEmpty(this.FilterKey) || n.TargetName.Contains(this.FilterKey)).ToList();
                 }
                 else
                 {
@@ -102,7 +102,7 @@ namespace Minolin.Time.Silverlight.User
                     // targets that are offices, as built for role 3. Other target kinds keep only
                     // entries whose ID happens to equal an office ID.
                     var offs = GlobalData.AuthorizedOffices.Where(n => n.ZoneID == SelectedZone.ZoneID);
-                    Targets = prvAllTargets.Where(n => offs.Any(m => m.OfficeID == n.TargetID) && (string.IsNullOrEmpty(this.FilterKey) || n.TargetName.Contains(this.FilterKey))).ToList();
+                    Targets = prvAllTargets?.Where(n => offs.Any(m => m.OfficeID == n.TargetID) && (string.IsNullOrEmpty(this.FilterKey) || n.TargetName.Contains(this.FilterKey))).ToList();
                 }
             }
         }
@@ -471,7 +471,7 @@ namespace Minolin.Time.Silverlight.User
                 if (SelectedZone != null)
                 {
                     var offs = GlobalData.AuthorizedOffices.Where(n => n.ZoneID == SelectedZone.ZoneID);
-                    Targets = prvAllTargets.Where(n => offs.Any(m => m.OfficeID == n.TargetID) && (string.IsNullOrEmpty(value) || n.TargetName.Contains(value))).ToList();
+                    Targets = prvAllTargets?.Where(n => offs.Any(m => m.OfficeID == n.TargetID) && (string.IsNullOrEmpty(value) || n.TargetName.Contains(value))).ToList();
                 }
                 else
                 {
