@@ -40,13 +40,17 @@ namespace Minolin.Time.Silverlight.User
                         {
                             if (r == DialogResult.Yes)
                             {
-                                var d = GlobalClass.Deserialize<ImportExtend>(e.Result);
-                                prvImport.Users = d.Users;
-                                // The organization is looked up again among the currently
-                                // authorized ones, so it becomes null if the saved one is no
-                                // longer authorized.
-                                prvImport.SelectedOrganization = GlobalData.AuthorizedOrganizations.FirstOrDefault(m => m.OrganizationID == d.SelectedOrganization.OrganizationID);
-                                prvImport.AuthenticationTypeID = d.AuthenticationTypeID;
+                                try
+                                {
+                                    var d = GlobalClass.Deserialize<ImportExtend>(e.Result);
+                                    prvImport.Users = d.Users;
+                                    // The organization is looked up again among the currently
+                                    // authorized ones, so it becomes null if the saved one is no
+                                    // longer authorized.
+                                    prvImport.SelectedOrganization = d.SelectedOrganization == null ? null : GlobalData.AuthorizedOrganizations.FirstOrDefault(m => m.OrganizationID == d.SelectedOrganization.OrganizationID);
+                                    prvImport.AuthenticationTypeID = d.AuthenticationTypeID;
+                                }
+                                catch { }
                             }
                         });
                     }
