@@ -67,11 +67,13 @@ namespace Minolin.Time.Silverlight.User
         {
             if (e.Error == null)
             {
-                // A single row with RoleID 255 marks a failed count fetch. Returning here leaves
-                // prvIsLoading set and the busy indicator showing.
+                // A single row with RoleID 255 marks a failed count fetch. Loading is ended and
+                // the busy indicator hidden before returning.
                 if (e.Result.Count == 1 && e.Result[0].RoleID == 255)
                 {
                     SolmevelMessageBox.Show(TextResource.Resources.FetchException);
+                    uxBusyIndicator.Hide();
+                    prvIsLoading = false;
                     return;
                 }
 
@@ -101,7 +103,11 @@ namespace Minolin.Time.Silverlight.User
                 }
             }
             else
+            {
                 SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
+                uxBusyIndicator.Hide();
+                prvIsLoading = false;
+            }
         }
 
 
@@ -173,6 +179,7 @@ namespace Minolin.Time.Silverlight.User
                                 {
                                     itemSource.Remove(item);
                                     prvOperatorGridSource.First(n => n.RoleID == item.RoleID).Count--;
+                                    prvOperatorGridSource.First(n => n.RoleID == form.OperatorView.RoleID.Value).Count++;
                                 }
                                 else
                                     item.AccessTemplateID = form.OperatorView.SelectedAccessTemplate.AccessTemplateID;
