@@ -548,9 +548,14 @@ namespace Minolin.Time.Silverlight.User
                     }
                     else // active
                     {
-                        // Unlike the initial load, this list still contains action 2 even when the
-                        // user has only one period.
-                        prvEmploymentExtended.FilteredActions = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionActive");
+                        // As on the initial load, action 2 is left out when the user has only one
+                        // period.
+                        List<Solmevel.Silverlight.Markup.NameIDPair> gg = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionActive").ToList();
+
+                        if (prvEmploymentExtended.EmploymentHistories != null && prvEmploymentExtended.EmploymentHistories.Count == 1)
+                            gg.RemoveBy(n => n.ID == 2); // remove employment status for first and only employment history
+
+                        prvEmploymentExtended.FilteredActions = gg;
                         prvListResourceConverter.ResourceName = "EmploymentActionActive";
                     }
                 }
