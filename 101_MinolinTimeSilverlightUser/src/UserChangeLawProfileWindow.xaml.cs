@@ -125,9 +125,9 @@ namespace Minolin.Time.Silverlight.User
                         prvUserLawProfileGridSource.RemoveBy(n => n.UserProfileID == item.UserProfileID);
                     else
                     {
-                        // A single remaining row has no neighbour to absorb its range, so the grid
-                        // is simply emptied.
-                        if (prvUserLawProfileGridSource.Count != 1)
+                        // A single remaining permanent row has no neighbour to absorb its range, so
+                        // it is simply removed.
+                        if (prvUserLawProfileGridSource.Count(n => !n.ExpireDate.HasValue) != 1)
                         {
                             // Removing a permanent row closes the gap in the chain. If it was the
                             // earliest permanent row, the next row takes over its StartDate.
@@ -149,7 +149,7 @@ namespace Minolin.Time.Silverlight.User
                             }
                         }
                         else
-                            prvUserLawProfileGridSource.Clear();
+                            prvUserLawProfileGridSource.RemoveBy(n => n.UserProfileID == item.UserProfileID);
                     }
 
                     ResetMode();
@@ -182,10 +182,10 @@ namespace Minolin.Time.Silverlight.User
                     }
                     else
                     {
-                        var minStartDate = prvUserLawProfileGridSource.Min(n => n.StartDate);
+                        var minStartDate = prvUserLawProfileGridSource.Where(n => !n.ExpireDate.HasValue).Min(n => n.StartDate);
                         // When the edited row is the earliest one, no row ends where it starts, so
-                        // only its own StartDate moves. The minimum is taken over all rows,
-                        // temporary ones included.
+                        // only its own StartDate moves. The minimum is taken over permanent rows
+                        // only.
                         if (minStartDate == prvUserLawProfile.OldStartDate)
                         {
                             var model = prvUserLawProfileGridSource.First(n => n.UserProfileID == prvUserLawProfile.UserProfileID);
@@ -198,7 +198,7 @@ namespace Minolin.Time.Silverlight.User
                             // row before it must now end on the new start, or a gap or overlap
                             // appears in the grid. The lookup matches on the old start, so
                             // OldStartDate must still hold the value loaded for this row.
-                            prvUserLawProfileGridSource.First(n => n.EndDate == prvUserLawProfile.OldStartDate).EndDate = prvUserLawProfile.StartDate;
+                            prvUserLawProfileGridSource.First(n => !n.ExpireDate.HasValue && n.EndDate == prvUserLawProfile.OldStartDate).EndDate = prvUserLawProfile.StartDate;
                             var model = prvUserLawProfileGridSource.First(n => n.UserProfileID == prvUserLawProfile.UserProfileID);
                             model.StartDate = prvUserLawProfile.StartDate;
 
@@ -242,11 +242,11 @@ namespace Minolin.Time.Silverlight.User
                         // covers its start is split. That row keeps its start and now ends at the
                         // new start, and the new row inherits the old end. For example, inserting
                         // Mar into Jan–open gives Jan–Mar and Mar–open.
-                        if (prvUserLawProfileGridSource.Count > 0)
+                        if (prvUserLawProfileGridSource.Any(n => !n.ExpireDate.HasValue))
                         {
                             // Despite its name, this is the earliest row by StartDate, not the
                             // last one.
-                            var lastLaw = prvUserLawProfileGridSource.OrderBy(n => n.StartDate).First();
+                            var lastLaw = prvUserLawProfileGridSource.Where(n => !n.ExpireDate.HasValue).OrderBy(n => n.StartDate).First();
                             if (lastLaw.StartDate > prvUserLawProfile.StartDate)
                             {
                                 prvUserLawProfile.EndDate = lastLaw.StartDate;
@@ -305,6 +305,7 @@ namespace Minolin.Time.Silverlight.User
                     if (e.UserInfo.PersonelCode == GlobalData.CurrentUser.PersonelCode && e.UserInfo.RoleID < 4)
                     {
                         prvUserLawProfileGridSource = null;
+                        uxLawProfileDataGrid.ItemsSource = null;
                         ChangeFormState(false);
                         SolmevelMessageBox.Show(TextResource.Resources.CannotChangeSelfLaw);
                     }
