@@ -27,6 +27,7 @@ namespace Minolin.Time.Silverlight.User
         ObservableCollection<UserWorkGroup> prvUserWorkGroupGridSource;
         int prvUserID;
         DateTime prvOldStartDate;
+        bool prvHasDifferentShiftType;
         #endregion
 
         #region Ctor
@@ -256,7 +257,7 @@ namespace Minolin.Time.Silverlight.User
                 }
                 else
                 {
-                    ChangeFormState(true);
+                    ChangeFormState(false);
                     // Operators matching this role condition may not change their own work group,
                     // so the history is not loaded for them.
                     if (e.UserInfo.PersonelCode == GlobalData.CurrentUser.PersonelCode
@@ -266,6 +267,7 @@ namespace Minolin.Time.Silverlight.User
                     }
                     else
                     {
+                        ChangeFormState(true);
                         prvUserID = e.UserInfo.UserID;
                         uxBusyIndicator.Show(Minolin.Time.TextResource.Resources.LoadingData);
                         // Only groups in the selected employee's organization are offered.
@@ -367,6 +369,7 @@ namespace Minolin.Time.Silverlight.User
                         prvOldStartDate = w.StartDate.Value;
                         // The start date box is unlocked for every row except the earliest, so the
                         // start of the earliest row cannot be changed here.
+                        prvHasDifferentShiftType = hasDifferentShiftType;
                         EnableEditMode(prvUserWorkGroupGridSource.Min(n => n.StartDate) != w.StartDate, w.IsTemporary);
                     }
                     else
@@ -393,7 +396,7 @@ namespace Minolin.Time.Silverlight.User
                 else
                 {
                     uxBusyIndicator.Show(Minolin.Time.TextResource.Resources.Updating);
-                    prvUserClient.EditUserWorkGroupAsync(GlobalData.CurrentUser.Token, prvUserWorkGroup, prvOldStartDate, prvUserID, hasDifferentShiftType);
+                    prvUserClient.EditUserWorkGroupAsync(GlobalData.CurrentUser.Token, prvUserWorkGroup, prvOldStartDate, prvUserID, prvHasDifferentShiftType);
                 }
             }
         }
@@ -459,6 +462,7 @@ namespace Minolin.Time.Silverlight.User
             uxUserSearchControl.IsEnabled = true;
             uxEditButton.IsEnabled = true;
             prvUserWorkGroup.WorkGroupID = null;
+            prvUserWorkGroup.UserWorkGroupID = 0;
             prvUserWorkGroup.StartDate = null;
             prvUserWorkGroup.EndDate = null;
             prvUserWorkGroup.IsTemporary = false;
