@@ -127,7 +127,11 @@ namespace Minolin.Time.Silverlight.User
                 // The service signals a failed fetch by returning a single row whose WorkGroupID
                 // is -1, so that shape is checked before the result is used as real data.
                 if (e.Result.Count == 1 && e.Result[0].WorkGroupID == -1)
+                {
                     SolmevelMessageBox.Show(Minolin.Time.TextResource.Resources.FetchException);
+                    uxBusyIndicator.Hide();
+                    prvIsLoading = false;
+                }
                 else
                 {
                     // Only groups the current user is authorised for are shown. The inner join
@@ -159,7 +163,7 @@ namespace Minolin.Time.Silverlight.User
                     if (prvLastSelected != 0)
                     {
                         prvUserClient.GetUsersByWorkGroupIDAsync(GlobalData.CurrentUser.Token, prvLastSelected);
-                        uxWorkGroupDataGrid.SelectedItem = GlobalData.AuthorizedWorkGroups.FirstOrDefault(n => n.WorkGroupID == prvLastSelected);
+                        uxWorkGroupDataGrid.SelectedItem = WorkGroupGridSource.FirstOrDefault(n => n.WorkGroupID == prvLastSelected);
                         prvLastSelected = 0;
                     }
                     else
@@ -171,7 +175,12 @@ namespace Minolin.Time.Silverlight.User
                     }
                 }
             }
-            else SolmevelMessageBox.Show(Minolin.Time.TextResource.Resources.ServerConnentionError);
+            else
+            {
+                SolmevelMessageBox.Show(Minolin.Time.TextResource.Resources.ServerConnentionError);
+                uxBusyIndicator.Hide();
+                prvIsLoading = false;
+            }
         }
 
         void prvUserClient_GetUsersByWorkGroupIDCompleted(object sender, GetUsersByWorkGroupIDCompletedEventArgs e)
