@@ -32,6 +32,8 @@ namespace Minolin.Time.Silverlight.User
 
             if (e.Error == null)
             {
+                // Cleared first so a failed lookup leaves no earlier employee open for editing.
+                DataContext = null;
                 if (e.Result.UserID == -1) SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                 else if (e.Result.UserID == -2) SolmevelMessageBox.Show(TextResource.Resources.NotAccessAccordingToRole);
                 else if (e.Result.UserID == -3) SolmevelMessageBox.Show(TextResource.Resources.UserNotFound);
