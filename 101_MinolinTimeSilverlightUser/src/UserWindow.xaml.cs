@@ -389,12 +389,15 @@ namespace Minolin.Time.Silverlight.User
                             //fill all properties to help with bindings                        
                             uxLawControl.ContentEnabled = false;
 
-                            var gUserAccesTemplates = GlobalData.AuthorizedAccessTemplates.Where(n => n.OrganizationID == prvUserInfo.OrganizationID).ToList();
+                            var organizationID = prvUserInfo != null ? prvUserInfo.OrganizationID : selectedZone.OrganizationID;
+                            var zoneID = prvUserInfo != null ? prvUserInfo.ZoneID : selectedZone.ZoneID;
+
+                            var gUserAccesTemplates = GlobalData.AuthorizedAccessTemplates.Where(n => n.OrganizationID == organizationID).ToList();
 
                             // The user's current access template may belong to another
                             // organization or be unauthorized; it is added from userInfo so the
                             // combo box can still show it.
-                            if (!gUserAccesTemplates.Any(n => n.AccessTemplateID == prvUser.AccessTemplateID))
+                            if (prvUserInfo != null && !gUserAccesTemplates.Any(n => n.AccessTemplateID == prvUser.AccessTemplateID))
                             {
                                 gUserAccesTemplates.Add(new AccessTemplateInfo() { AccessTemplateID = prvUserInfo.AccessTemplateID, AccessTemplateName = prvUserInfo.AccessTemplateName });
                             }
@@ -404,7 +407,7 @@ namespace Minolin.Time.Silverlight.User
                             // The handler is attached only after construction, so values set by
                             // the constructor do not trigger the organization reset that would
                             // clear the loaded fields.
-                            ExtendedUser = new ExtendedUser(prvUser, prvCountries, gUserAccesTemplates, prvUserInfo.OrganizationID, prvUserInfo.ZoneID);
+                            ExtendedUser = new ExtendedUser(prvUser, prvCountries, gUserAccesTemplates, organizationID, zoneID);
 
                             ExtendedUser.PropertyChanged += new PropertyChangedEventHandler(prvExtendedUser_PropertyChanged);
                             DataContext = ExtendedUser;
