@@ -232,7 +232,7 @@ namespace Minolin.Time.Silverlight.User
                     // holds it.
                     if (prvImportExtend.Users.Count(n => n.IsApplySelected) > 1 && prvImportExtend.PositionID.HasValue && GlobalData.AuthorizedPositions.Count(n => n.ParentID == prvImportExtend.PositionID.Value) > 0)
                         valSum.Add(TextResource.Resources.CannotAssignThisPositionForTwoOrManyUsers);
-                    else if (GlobalData.AuthorizedPositions.Count(n => n.ParentID == prvImportExtend.PositionID) > 0 && prvImportExtend.Users.Any(n => n.PositionID == prvImportExtend.PositionID))
+                    else if (prvImportExtend.PositionID.HasValue && GlobalData.AuthorizedPositions.Count(n => n.ParentID == prvImportExtend.PositionID) > 0 && prvImportExtend.Users.Any(n => n.PositionID == prvImportExtend.PositionID))
                         valSum.Add(TextResource.Resources.CannotAssignThisPositionForTwoOrManyUsers);
 
                     // The messages are collected so the operator sees every problem at once.
