@@ -281,10 +281,13 @@ namespace Minolin.Time.Silverlight.Web
         }
         public static void RemoveCaptcha(int id)
         {
-            Manager.Remove(id);
+            if (Manager != null)
+                Manager.Remove(id);
         }
         public static string GetText(int id)
         {
+            if (Manager == null)
+                return null;
             return Manager.GetText(id);
         }
     }
