@@ -17,8 +17,8 @@ namespace Minolin.Time.Silverlight.Web {
     public partial class Report : Page {
 
         public string InitParams { get; set; }
-        private static ReportParam rp;
-        private static StiReport reportt;
+        private ReportParam rp;
+        private StiReport reportt;
 
         protected void Page_Load(object sender, EventArgs e) {
             string reportParam = HttpContext.Current.Request["serializeObject"];
@@ -48,6 +48,7 @@ namespace Minolin.Time.Silverlight.Web {
                     if (result.IsSucceeded) {
                         StiWebViewer1.Report = report;
                         reportt = report;
+                        Session["reportt"] = report;
                     }
                     else {
                         string script = "alert(\"\");";
@@ -68,7 +69,7 @@ namespace Minolin.Time.Silverlight.Web {
             StiHtmlExportSettings _htmlSettings = new StiHtmlExportSettings();
             _htmlSettings.AddPageBreaks = true;
             StiHtmlExportService exportHtml = new StiHtmlExportService();
-            exportHtml.ExportHtml(reportt, stream, _htmlSettings);
+            exportHtml.ExportHtml(reportt ?? Session["reportt"] as StiReport, stream, _htmlSettings);
             StreamReader reader = new StreamReader(stream);
             stream.Position = 0;
             string str = reader.ReadToEnd();
