@@ -58,7 +58,8 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
         {
             try
             {
-                ClientInfo ci = ClientsPrivate[userID];
+                ClientInfo ci;
+                lock (ClientsSync) ci = ClientsPrivate[userID];
                 ci.OrganizationID = organizationID;
                 ci.ZoneID = zoneID;
                 ci.Channel = OperationContext.Current.GetCallbackChannel<ITrafficCallback>();
@@ -77,7 +78,8 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
         {
             try
             {
-                ClientInfo ci = ClientsPrivate[userID];
+                ClientInfo ci;
+                lock (ClientsSync) ci = ClientsPrivate[userID];
                 ci.OrganizationID = null;
                 ci.ZoneID = null;
                 ci.Channel = null;
