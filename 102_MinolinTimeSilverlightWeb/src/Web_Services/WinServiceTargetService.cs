@@ -164,7 +164,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
         }
         private void DoUpdateDeviceTraffic(object state)
         {
-            System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": Start DoUpdateDeviceTraffic\r\n");
+            try
+            {
+                System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": Start DoUpdateDeviceTraffic\r\n");
+            }
+            catch { }
             List<int> checkUsers;
             try
             {
@@ -188,7 +192,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
             }
             catch (Exception ex)
             {
-                System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": UpdateTraffic: " + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
+                try
+                {
+                    System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": UpdateTraffic: " + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
+                }
+                catch { }
             }
             checkUsers = null;
             // Users are reprocessed even when fetching the device logs failed. If the user list
@@ -199,7 +207,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
             }
             catch (Exception ex)
             {
-                System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": PrepareProcess:" + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
+                try
+                {
+                    System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": PrepareProcess:" + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
+                }
+                catch { }
             }
             if (checkUsers == null)
                 return;
