@@ -238,7 +238,11 @@ namespace Minolin.Time.Silverlight.WorkGroup
         }
 
         //چک کردن تاریخ تکراری
-        if (prvWorkGroupCalendarGridSource.Any(n => n.StartDate == prvWorkGroupCalendar.StartDate))
+        if (prvWorkGroupCalendarGridSource == null)
+        {
+          validationMessages.Add(TextResources.FetchException);
+        }
+        else if (prvWorkGroupCalendarGridSource.Any(n => n.StartDate == prvWorkGroupCalendar.StartDate))
         {
           validationMessages.Add(TextResources.OverlapInDateValues);
         }
