@@ -93,6 +93,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
                     // The new ID goes back into the calendar so the caller can use it once the
                     // dialog closes.
                     Year.Calendar.CalendarID = Convert.ToInt32(e.Result.Value);
+                    Year.Calendar.CalendarDays.RemoveBy(n => n.HolidayTypeID.HasValue == false);
                     DialogResult = true;
                 }
                 else
@@ -106,7 +107,10 @@ namespace Minolin.Time.Silverlight.WorkGroup
             if (e.Error == null)
             {
                 if (e.Result.IsSucceeded)
+                {
+                    Year.Calendar.CalendarDays.RemoveBy(n => n.HolidayTypeID.HasValue == false);
                     DialogResult = true;
+                }
                 else
                     SolmevelMessageBox.Show(Minolin.Time.TextResource.Resources.ResourceManager.GetString(e.Result.ErrorType.ToString()));
             }
@@ -122,6 +126,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
                 prvInit = true;
                 ((WeekItemCollection)Resources["WeekItems"]).Value = 0;
                 var item = Year.Calendar;
+                item.Weekends = 0;
                 // Days of the old year carry dates outside the new one, so they are dropped before
                 // Year rebuilds the list from the new year number.
                 item.CalendarDays.Clear();
@@ -215,12 +220,18 @@ namespace Minolin.Time.Silverlight.WorkGroup
         private void Apply()
         {
             // Days with no holiday type are sent to the service only as far as they carry a type;
-            // untyped entries are removed first.
-            Year.Calendar.CalendarDays.RemoveBy(n => n.HolidayTypeID.HasValue == false);
+            // untyped entries are left out of the copy that is sent.
+            var calendar = new Calendar()
+            {
+                CalendarDays = new ObservableCollection<CalendarDay>(Year.Calendar.CalendarDays.Where(n => n.HolidayTypeID.HasValue)),
+                CalendarID = Year.Calendar.CalendarID, CalendarName = Year.Calendar.CalendarName,
+                CalendarYear = Year.Calendar.CalendarYear, OrganizationID = Year.Calendar.OrganizationID,
+                Weekends = Year.Calendar.Weekends, WorkgroupCount = Year.Calendar.WorkgroupCount
+            };
             if (Year.Calendar.CalendarID == 0)
             {
                 uxBusyIndicator.Show(Minolin.Time.TextResource.Resources.Inserting);
-                prvClient.AddCalendarAsync(GlobalData.CurrentUser.Token, Year.Calendar);
+                prvClient.AddCalendarAsync(GlobalData.CurrentUser.Token, calendar);
             }
             else
             {
@@ -231,14 +242,14 @@ namespace Minolin.Time.Silverlight.WorkGroup
                         if (r == Solmevel.Silverlight.Controls.DialogResult.Yes)
                         {
                             uxBusyIndicator.Show(Minolin.Time.TextResource.Resources.Updating);
-                            prvClient.EditCalendarAsync(GlobalData.CurrentUser.Token, Year.Calendar);
+                            prvClient.EditCalendarAsync(GlobalData.CurrentUser.Token, calendar);
                         }
                     });
                 }
                 else
                 {
                     uxBusyIndicator.Show(Minolin.Time.TextResource.Resources.Updating);
-                    prvClient.EditCalendarAsync(GlobalData.CurrentUser.Token, Year.Calendar);
+                    prvClient.EditCalendarAsync(GlobalData.CurrentUser.Token, calendar);
                 }
             }
         }
