@@ -114,6 +114,13 @@ namespace Minolin.Time.Silverlight.WorkGroup
                 {
                     prvWorkGroupProfileGridSource = e.Result;
                     uxLawProfileDataGrid.ItemsSource = prvWorkGroupProfileGridSource;
+
+                    // A reload that follows an edit refreshes the cached earliest date from the
+                    // updated list.
+                    if (e.UserState != null)
+                    {
+                        GlobalData.AuthorizedWorkGroups.First(n => n.WorkGroupID == prvWorkGroupExtend.WorkGroupID).ProfileStartDate = prvWorkGroupProfileGridSource.Min(n => n.StartDate);
+                    }
                 }
             }
             else
@@ -175,13 +182,11 @@ namespace Minolin.Time.Silverlight.WorkGroup
             {
                 if (e.Result.IsSucceeded)
                 {
-                    // The cached earliest date is computed from the grid before the reload
-                    // finishes, so it reflects the list as it stood before this edit. The busy
+                    // The cached earliest date is computed from the grid once the reload
+                    // finishes, so it reflects the list after this edit. The busy
                     // indicator stays up until the profiles reload completes.
-                    GlobalData.AuthorizedWorkGroups.First(n => n.WorkGroupID == prvWorkGroupExtend.WorkGroupID).ProfileStartDate = prvWorkGroupProfileGridSource.Min(n => n.StartDate);
-
                     ResetMode(true);
-                    prvWorkGroupClient.GetWorkGroupProfilesAsync(GlobalData.CurrentUser.Token, prvWorkGroupExtend.WorkGroupID);
+                    prvWorkGroupClient.GetWorkGroupProfilesAsync(GlobalData.CurrentUser.Token, prvWorkGroupExtend.WorkGroupID, true);
                 }
                 else
                 {
