@@ -115,7 +115,7 @@ namespace Minolin.Time.Web.Web_Services
                     up.OrganizationID = u.OrganizationID;
                     up.EmploymentStartDate = u.EmploymentStartDate;
                     HttpContext.Current.Session["UserProfile"] = up;
-                    Global.RequestTypes = prvRequestClient.GetRequestTypes(up.Token);
+                    var requestTypes = prvRequestClient.GetRequestTypes(up.Token);
 
                     var subTypesList = ResourceUtility.RetrieveNameIDPair("RequestTypes").ToList();
                     subTypesList.AddRange(ResourceUtility.RetrieveNameIDPair("RequestSubTypes", ExtractType.Custom));
@@ -130,7 +130,7 @@ namespace Minolin.Time.Web.Web_Services
                     {
                         string LawsString = LawList.Select(n => Global.ConvertFromXML(n.LawName, "fa") + "/" + n.LawID).Aggregate((a, b) => b + "/" + a);
                         Global.DayStatuses = GetNameIDPairs(LawsString + "/" + global::Minolin.Time.Web.Properties.Resources.DayStatuses1);
-                        Global.RequestTypes.AddRange(LawList.Select(n => new RequestType {
+                        requestTypes.AddRange(LawList.Select(n => new RequestType {
                             ParentID = n.LawTypeID + 6,
                             RequestTypeID = n.LawID,
                             IsGroup = false,
@@ -150,7 +150,7 @@ namespace Minolin.Time.Web.Web_Services
                         Global.DayStatuses = GetNameIDPairs(global::Minolin.Time.Web.Properties.Resources.DayStatuses1);
                     }
 
-                    foreach (var item in (from n in Global.RequestTypes
+                    foreach (var item in (from n in requestTypes
                                           join m in subTypesList on n.RequestTypeID equals m.ID into group1
                                           select new
                                           {
@@ -167,6 +167,7 @@ namespace Minolin.Time.Web.Web_Services
                             item.RequestType.RequestTypeName = Global.ConvertFromXML(item.Names[0].Name, "fa");
                         }
                     }
+                    Global.RequestTypes = requestTypes;
                     result.IsSuccess = true;
                     return result;
                 }
@@ -816,7 +817,7 @@ namespace Minolin.Time.Web.Web_Services
             Minolin.Time.Web.Web_Clients.Result serviceResult = prvRequestClient.RevokeRequest(up.Token, value);
             if (serviceResult.IsSucceeded)
             {
-                ((List<RequestInfo>)HttpContext.Current.Session["VerifyRequests"]).RemoveBy(n => n.RequestID == statusInfo.RequestID);
+                (HttpContext.Current.Session["VerifyRequests"] as List<RequestInfo>)?.RemoveBy(n => n.RequestID == statusInfo.RequestID);
                 result.IsSuccess = true;
             }
             else
