@@ -12,7 +12,10 @@ namespace Minolin.Time.Web.Web_Services
         private static Dictionary<string, List<NameIDPair>> NameIDPairs = new Dictionary<string, List<NameIDPair>>();
         public static List<NameIDPair> RetrieveNameIDPair(string resourceName, ExtractType extractType = ExtractType.Sequential)
         {
-            if (NameIDPairs.ContainsKey(resourceName)) return NameIDPairs[resourceName];
+            lock (NameIDPairs)
+            {
+                if (NameIDPairs.ContainsKey(resourceName)) return NameIDPairs[resourceName];
+            }
 
             char SEPERATOR = '/';
             int START_ID = 1;
@@ -59,7 +62,12 @@ namespace Minolin.Time.Web.Web_Services
 
             // An empty result is not cached, so the resource is read again on the next call.
             if (result.Count > 0)
-                NameIDPairs.Add(resourceName, result);
+            {
+                lock (NameIDPairs)
+                {
+                    NameIDPairs[resourceName] = result;
+                }
+            }
 
             return result;
         }  
