@@ -281,6 +281,7 @@ namespace Minolin.Time.WorkGroup
                         CalendarDayTableAdapter calendarDayAdapter = new CalendarDayTableAdapter() { Connection = myConnection, Transaction = myTransaction };
                         List<CalendarDay> currentRows = calendarDayAdapter.GetCalendarDaysByCalendarID(calendar.CalendarID).OrderBy(m => m.Date).Select(n => new CalendarDay
                         {
+                            HolidayTypeID = (byte?)n.HolidayTypeID,
                             Date = n.Date
                         }).ToList();
 
@@ -314,7 +315,7 @@ namespace Minolin.Time.WorkGroup
                                 }
                                 else
                                 {
-                                    if (newRowEnum.Current.Date == currentRowEnum.Current.Date)
+                                    if (newRowEnum.Current.Date == currentRowEnum.Current.Date && newRowEnum.Current.HolidayTypeID == currentRowEnum.Current.HolidayTypeID)
                                     {
                                         hasNew = newRowEnum.MoveNext();
                                         hasCurrent = currentRowEnum.MoveNext();
