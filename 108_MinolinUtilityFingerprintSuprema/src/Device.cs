@@ -511,7 +511,8 @@ namespace Minolin.Utility.Fingerprint.Suprema
         /// </summary>
         private void ReadScan(uint deviceID, uint sequence)
         {
-            prvOnReadToScan?.BeginInvoke(this, sequence, null, null);
+            foreach (EventHandler<uint> handler in prvOnReadToScan?.GetInvocationList() ?? new Delegate[0])
+                handler.BeginInvoke(this, sequence, null, null);
         }
 
         /// <summary>
@@ -542,7 +543,9 @@ namespace Minolin.Utility.Fingerprint.Suprema
         /// </summary>
         private int OnLogReceived(uint deviceID, ref EventLog log)
         {
-            prvOnlineLog.BeginInvoke(this, new EventLogArg(log.ID, log.UserID.GetValueOrDefault(), this, log.DateTime, log.Code), null, null);
+            var arg = new EventLogArg(log.ID, log.UserID.GetValueOrDefault(), this, log.DateTime, log.Code);
+            foreach (EventHandler<EventLogArg> handler in prvOnlineLog?.GetInvocationList() ?? new Delegate[0])
+                handler.BeginInvoke(this, arg, null, null);
             return 0;
         }
 
