@@ -28,7 +28,7 @@ namespace Minolin.Web.Activation.Socket
                 switch (contentType.Split('/')[0].ToLower())
                 {
                     case "image":
-                        Bitmap bmp = (Bitmap)Properties.Resources.ResourceManager.GetObject(resourceName);
+                        using (Bitmap bmp = (Bitmap)Properties.Resources.ResourceManager.GetObject(resourceName))
                         using (MemoryStream ms = new MemoryStream())
                         {
                             bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
