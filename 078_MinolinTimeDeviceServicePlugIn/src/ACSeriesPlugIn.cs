@@ -638,6 +638,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 {
                     result = DeviceErrorType.ConnectionError;
                 }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
             }
             return result;
         }
@@ -670,6 +677,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
+                }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
                 }
             }
             return result;
@@ -839,6 +853,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                     result = DeviceErrorType.ConnectionError;
                 }
 
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
+
                 // Frees the native memory the record allocated. It runs after the wait, so the
                 // buffers stay valid while the terminal replies.
                 userData.Release();
@@ -874,6 +895,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
+                }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
                 }
             }
             return result;
@@ -917,6 +945,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 {
                     result = DeviceErrorType.ConnectionError;
                 }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
             }
             return result;
         }
@@ -956,6 +991,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
+                }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
                 }
             }
             return result;
@@ -1020,6 +1062,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 {
                     result = DeviceErrorType.ConnectionError;
                 }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
                 logCount = prvReturnedValue;
             }
             return result;
@@ -1069,6 +1118,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                     SendMessage("Get Access Log From Terminal result is: " + code, MessageType.Information);
                     result = DeviceErrorType.ConnectionError;
                 }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
                 logs = prvList.Cast<TrafficLog>().ToArray();
             }
             return result;
@@ -1103,6 +1159,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                     result = DeviceErrorType.ConnectionError;
                 }
 
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
+
                 userCount = prvReturnedValue;
             }
             return result;
@@ -1130,6 +1193,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
+                }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
                 }
             }
             return result;
@@ -1222,6 +1292,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 {
                     result = DeviceErrorType.ConnectionError;
                 }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
             }
             return result;
         }
@@ -1255,6 +1332,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
+                }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
                 }
             }
             return result;
@@ -1328,6 +1412,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 {
                     result = DeviceErrorType.ConnectionError;
                 }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
+                }
             }
             return result;
         }
@@ -1361,6 +1452,13 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
+                }
+
+                if (code != Error.Success)
+                {
+                    prvTimer.Change(-1, -1);
+                    prvExpectedCallback = CallbackEventType.None;
+                    prvCommandCompletedEvent.Reset();
                 }
             }
             return result;
