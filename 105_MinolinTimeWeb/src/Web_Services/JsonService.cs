@@ -741,7 +741,7 @@ namespace Minolin.Time.Web.Web_Services
             var serviceResult = prvRequestClient.ApproveRequest(up.Token, value, statusInfo.IsConfirmed);
             if (serviceResult.IsSucceeded)
             {
-                ((List<RequestInfo>)HttpContext.Current.Session["VerifyRequests"]).RemoveBy(n => n.RequestID == statusInfo.RequestID);
+                (HttpContext.Current.Session["VerifyRequests"] as List<RequestInfo>)?.RemoveBy(n => n.RequestID == statusInfo.RequestID);
                 result.IsSuccess = true;
             }
             else if (!String.IsNullOrEmpty(serviceResult.Value))
@@ -786,7 +786,7 @@ namespace Minolin.Time.Web.Web_Services
             Minolin.Time.Web.Web_Clients.Result serviceResult = prvRequestClient.ReferRequest(up.Token, value);
             if (serviceResult.IsSucceeded)
             {
-                ((List<RequestInfo>)HttpContext.Current.Session["VerifyRequests"]).RemoveBy(n => n.RequestID == statusInfo.RequestID);
+                (HttpContext.Current.Session["VerifyRequests"] as List<RequestInfo>)?.RemoveBy(n => n.RequestID == statusInfo.RequestID);
                 result.IsSuccess = true;
             }
             else
