@@ -230,7 +230,7 @@ namespace Minolin.Time.Web.Web_Services
             {
                 HttpContext.Current.Response.Redirect("/");
             }
-            var result = ResourceUtility.RetrieveNameIDPair("RequestTypes");
+            var result = ResourceUtility.RetrieveNameIDPair("RequestTypes").ToList();
             result.RemoveBy(n => n.ID == 6);
             return result.ToArray();
         }
