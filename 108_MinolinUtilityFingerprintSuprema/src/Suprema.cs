@@ -522,7 +522,8 @@ namespace Minolin.Utility.Fingerprint.Suprema
             // Unlike the other callbacks, Accept is raised through BeginInvoke. The SDK callback
             // therefore returns without waiting for subscribers, and the handler runs on a
             // thread-pool thread.
-            prvOnDeviceAction?.BeginInvoke(this, de, null, null);
+            foreach (EventHandler<DeviceActionArgs> handler in prvOnDeviceAction?.GetInvocationList() ?? new Delegate[0])
+                handler.BeginInvoke(this, de, null, null);
         }
 
         private void DeviceConnected(UInt32 deviceID)
