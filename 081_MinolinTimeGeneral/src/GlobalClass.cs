@@ -288,11 +288,11 @@ namespace Minolin.Time.General
                                 int absOutputID = Math.Abs(outputID);
                                 if (GlobalData.Cultures.Length == 1)
                                 {
-                                    util.InsertOutput(outputID, $"{GlobalData.Mission} {faWorkName} {item.Item1}", string.Empty, string.Empty, null, parentOutputID);
+                                    util.InsertOutput(outputID, $"{GlobalData.Mission.Item1} {faWorkName} {item.Item1}", string.Empty, string.Empty, null, parentOutputID);
                                 }
                                 else
                                 {
-                                    util.InsertOutput(outputID, $"<rs><fa>{GlobalData.Mission} {faWorkName} {item.Item1}</fa><en>{GlobalData.Mission} {enWorkName} {item.Item2}</en></rs>", string.Empty, string.Empty, null, parentOutputID);
+                                    util.InsertOutput(outputID, $"<rs><fa>{GlobalData.Mission.Item1} {faWorkName} {item.Item1}</fa><en>{GlobalData.Mission.Item2} {enWorkName} {item.Item2}</en></rs>", string.Empty, string.Empty, null, parentOutputID);
                                 }
                                 util.InsertReportOutput(outputID * 10, outputID, 6, 10, false, 1, true, $"HourlyMission{absOutputID}", 1, string.Empty);
                                 util.InsertReportOutput(outputID * 10 - 1, outputID, 7, 10, false, 1, true, $"HourlyMission{absOutputID}", 1, string.Empty);
