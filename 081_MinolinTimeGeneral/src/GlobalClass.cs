@@ -440,11 +440,11 @@ namespace Minolin.Time.General
                                 int outputID = GetOutputID(law.LawID, item.Item3);
                                 if (GlobalData.Cultures.Length == 1)
                                 {
-                                    util.UpdateOutputName($"{GlobalData.Mission} {faWorkName} {item.Item1}", outputID);
+                                    util.UpdateOutputName($"{GlobalData.Mission.Item1} {faWorkName} {item.Item1}", outputID);
                                 }
                                 else
                                 {
-                                    util.UpdateOutputName($"<rs><fa>{GlobalData.Mission} {faWorkName} {item.Item1}</fa><en>{GlobalData.Mission} {enWorkName} {item.Item2}</en></rs>", outputID);
+                                    util.UpdateOutputName($"<rs><fa>{GlobalData.Mission.Item1} {faWorkName} {item.Item1}</fa><en>{GlobalData.Mission.Item2} {enWorkName} {item.Item2}</en></rs>", outputID);
                                 }
                             }
                         }
