@@ -149,7 +149,7 @@ namespace Minolin.Time.Organization
                     }
                     else
                     {
-                        int code = Convert.ToInt32(adapter.InsertOrganization(organization.OrganizationName, organization.PositionID, organization.WorkYearStartDay, organization.WorkYearStartDay, organization.ArchiveMonth));
+                        int code = Convert.ToInt32(adapter.InsertOrganization(organization.OrganizationName, organization.PositionID, organization.WorkYearStartDay, organization.WorkYearStartMonth, organization.ArchiveMonth));
                         // The lock is released as soon as the row exists. The audit log and the
                         // commit happen outside the lock, because the duplicate check and insert
                         // are already done.
