@@ -376,8 +376,8 @@ namespace Minolin.Time.WorkGroup
                     }
 
                     // The work group is looked up inside the transaction, before the commit, so it
-                    // can be invalidated afterwards. If the profile does not exist, .Value on the
-                    // null result throws after the commit path has been taken.
+                    // can be invalidated afterwards. If the profile does not exist, the lookup
+                    // returns null and no invalidation is done.
                     int? workGroupId = workGroupProfileTableAdapter.GetWorkGroupIDByProfileID(workGroupProfile.ProfileID);
                     LogClass.AddLog(actorID,
                                                     LogAction.Update,
@@ -391,8 +391,11 @@ namespace Minolin.Time.WorkGroup
                         transaction.Commit();
                         result.IsSucceeded = true;
                         result.ErrorType = ErrorType.SuccessUpdate;
-                        UserUtil.InvalidWorkGroupProcess(workGroupId.Value,
-                                                         workGroupProfile.StartDate);
+                        if (workGroupId.HasValue)
+                        {
+                            UserUtil.InvalidWorkGroupProcess(workGroupId.Value,
+                                                             workGroupProfile.StartDate);
+                        }
                     }
                     else
                     {
@@ -464,7 +467,10 @@ namespace Minolin.Time.WorkGroup
                         transaction.Commit();
                         result.IsSucceeded = true;
                         result.ErrorType = ErrorType.SuccessDelete;
-                        UserUtil.InvalidWorkGroupProcess(workGroupID.Value, workGroupProfile.StartDate);
+                        if (workGroupID.HasValue)
+                        {
+                            UserUtil.InvalidWorkGroupProcess(workGroupID.Value, workGroupProfile.StartDate);
+                        }
                     }
                     else
                     {
