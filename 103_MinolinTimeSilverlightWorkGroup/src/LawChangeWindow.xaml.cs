@@ -406,7 +406,11 @@ namespace Minolin.Time.Silverlight.WorkGroup
             {
                 // A new profile may not start before the earliest existing one. This keeps the
                 // chain anchored at the first profile.
-                if (prvWorkGroupProfileGridSource.Min(n=> n.StartDate) > prvWorkGroupExtend.StartDate.Value)
+                if (prvWorkGroupProfileGridSource == null)
+                {
+                    SolmevelMessageBox.Show(TextResources.FetchException);
+                }
+                else if (prvWorkGroupProfileGridSource.Min(n=> n.StartDate) > prvWorkGroupExtend.StartDate.Value)
                 {
                     SolmevelMessageBox.Show(TextResources.UnableToAddWorkGroupProfileBeforeFirst);
                 }
