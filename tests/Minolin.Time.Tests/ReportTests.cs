@@ -131,5 +131,55 @@ namespace Minolin.Time.Tests
             Assert.Equal(1, table.Rows.Count);
             Assert.Equal("30", table.Rows[0]["Lack"]);
         }
+
+        [Fact]
+        public void HolidayMissionColumnsSumOnlyHolidayOccurrences()
+        {
+            var profile = new ReportDataSet.ReportTemplateDetailDataTable();
+            foreach (var c in new[] { Tuple.Create(350, "HolidayMission"), Tuple.Create(630, "HolidayHourlyMission") })
+            {
+                var row = profile.NewTypedRow();
+                row.Sequence = c.Item1;
+                row.OutputID = c.Item1;
+                row.ColumnName = c.Item2;
+                row.IsExport = true;
+                row.WithoutZeroValue = false;
+                profile.Rows.Add(row);
+            }
+            var users = new ReportDataSet.UserDataTable();
+            var user = users.NewTypedRow();
+            user.UserID = 7;
+            users.Rows.Add(user);
+            var dailies = new ReportDataSet.UserDailyInfoDataTable();
+            var daily = dailies.NewTypedRow();
+            daily.Date = Day;
+            daily.DayStatus = 1;
+            daily.DayStatusID = 0;
+            daily.IsValid = true;
+            dailies.Rows.Add(daily);
+
+            // A mission on an official holiday (type 3), one on a working day, and an hourly
+            // mission of law 37 on the holiday, stored under its offset ID -99963.
+            var occureds = new ReportDataSet.DailyOccuredItemsDataTable();
+            foreach (var o in new[] { Tuple.Create(-6550, (byte?)3, 20), Tuple.Create(-6555, (byte?)null, 40), Tuple.Create(-99963, (byte?)3, 15) })
+            {
+                var item = occureds.NewTypedRow();
+                item.InfoID = o.Item1;
+                if (o.Item2.HasValue)
+                    item.HolidayTypeID = o.Item2.Value;
+                item.Length = o.Item3;
+                item.Coefficient = 1;
+                item.Date = Day.AddHours(10);
+                occureds.Rows.Add(item);
+            }
+            var laws = Laws();
+            typeof(LawUtility).GetField("HourlyMissions").SetValue(laws, new List<int> { 37 });
+
+            var table = ShiftItemReport.CreateDataTable(profile, false);
+            ShiftItemReport.AddUserRows(table, profile, false, true, "en-US", laws, user, dailies, occureds.ToList(), new ReportDataSet.TrafficDateDataTable());
+
+            Assert.Equal("20", table.Rows[0]["HolidayMission"]);
+            Assert.Equal("15", table.Rows[0]["HolidayHourlyMission"]);
+        }
     }
 }
