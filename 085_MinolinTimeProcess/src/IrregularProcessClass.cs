@@ -53,8 +53,7 @@ namespace Minolin.Time.Process
         /// <summary>
         /// Recomputes the user's range from the employment date, then rewrites daily occurrences
         /// and upserts yearly, monthly and daily rows in one serializable transaction. It returns
-        /// true on every path, including when the connection could not be opened and nothing was
-        /// written.
+        /// true, or passes on the failure when the connection could not be opened.
         /// </summary>
         public static bool UpdateProcess(int userID, LawUtility law)
         {
@@ -79,13 +78,13 @@ namespace Minolin.Time.Process
             dailyOccuredItem.Connection = connection;
             userMonthlyInfo.Connection = connection;
             userYearlyInfo.Connection = connection;
-            // Open failures are swallowed. The State check that follows is the only guard, and on
-            // failure nothing is persisted.
+            // An open failure is passed on to the caller, so nothing is persisted and the run is
+            // not reported as done.
             try
             {
                 connection.Open();
             }
-            catch { }
+            catch { throw; }
             if (connection.State == ConnectionState.Open)
             {
                 SqlTransaction transaction = connection.BeginTransaction(IsolationLevel.Serializable);
