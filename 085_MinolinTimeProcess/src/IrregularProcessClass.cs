@@ -1876,6 +1876,14 @@ namespace Minolin.Time.Process
                     {
                         if (preTime != null)
                         {
+                            // Items that ended at or before the slice start are passed over first.
+                            var requestsLeft = true;
+                            while (requestsLeft && requestsEnum.Current.End <= preTime.Value)
+                                requestsLeft = requestsEnum.MoveNext();
+                            if (!requestsLeft)
+                                break;
+                            while (lawProfileEnumerator.Current.ProcessedEnd <= preTime.Value && lawProfileEnumerator.MoveNext()) { }
+                            while (calendarDayEnumerator.Current.ProcessedEnd <= preTime.Value && calendarDayEnumerator.MoveNext()) { }
                             // The request covers the slice starting at preTime. The comment says
                             // the request lies between the two instants.
                             if (requestsEnum.Current.End > preTime.Value && requestsEnum.Current.Start <= preTime.Value) // درخواست بین زمان ما بین دو لحظه قرار دارد
