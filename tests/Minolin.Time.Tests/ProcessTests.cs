@@ -178,5 +178,22 @@ namespace Minolin.Time.Tests
             Assert.Equal(new[] { Day, Day.AddDays(1), Day.AddDays(3) }, groups.Select(n => n.ProcessedStart));
             Assert.Equal(Day.AddDays(5), groups.Last().ProcessedEnd);
         }
+
+        // 1403/1/1 is a Wednesday, so week 1 runs Wednesday to Friday and the Saturday after it
+        // opens week 2.
+        [Fact]
+        public void TheFirstSaturdayOfTheYearOpensWeekTwo()
+        {
+            DateTime start, end;
+            Assert.Equal(2, Settings.GetCurrentWeek(new DateTime(2024, 3, 23), out start, out end));
+            Assert.Equal(new DateTime(2024, 3, 23), start);
+        }
+
+        // A cycle whose last item runs 08:00-18:00 on its second day lasts two days.
+        [Fact]
+        public void ShiftCycleEndingOnItsSecondDayLastsTwoDays()
+        {
+            Assert.Equal(2 * 24 * 60, ProcessClass.GetShiftLength(24 * 60 + 8 * 60, 10 * 60));
+        }
     }
 }
