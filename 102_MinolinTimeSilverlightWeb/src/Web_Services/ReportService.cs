@@ -700,9 +700,10 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                 if (TimeSettings.Instance.CustomerLogo != null)
                 {
                     using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
+                    using (var logo = Image.FromStream(stream))
                     {
 
-                        report.Dictionary.Variables["Image"].ValueObject = Image.FromStream(stream);
+                        report.Dictionary.Variables["Image"].ValueObject = new Bitmap(logo);
                     }
                 }
 
@@ -1710,8 +1711,9 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                 if (TimeSettings.Instance.CustomerLogo != null)
                 {
                     using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
+                    using (var logo = Image.FromStream(stream))
                     {
-                        ((StiReport)report).Dictionary.Variables["Logo"].ValueObject = Image.FromStream(stream);
+                        ((StiReport)report).Dictionary.Variables["Logo"].ValueObject = new Bitmap(logo);
                     }
                 }
 
