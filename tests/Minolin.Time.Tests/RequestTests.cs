@@ -40,5 +40,15 @@ namespace Minolin.Time.Tests
             Assert.Equal(-1, loaded.RequestID);
             Assert.Equal("Nan", loaded.Comment);
         }
+
+        [Fact]
+        public void ARequestSearchByAPersonnelCodeThatIsNoNumberAnswersWithTheFailureMarker()
+        {
+            // The search passes the personnel code as typed; one that is no number fails the
+            // search like any other error, with the single RequestID -1 entry.
+            var infos = RequestClass.GetRequestDataInfos(4, null, null, "12a", null, null, 2);
+
+            Assert.Equal(-1, Assert.Single(infos).RequestID);
+        }
     }
 }
