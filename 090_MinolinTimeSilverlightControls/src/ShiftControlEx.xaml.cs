@@ -752,7 +752,7 @@ namespace Minolin.Time.Silverlight.Controls
 								next = null;
 							rl += t.Length;
 						}
-						item.WorkItems.Add(new InternalWorkItem { Color = rt.Color, Start = rt.Start, Length = rl });
+						item.WorkItems.Add(new InternalWorkItem { Color = rt.Color, Start = rt.Start + shift.TempLength, Length = rl });
 					}
 				}
 			}
