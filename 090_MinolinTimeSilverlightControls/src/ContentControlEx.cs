@@ -499,17 +499,19 @@ namespace Minolin.Time.Silverlight.Controls
                                 Borders.RemoveBy(n => n.Content == _shift.Parent.ShiftItems[i]);
                                 _shift.Parent.ShiftItems.RemoveAt(i);
                             }
-                            // Relinks to what the first removed block pointed back to. This needs
-                            // Pre to be set on the first block of the row.
+                            // Relinks to what the first removed block pointed back to; on the first
+                            // row there is none.
                             _shift.Pre = f.Pre;
-                            f.Pre.Next = _shift;
+                            if (_shift.Pre != null)
+                                f.Pre.Next = _shift;
                             // The earlier block now ends here, so it gains a right-end limit:
                             // Right becomes Full and NoLimit becomes Left.
-                            if (_shift.Pre.Type == LimitType.Right)
+                            if (_shift.Pre != null && _shift.Pre.Type == LimitType.Right)
                                 _shift.Pre.Type = LimitType.Full;
-                            else if (_shift.Pre.Type == LimitType.NoLimit)
+                            else if (_shift.Pre != null && _shift.Pre.Type == LimitType.NoLimit)
                                 _shift.Pre.Type = LimitType.Left;
-                            _shift.Pre.BorderThickness = new Thickness(_shift.Pre.BorderThickness.Left, 0, 2, 0);
+                            if (_shift.Pre != null)
+                                _shift.Pre.BorderThickness = new Thickness(_shift.Pre.BorderThickness.Left, 0, 2, 0);
 
                         }
                         else if (_shift.Length == TimeSpan.Zero)
@@ -538,13 +540,16 @@ namespace Minolin.Time.Silverlight.Controls
                                 Borders.RemoveBy(n => n.Content == _shift.Parent.ShiftItems[i]);
                                 _shift.Parent.ShiftItems.RemoveAt(i);
                             }
+                            // On the last row nothing follows.
                             _shift.Next = f.Next;
-                            f.Next.Pre = _shift;
-                            if (_shift.Next.Type == LimitType.NoLimit)
+                            if (_shift.Next != null)
+                                f.Next.Pre = _shift;
+                            if (_shift.Next != null && _shift.Next.Type == LimitType.NoLimit)
                                 _shift.Next.Type = LimitType.Right;
-                            else if (_shift.Next.Type == LimitType.Left)
+                            else if (_shift.Next != null && _shift.Next.Type == LimitType.Left)
                                 _shift.Next.Type = LimitType.Full;
-                            _shift.Next.BorderThickness = new Thickness(2, 0, _shift.Next.BorderThickness.Right, 0);
+                            if (_shift.Next != null)
+                                _shift.Next.BorderThickness = new Thickness(2, 0, _shift.Next.BorderThickness.Right, 0);
                         }
 
 
