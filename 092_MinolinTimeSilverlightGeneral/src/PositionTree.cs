@@ -271,7 +271,7 @@ namespace Minolin.Time.Silverlight.General
 
             if (newParent != null)
             {
-                Parent.Children.Remove(this);
+                Parent.Children.RemoveAt(IndexOfReference(Parent.Children, this));
                 Parent = newParent;
                 newParent.Children.Insert(0, this);
                 ParentID = newParent.PositionID;
@@ -311,7 +311,7 @@ namespace Minolin.Time.Silverlight.General
 
             if (newParent != null)
             {
-                Parent.Children.Remove(this);
+                Parent.Children.RemoveAt(IndexOfReference(Parent.Children, this));
                 Parent = newParent;
                 newParent.Children.Add(this);
                 ParentID = newParent.PositionID;
@@ -330,7 +330,7 @@ namespace Minolin.Time.Silverlight.General
 
             if (Parent == null || Parent.Parent == null) return;
 
-            Parent.Children.Remove(this);
+            Parent.Children.RemoveAt(IndexOfReference(Parent.Children, this));
             Parent.Parent.Children.Add(this);
             Level--;
             ParentID = Parent.Parent.PositionID;
