@@ -223,10 +223,10 @@ namespace Minolin.Time.Silverlight.Report
         {
             UserAdvanceSearch.Show((UserInfo n) =>
             {
-                if (n != null)
+                if (n != null && GlobalData.AuthorizedOrganizations.Any(m => m.OrganizationID == n.OrganizationID))
                 {
-                    // First throws if the chosen user's organization is not among the authorized
-                    // organizations. Both the organization and the code are replaced, so earlier
+                    // A user whose organization is not among the authorized organizations is
+                    // ignored. Both the organization and the code are replaced, so earlier
                     // selections are overwritten.
                     prvViewModel.SelectedOrganization = GlobalData.AuthorizedOrganizations.First(m => m.OrganizationID == n.OrganizationID);
                     prvViewModel.PersonelCode = n.PersonelCode;
