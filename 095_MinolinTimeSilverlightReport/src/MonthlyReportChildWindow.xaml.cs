@@ -195,10 +195,10 @@ namespace Minolin.Time.Silverlight.Report
         {
             UserAdvanceSearch.Show(user =>
             {
-                if (user != null)
+                if (user != null && GlobalData.AuthorizedOrganizations.Any(n => n.OrganizationID == user.OrganizationID))
                 {
-                    // First throws if the chosen user's organization is not among the authorized
-                    // ones. Changing the organization also resets zone, office and work group.
+                    // A user whose organization is not among the authorized ones is ignored.
+                    // Changing the organization also resets zone, office and work group.
                     prvViewModel.SelectedOrganization = GlobalData.AuthorizedOrganizations.First(n => n.OrganizationID == user.OrganizationID);
                     prvViewModel.PersonelCode = user.PersonelCode;
                 }
