@@ -88,11 +88,11 @@ namespace Minolin.Time.Silverlight.Report
         /// </summary>
         private void selectedOperation(General.UserServiceReference.UserInfo n)
         {
-            if (n != null)
+            if (n != null && GlobalData.AuthorizedOrganizations.Any(m => m.OrganizationID == n.OrganizationID))
             {
                 // Setting the organization first matters: its change handler clears the work group
-                // and rebuilds the work group list. First throws if the employee's organization is
-                // not among the authorized ones.
+                // and rebuilds the work group list. An employee whose organization is not among
+                // the authorized ones is ignored.
                 this.prvTrafficChangeReport.SelectedOrganization = GlobalData.AuthorizedOrganizations.First(m=>m.OrganizationID==n.OrganizationID);
                 prvTrafficChangeReport.PersonelCode = n.PersonelCode;
             }
