@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Net;
@@ -96,6 +97,40 @@ namespace Minolin.SilverlightGeneral.Tests
             Assert.True(law.IsDefault);
             Assert.False(law.IsChanged);
             Assert.Equal(new DateTime(2026, 3, 21), law.StartDate);
+        }
+
+        // The organisation chart's editor: removing the second of two positions just added (both
+        // still without an ID) takes out that one, not the first.
+        [Fact]
+        public void RemovingANewPositionTakesOutThatOneNotItsNewSibling()
+        {
+            var root = new PositionTree { PositionID = 1, Children = new ObservableCollection<PositionTree>() };
+            var first = new PositionTree(root) { StatusID = 1, Children = new ObservableCollection<PositionTree>() };
+            var second = new PositionTree(root) { StatusID = 1, Children = new ObservableCollection<PositionTree>() };
+            root.Children.Add(first);
+            root.Children.Add(second);
+
+            second.Remove();
+            Assert.Same(first, Assert.Single(root.Children));
+        }
+
+        // Moving the root left puts a new empty root above it; a child moved left after that gets
+        // a new empty parent under the old root.
+        [Fact]
+        public void AChildMovesLeftAfterItsRootDid()
+        {
+            var root = new PositionTree { PositionID = 1, PositionName = "Board", Children = new ObservableCollection<PositionTree>() };
+            var child = new PositionTree(root) { PositionID = 2, ParentID = 1, Children = new ObservableCollection<PositionTree>() };
+            root.Children.Add(child);
+
+            root.MoveLeft();
+            var oldRoot = Assert.Single(root.Children);
+            Assert.Equal("Board", oldRoot.PositionName);
+
+            child.MoveLeft();
+            var inserted = Assert.Single(oldRoot.Children);
+            Assert.Equal(1, inserted.StatusID);
+            Assert.Same(child, Assert.Single(inserted.Children));
         }
     }
 }
