@@ -403,6 +403,7 @@ namespace Minolin.Time.Silverlight.Request
                 {
                     SolmevelMessageBox.Show(TextResource.Resources.FetchException);
                     uxBusyIndicator.Hide();
+                    this.DialogResult = false;
                 }
                 else
                 {
@@ -425,6 +426,7 @@ namespace Minolin.Time.Silverlight.Request
             {
                 SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
                 uxBusyIndicator.Hide();
+                this.DialogResult = false;
             }
         }
 
