@@ -179,6 +179,9 @@ namespace Minolin.Time.Silverlight.Request
             else
             {
                 SolmevelMessageBox.Show(TextResources.ServerConnentionError, null);
+                // A failed first load leaves no view model, so the window is closed.
+                if (prvViewModel == null)
+                    this.DialogResult = false;
             }
             uxBusyIndicator.Hide();
         }
