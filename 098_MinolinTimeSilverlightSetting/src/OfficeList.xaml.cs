@@ -122,7 +122,10 @@ namespace Minolin.Time.Silverlight.Setting
                     if (form.DialogResult.HasValue && form.DialogResult.Value)
                     {
                         // The new row and the shared office list are both updated here. The row is
-                        // kept in the grid source before the view is rebuilt.
+                        // kept in the grid source before the view is rebuilt; the source is created
+                        // empty if the initial load has not filled it.
+                        if (prvOfficeInfoGridSource == null)
+                            prvOfficeInfoGridSource = new ObservableCollection<OfficeUsedCountInfo>();
                         prvOfficeInfoGridSource.Add(form.OfficeInfo);
                         GlobalData.AuthorizedOffices.Add(new General.OrganizationServiceReference.Office
                         {
