@@ -134,7 +134,10 @@ namespace Minolin.Time.Silverlight.Setting
                     if (form.DialogResult.HasValue && form.DialogResult.Value)
                     {
                         // The new row starts with UsedCount 0, since a newly created title is not
-                        // yet in use.
+                        // yet in use. The source is created empty if the initial load has not
+                        // filled it.
+                        if (prvTitleGridSource == null)
+                            prvTitleGridSource = new ObservableCollection<TitleUsedCountInfo>();
                         prvTitleGridSource.Add(new TitleUsedCountInfo
                         {
                             OrganizationID = form.UserTitle.OrganizationID,
