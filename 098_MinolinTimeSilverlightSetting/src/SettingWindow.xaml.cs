@@ -477,6 +477,12 @@ namespace Minolin.Time.Silverlight.Setting
                         EmploymentTypeID = prmEmploymentType.EmploymentTypeID,
                         EmploymentTypeName = prmEmploymentType.EmploymentTypeName
                     });
+                    // The grid source is created empty if the tab's load has not filled it.
+                    if (prvEmploymentGridSource == null)
+                    {
+                        prvEmploymentGridSource = new ObservableCollection<EmploymentTypeUsedCountInfo>();
+                        uxEmploymentTypeDataGrid.ItemsSource = prvEmploymentGridSource;
+                    }
                     prvEmploymentGridSource.Add(prmEmploymentType);
                     ResetMode();
                 }
@@ -755,7 +761,10 @@ namespace Minolin.Time.Silverlight.Setting
                 if (form.DialogResult.HasValue && form.DialogResult.Value == true)
                 {
                     // The new template starts with a UserCount of zero. The grid is rebuilt so
-                    // that it can be regrouped by organization.
+                    // that it can be regrouped by organization. The source is created empty if
+                    // the tab's load has not filled it.
+                    if (prvAccessTemplateGridSource == null)
+                        prvAccessTemplateGridSource = new ObservableCollection<AccessTemplateUserCountInfo>();
                     prvAccessTemplateGridSource.Add(new AccessTemplateUserCountInfo
                     {
                         AccessTemplateID = form.ExtendedAccessTemplate.AccessTemplateID,
