@@ -229,29 +229,31 @@ namespace Minolin.Time.Silverlight.Shift
 
         /// <summary>
         /// Each save reply starts the next request, so timelines are stored one at a time in list
-        /// order. A failure stops the chain and the dialog stays open.
+        /// order. A failure stops the chain with a message, and the dialog stays open.
         /// </summary>
         void prvShiftService_AddEmployeeTimeLineCompleted(object sender, AddEmployeeTimeLineCompletedEventArgs e)
         {
-            if (e.Error == null)
+            if (e.Error == null && e.Result.IsSucceeded)
             {
-                if (e.Result.IsSucceeded)
-                {
-                    int indextimeline = (int)e.UserState;
-                    SetTimeLine(indextimeline + 1);
-                }
+                int indextimeline = (int)e.UserState;
+                SetTimeLine(indextimeline + 1);
+            }
+            else
+            {
+                MessageBox.Show("ذخیره اطلاعات با مشکل مواجه شد");
             }
         }
 
         void prvShiftService_EditEmployeeTimeLineCompleted(object sender, EditEmployeeTimeLineCompletedEventArgs e)
         {
-            if (e.Error == null)
+            if (e.Error == null && e.Result.IsSucceeded)
             {
-                if (e.Result.IsSucceeded)
-                {
-                    int indextimeline = (int)e.UserState;
-                    SetTimeLine(indextimeline + 1);
-                }
+                int indextimeline = (int)e.UserState;
+                SetTimeLine(indextimeline + 1);
+            }
+            else
+            {
+                MessageBox.Show("ذخیره اطلاعات با مشکل مواجه شد");
             }
         }
 
