@@ -93,6 +93,8 @@ namespace Minolin.Time.Silverlight.User
                     this.DialogResult = true;
                 }
             }
+            else
+                SolmevelMessageBox.Show(TextResource.Resources.ServerConnentionError);
         }
 
         void prvBugServiceClient_AddBugCompleted(object sender, AddBugCompletedEventArgs e)
