@@ -494,9 +494,12 @@ namespace Minolin.Time.Silverlight.Shift
         private void uxCopyLeftButton_Click(object sender, RoutedEventArgs e)
         {
             var current = ((IrregularDayModel)((sender as Button).DataContext));
-            if (prvViewModel.IrregularGroups[current.IndexGroup].IrregularDays.Count > current.IndexDay + 1)
+            // IndexGroup is the position in AuthorizedWorkGroups, so the row is found by that
+            // group's ID.
+            var group = prvViewModel.IrregularGroups.First(n => n.GroupID == GlobalData.AuthorizedWorkGroups[current.IndexGroup].WorkGroupID);
+            if (group.IrregularDays.Count > current.IndexDay + 1)
             {
-                var dest = prvViewModel.IrregularGroups[current.IndexGroup].IrregularDays[current.IndexDay + 1];
+                var dest = group.IrregularDays[current.IndexDay + 1];
                 copyDay(dest, current);
             }
         }
