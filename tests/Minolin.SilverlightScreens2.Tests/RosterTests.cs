@@ -45,6 +45,15 @@ namespace Minolin.SilverlightScreens2.Tests
         }
 
         [Fact]
+        public void ADayEndingAtMidnightOpensAsItsOwnDayAt24Hours()
+        {
+            // The shift window opens a day of 08:00 to midnight with end day index 2.
+            var model = new ShiftItemViewModel(false, 1, 2, DateTime.Today.AddHours(8), TimeSpan.FromDays(1), false);
+            Assert.Equal(1, model.ShiftItemEndDay);
+            Assert.Equal(TimeSpan.FromDays(1), model.ShiftItemEnd);
+        }
+
+        [Fact]
         public void EmployeeSheetShowsTheSevenShamsiDaysFromTheStartDate()
         {
             var model = new IrrgegularEmployeeViewModel();
