@@ -145,7 +145,7 @@ namespace Minolin.Time.Silverlight.Organization
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
             prvIsLeftDown = false;
-            base.OnMouseLeftButtonDown(e);
+            base.OnMouseLeftButtonUp(e);
         }
 
         private void UserControl_MouseMove(object sender, MouseEventArgs e)
