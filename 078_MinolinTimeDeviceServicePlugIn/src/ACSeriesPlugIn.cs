@@ -599,9 +599,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
 
                 // Also returns whatever arrived before a timeout or error.
@@ -641,9 +639,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -681,9 +677,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -699,7 +693,8 @@ namespace Minolin.Time.Device.Service.PlugIn
 
             lock (this)
             {
-                if (userInformation.FingerPrints != null && userInformation.FingerPrints.Any(n => Deserialize(n.Data) == null))
+                var templates = userInformation.FingerPrints?.Select(n => Deserialize(n.Data)).ToList();
+                if (templates != null && templates.Any(n => n == null))
                 {
                     return DeviceErrorType.InvalidParameter;
                 }
@@ -736,10 +731,10 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (userInformation.FingerPrints != null && userInformation.FingerPrints.Count > 0)
                 {
-                    exportData.FingerInfo = userInformation.FingerPrints.Select(n => new FingerBlock()
+                    exportData.FingerInfo = userInformation.FingerPrints.Select((n, i) => new FingerBlock()
                     {
                         FingerID = n.Index,
-                        TemplateInfoes = Deserialize(n.Data).Select(m => new TemplateBlock()
+                        TemplateInfoes = templates[i].Select(m => new TemplateBlock()
                         {
                             Data = m
                         }).ToArray()
@@ -855,9 +850,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
 
                 // Frees the native memory the record allocated. It runs after the wait, so the
@@ -899,9 +892,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -948,9 +939,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -995,9 +984,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -1065,9 +1052,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
                 logCount = prvReturnedValue;
             }
@@ -1121,9 +1106,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
                 logs = prvList.Cast<TrafficLog>().ToArray();
             }
@@ -1161,9 +1144,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
 
                 userCount = prvReturnedValue;
@@ -1197,9 +1178,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -1295,9 +1274,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -1336,9 +1313,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -1415,9 +1390,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -1456,9 +1429,7 @@ namespace Minolin.Time.Device.Service.PlugIn
 
                 if (code != Error.Success)
                 {
-                    prvTimer.Change(-1, -1);
-                    prvExpectedCallback = CallbackEventType.None;
-                    prvCommandCompletedEvent.Reset();
+                    AbandonCommand();
                 }
             }
             return result;
@@ -1564,6 +1535,17 @@ namespace Minolin.Time.Device.Service.PlugIn
                     }, new object[] { handler, n });
                 }
             }, state);
+        }
+
+        /// <summary>
+        /// Disarms the command that a failed send left armed, so neither the timer nor the next
+        /// command's wait sees it.
+        /// </summary>
+        void AbandonCommand()
+        {
+            prvTimer.Change(-1, -1);
+            prvExpectedCallback = CallbackEventType.None;
+            prvCommandCompletedEvent.Reset();
         }
 
         /// <summary>
