@@ -46,11 +46,6 @@ namespace Minolin.Time.Device.Service.PlugIn
         /// </summary>
         private readonly ConcurrentDictionary<uint, Action> prvTimerActions;
         /// <summary>
-        /// It is set after any message with WParam 1 has been handled. Each synchronous Invoke
-        /// caller waits on its own event, set when its action has run.
-        /// </summary>
-        private readonly AutoResetEvent prvInvokeEvent;
-        /// <summary>
         /// GetMessage function wrapper.
         /// </summary>
         /// <param name="message">Message struct.</param>
@@ -188,7 +183,6 @@ namespace Minolin.Time.Device.Service.PlugIn
 
         private Dispatcher(Action dispatcherStarting, Action dispatcherStopping)
         {
-            prvInvokeEvent = new AutoResetEvent(false);
             prvInvokeActions = new ConcurrentDictionary<int, Tuple<Action<object>, object>>();
             prvTimerActions = new ConcurrentDictionary<uint, Action>();
             prvDispatcherStarting = dispatcherStarting;
@@ -228,13 +222,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                     if (prvInvokeActions.TryRemove((int)msg.LParam.ToUInt64(), out ac))
                     {
                         ac.Item1(ac.Item2);
-                    }
-
-                    // WParam 1 marks a synchronous Invoke whose caller is blocked until its
-                    // action has run. prvInvokeEvent is set even when no action was found for the id.
-                    if (msg.WParam.ToUInt64() == 1)
-                    {
-                        prvInvokeEvent.Set();
                     }
                 }
                 else if (msg.Message == WmTimer)
@@ -311,11 +298,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                     if (prvInvokeActions.TryRemove((int)msg.LParam.ToUInt64(), out ac))
                     {
                         ac.Item1(ac.Item2);
-                    }
-
-                    if (msg.WParam.ToUInt64() == 1)
-                    {
-                        prvInvokeEvent.Set();
                     }
                 }
                 else if (msg.Message == WmTimer)
