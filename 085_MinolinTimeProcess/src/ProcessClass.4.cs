@@ -533,48 +533,29 @@ namespace Minolin.Time.Process
                                         ProcessedStart = calendarDaysEnum.Current.ProcessedStart,
                                         WorkTypeID = wt
                                     };
-
-                                    if (workItem.WorkTypeID == WorkType.Duty)
-                                    {
-                                        if (shiftItem.FirstDutyIndex == -1)
-                                        {
-                                            shiftItem.FirstDutyIndex = workItems.Count;
-                                        }
-
-                                        shiftItem.LastDutyIndex = workItems.Count;
-                                    }
-                                    else if (workItem.WorkTypeID == WorkType.Mandatory)
-                                    {
-                                        if (shiftItem.FirstMandatoryIndex == -1)
-                                        {
-                                            shiftItem.FirstMandatoryIndex = workItems.Count;
-                                        }
-
-                                        shiftItem.LastMandatoryIndex = workItems.Count;
-                                    }
                                 }
                                 else
                                 {
                                     workItem.WorkTypeID = wt;
+                                }
 
-                                    if (workItem.WorkTypeID == WorkType.Duty)
+                                if (workItem.WorkTypeID == WorkType.Duty)
+                                {
+                                    if (shiftItem.FirstDutyIndex == -1)
                                     {
-                                        if (shiftItem.FirstDutyIndex == -1)
-                                        {
-                                            shiftItem.FirstDutyIndex = workItems.Count;
-                                        }
-
-                                        shiftItem.LastDutyIndex = workItems.Count;
+                                        shiftItem.FirstDutyIndex = workItems.Count;
                                     }
-                                    else if (workItem.WorkTypeID == WorkType.Mandatory)
+
+                                    shiftItem.LastDutyIndex = workItems.Count;
+                                }
+                                else if (workItem.WorkTypeID == WorkType.Mandatory)
+                                {
+                                    if (shiftItem.FirstMandatoryIndex == -1)
                                     {
-                                        if (shiftItem.FirstMandatoryIndex == -1)
-                                        {
-                                            shiftItem.FirstMandatoryIndex = workItems.Count;
-                                        }
-
-                                        shiftItem.LastMandatoryIndex = workItems.Count;
+                                        shiftItem.FirstMandatoryIndex = workItems.Count;
                                     }
+
+                                    shiftItem.LastMandatoryIndex = workItems.Count;
                                 }
                             }
                         }
