@@ -603,13 +603,9 @@ namespace Minolin.Time.Process
 
                     if (subjectCode != 0)
                     {
-                        // Errors from this last insert are passed on to the caller. The earlier
-                        // inserts are not guarded.
-                        try
-                        {
-                            dailyOccuredItemAdapter.InsertData(subjectCode, occuredItem.SpecialTime.ID, itemStart, (int)item.ProcessedValue.TotalMinutes, coef, userID, holidayType);
-                        }
-                        catch (Exception) { throw; }
+                        // Errors from this last insert are passed on to the caller, as from the
+                        // earlier inserts.
+                        dailyOccuredItemAdapter.InsertData(subjectCode, occuredItem.SpecialTime.ID, itemStart, (int)item.ProcessedValue.TotalMinutes, coef, userID, holidayType);
                         subjectCode = 0;
                         coef = 1;
                     }

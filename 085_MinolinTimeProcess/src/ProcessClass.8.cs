@@ -197,13 +197,8 @@ namespace Minolin.Time.Process
             monthlyAdapter.Connection = connection;
             yearlyAdapter.Connection = connection;
 
-            // An open failure is passed on to the caller. If the connection is not open, nothing
-            // is deleted or written.
-            try
-            {
-                connection.Open();
-            }
-            catch { throw; }
+            // An open failure is passed on to the caller, so nothing is deleted or written.
+            connection.Open();
             if (connection.State == ConnectionState.Open)
             {
                 try
