@@ -80,11 +80,7 @@ namespace Minolin.Time.Process
             userYearlyInfo.Connection = connection;
             // An open failure is passed on to the caller, so nothing is persisted and the run is
             // not reported as done.
-            try
-            {
-                connection.Open();
-            }
-            catch { throw; }
+            connection.Open();
             if (connection.State == ConnectionState.Open)
             {
                 SqlTransaction transaction = connection.BeginTransaction(IsolationLevel.Serializable);
@@ -213,7 +209,7 @@ namespace Minolin.Time.Process
             if (lawUtility == null) lawUtility = new LawUtility(LawType.Irregular);
             List<OccuredItem> occuredItems = CreateOccuredItems(userID, lawUtility, ref startDate, ref endDate, ref settings, out calendarDays);
             CalendarDayItem preCalendarDay = null;
-            // CreateOccuredItems returns an empty list when no irregular work group exists, and
+            // CreateOccuredItems returns null and no days when no irregular work group exists, and
             // the run then stops here with nothing to process.
             if (occuredItems == null || calendarDays.Count == 0) return false;
             CalendarDayItem calendarDay = calendarDays[0];
@@ -1876,7 +1872,9 @@ namespace Minolin.Time.Process
                     {
                         if (preTime != null)
                         {
-                            // Items that ended at or before the slice start are passed over first.
+                            // Each enumerator moves past the items that ended at or before the slice
+                            // start, so each slice sees the request, profile and day that apply to it.
+                            // When no requests remain, the sweep stops.
                             var requestsLeft = true;
                             while (requestsLeft && requestsEnum.Current.End <= preTime.Value)
                                 requestsLeft = requestsEnum.MoveNext();
@@ -1952,21 +1950,6 @@ namespace Minolin.Time.Process
                                         End = time
                                     });
                                 }
-                            }
-                            if (requestsEnum.Current.End == time)
-                            {
-                                if (!requestsEnum.MoveNext())
-                                {
-                                    break;
-                                }
-                            }
-                            if (lawProfileEnumerator.Current.ProcessedEnd == time)
-                            {
-                                lawProfileEnumerator.MoveNext();
-                            }
-                            if (calendarDayEnumerator.Current.ProcessedEnd == time)
-                            {
-                                calendarDayEnumerator.MoveNext();
                             }
                         }
                         preTime = time;

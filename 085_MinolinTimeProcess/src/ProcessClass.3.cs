@@ -123,7 +123,9 @@ namespace Minolin.Time.Process
                     {
                         if (lastTime != null)
                         {
-                            // Items that ended at or before the slice start are passed over first.
+                            // Each enumerator moves past the items that ended at or before the slice
+                            // start, so each slice sees the request, profile and day that apply to it.
+                            // When no requests remain, the sweep stops.
                             var requestsLeft = true;
                             while (requestsLeft && requestsEnum.Current.End <= lastTime)
                                 requestsLeft = requestsEnum.MoveNext();
@@ -220,26 +222,6 @@ namespace Minolin.Time.Process
 
                                         );
                                 }
-                            }
-                            // The request ends at this boundary, so the request enumerator moves
-                            // to the next request. When no requests remain, the sweep stops early.
-                            if (requestsEnum.Current.End == d)
-                            {
-                                if (!requestsEnum.MoveNext())
-                                    break;
-                            }
-                            
-                            // The law-profile and calendar-day enumerators move independently at
-                            // their own ends, so each slice sees the profile and day that apply to
-                            // it.
-                            if (lawProfileEnumC.Current.ProcessedEnd == d)
-                            {
-                                lawProfileEnumC.MoveNext();
-                            }
-
-                            if (calendarDayEnumC.Current.ProcessedEnd == d)
-                            {
-                                calendarDayEnumC.MoveNext();
                             }
                         }
                         lastTime = d;
