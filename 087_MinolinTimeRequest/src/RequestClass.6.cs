@@ -493,7 +493,10 @@ namespace Minolin.Time.Request
                             // auto-refer, the loop carries on with that receiver as the actor, so
                             // a chain of auto-refer users is skipped in one transaction. A missing
                             // next step for an auto-refer user fails the whole refer.
-                            bool firstPass = true;
+                            // In choice-verifier mode the caller's chosen verifier replaces
+                            // the one from the refer chain for the first step.
+                            if (TimeSettings.Instance.IsChoiceVerifierMode)
+                                referToID = referInfo.ReferTo;
                             do {
                                 foreach (RequestTarget target in referInfo.Targets) {
                                     int result = requestTableAdapter.UpdateUserDetail(target.Selected, referInfo.RequestID, target.UserID);
@@ -506,11 +509,6 @@ namespace Minolin.Time.Request
                                 }
                                 requestTableAdapter.UpdateVerifierByUserID(actorID, referInfo.RequestID);
                                 requestTableAdapter.UpdateLastRefer(true, referInfo.RequestID);
-                                // In choice-verifier mode the caller's chosen verifier replaces
-                                // the one from the refer chain on the first pass.
-                                if (TimeSettings.Instance.IsChoiceVerifierMode && firstPass)
-                                    referToID = referInfo.ReferTo;
-                                firstPass = false;
                                 if (res.IsSucceeded && requestTableAdapter.ReferTo(referInfo.RequestID, referToID.Value, DateTime.Now, referInfo.Message, actorID) == 0) {
                                     res.IsSucceeded = false;
                                     res.ErrorType = ErrorType.FailByUpdateError;
