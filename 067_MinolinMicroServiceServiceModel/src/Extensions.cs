@@ -8,6 +8,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Net.Http.Headers;
 using Minolin.Core;
 using Minolin.MicroService.Logger;
+using Minolin.MicroService.ServiceModel.Records;
 using System;
 using System.IO;
 using System.Net;
@@ -209,4 +210,14 @@ public static class Extensions
 	}
 
 	#endregion
+
+	/// <summary>
+	/// Answers a failed token check with its own status when that is an error status, else 401,
+	/// and the check's message as a JSON HttpError.
+	/// </summary>
+	internal static Task WriteTokenErrorAsync(this HttpResponse response, Result r)
+	{
+		response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
+		return response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
+	}
 }

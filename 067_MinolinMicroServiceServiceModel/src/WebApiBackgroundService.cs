@@ -529,8 +529,7 @@ namespace Minolin.MicroService.ServiceModel
                                                     isSuccess = r.StatusCode == 200;
                                                     if (!isSuccess)
                                                     {
-                                                        context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
-                                                        await context.Response.WriteAsJsonAsync(new HttpError((int)r.StatusCode, r.Message, ""));
+                                                        await context.Response.WriteTokenErrorAsync(r);
                                                     }
                                                     else if (values != null && values.Length > 0)
                                                     {
@@ -815,8 +814,7 @@ namespace Minolin.MicroService.ServiceModel
             {
                 // On failure the validation status and message are written as a JSON HttpError,
                 // and the caller skips invoking the method.
-                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
-                await context.Response.WriteAsJsonAsync(new HttpError((int)r.StatusCode, r.Message, ""));
+                await context.Response.WriteTokenErrorAsync(r);
                 return false;
             }
             // The user goes into slot 0 only when the first parameter can hold a UserInfo;

@@ -250,8 +250,7 @@ namespace Minolin.MicroService.ServiceModel
 
                                             if (!isSuccess)
                                             {
-                                                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
-                                                await context.Response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
+                                                await context.Response.WriteTokenErrorAsync(r);
                                             }
                                             else if (values != null && values.Length > 0)
                                             {
@@ -354,8 +353,7 @@ namespace Minolin.MicroService.ServiceModel
                                             Result r = userService!.ValidateToken(token!, out UserInfo? userInfo);
                                             if (r.StatusCode != 200)
                                             {
-                                                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
-                                                await context.Response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
+                                                await context.Response.WriteTokenErrorAsync(r);
                                                 return;
                                             }
                                             if (values != null && values.Length > 0)
@@ -419,8 +417,7 @@ namespace Minolin.MicroService.ServiceModel
                                             Result r = userService!.ValidateToken(token!, out UserInfo? userInfo);
                                             if (r.StatusCode != 200)
                                             {
-                                                context.Response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
-                                                await context.Response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
+                                                await context.Response.WriteTokenErrorAsync(r);
                                                 return;
                                             }
                                             if (values != null && values.Length > 0)
