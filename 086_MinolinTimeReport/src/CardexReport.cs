@@ -120,6 +120,10 @@ namespace Minolin.Time.Report
                 }
             }
 
+            // The zero-value check reads only the included profile columns that are flagged
+            // WithoutZeroValue and have a column in the table.
+            var zeroValueColumns = profile.Where(n => (!isExport || n.IsExport) && n.WithoutZeroValue && retval.Columns.Contains(n.ColumnName)).ToList();
+
             foreach (var user in dt)
             {
                 var dr = uidAdapter.GetUserDailyInfos(fromDate, toDate, user.UserID);
@@ -337,11 +341,9 @@ namespace Minolin.Time.Report
                 }
 
                 newRow.EndEdit();
-                // A row is dropped only when at least one included profile column is flagged
-                // WithoutZeroValue and every such flagged column renders as "0". Profile rows
-                // that are not included or have no column in the table are ignored by the check.
-                if (profile.Any(n => (!isExport || n.IsExport) && n.WithoutZeroValue && retval.Columns.Contains(n.ColumnName)) &&
-                    profile.All(n => !((!isExport || n.IsExport) && retval.Columns.Contains(n.ColumnName)) || !n.WithoutZeroValue || newRow[n.ColumnName].ToString() == "0"))
+                // A row is dropped only when there is at least one such column and every one of
+                // them renders as "0".
+                if (zeroValueColumns.Count > 0 && zeroValueColumns.All(n => newRow[n.ColumnName].ToString() == "0"))
                 {
                     continue;
                 }
