@@ -26,7 +26,6 @@ namespace Solmevel.Windows.Forms.Controls
 		private RectangleF prvSlash1;
 		private RectangleF prvSlash2;
 		private DateType prvDateType = DateType.Jalali;
-		private DateTime? prvDate = null;
 
 		private string prvInvalidErrorString = "";
 		private string prvRequiredErrorString = "";
@@ -502,9 +501,6 @@ namespace Solmevel.Windows.Forms.Controls
 				{
 					DateTime? d = Date;
 					prvDateType = value;
-					// The setter reads the boxes under the new calendar, where they give another
-					// date, so it rewrites them for d.
-					prvDate = null;
 					Date = d;
 				}
 			} 
@@ -524,32 +520,32 @@ namespace Solmevel.Windows.Forms.Controls
 		{
 			get
 			{
-				// Each read rebuilds prvDate from the boxes, so an incomplete or impossible date
-				// yields null.
+				// Each read parses the boxes, so an incomplete or impossible date yields null.
+				DateTime? date;
 				if (prvDateType == DateType.Jalali)
 				{
 					try
 					{
 						ShamsiDate d = new ShamsiDate(byte.Parse(textDay.Text), byte.Parse(textMonth.Text), ushort.Parse(textYear.Text));
-						prvDate = d.ToDateTime();
+						date = d.ToDateTime();
 					}
 					catch 
 					{
-						prvDate = null;
+						date = null;
 					}
 				}
 				else
 				{
 					try
 					{
-						prvDate = new DateTime(int.Parse(textYear.Text), int.Parse(textMonth.Text), int.Parse(textDay.Text));
+						date = new DateTime(int.Parse(textYear.Text), int.Parse(textMonth.Text), int.Parse(textDay.Text));
 					}
 					catch 
 					{
-						prvDate = null;
+						date = null;
 					}
 				}
-				return prvDate;
+				return date;
 			}
 			set
 			{
@@ -579,9 +575,7 @@ namespace Solmevel.Windows.Forms.Controls
 							textDay.Text = value.Value.Day.ToString();
 						}
 					}
-					// The cache is updated before the events so handlers see the new value.
 					// ValueChanged is raised before DateChanged.
-					prvDate = value;
 					this.OnValueChanged();
 					this.OnDateChanged(EventArgs.Empty);
 				}
@@ -723,7 +717,7 @@ namespace Solmevel.Windows.Forms.Controls
 					{
 						try
 						{
-							prvDate = new DateTime(int.Parse(textYear.Text), int.Parse(textMonth.Text), int.Parse(textDay.Text));
+							DateTime d = new DateTime(int.Parse(textYear.Text), int.Parse(textMonth.Text), int.Parse(textDay.Text));
 						}
 						catch
 						{
