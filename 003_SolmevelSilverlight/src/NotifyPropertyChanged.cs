@@ -106,21 +106,9 @@ namespace Solmevel.Silverlight
                 {
                     Object previousValue = item.GetValue(false);
                     item.SetValue(arg.Value, false);
-                    // The old value is unhooked first so a replaced child stops raising events
-                    // through this object.
-                    if (previousValue != null && previousValue is INotification)
-                    {
-                        (previousValue as INotification).PropertyChanged -= NotifyPropertyChangedBase_PropertyChanged;
-                        (previousValue as INotification).SubPropertyChanged -= NotifyPropertyChangedBase_SubPropertyChanged;
-                    }
-                    // This hooks the stored value, arg.Value, so a substituted object is the one
-                    // whose changes are forwarded.
-                    if (arg.Value != null && arg.Value is INotification)
-                    {
-                        (arg.Value as INotification).ParentName = propertyName;
-                        (arg.Value as INotification).PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
-                        (arg.Value as INotification).SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
-                    }
+                    // The stored value, arg.Value, is the one hooked, so a substituted object is
+                    // the one whose changes are forwarded.
+                    RewireChild(propertyName, previousValue, arg.Value);
 
                     OnNotifyPropertyChanged(propertyName);
                 }
@@ -128,6 +116,27 @@ namespace Solmevel.Silverlight
             // Returns true even when a listener cancelled, because it reports whether the value
             // differed, not whether it was stored.
             return differs;
+        }
+
+        /// <summary>
+        /// Moves the change forwarding of property <paramref name="name"/> from its old child
+        /// value to its new one. Values that are not INotification are ignored.
+        /// </summary>
+        private void RewireChild(String name, Object oldValue, Object newValue)
+        {
+            // The old value is unhooked first so a replaced child stops raising events
+            // through this object.
+            if (oldValue != null && oldValue is INotification)
+            {
+                (oldValue as INotification).PropertyChanged -= NotifyPropertyChangedBase_PropertyChanged;
+                (oldValue as INotification).SubPropertyChanged -= NotifyPropertyChangedBase_SubPropertyChanged;
+            }
+            if (newValue != null && newValue is INotification)
+            {
+                (newValue as INotification).ParentName = name;
+                (newValue as INotification).PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
+                (newValue as INotification).SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
+            }
         }
 
         /// <summary>
@@ -233,19 +242,7 @@ namespace Solmevel.Silverlight
                 item.Value.Revert();
                 INotification newChild = item.Value.GetValue(false) as INotification;
                 if (!Object.ReferenceEquals(oldChild, newChild))
-                {
-                    if (oldChild != null)
-                    {
-                        oldChild.PropertyChanged -= NotifyPropertyChangedBase_PropertyChanged;
-                        oldChild.SubPropertyChanged -= NotifyPropertyChangedBase_SubPropertyChanged;
-                    }
-                    if (newChild != null)
-                    {
-                        newChild.ParentName = item.Key;
-                        newChild.PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
-                        newChild.SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
-                    }
-                }
+                    RewireChild(item.Key, oldChild, newChild);
                 OnNotifyPropertyChanged(item.Key);
             }
             EnableNotify();
