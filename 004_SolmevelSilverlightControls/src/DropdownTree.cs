@@ -137,6 +137,10 @@ namespace Solmevel.Silverlight.Controls
             this.prvTextBlock = (TextBlock)this.GetTemplateChild(TextContentConst);
             this.prvContentTree = (TreeView)this.GetTemplateChild(ContentTreeConst);
 
+            // The display and children properties are refreshed before the text below is built
+            // from them; DisplayMemberPath has no change callback of its own.
+            this.SetMetatdata();
+
             if (this.prvContentTree != null)
             {
                 this.prvContentTree.LayoutUpdated += new EventHandler(prvContentTree_LayoutUpdated);
@@ -190,7 +194,6 @@ namespace Solmevel.Silverlight.Controls
                 }
 
                 // Assumes the template has a TextContent part whenever it has a ContentTree part.
-                this.SetMetatdata();
                 this.prvTextBlock.Text = this.GetHierarchy(this.SelectedItem);
             }
 
@@ -198,8 +201,6 @@ namespace Solmevel.Silverlight.Controls
             {
                 this.prvDeselectLink.Click += new RoutedEventHandler(prvDeselectLink_Click);
             }
-
-            SetMetatdata();
         }
 
         /// <summary>
