@@ -180,7 +180,6 @@ namespace Minolin.Core.Presentation.Controls
                 string intermediatearrange = "";
                 bool negative = false;
                 Int32 frontpart = 0;
-                int Countdiger = 0;
                 int subtraction = 0;
                 int position = 0;
                 foreach (char ch in Text)
@@ -192,7 +191,6 @@ namespace Minolin.Core.Presentation.Controls
                         {
                             negative = true;
                         }
-                        Countdiger++;
                     }
                     else
                     {

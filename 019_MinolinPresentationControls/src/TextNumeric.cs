@@ -269,7 +269,6 @@ namespace Minolin.Presentation.Controls
 
 
                 bool IsNegative = false;
-                int SelectedeCntPlus = 0;
                 int SelectedeCnt = 0;
                 int SelectedeCntNegative = 0;
                 int Position = 0;
@@ -283,7 +282,6 @@ namespace Minolin.Presentation.Controls
                         {
                             IsNegative = true;
                         }
-                        SelectedeCntPlus++;
                     }
                     else
                     {
