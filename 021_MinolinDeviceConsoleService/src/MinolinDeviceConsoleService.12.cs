@@ -645,7 +645,7 @@ namespace Minolin.DeviceConsole.Service
                     }
                     byte[] inVector;
                     byte[] token;
-                    GenerateToken(e.UserName, e.Password, out token, out inVector);
+                    GenerateToken(out token, out inVector);
                     e.Token = token;
                 }
                 catch(Exception er)

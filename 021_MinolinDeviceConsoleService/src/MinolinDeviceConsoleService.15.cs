@@ -141,7 +141,7 @@ namespace Minolin.DeviceConsole.Service
                             HasNullAccess = n.HasNullAccess
                         }).First();
                     }
-                    GenerateToken(e.Username, e.Password, out clientToken, out serverToken);
+                    GenerateToken(out clientToken, out serverToken);
                     e.Token = clientToken;
                     userExtraTableAdapter.UpdateUserToken(serverToken, clientToken, e.Username);
                     if (!prvUserCulture.ContainsKey(extra.ID))

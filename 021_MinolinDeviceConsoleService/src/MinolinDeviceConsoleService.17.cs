@@ -550,10 +550,9 @@ namespace Minolin.DeviceConsole.Service
 
         }
 
-        private void GenerateToken(string username, string password, out byte[] token, out byte[] tokenHit)
+        private void GenerateToken(out byte[] token, out byte[] tokenHit)
         {
-            // The token is 64 bits from a cryptographic random source; the user name and password
-            // do not go into it.
+            // The token is 64 bits from a cryptographic random source.
             token = new byte[8];
             using (var randomGenerator = new System.Security.Cryptography.RNGCryptoServiceProvider())
             {

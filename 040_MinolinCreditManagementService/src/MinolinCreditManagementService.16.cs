@@ -352,7 +352,7 @@ namespace Minolin.CreditManagement.Service
                     tableAdapterUserExtra.UpdateExtraData(lockoutDate, failCount, lastFailDate, status, row.ID);
                     e.User = tableAdapterUser.GetUser(row.ID).Select(n => new User { AccessTemplate = accessTemplateAadapter.GetAccessTemplate(n.AccessTemplateID).Select(m => new ClientSocket.AccessTemplate { ID = m.ID, Name = m.Name, AccessTemplateDetails = accessAdapter.GetAccesssTemplateDetails(m.ID).Select(nn => nn.AccessID).ToList() }).First(), FirstName = n.FirstName, ID = n.ID, LastName = n.LastName, Password = n.Password, Status = n.Status, UserName = n.UserName }).First();
                     tableAdapterUserExtra.UpdateChecktinTime(DateTime.Now, row.ID);
-                    e.Token = GenerateToken(e.UserName, e.Password);
+                    e.Token = GenerateToken();
                     tableAdapterUserExtra.UpdateToken(e.Token, row.ID);
                     AddLog(row.ID, Entity.User, Action.Enter, e.UserName, prvClientSocketService.OperationContext, transaction);
                     transaction.Commit();

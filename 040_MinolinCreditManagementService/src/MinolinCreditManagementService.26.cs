@@ -38,10 +38,9 @@ namespace Minolin.CreditManagement.Service
         private static readonly string PlugInPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PlugIns");
         private static bool PrvProductIsNotActivated = true;
 
-        private byte[] GenerateToken(string username, byte[] password)
+        private byte[] GenerateToken()
         {
-            // Token is 64 bits from a cryptographic random source; the user name and password do
-            // not go into it.
+            // Token is 64 bits from a cryptographic random source.
             var token = new byte[8];
             using (var rng = RandomNumberGenerator.Create())
                 rng.GetBytes(token);

@@ -6,7 +6,6 @@ using Minolin.ParkingManagement.MicroService.Properties;
 using System.Globalization;
 using System.Net;
 using System.Net.Http.Json;
-using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -149,10 +148,9 @@ namespace Minolin.ParkingManagement.MicroService.Classes
 
         }
 
-        public static byte[] GenerateToken(string username, byte[] password)
+        public static byte[] GenerateToken()
         {
-            // The token is 64 bits from a cryptographic random source; the user name and password
-            // do not go into it.
+            // The token is 64 bits from a cryptographic random source.
             return RandomNumberGenerator.GetBytes(8);
         }
         #endregion

@@ -43,7 +43,7 @@ namespace Minolin.ParkingManagement.MicroService.Controllers
                 }
                 if (info.LastLoginCheck == null || (DateTime.Now - info.LastLoginCheck.Value).TotalSeconds > 5)
                 {
-                    var token = Global.GenerateToken(info.NationalCode, info.Password);
+                    var token = Global.GenerateToken();
                     user = new(info.ID, info.NationalCode, info.FirstName, info.LastName, null, info.Image, token, null);
                     SqlWrapper.ExecuteNonQuery(new Dictionary<string, object>() { { nameof(info.Token), token }, { nameof(info.LastLoginCheck), DateTime.Now }, { nameof(info.ID), info.ID } }, _logger, "EditUserLogin");
                     return Results.Ok();
