@@ -248,159 +248,154 @@ namespace Minolin.CreditManagement.Service
                             ItemHasWardrobe = n.IsItemHasWardrobeNull() ? null : (bool?)n.ItemHasWardrobe
                         }).FirstOrDefault();
                     }
-                    if (card.Group != null && entryItem.Group != null && new CardGroupToItemGroupTableAdapter { Connection = sqlconnection, Transaction = sqltr }.GetUniqueCardToItem(card.Group.ID, entryItem.Group.ID).FirstOrDefault() != null)
+                    var grouptogroup = card.Group != null && entryItem.Group != null
+                        ? new CardGroupToItemGroupTableAdapter { Connection = sqlconnection, Transaction = sqltr }.GetUniqueCardToItem(card.Group.ID, entryItem.Group.ID).FirstOrDefault()
+                        : null;
+                    if (grouptogroup != null)
                     {
                         // The card-group to item-group mapping decides the discount and limits for
                         // the exit.
-                        var tableadapter = new CardGroupToItemGroupTableAdapter();
+                        var card2itemgrp_count_tableadapter = new CardGroupUsedCountTableAdapter();
+                        var refund_tableadapter = new RefundTransactionTableAdapter();
+                        card2itemgrp_count_tableadapter.Connection = sqlconnection;
+                        card2itemgrp_count_tableadapter.Transaction = sqltr;
 
-                        tableadapter.Connection = sqlconnection;
-                        tableadapter.Transaction = sqltr;
-                        var grouptogroup = tableadapter.GetUniqueCardToItem(card.Group.ID, entryItem.Group.ID).FirstOrDefault();
-                        if (grouptogroup != null)
+                        refund_tableadapter.Connection = sqlconnection;
+                        refund_tableadapter.Transaction = sqltr;
+
+                        setting_tableadapter.Connection = sqlconnection;
+                        setting_tableadapter.Transaction = sqltr;
+
+                        int? greater_than = 0;
+                        double? advancegiftvalue = null;
+
+                        // A stored schedule is honoured only when Program.Abilities[0] is set.
+                        // Otherwise an empty AdvancedScheduling is used.
+                        var advanced = grouptogroup.IsScheduleNull() ? new AdvancedScheduling() : Program.Abilities[0] ? grouptogroup.Schedule.Deserialize<AdvancedScheduling>() : new AdvancedScheduling();
+
+                        var discountSchduleDate = DateTime.Parse(settings.First(n => n.Name == "AdvancedSchedulingStartDate").Value);
+                        var morinigStart = TimeSpan.Parse(settings.First(n => n.Name == "MorningFrom").Value);
+                        var morinigEnd = TimeSpan.Parse(settings.First(n => n.Name == "MorningTo").Value);
+                        var noonStart = TimeSpan.Parse(settings.First(n => n.Name == "NoonFrom").Value);
+                        var noonEnd = TimeSpan.Parse(settings.First(n => n.Name == "NoonTo").Value);
+                        var eveningStart = TimeSpan.Parse(settings.First(n => n.Name == "EveningFrom").Value);
+                        var eveningEnd = TimeSpan.Parse(settings.First(n => n.Name == "EveningTo").Value);
+                        var dayInterval = new Dictionary<int, Tuple<TimeSpan, TimeSpan>>() {
+                        { 1, new Tuple<TimeSpan, TimeSpan>(morinigStart,morinigEnd) },
+                        { 2, new Tuple<TimeSpan, TimeSpan>(noonStart ,noonEnd) },
+                        { 3, new Tuple<TimeSpan ,TimeSpan>(eveningStart, eveningEnd) } };
+
+                        var group_used = card2itemgrp_count_tableadapter.GetCardGroupUsedCount(card.ID, entryItem.Group.ID).FirstOrDefault();
+
+                        // For exits, the schedule is evaluated at the entry time, not now.
+                        // Title selects the end of the charged window below, and advancegift
+                        // says whether the schedule allows the discount.
+                        var advancegift = advanced.GetDiscount(discountSchduleDate, card.EntryDatetime.Value, group_used == null || group_used.IsLastCountUpdateNull() ? new DateTime?() : group_used.LastCountUpdate, dayInterval, out advancegiftvalue, out greater_than, out bool IsAllowed, out string title);
+
+                        // A schedule discount overrides the group discount, and both override
+                        // the global discount period below.
+                        if (advancegiftvalue != null)
                         {
-                            var card2itemgrp_count_tableadapter = new CardGroupUsedCountTableAdapter();
-                            var refund_tableadapter = new RefundTransactionTableAdapter();
-                            card2itemgrp_count_tableadapter.Connection = sqlconnection;
-                            card2itemgrp_count_tableadapter.Transaction = sqltr;
+                            discountValue = advancegiftvalue.Value;
+                        }
+                        else if (grouptogroup.HasDiscount)
+                        {
+                            discountPercent = grouptogroup.Discount;
+                        }
+                        if (!(discountValue == 0))
+                        {
+                            // A schedule value is always a percentage. The product is
+                            // truncated to long before dividing by 100. Example: Amount 5000
+                            // at 12.5 gives 62500/100 = 625.
+                            discount = (long)(entryItem.Amount * discountValue) / 100;
+                        }
+                        else if (!(discountPercent == 0))
+                        {
+                            // DiscountType true means Discount is a percentage of Amount;
+                            // false means a fixed amount. Example: 20 gives 1000 on 5000 as a
+                            // percentage, or 20 as fixed.
+                            if (grouptogroup.DiscountType)
+                            { discount = (long)(entryItem.Amount * discountPercent) / 100; }
+                            else
+                            { discount = (long)discountPercent; }
+                        }
 
-                            refund_tableadapter.Connection = sqlconnection;
-                            refund_tableadapter.Transaction = sqltr;
+                        if (!discount.HasValue)
+                        {
+                            // The global discount applies only inside the open interval
+                            // between start and end, and only when no group discount was set.
+                            if (setting.DiscountPeriod && setting.DiscountStartDate < now && setting.DiscountEndDate > now)
+                                discount = (long)(entryItem.Amount * setting.DiscountPercent) / 100;
+                            else
+                                discount = 0;
 
-                            setting_tableadapter.Connection = sqlconnection;
-                            setting_tableadapter.Transaction = sqltr;
+                        }
 
-                            int? greater_than = 0;
-                            double? advancegiftvalue = null;
+                        // The schedule title caps the charged window at the end of the
+                        // matching period on the entry day. Any other title, including AllDay,
+                        // caps it at 23:59.
+                        switch (title)
+                        {
+                            case "AllMornings":
+                                addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, morinigEnd.Hours, morinigEnd.Minutes, morinigEnd.Seconds);
+                                break;
+                            case "AllNoons":
+                                addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, noonEnd.Hours, noonEnd.Minutes, noonEnd.Seconds);
+                                break;
+                            case "AllEvenings":
+                                addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, eveningEnd.Hours, eveningEnd.Minutes, eveningEnd.Seconds);
+                                break;
+                            case "AllDay":
+                            default:
+                                addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, 23, 59, 0);
+                                break;
+                        }
 
-                            // A stored schedule is honoured only when Program.Abilities[0] is set.
-                            // Otherwise an empty AdvancedScheduling is used.
-                            var advanced = grouptogroup.IsScheduleNull() ? new AdvancedScheduling() : Program.Abilities[0] ? grouptogroup.Schedule.Deserialize<AdvancedScheduling>() : new AdvancedScheduling();
-
-                            var discountSchduleDate = DateTime.Parse(settings.First(n => n.Name == "AdvancedSchedulingStartDate").Value);
-                            var morinigStart = TimeSpan.Parse(settings.First(n => n.Name == "MorningFrom").Value);
-                            var morinigEnd = TimeSpan.Parse(settings.First(n => n.Name == "MorningTo").Value);
-                            var noonStart = TimeSpan.Parse(settings.First(n => n.Name == "NoonFrom").Value);
-                            var noonEnd = TimeSpan.Parse(settings.First(n => n.Name == "NoonTo").Value);
-                            var eveningStart = TimeSpan.Parse(settings.First(n => n.Name == "EveningFrom").Value);
-                            var eveningEnd = TimeSpan.Parse(settings.First(n => n.Name == "EveningTo").Value);
-                            var dayInterval = new Dictionary<int, Tuple<TimeSpan, TimeSpan>>() {
-                            { 1, new Tuple<TimeSpan, TimeSpan>(morinigStart,morinigEnd) },
-                            { 2, new Tuple<TimeSpan, TimeSpan>(noonStart ,noonEnd) },
-                            { 3, new Tuple<TimeSpan ,TimeSpan>(eveningStart, eveningEnd) } };
-
-                            var group_used = card2itemgrp_count_tableadapter.GetCardGroupUsedCount(card.ID, entryItem.Group.ID).FirstOrDefault();
-
-                            // For exits, the schedule is evaluated at the entry time, not now.
-                            // Title selects the end of the charged window below, and advancegift
-                            // says whether the schedule allows the discount.
-                            var advancegift = advanced.GetDiscount(discountSchduleDate, card.EntryDatetime.Value, group_used == null || group_used.IsLastCountUpdateNull() ? new DateTime?() : group_used.LastCountUpdate, dayInterval, out advancegiftvalue, out greater_than, out bool IsAllowed, out string title);
-
-                            // A schedule discount overrides the group discount, and both override
-                            // the global discount period below.
-                            if (advancegiftvalue != null)
+                        if (entryItem.ItemType)
+                        {
+                            // The exit counts as completed only when the schedule allows it
+                            // and the entry was today. The window then ends at now if now
+                            // comes before the period end.
+                            if (advancegift && card.EntryDatetime.Value.Date == DateTime.Now.Date)
                             {
-                                discountValue = advancegiftvalue.Value;
-                            }
-                            else if (grouptogroup.HasDiscount)
-                            {
-                                discountPercent = grouptogroup.Discount;
-                            }
-                            if (!(discountValue == 0))
-                            {
-                                // A schedule value is always a percentage. The product is
-                                // truncated to long before dividing by 100. Example: Amount 5000
-                                // at 12.5 gives 62500/100 = 625.
-                                discount = (long)(entryItem.Amount * discountValue) / 100;
-                            }
-                            else if (!(discountPercent == 0))
-                            {
-                                // DiscountType true means Discount is a percentage of Amount;
-                                // false means a fixed amount. Example: 20 gives 1000 on 5000 as a
-                                // percentage, or 20 as fixed.
-                                if (grouptogroup.DiscountType)
-                                { discount = (long)(entryItem.Amount * discountPercent) / 100; }
-                                else
-                                { discount = (long)discountPercent; }
-                            }
-
-                            if (!discount.HasValue)
-                            {
-                                // The global discount applies only inside the open interval
-                                // between start and end, and only when no group discount was set.
-                                if (setting.DiscountPeriod && setting.DiscountStartDate < now && setting.DiscountEndDate > now)
-                                    discount = (long)(entryItem.Amount * setting.DiscountPercent) / 100;
-                                else
-                                    discount = 0;
-
-                            }
-
-                            // The schedule title caps the charged window at the end of the
-                            // matching period on the entry day. Any other title, including AllDay,
-                            // caps it at 23:59.
-                            switch (title)
-                            {
-                                case "AllMornings":
-                                    addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, morinigEnd.Hours, morinigEnd.Minutes, morinigEnd.Seconds);
-                                    break;
-                                case "AllNoons":
-                                    addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, noonEnd.Hours, noonEnd.Minutes, noonEnd.Seconds);
-                                    break;
-                                case "AllEvenings":
-                                    addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, eveningEnd.Hours, eveningEnd.Minutes, eveningEnd.Seconds);
-                                    break;
-                                case "AllDay":
-                                default:
-                                    addCreditDateTimeNow = new DateTime(card.EntryDatetime.Value.Year, card.EntryDatetime.Value.Month, card.EntryDatetime.Value.Date.Day, 23, 59, 0);
-                                    break;
-                            }
-
-                            if (entryItem.ItemType)
-                            {
-                                // The exit counts as completed only when the schedule allows it
-                                // and the entry was today. The window then ends at now if now
-                                // comes before the period end.
-                                if (advancegift && card.EntryDatetime.Value.Date == DateTime.Now.Date)
-                                {
-                                    if (now < addCreditDateTimeNow)
-                                        addCreditDateTimeNow = now;
-                                    addCredit = true;
-                                }
-                                else
-                                {
-                                    addCredit = false;
-                                }
-                                var duration = addCreditDateTimeNow - card.EntryDatetime.Value;
-                                usedWorkingTime = duration;
-                                var usedHours = duration.Hours;
-                                var usedMin = duration.Minutes;
-                                // Elapsed time is converted to minutes as Days*24 + Hours*60 +
-                                // Minutes; seconds are dropped. Example: 1h30m40s gives 90. The
-                                // charge is then minutes*Amount/60 with integer division. At
-                                // Amount 6000 that is 90*6000/60 = 9000.
-                                usedWorkingDay = duration.Days * 24 + usedHours * 60 + usedMin;
-
-                                // Amount acts as a per-hour rate here. After the next line it is
-                                // overwritten with the time-based charge, so later uses of
-                                // entryItem.Amount see the charge, not the rate.
-                                creditUsed = (usedWorkingDay * entryItem.Amount) / 60;
-                                entryItem.Amount = creditUsed;
-                                // Discount is subtracted after the time charge. A discount larger
-                                // than the charge is clamped to zero further down.
-                                creditUsed = (long)entryItem.Amount - discount.Value;
+                                if (now < addCreditDateTimeNow)
+                                    addCreditDateTimeNow = now;
+                                addCredit = true;
                             }
                             else
                             {
-                                if (advancegift && card.EntryDatetime.Value.Date == DateTime.Now.Date)
-                                {
-                                    if (now < addCreditDateTimeNow)
-                                        addCreditDateTimeNow = now;
-                                    addCredit = true;
-                                }
-                                else
-                                {
-                                    addCredit = false;
-                                }
+                                addCredit = false;
+                            }
+                            var duration = addCreditDateTimeNow - card.EntryDatetime.Value;
+                            usedWorkingTime = duration;
+                            var usedHours = duration.Hours;
+                            var usedMin = duration.Minutes;
+                            // Elapsed time is converted to minutes as Days*24 + Hours*60 +
+                            // Minutes; seconds are dropped. Example: 1h30m40s gives 90. The
+                            // charge is then minutes*Amount/60 with integer division. At
+                            // Amount 6000 that is 90*6000/60 = 9000.
+                            usedWorkingDay = duration.Days * 24 + usedHours * 60 + usedMin;
+
+                            // Amount acts as a per-hour rate here. After the next line it is
+                            // overwritten with the time-based charge, so later uses of
+                            // entryItem.Amount see the charge, not the rate.
+                            creditUsed = (usedWorkingDay * entryItem.Amount) / 60;
+                            entryItem.Amount = creditUsed;
+                            // Discount is subtracted after the time charge. A discount larger
+                            // than the charge is clamped to zero further down.
+                            creditUsed = (long)entryItem.Amount - discount.Value;
+                        }
+                        else
+                        {
+                            if (advancegift && card.EntryDatetime.Value.Date == DateTime.Now.Date)
+                            {
+                                if (now < addCreditDateTimeNow)
+                                    addCreditDateTimeNow = now;
+                                addCredit = true;
+                            }
+                            else
+                            {
+                                addCredit = false;
                             }
                         }
                     }
