@@ -150,6 +150,25 @@ namespace Minolin.CreditManagement.Service
                     int degree = 0;
                     double tmpDiscountPercent = 0;
                     double discountPercent = 0;
+                    //Calculete entry duration credit
+                    int hours = 0;
+                    int minutes = 0;
+                    int days = 0;
+                    // Only whole minutes count; seconds are dropped. For example 1 day 2 h 30 min
+                    // 50 s gives 1440 + 120 + 30 = 1590 minutes.
+                    TimeSpan difference = currentTime - card.EntryDatetime.Value;
+                    hours = difference.Hours;
+                    minutes = difference.Minutes;
+                    days = difference.Days;
+                    degree = (days * 24 * 60) + (hours * 60) + minutes;
+                    // The item amount is a rate per hour, and integer division truncates: at 100
+                    // per hour, 90 minutes gives 9000 / 60 = 150, and 59 minutes at 1 per hour
+                    // gives 0.
+                    creditLeft = ((degree * item.Amount) / 60);
+                    // From here on item.Amount holds the time charge, not the hourly rate, so
+                    // later discount percentages apply to the charge.
+                    item.Amount = creditLeft;
+
                     if(card.Group != null && item.Group != null)
                     {
                         var cdtiAdapter = new CardGroupToItemGroupTableAdapter();
@@ -209,18 +228,17 @@ namespace Minolin.CreditManagement.Service
                                 tmpDiscountPercent = cardGroupToItemGroup.Discount;
                             }
                             // A schedule percentage wins over the group-to-item discount. Both are
-                            // taken from the time charge for the whole minutes used, not from the
-                            // hourly rate.
-                            long timeCharge = ((currentTime - card.EntryDatetime.Value).Ticks / TimeSpan.TicksPerMinute * item.Amount) / 60;
+                            // taken from item.Amount, which already holds the time charge for the
+                            // whole minutes used, not the hourly rate.
                             if (discountPercent != 0)
-                                discountAmount = (long)(timeCharge * discountPercent) / 100L;
+                                discountAmount = (long)(item.Amount * discountPercent) / 100L;
                             else if (tmpDiscountPercent != 0)
                             {
                                 // DiscountType true treats Discount as a percentage of the time
                                 // charge; false uses it as a fixed amount.
                                 if (cardGroupToItemGroup.DiscountType)
                                 {
-                                    discountAmount = (long)(timeCharge * tmpDiscountPercent) / 100L;
+                                    discountAmount = (long)(item.Amount * tmpDiscountPercent) / 100L;
                                 }
                                 else
                                 {
@@ -229,26 +247,6 @@ namespace Minolin.CreditManagement.Service
                             }
                         }
                     }                   
-
-
-                    //Calculete entry duration credit
-                    int hours = 0;
-                    int minutes = 0;
-                    int days = 0;
-                    // Only whole minutes count; seconds are dropped. For example 1 day 2 h 30 min
-                    // 50 s gives 1440 + 120 + 30 = 1590 minutes.
-                    TimeSpan difference = currentTime - card.EntryDatetime.Value;
-                    hours = difference.Hours;
-                    minutes = difference.Minutes;
-                    days = difference.Days;
-                    degree = (days * 24 * 60) + (hours * 60) + minutes;
-                    // The item amount is a rate per hour, and integer division truncates: at 100
-                    // per hour, 90 minutes gives 9000 / 60 = 150, and 59 minutes at 1 per hour
-                    // gives 0.
-                    creditLeft = ((degree * item.Amount) / 60);
-                    // From here on item.Amount holds the time charge, not the hourly rate, so
-                    // later discount percentages apply to the charge.
-                    item.Amount = creditLeft;
 
                     // The seasonal period discount applies only when no group discount was set. It
                     // is taken from the time charge, and the window bounds are exclusive.
