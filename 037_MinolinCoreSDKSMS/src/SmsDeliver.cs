@@ -33,15 +33,9 @@ public class SmsDeliver : SmsBase
         {
             if (prvUserDataHeader.TryGetValue(0, out var data))
             {
-                // Only the reference byte is copied, so reversing it does not change the stored
-                // header.
-                data = data[..Math.Min(data.Length, 1)];
-                Array.Reverse(data);
-                var newArray = new byte[4];
-                // Up to three big-endian reference bytes become a little-endian uint, so {0x01,
-                // 0x02} gives 0x0102.
-                Array.Copy(data, newArray, Math.Min(data.Length, 3));
-                return BitConverter.ToUInt32(newArray);
+                // The reference number is the element's first byte (0 to 255); an empty element
+                // gives 0.
+                return data.Length > 0 ? data[0] : 0u;
             }
 
             return null;
