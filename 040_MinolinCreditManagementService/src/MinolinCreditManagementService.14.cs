@@ -307,8 +307,8 @@ namespace Minolin.CreditManagement.Service
                         var value = ((DataEntity)e.Setting)[item];
                         // Dates and times are stored as text in fixed formats, so they compare
                         // correctly with the previous text value. For example, 2024-03-10 is
-                        // stored as "2024/03/10" and 7h30m as "07:30". A null date is stored as an
-                        // empty string.
+                        // stored as "2024/03/10" and 7h30m as "07:30". A null value (an unset
+                        // date, say) is stored as an empty string.
                         if (value is DateTime)
                         {
                             value = ((DateTime)value).ToString("yyyy/MM/dd");
@@ -319,8 +319,7 @@ namespace Minolin.CreditManagement.Service
                         }
                         else if (value == null)
                         {
-                            var dateTime = (DateTime?)value;
-                            value = dateTime != null ? dateTime.Value.ToString("yyyy/MM/dd") : "";
+                            value = "";
                         }
                         SettingTableAdapter.UpdateSetting(value.ToString(), item);
                         // prevSetting was read before any update in this loop, so it still holds
