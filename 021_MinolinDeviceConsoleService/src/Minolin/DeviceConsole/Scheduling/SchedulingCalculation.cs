@@ -662,32 +662,21 @@ namespace Minolin.DeviceConsole.Scheduling
             int countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
             for (int i = 0; i < countGroup; i++)
             {
-                if ((tempGroup.SubGroups[i].SubGroups?.Count).GetValueOrDefault() > 0)
+                // func runs once for every node; the walk goes down into a node only when it has
+                // subgroups and func returned true for it.
+                bool hasSubGroups = (tempGroup.SubGroups[i].SubGroups?.Count).GetValueOrDefault() > 0;
+                if (func(tempGroup.SubGroups[i]) && hasSubGroups)
                 {
-                    if (func(tempGroup.SubGroups[i]))
-                    {
-                        /// Push in Upper Level
-                        stackGroup.Push(tempGroup);
+                    /// Push in Upper Level
+                    stackGroup.Push(tempGroup);
 
-                        tempGroup = tempGroup.SubGroups[i];
-                        stack.Push(i);
-                        countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
-                        i = -1;
-                    }
-                    else
-                    {
-                        while (i == countGroup - 1 && stackGroup.Count != 0)
-                        {
-                            tempGroup = stackGroup.Pop();
-                            i = stack.Pop();
-                            countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
-                        }
-                    }
+                    tempGroup = tempGroup.SubGroups[i];
+                    stack.Push(i);
+                    countGroup = (tempGroup?.SubGroups?.Count).GetValueOrDefault();
+                    i = -1;
                 }
                 else
                 {
-                    func(tempGroup.SubGroups[i]);
-
                     while (i == countGroup - 1 && stackGroup.Count != 0)
                     {
                         tempGroup = stackGroup.Pop();
