@@ -40,15 +40,10 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                 if (GetDeviceDateTime(out DateTime? dateTime) != Common.Ipc.OperationResult.Success)
                 {
                     this.Reconnect();
-                    // The timer is re-armed after a failed clock read as well, so checking goes on.
-                    this.prvTimer.Change(TimerTimeout, Timeout.Infinite);
                 }
-                else
-                {
-                    // The timer is re-armed for the next 60-second check after a successful
-                    // clock read.
-                    this.prvTimer.Change(TimerTimeout, Timeout.Infinite);
-                }
+                // The timer is re-armed for the next 60-second check whether or not the clock
+                // read succeeded, so checking goes on.
+                this.prvTimer.Change(TimerTimeout, Timeout.Infinite);
             });
         }
 
