@@ -121,7 +121,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                 }
                 catch (Exception)
                 {
-                    Program.Logger.AddLog(String.Format("Attendance Data Error: userID:'{0}' verifyMode:'{1}' inOutMode:'{2}' year:'{3}' month:'{4}' day:'{5}' hour:'{6}' minute:'{7}' second:'{8}'", EnrollNumber, VerifyMethod, AttState, Year, Month, Day, Hour, Minute, Second), LoggingLevel.Debug);
+                    LogAttendanceDataError(EnrollNumber, VerifyMethod, AttState, Year, Month, Day, Hour, Minute, Second);
                     return;
                 }
                 // Subscribers run on a thread-pool thread so that slow handlers do not hold up the
@@ -138,6 +138,15 @@ namespace Minolin.ZK.DeviceManager.Client.Service
         public Common.DeviceData Device { get; private set; }
 
         public Common.ConnectionState ConnectionState { get; private set; }
+
+        /// <summary>
+        /// Logs, at Debug level, the raw fields of a punch that could not be turned into an
+        /// attendance record.
+        /// </summary>
+        private static void LogAttendanceDataError(string enrollNumber, int verifyMode, int inOutMode, int year, int month, int day, int hour, int minute, int second)
+        {
+            Program.Logger.AddLog(String.Format("Attendance Data Error: userID:'{0}' verifyMode:'{1}' inOutMode:'{2}' year:'{3}' month:'{4}' day:'{5}' hour:'{6}' minute:'{7}' second:'{8}'", enrollNumber, verifyMode, inOutMode, year, month, day, hour, minute, second), LoggingLevel.Debug);
+        }
 
         public Common.Ipc.OperationResult ClearLogs()
         {
@@ -321,7 +330,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                                 }
                                 catch (Exception)
                                 {
-                                    Program.Logger.AddLog(String.Format("Attendance Data Error: userID:'{0}' verifyMode:'{1}' inOutMode:'{2}' year:'{3}' month:'{4}' day:'{5}' hour:'{6}' minute:'{7}' second:'{8}'", dwEnrollNumber, dwVerifyMode, dwInOutMode, dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond), LoggingLevel.Debug);
+                                    LogAttendanceDataError(dwEnrollNumber, dwVerifyMode, dwInOutMode, dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond);
                                     dataErrorFlag = true;
                                     continue;
                                 }
@@ -344,7 +353,7 @@ namespace Minolin.ZK.DeviceManager.Client.Service
                                     }
                                     catch (Exception)
                                     {
-                                        Program.Logger.AddLog(String.Format("Attendance Data Error: userID:'{0}' verifyMode:'{1}' inOutMode:'{2}' year:'{3}' month:'{4}' day:'{5}' hour:'{6}' minute:'{7}' second:'{8}'", dwEnrollNumber, dwVerifyMode, dwInOutMode, dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond), LoggingLevel.Debug);
+                                        LogAttendanceDataError(dwEnrollNumber, dwVerifyMode, dwInOutMode, dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond);
                                         dataErrorFlag = true;
                                     }
 
