@@ -105,18 +105,13 @@ namespace Minolin.ZK.DeviceManager.Server.UI
                             {
                                 var channel = prvService.ClientChannel;
                                 var getResult = await channel.GetDeviceDateTime(deviceID);
-                                if (prvViewModel.ChangeDate)
-                                {
-                                    var setResult = await channel.SetDeviceDateTime(deviceID, prvViewModel.NewDate.Value + (getResult.DateTime.Value).TimeOfDay);
-                                    if (setResult.Result != OperationResult.Success)
-                                        prvSomeError = true;
-                                }
-                                else
-                                {
-                                    var setResult = await channel.SetDeviceDateTime(deviceID, (getResult.DateTime.Value).Date + prvViewModel.NewTime.Value);
-                                    if (setResult.Result != OperationResult.Success)
-                                        prvSomeError = true;
-                                }
+                                // A new date keeps the device's time of day; a new time keeps its date.
+                                var newDateTime = prvViewModel.ChangeDate
+                                    ? prvViewModel.NewDate.Value + (getResult.DateTime.Value).TimeOfDay
+                                    : (getResult.DateTime.Value).Date + prvViewModel.NewTime.Value;
+                                var setResult = await channel.SetDeviceDateTime(deviceID, newDateTime);
+                                if (setResult.Result != OperationResult.Success)
+                                    prvSomeError = true;
                             }
                             catch
                             {
