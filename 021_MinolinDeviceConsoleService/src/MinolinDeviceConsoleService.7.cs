@@ -293,7 +293,6 @@ namespace Minolin.DeviceConsole.Service
                                 // A user whose hit cannot be decrypted or parsed is skipped and
                                 // the listing continues with the remaining users.
                                 Program.Logger.AddLog("Decrypt token hint error.", ex, LoggingLevel.Warning);
-                                continue;
                             }
                         }
                     }
