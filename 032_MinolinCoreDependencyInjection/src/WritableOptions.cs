@@ -87,8 +87,8 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
 
             if (_section != null)
             {
-                // If the file has no such section, the changes start from the value loaded at
-                // construction instead.
+                // If the file has no such section, the changes start from the value last loaded
+                // instead.
                 var sectionObject =
                     root?.TryGetPropertyValue(_section, out var section) == true
                         ? JsonSerializer.Deserialize<T>(section!.ToString())
