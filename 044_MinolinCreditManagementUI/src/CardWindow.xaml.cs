@@ -29,10 +29,6 @@ namespace Minolin.CreditManagement.UI
         private readonly ClientSocketClass prvClientSocket;
         private ApplicationCallback prvApplicationCallback;
         private readonly CardViewModel prvViewModel;
-        /// <summary>
-        /// Holds a copy of the latest frame. Each new frame is copied over it.
-        /// </summary>
-        private readonly byte[] buffer = new byte[1024];
         private readonly byte[] buff = new byte[1024];
         private SerialPort comPort = null;
         /// <summary>
@@ -200,8 +196,6 @@ namespace Minolin.CreditManagement.UI
                     prvConcurrentQueue.TryDequeue(out b);
                     result[i] = b;
                 }
-                Buffer.BlockCopy(result, 0, buffer, 0, FrameLength);
-                
                 // Parsing and the blocking Dispatcher.Invoke run off the serial event thread.
                 ThreadPool.QueueUserWorkItem((o) => prvCardDataReceived?.Invoke(result, e));
                 

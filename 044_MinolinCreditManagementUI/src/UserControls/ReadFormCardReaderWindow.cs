@@ -26,7 +26,6 @@ namespace Minolin.CreditManagement.UI.UserControls
 
         ApplicationCallback prvCallBackServer;
         private SerialPort comPort;
-        byte[] buffer = new byte[1024];
         byte[] buff = new byte[1024];
         private ConcurrentQueue<byte> prvConcurrentQueue = new ConcurrentQueue<byte>();
         public DispatcherTimer prvTimer;
@@ -267,7 +266,6 @@ namespace Minolin.CreditManagement.UI.UserControls
                         bArray[j] = by;
                     }
 
-                    Buffer.BlockCopy(bArray, 0, buffer, 0, FrameLength);
                     // The lookup is handed to the thread pool so this serial thread returns at
                     // once. OnDataCompleted sends the UI and socket work back through the
                     // Dispatcher.
