@@ -138,13 +138,7 @@ namespace Minolin.DeviceConsole.UI
         {
             if (e.Error == null)
             {
-                if (e.Result == ClientSocket.Result.Success)
-                {
-                    // Polling stops when the request completes, whatever the outcome, and the
-                    // indicator is hidden.
-                    prvTimer.IsEnabled = false;
-                }
-                else
+                if (e.Result != ClientSocket.Result.Success)
                 {
                     ExMessageBoxWpf.ShowMessageBox(this, Helper.GetMessage(e.Result), Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                 }
@@ -154,6 +148,8 @@ namespace Minolin.DeviceConsole.UI
                 ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.Err_ConnectinonError, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
             }
 
+            // Polling stops when the request completes, whatever the outcome, and the indicator
+            // is hidden.
             prvTimer.IsEnabled = false;
             uxBusyIndicator.Hide();
         }
