@@ -191,7 +191,6 @@ namespace Minolin.DeviceConsole.UI
                         return;
                         }
                     CheckEMCodeItem prev = null;
-                    CheckEMCodeItem nextItem = null;
                     // Walking by old code puts equal codes next to each other, so a repeated old
                     // code is found by comparing with the previous item.
                     foreach (var item in codelistOrderByCode)
@@ -203,7 +202,6 @@ namespace Minolin.DeviceConsole.UI
                                 ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.DuplicatePersonnelCode, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
                                 return;
                                 }
-                            nextItem = null;
                             // Links each rename to the rename whose new code equals its old code,
                             // so chains like 1->2, 2->3 are joined. For example, item 2->3 gets
                             // Back = item 1->2, since 1->2 must wait until code 2 is freed.
@@ -211,12 +209,6 @@ namespace Minolin.DeviceConsole.UI
                                 {
                                 if (!nextItem2.IsDuplicate)
                                     {
-                                    if (nextItem != null && nextItem.Item.NewCode == nextItem2.Item.NewCode)
-                                        {
-                                        ExMessageBoxWpf.ShowMessageBox(this, Resource.Properties.Resources.DuplicatePersonnelNewCode, Resource.Properties.Resources.Error, MessageBoxFaButtons.OK, MessageBoxFaIcon.Error);
-                                        return;
-                                        }
-                                    nextItem = nextItem2;
                                     if (item.Item.Code == nextItem2.Item.NewCode)
                                         {
                                         item.Back = nextItem2;
@@ -224,7 +216,6 @@ namespace Minolin.DeviceConsole.UI
                                         }
                                     else if (item.Item.Code < nextItem2.Item.NewCode)
                                         break;
-                                    nextItem = nextItem2;
                                     }
                                 }
                             prev = item;
