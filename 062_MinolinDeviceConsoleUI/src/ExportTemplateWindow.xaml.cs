@@ -13,7 +13,6 @@ namespace Minolin.DeviceConsole.UI
     /// </summary>
     public partial class ExportTemplateWindow : Window
     {
-        private bool prvClosedByButton;
         /// <summary>
         /// Edits bind straight to the shared ApplicationSettings.Instance.ExportTemplate, so OK
         /// saves that object and Cancel reloads it.
@@ -56,25 +55,23 @@ namespace Minolin.DeviceConsole.UI
                 field.LeftText = field.LeftText.Replace("\\n", "\n").Replace("\\t", "\t");
             }
             ApplicationSettings.Instance.SaveData();
-            prvClosedByButton = true;
             DialogResult = true;
             this.Close();
         }
 
         private void uxCancel_Click(object sender, RoutedEventArgs e)
         {
-            prvClosedByButton = true;
             DialogResult = false;
-            // Bound edits, including the escaped field texts, already changed the shared settings;
-            // reloading them is what discards those edits.
-            ApplicationSettings.Instance.LoadData();
             this.Close();
         }
 
         protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
-            if (!prvClosedByButton)
+            // Bound edits, including the escaped field texts, already changed the shared settings;
+            // unless OK saved them, reloading them is what discards those edits (Cancel, or the
+            // close box, where DialogResult is not true).
+            if (DialogResult != true)
             {
                 ApplicationSettings.Instance.LoadData();
             }
