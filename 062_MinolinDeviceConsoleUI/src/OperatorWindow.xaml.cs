@@ -357,23 +357,9 @@ namespace Minolin.DeviceConsole.UI
             }
           
 
-            // Ticks shown in a filtered search tree are first copied onto the full tree by ID,
-            // and the first root is then read from the full tree.
-            if (prvGroups != null && prvGroups != prvViewModel.Groups)
-            {
-                var fullGroups = ItemTreeEntity.GetTreeToList(prvGroups);
-                foreach (var shownGroup in ItemTreeEntity.GetTreeToList(prvViewModel.Groups))
-                {
-                    if (shownGroup.ObjectID > 0)
-                    {
-                        var originalGroup = fullGroups.FirstOrDefault(n => n.ObjectID == shownGroup.ObjectID);
-                        if (originalGroup != null)
-                        {
-                            originalGroup.IsSelected = shownGroup.IsSelected;
-                        }
-                    }
-                }
-            }
+            // Ticks shown in a filtered search tree are first copied onto the full tree, and the
+            // first root is then read from the full tree.
+            CopyShownTicksToFullTree();
             ItemTreeEntity group = (prvGroups ?? prvViewModel.Groups).FirstOrDefault();
             List<int> groupIDs=new List<int>();
             if(group != null)
@@ -509,6 +495,31 @@ namespace Minolin.DeviceConsole.UI
         /// ancestors. Node objects are copies, so ticks must be copied back when the search is
         /// cleared.
         /// </summary>
+        /// <summary>
+        /// When a filtered search tree is on screen, copies each shown tick onto the node of the
+        /// full tree (prvGroups) with the same ObjectID. Nodes without an ID (the root) and the
+        /// "All groups" rows with ID -1 are skipped. Every shown ID is found, since a search
+        /// always copies its nodes from the full tree.
+        /// </summary>
+        private void CopyShownTicksToFullTree()
+        {
+            if (prvGroups != null && prvGroups != prvViewModel.Groups)
+            {
+                var fullGroups = ItemTreeEntity.GetTreeToList(prvGroups);
+                foreach (var shownGroup in ItemTreeEntity.GetTreeToList(prvViewModel.Groups))
+                {
+                    if (shownGroup.ObjectID > 0)
+                    {
+                        var originalGroup = fullGroups.FirstOrDefault(n => n.ObjectID == shownGroup.ObjectID);
+                        if (originalGroup != null)
+                        {
+                            originalGroup.IsSelected = shownGroup.IsSelected;
+                        }
+                    }
+                }
+            }
+        }
+
         private void uxSearchButton_Click(object sender, RoutedEventArgs e)
         {
             var flatListOutput = new ObservableCollection<ItemTreeEntity>();
@@ -581,19 +592,9 @@ namespace Minolin.DeviceConsole.UI
             else
             {
             
-                // Returning from a filtered tree copies its ticks onto the original nodes by ID
-                // before showing the full tree again. First() assumes every shown ID exists in the
-                // full tree.
-                if(prvGroups != prvViewModel.Groups)
-                {
-                    foreach (var groupsBefor in flatGroupViewModel)
-                    {
-                        if (groupsBefor.ObjectID > 0)
-                        {
-                            flatGroups.First(n => n.ObjectID == groupsBefor.ObjectID).IsSelected = groupsBefor.IsSelected;
-                        }
-                    }
-                }
+                // Returning from a filtered tree copies its ticks onto the original nodes before
+                // showing the full tree again.
+                CopyShownTicksToFullTree();
                 prvViewModel.Groups = prvGroups;
             }
         }
