@@ -23,7 +23,6 @@ namespace Minolin.CreditManagement.UI
         private CustomerSearchViewModel prvViewModel;
         private ClientSocketClass prvClientSocket;
         private FullCustomerDataViewModel prvStatusCustomer;
-        private FullCustomerDataViewModel prvRemovingCustomer;
         public CustomerListControl()
         {
             this.InitializeComponent();
@@ -200,8 +199,8 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Result.Success)
                 {
-                    // This removes the row that was selected when the request was sent.
-                    this.prvViewModel.Customers.Remove(this.prvRemovingCustomer);
+                    // UserState is the row that was selected when the request was sent.
+                    this.prvViewModel.Customers.Remove((FullCustomerDataViewModel)e.UserState);
                 }
                 else
                 {
@@ -460,9 +459,8 @@ namespace Minolin.CreditManagement.UI
                            )
                 {
                     this.uxBusyIndicator.Show();
-                    prvRemovingCustomer = prvViewModel.SelectedCustomer;
                     // The server gets a snapshot of the row, and its reply is handled in
-                    // prvClientSocket_RemoveCustomerCompleted.
+                    // prvClientSocket_RemoveCustomerCompleted, which gets the row as UserState.
                     var customer = new Customer
                     {
                         ID = prvViewModel.SelectedCustomer.ID,
@@ -475,7 +473,7 @@ namespace Minolin.CreditManagement.UI
                         Status = prvViewModel.SelectedCustomer.Status,
                         SerialNumber = prvViewModel.SelectedCustomer.SerialNumber,
                     };
-                    this.prvClientSocket.RemoveCustomerAsync(App.Token, ref customer);
+                    this.prvClientSocket.RemoveCustomerAsync(App.Token, ref customer, prvViewModel.SelectedCustomer);
                 }
 
             }

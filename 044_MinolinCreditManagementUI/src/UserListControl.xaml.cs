@@ -16,7 +16,6 @@ namespace Minolin.CreditManagement.UI
     {
         ClientSocketClass prvClientSocket;
         UserSearchViewModel prvViewModel;
-        User prvRemovingUser;
 
         public UserListControl()
         {
@@ -164,8 +163,8 @@ namespace Minolin.CreditManagement.UI
 
                 if (e.Result == Result.Success)
                 {
-                    // This removes the row that was selected when the request was sent.
-                    prvViewModel.Users.Remove(prvRemovingUser);
+                    // UserState is the row that was selected when the request was sent.
+                    prvViewModel.Users.Remove((User)e.UserState);
                 }
                 else if (e.Result == Result.DocumentCouldNotFound)
                 {
@@ -296,10 +295,9 @@ namespace Minolin.CreditManagement.UI
                 {
                     uxBusyIndicator.Show();
                     User user = prvViewModel.SelectedUser;
-                    prvRemovingUser = user;
                     // C# cannot pass a property by ref, so the selected user is first copied into
-                    // a local.
-                    prvClientSocket.RemoveUserAsync(App.Token, ref user);
+                    // a local. The row also goes as userState, for the completion to remove.
+                    prvClientSocket.RemoveUserAsync(App.Token, ref user, user);
 
                 }
             }
