@@ -285,10 +285,7 @@ namespace Minolin.CreditManagement.UI
                     {
                         // The gift figure printed is the gift amount granted by this charge, or
                         // none when the charge was made without gift credit.
-                        if (prvGiftCheckResult != null)
-                            prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, prvGiftCheckResult.GiftAmount, null);
-                        else
-                            prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, null, null);
+                        prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, prvGiftCheckResult?.GiftAmount, null);
                     }
                 }
                 else
