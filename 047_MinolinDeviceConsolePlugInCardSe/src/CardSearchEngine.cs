@@ -37,16 +37,10 @@ namespace Minolin.DeviceConsole.PlugIn.CardSearchEngine
             lock (this)
             {
                 // A device can own several codes, so every matching entry is removed per
-                // call.
-                KeyValuePair<string, int> kp = prvCards.FirstOrDefault(n => n.Value == uniqueID);
-                // FirstOrDefault yields a null key when no entry holds this ID, so nothing more is
-                // removed then.
-                while (kp.Key != null)
-                {
-                    if (prvCards.ContainsKey(kp.Key))
-                        prvCards.Remove(kp.Key);
-                    kp = prvCards.FirstOrDefault(n => n.Value == uniqueID);
-                }
+                // call. The keys are collected first, since the dictionary cannot change while it
+                // is enumerated.
+                foreach (var key in prvCards.Where(n => n.Value == uniqueID).Select(n => n.Key).ToList())
+                    prvCards.Remove(key);
             }
         }
 
