@@ -52,6 +52,15 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == ClientSocket.Result.Done)
                 {
+                    // Hides the indicator, logs and shows the error. Used by the catch below and,
+                    // through the Dispatcher, when Render fails on the pool thread.
+                    void ShowReportError(System.Exception ex)
+                    {
+                        this.uxBusyIndicator.Hide();
+                        Program.Logger.AddLog("Error in GetCardTransactionReportCompleted" + e.Result);
+                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex),"خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error,Window.GetWindow(this));
+                    }
+
                     try
                     {
                         StiReport report = new StiReport();
@@ -108,12 +117,7 @@ namespace Minolin.CreditManagement.UI
                             }
                             catch (System.Exception renderEx)
                             {
-                                this.Dispatcher.BeginInvoke(new System.Action(() =>
-                                {
-                                    this.uxBusyIndicator.Hide();
-                                    Program.Logger.AddLog("Error in GetCardTransactionReportCompleted" + e.Result);
-                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
-                                }));
+                                this.Dispatcher.BeginInvoke(new System.Action(() => ShowReportError(renderEx)));
                                 return;
                             }
                             this.Dispatcher.BeginInvoke(new System.Action(() =>
@@ -125,9 +129,7 @@ namespace Minolin.CreditManagement.UI
                     }
                     catch (System.Exception ex)
                     {
-                        this.uxBusyIndicator.Hide();
-                        Program.Logger.AddLog("Error in GetCardTransactionReportCompleted" + e.Result);
-                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex),"خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error,Window.GetWindow(this));
+                        ShowReportError(ex);
                     }
                 }
                 else

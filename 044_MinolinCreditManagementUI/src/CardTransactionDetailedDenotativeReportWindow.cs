@@ -45,6 +45,15 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == ClientSocket.Result.Success)
                 {
+                    // Hides the indicator, logs and shows the error. Used by the catch below and,
+                    // through the Dispatcher, when Render fails on the pool thread.
+                    void ShowReportError(Exception ex)
+                    {
+                        uxBusyIndicator.Hide();
+                        Program.Logger.AddLog("Error in GetCardTransactionDetailedReportCompleted" + e.Result);
+                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
+                    }
+
                     try
                     {
 
@@ -123,12 +132,7 @@ namespace Minolin.CreditManagement.UI
                             }
                             catch (Exception renderEx)
                             {
-                                Dispatcher.BeginInvoke(new Action(() =>
-                                {
-                                    uxBusyIndicator.Hide();
-                                    Program.Logger.AddLog("Error in GetCardTransactionDetailedReportCompleted" + e.Result);
-                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
-                                }));
+                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
                                 return;
                             }
                             Dispatcher.BeginInvoke(new Action(() =>
@@ -141,9 +145,7 @@ namespace Minolin.CreditManagement.UI
                     }
                     catch (Exception ex)
                     {
-                        uxBusyIndicator.Hide();
-                        Program.Logger.AddLog("Error in GetCardTransactionDetailedReportCompleted" + e.Result);
-                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
+                        ShowReportError(ex);
                     }
 
                 }

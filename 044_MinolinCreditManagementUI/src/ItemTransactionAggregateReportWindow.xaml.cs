@@ -66,6 +66,18 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == 0)
                 {
+                    // Hides the indicator, logs and shows the error. Used by the catch below and,
+                    // through the Dispatcher, when Render fails on the pool thread.
+                    void ShowReportError(Exception ex)
+                    {
+                        uxBusyIndicator.Hide();
+                        Program.Logger.AddLog("Error in GetItemTransactionAggregateReportCompleted" + e.Result,
+                            LoggingLevel.ErrorDetails);
+                        ExMessageBoxWpf.Show(
+                            String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex),
+                            "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    }
+
                     // The catch covers only loading, compiling and setting variables. Render runs
                     // later on a pool thread, outside this try.
                     try
@@ -93,15 +105,7 @@ namespace Minolin.CreditManagement.UI
                             }
                             catch (Exception renderEx)
                             {
-                                Dispatcher.BeginInvoke(new Action(() =>
-                                {
-                                    uxBusyIndicator.Hide();
-                                    Program.Logger.AddLog("Error in GetItemTransactionAggregateReportCompleted" + e.Result,
-                                        LoggingLevel.ErrorDetails);
-                                    ExMessageBoxWpf.Show(
-                                        String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx),
-                                        "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
-                                }));
+                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
                                 return;
                             }
                             Dispatcher.BeginInvoke(new Action(() =>
@@ -113,12 +117,7 @@ namespace Minolin.CreditManagement.UI
                     }
                     catch (Exception ex)
                     {
-                        uxBusyIndicator.Hide();
-                        Program.Logger.AddLog("Error in GetItemTransactionAggregateReportCompleted" + e.Result,
-                            LoggingLevel.ErrorDetails);
-                        ExMessageBoxWpf.Show(
-                            String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex),
-                            "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                        ShowReportError(ex);
                     }
                 }
                 else

@@ -31,6 +31,15 @@ namespace Minolin.CreditManagement.UI
                 if (e.Result == Minolin.CreditManagement.ClientSocket.Result.Done)
                 {
 
+                    // Hides the indicator, logs and shows the error. Used by the catch below and,
+                    // through the Dispatcher, when Render fails on the pool thread.
+                    void ShowReportError(Exception ex)
+                    {
+                        uxBusyIndicator.Hide();
+                        Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, Solmevel.LoggingLevel.Error);
+                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا",  MessageBoxFaButtons.OK,  MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    }
+
                     try
                     {
                         // The layout is loaded from resources and compiled first. Only then is the
@@ -119,12 +128,7 @@ namespace Minolin.CreditManagement.UI
                             }
                             catch (Exception renderEx)
                             {
-                                Dispatcher.BeginInvoke(new Action(() =>
-                                {
-                                    uxBusyIndicator.Hide();
-                                    Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, Solmevel.LoggingLevel.Error);
-                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا",  MessageBoxFaButtons.OK,  MessageBoxFaIcon.Error, Window.GetWindow(this));
-                                }));
+                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
                                 return;
                             }
                             Dispatcher.BeginInvoke(new Action(() =>
@@ -138,9 +142,7 @@ namespace Minolin.CreditManagement.UI
                     }
                     catch(Exception ex)
                     {
-                        uxBusyIndicator.Hide();
-                        Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, Solmevel.LoggingLevel.Error);
-                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا",  MessageBoxFaButtons.OK,  MessageBoxFaIcon.Error, Window.GetWindow(this));
+                        ShowReportError(ex);
                     }
 
                 }

@@ -38,6 +38,15 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Result.OperationSuccess)
                 {
+                    // Hides the indicator, logs and shows the error. Used by the catch below and,
+                    // through the Dispatcher, when Render fails on the pool thread.
+                    void ShowReportError(Exception ex)
+                    {
+                        uxBusyIndicator.Hide();
+                        Program.Logger.AddLog("Error in GetUserTransactionAggregateReportCompleted" + e.Result, Solmevel.LoggingLevel.Failure);
+                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
+                    }
+
                     try
                     {
                         StiReport report = new StiReport();
@@ -144,13 +153,7 @@ namespace Minolin.CreditManagement.UI
                                 }
                                 catch (Exception renderEx)
                                 {
-                                    this.Dispatcher.BeginInvoke(new Action(
-                                        () =>
-                                        {
-                                            uxBusyIndicator.Hide();
-                                            Program.Logger.AddLog("Error in GetUserTransactionAggregateReportCompleted" + e.Result, Solmevel.LoggingLevel.Failure);
-                                            ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
-                                        }));
+                                    this.Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
                                     return;
                                 }
                                 this.Dispatcher.BeginInvoke(new Action(
@@ -163,9 +166,7 @@ namespace Minolin.CreditManagement.UI
                     }
                     catch (Exception ex)
                     {
-                        uxBusyIndicator.Hide();
-                        Program.Logger.AddLog("Error in GetUserTransactionAggregateReportCompleted" + e.Result, Solmevel.LoggingLevel.Failure);
-                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, GetWindow(this));
+                        ShowReportError(ex);
                     }
                 }
                 else

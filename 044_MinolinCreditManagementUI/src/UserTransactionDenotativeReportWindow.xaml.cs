@@ -70,6 +70,15 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Minolin.CreditManagement.ClientSocket.Result.Successful)
                 {
+                    // Hides the indicator, logs and shows the error. Used by the catch below and,
+                    // through the Dispatcher, when Render fails on the pool thread.
+                    void ShowReportError(Exception ex)
+                    {
+                        this.uxBusyIndicator.Hide();
+                        Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, LoggingLevel.Normal);
+                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                    }
+
                     try
                     {
 
@@ -126,20 +135,13 @@ namespace Minolin.CreditManagement.UI
                             }
                             catch (Exception renderEx)
                             {
-                                Dispatcher.BeginInvoke(new Action(() =>
-                                {
-                                    this.uxBusyIndicator.Hide();
-                                    Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, LoggingLevel.Normal);
-                                    ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
-                                }));
+                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
                             }
                         }));
                     }
                     catch (Exception ex)
                     {
-                        this.uxBusyIndicator.Hide();
-                        Program.Logger.AddLog("Error in GetItemTransactionDetailedReportCompleted" + e.Result, LoggingLevel.Normal);
-                        ExMessageBoxWpf.Show(string.Format("خطا در تولید گزارش رخ داده است! : \n {0}", ex), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                        ShowReportError(ex);
                     }
                 }
                 else
