@@ -172,12 +172,8 @@ namespace Minolin.DeviceConsole.ClientSocket
                                 {
                                     if (nextDateTime.Day == currentDateTime.Day || (this.Type.Value & ScheduleType.DayCounter) != ScheduleType.DayCounter)
                                         periods.Add((nextDateTime.Ticks - fromDateTime.Ticks) / 10000);
-                                    if (nextDateTime.Day == currentDateTime.Day)
-                                    {
-                                        currentDateTime = nextDateTime;
-                                    }
                                 }
-                                else if (nextDateTime.Day == currentDateTime.Day)
+                                if (nextDateTime.Day == currentDateTime.Day)
                                 {
                                     currentDateTime = nextDateTime;
                                 }
