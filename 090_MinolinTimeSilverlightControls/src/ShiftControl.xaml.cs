@@ -1007,7 +1007,7 @@ namespace Minolin.Time.Silverlight.Controls
 
                     // Touching ends count as no overlap. For example, 08:00–12:00 next to
                     // 12:00–13:00 is accepted, while 08:00–12:00 against 11:00–13:00 throws.
-                    if ((prvParent.prvShiftItems.Count == 1 && prvParent.prvShiftItems[0] == this) || prvParent.prvShiftItems.Where(n => n != this).All(n => n.prvStart >= prvEnd || n.prvEnd <= prvStart))
+                    if (prvParent.prvShiftItems.Where(n => n != this).All(n => n.prvStart >= prvEnd || n.prvEnd <= prvStart))
                     {
                         double start = prvStart.TotalMinutes * scaleFactor;
                         double end = prvEnd.TotalMinutes * scaleFactor;
