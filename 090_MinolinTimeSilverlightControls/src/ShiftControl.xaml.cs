@@ -1795,20 +1795,20 @@ namespace Minolin.Time.Silverlight.Controls
 
             void IShiftDay.ClearShiftBars()
             {
+                // Copied first because Remove takes each item out of prvShiftBars.
                 foreach (ShiftBar bar in prvShiftBars.ToList())
                 {
                     bar.Remove();
                 }
-                prvShiftBars.Clear();
             }
 
             void IShiftDay.ClearTimeLines()
             {
+                // Copied first because Remove takes each item out of prvShiftItems.
                 foreach (ShiftTimeLineItem item in prvShiftItems.ToList())
                 {
                     item.Remove();
                 }
-                prvShiftItems.Clear();
             }
 
             IBoundary IShiftDay.AddBoundary(Time position)
