@@ -503,15 +503,16 @@ namespace Minolin.Time.Silverlight.Controls
                             // row there is none.
                             _shift.Pre = f.Pre;
                             if (_shift.Pre != null)
+                            {
                                 f.Pre.Next = _shift;
-                            // The earlier block now ends here, so it gains a right-end limit:
-                            // Right becomes Full and NoLimit becomes Left.
-                            if (_shift.Pre != null && _shift.Pre.Type == LimitType.Right)
-                                _shift.Pre.Type = LimitType.Full;
-                            else if (_shift.Pre != null && _shift.Pre.Type == LimitType.NoLimit)
-                                _shift.Pre.Type = LimitType.Left;
-                            if (_shift.Pre != null)
+                                // The earlier block now ends here, so it gains a right-end limit:
+                                // Right becomes Full and NoLimit becomes Left.
+                                if (_shift.Pre.Type == LimitType.Right)
+                                    _shift.Pre.Type = LimitType.Full;
+                                else if (_shift.Pre.Type == LimitType.NoLimit)
+                                    _shift.Pre.Type = LimitType.Left;
                                 _shift.Pre.BorderThickness = new Thickness(_shift.Pre.BorderThickness.Left, 0, 2, 0);
+                            }
 
                         }
                         else if (_shift.Length == TimeSpan.Zero)
@@ -520,10 +521,13 @@ namespace Minolin.Time.Silverlight.Controls
                                 _shift.Pre.Next = _shift.Next;
                             if (_shift.Next != null)
                                 _shift.Next.Pre = _shift.Pre;
-                            if (_shift.Pre != null && _shift.Pre.Type == LimitType.Right)
-                                _shift.Pre.Type = LimitType.Full;
-                            else if (_shift.Pre != null && _shift.Pre.Type == LimitType.NoLimit)
-                                _shift.Pre.Type = LimitType.Left;
+                            if (_shift.Pre != null)
+                            {
+                                if (_shift.Pre.Type == LimitType.Right)
+                                    _shift.Pre.Type = LimitType.Full;
+                                else if (_shift.Pre.Type == LimitType.NoLimit)
+                                    _shift.Pre.Type = LimitType.Left;
+                            }
                             Borders.RemoveBy(n => n.Content == _shift.Parent.ShiftItems[index]);
                             _shift.Parent.ShiftItems.RemoveAt(index);
                             if (_shift.Pre != null)
@@ -543,13 +547,14 @@ namespace Minolin.Time.Silverlight.Controls
                             // On the last row nothing follows.
                             _shift.Next = f.Next;
                             if (_shift.Next != null)
+                            {
                                 f.Next.Pre = _shift;
-                            if (_shift.Next != null && _shift.Next.Type == LimitType.NoLimit)
-                                _shift.Next.Type = LimitType.Right;
-                            else if (_shift.Next != null && _shift.Next.Type == LimitType.Left)
-                                _shift.Next.Type = LimitType.Full;
-                            if (_shift.Next != null)
+                                if (_shift.Next.Type == LimitType.NoLimit)
+                                    _shift.Next.Type = LimitType.Right;
+                                else if (_shift.Next.Type == LimitType.Left)
+                                    _shift.Next.Type = LimitType.Full;
                                 _shift.Next.BorderThickness = new Thickness(2, 0, _shift.Next.BorderThickness.Right, 0);
+                            }
                         }
 
 
