@@ -100,7 +100,6 @@ namespace Minolin.Time.Silverlight.Controls
         private TextBox prvTextBox;
         private Popup prvPopup;
         private ToggleButton prvButton;
-        private Binding prvBindingText;
          
         private FrameworkElement prvElementPopupChild;
 
@@ -244,13 +243,13 @@ namespace Minolin.Time.Silverlight.Controls
 
             // A fresh binding object is created on each template application, since a binding in
             // use cannot have its source replaced.
-            this.prvBindingText = new Binding()
+            Binding bindingText = new Binding()
             {
                 Source = this.prvCurentCultureText,
                 Path = new PropertyPath("Text"),
                 Mode = BindingMode.TwoWay
             };
-            this.prvTextBox.SetBinding(TextBox.TextProperty, this.prvBindingText);
+            this.prvTextBox.SetBinding(TextBox.TextProperty, bindingText);
 
             this.prvPageCanvas = new Canvas() { Background = new SolidColorBrush(Colors.Transparent) };
             this.prvOutSideCanvas = new Canvas() { Background = new SolidColorBrush(Colors.Transparent) };
