@@ -47,17 +47,9 @@ namespace Minolin.Time.Silverlight.Controls
             get { return base.GetValue<TimeSpan>("Start"); }
             set
             {
-                // A negative start is clamped to zero; Left is raised in both cases.
-                if (value >= TimeSpan.Zero)
-                {
-                    SetValue("Start", value);
-                    OnNotifyPropertyChanged("Left");
-                }
-                else
-                {
-                    SetValue("Start", TimeSpan.Zero);
-                    OnNotifyPropertyChanged("Left");
-                }
+                // A negative start is clamped to zero.
+                SetValue("Start", value >= TimeSpan.Zero ? value : TimeSpan.Zero);
+                OnNotifyPropertyChanged("Left");
             }
         }
         public TimeSpan Length
