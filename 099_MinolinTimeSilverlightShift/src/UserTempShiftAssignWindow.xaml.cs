@@ -180,9 +180,9 @@ namespace Minolin.Time.Silverlight.Shift
                     }
                     else
                     {
-                        // The selected work day's ID is used directly as an index into the
-                        // template items, so the IDs must match the template's item order and stay
-                        // within its count.
+                        // The selected work day's ID, less one, is used as an index into the
+                        // template items, so the IDs must count from 1 in the template's item order
+                        // and stay within its count.
                         var item = e.Result.ShiftItems[prvViewModel.SelectedWorkDay.ID - 1];
                         // Only the work items are copied, and only when the template day has the
                         // same start time of day and the same length as the selected item.
