@@ -497,21 +497,11 @@ namespace Minolin.Time.Silverlight.Shift
                 if (windows.DialogResult == true)
                 {
                     uxBusyIndicator.Show(TextResource.Resources.LoadingData);
-                    // The month chosen in the dialog becomes the new range. Months 1 to 6 have 31
-                    // days, 7 to 11 have 30, and month 12 has 30 in a leap year and 29 otherwise.
-                    prvStartDate = new ShamsiDate(1, (byte)windows.ViewModel.MonthID, (ushort)windows.ViewModel.SelectedCalendar.ID).ToDateTime();
-                    byte day = 31;
-                    if (windows.ViewModel.MonthID == 12)
-                    {
-                        day = (byte)(ShamsiDate.IsLeapYear((ushort)windows.ViewModel.SelectedCalendar.ID) ? 30 : 29);
-                    }
-                    else if (windows.ViewModel.MonthID > 6)
-                    {
-                        day = 30;
-                    }
-                    // The end date is the day after the month's last day, the next month's first
-                    // day, as in CalculateMonthStartDate.
-                    prvEndDate = new ShamsiDate(day, (byte)windows.ViewModel.MonthID, (ushort)windows.ViewModel.SelectedCalendar.ID).ToDateTime().AddDays(1);
+                    // The month chosen in the dialog becomes the new range, from its first day up
+                    // to the next month's first day, as in CalculateMonthStartDate.
+                    ShamsiDate start = new ShamsiDate(1, (byte)windows.ViewModel.MonthID, (ushort)windows.ViewModel.SelectedCalendar.ID);
+                    prvStartDate = start.ToDateTime();
+                    prvEndDate = Helper.AddMonth(start, 1).ToDateTime();
                     prvTrafficClient.GetTrafficShiftItemsAsync(GlobalData.CurrentUser.Token, prvViewModel.SelectedUserInfo.UserID, prvStartDate, prvEndDate);
                 }
             });
