@@ -527,27 +527,33 @@ namespace Minolin.Time.Silverlight.Shift
         private void uxCopyDownButten_Click(object sender, RoutedEventArgs e)
         {
             var current = ((IrregularDayModel)((sender as Button).DataContext));
-            if (prvViewModel.IrregularGroups.Count > current.IndexGroup + 1)
+            // IndexGroup is the position in AuthorizedWorkGroups, so the row is found by that
+            // group's ID, and the next row is the one after it in IrregularGroups.
+            var group = prvViewModel.IrregularGroups.First(n => n.GroupID == GlobalData.AuthorizedWorkGroups[current.IndexGroup].WorkGroupID);
+            int row = prvViewModel.IrregularGroups.IndexOf(group);
+            if (prvViewModel.IrregularGroups.Count > row + 1)
             {
-                var dest = prvViewModel.IrregularGroups[current.IndexGroup + 1].IrregularDays[current.IndexDay];
+                var dest = prvViewModel.IrregularGroups[row + 1].IrregularDays[current.IndexDay];
                 copyDay(dest, current);
             }
 
         }
 
         /// <summary>
-        /// Copies every day of the group to the next group row, using each day's own IndexGroup and
-        /// IndexDay.
+        /// Copies every day of the group to the same day of the next group row, if there is one.
+        /// The next row is the one after this group in IrregularGroups; the days' IndexGroup is a
+        /// position in AuthorizedWorkGroups and does not give it.
         /// </summary>
         private void uxCopyGroupButten_Click(object sender, RoutedEventArgs e)
         {
             var current = ((IrregularGroupModel)((sender as Button).DataContext));
-            foreach (var day in current.IrregularDays)
+            int row = prvViewModel.IrregularGroups.IndexOf(current);
+            if (prvViewModel.IrregularGroups.Count > row + 1)
             {
-                if (prvViewModel.IrregularGroups.Count > day.IndexGroup + 1)
+                var next = prvViewModel.IrregularGroups[row + 1];
+                foreach (var day in current.IrregularDays)
                 {
-                    var dest = prvViewModel.IrregularGroups[day.IndexGroup + 1].IrregularDays[day.IndexDay];
-                    copyDay(dest, day);
+                    copyDay(next.IrregularDays[day.IndexDay], day);
                 }
             }
         }
