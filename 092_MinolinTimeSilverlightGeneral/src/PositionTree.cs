@@ -371,7 +371,7 @@ namespace Minolin.Time.Silverlight.General
             }
             else
             {
-                int index = Parent.Children.IndexOf(this);
+                int index = IndexOfReference(Parent.Children, this);
 
                 PositionTree pt = new PositionTree(Parent)
                 {

@@ -114,6 +114,23 @@ namespace Minolin.SilverlightGeneral.Tests
             Assert.Same(first, Assert.Single(root.Children));
         }
 
+        // Moving the second of two positions just added (both still without an ID) left puts its
+        // new parent where it stood, after the first.
+        [Fact]
+        public void MovingANewPositionLeftKeepsItsPlaceAfterItsNewSibling()
+        {
+            var root = new PositionTree { PositionID = 1, Children = new ObservableCollection<PositionTree>() };
+            var first = new PositionTree(root) { StatusID = 1, Children = new ObservableCollection<PositionTree>() };
+            var second = new PositionTree(root) { StatusID = 1, Children = new ObservableCollection<PositionTree>() };
+            root.Children.Add(first);
+            root.Children.Add(second);
+
+            second.MoveLeft();
+            Assert.Equal(2, root.Children.Count);
+            Assert.Same(first, root.Children[0]);
+            Assert.Same(second, Assert.Single(root.Children[1].Children));
+        }
+
         // Moving the root left puts a new empty root above it; a child moved left after that gets
         // a new empty parent under the old root.
         [Fact]
