@@ -77,10 +77,12 @@ namespace Minolin.Time.Silverlight.Report
                 // FilteredOffices keeps its earlier list.
                 SelectedOffice = null;
                 if (SelectedZone != null)
-                    this.FilteredOffices = GlobalData.AuthorizedOffices.Where(n => n.ZoneID == this.SelectedZone.ZoneID).ToList();
-                if (SelectedZone != null && this.FilteredOffices.Count == 1)
                 {
-                    SelectedOffice = this.FilteredOffices[0];
+                    this.FilteredOffices = GlobalData.AuthorizedOffices.Where(n => n.ZoneID == this.SelectedZone.ZoneID).ToList();
+                    if (this.FilteredOffices.Count == 1)
+                    {
+                        SelectedOffice = this.FilteredOffices[0];
+                    }
                 }
                 // HasValidZone is computed from SelectedZone, so bound views must be told it
                 // changed.
