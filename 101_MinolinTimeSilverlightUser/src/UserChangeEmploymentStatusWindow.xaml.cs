@@ -231,29 +231,7 @@ namespace Minolin.Time.Silverlight.User
                     prvEmploymentExtended.EmploymentTypeID = last.EmploymentTypeID;
                     prvEmploymentExtended.EmploymentHistories = e.Result;
 
-                    if (prvEmploymentExtended.IsExpired)
-                    {
-                        prvEmploymentExtended.FilteredActions = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionSuspended");
-                        prvListResourceConverter.ResourceName = "EmploymentActionSuspended";
-                    }
-                    else if (prvEmploymentExtended.OldEndDate < DateTime.Today)
-                    {
-                        prvEmploymentExtended.FilteredActions = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionEnded");
-                        prvListResourceConverter.ResourceName = "EmploymentActionEnded";
-                    }
-                    else
-                    {
-                        List<Solmevel.Silverlight.Markup.NameIDPair> gg = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionActive").ToList();
-
-                        // Action 2 removes the current period, so it is offered only when a
-                        // history has more than one period; the first and only period cannot be
-                        // removed.
-                        if (e.Result.Count == 1)
-                            gg.RemoveBy(n => n.ID == 2); // remove employment status for first and only employment history
-
-                        prvEmploymentExtended.FilteredActions = gg;
-                        prvListResourceConverter.ResourceName = "EmploymentActionActive";
-                    }
+                    FilterSingleUserActions();
 
                     DataContext = prvEmploymentExtended;
                 }
@@ -523,6 +501,37 @@ namespace Minolin.Time.Silverlight.User
         }
 
         /// <summary>
+        /// Offers the actions for the single user's state: suspended when the latest period has an
+        /// expire date, ended when its end date has passed, otherwise active. Used on the initial
+        /// load and when the single tab is selected again.
+        /// </summary>
+        private void FilterSingleUserActions()
+        {
+            if (prvEmploymentExtended.IsExpired) // suspended
+            {
+                prvEmploymentExtended.FilteredActions = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionSuspended");
+                prvListResourceConverter.ResourceName = "EmploymentActionSuspended";
+            }
+            else if (prvEmploymentExtended.OldEndDate < DateTime.Today) // ended
+            {
+                prvEmploymentExtended.FilteredActions = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionEnded");
+                prvListResourceConverter.ResourceName = "EmploymentActionEnded";
+            }
+            else // active
+            {
+                List<Solmevel.Silverlight.Markup.NameIDPair> gg = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionActive").ToList();
+
+                // Action 2 removes the current period, so it is offered only when a history has
+                // more than one period; the first and only period cannot be removed.
+                if (prvEmploymentExtended.EmploymentHistories != null && prvEmploymentExtended.EmploymentHistories.Count == 1)
+                    gg.RemoveBy(n => n.ID == 2); // remove employment status for first and only employment history
+
+                prvEmploymentExtended.FilteredActions = gg;
+                prvListResourceConverter.ResourceName = "EmploymentActionActive";
+            }
+        }
+
+        /// <summary>
         /// Switching tabs rebuilds the action list, because both tabs share the action combo box
         /// and the converter's resource name.
         /// </summary>
@@ -535,30 +544,7 @@ namespace Minolin.Time.Silverlight.User
                 // UserID above 0 means a user was already loaded on the single tab; otherwise the
                 // model is cleared.
                 if (prvEmploymentExtended.UserID > 0)
-                {
-                    if (prvEmploymentExtended.IsExpired) // suspended
-                    {
-                        prvEmploymentExtended.FilteredActions = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionSuspended");
-                        prvListResourceConverter.ResourceName = "EmploymentActionSuspended";
-                    }
-                    else if (prvEmploymentExtended.OldEndDate < DateTime.Today) // ended
-                    {
-                        prvEmploymentExtended.FilteredActions = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionEnded");
-                        prvListResourceConverter.ResourceName = "EmploymentActionEnded";
-                    }
-                    else // active
-                    {
-                        // As on the initial load, action 2 is left out when the user has only one
-                        // period.
-                        List<Solmevel.Silverlight.Markup.NameIDPair> gg = Solmevel.Silverlight.Markup.ResourceUtility.CreateNameIDPair(this, "EmploymentActionActive").ToList();
-
-                        if (prvEmploymentExtended.EmploymentHistories != null && prvEmploymentExtended.EmploymentHistories.Count == 1)
-                            gg.RemoveBy(n => n.ID == 2); // remove employment status for first and only employment history
-
-                        prvEmploymentExtended.FilteredActions = gg;
-                        prvListResourceConverter.ResourceName = "EmploymentActionActive";
-                    }
-                }
+                    FilterSingleUserActions();
                 else
                     prvEmploymentExtended.Clear();
             }
