@@ -164,11 +164,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
         }
         private void DoUpdateDeviceTraffic(object state)
         {
-            try
-            {
-                System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": Start DoUpdateDeviceTraffic\r\n");
-            }
-            catch { }
+            TryLog(": Start DoUpdateDeviceTraffic\r\n");
             List<int> checkUsers;
             try
             {
@@ -192,11 +188,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
             }
             catch (Exception ex)
             {
-                try
-                {
-                    System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": UpdateTraffic: " + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
-                }
-                catch { }
+                TryLog(": UpdateTraffic: " + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
             }
             checkUsers = null;
             // Users are reprocessed even when fetching the device logs failed. If the user list
@@ -207,11 +199,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
             }
             catch (Exception ex)
             {
-                try
-                {
-                    System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + ": PrepareProcess:" + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
-                }
-                catch { }
+                TryLog(": PrepareProcess:" + ex.Message + "\r\n" + ex.StackTrace + "\r\n");
             }
             if (checkUsers == null)
                 return;
@@ -219,6 +207,18 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
             {
                 Minolin.Time.General.GlobalClass.TryProcess(id, "Win Service");
             }
+        }
+
+        /// <summary>
+        /// Appends the current time and text to System.Log; a failed write is ignored.
+        /// </summary>
+        private static void TryLog(string text)
+        {
+            try
+            {
+                System.IO.File.AppendAllText("System.Log", DateTime.Now.ToString() + text);
+            }
+            catch { }
         }
     }
 }
