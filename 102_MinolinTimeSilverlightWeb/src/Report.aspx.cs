@@ -17,8 +17,6 @@ namespace Minolin.Time.Silverlight.Web {
     public partial class Report : Page {
 
         public string InitParams { get; set; }
-        private ReportParam rp;
-        private StiReport reportt;
 
         protected void Page_Load(object sender, EventArgs e) {
             string reportParam = HttpContext.Current.Request["serializeObject"];
@@ -28,7 +26,7 @@ namespace Minolin.Time.Silverlight.Web {
             }
             else {
                 if (!string.IsNullOrEmpty(reportParam)) {
-                    rp = Deserialize<ReportParam>(Convert.FromBase64String(reportParam));
+                    ReportParam rp = Deserialize<ReportParam>(Convert.FromBase64String(reportParam));
                     ReportService reportService = new ReportService();
                     StiReport report;
                     Result result;
@@ -47,7 +45,6 @@ namespace Minolin.Time.Silverlight.Web {
 
                     if (result.IsSucceeded) {
                         StiWebViewer1.Report = report;
-                        reportt = report;
                         Session["reportt"] = report;
                     }
                     else {
@@ -69,7 +66,7 @@ namespace Minolin.Time.Silverlight.Web {
             StiHtmlExportSettings _htmlSettings = new StiHtmlExportSettings();
             _htmlSettings.AddPageBreaks = true;
             StiHtmlExportService exportHtml = new StiHtmlExportService();
-            exportHtml.ExportHtml(reportt ?? Session["reportt"] as StiReport, stream, _htmlSettings);
+            exportHtml.ExportHtml(Session["reportt"] as StiReport, stream, _htmlSettings);
             StreamReader reader = new StreamReader(stream);
             stream.Position = 0;
             string str = reader.ReadToEnd();
