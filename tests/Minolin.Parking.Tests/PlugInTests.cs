@@ -85,32 +85,14 @@ namespace Minolin.Parking.Tests
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            _ = Task.Run(async () =>
-            {
-                using var client = await listener.AcceptTcpClientAsync();
-                await client.GetStream().ReadAsync(new byte[100]);
-                await client.GetStream().WriteAsync(Encoding.ASCII.GetBytes("0016RS011RC00258XX000"));
-            });
-
-            var response = await PlugIn<ILanPosPlugIn>("LanPos").SendPrice("127.0.0.1", port, 5000);
-            listener.Stop();
-
-            Assert.Equal(58, response.ResultCode);
-            Assert.Null(response.CradNumber);
-        }
-
-        [Fact]
-        public async Task LanPosStopsAtDeclaredLengthWhileTerminalKeepsConnection()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             var replied = new SemaphoreSlim(0);
             _ = Task.Run(async () =>
             {
                 using var client = await listener.AcceptTcpClientAsync();
                 await client.GetStream().ReadAsync(new byte[100]);
-                await client.GetStream().WriteAsync(Encoding.ASCII.GetBytes("0016RS011RC00258XX000\r\n"));
+                // The reply runs past its declared length and the terminal keeps the connection
+                // open, so the call has to stop at the declared length, not wait for the close.
+                await client.GetStream().WriteAsync(Encoding.ASCII.GetBytes("0016RS011RC00258XX000"));
                 await replied.WaitAsync();
             });
 
@@ -119,6 +101,7 @@ namespace Minolin.Parking.Tests
             listener.Stop();
 
             Assert.Equal(58, response.ResultCode);
+            Assert.Null(response.CradNumber);
         }
 
         [Fact]
