@@ -55,8 +55,10 @@ namespace Minolin.Credit.Tests
             });
         }
 
-        [Fact]
-        public void PrintsAReceiptAsOneEscPosJob()
+        /// <summary>
+        /// Prints the text and returns the job the printer received.
+        /// </summary>
+        private static byte[] PrintJob(string text, bool lfcr, bool hasLogo)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -64,17 +66,9 @@ namespace Minolin.Credit.Tests
             {
                 var printer = CreatePrinter(((IPEndPoint)listener.LocalEndpoint).Port);
                 var job = ServeOnce(listener, 0, null);
-
-                printer.Print("Card 1234\nTotal 5000", true, true);
-
-                var expected = new List<byte> { 0x1C, 0x70, 0x01, 0x00 };
-                expected.AddRange(System.Text.Encoding.ASCII.GetBytes("Card 1234"));
-                expected.Add(0x0A);
-                expected.AddRange(System.Text.Encoding.ASCII.GetBytes("Total 5000"));
-                expected.Add(0x0A);
-                expected.AddRange(new byte[] { 0x1D, 0x56, 0x41, 0x00 });
+                printer.Print(text, lfcr, hasLogo);
                 Assert.True(job.Wait(10000));
-                Assert.Equal(expected.ToArray(), job.Result);
+                return job.Result;
             }
             finally
             {
@@ -83,26 +77,27 @@ namespace Minolin.Credit.Tests
         }
 
         [Fact]
+        public void PrintsAReceiptAsOneEscPosJob()
+        {
+            var job = PrintJob("Card 1234\nTotal 5000", true, true);
+
+            var expected = new List<byte> { 0x1C, 0x70, 0x01, 0x00 };
+            expected.AddRange(System.Text.Encoding.ASCII.GetBytes("Card 1234"));
+            expected.Add(0x0A);
+            expected.AddRange(System.Text.Encoding.ASCII.GetBytes("Total 5000"));
+            expected.Add(0x0A);
+            expected.AddRange(new byte[] { 0x1D, 0x56, 0x41, 0x00 });
+            Assert.Equal(expected.ToArray(), job);
+        }
+
+        [Fact]
         public void PrintsTheLetterAfterLamAlefAsAfterANonJoiningLetter()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
-            {
-                var printer = CreatePrinter(((IPEndPoint)listener.LocalEndpoint).Port);
-                var job = ServeOnce(listener, 0, null);
+            // Lam alef beh: the ligature (0xF2) does not join forward, so beh takes 0x93, not
+            // its joined final form 0x92. Glyphs go out right to left.
+            var job = PrintJob("\u0644\u0627\u0628", true, false);
 
-                // Lam alef beh: the ligature (0xF2) does not join forward, so beh takes 0x93, not
-                // its joined final form 0x92. Glyphs go out right to left.
-                printer.Print("\u0644\u0627\u0628", true, false);
-
-                Assert.True(job.Wait(10000));
-                Assert.Equal(new byte[] { 0x93, 0xF2, 0x0A, 0x1D, 0x56, 0x41, 0x00 }, job.Result);
-            }
-            finally
-            {
-                listener.Stop();
-            }
+            Assert.Equal(new byte[] { 0x93, 0xF2, 0x0A, 0x1D, 0x56, 0x41, 0x00 }, job);
         }
 
         [Fact]
