@@ -55,6 +55,20 @@ namespace Minolin.ServiceModel.Tests
             finally { side.Host.Close(); }
         }
 
+        // A commander side whose client points at remote runs Process there once, without error.
+        private static void ProcessRunsAt(string remote)
+        {
+            var side = new CommanderSide<Control>(FreeAddress(), remote);
+            var done = new ManualResetEventSlim();
+            Exception error = new Exception("not completed");
+            side.Client.ProcessCompleted += (s, e) => { error = e.Error; done.Set(); };
+            int before = Request.Processed;
+            side.Client.ProcessAsync();
+            Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Null(error);
+            Assert.Equal(before + 1, Request.Processed);
+        }
+
         [Fact]
         public void CommanderSideClientRunsProcessOnRequestFactoryHost()
         {
@@ -64,15 +78,7 @@ namespace Minolin.ServiceModel.Tests
             host.Open();
             try
             {
-                var side = new CommanderSide<Control>(FreeAddress(), remote);
-                var done = new ManualResetEventSlim();
-                Exception error = new Exception("not completed");
-                side.Client.ProcessCompleted += (s, e) => { error = e.Error; done.Set(); };
-                int before = Request.Processed;
-                side.Client.ProcessAsync();
-                Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
-                Assert.Null(error);
-                Assert.Equal(before + 1, Request.Processed);
+                ProcessRunsAt(remote);
             }
             finally { host.Close(); }
         }
@@ -85,15 +91,7 @@ namespace Minolin.ServiceModel.Tests
             client.Host.Open();
             try
             {
-                var side = new CommanderSide<Control>(FreeAddress(), address + "Notification");
-                var done = new ManualResetEventSlim();
-                Exception error = new Exception("not completed");
-                side.Client.ProcessCompleted += (s, e) => { error = e.Error; done.Set(); };
-                int before = Request.Processed;
-                side.Client.ProcessAsync();
-                Assert.True(done.Wait(TimeSpan.FromSeconds(20)));
-                Assert.Null(error);
-                Assert.Equal(before + 1, Request.Processed);
+                ProcessRunsAt(address + "Notification");
             }
             finally { client.Host.Close(); }
         }
