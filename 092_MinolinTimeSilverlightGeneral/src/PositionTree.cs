@@ -249,7 +249,7 @@ namespace Minolin.Time.Silverlight.General
             if (Parent == null || Parent.Parent == null) return;
 
             PositionTree newParent = null;
-            int index = Parent.Parent.Children.IndexOf(Parent);
+            int index = IndexOfReference(Parent.Parent.Children, Parent);
 
             if (index > 0)
             {
@@ -265,7 +265,7 @@ namespace Minolin.Time.Silverlight.General
             }
             else
             {
-                index = Parent.Parent.Children.IndexOf(Parent);
+                index = IndexOfReference(Parent.Parent.Children, Parent);
                 newParent = Parent.Parent;
             }
 
@@ -291,7 +291,7 @@ namespace Minolin.Time.Silverlight.General
             if (Parent == null || Parent.Parent == null) return;
 
             PositionTree newParent = null;
-            int index = Parent.Parent.Children.IndexOf(Parent);
+            int index = IndexOfReference(Parent.Parent.Children, Parent);
 
             if (index < Parent.Parent.Children.Count - 1)
             {
@@ -305,7 +305,7 @@ namespace Minolin.Time.Silverlight.General
             }
             else
             {
-                index = Parent.Parent.Children.IndexOf(Parent);
+                index = IndexOfReference(Parent.Parent.Children, Parent);
                 newParent = Parent.Parent;
             }
 
