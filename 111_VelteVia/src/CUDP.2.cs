@@ -54,10 +54,10 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        // Socket.Send is given the whole array, so the buffer's unused trailing
-                        // bytes go out as well. Any exception is dropped here, and the outcome is
+                        // Socket.Send is given only the header and payload, iLength + i
+                        // bytes. Any exception is dropped here, and the outcome is
                         // decided by BlockingCheck.
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -67,7 +67,7 @@ namespace VelteVia
             else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
             {
                 TcpClient temp_client;
-                // In TCP_CLIENT mode the TcpClient is looked up by DeviceIP. Unlike the TCP
+                // In TCP_CLIENT mode the TcpClient is looked up by DeviceIP. As in the TCP
                 // branch, only iLength + i bytes are written to its stream.
                 CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
                 try
@@ -134,7 +134,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
