@@ -341,7 +341,7 @@ namespace VelteVia
                 try
                 {
                     if (socket != null)
-                        socket.Send(BA);
+                        socket.Send(BA, i + j, SocketFlags.None);
                 }
                 catch { }
             }
