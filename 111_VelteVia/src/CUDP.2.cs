@@ -208,7 +208,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -329,7 +329,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -395,7 +395,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -448,7 +448,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -516,7 +516,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -603,7 +603,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -663,7 +663,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -735,7 +735,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -801,7 +801,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -857,7 +857,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -913,7 +913,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -967,7 +967,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -1075,7 +1075,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -1189,7 +1189,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch
@@ -1248,7 +1248,7 @@ namespace VelteVia
                 {
                     if (temp_socket != null)
                     {
-                        temp_socket.Send(UDPSend);
+                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
                     }
                 }
                 catch

@@ -405,7 +405,7 @@ namespace VelteVia
                 CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
                 try
                 {
-                    if (socket != null) socket.Send(BA);
+                    if (socket != null) socket.Send(BA, i + j, SocketFlags.None);
                 }
                 catch { }
             }
@@ -461,7 +461,7 @@ namespace VelteVia
                 try
                 {
                     if (socket != null)
-                        socket.Send(BA);
+                        socket.Send(BA, i + j, SocketFlags.None);
                 }
                 catch { }
             }
@@ -568,7 +568,7 @@ namespace VelteVia
                 try
                 {
                     if (socket != null)
-                        socket.Send(BA);
+                        socket.Send(BA, i + j, SocketFlags.None);
                 }
                 catch { }
             }
@@ -628,7 +628,7 @@ namespace VelteVia
                 try
                 {
                     if (socket != null)
-                        socket.Send(BA);
+                        socket.Send(BA, i + j, SocketFlags.None);
                 }
                 catch { }
             }
@@ -769,7 +769,7 @@ namespace VelteVia
                 CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
                 try
                 {
-                    if (socket != null) socket.Send(BA);
+                    if (socket != null) socket.Send(BA, i + j, SocketFlags.None);
                 }
                 catch { }
             }
@@ -1037,7 +1037,7 @@ namespace VelteVia
                 try
                 {
                     if (socket != null)
-                        socket.Send(BA);
+                        socket.Send(BA, i + j, SocketFlags.None);
                 }
                 catch { }
             }

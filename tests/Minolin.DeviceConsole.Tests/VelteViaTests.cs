@@ -199,6 +199,7 @@ namespace Minolin.DeviceConsole.Tests
                 CCommands.Protocol = CUDP.ProtocolType.UDP;
 
                 device.Wait();
+                Assert.False(stream.DataAvailable);
                 Assert.Equal(CUDP.ResultCode.Success, result);
                 Assert.Equal(new[] { 10, 20, 30 }, new[] { hour, minute, second });
             }
