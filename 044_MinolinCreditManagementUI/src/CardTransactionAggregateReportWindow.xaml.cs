@@ -197,28 +197,16 @@ namespace Minolin.CreditManagement.UI
                         // Rendering runs off the UI thread so the window stays responsive. The
                         // viewer and the busy indicator are WPF objects, so they are touched only
                         // through the Dispatcher.
-                        ThreadPool.QueueUserWorkItem(n =>
-                                {
-                                    try
-                                    {
-                                        report.Render();
-                                    }
-                                    catch (Exception renderEx)
-                                    {
-                                        this.Dispatcher.BeginInvoke(new Action(() =>
-                                            {
-                                                uxBusyIndicator.Hide();
-                                                Program.Logger.AddLog("Error in GetCardTransactionAggregateReportCompleted" + renderEx, Solmevel.LoggingLevel.Error);
-                                                ExMessageBoxWpf.Show(String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
-                                            }));
-                                        return;
-                                    }
-                                    this.Dispatcher.BeginInvoke(new Action(() =>
-                                        {
-                                            report.ShowWithWpf(true);
-                                            uxBusyIndicator.Hide();
-                                        }));
-                                });
+                        ReportRendering.RenderOnPool(Dispatcher, report, () =>
+                        {
+                            report.ShowWithWpf(true);
+                            uxBusyIndicator.Hide();
+                        }, renderEx =>
+                        {
+                            uxBusyIndicator.Hide();
+                            Program.Logger.AddLog("Error in GetCardTransactionAggregateReportCompleted" + renderEx, Solmevel.LoggingLevel.Error);
+                            ExMessageBoxWpf.Show(String.Format("خطا در تولید گزارش رخ داده است! : \n {0}", renderEx), "خطا", MessageBoxFaButtons.OK, MessageBoxFaIcon.Error, Window.GetWindow(this));
+                        });
                     }
                     catch (Exception ex)
                     {

@@ -109,23 +109,11 @@ namespace Minolin.CreditManagement.UI
                         // Rendering runs on a pool thread so the window stays responsive. Showing
                         // the viewer and hiding the busy indicator must go back through the
                         // Dispatcher because they touch WPF objects.
-                        ThreadPool.QueueUserWorkItem(n =>
+                        ReportRendering.RenderOnPool(Dispatcher, report, () =>
                         {
-                            try
-                            {
-                                report.Render();
-                            }
-                            catch (System.Exception renderEx)
-                            {
-                                this.Dispatcher.BeginInvoke(new System.Action(() => ShowReportError(renderEx)));
-                                return;
-                            }
-                            this.Dispatcher.BeginInvoke(new System.Action(() =>
-                            {
-                                report.ShowWithWpf(true);
-                                this.uxBusyIndicator.Hide();
-                            }));
-                        });
+                            report.ShowWithWpf(true);
+                            uxBusyIndicator.Hide();
+                        }, ShowReportError);
                     }
                     catch (System.Exception ex)
                     {

@@ -124,23 +124,11 @@ namespace Minolin.CreditManagement.UI
                         // Rendering runs on a pool thread so the window stays responsive. Showing
                         // the viewer and hiding the indicator must go back through the Dispatcher,
                         // because WPF objects belong to the UI thread.
-                        ThreadPool.QueueUserWorkItem(n =>
+                        ReportRendering.RenderOnPool(Dispatcher, report, () =>
                         {
-                            try
-                            {
-                                report.Render();
-                            }
-                            catch (Exception renderEx)
-                            {
-                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
-                                return;
-                            }
-                            Dispatcher.BeginInvoke(new Action(() =>
-                            {
-                                report.ShowWithWpf(true);
-                                uxBusyIndicator.Hide();
-                            }));
-                        });
+                            report.ShowWithWpf(true);
+                            uxBusyIndicator.Hide();
+                        }, ShowReportError);
 
                     }
                     catch (Exception ex)

@@ -97,23 +97,11 @@ namespace Minolin.CreditManagement.UI
                         // Rendering runs on a pool thread. Showing the report and hiding the busy
                         // indicator are marshalled back through the Dispatcher, so the indicator
                         // stays until the viewer opens.
-                        ThreadPool.QueueUserWorkItem(n =>
+                        ReportRendering.RenderOnPool(Dispatcher, report, () =>
                         {
-                            try
-                            {
-                                report.Render();
-                            }
-                            catch (Exception renderEx)
-                            {
-                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
-                                return;
-                            }
-                            Dispatcher.BeginInvoke(new Action(() =>
-                            {
-                                report.ShowWithWpf();
-                                uxBusyIndicator.Hide();
-                            }));
-                        });
+                            report.ShowWithWpf();
+                            uxBusyIndicator.Hide();
+                        }, ShowReportError);
                     }
                     catch (Exception ex)
                     {

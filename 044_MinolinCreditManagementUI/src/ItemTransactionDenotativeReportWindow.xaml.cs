@@ -192,23 +192,11 @@ namespace Minolin.CreditManagement.UI
                         // Rendering runs on a pool thread so the window stays responsive.
                         // ShowWithWpf and hiding the busy indicator go back through the
                         // Dispatcher, so the indicator stays shown until the viewer opens.
-                        ThreadPool.QueueUserWorkItem(n =>
+                        ReportRendering.RenderOnPool(Dispatcher, report, () =>
                         {
-                            try
-                            {
-                                report.Render();
-                            }
-                            catch (Exception renderEx)
-                            {
-                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
-                                return;
-                            }
-                            Dispatcher.BeginInvoke(new Action(() =>
-                            {
-                                report.ShowWithWpf();
-                                uxBusyIndicator.Hide();
-                            }));
-                        });
+                            report.ShowWithWpf();
+                            uxBusyIndicator.Hide();
+                        }, ShowReportError);
                     }
                     catch (Exception ex)
                     {

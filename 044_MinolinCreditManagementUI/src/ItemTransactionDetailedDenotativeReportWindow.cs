@@ -120,24 +120,11 @@ namespace Minolin.CreditManagement.UI
                         // Rendering runs on a thread-pool thread so the window stays responsive.
                         // Showing the viewer and hiding the busy indicator go back to the UI
                         // thread through the Dispatcher.
-                        System.Threading.ThreadPool.QueueUserWorkItem((n) =>
+                        ReportRendering.RenderOnPool(Dispatcher, Report, () =>
                         {
-                            try
-                            {
-                                Report.Render();
-                            }
-                            catch (Exception renderEx)
-                            {
-                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
-                                return;
-                            }
-                            Dispatcher.BeginInvoke(new Action(() =>
-                            {
-                                Report.ShowWithWpf(true);
-                                uxBusyIndicator.Hide();
-
-                            }));
-                        });
+                            Report.ShowWithWpf(true);
+                            uxBusyIndicator.Hide();
+                        }, ShowReportError);
 
                     }
                     catch(Exception ex)

@@ -144,25 +144,11 @@ namespace Minolin.CreditManagement.UI
                         // Rendering runs off the UI thread so the window stays responsive. Showing
                         // the viewer and hiding the busy indicator are sent back through the
                         // Dispatcher, because WPF elements can only be used on their own thread.
-                        ThreadPool.QueueUserWorkItem(
-                            (n) =>
-                            {
-                                try
-                                {
-                                    report.Render();
-                                }
-                                catch (Exception renderEx)
-                                {
-                                    this.Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
-                                    return;
-                                }
-                                this.Dispatcher.BeginInvoke(new Action(
-                                    () =>
-                                    {
-                                        report.ShowWithWpf(true);
-                                        uxBusyIndicator.Hide();
-                                    }));
-                            });
+                        ReportRendering.RenderOnPool(Dispatcher, report, () =>
+                        {
+                            report.ShowWithWpf(true);
+                            uxBusyIndicator.Hide();
+                        }, ShowReportError);
                     }
                     catch (Exception ex)
                     {

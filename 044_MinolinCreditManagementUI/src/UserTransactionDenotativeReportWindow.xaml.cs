@@ -122,22 +122,11 @@ namespace Minolin.CreditManagement.UI
                         }
                         report["ReporterFullName"] = App.CurrentUser.FirstName + " " + App.CurrentUser.LastName;
                         report["ReportDateTime"] = DateTime.Now;
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(n =>
+                        ReportRendering.RenderOnPool(Dispatcher, report, () =>
                         {
-                            try
-                            {
-                                report.Render();
-                                Dispatcher.BeginInvoke(new Action(() =>
-                                {
-                                    report.ShowWithWpf(true);
-                                    this.uxBusyIndicator.Hide();
-                                }));
-                            }
-                            catch (Exception renderEx)
-                            {
-                                Dispatcher.BeginInvoke(new Action(() => ShowReportError(renderEx)));
-                            }
-                        }));
+                            report.ShowWithWpf(true);
+                            uxBusyIndicator.Hide();
+                        }, ShowReportError);
                     }
                     catch (Exception ex)
                     {
