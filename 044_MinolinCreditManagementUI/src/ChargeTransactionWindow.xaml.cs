@@ -20,7 +20,6 @@ namespace Minolin.CreditManagement.UI
         /// </summary>
         private ClientSocketClass prvClientSocket;
         private ChargeTransactionViewModel prvViewModel;
-        private ClientSocketClass.CheckGiftCardCreditExtentionCompletedEventArgs prvGiftCheckResult;
 
         public ChargeTransactionWindow()
         {
@@ -163,13 +162,11 @@ namespace Minolin.CreditManagement.UI
 
                     if (msgResult == MessageResult.Yes)
                     {
-                        prvGiftCheckResult = e;
                         prvClientSocket.CardCreditExtentionAsync(App.Token, prvViewModel.CardID.Value, prvViewModel.Amount.Value, e.GiftAmount, prvViewModel.CreditValidDuration, e.GiftValidDuration
-                                                                    , prvViewModel.CreditExpirationDate, e.GiftExpirationDate, prvViewModel.FirstExpireDate, e.FirstGiftDate, null);
+                                                                    , prvViewModel.CreditExpirationDate, e.GiftExpirationDate, prvViewModel.FirstExpireDate, e.FirstGiftDate, e.GiftAmount);
                     }
                     else if (msgResult == MessageResult.No)//charge with out gift amount
                     {
-                        prvGiftCheckResult = null;
                         prvClientSocket.CardCreditExtentionAsync(App.Token, prvViewModel.CardID.Value, prvViewModel.Amount.Value, null, prvViewModel.CreditValidDuration, null
                                                                     , prvViewModel.CreditExpirationDate, null, prvViewModel.FirstExpireDate, null, null);
                     }
@@ -283,9 +280,9 @@ namespace Minolin.CreditManagement.UI
 
                     if (LocalSetting.Instance.DefaultPrinterID != null)
                     {
-                        // The gift figure printed is the gift amount granted by this charge, or
-                        // none when the charge was made without gift credit.
-                        prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, prvGiftCheckResult?.GiftAmount, null);
+                        // The gift figure printed is the gift amount this charge granted, carried as
+                        // the call's user state, or none when the charge was made without gift credit.
+                        prvClientSocket.ChargeTransactionPrintAsync(App.Token, LocalSetting.Instance.DefaultPrinterID.Value, prvViewModel.CardID.Value, prvViewModel.Amount.Value, (long?)e.UserState, null);
                     }
                 }
                 else
