@@ -165,21 +165,15 @@ namespace Minolin.DeviceConsole.ClientSocket
                             // Steps through one calendar day only; the step that crosses midnight
                             // ends the inner loop and becomes the next starting point. It is a run
                             // too, unless DayCounter starts the next pass afresh.
+                            bool sameDay;
                             do
                             {
                                 nextDateTime = currentDateTime.AddTicks(result.Ticks);
-                                if (fromDateTime < nextDateTime)
-                                {
-                                    if (nextDateTime.Day == currentDateTime.Day || (this.Type.Value & ScheduleType.DayCounter) != ScheduleType.DayCounter)
-                                        periods.Add((nextDateTime.Ticks - fromDateTime.Ticks) / 10000);
-                                }
-                                if (nextDateTime.Day == currentDateTime.Day)
-                                {
-                                    currentDateTime = nextDateTime;
-                                }
-                            } while (nextDateTime.Day == currentDateTime.Day);
-
-                            currentDateTime = nextDateTime;
+                                sameDay = nextDateTime.Day == currentDateTime.Day;
+                                if (fromDateTime < nextDateTime && (sameDay || (this.Type.Value & ScheduleType.DayCounter) != ScheduleType.DayCounter))
+                                    periods.Add((nextDateTime.Ticks - fromDateTime.Ticks) / 10000);
+                                currentDateTime = nextDateTime;
+                            } while (sameDay);
                         }
                         else if ((this.Type.Value & ScheduleType.TimeCounter) == ScheduleType.TimeCounter)
                         {
