@@ -71,7 +71,7 @@ namespace Minolin.Time.Silverlight.Shift
                 if (prvViewModel.TabIndex==0)
                 {
                     //اگر تاب کارمندان است باید از سرور دریافت کرد
-                    int groupID = GlobalData.AuthorizedWorkGroups[prvViewModel.SelectedItem.IndexGroup].WorkGroupID;
+                    int groupID = prvViewModel.IrregularGroups[prvViewModel.SelectedItem.IndexGroup].GroupID;
                     DateTime dayOfDate = prvViewModel.Days[prvViewModel.SelectedItem.IndexDay].ToDateTime();
                     prvShiftService.GetEmployeeTimeLineByGroupIDAsync(GlobalData.CurrentUser.Token, groupID,dayOfDate,dayOfDate);
                     prvViewModel.Title = ShamsiDate.FromGregorian(dayOfDate).ToString();
@@ -227,7 +227,7 @@ namespace Minolin.Time.Silverlight.Shift
                                         {
                                             ID = userTimeLine.ID,
                                             IndexDay = i,
-                                            IndexGroup = indexworkgroup,
+                                            IndexGroup = prvViewModel.IrregularGroups.Count,
                                             StarWork = new TimeSpan(0, userTimeLine.DutyStart, 0),
                                             EndWork = new TimeSpan(0, userTimeLine.DutyEnd, 0),
                                             StartOverTime = new TimeSpan(0, userTimeLine.FirstOverDuration ?? 0, 0),
@@ -249,7 +249,7 @@ namespace Minolin.Time.Silverlight.Shift
                                 {
                                     ID = null,
                                     IndexDay = i,
-                                    IndexGroup = indexworkgroup,
+                                    IndexGroup = prvViewModel.IrregularGroups.Count,
                                     StarWork = new TimeSpan(),
                                     EndWork = new TimeSpan(),
                                     StartOverTime = new TimeSpan(),
@@ -274,7 +274,7 @@ namespace Minolin.Time.Silverlight.Shift
                               {
                                   ID = null ,
                                   IndexDay = i,
-                                  IndexGroup = indexworkgroup,
+                                  IndexGroup = prvViewModel.IrregularGroups.Count,
                                   StarWork = new TimeSpan(),
                                   EndWork = new TimeSpan(),
                                   StartOverTime = new TimeSpan(),
@@ -291,8 +291,8 @@ namespace Minolin.Time.Silverlight.Shift
                         }
                     }
 
-                    // Group rows are added in completion order, and day cells keep indexworkgroup,
-                    // the position in AuthorizedWorkGroups, as IndexGroup.
+                    // Group rows are added in completion order, and day cells keep the row's index
+                    // in IrregularGroups as IndexGroup; groups of other shift types get no row.
                     prvViewModel.IrregularGroups.Add(m);
                     // Loading stops at the first result that has an error or is null, because the
                     // next group is only requested from here.
@@ -494,12 +494,9 @@ namespace Minolin.Time.Silverlight.Shift
         private void uxCopyLeftButton_Click(object sender, RoutedEventArgs e)
         {
             var current = ((IrregularDayModel)((sender as Button).DataContext));
-            // IndexGroup is the position in AuthorizedWorkGroups, so the row is found by that
-            // group's ID.
-            var group = prvViewModel.IrregularGroups.First(n => n.GroupID == GlobalData.AuthorizedWorkGroups[current.IndexGroup].WorkGroupID);
-            if (group.IrregularDays.Count > current.IndexDay + 1)
+            if (prvViewModel.IrregularGroups[current.IndexGroup].IrregularDays.Count > current.IndexDay + 1)
             {
-                var dest = group.IrregularDays[current.IndexDay + 1];
+                var dest = prvViewModel.IrregularGroups[current.IndexGroup].IrregularDays[current.IndexDay + 1];
                 copyDay(dest, current);
             }
         }
@@ -527,33 +524,27 @@ namespace Minolin.Time.Silverlight.Shift
         private void uxCopyDownButten_Click(object sender, RoutedEventArgs e)
         {
             var current = ((IrregularDayModel)((sender as Button).DataContext));
-            // IndexGroup is the position in AuthorizedWorkGroups, so the row is found by that
-            // group's ID, and the next row is the one after it in IrregularGroups.
-            var group = prvViewModel.IrregularGroups.First(n => n.GroupID == GlobalData.AuthorizedWorkGroups[current.IndexGroup].WorkGroupID);
-            int row = prvViewModel.IrregularGroups.IndexOf(group);
-            if (prvViewModel.IrregularGroups.Count > row + 1)
+            if (prvViewModel.IrregularGroups.Count > current.IndexGroup + 1)
             {
-                var dest = prvViewModel.IrregularGroups[row + 1].IrregularDays[current.IndexDay];
+                var dest = prvViewModel.IrregularGroups[current.IndexGroup + 1].IrregularDays[current.IndexDay];
                 copyDay(dest, current);
             }
 
         }
 
         /// <summary>
-        /// Copies every day of the group to the same day of the next group row, if there is one.
-        /// The next row is the one after this group in IrregularGroups; the days' IndexGroup is a
-        /// position in AuthorizedWorkGroups and does not give it.
+        /// Copies every day of the group to the next group row, using each day's own IndexGroup and
+        /// IndexDay.
         /// </summary>
         private void uxCopyGroupButten_Click(object sender, RoutedEventArgs e)
         {
             var current = ((IrregularGroupModel)((sender as Button).DataContext));
-            int row = prvViewModel.IrregularGroups.IndexOf(current);
-            if (prvViewModel.IrregularGroups.Count > row + 1)
+            foreach (var day in current.IrregularDays)
             {
-                var next = prvViewModel.IrregularGroups[row + 1];
-                foreach (var day in current.IrregularDays)
+                if (prvViewModel.IrregularGroups.Count > day.IndexGroup + 1)
                 {
-                    copyDay(next.IrregularDays[day.IndexDay], day);
+                    var dest = prvViewModel.IrregularGroups[day.IndexGroup + 1].IrregularDays[day.IndexDay];
+                    copyDay(dest, day);
                 }
             }
         }
