@@ -581,7 +581,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvList.Clear();
                 prvTimer.Change(CommandTimeout, -1);
                 // The first argument to each command call is passed as zero throughout.
-                Error code = UCSAPI.GetUserInfoListFromTerminal(0, prvTerminalID);
+                Error code = AbandonUnlessSent(UCSAPI.GetUserInfoListFromTerminal(0, prvTerminalID));
                 if (code == Error.Success)
                 {
                     // Waits with no limit of its own; the timer is what guarantees a wake-up.
@@ -595,11 +595,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
 
                 // Also returns whatever arrived before a timeout or error.
@@ -618,7 +613,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvResult = DeviceErrorType.NoError;
                 prvList.Clear();
                 prvTimer.Change(CommandTimeout, -1);
-                Error code = UCSAPI.GetUserDataFromTerminal(0, prvTerminalID, (uint)userID);
+                Error code = AbandonUnlessSent(UCSAPI.GetUserDataFromTerminal(0, prvTerminalID, (uint)userID));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -635,11 +630,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -660,7 +650,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvResult = DeviceErrorType.NoError;
                 prvReturnedValue = 0;
                 prvTimer.Change(CommandTimeout, -1);
-                Error code = UCSAPI.DeleteUserFromTerminal(0, prvTerminalID, (uint)userID);
+                Error code = AbandonUnlessSent(UCSAPI.DeleteUserFromTerminal(0, prvTerminalID, (uint)userID));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -673,11 +663,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -833,7 +818,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 }
                 userData.UserInfo.Property = property;
 
-                Error code = UCSAPI.AddUserToTerminal(0, prvTerminalID, overwrite, ref userData);
+                Error code = AbandonUnlessSent(UCSAPI.AddUserToTerminal(0, prvTerminalID, overwrite, ref userData));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -846,11 +831,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
 
                 // Frees the native memory the record allocated. It runs after the wait, so the
@@ -875,7 +855,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvTimer.Change(CommandTimeout, -1);
                 PrivateMessage privateMessage = new PrivateMessage();
                 privateMessage.Message = message;
-                Error code = UCSAPI.SendPrivateMessageToTerminal(prvTerminalID, 0, ref privateMessage);
+                Error code = AbandonUnlessSent(UCSAPI.SendPrivateMessageToTerminal(prvTerminalID, 0, ref privateMessage));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -888,11 +868,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -922,7 +897,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvResult = DeviceErrorType.NoError;
                 prvTimer.Change(CommandTimeout, -1);
                 PublicMessage publicMessage = new PublicMessage();
-                Error code = UCSAPI.SendPublicMessageToTerminal(0, prvTerminalID, false, ref publicMessage);
+                Error code = AbandonUnlessSent(UCSAPI.SendPublicMessageToTerminal(0, prvTerminalID, false, ref publicMessage));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -935,11 +910,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -967,7 +937,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 publicMessage.EndDate.Year = (ushort)endDateTime.Year;
                 publicMessage.EndTime.Hour = (byte)endDateTime.Hour;
                 publicMessage.EndTime.Minute = (byte)endDateTime.Minute;
-                Error code = UCSAPI.SendPublicMessageToTerminal(0, prvTerminalID, true, ref publicMessage);
+                Error code = AbandonUnlessSent(UCSAPI.SendPublicMessageToTerminal(0, prvTerminalID, true, ref publicMessage));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -980,11 +950,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -1035,7 +1000,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvTimer.Change(CommandTimeout, -1);
 
 
-                Error code = UCSAPI.GetAccessLogCountFromTerminal(0, prvTerminalID, apiLogType);
+                Error code = AbandonUnlessSent(UCSAPI.GetAccessLogCountFromTerminal(0, prvTerminalID, apiLogType));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -1048,11 +1013,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
                 logCount = prvReturnedValue;
             }
@@ -1086,7 +1046,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 }
                 prvTimer.Change(CommandTimeout, -1);
                 SendMessage("Get Access Log From Terminal", MessageType.Information);
-                Error code = UCSAPI.GetAccessLogFromTerminal(0, prvTerminalID, apiLogType);
+                Error code = AbandonUnlessSent(UCSAPI.GetAccessLogFromTerminal(0, prvTerminalID, apiLogType));
                 if (code == Error.Success)
                 {
                     SendMessage("Get Access Log From Terminal result is: Success", MessageType.Information);
@@ -1102,11 +1062,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 {
                     SendMessage("Get Access Log From Terminal result is: " + code, MessageType.Information);
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
                 logs = prvList.Cast<TrafficLog>().ToArray();
             }
@@ -1127,7 +1082,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvResult = DeviceErrorType.NoError;
                 prvReturnedValue = 0;
                 prvTimer.Change(CommandTimeout, -1);
-                Error code = UCSAPI.GetUserCountFromTerminal(0, prvTerminalID);
+                Error code = AbandonUnlessSent(UCSAPI.GetUserCountFromTerminal(0, prvTerminalID));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -1140,11 +1095,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
 
                 userCount = prvReturnedValue;
@@ -1161,7 +1111,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvResult = DeviceErrorType.NoError;
                 prvReturnedValue = 0;
                 prvTimer.Change(CommandTimeout, -1);
-                Error code = UCSAPI.DeleteAllUserFromTerminal(0, prvTerminalID);
+                Error code = AbandonUnlessSent(UCSAPI.DeleteAllUserFromTerminal(0, prvTerminalID));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -1174,11 +1124,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -1257,7 +1202,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 // Only the flagged fields are applied, so other terminal options stay unchanged.
                 terminalOption.Flags = TerminalOptionFlag.InputIDLength | TerminalOptionFlag.InputIDType;
 
-                Error code = UCSAPI.SetOptionToTerminal(0, prvTerminalID, ref terminalOption);
+                Error code = AbandonUnlessSent(UCSAPI.SetOptionToTerminal(0, prvTerminalID, ref terminalOption));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -1270,11 +1215,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -1290,7 +1230,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvResult = DeviceErrorType.NoError;
                 prvList.Clear();
                 prvTimer.Change(CommandTimeout, -1);
-                Error code = UCSAPI.GetOptionFromTerminal(0, prvTerminalID);
+                Error code = AbandonUnlessSent(UCSAPI.GetOptionFromTerminal(0, prvTerminalID));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -1309,11 +1249,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -1373,7 +1308,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 terminalOption.InputIDType = InputIDType.UserID;
                 terminalOption.Flags = TerminalOptionFlag.Sound | TerminalOptionFlag.InputIDType;
 
-                Error code = UCSAPI.SetOptionToTerminal(0, prvTerminalID, ref terminalOption);
+                Error code = AbandonUnlessSent(UCSAPI.SetOptionToTerminal(0, prvTerminalID, ref terminalOption));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -1386,11 +1321,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -1406,7 +1336,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                 prvResult = DeviceErrorType.NoError;
                 prvList.Clear();
                 prvTimer.Change(CommandTimeout, -1);
-                Error code = UCSAPI.GetOptionFromTerminal(0, prvTerminalID);
+                Error code = AbandonUnlessSent(UCSAPI.GetOptionFromTerminal(0, prvTerminalID));
                 if (code == Error.Success)
                 {
                     prvCommandCompletedEvent.WaitOne();
@@ -1425,11 +1355,6 @@ namespace Minolin.Time.Device.Service.PlugIn
                 else
                 {
                     result = DeviceErrorType.ConnectionError;
-                }
-
-                if (code != Error.Success)
-                {
-                    AbandonCommand();
                 }
             }
             return result;
@@ -1538,14 +1463,18 @@ namespace Minolin.Time.Device.Service.PlugIn
         }
 
         /// <summary>
-        /// Disarms the command that a failed send left armed, so neither the timer nor the next
-        /// command's wait sees it.
+        /// Returns the send's code. A failed send leaves its command armed, so it is disarmed here,
+        /// and neither the timer nor the next command's wait sees it.
         /// </summary>
-        void AbandonCommand()
+        Error AbandonUnlessSent(Error code)
         {
-            prvTimer.Change(-1, -1);
-            prvExpectedCallback = CallbackEventType.None;
-            prvCommandCompletedEvent.Reset();
+            if (code != Error.Success)
+            {
+                prvTimer.Change(-1, -1);
+                prvExpectedCallback = CallbackEventType.None;
+                prvCommandCompletedEvent.Reset();
+            }
+            return code;
         }
 
         /// <summary>
