@@ -10,6 +10,7 @@ using Minolin.Core;
 using Minolin.MicroService.Logger;
 using Minolin.MicroService.ServiceModel.Records;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Runtime.InteropServices;
@@ -219,5 +220,26 @@ public static class Extensions
 	{
 		response.StatusCode = r.StatusCode >= 400 ? r.StatusCode : StatusCodes.Status401Unauthorized;
 		return response.WriteAsJsonAsync(new HttpError(r.StatusCode, r.Message, ""));
+	}
+
+	/// <summary>
+	/// Sets the thread's culture from the request. The highest-quality Accept-Language entry wins,
+	/// and an entry without q counts as 1. For example, "de;q=0.8, fr" picks "fr". With no header
+	/// the culture is "en"; a name .NET does not know gives the fallback.
+	/// </summary>
+	internal static void SetRequestCulture(this HttpRequest request, CultureInfo fallback)
+	{
+		var culture = request.GetTypedHeaders().AcceptLanguage
+			.OrderByDescending(x => x.Quality ?? 1)
+			.Select(x => x.Value.ToString())
+			.FirstOrDefault();
+		try
+		{
+			Thread.CurrentThread.CurrentCulture = new CultureInfo(culture ?? "en");
+		}
+		catch (CultureNotFoundException)
+		{
+			Thread.CurrentThread.CurrentCulture = fallback;
+		}
 	}
 }

@@ -208,20 +208,7 @@ namespace Minolin.MicroService.ServiceModel
             // This runs for every request that gets past static files and any custom middleware.
             prvWebApplication.Use(async (context, next) =>
             {
-                // The highest-quality Accept-Language entry wins, and an entry without q counts as
-                // 1. For example, "de;q=0.8, fr" picks "fr". With no header the culture is "en".
-                var culture = context.Request.GetTypedHeaders().AcceptLanguage
-                                    .OrderByDescending(x => x.Quality ?? 1)
-                                    .Select(x => x.Value.ToString())
-                                    .FirstOrDefault();
-                try
-                {
-                    Thread.CurrentThread.CurrentCulture = new CultureInfo(culture ?? "en");
-                }
-                catch (CultureNotFoundException)
-                {
-                    Thread.CurrentThread.CurrentCulture = EnCulture;
-                }
+                context.Request.SetRequestCulture(EnCulture);
                 // An override of GetMiddleware takes over API routing completely; its delegate is
                 // not given the next middleware.
                 var custom = GetMiddleware();

@@ -146,14 +146,7 @@ namespace Minolin.MicroService.ServiceModel
         }
         internal async Task RequestHandlerAsync(HttpContext context, RequestDelegate next)
         {
-            try
-            {
-                Thread.CurrentThread.CurrentCulture = new CultureInfo(context.Request.GetTypedHeaders().AcceptLanguage.OrderByDescending(x => x.Quality ?? 1).Select(x => x.Value.ToString()).FirstOrDefault() ?? "en");
-            }
-            catch (CultureNotFoundException)
-            {
-                Thread.CurrentThread.CurrentCulture = enCulture;
-            }
+            context.Request.SetRequestCulture(enCulture);
             if (!context.Request.Path.HasValue)
             {
                 await next(context);
