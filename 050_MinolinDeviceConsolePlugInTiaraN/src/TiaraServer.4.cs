@@ -146,9 +146,6 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
                 }, "SetEmployee", ExpectedResult.SetEmployee);
 
                 Thread.Sleep(Delaytime);
-                // As above, a failed insert is returned to the caller.
-                if (res != Result.Success)
-                    return res;
             }
 
 
