@@ -859,6 +859,13 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
             bool CardData = false;
             bool SecondCardData = false;
             Result result = Result.Success;
+            // A setting the device refuses makes its converted code the call's result; the last
+            // refusal wins, and the other settings are still sent.
+            void RecordFailure(VelteVia.CUDP.ResultCode code)
+            {
+                if (code != VelteVia.CUDP.ResultCode.Success)
+                    result = ConvertResult(code, "SetSpecialSetting");
+            }
 
             foreach (var itr in setting.Keys.ToList())
             {
@@ -934,8 +941,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 MiLayout.Format = ((bool.Parse(setting["PR_CardFormat"]) == false) ?
                                     VelteVia.CUDP.MifareFormat.Desfire : VelteVia.CUDP.MifareFormat.Mifare);
                                 VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.MifareCard, MiLayout.GetByteArray(), IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                                if (res != VelteVia.CUDP.ResultCode.Success)
-                                    result = ConvertResult(res, "SetSpecialSetting");
+                                RecordFailure(res);
                                 CardData = true;
                             }
                         }
@@ -945,8 +951,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = Convert.ToByte(bool.Parse(setting[itr]));
                             VelteVia.CUDP.ResultCode resD = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.DayLightSaving, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (resD != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(resD, "SetSpecialSetting");
+                            RecordFailure(resD);
                         }
                         break;
                     case "RFActivation":
@@ -954,8 +959,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = Convert.ToByte(bool.Parse(setting[itr]));
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.RFActivation, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                         }
                         break;
                     case "SR_CardKey":
@@ -1008,8 +1012,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 MiLayout.Format = ((bool.Parse(setting["SR_CardFormat"]) == false) ?
                                     VelteVia.CUDP.MifareFormat.Desfire : VelteVia.CUDP.MifareFormat.Mifare);
                                 VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.MifareCard1, MiLayout.GetByteArray(), IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                                if (res != VelteVia.CUDP.ResultCode.Success)
-                                    result = ConvertResult(res, "SetSpecialSetting");
+                                RecordFailure(res);
                                 SecondCardData = true;
                             }
                         }
@@ -1036,8 +1039,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 DevicePasswordValue[i] = (byte)(pass[i] - '0');
                             }
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.DevicePassword, DevicePasswordValue, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                         }
                         break;
                     case "Culture":
@@ -1045,8 +1047,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = byte.Parse(setting[itr]);
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.Culture, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                         }
                         break;
                     case "DateType":
@@ -1054,8 +1055,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = byte.Parse(setting[itr]);
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.DateType, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                             setting["DateType"] = data[0].ToString();
                         }
                         break;
@@ -1064,31 +1064,27 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                             byte[] data = new byte[1];
                             data[0] = Convert.ToByte(bool.Parse(setting[itr]));
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetSetting(VelteVia.CUDP.SystemVariable.FingerprintInterface, data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                         }
                         break;
                     case "RejectDuplicateCardIDTimeout":
                         {
                             byte data = byte.Parse(setting[itr]);
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetRejectDuplicateCardIDTimeout(data, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                         }
                         break;
                     case "FactoryDefault":
                         {
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.FactoryDefault(IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                         }
                         break;
                     case "FingerPrintSensorAutoSense":
                         {
                             byte Value = Convert.ToByte(bool.Parse(setting[itr]));
                             VelteVia.CUDP.ResultCode res = SyrilinSDK.SetFingerPrintSensorAutoSense(Value, IPDevice, PortDevice, IsBlocking, BlockingTimeout, CountTry);
-                            if (res != VelteVia.CUDP.ResultCode.Success)
-                                result = ConvertResult(res, "SetSpecialSetting");
+                            RecordFailure(res);
                         }
                         break;
                     case "RegisteredTo":
