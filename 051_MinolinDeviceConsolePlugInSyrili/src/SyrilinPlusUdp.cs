@@ -165,7 +165,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
 		public override bool IsCorrectFirmware(System.Version version)
 		{
 			// Needs version 6.0.6 or later.
-			return version.Major > 6 || (version.Major == 6 && (version.Minor > 0 || version.Build >= 6));
+			return version >= new System.Version(6, 0, 6);
 		}
 
 		public override bool SetCard(ref clsUserInfo userInfo, ref DeviceIdentificationType typeI, Employee employee)
