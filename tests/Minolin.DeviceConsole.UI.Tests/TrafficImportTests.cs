@@ -36,66 +36,57 @@ namespace Minolin.DeviceConsole.UI.Tests
             };
         }
 
-        [Fact]
-        public void ImportFileIsConvertedIntoTraffics()
+        /// <summary>
+        /// Writes text to a temporary file and converts it with comma-separated fields (code, date,
+        /// time, type) and new-line records.
+        /// </summary>
+        private static System.Collections.Generic.List<ExtraTrafficDateView> Import(string text)
         {
             var file = Path.GetTempFileName();
             try
             {
-                // Comma between fields, new line between records.
-                File.WriteAllText(file, "1001,2024/03/05,08:30,O\n1002,2024/03/06,17:05,I\n");
-                var traffics = Converter(file, 7, 1, Field(1), Field(3), Field(4), Field(5)).Convert();
-
-                Assert.Equal(2, traffics.Count);
-                Assert.Equal(1001, traffics[0].Original.EmployeeCode);
-                Assert.Equal(new DateTime(2024, 3, 5, 8, 30, 0), traffics[0].Original.TrafficDate);
-                Assert.Equal(TrafficType.Exit, traffics[0].Original.TrafficType);
-                Assert.Equal(new DateTime(2024, 3, 6, 17, 5, 0), traffics[1].Original.TrafficDate);
-                // A code the format does not map is taken as a check-in.
-                Assert.Equal(TrafficType.CheckIn, traffics[1].Original.TrafficType);
+                File.WriteAllText(file, text);
+                return Converter(file, 7, 1, Field(1), Field(3), Field(4), Field(5)).Convert();
             }
             finally
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void ImportFileIsConvertedIntoTraffics()
+        {
+            // Comma between fields, new line between records.
+            var traffics = Import("1001,2024/03/05,08:30,O\n1002,2024/03/06,17:05,I\n");
+
+            Assert.Equal(2, traffics.Count);
+            Assert.Equal(1001, traffics[0].Original.EmployeeCode);
+            Assert.Equal(new DateTime(2024, 3, 5, 8, 30, 0), traffics[0].Original.TrafficDate);
+            Assert.Equal(TrafficType.Exit, traffics[0].Original.TrafficType);
+            Assert.Equal(new DateTime(2024, 3, 6, 17, 5, 0), traffics[1].Original.TrafficDate);
+            // A code the format does not map is taken as a check-in.
+            Assert.Equal(TrafficType.CheckIn, traffics[1].Original.TrafficType);
         }
 
         [Fact]
         public void HeaderLineIsSkippedAndWindowsLineEndsAreRead()
         {
-            var file = Path.GetTempFileName();
-            try
-            {
-                File.WriteAllText(file, "Code,Date,Time,Type\r\n1001,2024/03/05,08:30,O\r\n");
-                var traffics = Converter(file, 7, 1, Field(1), Field(3), Field(4), Field(5)).Convert();
+            var traffics = Import("Code,Date,Time,Type\r\n1001,2024/03/05,08:30,O\r\n");
 
-                Assert.Equal(1001, traffics.Single().Original.EmployeeCode);
-                Assert.Equal(TrafficType.Exit, traffics[0].Original.TrafficType);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            Assert.Equal(1001, traffics.Single().Original.EmployeeCode);
+            Assert.Equal(TrafficType.Exit, traffics[0].Original.TrafficType);
         }
 
         [Fact]
         public void RecordAcrossTheOneMegabyteChunkIsReadOnce()
         {
-            var file = Path.GetTempFileName();
-            try
-            {
-                // 26 characters a record, so the first 1MB chunk ends inside record 40330,
-                // after "08:3".
-                File.WriteAllText(file, string.Concat(Enumerable.Repeat("100001,2024/03/05,08:30,O\n", 41000)));
-                var traffics = Converter(file, 7, 1, Field(1), Field(3), Field(4), Field(5)).Convert();
+            // 26 characters a record, so the first 1MB chunk ends inside record 40330,
+            // after "08:3".
+            var traffics = Import(string.Concat(Enumerable.Repeat("100001,2024/03/05,08:30,O\n", 41000)));
 
-                Assert.Equal(41000, traffics.Count);
-                Assert.All(traffics, t => Assert.Equal(new DateTime(2024, 3, 5, 8, 30, 0), t.Original.TrafficDate));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            Assert.Equal(41000, traffics.Count);
+            Assert.All(traffics, t => Assert.Equal(new DateTime(2024, 3, 5, 8, 30, 0), t.Original.TrafficDate));
         }
 
         [Fact]
