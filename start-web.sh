@@ -10,9 +10,9 @@ mkdir -p $run/logs
 : > $run/pids
 sites=(
   # folder                          site port  fastcgi port  index page
-  "102_MinolinTimeSilverlightWeb    8888       9102          -"
-  "109_MinolinWebActivationSocket   8890       9109          Activator.aspx"
-  "105_MinolinTimeWeb               8899       9105          -"
+  "Minolin.Time.Silverlight.Web     8888       9102          -"
+  "Minolin.Web.Activation.Socket    8890       9109          Activator.aspx"
+  "Minolin.Time.Web                 8899       9105          -"
 )
 servers=""
 for s in "${sites[@]}"; do

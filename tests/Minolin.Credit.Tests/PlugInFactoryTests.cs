@@ -12,7 +12,7 @@ namespace Minolin.Credit.Tests
         internal static string PlugInFolder(string kind)
         {
             var baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            return Path.GetFullPath(Path.Combine(baseDirectory, "../../../../../040_MinolinCreditManagementService/bin",
+            return Path.GetFullPath(Path.Combine(baseDirectory, "../../../../../Minolin.CreditManagement.Service/bin",
                 new DirectoryInfo(baseDirectory).Parent.Name, "net48", "PlugIns", kind));
         }
 

@@ -206,7 +206,7 @@ namespace Minolin.Parking.Tests
         {
             // The built service as it runs, with settings of its own: the port is the test's, and
             // SQL Server, which does not run here, is looked for on a closed port.
-            var output = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../020_MinolinParkingManagementMicroSer/bin",
+            var output = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../Minolin.ParkingManagement.MicroService/bin",
                 new DirectoryInfo(AppContext.BaseDirectory).Parent.Name, "net10.0"));
             var root = Directory.CreateTempSubdirectory("parking").FullName;
             // The service's own files are copied, as the host takes its base folder from where they

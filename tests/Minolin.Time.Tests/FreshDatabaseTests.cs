@@ -17,7 +17,7 @@ namespace Minolin.Time.Tests
     {
         private static string Schema([CallerFilePath] string path = null)
         {
-            return File.ReadAllText(Path.Combine(Path.GetDirectoryName(path), "..", "..", "083_MinolinTimeLog", "TimeSchema.sql"));
+            return File.ReadAllText(Path.Combine(Path.GetDirectoryName(path), "..", "..", "Minolin.Time.Log", "TimeSchema.sql"));
         }
 
         private static int[] SeededIDs(string insert)
