@@ -1129,7 +1129,7 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetCardTransactionReportEventArgs : ServiceHostOperationEventArgs
         {
-            // Read and filled only by the older handler in MinolinCreditManagementService.11, which nothing wires (the operation returns what .27/.28 fill).
+            // Read and filled only by the older handler in MinolinCreditManagementService.TransactionPrint, which nothing wires (the operation returns what .TransactionReports/.AggregateReports fill).
             public int? WorkShiftID { get; set; }
             public List<CardTransactionReportItem> Items { get; set; }
 
@@ -1237,7 +1237,7 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetUserTransactionReportEventArgs : ServiceHostOperationEventArgs
         {
-            // Read and filled only by the older handler in MinolinCreditManagementService.11, which nothing wires (the operation returns what .27/.28 fill).
+            // Read and filled only by the older handler in MinolinCreditManagementService.TransactionPrint, which nothing wires (the operation returns what .TransactionReports/.AggregateReports fill).
             public int? WorkShiftID { get; set; }
             public List<UserTransactionReportItem> Items { get; set; }
 
@@ -1385,7 +1385,7 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetCardTransactionAggregateReportEventArgs : ServiceHostOperationEventArgs
         {
-            // Read and filled only by the older handler in MinolinCreditManagementService.12, which nothing wires (the operation returns what .27/.28 fill).
+            // Read and filled only by the older handler in MinolinCreditManagementService.ItemTransactions, which nothing wires (the operation returns what .TransactionReports/.AggregateReports fill).
             public List<int> IDList { get; set; }
             public List<ItemTransactionAggregateReportForCard> Cards { get; set; }
 
@@ -1440,7 +1440,7 @@ namespace Minolin.CreditManagement.Service
         /// </summary>
         public class OnGetUserTransactionAggregateReportEventArgs : ServiceHostOperationEventArgs
         {
-            // Read and filled only by the older handler in MinolinCreditManagementService.12, which nothing wires (the operation returns what .27/.28 fill).
+            // Read and filled only by the older handler in MinolinCreditManagementService.ItemTransactions, which nothing wires (the operation returns what .TransactionReports/.AggregateReports fill).
             public List<int> IDList { get; set; }
             public List<ItemTransactionAggregateReportForUser> Users { get; set; }
 

@@ -518,7 +518,7 @@ namespace Minolin.CreditManagement.Service
             this.prvClientSocketService.OnRevokeItemTransaction += this.prvClientSocketService_OnRevokeItemTransaction;
             this.prvClientSocketService.OnGetLastItemTransaction += this.prvClientSocketService_OnGetLastItemTransaction;
 
-            // The card and user reports, as 039's contract returns them, are .27's and .28's.
+            // The card and user reports, as 039's contract returns them, are .TransactionReports' and .AggregateReports'.
             this.prvClientSocketService.OnGetCardTransactionReport += (sender, e) => this.RunWithCheck(_ => this.OnGetCardTransactionReport(sender, e), e);
             this.prvClientSocketService.OnGetCardTransactionDetailedReport += this.PrvClientSocketService_OnGetCardTransactionDetailedReport;
             this.prvClientSocketService.OnGetUserTransactionReport += (sender, e) => this.RunWithCheck(_ => this.OnGetUserTransactionReport(sender, e), e);

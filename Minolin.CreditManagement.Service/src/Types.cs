@@ -8,7 +8,7 @@ namespace Minolin.CreditManagement.Service
         /// <summary>The licence's product number (the registry serial ActivationHelper reads); not in the source.</summary>
         private const int ProductID = 65797;
 
-        /// <summary>The product's ability/limitation length, as PrepareService passes it (the same 8 that .11 and Program use).</summary>
+        /// <summary>The product's ability/limitation length, as PrepareService passes it (the same 8 that .TransactionPrint and Program use).</summary>
         private enum Product : byte
         {
             CreditManagement = 8,
@@ -82,7 +82,7 @@ namespace Minolin.CreditManagement.Service
 namespace Minolin.CreditManagement.ClientSocket
 {
     // The service names these two in the contract's namespace (the aliases in
-    // MinolinCreditManagementService.26.cs, ClientSocket.CreditType in .24); 039 does not hold them.
+    // MinolinCreditManagementService.Lifecycle.cs, ClientSocket.CreditType in .ExtensionRules); 039 does not hold them.
 
     /// <summary>A part of a card's credit; the numbers are ExpireType's (the expire queries' Type).</summary>
     public enum CreditType : byte
@@ -108,7 +108,7 @@ namespace Minolin.CreditManagement.ClientSocket
 
 namespace Minolin.CreditManagement.ClientSocket
 {
-    // The row types the wired report handlers (MinolinCreditManagementService.11/.12) build; 039
+    // The row types the wired report handlers (MinolinCreditManagementService.TransactionPrint/.ItemTransactions) build; 039
     // does not hold them.
 
     /// <summary>The kind of money transaction in a card or user report (the report's TranType).</summary>

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace Minolin.DeviceConsole.ClientSocket
 {
-    // Data contracts the service's handlers (021 MinolinDeviceConsoleService.3, .10-.13, .15) exchange.
+    // Data contracts the service's handlers (021 MinolinDeviceConsoleService.EmployeeLogin, .DeviceOperations, .DeviceStatus, .Employees, .EmployeeQueries, .TrafficLogs) exchange.
 
     [DataContract(Namespace = "http://www.devicevendor.example/deviceconsole/clientsocket/entities")]
     public enum TrafficState

@@ -91,7 +91,7 @@ namespace Minolin.DeviceConsole.ManagedPlugIns.Tests
             return (device, ws);
         }
 
-        /// <summary>The service registers a plug-in type through these (MinolinDeviceConsoleService.4).</summary>
+        /// <summary>The service registers a plug-in type through these (MinolinDeviceConsoleService.PrepareService).</summary>
         [Fact]
         public void CategoriesAndParametersAreDescribedFromItsResources()
         {

@@ -5,9 +5,9 @@ namespace Minolin.DeviceConsole.Service
 {
     /// <summary>
     /// Members of the operations' event arguments beside those the operations set: DeviceID
-    /// names the called device, DeviceTypes the called device type (filled by .11's handlers);
-    /// the rest only the in-build handlers of .10-.13 read, which no operation is wired to any more
-    /// (the joined versions of .19-.29 answer those operations).
+    /// names the called device, DeviceTypes the called device type (filled by .DeviceStatus's handlers);
+    /// the rest only the in-build handlers of .DeviceOperations, .DeviceStatus, .Employees and .EmployeeQueries read, which no operation is wired to any more
+    /// (the joined versions of .EmployeeEditing to .DeviceQueries answer those operations).
     /// </summary>
     public partial class ClientSocketService
     {

@@ -3,7 +3,7 @@ using System.ServiceModel;
 
 namespace Minolin.DeviceConsole.Service
 {
-    /// <summary>The backing fields of the events whose add/remove accessors ClientSocketService.3-.5 write.</summary>
+    /// <summary>The backing fields of the events whose add/remove accessors ClientSocketService.EmployeesOperators, .BackupsTraffic and .ServiceInfo write.</summary>
     public partial class ClientSocketService
     {
         private EventHandler<OnAddCallbackEventArgs> prvOnAddCallback;

@@ -8,7 +8,7 @@ using System.ServiceModel;
 namespace Minolin.CreditManagement.Service
 {
     // The customer, card, credit transfer/refund/extension and settings operations, written like
-    // their siblings in .4: each raises its event with the call's arguments and hands back what the
+    // their siblings in .BuffetReceipts: each raises its event with the call's arguments and hands back what the
     // handler left in the args.
     public partial class ClientSocketService : WcfSingletonService<IClientSocket, BasicHttpBinding>, IClientSocket
     {

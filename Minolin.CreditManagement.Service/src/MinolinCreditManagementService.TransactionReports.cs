@@ -147,7 +147,7 @@ namespace Minolin.CreditManagement.Service
             return Result.Success;
         }
 
-#if false // Other versions: the wired incomplete-traffic handler is .11's (IncompleteTrafficManager), and .28 holds the aggregate reports as 039's contract asks them (dates, group, type), where these filter by a user the contract does not send.
+#if false // Other versions: the wired incomplete-traffic handler is .TransactionPrint's (IncompleteTrafficManager), and .AggregateReports holds the aggregate reports as 039's contract asks them (dates, group, type), where these filter by a user the contract does not send.
         /// <summary>
         /// Lists the cards returned by GetCardsWithEntryDateTime. The list can be narrowed by entry
         /// date and is returned with each card's relay and item name in e.incompleteTrafficList.
