@@ -17,8 +17,7 @@ namespace Minolin.DeviceConsole.UI
             var app = new App();
             app.InitializeComponent();
             app.ShutdownMode = ShutdownMode.OnExplicitShutdown;
-            var login = new LoginWindow();
-            if (login.ShowDialog() != true)
+            if (new LoginWindow().ShowDialog() != true)
             {
                 app.Shutdown();
                 return;

@@ -77,7 +77,7 @@ namespace Solmevel.Windows.Forms
                 return base.ConvertFrom(context, culture, value);
             if (text.Trim().Length == 0)
                 return null;
-            return (Time?)Time.Parse(text.Trim());
+            return Time.Parse(text.Trim());
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)

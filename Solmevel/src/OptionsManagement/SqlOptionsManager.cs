@@ -80,7 +80,7 @@ namespace Solmevel.OptionsManagement
         /// </summary>
         protected void SetOption(string name, object value)
         {
-            var text = value == null ? (object)DBNull.Value : value.ChangeTypeTo(typeof(string), CultureInfo.InvariantCulture);
+            var text = value == null ? DBNull.Value : value.ChangeTypeTo(typeof(string), CultureInfo.InvariantCulture);
             Run("UPDATE " + Quote(TableName) + " SET " + Quote(ValueParameterName) + " = @value WHERE " + Quote(NameParameterName) + " = @name;"
                 + " IF @@ROWCOUNT = 0 INSERT INTO " + Quote(TableName) + " (" + Quote(NameParameterName) + ", " + Quote(ValueParameterName) + ") VALUES (@name, @value);", command =>
             {

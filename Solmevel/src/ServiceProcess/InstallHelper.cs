@@ -60,8 +60,7 @@ namespace Solmevel.ServiceProcess
         public static bool MakeSelfInstallable<T>(string[] args, Logger logger, string displayName, ServiceStartMode startMode = ServiceStartMode.Automatic,
             ServiceAccount account = ServiceAccount.LocalSystem, bool throwInDesignModeException = false) where T : ServiceBase, new()
         {
-            var code = MakeSelfInstallableWithStatus<T>(args, logger, displayName, startMode, account, "", null, null, false, throwInDesignModeException);
-            return code != ExitCode.NoAction;
+            return MakeSelfInstallableWithStatus<T>(args, logger, displayName, startMode, account, "", null, null, false, throwInDesignModeException) != ExitCode.NoAction;
         }
 
         /// <summary>
