@@ -32,7 +32,7 @@ public static class Gsm7Utility
             index = ExtensionChars.IndexOf(c);
             if (index >= 0)
             {
-                yield return 0x1B;
+                yield return (byte)Escape;
                 yield return ExtensionCodes[index];
             }
             else
@@ -51,7 +51,7 @@ public static class Gsm7Utility
                 yield return index >= 0 ? ExtensionChars[index] : DefaultAlphabet[s];
                 escaped = false;
             }
-            else if (s == 0x1B)
+            else if (s == Escape)
                 escaped = true;
             else
                 yield return DefaultAlphabet[s];

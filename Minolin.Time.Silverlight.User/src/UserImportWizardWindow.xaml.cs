@@ -44,7 +44,7 @@ namespace Minolin.Time.Silverlight.User
                 case 5:
                     uxStepContent.Content = new UserImportToDB(prvImport);
                     break;
-                case 6:
+                case LastStep:
                     uxStepContent.Content = new UserImportRevive(prvImport);
                     break;
                 default:

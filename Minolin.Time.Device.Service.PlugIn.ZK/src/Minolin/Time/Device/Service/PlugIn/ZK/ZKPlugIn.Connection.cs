@@ -22,7 +22,7 @@ namespace Minolin.Time.Device.Service.PlugIn.ZK
             ChangeConnectionState(ConnectionState.Connecting);
             if (prvFace.Connect_Net((String)GetValue("IPAddress"), (UInt16)GetValue("Port")))
             {
-                if (prvFace.RegEvent(MachineNumber, 65535))
+                if (prvFace.RegEvent(MachineNumber, (int)EventType.ALL))
                 {
                     prvFace.OnAttTransactionEx += Face_OnAttTransactionEx;
                     ChangeConnectionState(ConnectionState.Connected);
