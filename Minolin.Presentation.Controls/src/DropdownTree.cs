@@ -135,7 +135,7 @@ namespace Minolin.Presentation.Controls
         }
         public new object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 
@@ -414,17 +414,17 @@ namespace Minolin.Presentation.Controls
             {
                 List<TreeViewItem> items = new List<TreeViewItem>();
                 items.Add(SelectedItem as TreeViewItem);
-                var tresw = GetTreeViewItem(prvContentTree, SelectedItem);
+                var treeItem = GetTreeViewItem(prvContentTree, SelectedItem);
                 // A container with its own ItemTemplate is returned as an object rather than a
                 // path, so ItemSelectedChange renders it through ItemTemplate instead of as text.
-                if (tresw.ItemTemplate != null)
+                if (treeItem.ItemTemplate != null)
                 {
-                    return tresw;
+                    return treeItem;
                 }
-                while (tresw != null)
+                while (treeItem != null)
                 {
-                    tresw = GetSelectedTreeViewItemParent(tresw) as TreeViewItem;
-                    if (tresw != null) items.Add(tresw);
+                    treeItem = GetSelectedTreeViewItemParent(treeItem) as TreeViewItem;
+                    if (treeItem != null) items.Add(treeItem);
                 }
                 // The list holds the leaf first and then each ancestor, so it is read backwards to
                 // put the root first. For example, leaf "C" under "B" under "A" is collected as
@@ -603,21 +603,21 @@ namespace Minolin.Presentation.Controls
         /// Same search one level down. The item is expanded before its children's containers are
         /// requested, for the same reason.
         /// </summary>
-        private TreeViewItem GetTreeViewItem(TreeViewItem Items, object item)
+        private TreeViewItem GetTreeViewItem(TreeViewItem tree, object item)
         {
-            if (Items != null)
+            if (tree != null)
             {
-                if (Items.Items.MoveCurrentToFirst())
+                if (tree.Items.MoveCurrentToFirst())
                 {
                     do
                     {
-                        if (Items.Items.CurrentItem == item)
-                            return (TreeViewItem)Items.ItemContainerGenerator.ContainerFromIndex(Items.Items.CurrentPosition);
-                    } while (Items.Items.MoveCurrentToNext());
-                    Items.IsExpanded = true;
-                    for (int i = 0; i < Items.Items.Count; i++)
+                        if (tree.Items.CurrentItem == item)
+                            return (TreeViewItem)tree.ItemContainerGenerator.ContainerFromIndex(tree.Items.CurrentPosition);
+                    } while (tree.Items.MoveCurrentToNext());
+                    tree.IsExpanded = true;
+                    for (int i = 0; i < tree.Items.Count; i++)
                     {
-                        var treeitem = (TreeViewItem)Items.ItemContainerGenerator.ContainerFromIndex(i);
+                        var treeitem = (TreeViewItem)tree.ItemContainerGenerator.ContainerFromIndex(i);
                         if (treeitem != null)
                             treeitem = GetTreeViewItem(treeitem, item);
                         if (treeitem != null)
@@ -786,10 +786,10 @@ namespace Minolin.Presentation.Controls
                     if (!string.IsNullOrEmpty(name))
                     {
                         prop = elementType.GetProperty(objectName);
-                        var nameValueType = prop.GetValue(element, null);
-                        if (nameValueType != null)
+                        var rawName = prop.GetValue(element, null);
+                        if (rawName != null)
                         {
-                            string nameValue = nameValueType.ToString();
+                            string nameValue = rawName.ToString();
                             if (this.FlowDirection == FlowDirection.LeftToRight)
                             {
                                 return nameValue + "/" + name;

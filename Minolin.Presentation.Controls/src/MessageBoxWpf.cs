@@ -486,7 +486,7 @@ namespace Minolin.Presentation.Controls
             // Wrapping width is a 700 cap for the whole window minus both borders, the 48 icon
             // column and 40 of margins. For example, with borders of 4 plus 1 on each side: 700 -
             // 10 - 48 - 40 = 602.
-            double Poswit = //عرض پیغام
+            double messageWidth = //عرض پیغام
                  (700 //مقدار از پیش تعیین شده
                  - (System.Windows.SystemParameters.ThickHorizontalBorderHeight
                  + System.Windows.SystemParameters.BorderWidth) * 2 //عرض گوشه های پنجره
@@ -495,7 +495,7 @@ namespace Minolin.Presentation.Controls
                  );
 
             // Unbounded height lets the text wrap at that width and grow downward.
-            System.Windows.Size Siz = new System.Windows.Size(Poswit, double.MaxValue);
+            System.Windows.Size Siz = new System.Windows.Size(messageWidth, double.MaxValue);
 
             this.uxMessageTextBlock.Text = text;
 

@@ -12,10 +12,10 @@ namespace Minolin.ServiceModel.Tests
     {
         internal static string FreeAddress()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
             return "http://127.0.0.1:" + port + "/";
         }
 
