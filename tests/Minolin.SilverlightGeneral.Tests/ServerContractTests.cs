@@ -7,7 +7,7 @@ using static Minolin.SilverlightGeneral.Tests.DataContractTests;
 
 namespace Minolin.SilverlightGeneral.Tests
 {
-    // Issue 23: the references' data types where they had drifted from the Time site's (102) own:
+    // The references' data types where they had drifted from the Time site's (102) own:
     // each server object read as the client's type and sent back as the server's.
     public class ServerContractTests
     {

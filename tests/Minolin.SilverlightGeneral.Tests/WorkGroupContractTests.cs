@@ -7,7 +7,7 @@ using Server = Minolin.Time.WorkGroup;
 
 namespace Minolin.SilverlightGeneral.Tests
 {
-    // Issue 23: the WorkGroup reference's data types against the work group library's own (107).
+    // The WorkGroup reference's data types against the work group library's own (107).
     public class WorkGroupContractTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using RequestClient = Minolin.Time.Silverlight.General.RequestServiceReference;
 
 namespace Minolin.TimeWeb.Tests
 {
-    // Issue 23: answers that the client's references could not read before they were aligned with the site's types.
+    // Answers that the client's references could not read before they were aligned with the site's types.
     public class ClientReferenceTests
     {
         private sealed class Callback : LogInClient.LogInServiceCallback

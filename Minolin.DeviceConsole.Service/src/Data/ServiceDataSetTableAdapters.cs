@@ -1,6 +1,6 @@
 // Hand-written table adapters of ServiceDataSet (the designer-generated ones are not in the
 // source): only the queries the service calls, T-SQL for SQL Server, every value a parameter.
-// The method names and argument orders follow the call sites (Appendix A of the map); every query
+// The method names and argument orders follow the service's call sites; every query
 // is written against the schema (Data/MinolinDeviceConsole.sql): settings, operators, method
 // access and access templates, groups and the operators' groups, callbacks and applications,
 // categories, device types, plug-in parameters and type mappings, devices and their parameters,
