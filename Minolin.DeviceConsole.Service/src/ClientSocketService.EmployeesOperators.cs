@@ -21,15 +21,15 @@ namespace Minolin.DeviceConsole.Service
                 // The current method is passed along so a handler shared across operations can
                 // tell which contract call it is serving; the filter arguments go through
                 // unchanged, so null filters are left for the handler to interpret.
-                var mva = new OnGetSummaryEmployeesEventArgs(MethodBase.GetCurrentMethod(), token, id, employeeCode, groupID, fullName, identificationType, deviceIdentificationType, categoryID, justAdmin, page);
-                onGetSummaryEmployees(this, mva);
+                var eventArgs = new OnGetSummaryEmployeesEventArgs(MethodBase.GetCurrentMethod(), token, id, employeeCode, groupID, fullName, identificationType, deviceIdentificationType, categoryID, justAdmin, page);
+                onGetSummaryEmployees(this, eventArgs);
                 // The out values are read back from the event args after all subscribers have run,
                 // so with several subscribers the last one to set a property decides what the
                 // client receives.
-                employees = mva.Employees;
-                totalEmployees = mva.TotalEmployees;
-                isLastPage = mva.IsLastPage;
-                return mva.ReturnValue;
+                employees = eventArgs.Employees;
+                totalEmployees = eventArgs.TotalEmployees;
+                isLastPage = eventArgs.IsLastPage;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -74,12 +74,12 @@ namespace Minolin.DeviceConsole.Service
             // sent it.
             if (onAddEmployee != null)
             {
-                var mva = new OnAddEmployeeEventArgs(MethodBase.GetCurrentMethod(), token, employee);
-                onAddEmployee(this, mva);
+                var eventArgs = new OnAddEmployeeEventArgs(MethodBase.GetCurrentMethod(), token, employee);
+                onAddEmployee(this, eventArgs);
                 // The ref parameter is overwritten with the args value, so a handler that sets
                 // Employee to null sends null back to the client.
-                employee = mva.Employee;
-                return mva.ReturnValue;
+                employee = eventArgs.Employee;
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -106,9 +106,9 @@ namespace Minolin.DeviceConsole.Service
             var onEditEmployee = prvOnEditEmployee;
             if (onEditEmployee != null)
             {
-                var mva = new OnEditEmployeeEventArgs(MethodBase.GetCurrentMethod(), token, originalEmployee, newEmployee);
-                onEditEmployee(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnEditEmployeeEventArgs(MethodBase.GetCurrentMethod(), token, originalEmployee, newEmployee);
+                onEditEmployee(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -135,10 +135,10 @@ namespace Minolin.DeviceConsole.Service
             var onChangeEmployeeCodes = prvOnChangeEmployeeCodes;
             if (onChangeEmployeeCodes != null)
             {
-                var mva = new OnChangeEmployeeCodesEventArgs(MethodBase.GetCurrentMethod(), token, codes);
-                onChangeEmployeeCodes(this, mva);
-                resultchanges = mva.ResultChanges;
-                return mva.ReturnValue;
+                var eventArgs = new OnChangeEmployeeCodesEventArgs(MethodBase.GetCurrentMethod(), token, codes);
+                onChangeEmployeeCodes(this, eventArgs);
+                resultchanges = eventArgs.ResultChanges;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -166,9 +166,9 @@ namespace Minolin.DeviceConsole.Service
             var onChangeEmployeeCode = prvOnChangeEmployeeCode;
             if (onChangeEmployeeCode != null)
             {
-                var mva = new OnChangeEmployeeCodeEventArgs(MethodBase.GetCurrentMethod(), token, EmployeeID, NewCode, state);
-                onChangeEmployeeCode(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnChangeEmployeeCodeEventArgs(MethodBase.GetCurrentMethod(), token, EmployeeID, NewCode, state);
+                onChangeEmployeeCode(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -191,9 +191,9 @@ namespace Minolin.DeviceConsole.Service
             var onRemoveEmployee = prvOnRemoveEmployee;
             if (onRemoveEmployee != null)
             {
-                var mva = new OnRemoveEmployeeEventArgs(MethodBase.GetCurrentMethod(), token, employee);
-                onRemoveEmployee(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnRemoveEmployeeEventArgs(MethodBase.GetCurrentMethod(), token, employee);
+                onRemoveEmployee(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -215,10 +215,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetEmployeeStatus = prvOnGetEmployeeStatus;
             if (onGetEmployeeStatus != null)
             {
-                var mva = new OnGetEmployeeStatusEventArgs(MethodBase.GetCurrentMethod(), token, employeeID);
-                onGetEmployeeStatus(this, mva);
-                isActive = mva.IsActive;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetEmployeeStatusEventArgs(MethodBase.GetCurrentMethod(), token, employeeID);
+                onGetEmployeeStatus(this, eventArgs);
+                isActive = eventArgs.IsActive;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -250,9 +250,9 @@ namespace Minolin.DeviceConsole.Service
             var onSetEmployeeStatus = prvOnSetEmployeeStatus;
             if (onSetEmployeeStatus != null)
             {
-                var mva = new OnSetEmployeeStatusEventArgs(MethodBase.GetCurrentMethod(), token, employeeID, timestamp, isActive);
-                onSetEmployeeStatus(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnSetEmployeeStatusEventArgs(MethodBase.GetCurrentMethod(), token, employeeID, timestamp, isActive);
+                onSetEmployeeStatus(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -275,9 +275,9 @@ namespace Minolin.DeviceConsole.Service
             var onSetEmployeeGroup = prvOnSetEmployeeGroup;
             if (onSetEmployeeGroup != null)
             {
-                var mva = new OnSetEmployeeGroupEventArgs(MethodBase.GetCurrentMethod(), token, employeeID, timestamp, groupIDs);
-                onSetEmployeeGroup(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnSetEmployeeGroupEventArgs(MethodBase.GetCurrentMethod(), token, employeeID, timestamp, groupIDs);
+                onSetEmployeeGroup(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -300,10 +300,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetEmployeeExtraPropartySchema = prvOnGetEmployeeExtraPropartySchema;
             if (onGetEmployeeExtraPropartySchema != null)
             {
-                var mva = new OnGetEmployeeExtraPropartySchemaEventArgs(MethodBase.GetCurrentMethod(), token, culture);
-                onGetEmployeeExtraPropartySchema(this, mva);
-                extraPropartys = mva.ExtraProparty;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetEmployeeExtraPropartySchemaEventArgs(MethodBase.GetCurrentMethod(), token, culture);
+                onGetEmployeeExtraPropartySchema(this, eventArgs);
+                extraPropartys = eventArgs.ExtraProparty;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -328,10 +328,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetSupportedIdentifications = prvOnGetSupportedIdentifications;
             if (onGetSupportedIdentifications != null)
             {
-                var mva = new OnGetSupportedIdentificationsEventArgs(MethodBase.GetCurrentMethod(), token);
-                onGetSupportedIdentifications(this, mva);
-                identificationInfo = mva.IdentificationInfo;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetSupportedIdentificationsEventArgs(MethodBase.GetCurrentMethod(), token);
+                onGetSupportedIdentifications(this, eventArgs);
+                identificationInfo = eventArgs.IdentificationInfo;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -358,10 +358,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetOperators = prvOnGetOperators;
             if (onGetOperators != null)
             {
-                var mva = new OnGetOperatorsEventArgs(MethodBase.GetCurrentMethod(), token, id, firstName, lastName, isActive, isLocked, groupID);
-                onGetOperators(this, mva);
-                operators = mva.Operators;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetOperatorsEventArgs(MethodBase.GetCurrentMethod(), token, id, firstName, lastName, isActive, isLocked, groupID);
+                onGetOperators(this, eventArgs);
+                operators = eventArgs.Operators;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -389,10 +389,10 @@ namespace Minolin.DeviceConsole.Service
             var onAddOperator = prvOnAddOperator;
             if (onAddOperator != null)
             {
-                var mva = new OnAddOperatorEventArgs(MethodBase.GetCurrentMethod(), token, opr);
-                onAddOperator(this, mva);
-                opr = mva.Operator;
-                return mva.ReturnValue;
+                var eventArgs = new OnAddOperatorEventArgs(MethodBase.GetCurrentMethod(), token, opr);
+                onAddOperator(this, eventArgs);
+                opr = eventArgs.Operator;
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -413,9 +413,9 @@ namespace Minolin.DeviceConsole.Service
             var onEditOperator = prvOnEditOperator;
             if (onEditOperator != null)
             {
-                var mva = new OnEditOperatorEventArgs(MethodBase.GetCurrentMethod(), token, originalOperator, newOperator);
-                onEditOperator(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnEditOperatorEventArgs(MethodBase.GetCurrentMethod(), token, originalOperator, newOperator);
+                onEditOperator(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -437,9 +437,9 @@ namespace Minolin.DeviceConsole.Service
             var onRemoveOperator = prvOnRemoveOperator;
             if (onRemoveOperator != null)
             {
-                var mva = new OnRemoveOperatorEventArgs(MethodBase.GetCurrentMethod(), token, opr);
-                onRemoveOperator(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnRemoveOperatorEventArgs(MethodBase.GetCurrentMethod(), token, opr);
+                onRemoveOperator(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -466,9 +466,9 @@ namespace Minolin.DeviceConsole.Service
             var onChangePassword = prvOnChangePassword;
             if (onChangePassword != null)
             {
-                var mva = new OnChangePasswordEventArgs(MethodBase.GetCurrentMethod(), token, operatorID, oldPassword, newPassword, timestamp);
-                onChangePassword(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnChangePasswordEventArgs(MethodBase.GetCurrentMethod(), token, operatorID, oldPassword, newPassword, timestamp);
+                onChangePassword(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -492,9 +492,9 @@ namespace Minolin.DeviceConsole.Service
             var onResetPassword = prvOnResetPassword;
             if (onResetPassword != null)
             {
-                var mva = new OnResetPasswordEventArgs(MethodBase.GetCurrentMethod(), token, operatorID, timestamp);
-                onResetPassword(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnResetPasswordEventArgs(MethodBase.GetCurrentMethod(), token, operatorID, timestamp);
+                onResetPassword(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -516,10 +516,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetOperatorStatus = prvOnGetOperatorStatus;
             if (onGetOperatorStatus != null)
             {
-                var mva = new OnGetOperatorStatusEventArgs(MethodBase.GetCurrentMethod(), token, operatorID);
-                onGetOperatorStatus(this, mva);
-                isActive = mva.IsActive;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetOperatorStatusEventArgs(MethodBase.GetCurrentMethod(), token, operatorID);
+                onGetOperatorStatus(this, eventArgs);
+                isActive = eventArgs.IsActive;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -547,9 +547,9 @@ namespace Minolin.DeviceConsole.Service
             var onSetOperatorStatus = prvOnSetOperatorStatus;
             if (onSetOperatorStatus != null)
             {
-                var mva = new OnSetOperatorStatusEventArgs(MethodBase.GetCurrentMethod(), token, operatorID, timestamp, isActive);
-                onSetOperatorStatus(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnSetOperatorStatusEventArgs(MethodBase.GetCurrentMethod(), token, operatorID, timestamp, isActive);
+                onSetOperatorStatus(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -573,9 +573,9 @@ namespace Minolin.DeviceConsole.Service
             var onUnlockOperator = prvOnUnlockOperator;
             if (onUnlockOperator != null)
             {
-                var mva = new OnUnlockOperatorEventArgs(MethodBase.GetCurrentMethod(), token, operatorID);
-                onUnlockOperator(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnUnlockOperatorEventArgs(MethodBase.GetCurrentMethod(), token, operatorID);
+                onUnlockOperator(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -602,10 +602,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetLogList = prvOnGetLogList;
             if (onGetLogList != null)
             {
-                var mva = new OnGetLogListEventArgs(MethodBase.GetCurrentMethod(), token, userID, entityID, actionID, startDate, endDate, description);
-                onGetLogList(this, mva);
-                logs = mva.Logs;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetLogListEventArgs(MethodBase.GetCurrentMethod(), token, userID, entityID, actionID, startDate, endDate, description);
+                onGetLogList(this, eventArgs);
+                logs = eventArgs.Logs;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -633,9 +633,9 @@ namespace Minolin.DeviceConsole.Service
             {
                 // ClearServiceLog carries only the token, so it uses the base
                 // ServiceHostOperationEventArgs rather than a dedicated args type.
-                var mva = new ServiceHostOperationEventArgs(MethodBase.GetCurrentMethod(), token);
-                onClearServiceLog(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new ServiceHostOperationEventArgs(MethodBase.GetCurrentMethod(), token);
+                onClearServiceLog(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -660,10 +660,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetSetting = prvOnGetSetting;
             if (onGetSetting != null)
             {
-                var mva = new OnGetSettingEventArgs(MethodBase.GetCurrentMethod(), token);
-                onGetSetting(this, mva);
-                setting = mva.Setting;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetSettingEventArgs(MethodBase.GetCurrentMethod(), token);
+                onGetSetting(this, eventArgs);
+                setting = eventArgs.Setting;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -689,9 +689,9 @@ namespace Minolin.DeviceConsole.Service
             var onSetSetting = prvOnSetSetting;
             if (onSetSetting != null)
             {
-                var mva = new OnSetSettingEventArgs(MethodBase.GetCurrentMethod(), token, setting);
-                onSetSetting(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnSetSettingEventArgs(MethodBase.GetCurrentMethod(), token, setting);
+                onSetSetting(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -719,10 +719,10 @@ namespace Minolin.DeviceConsole.Service
             var onResetSetting = prvOnResetSetting;
             if (onResetSetting != null)
             {
-                var mva = new OnResetSettingEventArgs(MethodBase.GetCurrentMethod(), token);
-                onResetSetting(this, mva);
-                setting = mva.Setting;
-                return mva.ReturnValue;
+                var eventArgs = new OnResetSettingEventArgs(MethodBase.GetCurrentMethod(), token);
+                onResetSetting(this, eventArgs);
+                setting = eventArgs.Setting;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -750,10 +750,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetTransferTemplates = prvOnGetTransferTemplates;
             if (onGetTransferTemplates != null)
             {
-                var mva = new OnGetTransferTemplatesEventArgs(MethodBase.GetCurrentMethod(), token);
-                onGetTransferTemplates(this, mva);
-                TransferTemplates = mva.TransferTemplates;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetTransferTemplatesEventArgs(MethodBase.GetCurrentMethod(), token);
+                onGetTransferTemplates(this, eventArgs);
+                TransferTemplates = eventArgs.TransferTemplates;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -779,9 +779,9 @@ namespace Minolin.DeviceConsole.Service
             var onSetTransferTemplates = prvOnSetTransferTemplates;
             if (onSetTransferTemplates != null)
             {
-                var mva = new OnSetTransferTemplatesEventArgs(MethodBase.GetCurrentMethod(), token, TransferTemplates);
-                onSetTransferTemplates(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnSetTransferTemplatesEventArgs(MethodBase.GetCurrentMethod(), token, TransferTemplates);
+                onSetTransferTemplates(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -805,10 +805,10 @@ namespace Minolin.DeviceConsole.Service
             var onGetCallbacks = prvOnGetCallbacks;
             if (onGetCallbacks != null)
             {
-                var mva = new OnGetCallbacksEventArgs(MethodBase.GetCurrentMethod(), token, applicationID);
-                onGetCallbacks(this, mva);
-                callbackInfos = mva.CallbackInfos;
-                return mva.ReturnValue;
+                var eventArgs = new OnGetCallbacksEventArgs(MethodBase.GetCurrentMethod(), token, applicationID);
+                onGetCallbacks(this, eventArgs);
+                callbackInfos = eventArgs.CallbackInfos;
+                return eventArgs.ReturnValue;
             }
             else
             {
@@ -836,10 +836,10 @@ namespace Minolin.DeviceConsole.Service
             var onAddCallback = prvOnAddCallback;
             if (onAddCallback != null)
             {
-                var mva = new OnAddCallbackEventArgs(MethodBase.GetCurrentMethod(), token, callbackInfo);
-                onAddCallback(this, mva);
-                callbackInfo = mva.CallbackInfo;
-                return mva.ReturnValue;
+                var eventArgs = new OnAddCallbackEventArgs(MethodBase.GetCurrentMethod(), token, callbackInfo);
+                onAddCallback(this, eventArgs);
+                callbackInfo = eventArgs.CallbackInfo;
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
@@ -864,9 +864,9 @@ namespace Minolin.DeviceConsole.Service
             var onEditCallback = prvOnEditCallback;
             if (onEditCallback != null)
             {
-                var mva = new OnEditCallbackEventArgs(MethodBase.GetCurrentMethod(), token, originalCallbackInfo, newCallbackInfo);
-                onEditCallback(this, mva);
-                return mva.ReturnValue;
+                var eventArgs = new OnEditCallbackEventArgs(MethodBase.GetCurrentMethod(), token, originalCallbackInfo, newCallbackInfo);
+                onEditCallback(this, eventArgs);
+                return eventArgs.ReturnValue;
             }
             else
                 return Result.OnGetEventNull;
