@@ -149,7 +149,7 @@ namespace BootstrapperUI
             CBSApplication.BSADispatcher.Invoke(new Action(() =>
                 {
                     // The bar's range is 0 to 100, matching the percentage.
-                    InstallProgress.Value = (double)e.ProgressPercentage;
+                    InstallProgress.Value = e.ProgressPercentage;
                     if (prvCancel)
                         e.Result = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.Result.Cancel;
                 }));

@@ -135,7 +135,7 @@ namespace Minolin.Core.Presentation.Controls
         }
         public new object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 

@@ -161,8 +161,8 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.Syrilin
                             CardDrown(args);
                             bool finfer = false;
                             UserInfoCard.AuthenticationMode = CUDP.AuthenticationMode.AuthenticationCardOnly;
-                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress, (int)Port, true, BlockingTimeout, 3, command, finfer, UserInfoCard, true);
-                            SyrilinSDK.ShowMessage(args.Message, 3, IPAddress, (int)Port, IsBlocking, BlockingTimeout, 3);
+                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress, Port, true, BlockingTimeout, 3, command, finfer, UserInfoCard, true);
+                            SyrilinSDK.ShowMessage(args.Message, 3, IPAddress, Port, IsBlocking, BlockingTimeout, 3);
                             break;
                         case CUDP.ServerModeCommand.SMIDSearchCard:
                             clsUserInfo UserInfoCardSearch = new clsUserInfo();
@@ -177,33 +177,33 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.Syrilin
                             bool finfer1 = false;
                             SendMessage("Match CardID With PersonnelID", MessageType.Debug);
                             UserInfoCardSearch.AuthenticationMode = CUDP.AuthenticationMode.AuthenticationCardOnly;
-                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress, (int)Port, true, BlockingTimeout, 5, command, finfer1, UserInfoCardSearch, true);
-                            SyrilinSDK.ShowMessage(args1.Message, 3, IPAddress, (int)Port, IsBlocking, BlockingTimeout, 5);
+                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress, Port, true, BlockingTimeout, 5, command, finfer1, UserInfoCardSearch, true);
+                            SyrilinSDK.ShowMessage(args1.Message, 3, IPAddress, Port, IsBlocking, BlockingTimeout, 5);
                             break;
                         case CUDP.ServerModeCommand.SMIDSearchPersonnel:
                             clsUserInfo UserInfoPersonnel = new clsUserInfo();
                             UserInfoPersonnel.PersonnelID = rnd.Next();
                             UserInfoPersonnel.AuthenticationMode = CUDP.AuthenticationMode.AuthenticationCardPlusFingerprint;
-                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress.ToString(), (int)Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoPersonnel, true);
+                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress.ToString(), Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoPersonnel, true);
                             break;
                         case CUDP.ServerModeCommand.SMIDSearchPersonnelPlusFingerprint:
                             clsUserInfo UserInfoPersonnelPlusFingerprint = new clsUserInfo();
                             UserInfoPersonnelPlusFingerprint.PersonnelID = rnd.Next();
                             UserInfoPersonnelPlusFingerprint.AuthenticationMode = CUDP.AuthenticationMode.AuthenticationCardPlusFingerprint;
-                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress.ToString(), (int)Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoPersonnelPlusFingerprint, true);
+                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress.ToString(), Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoPersonnelPlusFingerprint, true);
 
                             break;
                         case CUDP.ServerModeCommand.SMIDSearchPersonnelPlusFingerprintPlusAdmin:
                             clsUserInfo UserInfoPersonnelPlusFingerprintPlusAdmin = new clsUserInfo();
                             UserInfoPersonnelPlusFingerprintPlusAdmin.PersonnelID = rnd.Next();
                             UserInfoPersonnelPlusFingerprintPlusAdmin.AuthenticationMode = CUDP.AuthenticationMode.AuthenticationCardPlusAdmin;
-                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress.ToString(), (int)Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoPersonnelPlusFingerprintPlusAdmin, true);
+                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress.ToString(), Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoPersonnelPlusFingerprintPlusAdmin, true);
                             break;
                         case CUDP.ServerModeCommand.SMIDSearchAndFetchPersonnel:
                             clsUserInfo UserInfoAndFetchPersonnel = new clsUserInfo();
                             UserInfoAndFetchPersonnel.PersonnelID = rnd.Next();
                             UserInfoAndFetchPersonnel.AuthenticationMode = CUDP.AuthenticationMode.AuthenticationCardOnly;
-                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress, (int)Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoAndFetchPersonnel, true);
+                            SyrilinSDK.ServerModeSendResultToDevice(IPAddress, Port, IsBlocking, BlockingTimeout, 3, command, false, UserInfoAndFetchPersonnel, true);
                             break;
                     }
                 }

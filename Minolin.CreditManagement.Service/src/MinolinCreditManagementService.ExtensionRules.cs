@@ -219,10 +219,10 @@ namespace Minolin.CreditManagement.Service
                         firstCreditDate = null;
                         creditExpirationDate = cardCreditData.CreditExpireDate.Value.AddDays(transactionValidDuration.Value);
                         DateTime? lastCardRefundTransactionDateTime =
-                            (DateTime?)queryTa.GetLastCardRefundTransactionDateTime(cardID, null);
+                            queryTa.GetLastCardRefundTransactionDateTime(cardID, null);
 
                         DateTime? lastExpireDateTime =
-                            (DateTime?)queryTa.GetLastCardExpireCardTransactionDateTime(cardID, (byte)ClientSocket.CreditType.Normal, null);
+                            queryTa.GetLastCardExpireCardTransactionDateTime(cardID, (byte)ClientSocket.CreditType.Normal, null);
 
                         DateTime? from;
                         if (lastCardRefundTransactionDateTime != null && lastExpireDateTime != null)
@@ -486,9 +486,9 @@ namespace Minolin.CreditManagement.Service
                             giftExpirationDate = null;
                         }
                         DateTime? lastCardRefundTransactionDateTime =
-                                (DateTime?)queryTa.GetLastCardRefundTransactionDateTime(cardID, null);
+                                queryTa.GetLastCardRefundTransactionDateTime(cardID, null);
                         DateTime? lastExpireDateTime =
-                            (DateTime?)queryTa.GetLastCardExpireCardTransactionDateTime(cardID, (byte)ClientSocket.CreditType.Gift, null);
+                            queryTa.GetLastCardExpireCardTransactionDateTime(cardID, (byte)ClientSocket.CreditType.Gift, null);
 
                         DateTime? from;
                         if (lastCardRefundTransactionDateTime != null && lastExpireDateTime != null)

@@ -85,12 +85,12 @@ namespace Minolin.CreditManagement.Service
                 queriesTableAdapter.Connection = tr.Connection;
                 queriesTableAdapter.Transaction = tr;
             }
-            var lastCardChargeTransactionDateTime = (DateTime?)queriesTableAdapter.GetLastCardChargeTransactionDateTime(cardID, toDateTime);
-            var lastCardItemTransactionDateTime = (DateTime?)queriesTableAdapter.GetLastCardItemTransactionDateTime(cardID, toDateTime);
-            var lastCardRefundTransactionDateTime = (DateTime?)queriesTableAdapter.GetLastCardRefundTransactionDateTime(cardID, toDateTime);
-            var lastCardTransferDateTime = (DateTime?)queriesTableAdapter.GetLastCardTransferDateTime(cardID, toDateTime);
+            var lastCardChargeTransactionDateTime = queriesTableAdapter.GetLastCardChargeTransactionDateTime(cardID, toDateTime);
+            var lastCardItemTransactionDateTime = queriesTableAdapter.GetLastCardItemTransactionDateTime(cardID, toDateTime);
+            var lastCardRefundTransactionDateTime = queriesTableAdapter.GetLastCardRefundTransactionDateTime(cardID, toDateTime);
+            var lastCardTransferDateTime = queriesTableAdapter.GetLastCardTransferDateTime(cardID, toDateTime);
             // Only expiry rows for the given target count. The other four queries ignore target.
-            var lastCardExpireCardTransactionDateTime = (DateTime?)queriesTableAdapter.GetLastCardExpireCardTransactionDateTime(cardID, target, toDateTime);
+            var lastCardExpireCardTransactionDateTime = queriesTableAdapter.GetLastCardExpireCardTransactionDateTime(cardID, target, toDateTime);
             List<Tuple<Transaction, DateTime>> list = new List<Tuple<Transaction, DateTime>>();
             if (lastCardChargeTransactionDateTime.HasValue)
                 list.Add(Tuple.Create(Transaction.Charge, lastCardChargeTransactionDateTime.Value));

@@ -203,7 +203,7 @@ namespace Minolin.CreditManagement.Service
                     if (e.DateTime == DateTime.Today)
                     {
                         endDate = DateTime.Now;
-                        var lastChargeDateTime = (DateTime?)QueriesTableAdapter.GetLastUserChargeTransactionDateTime(e.UserID, endDate);
+                        var lastChargeDateTime = QueriesTableAdapter.GetLastUserChargeTransactionDateTime(e.UserID, endDate);
                         var lastRefundDateTime = QueriesTableAdapter.GetLastUserRefundTransactionDateTime(e.UserID, endDate);
                         // When both a charge and a refund exist, the later one wins only if it
                         // happened today. If the later one is older than today, the refund is

@@ -201,7 +201,7 @@ namespace Minolin.CreditManagement.Service
                 {
                     e.DeviceCategories = adapter.GetDeviceCategories().Select(n => new DeviceCategory()
                     {
-                        ID = (int)n.ID,
+                        ID = n.ID,
                         Name = n.Name
                     }).ToList();
                 }

@@ -1140,7 +1140,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
             {
                 deviceInfo = new DeviceInfo();
                 deviceInfo.IP = IPDevice;
-                deviceInfo.Port = (ushort)PortDevice;
+                deviceInfo.Port = PortDevice;
                 // Counts are read only while connected. Otherwise NotAvailable is returned with
                 // only IP and port filled.
                 if (ConnectionState == ConnectionState.Connected)

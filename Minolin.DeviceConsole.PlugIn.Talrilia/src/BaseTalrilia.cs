@@ -522,7 +522,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                                                     // A PIN arrives as the integer in Buffer, so leading
                                                     // zeros are lost: a stored 0123 is read back as
                                                     // "123".
-                                                    Pass = ((int)Buffer).ToString();
+                                                    Pass = Buffer.ToString();
                                                 }
                                                 else if (ConvertValues.IdentificationType(item.BackupNumber) == DeviceIdentificationType.Card)
                                                 {
@@ -570,7 +570,7 @@ namespace Minolin.DeviceConsole.PlugIn.Talrilia
                             var Added = new Employee()
                             {
                                 IdentificationInfos = new List<IdentificationInfo>(),
-                                EmployeeCode = (long)code,
+                                EmployeeCode = code,
                                 FullName = "",
                                 EmployeeExtraDatas = new List<EmployeeEx>(),
                                 IsAdmin = Admin == 1,

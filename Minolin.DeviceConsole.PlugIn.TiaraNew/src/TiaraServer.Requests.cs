@@ -181,8 +181,8 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 
         public override void CheckParameter(DataTable parameterValues, out List<ParameterCheckResult> checkResults)
         {
-            string DeviceName = (string)GetValue("DeviceName").CastDir<string>();
-            ushort port = (ushort)GetValue("Port").CastDir<ushort>();
+            string DeviceName = GetValue("DeviceName").CastDir<string>();
+            ushort port = GetValue("Port").CastDir<ushort>();
             checkResults = new List<ParameterCheckResult>();
             // The same "Timeout" entry is reported when the device name is missing.
             if (GetValue("Timeout") == null || DeviceName == null)
@@ -192,7 +192,7 @@ namespace Minolin.DeviceConsole.PlugIn.TiaraNew
 
             // Timeout is in seconds and must be at least 10, which the Timeout property turns into
             // at least 10000 ms.
-            if ((ushort)GetValue("Timeout").CastDir<ushort>() < 10)
+            if (GetValue("Timeout").CastDir<ushort>() < 10)
             {
                 checkResults.Add(new ParameterCheckResult(CheckResult.InvalidType, "Timeout"));
             }

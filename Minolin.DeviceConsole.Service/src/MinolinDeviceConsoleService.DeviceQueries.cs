@@ -655,7 +655,7 @@ namespace Minolin.DeviceConsole.Service
                         {
                             EmployeeCode = r.Code,
                             EmployeeID = r.ID,
-                            FullName = r.IsFullNameNull() ? (string)null : r.FullName,
+                            FullName = r.IsFullNameNull() ? null : r.FullName,
                             State = ExistenceState.Local,
                             IdentificationType = IdentificationType.Nocard
                         });
