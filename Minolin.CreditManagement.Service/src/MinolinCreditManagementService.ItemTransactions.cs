@@ -334,7 +334,7 @@ namespace Minolin.CreditManagement.Service
                     var cardCredit = CardExpiration(itemTransaction.CardID, out hasAtStart, null, false);
 
                     // Get last transaction
-                    var lastTransaction = GetLastTransaction(itemTransaction.CardID, transaction, 1, null);
+                    var lastTransaction = GetLastTransaction(itemTransaction.CardID, transaction, (byte)CreditType.Credit, null);
 
                     // Get card group id
                     var cardGroupID =

@@ -592,7 +592,7 @@ namespace Minolin.CreditManagement.Service
                     // The refund can be undone only while it is still the card's latest
                     // transaction, matched by type and exact DateTime. Any later activity on the
                     // card gives State 2.
-                    var last = GetLastTransaction(transaction1.CardID, null, 1, null);
+                    var last = GetLastTransaction(transaction1.CardID, null, (byte)CreditType.Credit, null);
                     if (last.Item1 != Transaction.Refund || transaction1.DateTime != last.Item2)
                     {
                         e.State = 2;

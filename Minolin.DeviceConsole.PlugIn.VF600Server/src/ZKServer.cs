@@ -50,7 +50,7 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
 
         public ZKServer()
         {
-            prvTempBuffer = new byte[131072];
+            prvTempBuffer = new byte[BufferLenght];
             prvSleep = new AutoResetEvent(false);
             prvDispatcher = Dispatcher.Create(new EventHandler(InitializeFace), null, ApartmentState.STA, ThreadPriority.Lowest);
             prvTimerReconnectPeriod = new Timer(ReconectTimer);
@@ -67,7 +67,7 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
         {
             DisconnectPrivate(invokeWait: true);
             Connect();
-            prvTimerReconnectPeriod.Change(this.GetValue("ReconnectPeriod").CastDir<byte>() * 3600000, -1);
+            prvTimerReconnectPeriod.Change(this.GetValue("ReconnectPeriod").CastDir<byte>() * HourMillisecond, -1);
         }
 
         public override Result CheckAndReconnect()
@@ -82,7 +82,7 @@ namespace Minolin.DeviceConsole.PlugIn.VF600Server
             ConnectPrivate();
             // The one-shot reconnect timer is armed for ReconnectPeriod hours. Disconnect cancels
             // it with Change(-1, -1).
-            prvTimerReconnectPeriod.Change(this.GetValue("ReconnectPeriod").CastDir<byte>() * 3600000, -1);
+            prvTimerReconnectPeriod.Change(this.GetValue("ReconnectPeriod").CastDir<byte>() * HourMillisecond, -1);
         }
 
         private void ConnectPrivate()
