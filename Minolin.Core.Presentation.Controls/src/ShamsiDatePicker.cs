@@ -397,13 +397,13 @@ namespace Minolin.Core.Presentation.Controls
             {
                 if (i + 1 > firstWeekDay && i + 1 <= DayCountMonth + firstWeekDay)
                 {
-                    ItemCalender temp;
+                    ItemCalender dayItem;
 
                     // Checked wins over the today marker. Today uses IsChecked null as a third
                     // state, and only plain cells get the holiday flag.
                     if (DayChecked == TempShamsiDate.Day)
                     {
-                        temp = new ItemCalender
+                        dayItem = new ItemCalender
                         {
                             Day = (int)TempShamsiDate.Day,
                             IsChecked = true,
@@ -412,7 +412,7 @@ namespace Minolin.Core.Presentation.Controls
                     }
                     else if (DayToday == TempShamsiDate.Day)
                     {
-                        temp = new ItemCalender
+                        dayItem = new ItemCalender
                         {
                             Day = (int)TempShamsiDate.Day,
                             IsChecked = null,
@@ -430,7 +430,7 @@ namespace Minolin.Core.Presentation.Controls
                             Holyday = true;
                         }
 
-                        temp = new ItemCalender
+                        dayItem = new ItemCalender
                         {
                             Day = (int)TempShamsiDate.Day,
                             IsChecked = false,
@@ -438,9 +438,9 @@ namespace Minolin.Core.Presentation.Controls
                             IsHoliday = Holyday
                         };
                     }
-                    temp.PropertyChanged += DayCalender;
+                    dayItem.PropertyChanged += DayCalender;
 
-                    prvDayOfMonth.Add(temp);
+                    prvDayOfMonth.Add(dayItem);
                     TempShamsiDate = TempShamsiDate.AddDays(1);
                 }
                 else

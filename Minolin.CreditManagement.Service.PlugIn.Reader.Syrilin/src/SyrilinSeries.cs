@@ -152,12 +152,12 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.Syrilin
                             break;
                         case CUDP.ServerModeCommand.SMVerfyCard:
                             clsUserInfo UserInfoCard = new clsUserInfo();
-                            long temp = 0;
+                            long cardNumber = 0;
                             for (int i = 0; i < data.Length; i++)
                             {
-                                temp = temp * 256 + data[i];
+                                cardNumber = cardNumber * 256 + data[i];
                             }
-                            CardDrawnEventArgs args = new CardDrawnEventArgs(temp.ToString(), 1);
+                            CardDrawnEventArgs args = new CardDrawnEventArgs(cardNumber.ToString(), 1);
                             CardDrown(args);
                             bool finfer = false;
                             UserInfoCard.AuthenticationMode = CUDP.AuthenticationMode.AuthenticationCardOnly;
@@ -166,13 +166,13 @@ namespace Minolin.CreditManagement.Service.PlugIn.Reader.Syrilin
                             break;
                         case CUDP.ServerModeCommand.SMIDSearchCard:
                             clsUserInfo UserInfoCardSearch = new clsUserInfo();
-                            long temp1 = 0;
+                            long searchCardNumber = 0;
                             for (int i = 0; i < data.Length; i++)
                             {
-                                temp1 = temp1 * 256 + data[i];
+                                searchCardNumber = searchCardNumber * 256 + data[i];
                             }
 
-                            CardDrawnEventArgs args1 = new CardDrawnEventArgs(temp1.ToString(), 1);
+                            CardDrawnEventArgs args1 = new CardDrawnEventArgs(searchCardNumber.ToString(), 1);
                             CardDrown(args1);
                             bool finfer1 = false;
                             SendMessage("Match CardID With PersonnelID", MessageType.Debug);

@@ -179,16 +179,16 @@ namespace Minolin.CreditManagement.Service
 
                     // The reversing item transaction stores the split as negative amounts,
                     // together with the expiry dates from before this call, and links to the
-                    // purchase by its ID. Only a single inserted row (id5 == 1) counts as success.
-                    var id5 = _itemTransactionTableAdapter.InsertItemTransaction(buffetPurchaseFactorRow.PurchaseDateTime, null, card.ID, 0 - creditAmount, buffetPurchaseFactorRow.IsCustomerIDNull() ? (int?)null : buffetPurchaseFactorRow.CustomerID, 0 - giftAmount, 0 - transferAmount, lastCreditData.GiftExpireDate, lastCreditData.CreditExpireDate, lastCreditData.FirstGiftDate, lastCreditData.FirstCreditDate, lastCreditData.TransferExpireDate, 0, null, null, buffetPurchaseFactorRow.ID);
-                    if (id5 == 1)
+                    // purchase by its ID. Only a single inserted row (insertedRows == 1) counts as success.
+                    var insertedRows = _itemTransactionTableAdapter.InsertItemTransaction(buffetPurchaseFactorRow.PurchaseDateTime, null, card.ID, 0 - creditAmount, buffetPurchaseFactorRow.IsCustomerIDNull() ? (int?)null : buffetPurchaseFactorRow.CustomerID, 0 - giftAmount, 0 - transferAmount, lastCreditData.GiftExpireDate, lastCreditData.CreditExpireDate, lastCreditData.FirstGiftDate, lastCreditData.FirstCreditDate, lastCreditData.TransferExpireDate, 0, null, null, buffetPurchaseFactorRow.ID);
+                    if (insertedRows == 1)
                     {
                         // The new balance is the balance from before this call plus each refunded
                         // part. For example, credit 40 plus refunded credit 60 gives 100. The
                         // dates come from card.CreditData, which still holds the values from
                         // CardExpiration.
-                        var id6 = _cardCreditDataTableAdapter.UpdateCardCreditData(lastCreditData.GiftCreditAmount + giftAmount, card.CreditData.GiftExpireDate, lastCreditData.TransferCreditAmount + transferAmount, card.CreditData.TransferExpireDate, lastCreditData.CreditAmount + creditAmount, card.CreditData.CreditExpireDate, card.CreditData.FirstCreditDate, card.CreditData.FirstGiftDate, card.ID);
-                        if (id6 == 1)
+                        var updatedRows = _cardCreditDataTableAdapter.UpdateCardCreditData(lastCreditData.GiftCreditAmount + giftAmount, card.CreditData.GiftExpireDate, lastCreditData.TransferCreditAmount + transferAmount, card.CreditData.TransferExpireDate, lastCreditData.CreditAmount + creditAmount, card.CreditData.CreditExpireDate, card.CreditData.FirstCreditDate, card.CreditData.FirstGiftDate, card.ID);
+                        if (updatedRows == 1)
                             transactionSuccessful = true;
                     }
                     #endregion

@@ -242,9 +242,9 @@ namespace Minolin.DeviceConsole.PlugIn.AC
                             {
                                 var cards = CommonUtility.ConvertCardsFromBinaryBytes(identification.IdentificationData).Select(n =>
                                 {
-                                    var cidd = new UnmanagedData();
-                                    cidd.SetBytes(ProcessCard(n),scope);
-                                    return cidd;
+                                    var cardID = new UnmanagedData();
+                                    cardID.SetBytes(ProcessCard(n),scope);
+                                    return cardID;
                                 }).ToArray();
                                 var cardData = new CardData();
                                 cardData.SetCardIDs(cards,scope);

@@ -2267,7 +2267,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                             var rec = Minolin.Utility.Fingerprint.Union.FingerPrintProfile.ImportFromVirdiSensor(ms);
                                             if (rec.Length > 0)
                                             {
-                                                var rrf = rec.First();
+                                                var fingerPrintProfile = rec.First();
 
                                                 // This reverses the packing done in SetEmployee.
                                                 // FPID unpacks into one finger ID per template
@@ -2277,13 +2277,13 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                                 {
                                                     fin.FingerIDs = (ulong)itInfo.FPID;
                                                     int indexfi = 0;
-                                                    foreach (var itFi in rrf)
+                                                    foreach (var itFi in fingerPrintProfile)
                                                     {
                                                         itFi.FingerID = (FingerID)(fin[indexfi]);
                                                         indexfi++;
                                                     }
                                                 }
-                                                fingerData = rrf.GetBytes();
+                                                fingerData = fingerPrintProfile.GetBytes();
                                             }
                                             else
                                             {

@@ -255,10 +255,10 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 SendMessage($"Taffic ------ {str}", MessageType.Trace);
 
                                 mm = new MarkData();
-                                Traffic ss0 = GetTraffic(str, out mm);
+                                Traffic traffic = GetTraffic(str, out mm);
                                 // The total reported to the console is three times the record
                                 // count.
-                                TrafficAvailableEventArgs ts = new TrafficAvailableEventArgs(this, (uint?)(Traffics.Count * 3), 1, ss0.TrafficDate, ss0.EmployeeCode, ss0.TrafficType, 0, null, ss0.IdentificationType, true, false, mm, false);
+                                TrafficAvailableEventArgs ts = new TrafficAvailableEventArgs(this, (uint?)(Traffics.Count * 3), 1, traffic.TrafficDate, traffic.EmployeeCode, traffic.TrafficType, 0, null, traffic.IdentificationType, true, false, mm, false);
                                 OnTrafficReceived(ts);
                                 markData = mm;
                             }
@@ -426,8 +426,8 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                 }
                 if (password != null)
                 {
-                    string eming = Encoding.ASCII.GetString(password.IdentificationData);
-                    userInfo.Password = eming.Select(c => (byte)(c - '0')).ToArray();
+                    string passwordText = Encoding.ASCII.GetString(password.IdentificationData);
+                    userInfo.Password = passwordText.Select(c => (byte)(c - '0')).ToArray();
                 }
                 else
                 {

@@ -619,8 +619,8 @@ namespace Minolin.DeviceConsole.PlugIn.ZK
                                                 var leng = reader.ReadInt32();
                                                 if (leng != 0)
                                                 {
-                                                    var bommer = reader.ReadBytes(leng);
-                                                    var base64String = Convert.ToBase64String(bommer);
+                                                    var templateBytes = reader.ReadBytes(leng);
+                                                    var base64String = Convert.ToBase64String(templateBytes);
                                                     base.SendMessage($"SetEmployee SetUserTmpExStr(finger) {employee.EmployeeCode} {count} {string.IsNullOrEmpty(base64String)}", MessageType.Info);
 
                                                     if (!prvZK.SetUserTmpExStr(0, employee.EmployeeCode.ToString(), count, 0, base64String))

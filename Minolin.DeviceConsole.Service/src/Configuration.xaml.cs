@@ -52,9 +52,9 @@ namespace Minolin.DeviceConsole.Service
             // Loads the window icon from the assembly's compiled WPF resources so message boxes
             // show the same icon.
             System.Resources.ResourceManager prvRm = new System.Resources.ResourceManager("Minolin.DeviceConsole.Service.g", this.GetType().Assembly);
-            using (UnmanagedMemoryStream uif = prvRm.GetStream("images/deviceconsole.ico"))
+            using (UnmanagedMemoryStream iconStream = prvRm.GetStream("images/deviceconsole.ico"))
             {
-                ExMessageBoxWpf.IconWindow = new System.Drawing.Bitmap(uif);
+                ExMessageBoxWpf.IconWindow = new System.Drawing.Bitmap(iconStream);
             }
             prvErrors = new ObservableCollection<ErrorItem>();
             uxErrorContainer.ItemsSource = prvErrors;

@@ -67,9 +67,9 @@ namespace Minolin.DeviceConsole.Service
     		}
     		internal ClientSocket.Traffic zs(ServiceDataSet.DeviceEmployeeSuccessFullLogRow n)
     		{
-    			Der.Traffic xc = (new Der.Traffic { FullName = n.IsFullNameNull() ? null : n.FullName, EmployeeCode = n.EmployeeCode, DeviceID = n.IsDeviceIDNull() ? (int?)null : n.DeviceID, EmployeeID = n.IsEmployeeIDNull() ? (int?)null : n.EmployeeID, CustomTrafficTypeCode = n.TrafficTypeCustomCode, FaceShot = n.IsFaceShotNull() ? null : n.FaceShot, IdentificationType = (Der.IdentificationType)n.IdentificationType, IsTransferred = n.IsTransferred, IsValid = true, TrafficDate = n.CheckDateTime, TrafficType = (Minolin.DeviceConsole.ClientSocket.TrafficType)((int)n.TrafficTypeID) });
+    			Der.Traffic traffic = (new Der.Traffic { FullName = n.IsFullNameNull() ? null : n.FullName, EmployeeCode = n.EmployeeCode, DeviceID = n.IsDeviceIDNull() ? (int?)null : n.DeviceID, EmployeeID = n.IsEmployeeIDNull() ? (int?)null : n.EmployeeID, CustomTrafficTypeCode = n.TrafficTypeCustomCode, FaceShot = n.IsFaceShotNull() ? null : n.FaceShot, IdentificationType = (Der.IdentificationType)n.IdentificationType, IsTransferred = n.IsTransferred, IsValid = true, TrafficDate = n.CheckDateTime, TrafficType = (Minolin.DeviceConsole.ClientSocket.TrafficType)((int)n.TrafficTypeID) });
     
-    			return (xc);
+    			return (traffic);
     		}
     		/// <summary>
     		/// Fail-log rows carry no employee or name, and are always reported as not transferred

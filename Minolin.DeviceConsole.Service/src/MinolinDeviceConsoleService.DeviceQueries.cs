@@ -643,14 +643,14 @@ namespace Minolin.DeviceConsole.Service
 
                     // Left anti-join on employee code: it keeps the database rows that have no
                     // matching employee read from the terminal.
-                    var assignembly =
+                    var localOnlyEmployees =
                         local.GroupJoin(e.Employees, a => a.Code, b => b.EmployeeCode, (a, b) => new
                         {
                             Item = a,
                             Count = b.Count()
                         }).Where(n => n.Count == 0).Select(n => n.Item).ToList();
 
-                    foreach (var r in assignembly)
+                    foreach (var r in localOnlyEmployees)
                         e.Employees.Add(new DeviceEmployeeStatus()
                         {
                             EmployeeCode = r.Code,

@@ -115,7 +115,7 @@ namespace Minolin.DeviceConsole.Service
                         // Groups are bucketed by parent ID, with a null parent counted as key 0.
                         // Each bucket becomes the SubGroups list of its parent, so the same Group
                         // objects are shared between the dictionary and the tree.
-                        var prvGritupings =
+                        var prvGroupingsByParent =
                             (from groupix in prvGroups
                              group groupix by groupix.ParentID.GetValueOrDefault() into groupix
                              select groupix).ToDictionary(n => n.Key, n => n.ToList());
@@ -124,7 +124,7 @@ namespace Minolin.DeviceConsole.Service
                         // level and the other holds the index to resume from there.
                         Stack<int> prvDeepthStack = new Stack<int>();
                         Stack<Group> prvParentStack = new Stack<Group>();
-                        var prvGroupOrgTrees = prvGritupings.ContainsKey(0) ? prvGritupings[0] : new List<Group>();
+                        var prvGroupOrgTrees = prvGroupingsByParent.ContainsKey(0) ? prvGroupingsByParent[0] : new List<Group>();
                         int prvGroupCount = prvGroupOrgTrees.Count;
                         Group prvParentGroup = null;
 
@@ -142,11 +142,11 @@ namespace Minolin.DeviceConsole.Service
 
                             // The SubGroups == null check stops a group that was already expanded
                             // from being expanded again after the walk comes back up to it.
-                            if (prvGritupings.ContainsKey(prvGroupOrgTrees[i].ID) && prvGroupOrgTrees[i].SubGroups == null)
+                            if (prvGroupingsByParent.ContainsKey(prvGroupOrgTrees[i].ID) && prvGroupOrgTrees[i].SubGroups == null)
                             {
                                 prvParentStack.Push(prvParentGroup);
                                 prvParentGroup = prvGroupOrgTrees[i];
-                                prvGroupOrgTrees = prvGritupings[prvGroupOrgTrees[i].ID];
+                                prvGroupOrgTrees = prvGroupingsByParent[prvGroupOrgTrees[i].ID];
                                 prvParentGroup.SubGroups = prvGroupOrgTrees;
                                 prvDeepthStack.Push(i);
                                 prvGroupCount = prvGroupOrgTrees.Count;
@@ -164,7 +164,7 @@ namespace Minolin.DeviceConsole.Service
                                     // Key 0 stands for the top level when the parent that was
                                     // popped is null. ToList makes a copy, so only the objects are
                                     // shared, not the bucket list itself.
-                                    prvGroupOrgTrees = prvGritupings[(prvParentGroup != null ? prvParentGroup.ID : 0)].ToList();
+                                    prvGroupOrgTrees = prvGroupingsByParent[(prvParentGroup != null ? prvParentGroup.ID : 0)].ToList();
                                     i = prvDeepthStack.Pop();
                                     prvGroupCount = prvGroupOrgTrees.Count;
 
@@ -182,7 +182,7 @@ namespace Minolin.DeviceConsole.Service
 
                         // If nothing sits under key 0, meaning no row had a null or 0 parent, the
                         // list the walk ended on is returned instead.
-                        e.Groups = prvGritupings.ContainsKey(0) ? prvGritupings[0] : prvGroupOrgTrees;
+                        e.Groups = prvGroupingsByParent.ContainsKey(0) ? prvGroupingsByParent[0] : prvGroupOrgTrees;
 
                         long prvTicksDuration = DateTime.Now.Ticks - prvTicksNow;
                         Program.Logger.AddLog(string.Format("Get Group Time:{0} Millisecond", prvTicksDuration / TimeSpan.TicksPerMillisecond), LoggingLevel.Information);
