@@ -604,7 +604,7 @@ namespace Minolin.DeviceConsole.Service
                       // are taken only by AllTraffics templates.
                       if (template.AllTraffics || !log.IsDeviceIDNull() && template.DeviceIDs.Any<int>((Func<int, bool>)(n => n == log.DeviceID)))
                       {
-                        DeviceProfile plugIn = (DeviceProfile)null;
+                        DeviceProfile plugIn = null;
                         // The plug-in is optional here. Without one, the external command gets a
                         // null DeviceCustomID.
                         if (this.prvPlugIns.ContainsKey(log.DeviceID))
@@ -612,7 +612,7 @@ namespace Minolin.DeviceConsole.Service
                         ServiceDataSet.DeviceRow deviceRow = log.IsDeviceIDNull() ? (ServiceDataSet.DeviceRow)null : devices.FirstOrDefault<ServiceDataSet.DeviceRow>((Func<ServiceDataSet.DeviceRow, bool>)(n => n.ID == log.DeviceID));
                         if (deviceRow == null)
                           Program.Logger.AddLog("SetToTablesLogs Quary GetCommand Device Is Null", LoggingLevel.Abort);
-                        SqlCommand sqlCommand = (SqlCommand)null;
+                        SqlCommand sqlCommand = null;
                         try
                         {
                           // Each record is sent on its own command. A failure is logged with its
@@ -620,7 +620,7 @@ namespace Minolin.DeviceConsole.Service
                           // the rest of the template.
                           sqlCommand = template.GetCommand(deviceRow != null ? deviceRow.Name : "", log.EmployeeCode, log.IsFaceShotNull() ? (byte[])null : log.FaceShot, (ClientSocket.TrafficType)log.TrafficTypeID, (ClientSocket.IdentificationType)log.IdentificationType, log.CheckDateTime, log.TrafficTypeCustomCode, plugIn?.DeviceCustomID, Program.Logger);
                           sqlCommand.Connection = sqlConnection;
-                          int num = (int)sqlCommand.ExecuteNonQuery();
+                          int num = sqlCommand.ExecuteNonQuery();
                           // A record is marked transferred only after the external insert
                           // succeeds. It is matched by check time and employee code.
                           tableAdapter1.UpdateIsTransfer(new bool?(true), new DateTime?(log.CheckDateTime), log.EmployeeCode);
@@ -631,9 +631,9 @@ namespace Minolin.DeviceConsole.Service
                           if (sqlCommand?.Parameters != null)
                           {
                             foreach (SqlParameter parameter in sqlCommand.Parameters)
-                              str += string.Format("ParameterName : {0} Value:{1}", (object)parameter.ParameterName, parameter.Value);
+                              str += string.Format("ParameterName : {0} Value:{1}", parameter.ParameterName, parameter.Value);
                           }
-                          Program.Logger.AddLog("SetToTablesLogs Quary GetCommand device:" + (deviceRow != null ? deviceRow.Name : (string)null) + " CommandText:" + (sqlCommand != null ? sqlCommand.CommandText : (string)null) + " Parameters=" + str, ex, LoggingLevel.Normal);
+                          Program.Logger.AddLog("SetToTablesLogs Quary GetCommand device:" + (deviceRow != null ? deviceRow.Name : null) + " CommandText:" + (sqlCommand != null ? sqlCommand.CommandText : null) + " Parameters=" + str, ex, LoggingLevel.Normal);
                         }
                       }
                       progress.AtomicAddConter(1f);
@@ -750,7 +750,7 @@ namespace Minolin.DeviceConsole.Service
             }
             catch (Exception ex)
             {
-              Program.Logger.AddLog(string.Format("Thread Insert Traffic Log To Successfull Table Without Check: {0}", (object)ex), LoggingLevel.Normal);
+              Program.Logger.AddLog(string.Format("Thread Insert Traffic Log To Successfull Table Without Check: {0}", ex), LoggingLevel.Normal);
             }
             if (!flag)
             {
@@ -761,7 +761,7 @@ namespace Minolin.DeviceConsole.Service
               }
               catch (Exception ex)
               {
-                Program.Logger.AddLog(string.Format("Thread Insert Traffic Log To Successfull Table Without Check: {0}", (object)ex), LoggingLevel.Normal);
+                Program.Logger.AddLog(string.Format("Thread Insert Traffic Log To Successfull Table Without Check: {0}", ex), LoggingLevel.Normal);
               }
             }
             if (flag)

@@ -89,7 +89,7 @@ namespace Minolin.DeviceConsole.UI
 		{
 			foreach (EmployeeViewModel subItem in this.prvViewModel.SubItems.Where<EmployeeViewModel>((EmployeeViewModel p) => p.IsSelected))
 			{
-				this.prvClientSocket.ClearDeviceEmployeesAsync(Minolin.DeviceConsole.UI.App.Token, this.prvDeviceId, new long?((long)subItem.PersonnelCode), subItem);
+				this.prvClientSocket.ClearDeviceEmployeesAsync(Minolin.DeviceConsole.UI.App.Token, this.prvDeviceId, new long?(subItem.PersonnelCode), subItem);
 				this.uxBusyIndicator.Show();
 			}
 		}

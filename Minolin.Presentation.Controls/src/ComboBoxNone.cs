@@ -17,7 +17,7 @@ namespace Minolin.Presentation.Controls
         /// template is applied with nothing selected or when the "none" entry is clicked, so a
         /// later change does not update a box that already shows it.
         /// </summary>
-        public static readonly DependencyProperty NoneTextProperty = DependencyProperty.Register("NoneText", typeof(string), typeof(ComboBoxNone), new PropertyMetadata((object)"None"));
+        public static readonly DependencyProperty NoneTextProperty = DependencyProperty.Register("NoneText", typeof(string), typeof(ComboBoxNone), new PropertyMetadata("None"));
         private static readonly DependencyPropertyKey SelectionBoxItemPropertyKeyPrivate;
         private TextBlock prvTextblock;
         public string NoneText

@@ -327,7 +327,7 @@ namespace Minolin.Presentation.Controls
                 {
                     // IsSelfChange keeps ChangeTime from running while the fields are filled.
                     IsSelfChange = true;
-                    int hour = IsTime ? (int)Time.Value.Hours : (int)Time.Value.TotalHours;
+                    int hour = IsTime ? Time.Value.Hours : (int)Time.Value.TotalHours;
                     if (IsTime)
                     {
                         if (hour > 24)

@@ -115,7 +115,7 @@ namespace Minolin.Time.Commander.Service
 			// = 190, so the next slot is at minute 1390, which is 23:10. A zero period divides by
 			// zero here.
 			var diffTime = (int)(nowTime - Program.Init.BackupStartTime).TotalMinutes;
-			var per = ((int)period - (diffTime % (int)period)) + (int)nowTime.TotalMinutes;
+			var per = (period - (diffTime % period)) + (int)nowTime.TotalMinutes;
 			var res = nowDate.Date + new TimeSpan(0, per, 0);
 			// A slot less than 30 minutes away is pushed one more period ahead.
 			if(res - DateTime.Now < MinNextDiff)
@@ -133,8 +133,8 @@ namespace Minolin.Time.Commander.Service
 				nowTime = nowTime + new TimeSpan(1, 0, 0, 0);
 			}
 			var diffTime = (int)(nowTime - Program.Init.ProcessStartTime).TotalMinutes;
-			var per=((int)period - (diffTime % (int)period)) + (int)nowTime.TotalMinutes;
-			var res = nowDate.Date + new TimeSpan(0, (int)per, 0);
+			var per=(period - (diffTime % period)) + (int)nowTime.TotalMinutes;
+			var res = nowDate.Date + new TimeSpan(0, per, 0);
 			if (res - DateTime.Now < MinNextDiff)
 				res = res + Program.Init.ProcessPeriod;
 			Program.AddLog("Next process time is : " + res.ToString());

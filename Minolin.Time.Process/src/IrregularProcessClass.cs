@@ -119,10 +119,10 @@ namespace Minolin.Time.Process
 
                     foreach (var monthPair in monthes)
                     {
-                        yearExist = userMonthlyInfo.IsMonthExists(userID, (byte)monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
+                        yearExist = userMonthlyInfo.IsMonthExists(userID, monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
                         if (yearExist.Value == 0)
                         {
-                            userMonthlyInfo.InsertData(userID, (byte)monthPair.MonthInfo.Month,
+                            userMonthlyInfo.InsertData(userID, monthPair.MonthInfo.Month,
                                 (short)monthPair.YearInfo.Year, (int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes,
                                 (int)monthPair.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)monthPair.MonthInfo.TotalPunitiveLack.TotalMinutes,
                                 (int)monthPair.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)monthPair.MonthInfo.TotalRedeemedVacation.TotalMinutes,
@@ -135,13 +135,13 @@ namespace Minolin.Time.Process
                             // stored from the earlier days are kept.
                             if (monthPair.MonthInfo.CalendarDays[0].ProcessedStart < calendarDayItems[0].ProcessedStart)
                                 userMonthlyInfo.UpdateRedeemableVacation((int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes, userID,
-                                    (byte)monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
+                                    monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
                             else
                                 userMonthlyInfo.UpdateData((int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes,
                                     (int)monthPair.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)monthPair.MonthInfo.TotalPunitiveLack.TotalMinutes,
                                     (int)monthPair.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)monthPair.MonthInfo.TotalRedeemedVacation.TotalMinutes,
                                     monthPair.MonthInfo.PunitiveLackCoef, monthPair.MonthInfo.IncentiveOverCoef,
-                                    userID, (byte)monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
+                                    userID, monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
                         }
                     }
                     // One daily row per calendar day is upserted by ProcessedStart. All TimeSpan
@@ -152,7 +152,7 @@ namespace Minolin.Time.Process
                         yearExist = userDailyInfo.IsDayExists(cday.ProcessedStart, userID);
                         if (yearExist == 0)
                         {
-                            userDailyInfo.InsertData(cday.ProcessedStart, (byte)cday.MonthInfo.Month, (short)cday.YearInfo.Year,
+                            userDailyInfo.InsertData(cday.ProcessedStart, cday.MonthInfo.Month, (short)cday.YearInfo.Year,
                                 cday.WeekInfo.Week, userID, true, (byte)cday.Status,
                                 cday.StateCode, (int)cday.TotalRightfulVacation.TotalMinutes,
                                 (int)cday.IncompleteTrafficLack.TotalMinutes, cday.IncompleteTrafficLackCoef, cday.IsMiddle,
@@ -1932,7 +1932,7 @@ namespace Minolin.Time.Process
                                     }
                                     else
                                     {
-                                        bool? isRequestDuplicate = RequestDuplicateArray[(int)maxItem.Rank, (int)item.Rank];
+                                        bool? isRequestDuplicate = RequestDuplicateArray[maxItem.Rank, item.Rank];
                                         if (isRequestDuplicate == null || !isRequestDuplicate.Value)
                                         {
                                             maxItem = item;

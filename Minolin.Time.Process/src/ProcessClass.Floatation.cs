@@ -198,7 +198,7 @@ namespace Minolin.Time.Process
                                     }
                                     else
                                     {
-                                        var prev =  RequestDuplicateArray[(int)lastAuth.Rank, (int)item.Rank];
+                                        var prev =  RequestDuplicateArray[lastAuth.Rank, item.Rank];
                                         if (!(prev.HasValue && prev.Value))
                                         {
                                             lastAuth = item;

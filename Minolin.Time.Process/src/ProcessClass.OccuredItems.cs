@@ -204,7 +204,7 @@ namespace Minolin.Time.Process
                     // The lookup uses the rank pair (current, candidate) in that order, so the
                     // table is read by row for the item already held and by column for the
                     // challenger. Swapping the indexes changes which request wins.
-                    var flag = RequestDuplicateArray[(int)current.Rank, (int)item.Rank];
+                    var flag = RequestDuplicateArray[current.Rank, item.Rank];
 
                     if (flag == null || flag == false)
                     {

@@ -73,7 +73,7 @@ namespace Minolin.Time.Setting
                 length += 1440 - reminder;
             }
 
-            return (int)length / 1440;
+            return length / 1440;
         }
 
         /// <summary>

@@ -683,7 +683,7 @@ namespace Minolin.Time.Silverlight.Controls
 
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
-            var source = (((RoutedEventArgs)e).OriginalSource) as FrameworkElement;
+            var source = (e.OriginalSource) as FrameworkElement;
             // Acts only when the released element shows this block's own content type, so releases
             // on work blocks inside a shift block do not also select the shift.
             if (Content.GetType() == source.DataContext.GetType())
@@ -780,7 +780,7 @@ namespace Minolin.Time.Silverlight.Controls
         {
             e.Handled = true;
 
-            var source = (((RoutedEventArgs)e).OriginalSource) as FrameworkElement;
+            var source = (e.OriginalSource) as FrameworkElement;
             // The pressed element's Tag must convert to a ControlSelected value: 0 AnchorRight, 1
             // AnchorLeft, 2 WorkItem, 3 ShiftItem.
             ControlSelectedItem = (ControlSelected)Convert.ToInt32(source.Tag);

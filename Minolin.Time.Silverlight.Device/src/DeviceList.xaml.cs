@@ -442,7 +442,7 @@ namespace Minolin.Time.Silverlight.Device
                 // Roles above 3 see zones grouped by organization. Lower roles get the flat list.
                 // The same ZoneCounts list backs both views, so count edits on its items show up
                 // in either.
-                if (((General.UserServiceReference.UserInfo)GlobalData.CurrentUser).RoleID > 3)
+                if (GlobalData.CurrentUser.RoleID > 3)
                 {
                     System.Windows.Data.PagedCollectionView source = new System.Windows.Data.PagedCollectionView(this.ZoneCounts);
                     source.GroupDescriptions.Add(new System.Windows.Data.PropertyGroupDescription("OrganizationID"));

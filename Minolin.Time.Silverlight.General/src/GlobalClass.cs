@@ -919,7 +919,7 @@ namespace Minolin.Time.Silverlight.General
             {
                 // If the month lacks the start day, the day before it is used as the end.
                 if (ShamsiDate.CheckDate(workYearStartDay, sh.Month, sh.Year))
-                    sh.Day = (byte)workYearStartDay;
+                    sh.Day = workYearStartDay;
                 else
                     sh.Day = (byte)(workYearStartDay - 1);
                 secondDate = sh;
@@ -932,7 +932,7 @@ namespace Minolin.Time.Silverlight.General
                     {
                         sh.Year--;
                         sh.Month = (byte)12;
-                        sh.Day = (byte)workYearStartDay;
+                        sh.Day = workYearStartDay;
                     }
                     else
                     {
@@ -941,14 +941,14 @@ namespace Minolin.Time.Silverlight.General
                 }
                 else
                 {
-                    sh.Day = (byte)workYearStartDay;
+                    sh.Day = workYearStartDay;
                     sh.Month = monthID;
                 }
                 firstDate = sh;
             }
             else
             {
-                sh.Day = (byte)(workYearStartDay);
+                sh.Day = workYearStartDay;
                 firstDate = sh;
                 // Stepping forward past month 12 wraps to month 1 of the next year.
                 monthID++;
@@ -983,7 +983,7 @@ namespace Minolin.Time.Silverlight.General
             // is one month after that start.
             if (GlobalData.IsGregorian)
             {
-                ShamsiDate te = new ShamsiDate(1, (byte)monthID, (ushort)yearID);
+                ShamsiDate te = new ShamsiDate(1, monthID, (ushort)yearID);
                 DateTime g = te.ToDateTime().AddMonths(1);
                 g = g.AddDays(-g.Day + 1);
                 start = g;
@@ -998,7 +998,7 @@ namespace Minolin.Time.Silverlight.General
                     workYearStartDay = GlobalData.AuthorizedOrganizations.First(n => n.OrganizationID == organizationID).WorkYearStartDay;
                 else
                     workYearStartDay = GlobalData.CurrentUser.WorkYearStartDay;
-                ShamsiDate sh = new ShamsiDate((byte)workYearStartDay, (byte)monthID, (ushort)yearID);
+                ShamsiDate sh = new ShamsiDate(workYearStartDay, monthID, (ushort)yearID);
                 ShamsiDate firstDate, secondDate;
                 byte monthID1 = sh.Month;
                 // A start day above 15 gives a range that ends in the named month. A lower start
@@ -1006,7 +1006,7 @@ namespace Minolin.Time.Silverlight.General
                 if (workYearStartDay > 15)
                 {
                     if (ShamsiDate.CheckDate(workYearStartDay, sh.Month, sh.Year))
-                        sh.Day = (byte)workYearStartDay;
+                        sh.Day = workYearStartDay;
                     else
                         sh.Day = (byte)(workYearStartDay - 1);
                     secondDate = sh;
@@ -1017,7 +1017,7 @@ namespace Minolin.Time.Silverlight.General
                         {
                             sh.Year--;
                             sh.Month = (byte)12;
-                            sh.Day = (byte)workYearStartDay;
+                            sh.Day = workYearStartDay;
                         }
                         else
                         {
@@ -1026,14 +1026,14 @@ namespace Minolin.Time.Silverlight.General
                     }
                     else
                     {
-                        sh.Day = (byte)workYearStartDay;
+                        sh.Day = workYearStartDay;
                         sh.Month = monthID1;
                     }
                     firstDate = sh;
                 }
                 else
                 {
-                    sh.Day = (byte)workYearStartDay;
+                    sh.Day = workYearStartDay;
                     firstDate = sh;
                     monthID1++;
                     if (monthID1 == 13)

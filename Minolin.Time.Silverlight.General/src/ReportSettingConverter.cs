@@ -24,7 +24,7 @@ namespace Minolin.Time.Silverlight.General
             if (parameters == null || parameters.Length == 0)
                 throw new InvalidOperationException("No parameter value");
 
-            byte parm = (byte)System.Convert.ToByte(parameters[0]);
+            byte parm = System.Convert.ToByte(parameters[0]);
 
             return parm == value;
         }
@@ -35,7 +35,7 @@ namespace Minolin.Time.Silverlight.General
         /// </summary>
         protected override byte ConvertBack(Nullable<bool> value, object[] parameters, CultureInfo culture)
         {
-            return (byte)System.Convert.ToByte(parameters[0]);
+            return System.Convert.ToByte(parameters[0]);
         }
     }
 }

@@ -23,13 +23,13 @@ namespace Minolin.Time.Silverlight.Report
         {
             HasCoeficient = true;
             DateTime fDate, tDate;
-            GlobalClass.GetCurrentMonth(((UserInfo)GlobalData.CurrentUser).OrganizationID, out fDate, out tDate);
+            GlobalClass.GetCurrentMonth(GlobalData.CurrentUser.OrganizationID, out fDate, out tDate);
             FromDate = fDate;
             ToDate = DateTime.Today;
             SelectedGroupReportTypeID = 1;
-            if (((UserInfo)GlobalData.CurrentUser).RoleID == 1)
+            if (GlobalData.CurrentUser.RoleID == 1)
             {
-                PersonelCode = ((UserInfo)GlobalData.CurrentUser).PersonelCode;
+                PersonelCode = GlobalData.CurrentUser.PersonelCode;
                 PersonelEnable = false;
             }
             else
@@ -208,7 +208,7 @@ namespace Minolin.Time.Silverlight.Report
         {
             get
             {
-                return SelectedZone != null && ((UserInfo)GlobalData.CurrentUser).RoleID > 1;
+                return SelectedZone != null && GlobalData.CurrentUser.RoleID > 1;
             }
         }
         public bool IsHourlyReport

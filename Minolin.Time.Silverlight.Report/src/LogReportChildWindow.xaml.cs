@@ -157,7 +157,7 @@ namespace Minolin.Time.Silverlight.Report
                     Token = GlobalData.CurrentUser.Token,
                     IsIndividual = false,
                     IsGregorian = GlobalData.IsGregorian,
-                    FullName = string.Format("{0} {1}", ((UserInfo)GlobalData.CurrentUser).FirstName, ((UserInfo)GlobalData.CurrentUser).LastName),
+                    FullName = string.Format("{0} {1}", GlobalData.CurrentUser.FirstName, GlobalData.CurrentUser.LastName),
                     UICulture = GlobalData.UICulture
                 };
                 // The parameters are serialized, Base64-encoded into the page's "hidden" element

@@ -27,7 +27,7 @@ namespace Minolin.Time.Silverlight.Report
             DateTime varFromDate, varToDate;
             // Only the start of the current month is taken from here; the end date is set to today
             // instead.
-            GlobalClass.GetCurrentMonth(((UserInfo)GlobalData.CurrentUser).OrganizationID, out varFromDate, out varToDate);
+            GlobalClass.GetCurrentMonth(GlobalData.CurrentUser.OrganizationID, out varFromDate, out varToDate);
             FromDate = varFromDate;
             ToDate = DateTime.Today;
             // Type 1 keeps the end date enabled; type 2 would disable it through the change
@@ -36,9 +36,9 @@ namespace Minolin.Time.Silverlight.Report
             // Role 1 is locked to the user's own code and never picks an organization. Other roles
             // start on the first authorized organization, so that list must not be empty or
             // indexing throws.
-            if (((UserInfo) GlobalData.CurrentUser).RoleID == 1)
+            if (GlobalData.CurrentUser.RoleID == 1)
             {
-                PersonelCode = ((UserInfo) GlobalData.CurrentUser).PersonelCode;
+                PersonelCode = GlobalData.CurrentUser.PersonelCode;
                 PersonelEnable = false;
             }
             else
@@ -218,7 +218,7 @@ namespace Minolin.Time.Silverlight.Report
         /// </summary>
         public bool HasValidOrganization
         {
-            get { return ((UserInfo)GlobalData.CurrentUser).RoleID > 1 && (SelectedOrganization != null); }
+            get { return GlobalData.CurrentUser.RoleID > 1 && (SelectedOrganization != null); }
         }
 
         public bool PersonelEnable
@@ -229,7 +229,7 @@ namespace Minolin.Time.Silverlight.Report
         public bool HasValidZone
         {
             // Same role rule as HasValidOrganization, applied to the selected zone.
-            get { return ((UserInfo)GlobalData.CurrentUser).RoleID > 1 && (SelectedZone != null); }
+            get { return GlobalData.CurrentUser.RoleID > 1 && (SelectedZone != null); }
         }
 
         public bool HasCoefficient
