@@ -184,7 +184,7 @@ namespace Minolin.Time.Process
             // First throws if no work group covers today. Shift type 3 skips all presence work and
             // returns a result holding only defaults.
             var present = p.First(n => n.ProcessedStart <= presentDate && n.ProcessedEnd >= presentDate);
-            if (present.ShiftTypeID != 3)
+            if (present.ShiftTypeID != (byte)WorkGroupShiftType.IrregularShift)
             {
                 List<ProcessedShiftItem> pShiftItems = null;
 
