@@ -22,9 +22,9 @@ namespace Minolin.DeviceConsole.UI
             obj.SetValue(FocusConditionProperty, value);
         }
 
-        private static void Call(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs asass)
+        private static void Call(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
         {
-            if ((bool)asass.NewValue)
+            if ((bool)e.NewValue)
             {
                 // The target must be a FrameworkElement, or this cast throws.
                 var frameworkElement = (FrameworkElement)dependencyObject;

@@ -22,8 +22,8 @@ namespace Minolin.DeviceConsole.UI
             if (value != null)
             {
                 byte[] Names = value as Byte[];
-                string sssss = System.BitConverter.ToString(Names);
-                return sssss.Replace("-", "");
+                string hex = System.BitConverter.ToString(Names);
+                return hex.Replace("-", "");
             }
             else
                 return "";

@@ -1047,21 +1047,21 @@ namespace Minolin.MicroService.ServiceModel
                     }
                 }
 
-                object xx = Activator.CreateInstance(typeof(List<>).MakeGenericType(tp));
-                if (xx == null) return null;
+                object list = Activator.CreateInstance(typeof(List<>).MakeGenericType(tp));
+                if (list == null) return null;
                 foreach (var item in jArray)
                 {
-                    object og = JsonToObject(item, tp);
-                    if (og != null)
+                    object element = JsonToObject(item, tp);
+                    if (element != null)
                     {
-                        (xx as IList).Add(og);
+                        (list as IList).Add(element);
                     }
                 }
                 if (!type.IsGenericType)
                 {
-                    xx = ArrayList.Adapter(xx as IList).ToArray(tp);
+                    list = ArrayList.Adapter(list as IList).ToArray(tp);
                 }
-                return xx;
+                return list;
             }
             else if (jsonNode is JsonObject)
             {

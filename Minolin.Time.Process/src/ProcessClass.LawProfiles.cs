@@ -100,9 +100,9 @@ namespace Minolin.Time.Process
                                 break;
                             }
                             var current = workGroupEnumerator.Current;
-                            var laws22 = lastLawProfileDetailTableAdapter.GetLawProfileByUserProfileID(current.ProfileID);
+                            var profileLaws = lastLawProfileDetailTableAdapter.GetLawProfileByUserProfileID(current.ProfileID);
 
-                            var m = laws22.GetEnumerator();
+                            var m = profileLaws.GetEnumerator();
                             var n = laws.GetEnumerator();
                             while (m.MoveNext() && n.MoveNext())
                             {
@@ -202,8 +202,8 @@ namespace Minolin.Time.Process
                             // the same date, so on that date the user values win.
                             if (hasNextWorkGroupProfile && workGroupProfileEnumerator.Current.StartDate == t)
                             {
-                                var laws22 = lastLawProfileDetailTableAdapter.GetLawProfileByWorkGroupProfileID(workGroupProfileEnumerator.Current.ProfileID);
-                                var m = laws22.GetEnumerator();
+                                var profileLaws = lastLawProfileDetailTableAdapter.GetLawProfileByWorkGroupProfileID(workGroupProfileEnumerator.Current.ProfileID);
+                                var m = profileLaws.GetEnumerator();
                                 var n = laws.GetEnumerator();
                                 while (m.MoveNext() && n.MoveNext())
                                 {
@@ -255,8 +255,8 @@ namespace Minolin.Time.Process
                             }
                             if (hasNextWorkGroup && workGroupEnumerator.Current.StartDate == t)
                             {
-                                var laws22 = lastLawProfileDetailTableAdapter.GetLawProfileByUserProfileID(workGroupEnumerator.Current.ProfileID);
-                                var m = laws22.GetEnumerator();
+                                var profileLaws = lastLawProfileDetailTableAdapter.GetLawProfileByUserProfileID(workGroupEnumerator.Current.ProfileID);
+                                var m = profileLaws.GetEnumerator();
                                 var n = laws.GetEnumerator();
                                 while (m.MoveNext() && n.MoveNext())
                                 {

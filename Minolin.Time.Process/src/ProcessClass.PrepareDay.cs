@@ -296,12 +296,12 @@ namespace Minolin.Time.Process
                                     // changes are made.
                                     if (workDuration > TimeSpan.Zero)
                                     {
-                                        var ccc = (TimeSpan)cday.LawProfile.Detail[(int)LawProperty.PartialVacationHourLimit];
+                                        var partialVacationHourLimit = (TimeSpan)cday.LawProfile.Detail[(int)LawProperty.PartialVacationHourLimit];
                                         // Work above the profile limit makes the leave ineffective
                                         // under law 31. Work at or below it turns the day into a
                                         // normal working day, and its code 10 items become hourly
                                         // vacation code 30 under law 18.
-                                        if (workDuration > ccc)
+                                        if (workDuration > partialVacationHourLimit)
                                         {
                                             cday.OccuredItems.SelectMany(n => n)
                                             .MakeIneffectiveVacation(cday.StateCode,31);

@@ -107,8 +107,8 @@ namespace Minolin.Time.Silverlight.Controls
                 var s = (newContent as LWorkItem).Parent;
                 foreach (var item in Borders)
                 {
-                    var gg = item.Content as LShiftItem;
-                    if (gg == s)
+                    var shiftItem = item.Content as LShiftItem;
+                    if (shiftItem == s)
                     {
                         prvParent = item;
                         break;

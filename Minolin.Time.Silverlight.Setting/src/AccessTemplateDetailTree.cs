@@ -52,16 +52,16 @@ namespace Minolin.Time.Silverlight.Setting
             // Each level scans the whole detail list again to find its children.
             foreach (var dtl in details.Where(n => n.ParentID == pid))
             {
-                var ahj = new AccessTemplateDetailTree
+                var node = new AccessTemplateDetailTree
                 {
                     AccessID = dtl.AccessID,
                     Parent = parent
                 };
                 // Propagation is suppressed here because Children is still null, and the change
                 // handler would iterate it.
-                ahj.SafeSetIsGranted(dtl.IsGranted);
-                ahj.Children = GetTreePrivate(details, ahj);
-                list.Add(ahj);
+                node.SafeSetIsGranted(dtl.IsGranted);
+                node.Children = GetTreePrivate(details, node);
+                list.Add(node);
             }
             return list;
         }

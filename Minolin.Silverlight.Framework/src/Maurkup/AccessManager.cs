@@ -51,11 +51,11 @@ namespace Minolin.Silverlight.Framework.Maurkup
 
                     if (t.IsGenericType)
                     {
-                        Type nol = t.GetGenericArguments()[0];
+                        Type itemType = t.GetGenericArguments()[0];
 
-                        IsGrantedPropertyInfo = nol.GetProperty(IsGrantedPropertyName);
-                        AccessIDPropertyInfo = nol.GetProperty(AccessIDProeprtyName);
-                        IsAllowedPropertyInfo = nol.GetProperty(IsAllowedProeprtyName);
+                        IsGrantedPropertyInfo = itemType.GetProperty(IsGrantedPropertyName);
+                        AccessIDPropertyInfo = itemType.GetProperty(AccessIDProeprtyName);
+                        IsAllowedPropertyInfo = itemType.GetProperty(IsAllowedProeprtyName);
 
                         AccessSourcePrivate = value;
                     }

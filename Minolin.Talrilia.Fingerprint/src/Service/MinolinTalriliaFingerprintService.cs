@@ -20,9 +20,9 @@ namespace Minolin.Talrilia.Fingerprint.Service
         /// </summary>
         public static IPC.TrafficType ConvertToInOutMode(int nVerify, int nEnrollNum)
         {
-            var vive = nVerify % 8;
+            var inOutMode = nVerify % 8;
 
-            switch (vive)
+            switch (inOutMode)
             {
                 case 1:
                     return TrafficType.Enter;
