@@ -342,7 +342,7 @@ namespace Minolin.Time.Silverlight.Shift
 			for(ushort i = 0; i < Enables.Count; i++)
 			{
 				IsCheckeds.Add(new CheckBoxStatus() { Status = false, IsEnable = Enables[i], Column = i, Turn = TurnWork, row = Row });
-				IsCheckeds[(int)i].PropertyChanged += Row_PropertyChanged;
+				IsCheckeds[i].PropertyChanged += Row_PropertyChanged;
 			}
 		}
 		public bool Initialize { get; set; }

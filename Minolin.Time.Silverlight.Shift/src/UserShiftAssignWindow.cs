@@ -60,7 +60,7 @@ namespace Minolin.Time.Silverlight.Shift
                     ShiftInfo shiftInfo = prvShiftInfos.First(n => n.ShiftID == sendUserShift.ShiftID);
                     // OrganizationID is copied onto the bound shift so that it goes with the
                     // assignment sent to the service.
-                    prvUserShift.OrganizationID = (int)shiftInfo.OrganizationID;
+                    prvUserShift.OrganizationID = shiftInfo.OrganizationID;
                     prvUserShift.ShiftName = shiftInfo.ShiftName;
                     // ShiftMode 0 is the weekly mode. There the offset comes from the start date's
                     // weekday in the add and edit handlers, so it is not typed in.

@@ -62,7 +62,7 @@ namespace Minolin.Time.Silverlight.User
                     {
                         // RemovedUsers is created here, so steps 4 and 5 going forward rely on
                         // step 3 having run first.
-                        prvImportExtend.RemovedUsers = (List<ImportUser>)(object)prvImportExtend.FilteredUsers.RemoveBy(n => n.WorkGroupID == null);    //هر کاربری که گروه کاری ندارد حذف شود
+                        prvImportExtend.RemovedUsers = prvImportExtend.FilteredUsers.RemoveBy(n => n.WorkGroupID == null);    //هر کاربری که گروه کاری ندارد حذف شود
                     }
                     break;
                 case 4:

@@ -47,7 +47,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
             {
                 item = new Calendar();
                 item.CalendarName = string.Empty;
-                item.CalendarYear = (int)ShamsiDate.Today.Year;
+                item.CalendarYear = ShamsiDate.Today.Year;
                 if (GlobalData.AuthorizedOrganizations.Count == 1)
                     item.OrganizationID = GlobalData.AuthorizedOrganizations[0].OrganizationID;
             }

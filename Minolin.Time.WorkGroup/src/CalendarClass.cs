@@ -196,7 +196,7 @@ namespace Minolin.Time.WorkGroup
                         {
                             if (!(calendardayAdapter.InsertCalendarDay(calendarID,
                             calendarday.HolidayTypeID.Value,
-                            (DateTime)calendarday.Date) > 0))
+                            calendarday.Date) > 0))
                             {
                                 throw new Exception();
                             }
@@ -290,7 +290,7 @@ namespace Minolin.Time.WorkGroup
                         {
                             calendarDayAdapter.InsertCalendarDay(calendar.CalendarID,
                                 calendarday.HolidayTypeID.Value,
-                                (DateTime)calendarday.Date);
+                                calendarday.Date);
                         }
                         DateTime? minDate = null;
                         using (var newRowEnum = calendar.CalendarDays.Where(n => n.HolidayTypeID != null).OrderBy(m => m.Date).GetEnumerator())

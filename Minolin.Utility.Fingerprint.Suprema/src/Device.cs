@@ -1386,7 +1386,7 @@ namespace Minolin.Utility.Fingerprint.Suprema
                     int structSize = Marshal.SizeOf(typeof(AccessGroup));
                     // Entries are copied at fixed struct size offsets from the SDK block, which is
                     // released after the loop.
-                    for (int i = 0; i < (long)(ulong)numAccessGroups; i++)
+                    for (int i = 0; i < numAccessGroups; i++)
                         resItem[i] = Marshal.PtrToStructure<AccessGroup>(IntPtr.Add(resPtr, i * structSize));
                     API.Release(resPtr);
                     return resItem;
@@ -1456,7 +1456,7 @@ namespace Minolin.Utility.Fingerprint.Suprema
                 {
                     resItem = new AccessLevel[(int)numAccessLevels];
                     int structSize = Marshal.SizeOf(typeof(AccessLevel));
-                    for (int i = 0; i < (long)(ulong)numAccessLevels; i++)
+                    for (int i = 0; i < numAccessLevels; i++)
                         resItem[i] = Marshal.PtrToStructure<AccessLevel>(IntPtr.Add(resPtr, i * structSize));
                     API.Release(resPtr);
                     return resItem;
@@ -1525,7 +1525,7 @@ namespace Minolin.Utility.Fingerprint.Suprema
                 {
                     resItem = new CSP_Schedule[(int)numAccessSchedules];
                     int structSize = Marshal.SizeOf(typeof(CSP_Schedule));
-                    for (int i = 0; i < (long)(ulong)numAccessSchedules; i++)
+                    for (int i = 0; i < numAccessSchedules; i++)
                         resItem[i] = Marshal.PtrToStructure<CSP_Schedule>(IntPtr.Add(resPtr, i * structSize));
                     API.Release(resPtr);
                     return resItem;
@@ -1594,7 +1594,7 @@ namespace Minolin.Utility.Fingerprint.Suprema
                 {
                     resItem = new HolidayGroup[(int)numHolidayGroups];
                     int structSize = Marshal.SizeOf(typeof(HolidayGroup));
-                    for (int i = 0; i < (long)(ulong)numHolidayGroups; i++)
+                    for (int i = 0; i < numHolidayGroups; i++)
                         resItem[i] = Marshal.PtrToStructure<HolidayGroup>(IntPtr.Add(resPtr, i * structSize));
                     API.Release(resPtr);
                     return resItem;
@@ -1663,7 +1663,7 @@ namespace Minolin.Utility.Fingerprint.Suprema
                 {
                     resItem = new HolidayGroup[(int)numDoors];
                     int structSize = Marshal.SizeOf(typeof(HolidayGroup));
-                    for (int i = 0; i < (long)(ulong)numDoors; i++)
+                    for (int i = 0; i < numDoors; i++)
                         resItem[i] = Marshal.PtrToStructure<HolidayGroup>(IntPtr.Add(resPtr, i * structSize));
                     API.Release(resPtr);
                     return resItem;

@@ -280,7 +280,7 @@ namespace Solmevel.Silverlight
 
             public Boolean IsChanged
             {
-                get { return !object.Equals((Object)prvOriginal, (Object)prvCurrent); }
+                get { return !object.Equals(prvOriginal, prvCurrent); }
             }
 
             public void SetValue(Object value, Boolean original)
@@ -302,7 +302,7 @@ namespace Solmevel.Silverlight
 
             public Boolean Differs(Object value)
             {
-                return !object.Equals((Object)prvCurrent, (Object)value);
+                return !object.Equals(prvCurrent, value);
             }
 
             public void ResetOriginal()

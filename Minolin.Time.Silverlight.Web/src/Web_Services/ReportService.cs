@@ -1165,11 +1165,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 report.Load(repoertFileName);
 
-                StiDataSource dataSource = ((StiReport)report).Dictionary.DataSources[0];
+                StiDataSource dataSource = report.Dictionary.DataSources[0];
 
-                var GroupHeaderBand = ((StiReport)report).Pages[0].Components["GroupHeaderBand"] as StiGroupHeaderBand;
-                var GroupFooterBand = ((StiReport)report).Pages[0].Components["GroupFooterBand"] as StiGroupFooterBand;
-                var DataBand = ((StiReport)report).Pages[0].Components["DataBand"] as StiDataBand;
+                var GroupHeaderBand = report.Pages[0].Components["GroupHeaderBand"] as StiGroupHeaderBand;
+                var GroupFooterBand = report.Pages[0].Components["GroupFooterBand"] as StiGroupFooterBand;
+                var DataBand = report.Pages[0].Components["DataBand"] as StiDataBand;
 
 
                 StiText txtRow = null;
@@ -1178,19 +1178,19 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 StiText trafficTypePanel = null;
                 
-                ((StiReport)report).Dictionary.Variables["PageHeaderTitle"].Value = GlobalClass.ConvertFromXML(templateInfo.ReportTemplateName, uiCulture);
-                ((StiReport)report).Dictionary.Variables["CompanyName"].Value = GlobalClass.ConvertFromXML(TimeSettings.Instance.CustomerName, uiCulture);
+                report.Dictionary.Variables["PageHeaderTitle"].Value = GlobalClass.ConvertFromXML(templateInfo.ReportTemplateName, uiCulture);
+                report.Dictionary.Variables["CompanyName"].Value = GlobalClass.ConvertFromXML(TimeSettings.Instance.CustomerName, uiCulture);
 
                 if (isGregorian)
                 {
-                    ((StiReport)report).Dictionary.Variables["ReportDate"].Value = DateTime.Today.ToString("yyyy/MM/dd");
+                    report.Dictionary.Variables["ReportDate"].Value = DateTime.Today.ToString("yyyy/MM/dd");
 
                 }
                 else
                 {
-                    ((StiReport)report).Dictionary.Variables["ReportDate"].Value = ShamsiDate.Today.ToString();
+                    report.Dictionary.Variables["ReportDate"].Value = ShamsiDate.Today.ToString();
                 }
-                ((StiReport)report).Dictionary.Variables["ReportTime"].Value = DateTime.Now.ToString("HH:mm");
+                report.Dictionary.Variables["ReportTime"].Value = DateTime.Now.ToString("HH:mm");
 
                 if (!isIndividual)
                 {
@@ -1203,11 +1203,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                         {
                             if (isGregorian)
                             {
-                                ((StiReport)report).Dictionary.Variables["FromDate"].Value = day.Value.ToString("yyyy/MM/dd");
+                                report.Dictionary.Variables["FromDate"].Value = day.Value.ToString("yyyy/MM/dd");
                             }
                             else
                             {
-                                ((StiReport)report).Dictionary.Variables["FromDate"].Value = ShamsiDate.FromGregorian(day.Value).ToString();
+                                report.Dictionary.Variables["FromDate"].Value = ShamsiDate.FromGregorian(day.Value).ToString();
                             }
                         }
                     }
@@ -1220,18 +1220,18 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                         {
                             if (isGregorian)
                             {
-                                ((StiReport)report).Dictionary.Variables["ToDate"].Value = day.Value.AddDays(-1).ToString("yyyy/MM/dd");
+                                report.Dictionary.Variables["ToDate"].Value = day.Value.AddDays(-1).ToString("yyyy/MM/dd");
                             }
                             else
                             {
-                                ((StiReport)report).Dictionary.Variables["ToDate"].Value = ShamsiDate.FromGregorian(day.Value.AddDays(-1)).ToString();
+                                report.Dictionary.Variables["ToDate"].Value = ShamsiDate.FromGregorian(day.Value.AddDays(-1)).ToString();
                             }
                         }
                     }
 
                     if (templateInfo.ReportID == 2)
                     {
-                        ((StiReport)report).Dictionary.Variables["Legend"].Value = Resource.ResourceManager.GetString("DayStatusLegend", culture);
+                        report.Dictionary.Variables["Legend"].Value = Resource.ResourceManager.GetString("DayStatusLegend", culture);
                     }
                 }
 
@@ -1240,7 +1240,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                     using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
                     using (var logo = Image.FromStream(stream))
                     {
-                        ((StiReport)report).Dictionary.Variables["Logo"].ValueObject = new Bitmap(logo);
+                        report.Dictionary.Variables["Logo"].ValueObject = new Bitmap(logo);
                     }
                 }
 
@@ -1307,7 +1307,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                 {
                     PRow.Conditions.Add(new StiCondition("Line % 2 == 0", Color.Black, Color.LightGray,
                                                          new Font("B Nazanin", 12), true));
-                    ((StiReport)report).Dictionary.Variables["ReporterName"].Value = GlobalClass.ConvertFromXML(fullName, uiCulture);
+                    report.Dictionary.Variables["ReporterName"].Value = GlobalClass.ConvertFromXML(fullName, uiCulture);
                 }
                 else
                 {
@@ -1560,7 +1560,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 if (templateInfo.IsPortrait)
                 {
-                    ((StiReport)report).Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Portrait;
+                    report.Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Portrait;
                 }
                 else
                 {
@@ -1568,9 +1568,9 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                     {
                         GroupHeaderBand.Components["Panel5"].Width = 12;
                     }
-                    ((StiReport)report).Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Landscape;
+                    report.Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Landscape;
                 }
-                ((StiReport)report).Render(false);
+                report.Render(false);
 
                 
                 var path = StiSLRenderingReportHelper.CheckReportOnInteractions(report, true);
@@ -1638,11 +1638,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 report.Load(repoertFileName);
 
-                StiDataSource dataSource = ((StiReport)report).Dictionary.DataSources[0];
+                StiDataSource dataSource = report.Dictionary.DataSources[0];
 
-                var GroupHeaderBand = ((StiReport)report).Pages[0].Components["GroupHeaderBand"] as StiGroupHeaderBand;
-                var GroupFooterBand = ((StiReport)report).Pages[0].Components["GroupFooterBand"] as StiGroupFooterBand;
-                var DataBand = ((StiReport)report).Pages[0].Components["DataBand"] as StiDataBand;
+                var GroupHeaderBand = report.Pages[0].Components["GroupHeaderBand"] as StiGroupHeaderBand;
+                var GroupFooterBand = report.Pages[0].Components["GroupFooterBand"] as StiGroupFooterBand;
+                var DataBand = report.Pages[0].Components["DataBand"] as StiDataBand;
 
 
                 StiText txtRow = null;
@@ -1651,19 +1651,19 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 StiText trafficTypePanel = null;
 
-                ((StiReport)report).Dictionary.Variables["PageHeaderTitle"].Value = GlobalClass.ConvertFromXML(templateInfo.ReportTemplateName, uiCulture);
-                ((StiReport)report).Dictionary.Variables["CompanyName"].Value = GlobalClass.ConvertFromXML(TimeSettings.Instance.CustomerName, uiCulture);
+                report.Dictionary.Variables["PageHeaderTitle"].Value = GlobalClass.ConvertFromXML(templateInfo.ReportTemplateName, uiCulture);
+                report.Dictionary.Variables["CompanyName"].Value = GlobalClass.ConvertFromXML(TimeSettings.Instance.CustomerName, uiCulture);
 
                 if (isGregorian)
                 {
-                    ((StiReport)report).Dictionary.Variables["ReportDate"].Value = DateTime.Today.ToString("yyyy/MM/dd");
+                    report.Dictionary.Variables["ReportDate"].Value = DateTime.Today.ToString("yyyy/MM/dd");
 
                 }
                 else
                 {
-                    ((StiReport)report).Dictionary.Variables["ReportDate"].Value = ShamsiDate.Today.ToString();
+                    report.Dictionary.Variables["ReportDate"].Value = ShamsiDate.Today.ToString();
                 }
-                ((StiReport)report).Dictionary.Variables["ReportTime"].Value = DateTime.Now.ToString("HH:mm");
+                report.Dictionary.Variables["ReportTime"].Value = DateTime.Now.ToString("HH:mm");
 
                 if (!isIndividual)
                 {
@@ -1676,11 +1676,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                         {
                             if (isGregorian)
                             {
-                                ((StiReport)report).Dictionary.Variables["FromDate"].Value = day.Value.ToString("yyyy/MM/dd");
+                                report.Dictionary.Variables["FromDate"].Value = day.Value.ToString("yyyy/MM/dd");
                             }
                             else
                             {
-                                ((StiReport)report).Dictionary.Variables["FromDate"].Value = ShamsiDate.FromGregorian(day.Value).ToString();
+                                report.Dictionary.Variables["FromDate"].Value = ShamsiDate.FromGregorian(day.Value).ToString();
                             }
                         }
                     }
@@ -1693,18 +1693,18 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                         {
                             if (isGregorian)
                             {
-                                ((StiReport)report).Dictionary.Variables["ToDate"].Value = day.Value.AddDays(-1).ToString("yyyy/MM/dd");
+                                report.Dictionary.Variables["ToDate"].Value = day.Value.AddDays(-1).ToString("yyyy/MM/dd");
                             }
                             else
                             {
-                                ((StiReport)report).Dictionary.Variables["ToDate"].Value = ShamsiDate.FromGregorian(day.Value.AddDays(-1)).ToString();
+                                report.Dictionary.Variables["ToDate"].Value = ShamsiDate.FromGregorian(day.Value.AddDays(-1)).ToString();
                             }
                         }
                     }
 
                     if (templateInfo.ReportID == 2)
                     {
-                        ((StiReport)report).Dictionary.Variables["Legend"].Value = Resource.ResourceManager.GetString("DayStatusLegend", culture);
+                        report.Dictionary.Variables["Legend"].Value = Resource.ResourceManager.GetString("DayStatusLegend", culture);
                     }
                 }
 
@@ -1713,7 +1713,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                     using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
                     using (var logo = Image.FromStream(stream))
                     {
-                        ((StiReport)report).Dictionary.Variables["Logo"].ValueObject = new Bitmap(logo);
+                        report.Dictionary.Variables["Logo"].ValueObject = new Bitmap(logo);
                     }
                 }
 
@@ -1778,7 +1778,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                 {
                     PRow.Conditions.Add(new StiCondition("Line % 2 == 0", Color.Black, Color.LightGray,
                                                          new Font("B Nazanin", 12), true));
-                    ((StiReport)report).Dictionary.Variables["ReporterName"].Value = GlobalClass.ConvertFromXML(fullName, uiCulture);
+                    report.Dictionary.Variables["ReporterName"].Value = GlobalClass.ConvertFromXML(fullName, uiCulture);
                 }
                 else
                 {
@@ -2032,7 +2032,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 if (templateInfo.IsPortrait)
                 {
-                    ((StiReport)report).Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Portrait;
+                    report.Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Portrait;
                 }
                 else
                 {
@@ -2040,7 +2040,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                     {
                         GroupHeaderBand.Components["Panel5"].Width = 12;
                     }
-                    ((StiReport)report).Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Landscape;
+                    report.Pages[0].Orientation = Stimulsoft.Report.Components.StiPageOrientation.Landscape;
                 }
                 
                 return new Result { IsSucceeded = true, Value = r.HasInvalidProcess.ToString() };

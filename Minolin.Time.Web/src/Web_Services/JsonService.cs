@@ -287,12 +287,12 @@ namespace Minolin.Time.Web.Web_Services
                 {
                     case -10001: // وضعیت تردد
                         r.ObjectID = (int)request.TrafficID;
-                        r.Duration = (int)request.TrafficTypeID;
+                        r.Duration = request.TrafficTypeID;
                         r.StartDate = date.Date;
                         r.EndDate = date + endTime;
                         break;
                     case -10002: // ثبت مرخصی بالینی
-                        r.ObjectID = (int)request.TrafficTypeID;
+                        r.ObjectID = request.TrafficTypeID;
                         r.StartDate = date + startTime;
                         r.EndDate = date + startTime;
                         break;
@@ -506,12 +506,12 @@ namespace Minolin.Time.Web.Web_Services
             {
                 case -10001: // وضعیت تردد
                     r.ObjectID = (int)request.TrafficID;
-                    r.Duration = (int)request.TrafficTypeID;
+                    r.Duration = request.TrafficTypeID;
                     r.StartDate = date.Date;
                     r.EndDate = date + endTime;
                     break;
                 case -10002: // ثبت مرخصی بالینی
-                    r.ObjectID = (int)request.TrafficTypeID;
+                    r.ObjectID = request.TrafficTypeID;
                     r.StartDate = date + startTime;
                     r.EndDate = date + startTime;
                     break;
