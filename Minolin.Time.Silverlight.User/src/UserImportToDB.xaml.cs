@@ -130,7 +130,7 @@ namespace Minolin.Time.Silverlight.User
 				PositionID = user.PositionID.Value,
 				RoleID = 1,
 				UserName = newPass,
-				UserStatusID = 2,
+				UserStatusID = (byte)UserStatus.Pending,
 				WorkGroupID = user.WorkGroupID.Value,
 				ZoneID = GlobalData.AuthorizedOffices.First(n => n.OfficeID == user.OfficeID).ZoneID,
 				FatherName = user.FatherName,

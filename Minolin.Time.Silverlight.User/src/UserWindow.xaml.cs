@@ -67,7 +67,7 @@ namespace Minolin.Time.Silverlight.User
 
             // The user profile tab opens only when product ability 1 is on and the current user
             // holds a granted access entry with ID 33; otherwise it stays disabled.
-            if (GlobalData.ProductAblities[1] && GlobalData.UserAccessProfile.FirstOrDefault(n => n.AccessID == 33 && n.IsGranted) != null)
+            if (GlobalData.ProductAblities[(int)ProductAblityEnum.AutomationSystem] && GlobalData.UserAccessProfile.FirstOrDefault(n => n.AccessID == (int)AccessEnum.Change_Automation_User_Profiles && n.IsGranted) != null)
             {
                 uxUserProfileTabItem.IsEnabled = true;
             }

@@ -156,7 +156,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                                     {
                                         RequestDate = today,
                                         RequesterID = user.Key,
-                                        RequestTypeID = (byte)(userTraffic[i].TrafficeTypeID == 4 ? 3 : 2),
+                                        RequestTypeID = (byte)(userTraffic[i].TrafficeTypeID == 4 ? Minolin.Time.Process.RequestType.Vacation : Minolin.Time.Process.RequestType.Mission),
                                         RequestSubTypeID = userTraffic[i].TrafficeTypeID == 4 ? 30 : 300,
                                         StartDate = firstWork.ProcessedStart,
                                         EndDate = userTraffic[i].Date,
@@ -187,7 +187,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                                         {
                                             RequestDate = today,
                                             RequesterID = user.Key,
-                                            RequestTypeID = (byte)(userTraffic[i].TrafficeTypeID == 4 ? 3 : 2),
+                                            RequestTypeID = (byte)(userTraffic[i].TrafficeTypeID == 4 ? Minolin.Time.Process.RequestType.Vacation : Minolin.Time.Process.RequestType.Mission),
                                             RequestSubTypeID = userTraffic[i].TrafficeTypeID == 4 ? 30 : 300,
                                             StartDate = userTraffic[i].Date,
                                             EndDate = userTraffic[i + 1].Date,
@@ -208,7 +208,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                                     {
                                         RequestDate = today,
                                         RequesterID = user.Key,
-                                        RequestTypeID = (byte)(userTraffic[i].TrafficeTypeID == 4 ? 3 : 2),
+                                        RequestTypeID = (byte)(userTraffic[i].TrafficeTypeID == 4 ? Minolin.Time.Process.RequestType.Vacation : Minolin.Time.Process.RequestType.Mission),
                                         RequestSubTypeID = userTraffic[i].TrafficeTypeID == 4 ? 30 : 300,
                                         StartDate = userTraffic[i].Date,
                                         EndDate = lastWork.ProcessedEnd,
