@@ -152,12 +152,12 @@ namespace Minolin.Time.Silverlight.Web
                 int minSize;
                 if (!int.TryParse(ConfigurationManager.AppSettings["CapStringMinSize"], out minSize))
                     minSize = 20;
-                int ming;
-                if (!int.TryParse(ConfigurationManager.AppSettings["CapStringMinLength"], out ming))
-                    ming = 5;
-                int maxing;
-                if (!int.TryParse(ConfigurationManager.AppSettings["CapStringMaxLength"], out maxing))
-                    maxing = 5;
+                int minLength;
+                if (!int.TryParse(ConfigurationManager.AppSettings["CapStringMinLength"], out minLength))
+                    minLength = 5;
+                int maxLength;
+                if (!int.TryParse(ConfigurationManager.AppSettings["CapStringMaxLength"], out maxLength))
+                    maxLength = 5;
 
                 Color nc = Color.Black;
                 int itemp;
@@ -219,7 +219,7 @@ namespace Minolin.Time.Silverlight.Web
                     capHeight = 50;
 
 
-                captcha = new Solmevel.Web.Captcha(capWidth, capHeight, ming, maxing);
+                captcha = new Solmevel.Web.Captcha(capWidth, capHeight, minLength, maxLength);
                 captcha.HasLines = hasLines;
                 captcha.HasCurves = hasCurves;
                 captcha.String.HasSymbols = hasSymboles;

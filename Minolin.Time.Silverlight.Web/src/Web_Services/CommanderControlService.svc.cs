@@ -123,11 +123,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
             // Employees with a work-group profile and employees with a user profile are merged
             // into one table. Someone found in both appears twice, so grouping by UserID below
             // handles each employee once.
-            var geted1 = userProcessTable.GetUserIDsWithWorkGroupProfile(today);
-            geted1.Merge(userProcessTable.GetUserIDsWithUserProfile(today));
+            var profileUsers = userProcessTable.GetUserIDsWithWorkGroupProfile(today);
+            profileUsers.Merge(userProcessTable.GetUserIDsWithUserProfile(today));
 
             var trafficTable = new Time.Traffic.TrafficDataSetTableAdapters.TrafficTableAdapter();
-            foreach (var user in geted1.GroupBy(n => n.UserID))
+            foreach (var user in profileUsers.GroupBy(n => n.UserID))
             {
                 // Only days that hold at least one traffic of type 4 or 5 are examined, and those
                 // traffics are read in time order so that each one can be paired with the traffic
