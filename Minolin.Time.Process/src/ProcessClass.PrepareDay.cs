@@ -107,22 +107,22 @@ namespace Minolin.Time.Process
                             }
                             else
                             {
-                                var lll = remainingOver;
+                                var allowed = remainingOver;
                                 // The amount allowed for this item is the smaller of the monthly
                                 // balance and what is left of the daily cap.
-                                if (lll > vacationLimit) lll = vacationLimit; //اگر تعطیل جغه باشد در صورت داشتن سقف ماهیانه قانونی و بیش از نوع تعطیل آن رعایت گردد
+                                if (allowed > vacationLimit) allowed = vacationLimit; //اگر تعطیل جغه باشد در صورت داشتن سقف ماهیانه قانونی و بیش از نوع تعطیل آن رعایت گردد
                                 // Example: monthly balance 10h, daily cap 2h, item 3h. Then 2h is
                                 // allowed, the balance drops to 8h and the cap to 0, and 1h is
                                 // split off as Extra. A later Over item that day then takes the
                                 // zero-cap path.
-                                if (occurd.ProcessedValue > lll)
+                                if (occurd.ProcessedValue > allowed)
                                 {
-                                    remainingOver -= lll;
+                                    remainingOver -= allowed;
 
-                                    vacationLimit -= lll;
+                                    vacationLimit -= allowed;
                                     // Mission-out overtime keeps its mission flag when it is split
                                     // off as Extra, so it is still recognised as mission time.
-                                    occurd.Split(occurd.ProcessedValue - lll, occurd.ProcessResultType.Contains(ProcessResultType.MissionOut) ? ProcessResultType.Extra | ProcessResultType.MissionOut : ProcessResultType.Extra, ExtraWorkType.Over, occurd.RequestCode, 100);
+                                    occurd.Split(occurd.ProcessedValue - allowed, occurd.ProcessResultType.Contains(ProcessResultType.MissionOut) ? ProcessResultType.Extra | ProcessResultType.MissionOut : ProcessResultType.Extra, ExtraWorkType.Over, occurd.RequestCode, 100);
                                 }
                                 else
                                 {
@@ -154,14 +154,14 @@ namespace Minolin.Time.Process
                             }
                             else
                             {
-                                var lll = remainingOver;
-                                if (lll > vacationLimit) lll = vacationLimit; //اگر تعطیل جغه باشد در صورت داشتن سقف ماهیانه قانونی و بیش از نوع تعطیل آن رعایت گردد
-                                if (occurd.ProcessedValue > lll)
+                                var allowed = remainingOver;
+                                if (allowed > vacationLimit) allowed = vacationLimit; //اگر تعطیل جغه باشد در صورت داشتن سقف ماهیانه قانونی و بیش از نوع تعطیل آن رعایت گردد
+                                if (occurd.ProcessedValue > allowed)
                                 {
-                                    remainingOver -= lll;
+                                    remainingOver -= allowed;
 
-                                    vacationLimit -= lll;
-                                    occurd.Split(occurd.ProcessedValue - lll, occurd.ProcessResultType.Contains(ProcessResultType.MissionOut) ? ProcessResultType.Extra | ProcessResultType.MissionOut : ProcessResultType.Extra, ExtraWorkType.Over, occurd.RequestCode, 100);
+                                    vacationLimit -= allowed;
+                                    occurd.Split(occurd.ProcessedValue - allowed, occurd.ProcessResultType.Contains(ProcessResultType.MissionOut) ? ProcessResultType.Extra | ProcessResultType.MissionOut : ProcessResultType.Extra, ExtraWorkType.Over, occurd.RequestCode, 100);
                                 }
                                 else
                                 {
@@ -378,14 +378,14 @@ namespace Minolin.Time.Process
                             }
                             else
                             {
-                                var lll = remainingOver;
-                                if (lll > vacationLimit) lll = vacationLimit;
-                                if (occurd.ProcessedValue > lll)
+                                var allowed = remainingOver;
+                                if (allowed > vacationLimit) allowed = vacationLimit;
+                                if (occurd.ProcessedValue > allowed)
                                 {
-                                    remainingOver -= lll;
+                                    remainingOver -= allowed;
 
-                                    vacationLimit -= lll;
-                                    occurd.Split(occurd.ProcessedValue - lll, occurd.ProcessResultType.Contains(ProcessResultType.MissionOut) ? ProcessResultType.Extra | ProcessResultType.MissionOut : ProcessResultType.Extra, ExtraWorkType.Over, occurd.RequestCode, 100);
+                                    vacationLimit -= allowed;
+                                    occurd.Split(occurd.ProcessedValue - allowed, occurd.ProcessResultType.Contains(ProcessResultType.MissionOut) ? ProcessResultType.Extra | ProcessResultType.MissionOut : ProcessResultType.Extra, ExtraWorkType.Over, occurd.RequestCode, 100);
                                 }
                                 else
                                 {
