@@ -173,6 +173,12 @@ namespace VelteVia
             return prvAnswerCode;
         }
 
+        /// <summary>
+        /// Sends the first length bytes of BA over the transport that CCommands.Protocol, shared by
+        /// every CUDP instance, selects: a new UdpClient to DeviceIP and DevicePort, or the socket or
+        /// TcpClient registered for DeviceIP, where a missing one or a failed send is dropped and
+        /// BlockingCheck decides the outcome. Any other protocol sends nothing.
+        /// </summary>
         private void Send(byte[] BA, int length)
         {
             if (CCommands.Protocol == ProtocolType.UDP)

@@ -35,53 +35,7 @@ namespace VelteVia
             // 3-byte payload that gives 0 and 3, and for 300 bytes it gives 1 and 44.
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            // CCommands.Protocol is shared by every CUDP instance, so all devices use the same
-            // transport. Any other value sends nothing and only waits for a reply.
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                // In UDP mode each call opens a new UdpClient to DeviceIP and DevicePort and sends
-                // exactly iLength + i bytes.
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                // In TCP mode the socket is looked up by DeviceIP. If no socket is registered for
-                // this address, nothing is sent and the call still waits in BlockingCheck.
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        // Socket.Send is given only the header and payload, iLength + i
-                        // bytes. Any exception is dropped here, and the outcome is
-                        // decided by BlockingCheck.
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                // In TCP_CLIENT mode the TcpClient is looked up by DeviceIP. As in the TCP
-                // branch, only iLength + i bytes are written to its stream.
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             // The wait handle is reset after sending and before BlockingCheck waits on it.
             // BlockingCheck returns the ResultCode that the rest of the class derives from the
@@ -121,42 +75,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -195,42 +114,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -316,42 +200,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -382,42 +231,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -435,42 +249,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -503,42 +282,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -590,42 +334,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -650,42 +359,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
 
             prvWaitHandle.Reset();
@@ -722,42 +396,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -788,42 +427,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
 
@@ -844,42 +448,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -900,42 +469,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -954,42 +488,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
 
@@ -1062,45 +561,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                                
-                try
-                {
-                    if (temp_client != null)
-                    {
-
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
 
             prvWaitHandle.Reset();
@@ -1176,42 +637,7 @@ namespace VelteVia
             i -= iLength;
             UDPSend[iLength - 2] = Convert.ToByte(i / 256);
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();
@@ -1235,42 +661,7 @@ namespace VelteVia
             UDPSend[iLength - 1] = Convert.ToByte(i % 256);
             
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient client = new UdpClient(this.DeviceIP, this.DevicePort);
-                client.Send(UDPSend, iLength + i);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket temp_socket;
-                CTCP.sockets_dic.TryGetValue(this.DeviceIP, out temp_socket);
-                try
-                {
-                    if (temp_socket != null)
-                    {
-                        temp_socket.Send(UDPSend, 0, iLength + i, SocketFlags.None);
-                    }
-                }
-                catch
-                {
-                }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient temp_client;
-                CTCP_Client.tcp_client_dic.TryGetValue(this.DeviceIP, out temp_client);
-                try
-                {
-                    if (temp_client != null)
-                    {
-                        NetworkStream stream = temp_client.GetStream();
-                        stream.Write(UDPSend, 0, iLength + i);
-                    }
-                }
-                catch
-                {
-                }
-            }
+            Send(UDPSend, iLength + i);
 
             prvWaitHandle.Reset();
             return BlockingCheck();

@@ -324,41 +324,7 @@ namespace VelteVia
             BA[i - 2] = Convert.ToByte(j / 256);
             BA[i - 1] = Convert.ToByte(j % 256);
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient udcMessageSender;
-                udcMessageSender = new UdpClient(DeviceIP, DevicePort);
-                // Only i + j bytes are sent, the header plus the body, not the whole 30-byte
-                // buffer.
-                udcMessageSender.Send(BA, i + j);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket socket;
-                // In TCP mode the socket is looked up by device IP. If there is no entry, nothing
-                // is sent and BlockingCheck decides the result.
-                CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
-                try
-                {
-                    if (socket != null)
-                        socket.Send(BA, i + j, SocketFlags.None);
-                }
-                catch { }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient client;
-                CTCP_Client.tcp_client_dic.TryGetValue(DeviceIP, out client);
-                try
-                {
-                    if (client != null)
-                    {
-                        NetworkStream networkStream = client.GetStream();
-                        networkStream.Write(BA, 0, i + j);
-                    }
-                }
-                catch { }
-            }
+            Send(BA, i + j);
 
             // The wait handle is cleared just before waiting, so BlockingCheck blocks until a
             // reply signals it.
@@ -393,36 +359,7 @@ namespace VelteVia
             BA[i - 2] = Convert.ToByte(j / 256);
             BA[i - 1] = Convert.ToByte(j % 256);
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient udcMessageSender;
-                udcMessageSender = new UdpClient(DeviceIP, DevicePort);
-                udcMessageSender.Send(BA, i + j);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket socket;
-                CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
-                try
-                {
-                    if (socket != null) socket.Send(BA, i + j, SocketFlags.None);
-                }
-                catch { }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient client;
-                CTCP_Client.tcp_client_dic.TryGetValue(DeviceIP, out client);
-                try
-                {
-                    if (client != null)
-                    {
-                        NetworkStream networkStream = client.GetStream();
-                        networkStream.Write(BA, 0, i + j);
-                    }
-                }
-                catch { }
-            }
+            Send(BA, i + j);
 
             prvWaitHandle.Reset();
 
@@ -448,37 +385,7 @@ namespace VelteVia
             BA[i - 2] = Convert.ToByte(j / 256);
             BA[i - 1] = Convert.ToByte(j % 256);
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient udcMessageSender;
-                udcMessageSender = new UdpClient(DeviceIP, DevicePort);
-                udcMessageSender.Send(BA, i + j);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket socket;
-                CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
-                try
-                {
-                    if (socket != null)
-                        socket.Send(BA, i + j, SocketFlags.None);
-                }
-                catch { }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient client;
-                CTCP_Client.tcp_client_dic.TryGetValue(DeviceIP, out client);
-                try
-                {
-                    if (client != null)
-                    {
-                        NetworkStream networkStream = client.GetStream();
-                        networkStream.Write(BA, 0, i + j);
-                    }
-                }
-                catch { }
-            }
+            Send(BA, i + j);
 
             prvWaitHandle.Reset();
 
@@ -555,37 +462,7 @@ namespace VelteVia
             BA[i - 2] = Convert.ToByte(j / 256);
             BA[i - 1] = Convert.ToByte(j % 256);
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient udcMessageSender;
-                udcMessageSender = new UdpClient(DeviceIP, DevicePort);
-                udcMessageSender.Send(BA, i + j);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket socket;
-                CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
-                try
-                {
-                    if (socket != null)
-                        socket.Send(BA, i + j, SocketFlags.None);
-                }
-                catch { }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient client;
-                CTCP_Client.tcp_client_dic.TryGetValue(DeviceIP, out client);
-                try
-                {
-                    if (client != null)
-                    {
-                        NetworkStream networkStream = client.GetStream();
-                        networkStream.Write(BA, 0, i + j);
-                    }
-                }
-                catch { }
-            }
+            Send(BA, i + j);
 
             prvWaitHandle.Reset();
 
@@ -615,37 +492,7 @@ namespace VelteVia
             BA[i - 2] = Convert.ToByte(j / 256);
             BA[i - 1] = Convert.ToByte(j % 256);
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient udcMessageSender;
-                udcMessageSender = new UdpClient(DeviceIP, DevicePort);
-                udcMessageSender.Send(BA, i + j);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket socket;
-                CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
-                try
-                {
-                    if (socket != null)
-                        socket.Send(BA, i + j, SocketFlags.None);
-                }
-                catch { }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient client;
-                CTCP_Client.tcp_client_dic.TryGetValue(DeviceIP, out client);
-                try
-                {
-                    if (client != null)
-                    {
-                        NetworkStream networkStream = client.GetStream();
-                        networkStream.Write(BA, 0, i + j);
-                    }
-                }
-                catch { }
-            }
+            Send(BA, i + j);
 
             prvWaitHandle.Reset();
 
@@ -757,36 +604,7 @@ namespace VelteVia
             BA[i - 2] = Convert.ToByte(j / 256);
             BA[i - 1] = Convert.ToByte(j % 256);
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient udcMessageSender;
-                udcMessageSender = new UdpClient(DeviceIP, DevicePort);
-                udcMessageSender.Send(BA, i + j);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket socket;
-                CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
-                try
-                {
-                    if (socket != null) socket.Send(BA, i + j, SocketFlags.None);
-                }
-                catch { }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient client;
-                CTCP_Client.tcp_client_dic.TryGetValue(DeviceIP, out client);
-                try
-                {
-                    if (client != null)
-                    {
-                        NetworkStream networkStream = client.GetStream();
-                        networkStream.Write(BA, 0, i + j);
-                    }
-                }
-                catch { }
-            }
+            Send(BA, i + j);
             
             prvWaitHandle.Reset();
 
@@ -1024,37 +842,7 @@ namespace VelteVia
             BA[i - 2] = Convert.ToByte(j / 256);
             BA[i - 1] = Convert.ToByte(j % 256);
 
-            if (CCommands.Protocol == ProtocolType.UDP)
-            {
-                UdpClient udcMessageSender;
-                udcMessageSender = new UdpClient(DeviceIP, DevicePort);
-                udcMessageSender.Send(BA, i + j);
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP)
-            {
-                Socket socket;
-                CTCP.sockets_dic.TryGetValue(DeviceIP, out socket);
-                try
-                {
-                    if (socket != null)
-                        socket.Send(BA, i + j, SocketFlags.None);
-                }
-                catch { }
-            }
-            else if (CCommands.Protocol == ProtocolType.TCP_CLIENT)
-            {
-                TcpClient client;
-                CTCP_Client.tcp_client_dic.TryGetValue(DeviceIP, out client);
-                try
-                {
-                    if (client != null)
-                    {
-                        NetworkStream networkStream = client.GetStream();
-                        networkStream.Write(BA, 0, i + j);
-                    }
-                }
-                catch { }
-            }
+            Send(BA, i + j);
 
             prvWaitHandle.Reset();
 
