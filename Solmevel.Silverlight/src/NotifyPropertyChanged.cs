@@ -108,7 +108,7 @@ namespace Solmevel.Silverlight
                     item.SetValue(arg.Value, false);
                     // The stored value, arg.Value, is the one hooked, so a substituted object is
                     // the one whose changes are forwarded.
-                    RewireChild(propertyName, previousValue, arg.Value);
+                    RewireChild(propertyName, previousValue as INotification, arg.Value as INotification);
 
                     OnNotifyPropertyChanged(propertyName);
                 }
@@ -122,20 +122,20 @@ namespace Solmevel.Silverlight
         /// Moves the change forwarding of property <paramref name="name"/> from its old child
         /// value to its new one. Values that are not INotification are ignored.
         /// </summary>
-        private void RewireChild(String name, Object oldValue, Object newValue)
+        private void RewireChild(String name, INotification oldChild, INotification newChild)
         {
             // The old value is unhooked first so a replaced child stops raising events
             // through this object.
-            if (oldValue != null && oldValue is INotification)
+            if (oldChild != null)
             {
-                (oldValue as INotification).PropertyChanged -= NotifyPropertyChangedBase_PropertyChanged;
-                (oldValue as INotification).SubPropertyChanged -= NotifyPropertyChangedBase_SubPropertyChanged;
+                oldChild.PropertyChanged -= NotifyPropertyChangedBase_PropertyChanged;
+                oldChild.SubPropertyChanged -= NotifyPropertyChangedBase_SubPropertyChanged;
             }
-            if (newValue != null && newValue is INotification)
+            if (newChild != null)
             {
-                (newValue as INotification).ParentName = name;
-                (newValue as INotification).PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
-                (newValue as INotification).SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
+                newChild.ParentName = name;
+                newChild.PropertyChanged += new PropertyChangedEventHandler(NotifyPropertyChangedBase_PropertyChanged);
+                newChild.SubPropertyChanged += new SubPropertyChangedEventHandler(NotifyPropertyChangedBase_SubPropertyChanged);
             }
         }
 
