@@ -173,7 +173,7 @@ namespace Minolin.Time.Tests
                 occureds.Rows.Add(item);
             }
             var laws = Laws();
-            typeof(LawUtility).GetField("HourlyMissions").SetValue(laws, new List<int> { 37 });
+            laws.HourlyMissions.Add(37);
 
             var table = ShiftItemReport.CreateDataTable(profile, false);
             ShiftItemReport.AddUserRows(table, profile, false, true, "en-US", laws, user, dailies, occureds.ToList(), new ReportDataSet.TrafficDateDataTable());
