@@ -27,27 +27,7 @@ namespace Minolin.Time.Device.Service.PlugIn
             {
                 throw new ArgumentNullException("action");
             }
-            if (timeout <= 0)
-            {
-                throw new ArgumentException("Argument timeout must be greater than 0");
-            }
-
-            var info = new TaskInfo();
-            lock (info)
-            {
-                info.Handle = ThreadPool.RegisterWaitForSingleObject(Infinity,
-                    (n, m) =>
-                    {
-                        var tmp = (TaskInfo)n;
-                        lock (tmp)
-                        {
-                            // Frees the registration; executeOnlyOnce keeps the callback from repeating.
-                            tmp.Handle.Unregister(null);
-                        }
-                        action();
-                    },
-                    info, timeout, true);
-            }
+            DeferedInvoke<object>(_ => action(), null, timeout);
         }
 
         public static void DeferedInvoke<T>(this Action<T> action, T param, int timeout)
@@ -70,6 +50,7 @@ namespace Minolin.Time.Device.Service.PlugIn
                         var tmp = (TaskInfo)n;
                         lock (tmp)
                         {
+                            // Frees the registration; executeOnlyOnce keeps the callback from repeating.
                             tmp.Handle.Unregister(null);
                         }
                         action((T)tmp.State);
