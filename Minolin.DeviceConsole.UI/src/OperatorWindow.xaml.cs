@@ -491,11 +491,6 @@ namespace Minolin.DeviceConsole.UI
         }
 
         /// <summary>
-        /// A non-empty search builds a new tree that holds only the matching groups and their
-        /// ancestors. Node objects are copies, so ticks must be copied back when the search is
-        /// cleared.
-        /// </summary>
-        /// <summary>
         /// When a filtered search tree is on screen, copies each shown tick onto the node of the
         /// full tree (prvGroups) with the same ObjectID. Nodes without an ID (the root) and the
         /// "All groups" rows with ID -1 are skipped. Every shown ID is found, since a search
@@ -520,6 +515,11 @@ namespace Minolin.DeviceConsole.UI
             }
         }
 
+        /// <summary>
+        /// A non-empty search builds a new tree that holds only the matching groups and their
+        /// ancestors. Node objects are copies, so ticks must be copied back when the search is
+        /// cleared.
+        /// </summary>
         private void uxSearchButton_Click(object sender, RoutedEventArgs e)
         {
             var flatListOutput = new ObservableCollection<ItemTreeEntity>();
