@@ -5,9 +5,12 @@ namespace Minolin.DeviceConsole.Service
 {
     /// <summary>
     /// Members of the operations' event arguments beside those the operations set: DeviceID
-    /// names the called device, DeviceTypes the called device type (filled by .DeviceStatus's handlers);
-    /// the rest only the in-build handlers of .DeviceOperations, .DeviceStatus, .Employees and .EmployeeQueries read, which no operation is wired to any more
-    /// (the joined versions of .EmployeeEditing to .DeviceQueries answer those operations).
+    /// names the called device, DeviceTypes the called device type (filled by the handlers in
+    /// MinolinDeviceConsoleService.DeviceStatus); the rest only the in-build handlers of
+    /// MinolinDeviceConsoleService.DeviceOperations, .DeviceStatus, .Employees and
+    /// .EmployeeQueries read, which no operation is wired to any more (the joined versions in
+    /// .EmployeeEditing, .EmployeeOperations, .SummaryEmployees, .DeviceTasks, .UpdateDevice and
+    /// .DeviceQueries answer those operations).
     /// </summary>
     public partial class ClientSocketService
     {
