@@ -1,3 +1,4 @@
+using Solmevel;
 using Solmevel.PlugInManagement;
 using Minolin.DeviceConsole.Service.PlugIn;
 using System;
@@ -36,11 +37,8 @@ namespace Minolin.DeviceConsole.PlugIn.CardSearchEngine
         {
             lock (this)
             {
-                // A device can own several codes, so every matching entry is removed per
-                // call. The keys are collected first, since the dictionary cannot change while it
-                // is enumerated.
-                foreach (var key in prvCards.Where(n => n.Value == uniqueID).Select(n => n.Key).ToList())
-                    prvCards.Remove(key);
+                // A device can own several codes, so every matching entry is removed per call.
+                prvCards.RemoveBy(n => n.Value == uniqueID);
             }
         }
 
