@@ -77,7 +77,7 @@ namespace Minolin.CreditManagement.Service
         /// برای پیدا کردن آخرین تاریخ تراکنش
         /// </summary>
         private Tuple<Transaction, DateTime> GetLastTransaction(int cardID,
-            SqlTransaction tr = null, byte target = 1, DateTime? toDateTime = null)
+            SqlTransaction tr = null, byte target = (byte)CreditType.Credit, DateTime? toDateTime = null)
         {
             var queriesTableAdapter = new QueriesTableAdapter();
             if (tr != null)
