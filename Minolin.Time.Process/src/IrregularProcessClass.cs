@@ -81,119 +81,116 @@ namespace Minolin.Time.Process
             // An open failure is passed on to the caller, so nothing is persisted and the run is
             // not reported as done.
             connection.Open();
-            if (connection.State == ConnectionState.Open)
+            SqlTransaction transaction = connection.BeginTransaction(IsolationLevel.Serializable);
+            userDailyInfo.Transaction = transaction;
+            dailyOccuredItem.Transaction = transaction;
+            userMonthlyInfo.Transaction = transaction;
+            userYearlyInfo.Transaction = transaction;
+            try
             {
-                SqlTransaction transaction = connection.BeginTransaction(IsolationLevel.Serializable);
-                userDailyInfo.Transaction = transaction;
-                dailyOccuredItem.Transaction = transaction;
-                userMonthlyInfo.Transaction = transaction;
-                userYearlyInfo.Transaction = transaction;
-                try
+                // Old occurrence rows for the range are deleted first so that
+                // InsertDailyOccuredItems below does not stack duplicates on a rerun. Because
+                // both run in the same transaction, a failure leaves the old rows in place.
+                dailyOccuredItem.DeleteData(startDate, endDate, userID);
+
+                Dictionary<ushort, YearInfo> yearInfoes = CalendarDayItem.YearInfoes.Value;
+                int? yearExist;
+                // Each year's saved leave balance, in whole minutes, is inserted if the year
+                // row is absent and overwritten otherwise.
+                foreach (KeyValuePair<ushort, YearInfo> yearInfoPair in yearInfoes)
                 {
-                    // Old occurrence rows for the range are deleted first so that
-                    // InsertDailyOccuredItems below does not stack duplicates on a rerun. Because
-                    // both run in the same transaction, a failure leaves the old rows in place.
-                    dailyOccuredItem.DeleteData(startDate, endDate, userID);
-
-                    Dictionary<ushort, YearInfo> yearInfoes = CalendarDayItem.YearInfoes.Value;
-                    int? yearExist;
-                    // Each year's saved leave balance, in whole minutes, is inserted if the year
-                    // row is absent and overwritten otherwise.
-                    foreach (KeyValuePair<ushort, YearInfo> yearInfoPair in yearInfoes)
+                    yearExist = userYearlyInfo.IsYearExists(userID, (short)yearInfoPair.Key);
+                    if (yearExist.Value == 0)
                     {
-                        yearExist = userYearlyInfo.IsYearExists(userID, (short)yearInfoPair.Key);
-                        if (yearExist.Value == 0)
-                        {
-                            userYearlyInfo.InsertData(userID, (short)yearInfoPair.Key, (int)yearInfoPair.Value.SavedVacation.TotalMinutes);
-                        }
-                        else
-                            userYearlyInfo.UpdateData((int)yearInfoPair.Value.SavedVacation.TotalMinutes, userID, (short)yearInfoPair.Key);
+                        userYearlyInfo.InsertData(userID, (short)yearInfoPair.Key, (int)yearInfoPair.Value.SavedVacation.TotalMinutes);
                     }
+                    else
+                        userYearlyInfo.UpdateData((int)yearInfoPair.Value.SavedVacation.TotalMinutes, userID, (short)yearInfoPair.Key);
+                }
 
-                    // Months are grouped by MonthInfo instance, so days share a group only when
-                    // they reference the same object. Year is taken from the first day of each
-                    // group.
-                    var monthes = from n in calendarDayItems
-                                  group n by n.MonthInfo into p
-                                  select new { MonthInfo = p.Key, YearInfo = p.First().YearInfo };
+                // Months are grouped by MonthInfo instance, so days share a group only when
+                // they reference the same object. Year is taken from the first day of each
+                // group.
+                var monthes = from n in calendarDayItems
+                              group n by n.MonthInfo into p
+                              select new { MonthInfo = p.Key, YearInfo = p.First().YearInfo };
 
-                    foreach (var monthPair in monthes)
+                foreach (var monthPair in monthes)
+                {
+                    yearExist = userMonthlyInfo.IsMonthExists(userID, monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
+                    if (yearExist.Value == 0)
                     {
-                        yearExist = userMonthlyInfo.IsMonthExists(userID, monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
-                        if (yearExist.Value == 0)
-                        {
-                            userMonthlyInfo.InsertData(userID, monthPair.MonthInfo.Month,
-                                (short)monthPair.YearInfo.Year, (int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes,
+                        userMonthlyInfo.InsertData(userID, monthPair.MonthInfo.Month,
+                            (short)monthPair.YearInfo.Year, (int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes,
+                            (int)monthPair.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)monthPair.MonthInfo.TotalPunitiveLack.TotalMinutes,
+                            (int)monthPair.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)monthPair.MonthInfo.TotalRedeemedVacation.TotalMinutes,
+                            monthPair.MonthInfo.PunitiveLackCoef, monthPair.MonthInfo.IncentiveOverCoef);
+                    }
+                    else
+                    {
+                        // If the month began before this run's first day, the month was partly
+                        // processed earlier. Only the redeemable leave is refreshed, so totals
+                        // stored from the earlier days are kept.
+                        if (monthPair.MonthInfo.CalendarDays[0].ProcessedStart < calendarDayItems[0].ProcessedStart)
+                            userMonthlyInfo.UpdateRedeemableVacation((int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes, userID,
+                                monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
+                        else
+                            userMonthlyInfo.UpdateData((int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes,
                                 (int)monthPair.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)monthPair.MonthInfo.TotalPunitiveLack.TotalMinutes,
                                 (int)monthPair.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)monthPair.MonthInfo.TotalRedeemedVacation.TotalMinutes,
-                                monthPair.MonthInfo.PunitiveLackCoef, monthPair.MonthInfo.IncentiveOverCoef);
-                        }
-                        else
-                        {
-                            // If the month began before this run's first day, the month was partly
-                            // processed earlier. Only the redeemable leave is refreshed, so totals
-                            // stored from the earlier days are kept.
-                            if (monthPair.MonthInfo.CalendarDays[0].ProcessedStart < calendarDayItems[0].ProcessedStart)
-                                userMonthlyInfo.UpdateRedeemableVacation((int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes, userID,
-                                    monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
-                            else
-                                userMonthlyInfo.UpdateData((int)monthPair.MonthInfo.RedeemmableVacation.TotalMinutes,
-                                    (int)monthPair.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)monthPair.MonthInfo.TotalPunitiveLack.TotalMinutes,
-                                    (int)monthPair.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)monthPair.MonthInfo.TotalRedeemedVacation.TotalMinutes,
-                                    monthPair.MonthInfo.PunitiveLackCoef, monthPair.MonthInfo.IncentiveOverCoef,
-                                    userID, monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
-                        }
+                                monthPair.MonthInfo.PunitiveLackCoef, monthPair.MonthInfo.IncentiveOverCoef,
+                                userID, monthPair.MonthInfo.Month, (short)monthPair.YearInfo.Year);
                     }
-                    // One daily row per calendar day is upserted by ProcessedStart. All TimeSpan
-                    // values are truncated to whole minutes by the int casts; SpentSavedVacation
-                    // is narrowed to short.
-                    foreach (CalendarDayItem cday in calendarDayItems)
-                    {
-                        yearExist = userDailyInfo.IsDayExists(cday.ProcessedStart, userID);
-                        if (yearExist == 0)
-                        {
-                            userDailyInfo.InsertData(cday.ProcessedStart, cday.MonthInfo.Month, (short)cday.YearInfo.Year,
-                                cday.WeekInfo.Week, userID, true, (byte)cday.Status,
-                                cday.StateCode, (int)cday.TotalRightfulVacation.TotalMinutes,
-                                (int)cday.IncompleteTrafficLack.TotalMinutes, cday.IncompleteTrafficLackCoef, cday.IsMiddle,
-                                (int)cday.RemainingRightfulVacation.TotalMinutes, cday.RemainingMiddleVacationCount, 
-                                (short)cday.SpentSavedVacation.TotalMinutes, (int)cday.TotalSpentSavedVacation.TotalMinutes, 
-                                (int)cday.RemainingVacationToYearEnd.TotalMinutes, (int)cday.AbsenceEquiDeduction.TotalMinutes, 
-                                cday.RemainingMedicalVacation, (int)cday.RemainingNormalOver.TotalMinutes, 
-                                (int)cday.RemainingOfficialOver.TotalMinutes, (int)cday.RemainingAgreedOver.TotalMinutes,
-                                cday.RemainingDailyMission, (int)cday.DailySpentIncentiveVacation.TotalMinutes, 
-                                (int)cday.RemainingIncentiveVacation.TotalMinutes, (int)cday.CumulativeMonthlyLack.TotalMinutes, 
-                                (int)cday.RemainingMonthHourlyMission.TotalMinutes, (int)cday.RemainingWeekendOver.TotalMinutes);
-                        }
-                        else
-                        {
-                            userDailyInfo.UpdateData(cday.MonthInfo.Month, (short)cday.YearInfo.Year,
-                                cday.WeekInfo.Week, true, (byte)cday.Status,
-                                cday.StateCode, (int)cday.TotalRightfulVacation.TotalMinutes,
-                                (int)cday.IncompleteTrafficLack.TotalMinutes, cday.IncompleteTrafficLackCoef, cday.IsMiddle,
-                                (int)cday.RemainingRightfulVacation.TotalMinutes, cday.RemainingMiddleVacationCount, 
-                                (short)cday.SpentSavedVacation.TotalMinutes, (int)cday.TotalSpentSavedVacation.TotalMinutes, 
-                                (int)cday.RemainingVacationToYearEnd.TotalMinutes, (int)cday.AbsenceEquiDeduction.TotalMinutes, 
-                                cday.RemainingMedicalVacation, (int)cday.RemainingNormalOver.TotalMinutes, 
-                                (int)cday.RemainingOfficialOver.TotalMinutes, (int)cday.RemainingAgreedOver.TotalMinutes,
-                                cday.RemainingDailyMission, (int)cday.DailySpentIncentiveVacation.TotalMinutes, 
-                                (int)cday.RemainingIncentiveVacation.TotalMinutes, (int)cday.CumulativeMonthlyLack.TotalMinutes, 
-                                (int)cday.RemainingMonthHourlyMission.TotalMinutes, (int)cday.RemainingWeekendOver.TotalMinutes, 
-                                cday.ProcessedStart, userID);
-                        }
-                        // Occurrence rows are written per day inside the same transaction, after
-                        // the day row.
-                        InsertDailyOccuredItems(userID, cday, law, dailyOccuredItem);
-                    }
-                    // The transaction is committed only when every write succeeded. On an
-                    // exception, control goes straight to finally, and Close discards the
-                    // uncommitted transaction.
-                    transaction.Commit();
                 }
-                finally
+                // One daily row per calendar day is upserted by ProcessedStart. All TimeSpan
+                // values are truncated to whole minutes by the int casts; SpentSavedVacation
+                // is narrowed to short.
+                foreach (CalendarDayItem cday in calendarDayItems)
                 {
-                    connection.Close();
+                    yearExist = userDailyInfo.IsDayExists(cday.ProcessedStart, userID);
+                    if (yearExist == 0)
+                    {
+                        userDailyInfo.InsertData(cday.ProcessedStart, cday.MonthInfo.Month, (short)cday.YearInfo.Year,
+                            cday.WeekInfo.Week, userID, true, (byte)cday.Status,
+                            cday.StateCode, (int)cday.TotalRightfulVacation.TotalMinutes,
+                            (int)cday.IncompleteTrafficLack.TotalMinutes, cday.IncompleteTrafficLackCoef, cday.IsMiddle,
+                            (int)cday.RemainingRightfulVacation.TotalMinutes, cday.RemainingMiddleVacationCount, 
+                            (short)cday.SpentSavedVacation.TotalMinutes, (int)cday.TotalSpentSavedVacation.TotalMinutes, 
+                            (int)cday.RemainingVacationToYearEnd.TotalMinutes, (int)cday.AbsenceEquiDeduction.TotalMinutes, 
+                            cday.RemainingMedicalVacation, (int)cday.RemainingNormalOver.TotalMinutes, 
+                            (int)cday.RemainingOfficialOver.TotalMinutes, (int)cday.RemainingAgreedOver.TotalMinutes,
+                            cday.RemainingDailyMission, (int)cday.DailySpentIncentiveVacation.TotalMinutes, 
+                            (int)cday.RemainingIncentiveVacation.TotalMinutes, (int)cday.CumulativeMonthlyLack.TotalMinutes, 
+                            (int)cday.RemainingMonthHourlyMission.TotalMinutes, (int)cday.RemainingWeekendOver.TotalMinutes);
+                    }
+                    else
+                    {
+                        userDailyInfo.UpdateData(cday.MonthInfo.Month, (short)cday.YearInfo.Year,
+                            cday.WeekInfo.Week, true, (byte)cday.Status,
+                            cday.StateCode, (int)cday.TotalRightfulVacation.TotalMinutes,
+                            (int)cday.IncompleteTrafficLack.TotalMinutes, cday.IncompleteTrafficLackCoef, cday.IsMiddle,
+                            (int)cday.RemainingRightfulVacation.TotalMinutes, cday.RemainingMiddleVacationCount, 
+                            (short)cday.SpentSavedVacation.TotalMinutes, (int)cday.TotalSpentSavedVacation.TotalMinutes, 
+                            (int)cday.RemainingVacationToYearEnd.TotalMinutes, (int)cday.AbsenceEquiDeduction.TotalMinutes, 
+                            cday.RemainingMedicalVacation, (int)cday.RemainingNormalOver.TotalMinutes, 
+                            (int)cday.RemainingOfficialOver.TotalMinutes, (int)cday.RemainingAgreedOver.TotalMinutes,
+                            cday.RemainingDailyMission, (int)cday.DailySpentIncentiveVacation.TotalMinutes, 
+                            (int)cday.RemainingIncentiveVacation.TotalMinutes, (int)cday.CumulativeMonthlyLack.TotalMinutes, 
+                            (int)cday.RemainingMonthHourlyMission.TotalMinutes, (int)cday.RemainingWeekendOver.TotalMinutes, 
+                            cday.ProcessedStart, userID);
+                    }
+                    // Occurrence rows are written per day inside the same transaction, after
+                    // the day row.
+                    InsertDailyOccuredItems(userID, cday, law, dailyOccuredItem);
                 }
+                // The transaction is committed only when every write succeeded. On an
+                // exception, control goes straight to finally, and Close discards the
+                // uncommitted transaction.
+                transaction.Commit();
+            }
+            finally
+            {
+                connection.Close();
             }
             return true;
         }

@@ -199,137 +199,134 @@ namespace Minolin.Time.Process
 
             // An open failure is passed on to the caller, so nothing is deleted or written.
             connection.Open();
-            if (connection.State == ConnectionState.Open)
+            try
             {
-                try
+                if (firstShift != null)
                 {
-                    if (firstShift != null)
+                    // Existing rows are removed from the reprocessed start through five days
+                    // past now, so the inserts below replace rather than duplicate them. With
+                    // no shift, the possibly adjusted currdate is used instead.
+                    dailyOccuredItemsAdapter.DeleteData(firstShift.ProcessedStart, DateTime.Now.AddDays(5), userID);
+                    dailyAdapter.DeleteDataAfterDate(firstShift.ProcessedStart.Date, userID);
+                }
+                else
+                {
+                    dailyOccuredItemsAdapter.DeleteData(currdate, DateTime.Now.AddDays(5), userID);
+                    dailyAdapter.DeleteDataAfterDate(currdate.Date, userID);
+                }
+
+
+                // Only the saved vacation minutes are stored per year. The minutes are
+                // truncated to int.
+                foreach (var item in CalendarDayItem.YearInfoes.Value)
+                {
+                    if (yearlyAdapter.IsYearExists(userID, (short)item.Key).Value == 0)
                     {
-                        // Existing rows are removed from the reprocessed start through five days
-                        // past now, so the inserts below replace rather than duplicate them. With
-                        // no shift, the possibly adjusted currdate is used instead.
-                        dailyOccuredItemsAdapter.DeleteData(firstShift.ProcessedStart, DateTime.Now.AddDays(5), userID);
-                        dailyAdapter.DeleteDataAfterDate(firstShift.ProcessedStart.Date, userID);
+                        yearlyAdapter.InsertData(userID, (short)item.Key, (int)item.Value.SavedVacation.TotalMinutes);
                     }
                     else
                     {
-                        dailyOccuredItemsAdapter.DeleteData(currdate, DateTime.Now.AddDays(5), userID);
-                        dailyAdapter.DeleteDataAfterDate(currdate.Date, userID);
-                    }
-
-
-                    // Only the saved vacation minutes are stored per year. The minutes are
-                    // truncated to int.
-                    foreach (var item in CalendarDayItem.YearInfoes.Value)
-                    {
-                        if (yearlyAdapter.IsYearExists(userID, (short)item.Key).Value == 0)
-                        {
-                            yearlyAdapter.InsertData(userID, (short)item.Key, (int)item.Value.SavedVacation.TotalMinutes);
-                        }
-                        else
-                        {
-                            yearlyAdapter.UpdateData((int)item.Value.SavedVacation.TotalMinutes, userID, (short)item.Key);
-                        }
-                    }
-
-                    // Days are grouped per MonthInfo instance, and each month takes its year from
-                    // its first day.
-                    foreach (var item in from n in calendarDayItems
-                                         group n by n.MonthInfo into t
-                                         select new
-                                         {
-                                             MonthInfo = t.Key,
-                                             YearInfo = t.First().YearInfo
-                                         })
-                    {
-                        if (monthlyAdapter.IsMonthExists(userID, item.MonthInfo.Month, (short)item.YearInfo.Year).Value == 0)
-                        {
-                            monthlyAdapter.InsertData(userID, item.MonthInfo.Month, (short)item.YearInfo.Year, (int)item.MonthInfo.RedeemmableVacation.TotalMinutes, (int)item.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)item.MonthInfo.TotalPunitiveLack.TotalMinutes, (int)item.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)item.MonthInfo.TotalRedeemedVacation.TotalMinutes, item.MonthInfo.PunitiveLackCoef, item.MonthInfo.IncentiveOverCoef);
-                        }
-                        else
-                        {
-                            // The month began before the first reprocessed day, so its other
-                            // totals only cover part of the month. Only the redeemable vacation is
-                            // overwritten then, and the stored totals are kept.
-                            if (item.MonthInfo.CalendarDays[0].ProcessedStart < calendarDayItems[0].ProcessedStart)
-                            {
-                                monthlyAdapter.UpdateRedeemableVacation((int)item.MonthInfo.RedeemmableVacation.TotalMinutes, userID, item.MonthInfo.Month, (short)item.YearInfo.Year);
-                            }
-                            else
-                            {
-                                monthlyAdapter.UpdateData((int)item.MonthInfo.RedeemmableVacation.TotalMinutes, (int)item.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)item.MonthInfo.TotalPunitiveLack.TotalMinutes, (int)item.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)item.MonthInfo.TotalRedeemedVacation.TotalMinutes, item.MonthInfo.PunitiveLackCoef, item.MonthInfo.IncentiveOverCoef, userID, item.MonthInfo.Month, (short)item.YearInfo.Year);
-                            }
-                        }
-                    }
-                    foreach (var item in calendarDayItems)
-                    {
-                        // Absence days store their absence lack. All other days store the
-                        // incomplete-traffic lack.
-                        double lackValue = 0;
-
-                        if (item.Status == DayStatus.Absence)
-                        {
-                            lackValue = item.AbsenceLack.TotalMinutes;
-                        }
-                        else
-                        {
-                            lackValue = item.IncompleteTrafficLack.TotalMinutes;
-                        }
-
-                        // Each day is inserted if missing and updated otherwise. Occurred items
-                        // are always inserted again, because they were deleted above.
-                        if (dailyAdapter.IsDayExists(item.ProcessedStart, userID) == 0)
-                        {
-                            dailyAdapter.InsertData(item.ProcessedStart, item.MonthInfo.Month, (short)item.YearInfo.Year, item.WeekInfo.Week, userID, true, (byte)item.Status, item.StateCode, (int)item.TotalRightfulVacation.TotalMinutes, (int)lackValue, item.IncompleteTrafficLackCoef, item.IsMiddle, (int)item.RemainingRightfulVacation.TotalMinutes, item.RemainingMiddleVacationCount, (short)item.SpentSavedVacation.TotalMinutes, (int)item.TotalSpentSavedVacation.TotalMinutes, (int)item.RemainingVacationToYearEnd.TotalMinutes, (int)item.AbsenceEquiDeduction.TotalMinutes, item.RemainingMedicalVacation, (int)item.RemainingNormalOver.TotalMinutes, (int)item.RemainingOfficialOver.TotalMinutes, (int)item.RemainingAgreedOver.TotalMinutes, item.RemainingDailyMission, (int)item.DailySpentIncentiveVacation.TotalMinutes, (int)item.RemainingIncentiveVacation.TotalMinutes, (int)item.CumulativeMonthlyLack.TotalMinutes, (int)item.RemainingMonthHourlyMission.TotalMinutes, (int)item.RemainingWeekendOver.TotalMinutes);
-                        }
-                        else
-                        {
-                            dailyAdapter.UpdateData(item.MonthInfo.Month, (short)item.YearInfo.Year, item.WeekInfo.Week, true, (byte)item.Status, item.StateCode, (int)item.TotalRightfulVacation.TotalMinutes, (int)lackValue, item.IncompleteTrafficLackCoef, item.IsMiddle, (int)item.RemainingRightfulVacation.TotalMinutes, item.RemainingMiddleVacationCount, (short)item.SpentSavedVacation.TotalMinutes, (int)item.TotalSpentSavedVacation.TotalMinutes, (int)item.RemainingVacationToYearEnd.TotalMinutes, (int)item.AbsenceEquiDeduction.TotalMinutes, item.RemainingMedicalVacation, (int)item.RemainingNormalOver.TotalMinutes, (int)item.RemainingOfficialOver.TotalMinutes, (int)item.RemainingAgreedOver.TotalMinutes, item.RemainingDailyMission, (int)item.DailySpentIncentiveVacation.TotalMinutes, (int)item.RemainingIncentiveVacation.TotalMinutes, (int)item.CumulativeMonthlyLack.TotalMinutes, (int)item.RemainingMonthHourlyMission.TotalMinutes, (int)item.RemainingWeekendOver.TotalMinutes, item.ProcessedStart, userID);
-                        }
-
-                        InsertDailyOccuredItems(userID, item, lawUtility, tempSettings, dailyOccuredItemsAdapter);
-                    }
-
-                    // Only special periods that started before today produce milestone entries.
-                    foreach (var item in specialOccuredItems.Where(n => n.Start < DateTime.Today))
-                    {
-                        // The monthly standard work time from profile detail 441 is the threshold
-                        // for all three totals below.
-                        TimeSpan monthlyStandardWorkTime = (TimeSpan)item.LawProfile.Detail[441];
-                        TimeSpan sumDuty = TimeSpan.Zero;
-                        TimeSpan sumOver = TimeSpan.Zero;
-                        TimeSpan sumExtra = TimeSpan.Zero;
-
-                        foreach (var subItem in item.OccuredItems)
-                        {
-                            sumDuty += subItem.Where(n => n.ProcessResultType.Contains(ProcessResultType.Duty)).Sum(n => n.ProcessedValue);
-                            sumOver += subItem.Where(n => n.ProcessResultType.Contains(ProcessResultType.Over)).Sum(n => n.ProcessedValue);
-                            // Only mandatory, over and off extra work counts toward the extra
-                            // total.
-                            sumExtra += subItem.Where(n => n.ProcessResultType.Contains(ProcessResultType.Extra)
-                                && (n.ExtraWorkType == ExtraWorkType.Mandatory || n.ExtraWorkType == ExtraWorkType.Over || n.ExtraWorkType == ExtraWorkType.Off)
-                                ).Sum(n => n.ProcessedValue);
-                        }
-
-                        // The three checks are independent, so a period can get zero to three
-                        // entries. A failing insert is ignored, which skips the remaining checks
-                        // for this period only.
-                        try
-                        {
-                            if (sumDuty >= monthlyStandardWorkTime)
-                                dailyOccuredItemsAdapter.InsertData(-6040, item.ID, item.Start, 0, 1, userID, item.OccuredItems[0].DayItem.HolidayTypeID);
-                            if (sumOver >= monthlyStandardWorkTime)
-                                dailyOccuredItemsAdapter.InsertData(-6540, item.ID, item.Start, 0, 1, userID, item.OccuredItems[0].DayItem.HolidayTypeID);
-                            if (sumExtra >= monthlyStandardWorkTime)
-                                dailyOccuredItemsAdapter.InsertData(-6539, item.ID, item.Start, 0, 1, userID, item.OccuredItems[0].DayItem.HolidayTypeID);
-                        }
-                        catch { }
+                        yearlyAdapter.UpdateData((int)item.Value.SavedVacation.TotalMinutes, userID, (short)item.Key);
                     }
                 }
-                finally
+
+                // Days are grouped per MonthInfo instance, and each month takes its year from
+                // its first day.
+                foreach (var item in from n in calendarDayItems
+                                     group n by n.MonthInfo into t
+                                     select new
+                                     {
+                                         MonthInfo = t.Key,
+                                         YearInfo = t.First().YearInfo
+                                     })
                 {
-                    connection.Close();
+                    if (monthlyAdapter.IsMonthExists(userID, item.MonthInfo.Month, (short)item.YearInfo.Year).Value == 0)
+                    {
+                        monthlyAdapter.InsertData(userID, item.MonthInfo.Month, (short)item.YearInfo.Year, (int)item.MonthInfo.RedeemmableVacation.TotalMinutes, (int)item.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)item.MonthInfo.TotalPunitiveLack.TotalMinutes, (int)item.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)item.MonthInfo.TotalRedeemedVacation.TotalMinutes, item.MonthInfo.PunitiveLackCoef, item.MonthInfo.IncentiveOverCoef);
+                    }
+                    else
+                    {
+                        // The month began before the first reprocessed day, so its other
+                        // totals only cover part of the month. Only the redeemable vacation is
+                        // overwritten then, and the stored totals are kept.
+                        if (item.MonthInfo.CalendarDays[0].ProcessedStart < calendarDayItems[0].ProcessedStart)
+                        {
+                            monthlyAdapter.UpdateRedeemableVacation((int)item.MonthInfo.RedeemmableVacation.TotalMinutes, userID, item.MonthInfo.Month, (short)item.YearInfo.Year);
+                        }
+                        else
+                        {
+                            monthlyAdapter.UpdateData((int)item.MonthInfo.RedeemmableVacation.TotalMinutes, (int)item.MonthInfo.TotalIncentiveVacation.TotalMinutes, (int)item.MonthInfo.TotalPunitiveLack.TotalMinutes, (int)item.MonthInfo.TotalIncentiveOver.TotalMinutes, (int)item.MonthInfo.TotalRedeemedVacation.TotalMinutes, item.MonthInfo.PunitiveLackCoef, item.MonthInfo.IncentiveOverCoef, userID, item.MonthInfo.Month, (short)item.YearInfo.Year);
+                        }
+                    }
                 }
+                foreach (var item in calendarDayItems)
+                {
+                    // Absence days store their absence lack. All other days store the
+                    // incomplete-traffic lack.
+                    double lackValue = 0;
+
+                    if (item.Status == DayStatus.Absence)
+                    {
+                        lackValue = item.AbsenceLack.TotalMinutes;
+                    }
+                    else
+                    {
+                        lackValue = item.IncompleteTrafficLack.TotalMinutes;
+                    }
+
+                    // Each day is inserted if missing and updated otherwise. Occurred items
+                    // are always inserted again, because they were deleted above.
+                    if (dailyAdapter.IsDayExists(item.ProcessedStart, userID) == 0)
+                    {
+                        dailyAdapter.InsertData(item.ProcessedStart, item.MonthInfo.Month, (short)item.YearInfo.Year, item.WeekInfo.Week, userID, true, (byte)item.Status, item.StateCode, (int)item.TotalRightfulVacation.TotalMinutes, (int)lackValue, item.IncompleteTrafficLackCoef, item.IsMiddle, (int)item.RemainingRightfulVacation.TotalMinutes, item.RemainingMiddleVacationCount, (short)item.SpentSavedVacation.TotalMinutes, (int)item.TotalSpentSavedVacation.TotalMinutes, (int)item.RemainingVacationToYearEnd.TotalMinutes, (int)item.AbsenceEquiDeduction.TotalMinutes, item.RemainingMedicalVacation, (int)item.RemainingNormalOver.TotalMinutes, (int)item.RemainingOfficialOver.TotalMinutes, (int)item.RemainingAgreedOver.TotalMinutes, item.RemainingDailyMission, (int)item.DailySpentIncentiveVacation.TotalMinutes, (int)item.RemainingIncentiveVacation.TotalMinutes, (int)item.CumulativeMonthlyLack.TotalMinutes, (int)item.RemainingMonthHourlyMission.TotalMinutes, (int)item.RemainingWeekendOver.TotalMinutes);
+                    }
+                    else
+                    {
+                        dailyAdapter.UpdateData(item.MonthInfo.Month, (short)item.YearInfo.Year, item.WeekInfo.Week, true, (byte)item.Status, item.StateCode, (int)item.TotalRightfulVacation.TotalMinutes, (int)lackValue, item.IncompleteTrafficLackCoef, item.IsMiddle, (int)item.RemainingRightfulVacation.TotalMinutes, item.RemainingMiddleVacationCount, (short)item.SpentSavedVacation.TotalMinutes, (int)item.TotalSpentSavedVacation.TotalMinutes, (int)item.RemainingVacationToYearEnd.TotalMinutes, (int)item.AbsenceEquiDeduction.TotalMinutes, item.RemainingMedicalVacation, (int)item.RemainingNormalOver.TotalMinutes, (int)item.RemainingOfficialOver.TotalMinutes, (int)item.RemainingAgreedOver.TotalMinutes, item.RemainingDailyMission, (int)item.DailySpentIncentiveVacation.TotalMinutes, (int)item.RemainingIncentiveVacation.TotalMinutes, (int)item.CumulativeMonthlyLack.TotalMinutes, (int)item.RemainingMonthHourlyMission.TotalMinutes, (int)item.RemainingWeekendOver.TotalMinutes, item.ProcessedStart, userID);
+                    }
+
+                    InsertDailyOccuredItems(userID, item, lawUtility, tempSettings, dailyOccuredItemsAdapter);
+                }
+
+                // Only special periods that started before today produce milestone entries.
+                foreach (var item in specialOccuredItems.Where(n => n.Start < DateTime.Today))
+                {
+                    // The monthly standard work time from profile detail 441 is the threshold
+                    // for all three totals below.
+                    TimeSpan monthlyStandardWorkTime = (TimeSpan)item.LawProfile.Detail[441];
+                    TimeSpan sumDuty = TimeSpan.Zero;
+                    TimeSpan sumOver = TimeSpan.Zero;
+                    TimeSpan sumExtra = TimeSpan.Zero;
+
+                    foreach (var subItem in item.OccuredItems)
+                    {
+                        sumDuty += subItem.Where(n => n.ProcessResultType.Contains(ProcessResultType.Duty)).Sum(n => n.ProcessedValue);
+                        sumOver += subItem.Where(n => n.ProcessResultType.Contains(ProcessResultType.Over)).Sum(n => n.ProcessedValue);
+                        // Only mandatory, over and off extra work counts toward the extra
+                        // total.
+                        sumExtra += subItem.Where(n => n.ProcessResultType.Contains(ProcessResultType.Extra)
+                            && (n.ExtraWorkType == ExtraWorkType.Mandatory || n.ExtraWorkType == ExtraWorkType.Over || n.ExtraWorkType == ExtraWorkType.Off)
+                            ).Sum(n => n.ProcessedValue);
+                    }
+
+                    // The three checks are independent, so a period can get zero to three
+                    // entries. A failing insert is ignored, which skips the remaining checks
+                    // for this period only.
+                    try
+                    {
+                        if (sumDuty >= monthlyStandardWorkTime)
+                            dailyOccuredItemsAdapter.InsertData(-6040, item.ID, item.Start, 0, 1, userID, item.OccuredItems[0].DayItem.HolidayTypeID);
+                        if (sumOver >= monthlyStandardWorkTime)
+                            dailyOccuredItemsAdapter.InsertData(-6540, item.ID, item.Start, 0, 1, userID, item.OccuredItems[0].DayItem.HolidayTypeID);
+                        if (sumExtra >= monthlyStandardWorkTime)
+                            dailyOccuredItemsAdapter.InsertData(-6539, item.ID, item.Start, 0, 1, userID, item.OccuredItems[0].DayItem.HolidayTypeID);
+                    }
+                    catch { }
+                }
+            }
+            finally
+            {
+                connection.Close();
             }
         }
     }
