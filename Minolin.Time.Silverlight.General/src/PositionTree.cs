@@ -265,7 +265,6 @@ namespace Minolin.Time.Silverlight.General
             }
             else
             {
-                index = IndexOfReference(Parent.Parent.Children, Parent);
                 newParent = Parent.Parent;
             }
 
@@ -305,7 +304,6 @@ namespace Minolin.Time.Silverlight.General
             }
             else
             {
-                index = IndexOfReference(Parent.Parent.Children, Parent);
                 newParent = Parent.Parent;
             }
 
@@ -383,7 +381,8 @@ namespace Minolin.Time.Silverlight.General
 
                 Parent.Children.Insert(index, pt);
 
-                Parent.Children.RemoveAt(IndexOfReference(Parent.Children, this));
+                // The insert moved this node one place on.
+                Parent.Children.RemoveAt(index + 1);
 
                 pt.Children.Add(this);
 
