@@ -544,16 +544,14 @@ namespace Minolin.Time.Process
         {
             length = startTime + length;
             int modulo = length % MinutesOfDay;
-            if (modulo <= startTime % MinutesOfDay)
+            int startOfDay = startTime % MinutesOfDay;
+            if (modulo <= startOfDay)
             {
                 length -= modulo;
             }
             else
             {
-                if (modulo > startTime % MinutesOfDay)
-                {
-                    length += MinutesOfDay - modulo;
-                }
+                length += MinutesOfDay - modulo;
             }
             return length;
         }
