@@ -295,11 +295,10 @@ namespace Minolin.Time.Process
                             results.Add(new ValidationInfo(InvalidReason.After, 0));
                     }
                 }
-                {
-                    // The per-subtype permission is consulted whether or not rule 510 is on.
-                    if (profiles.Any(n => !(bool)n.Detail[requestSubTypeID]))
-                        results.Add(new ValidationInfo(InvalidReason.NotAllowed, 0));
-                }
+
+                // The per-subtype permission is consulted whether or not rule 510 is on.
+                if (profiles.Any(n => !(bool)n.Detail[requestSubTypeID]))
+                    results.Add(new ValidationInfo(InvalidReason.NotAllowed, 0));
             }
             else if (requestSubTypeID == -10001 || requestSubTypeID == -10002 || requestSubTypeID == -10003)
             {
