@@ -119,37 +119,30 @@ namespace Minolin.Time.Silverlight.User
                 {
                     var item = e.UserState as UserLawProfile;
 
-                    // Temporary rows sit outside the chain, so removing one needs no neighbour
-                    // adjustment.
-                    if (item.ExpireDate.HasValue)
+                    // Temporary rows sit outside the chain, and a single remaining permanent row
+                    // has no neighbour to absorb its range, so both are simply removed.
+                    if (item.ExpireDate.HasValue || prvUserLawProfileGridSource.Count(n => !n.ExpireDate.HasValue) == 1)
                         prvUserLawProfileGridSource.RemoveBy(n => n.UserProfileID == item.UserProfileID);
                     else
                     {
-                        // A single remaining permanent row has no neighbour to absorb its range, so
-                        // it is simply removed.
-                        if (prvUserLawProfileGridSource.Count(n => !n.ExpireDate.HasValue) != 1)
+                        // Removing a permanent row closes the gap in the chain. If it was the
+                        // earliest permanent row, the next row takes over its StartDate.
+                        // Otherwise the row before it takes over its EndDate. First throws if
+                        // the chain is broken and no neighbour matches.
+                        var minStartdate = prvUserLawProfileGridSource.Where(n => !n.ExpireDate.HasValue).Min(n => n.StartDate);
+                        if (minStartdate == item.StartDate)
                         {
-                            // Removing a permanent row closes the gap in the chain. If it was the
-                            // earliest permanent row, the next row takes over its StartDate.
-                            // Otherwise the row before it takes over its EndDate. First throws if
-                            // the chain is broken and no neighbour matches.
-                            var minStartdate = prvUserLawProfileGridSource.Where(n => !n.ExpireDate.HasValue).Min(n => n.StartDate);
-                            if (minStartdate == item.StartDate)
-                            {
-                                prvUserLawProfileGridSource.RemoveBy(n => n.UserProfileID == item.UserProfileID);
-                                // The next row is found by its StartDate matching the removed
-                                // row's EndDate. For example, rows Jan–Mar and Mar–open become a
-                                // single Jan–open row once Jan–Mar is removed.
-                                prvUserLawProfileGridSource.First(n => !n.ExpireDate.HasValue && n.StartDate == item.EndDate).StartDate = item.StartDate;
-                            }
-                            else
-                            {
-                                prvUserLawProfileGridSource.RemoveBy(n => n.UserProfileID == item.UserProfileID);
-                                prvUserLawProfileGridSource.First(n => !n.ExpireDate.HasValue && n.EndDate == item.StartDate).EndDate = item.EndDate;
-                            }
+                            prvUserLawProfileGridSource.RemoveBy(n => n.UserProfileID == item.UserProfileID);
+                            // The next row is found by its StartDate matching the removed
+                            // row's EndDate. For example, rows Jan–Mar and Mar–open become a
+                            // single Jan–open row once Jan–Mar is removed.
+                            prvUserLawProfileGridSource.First(n => !n.ExpireDate.HasValue && n.StartDate == item.EndDate).StartDate = item.StartDate;
                         }
                         else
+                        {
                             prvUserLawProfileGridSource.RemoveBy(n => n.UserProfileID == item.UserProfileID);
+                            prvUserLawProfileGridSource.First(n => !n.ExpireDate.HasValue && n.EndDate == item.StartDate).EndDate = item.EndDate;
+                        }
                     }
 
                     ResetMode();
