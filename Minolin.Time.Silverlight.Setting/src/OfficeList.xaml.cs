@@ -17,7 +17,9 @@ namespace Minolin.Time.Silverlight.Setting
     public partial class OfficeList : UserControl
     {
         General.OrganizationServiceReference.OrganizationServiceClient prvOrganizationClient;
-        ObservableCollection<OfficeUsedCountInfo> prvOfficeInfoGridSource;
+        // Starts empty, so a row added before the initial load finishes has a source to go
+        // into; the load replaces it.
+        ObservableCollection<OfficeUsedCountInfo> prvOfficeInfoGridSource = new ObservableCollection<OfficeUsedCountInfo>();
         public event EventHandler<ProgressEventArgs> Progress;
         public OfficeList():this(false)
         { }
@@ -122,10 +124,7 @@ namespace Minolin.Time.Silverlight.Setting
                     if (form.DialogResult.HasValue && form.DialogResult.Value)
                     {
                         // The new row and the shared office list are both updated here. The row is
-                        // kept in the grid source before the view is rebuilt; the source is created
-                        // empty if the initial load has not filled it.
-                        if (prvOfficeInfoGridSource == null)
-                            prvOfficeInfoGridSource = new ObservableCollection<OfficeUsedCountInfo>();
+                        // kept in the grid source before the view is rebuilt.
                         prvOfficeInfoGridSource.Add(form.OfficeInfo);
                         GlobalData.AuthorizedOffices.Add(new General.OrganizationServiceReference.Office
                         {

@@ -29,7 +29,9 @@ namespace Minolin.Time.Silverlight.Setting
 
         private ObservableCollection<VacationLawItem> prvVacationGridSource;
         private ObservableCollection<MissionLawItem> prvMissionGridSource;
-        private ObservableCollection<AccessTemplateUserCountInfo> prvAccessTemplateGridSource;
+        // Starts empty, so a template added before the tab's load finishes has a source to go
+        // into; the load replaces it.
+        private ObservableCollection<AccessTemplateUserCountInfo> prvAccessTemplateGridSource = new ObservableCollection<AccessTemplateUserCountInfo>();
         private ObservableCollection<EmploymentTypeUsedCountInfo> prvEmploymentGridSource;
 
         private SettingConverter prvSettingConverter;
@@ -761,10 +763,7 @@ namespace Minolin.Time.Silverlight.Setting
                 if (form.DialogResult.HasValue && form.DialogResult.Value == true)
                 {
                     // The new template starts with a UserCount of zero. The grid is rebuilt so
-                    // that it can be regrouped by organization. The source is created empty if
-                    // the tab's load has not filled it.
-                    if (prvAccessTemplateGridSource == null)
-                        prvAccessTemplateGridSource = new ObservableCollection<AccessTemplateUserCountInfo>();
+                    // that it can be regrouped by organization.
                     prvAccessTemplateGridSource.Add(new AccessTemplateUserCountInfo
                     {
                         AccessTemplateID = form.ExtendedAccessTemplate.AccessTemplateID,

@@ -22,7 +22,9 @@ namespace Minolin.Time.Silverlight.Setting
         #region Private Fields
 
         private OrganizationServiceReference.OrganizationServiceClient prvOrganizationClient;
-        private ObservableCollection<TitleUsedCountInfo> prvTitleGridSource;
+        // Starts empty, so a row added before the initial load finishes has a source to go
+        // into; the load replaces it.
+        private ObservableCollection<TitleUsedCountInfo> prvTitleGridSource = new ObservableCollection<TitleUsedCountInfo>();
 
         #endregion Private Fields
 
@@ -134,10 +136,7 @@ namespace Minolin.Time.Silverlight.Setting
                     if (form.DialogResult.HasValue && form.DialogResult.Value)
                     {
                         // The new row starts with UsedCount 0, since a newly created title is not
-                        // yet in use. The source is created empty if the initial load has not
-                        // filled it.
-                        if (prvTitleGridSource == null)
-                            prvTitleGridSource = new ObservableCollection<TitleUsedCountInfo>();
+                        // yet in use.
                         prvTitleGridSource.Add(new TitleUsedCountInfo
                         {
                             OrganizationID = form.UserTitle.OrganizationID,

@@ -27,10 +27,12 @@ namespace Minolin.Time.Silverlight.Setting
         /// </summary>
         private OrganizationServiceClient prvOrganizationClient;
 
+        // Starts empty, so a row added before the initial load finishes has a source to go
+        // into; the load replaces it.
         /// <summary>
         /// منبع اصلی داده های نمایش داده شده در جدول مناطق
         /// </summary>
-        private ObservableCollection<ZoneUsedCountInfo> prvZoneGridSource;
+        private ObservableCollection<ZoneUsedCountInfo> prvZoneGridSource = new ObservableCollection<ZoneUsedCountInfo>();
 
         /// <summary>
         /// جزئیات مناطق را مشخص می کند
@@ -142,9 +144,6 @@ namespace Minolin.Time.Silverlight.Setting
                     // A new zone gets zero counts, which are the defaults, because no employees or
                     // devices use it yet.
                     GlobalData.AuthorizedZones.Add(form.Zone);
-                    // prvZoneGridSource is created empty if the initial load has not filled it yet.
-                    if (this.prvZoneGridSource == null)
-                    { this.prvZoneGridSource = new ObservableCollection<ZoneUsedCountInfo>(); }
                     this.prvZoneGridSource.Add(new ZoneUsedCountInfo {Description=form.Zone.Description, OrganizationID=form.Zone.OrganizationID, ZoneID=form.Zone.ZoneID, ZoneName=form.Zone.ZoneName });
                     this.RefreshZoneDataGrid();
                 }
