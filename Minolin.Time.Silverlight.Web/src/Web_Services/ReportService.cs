@@ -214,12 +214,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                     if (TimeSettings.Instance.CustomerLogo != null)
                     {
-                        using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
-                        using (var logo = Image.FromStream(stream))
-                        {
-
-                            report.Dictionary.Variables["Image"].ValueObject = new Bitmap(logo);
-                        }
+                        report.Dictionary.Variables["Image"].ValueObject = LoadCustomerLogo(TimeSettings.Instance.CustomerLogo);
                     }
 
                     report.Compile();
@@ -699,12 +694,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 if (TimeSettings.Instance.CustomerLogo != null)
                 {
-                    using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
-                    using (var logo = Image.FromStream(stream))
-                    {
-
-                        report.Dictionary.Variables["Image"].ValueObject = new Bitmap(logo);
-                    }
+                    report.Dictionary.Variables["Image"].ValueObject = LoadCustomerLogo(TimeSettings.Instance.CustomerLogo);
                 }
 
                 report.Compile();
@@ -1237,11 +1227,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 if (TimeSettings.Instance.CustomerLogo != null)
                 {
-                    using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
-                    using (var logo = Image.FromStream(stream))
-                    {
-                        report.Dictionary.Variables["Logo"].ValueObject = new Bitmap(logo);
-                    }
+                    report.Dictionary.Variables["Logo"].ValueObject = LoadCustomerLogo(TimeSettings.Instance.CustomerLogo);
                 }
 
                 var sortDetermined = new List<string>();
@@ -1710,11 +1696,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
                 if (TimeSettings.Instance.CustomerLogo != null)
                 {
-                    using (var stream = new MemoryStream(TimeSettings.Instance.CustomerLogo))
-                    using (var logo = Image.FromStream(stream))
-                    {
-                        report.Dictionary.Variables["Logo"].ValueObject = new Bitmap(logo);
-                    }
+                    report.Dictionary.Variables["Logo"].ValueObject = LoadCustomerLogo(TimeSettings.Instance.CustomerLogo);
                 }
 
                 var sortDetermined = new List<string>();
@@ -2050,6 +2032,17 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                 Result.Logger.AddLog("Report", ex);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Image.FromStream needs its stream for as long as the image lives, so the logo is copied
+        /// into a Bitmap that owns its pixels before the stream is closed.
+        /// </summary>
+        private static Image LoadCustomerLogo(byte[] bytes)
+        {
+            using (var stream = new MemoryStream(bytes))
+            using (var logo = Image.FromStream(stream))
+                return new Bitmap(logo);
         }
 
         private double GetMeasureSring(string value, CultureInfo cultureInfo, double fontSize)
