@@ -55,13 +55,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
             {
                 // Works on a copy of the days so that edits in a dialog that is cancelled leave
                 // the caller's calendar unchanged.
-                item = new Calendar() 
-                { 
-                    CalendarDays = new ObservableCollection<CalendarDay>(calendar.CalendarDays.Select(n => new CalendarDay() { HolidayTypeID = n.HolidayTypeID, Date = n.Date })),
-                    CalendarID = calendar.CalendarID, CalendarName = calendar.CalendarName,
-                    CalendarYear = calendar.CalendarYear, OrganizationID = calendar.OrganizationID, 
-                    Weekends = calendar.Weekends, WorkgroupCount = calendar.WorkgroupCount 
-                };
+                item = CopyCalendar(calendar, calendar.CalendarDays.Select(n => new CalendarDay() { HolidayTypeID = n.HolidayTypeID, Date = n.Date }));
             }
 
             prvHasWorkGroup = hasWorkGroup;
@@ -221,13 +215,7 @@ namespace Minolin.Time.Silverlight.WorkGroup
         {
             // Days with no holiday type are sent to the service only as far as they carry a type;
             // untyped entries are left out of the copy that is sent.
-            var calendar = new Calendar()
-            {
-                CalendarDays = new ObservableCollection<CalendarDay>(Year.Calendar.CalendarDays.Where(n => n.HolidayTypeID.HasValue)),
-                CalendarID = Year.Calendar.CalendarID, CalendarName = Year.Calendar.CalendarName,
-                CalendarYear = Year.Calendar.CalendarYear, OrganizationID = Year.Calendar.OrganizationID,
-                Weekends = Year.Calendar.Weekends, WorkgroupCount = Year.Calendar.WorkgroupCount
-            };
+            var calendar = CopyCalendar(Year.Calendar, Year.Calendar.CalendarDays.Where(n => n.HolidayTypeID.HasValue));
             if (Year.Calendar.CalendarID == 0)
             {
                 uxBusyIndicator.Show(Minolin.Time.TextResource.Resources.Inserting);
@@ -252,6 +240,20 @@ namespace Minolin.Time.Silverlight.WorkGroup
                     prvClient.EditCalendarAsync(GlobalData.CurrentUser.Token, calendar);
                 }
             }
+        }
+
+        /// <summary>
+        /// A new Calendar with every field of source except the days, which come from days.
+        /// </summary>
+        private static Calendar CopyCalendar(Calendar source, IEnumerable<CalendarDay> days)
+        {
+            return new Calendar
+            {
+                CalendarDays = new ObservableCollection<CalendarDay>(days),
+                CalendarID = source.CalendarID, CalendarName = source.CalendarName,
+                CalendarYear = source.CalendarYear, OrganizationID = source.OrganizationID,
+                Weekends = source.Weekends, WorkgroupCount = source.WorkgroupCount
+            };
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
