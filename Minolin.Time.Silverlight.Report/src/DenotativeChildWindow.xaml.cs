@@ -223,12 +223,13 @@ namespace Minolin.Time.Silverlight.Report
         {
             UserAdvanceSearch.Show((UserInfo n) =>
             {
-                if (n != null && GlobalData.AuthorizedOrganizations.Any(m => m.OrganizationID == n.OrganizationID))
+                var organization = n == null ? null : GlobalData.AuthorizedOrganizations.FirstOrDefault(m => m.OrganizationID == n.OrganizationID);
+                if (organization != null)
                 {
                     // A user whose organization is not among the authorized organizations is
                     // ignored. Both the organization and the code are replaced, so earlier
                     // selections are overwritten.
-                    prvViewModel.SelectedOrganization = GlobalData.AuthorizedOrganizations.First(m => m.OrganizationID == n.OrganizationID);
+                    prvViewModel.SelectedOrganization = organization;
                     prvViewModel.PersonelCode = n.PersonelCode;
                 }
             });

@@ -195,11 +195,12 @@ namespace Minolin.Time.Silverlight.Report
         {
             UserAdvanceSearch.Show(user =>
             {
-                if (user != null && GlobalData.AuthorizedOrganizations.Any(n => n.OrganizationID == user.OrganizationID))
+                var organization = user == null ? null : GlobalData.AuthorizedOrganizations.FirstOrDefault(n => n.OrganizationID == user.OrganizationID);
+                if (organization != null)
                 {
                     // A user whose organization is not among the authorized ones is ignored.
                     // Changing the organization also resets zone, office and work group.
-                    prvViewModel.SelectedOrganization = GlobalData.AuthorizedOrganizations.First(n => n.OrganizationID == user.OrganizationID);
+                    prvViewModel.SelectedOrganization = organization;
                     prvViewModel.PersonelCode = user.PersonelCode;
                 }
             });

@@ -88,12 +88,13 @@ namespace Minolin.Time.Silverlight.Report
         /// </summary>
         private void selectedOperation(General.UserServiceReference.UserInfo n)
         {
-            if (n != null && GlobalData.AuthorizedOrganizations.Any(m => m.OrganizationID == n.OrganizationID))
+            var organization = n == null ? null : GlobalData.AuthorizedOrganizations.FirstOrDefault(m => m.OrganizationID == n.OrganizationID);
+            if (organization != null)
             {
                 // Setting the organization first matters: its change handler clears the work group
                 // and rebuilds the work group list. An employee whose organization is not among
                 // the authorized ones is ignored.
-                this.prvTrafficChangeReport.SelectedOrganization = GlobalData.AuthorizedOrganizations.First(m=>m.OrganizationID==n.OrganizationID);
+                this.prvTrafficChangeReport.SelectedOrganization = organization;
                 prvTrafficChangeReport.PersonelCode = n.PersonelCode;
             }
         }
