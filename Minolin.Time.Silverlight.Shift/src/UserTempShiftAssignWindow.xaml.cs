@@ -317,22 +317,20 @@ namespace Minolin.Time.Silverlight.Shift
                         start += gapItem.Length;
                         uxShiftControl.ShiftItems.Add(gapItem);
                     }
+                    // A second item on the same calendar day continues from the running
+                    // offset.
+                    if (workItem != null && workItem.StartDate.Date == shiftItem.StartDate.Date)
                     {
-                        // A second item on the same calendar day continues from the running
-                        // offset.
-                        if (workItem != null && workItem.StartDate.Date == shiftItem.StartDate.Date)
-                        {
-                            internalShiftItem.Start = start + workItem.StartDate.TimeOfDay;
-                        }
-                        else
-                        {
-                            // Otherwise the start is the whole days since the first date plus the
-                            // time of day. For example, a first date of the 1st and a start of 3rd
-                            // 08:00 give 2.08:00.
-                            internalShiftItem.Start = shiftItem.StartDate.Date - startDateTime + shiftItem.StartDate.TimeOfDay;
-                        }
-                        internalShiftItem.Length = shiftItem.EndDate - shiftItem.StartDate;
+                        internalShiftItem.Start = start + workItem.StartDate.TimeOfDay;
                     }
+                    else
+                    {
+                        // Otherwise the start is the whole days since the first date plus the
+                        // time of day. For example, a first date of the 1st and a start of 3rd
+                        // 08:00 give 2.08:00.
+                        internalShiftItem.Start = shiftItem.StartDate.Date - startDateTime + shiftItem.StartDate.TimeOfDay;
+                    }
+                    internalShiftItem.Length = shiftItem.EndDate - shiftItem.StartDate;
                     // The running offset grows by each item's length, gaps included.
                     start += internalShiftItem.Length;
                     workItem = shiftItem;
