@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -133,6 +134,10 @@ namespace Minolin.Credit.Tests
                 {
                     reader.Connect();
                     Assert.True(connected.Wait(10000));
+                    // Connected is raised just before the plug-in registers for the terminal's server-mode
+                    // requests, so the request waits for that registration.
+                    var instances = (System.Collections.IDictionary)reader.GetType().GetField("Instances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    Assert.True(SpinWait.SpinUntil(() => instances.Contains("127.0.0.1"), 10000));
                     Assert.NotNull(terminal.WaitFor(CUDP.Command.cmShowDatabaseIcon));
 
                     terminal.SendServerModeRequest(CUDP.ServerModeCommand.SMVerfyCard, new byte[] { 0x00, 0x12, 0xD6, 0x87 });
