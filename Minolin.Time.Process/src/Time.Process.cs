@@ -544,8 +544,8 @@ namespace Minolin.Time.Process
         {
             length = startTime + length;
             int modulo = length % MinutesOfDay;
-            int startOfDay = startTime % MinutesOfDay;
-            if (modulo <= startOfDay)
+            int startMinuteOfDay = startTime % MinutesOfDay;
+            if (modulo <= startMinuteOfDay)
             {
                 length -= modulo;
             }
