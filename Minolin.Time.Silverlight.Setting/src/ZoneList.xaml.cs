@@ -27,11 +27,11 @@ namespace Minolin.Time.Silverlight.Setting
         /// </summary>
         private OrganizationServiceClient prvOrganizationClient;
 
-        // Starts empty, so a row added before the initial load finishes has a source to go
-        // into; the load replaces it.
         /// <summary>
         /// منبع اصلی داده های نمایش داده شده در جدول مناطق
         /// </summary>
+        // Starts empty, so a row added before the initial load finishes has a source to go
+        // into; the load replaces it.
         private ObservableCollection<ZoneUsedCountInfo> prvZoneGridSource = new ObservableCollection<ZoneUsedCountInfo>();
 
         /// <summary>
