@@ -199,6 +199,9 @@ namespace Minolin.Parking.Tests
             var blackList = new BlackListController(prvLogger).GetBlackList(null, null, "12A34511", "dG9rZW4=", out var list);
             Assert.Null(list);
             Assert.Equal("خطای دسترسی", Assert.IsType<ProblemHttpResult>(blackList).ProblemDetails.Detail);
+            var lastTraffic = new TrafficLogController(prvLogger).GetLastTraffic("12A34511", null, "dG9rZW4=", out var trafficLog);
+            Assert.Null(trafficLog);
+            Assert.Equal("خطای دسترسی", Assert.IsType<ProblemHttpResult>(lastTraffic).ProblemDetails.Detail);
         }
 
         [Fact]

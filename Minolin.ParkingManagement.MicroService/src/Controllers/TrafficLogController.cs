@@ -61,8 +61,15 @@ public class TrafficLogController(Core.FileLogger loggerBase)
     }
 
     [HttpGet("GetLastTrafficLog", "application/json")]
-    public IResult GetLastTraffic(string carPlate, string cardNumber, out LastTrafficLog trafficLog)
+    public IResult GetLastTraffic(string carPlate, string cardNumber, [Header] string token, out LastTrafficLog trafficLog)
     {
+        var validateResult = Global.ValidateToken(token, _logger, out _);
+        if (validateResult is not null)
+        {
+            trafficLog = null;
+            return validateResult;
+        }
+
         var parameters = new Dictionary<string, object?>
         {
             { "CarPlate", carPlate },
