@@ -39,9 +39,13 @@ namespace Minolin.ParkingManagement.MicroService.Controllers
         public IResult EditPlugInParameters(UserInfo userInfo, List<PlugInParameter> plugInParameters, [Header("token")] string token)
         {
             IResult? result;
-            if ((result = Global.ValidateToken(token, _logger, out _)) != null)
+            if ((result = Global.ValidateToken(token, _logger, out var isAdmin)) != null)
             {
                 return result;
+            }
+            if (isAdmin != true)
+            {
+                return Results.Unauthorized();
             }
             return EditPlugInParameters(plugInParameters);
         }
@@ -58,10 +62,15 @@ namespace Minolin.ParkingManagement.MicroService.Controllers
         public IResult AddPlugInParameters(UserInfo userInfo, PlugInParameter plugInParameter, [Header("token")] string token, out long? pluginParameterID)
         {
             IResult? result;
-            if ((result = Global.ValidateToken(token, _logger, out _)) != null)
+            if ((result = Global.ValidateToken(token, _logger, out var isAdmin)) != null)
             {
                 pluginParameterID = null;
                 return result;
+            }
+            if (isAdmin != true)
+            {
+                pluginParameterID = null;
+                return Results.Unauthorized();
             }
             return AddPlugInParameters(plugInParameter, out pluginParameterID);
         }
