@@ -334,7 +334,8 @@ namespace Solmevel.Silverlight.Controls
 
         /// <summary>
         /// Clears the tree's selection and SelectedItem together under suppression so neither
-        /// handler repeats the work, then closes the drop-down.
+        /// handler repeats the work, drops any path still waiting to be expanded, then closes the
+        /// drop-down.
         /// </summary>
         private void prvDeselectLink_Click(object sender, RoutedEventArgs e)
         {
@@ -355,6 +356,7 @@ namespace Solmevel.Silverlight.Controls
             }
             this.SelectedItem = null;
             prvTextBlock.Text = "";
+            prvHierarchy.Clear();
             prvSuppressSelectedItemChanged = false;
 
             this.IsDropDownOpen = false;
