@@ -177,12 +177,12 @@ namespace Minolin.Time.Silverlight.Traffic
             {
                 if (uxFromDateBox.DateValue.HasValue)
                 {
-                    // Console retrieval ignores the device selection and sends only the start
-                    // date; the grid is disabled while this box is checked.
+                    // Console retrieval ignores the device selection and sends only the user's
+                    // token and the start date; the grid is disabled while this box is checked.
                     if (uxRetrieveFromConsoleCheckBox.IsChecked == true)
                     {
                         uxBusyIndicator.Show(TextResource.Resources.InProgress);
-                        prvDeviceClient.GetConsoleTrafficLogsAsync(uxFromDateBox.DateValue);
+                        prvDeviceClient.GetConsoleTrafficLogsAsync(GlobalData.CurrentUser.Token, uxFromDateBox.DateValue);
 
                     }
                     else

@@ -39,6 +39,10 @@ namespace Minolin.TimeWeb.Tests
 
                 Assert.False(result.IsSucceeded);
                 Assert.Equal(DeviceClient.ErrorType.InvalidToken, result.ErrorType);
+
+                var consoleResult = client.EndGetConsoleTrafficLogs(client.BeginGetConsoleTrafficLogs(new byte[] { 1, 2, 3 }, DateTime.Today, null, null));
+                Assert.False(consoleResult.IsSucceeded);
+                Assert.Equal(DeviceClient.ErrorType.InvalidToken, consoleResult.ErrorType);
             }
         }
     }

@@ -807,8 +807,8 @@ namespace Minolin.Time.Silverlight.General.DeviceServiceReference {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.IAsyncResult DeviceService.BeginGetConsoleTrafficLogs(System.Nullable<System.DateTime> from, System.AsyncCallback callback, object asyncState) {
-            return base.Channel.BeginGetConsoleTrafficLogs(from, callback, asyncState);
+        System.IAsyncResult DeviceService.BeginGetConsoleTrafficLogs(byte[] token, System.Nullable<System.DateTime> from, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetConsoleTrafficLogs(token, from, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -817,8 +817,9 @@ namespace Minolin.Time.Silverlight.General.DeviceServiceReference {
         }
         
         private System.IAsyncResult OnBeginGetConsoleTrafficLogs(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            System.Nullable<System.DateTime> from = ((System.Nullable<System.DateTime>)(inValues[0]));
-            return ((DeviceService)(this)).BeginGetConsoleTrafficLogs(from, callback, asyncState);
+            byte[] token = ((byte[])(inValues[0]));
+            System.Nullable<System.DateTime> from = ((System.Nullable<System.DateTime>)(inValues[1]));
+            return ((DeviceService)(this)).BeginGetConsoleTrafficLogs(token, from, callback, asyncState);
         }
         
         private object[] OnEndGetConsoleTrafficLogs(System.IAsyncResult result) {
@@ -834,11 +835,11 @@ namespace Minolin.Time.Silverlight.General.DeviceServiceReference {
             }
         }
         
-        public void GetConsoleTrafficLogsAsync(System.Nullable<System.DateTime> from) {
-            this.GetConsoleTrafficLogsAsync(from, null);
+        public void GetConsoleTrafficLogsAsync(byte[] token, System.Nullable<System.DateTime> from) {
+            this.GetConsoleTrafficLogsAsync(token, from, null);
         }
         
-        public void GetConsoleTrafficLogsAsync(System.Nullable<System.DateTime> from, object userState) {
+        public void GetConsoleTrafficLogsAsync(byte[] token, System.Nullable<System.DateTime> from, object userState) {
             if ((this.onBeginGetConsoleTrafficLogsDelegate == null)) {
                 this.onBeginGetConsoleTrafficLogsDelegate = new System.ServiceModel.ClientBase<DeviceService>.BeginOperationDelegate(this.OnBeginGetConsoleTrafficLogs);
             }
@@ -849,6 +850,7 @@ namespace Minolin.Time.Silverlight.General.DeviceServiceReference {
                 this.onGetConsoleTrafficLogsCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetConsoleTrafficLogsCompleted);
             }
             base.InvokeAsync(this.onBeginGetConsoleTrafficLogsDelegate, new object[] {
+                        token,
                         from}, this.onEndGetConsoleTrafficLogsDelegate, this.onGetConsoleTrafficLogsCompletedDelegate, userState);
         }
         
@@ -1153,9 +1155,10 @@ namespace Minolin.Time.Silverlight.General.DeviceServiceReference {
                 return _result;
             }
             
-            public System.IAsyncResult BeginGetConsoleTrafficLogs(System.Nullable<System.DateTime> from, System.AsyncCallback callback, object asyncState) {
-                object[] _args = new object[1];
-                _args[0] = from;
+            public System.IAsyncResult BeginGetConsoleTrafficLogs(byte[] token, System.Nullable<System.DateTime> from, System.AsyncCallback callback, object asyncState) {
+                object[] _args = new object[2];
+                _args[0] = token;
+                _args[1] = from;
                 System.IAsyncResult _result = base.BeginInvoke("GetConsoleTrafficLogs", _args, callback, asyncState);
                 return _result;
             }

@@ -73,7 +73,7 @@ namespace Minolin.Time.Silverlight.General.DeviceServiceReference {
         Result EndGetTrafficLogs(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="urn:DeviceService/GetConsoleTrafficLogs", ReplyAction="urn:DeviceService/GetConsoleTrafficLogsResponse")]
-        System.IAsyncResult BeginGetConsoleTrafficLogs(System.Nullable<System.DateTime> from, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginGetConsoleTrafficLogs(byte[] token, System.Nullable<System.DateTime> from, System.AsyncCallback callback, object asyncState);
         
         Result EndGetConsoleTrafficLogs(System.IAsyncResult result);
         

@@ -162,8 +162,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
 
         [MethodID(266)]
         [OperationContract]
-        public Result GetConsoleTrafficLogs(DateTime? from)
+        public Result GetConsoleTrafficLogs(byte[] token, DateTime? from)
         {
+            Result tokenCheck = GlobalClass.RunWithCheck(delegate (int userID) { return new Result { IsSucceeded = true }; }, token, MethodBase.GetCurrentMethod());
+            if (!tokenCheck.IsSucceeded)
+                return tokenCheck;
             bool openHandled = false, processHandled = false;
             Result result = new Result();
             try
@@ -183,11 +186,11 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                             MaxDepth = int.MaxValue
                         }
                     });
-                byte[] token;
+                byte[] consoleToken;
                 ConsoleSocket.Operator op;
                 ConsoleSocket.Result loginResult = consoleClient.Login(WebConfigurationManager.AppSettings["ConsoleUsername"],
                     WebConfigurationManager.AppSettings["ConsolePassword"],
-                    "fa", out token, out op);
+                    "fa", out consoleToken, out op);
                 int packetID = 1;
                 int trafficCount = 0;
                 Dictionary<long, UserSummary> users = new Dictionary<long, UserSummary>();
@@ -208,7 +211,7 @@ namespace Minolin.Time.Silverlight.Web.Web_Services
                         {
                             List<ConsoleSocket.Traffic> trafficlogs;
                             int logCount;
-                            ConsoleSocket.Result getResult = consoleClient.GetTrafficLogs(token, null, null, from,DateTime.Today.AddDays(1), false, true, packetID, out trafficlogs, out logCount, out isLastPacket);
+                            ConsoleSocket.Result getResult = consoleClient.GetTrafficLogs(consoleToken, null, null, from,DateTime.Today.AddDays(1), false, true, packetID, out trafficlogs, out logCount, out isLastPacket);
                             if (getResult == ConsoleSocket.Result.Success )
                             {
                                 trafficLogs.Clear();
