@@ -1985,7 +1985,7 @@ namespace Minolin.Time.General
         public static byte[] HashPassword(string password)
         {
             var data = Encoding.UTF8.GetBytes(password);
-            SHA1Managed sha = new SHA1Managed();
+            SHA256Managed sha = new SHA256Managed();
             return sha.ComputeHash(data);
         }
 
