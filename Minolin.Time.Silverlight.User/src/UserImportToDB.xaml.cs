@@ -125,7 +125,7 @@ namespace Minolin.Time.Silverlight.User
 				MaritalStatusID = 1,
 				NationalCode = user.NationalCode,
 				OfficeID = user.OfficeID.Value,
-				Password = HashConverter.ComputeHash(newPass, HashType.MD5),
+				Password = HashConverter.ComputeHash(newPass, HashType.SHA256),
 				PersonelCode = user.PersonelCode,
 				PositionID = user.PositionID.Value,
 				RoleID = 1,
