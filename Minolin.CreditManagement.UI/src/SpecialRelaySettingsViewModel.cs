@@ -417,6 +417,12 @@ namespace Minolin.CreditManagement.UI
                             }
                             pageLoadNotCompleted = false;
                         }
+                        else
+                        {
+                            specialRelaySettingsWindow.uxBusyIndicator.Hide();
+                            Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(methodResult),
+                                   "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
+                        }
                     }
                     // This runs only for a completion started by Search. The flag is cleared at
                     // once, so a later completion does not repeat the filtering.
@@ -797,12 +803,14 @@ namespace Minolin.CreditManagement.UI
                 }
                 else
                 {
+                    specialRelaySettingsWindow.uxBusyIndicator.Hide();
                     Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(e.Result),
                            "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
                 }
             }
             else
             {
+                specialRelaySettingsWindow.uxBusyIndicator.Hide();
                 Program.Logger.AddLog("prvClientSocket_GetDevices", e.Error);
                 Minolin.Presentation.Controls.ExMessageBoxWpf.Show(App.GetMessage(),
                "خطا", Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error, Window.GetWindow(specialRelaySettingsWindow));
