@@ -118,7 +118,7 @@ namespace Minolin.CreditManagement.UI
                 EditedRelayDetailsList.Add(item.RelayDetailsDataModel);
             }
 
-            prvRelayWindow.Close();
+            prvRelayWindow.DialogResult = true;
         }
         /// <summary>
         /// Closes the dialog without copying the rows' edits into their data models.

@@ -12,6 +12,7 @@ namespace Minolin.CreditManagement.UI
     {
         #region Field
         SpecialRelayViewModel specialRelayViewModel;
+        List<RelayDetailsDataModel> prvEditedRelayDetailsList;
         #endregion
 
         #region Constructor
@@ -19,6 +20,7 @@ namespace Minolin.CreditManagement.UI
             List<RelayDetailsDataModel> editedRelayDetailsList)
         { 
             InitializeComponent();
+            prvEditedRelayDetailsList = editedRelayDetailsList;
             specialRelayViewModel = new SpecialRelayViewModel(relayId, 
                 relayCount, this, originalRelayDetailsList, editedRelayDetailsList);
             this.DataContext = specialRelayViewModel;
@@ -44,17 +46,17 @@ namespace Minolin.CreditManagement.UI
         #endregion
         #region Public Function
         /// <summary>
-        /// The edited list is the output. The returned value is always true, whatever the dialog
-        /// result.
+        /// The edited list is the output when the dialog was saved; a cancelled or closed dialog
+        /// hands back the edited list it was given. Returns the dialog result.
         /// </summary>
         public bool? ShowDialog(out List<RelayDetailsDataModel> relayDetailsList)
         {
             var result = base.ShowDialog();
 
-            // Read after the dialog closes, so Save must fill the list before it calls Close.
-            relayDetailsList = specialRelayViewModel.EditedRelayDetailsList;
+            // Read after the dialog closes, so Save must fill the list before it sets DialogResult.
+            relayDetailsList = result == true ? specialRelayViewModel.EditedRelayDetailsList : prvEditedRelayDetailsList;
 
-            return true;
+            return result;
         }
         #endregion
     }
