@@ -20,7 +20,7 @@ namespace Minolin.CreditManagement.UI
             List<RelayDetailsDataModel> editedRelayDetailsList)
         { 
             InitializeComponent();
-            prvEditedRelayDetailsList = editedRelayDetailsList;
+            prvEditedRelayDetailsList = editedRelayDetailsList ?? originalRelayDetailsList;
             specialRelayViewModel = new SpecialRelayViewModel(relayId, 
                 relayCount, this, originalRelayDetailsList, editedRelayDetailsList);
             this.DataContext = specialRelayViewModel;
@@ -47,7 +47,8 @@ namespace Minolin.CreditManagement.UI
         #region Public Function
         /// <summary>
         /// The edited list is the output when the dialog was saved; a cancelled or closed dialog
-        /// hands back the edited list it was given. Returns the dialog result.
+        /// hands back the edited list it was given (an existing device's original
+        /// list when it was given none). Returns the dialog result.
         /// </summary>
         public bool? ShowDialog(out List<RelayDetailsDataModel> relayDetailsList)
         {
