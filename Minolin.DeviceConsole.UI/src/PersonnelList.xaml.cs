@@ -122,17 +122,17 @@ namespace Minolin.DeviceConsole.UI
                                 Result.Add(itemTree);
                             }
                         }
-                        // Only the last type seen for a category is checked; a type with a single
-                        // category loses its child list and is shown as a leaf.
-                        if (itemTree != null)
+
+
+                    }
+                    // Once every category is in, a type with a single category loses its child
+                    // list and is shown as a leaf.
+                    foreach (var itemTree in Result)
+                    {
+                        if (itemTree.Childnode?.Count == 1)
                         {
-                            if (itemTree.Childnode?.Count == 1)
-                            {
-                                itemTree.Childnode = null;
-                            }
+                            itemTree.Childnode = null;
                         }
-
-
                     }
 
                     prvViewModel.SupportedIdentifications = Result;
