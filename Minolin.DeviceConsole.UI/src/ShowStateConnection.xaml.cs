@@ -188,8 +188,9 @@ namespace Minolin.DeviceConsole.UI
                         }).ToObservableCollection<DeviceStateDataView>();
                         prvDevices = e.Devices;
                         // The first page was page 1; the tuple carries (first page?, expected
-                        // count, page just requested), so each reply asks for the next page.
-                        prvClientSokect.GetDevicesAsync(App.Token, null, null, null, null, tuple.Item3 + 1, new Tuple<bool, int, int>(false, tuple.Item2, tuple.Item3 + 1));
+                        // count, page just requested), so each reply asks for the next page. The
+                        // expected count is the total the first reply reports.
+                        prvClientSokect.GetDevicesAsync(App.Token, null, null, null, null, tuple.Item3 + 1, new Tuple<bool, int, int>(false, e.TotalDevices, tuple.Item3 + 1));
                     }
                     else
                     {
@@ -203,9 +204,8 @@ namespace Minolin.DeviceConsole.UI
                             ConnectionState = n.Status ? "" : Minolin.DeviceConsole.Resource.Properties.Resources.Inactive
                         }));
                         prvDevices.AddRange(e.Devices);
-                        // The first page request is built with a count of 0, so this is true on
-                        // the first follow-up page and the paging stops after that page.
-                        if (prvDevices.Count >= tuple.Item2 - 1)
+                        // Paging stops once every device the first reply counted is in.
+                        if (prvDevices.Count >= tuple.Item2)
                         {
                             PutGroupNameDevice();
                             IEnumerable<int> DevicesDataTypeID = prvDevices.GroupBy((d) => d.TypeID).Select((d) => d.Key);
