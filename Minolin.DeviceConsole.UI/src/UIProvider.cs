@@ -258,7 +258,14 @@ namespace Minolin.DeviceConsole.UI
                         }
                         else if (uniqueName == "ALLItems")
                         {
+                            // Every bound item that holds a value is sent, as a single item's
+                            // send would send it.
                             var args = new EvenSendSpecialSettingArgs();
+                            foreach (var key in BindingObject.Keys)
+                            {
+                                if (BindingObject[key] != null)
+                                    args.SpecialSettings.Add(key, BindingObject[key] is SettingValue ? (BindingObject[key] as SettingValue).Value.ToString() : BindingObject[key].ToString());
+                            }
                             OnSendData?.Invoke(this, args);
                         }
                     }

@@ -483,7 +483,14 @@ namespace Minolin.DeviceConsole.UI.SettingProvider
                             }
                             else if (uniqueName == "ALLItems")
                             {
+                                // Every bound item that holds a value is sent, each by its own
+                                // name, as the category send does.
                                 EvenSendSpecialSettingArgs args = new EvenSendSpecialSettingArgs();
+                                foreach (string s in this.BindingObject.Keys)
+                                {
+                                    if (this.BindingObject[s] == null) continue;
+                                    args.SpecialSettings.Add(s, this.BindingObject[s] is SettingValue ? (this.BindingObject[s] as SettingValue).Value.ToString() : this.BindingObject[s].ToString());
+                                }
                                 OnSendData?.Invoke(this, args);
 
                             }
