@@ -355,6 +355,10 @@ namespace Minolin.DeviceConsole.UI
                     List<LocalDeviceKey> localDeviceKeys;
                     SelectedPlugIn.PlugIn.QueryDevices(out localDeviceKeys);
                     var identification = Employee.IdentificationInfos.Where(n => n.IdentificationTypeID == DeviceIdentificationType.Fingerprint).Select(n => new PlugIn.IdentificationInfo() { IdentificationType = PlugIn.IdentificationType.Fingerprint, IdentificationData = n.IdentificationData }).FirstOrDefault();
+                    // Every slot is emptied first, so no template or selection of the previous
+                    // employee stays when this one has fewer fingers or none can be read.
+                    Fingers.ForEach(n => { n.Template = null; n.Selected = Visibility.Collapsed; });
+                    MaximumSelectable = NumberOfSelected = 0;
                     if (identification != null)
                     {
                         byte[][] fingerString;
