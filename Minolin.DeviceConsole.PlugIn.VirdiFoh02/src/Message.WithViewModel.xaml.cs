@@ -363,17 +363,19 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
                         {
                             byte quality = this.arge.Quality;
 
+                            // A quality of 0 only leaves the second scan unshown; the
+                            // identification info is still kept and OK enabled.
                             if (quality != 0)
                             {
                                 quality += 10;
                                 this.prvViewModle.QualityFingerprintTwo = "% " + Math.Min((int)quality, 100).ToString();
                                 this.prvViewModle.ImageTwo = this.arge.Image;
-
-                                // On the terminal path the dialog's result is this identification
-                                // info, while Result stays null.
-                                this.IdentificationInfo = this.arge.IdentificationInfo;
-                                this.prvViewModle.IsGetFinger = true;
                             }
+
+                            // On the terminal path the dialog's result is this identification
+                            // info, while Result stays null.
+                            this.IdentificationInfo = this.arge.IdentificationInfo;
+                            this.prvViewModle.IsGetFinger = true;
                         });
                     }
                 }

@@ -321,16 +321,16 @@ namespace Minolin.DeviceConsole.PlugIn.VirdiFoh02
                     {
                         this.Dispatcher.Invoke((Action)(() =>
                        {
+                           // A quality of 0 only leaves the second capture unshown; the result
+                           // is kept and OK enabled whenever identification info came back.
                            if (arge.Quality != 0)
                            {
                                var q = (byte)(arge.Quality + 10);
                                prvViewModle.QualityFingerprintTwo = "% " + ((q <= 100) ? q : 100).ToString();
                                prvViewModle.ImageTwo = arge.Image;
-                               // The result is kept, and OK enabled, only when the terminal
-                               // reported a non-zero quality.
-                               this.IdentificationInfo = arge.IdentificationInfo;
-                               prvViewModle.IsGetFinger = true;
                            }
+                           this.IdentificationInfo = arge.IdentificationInfo;
+                           prvViewModle.IsGetFinger = true;
                        }));
                     }
                 }
