@@ -160,13 +160,14 @@ namespace Minolin.Time.Device
 
 
                     // Passing null as the excluded card id checks the serial against every card in
-                    // the organization. EditCard passes the card's own id so the card does not
-                    // count as its own duplicate.
+                    // the organization, and the user's cards against every card. EditCard passes
+                    // the card's own id so the card does not count as its own duplicate, nor as a
+                    // card its holder has not returned.
                     if (tableAdapter.GetCardDuplicate(card.CardSerial, card.OrganizationID, null).Value > 0)
                     {
                         result.ErrorType = Framework.ErrorType.CardIsDuplicate;
                     }
-                    else if (card.UserID.HasValue && Convert.ToInt32(assignTableAdapter.GetUserCountValidCards(card.UserID.Value, DateTime.Today)) > 0)
+                    else if (card.UserID.HasValue && Convert.ToInt32(assignTableAdapter.GetUserCountValidCards(card.UserID.Value, DateTime.Today, null)) > 0)
                     {
                         result.ErrorType = Framework.ErrorType.UserHasNotReturnedCard;
                     }
@@ -242,7 +243,7 @@ namespace Minolin.Time.Device
                         result.ErrorType = Framework.ErrorType.CardIsDuplicate;
 
                     }
-                    else if (card.UserID.HasValue && Convert.ToInt32(assignTableAdapter.GetUserCountValidCards(card.UserID.Value, DateTime.Today)) > 0)
+                    else if (card.UserID.HasValue && Convert.ToInt32(assignTableAdapter.GetUserCountValidCards(card.UserID.Value, DateTime.Today, card.CardID)) > 0)
                     {
                         result.ErrorType = Framework.ErrorType.UserHasNotReturnedCard;
                     }

@@ -720,9 +720,9 @@ namespace Minolin.Time.Device.CardDataSetTableAdapters
                 "@CardID", cardID);
         }
 
-        public object GetUserCountValidCards(int userID, DateTime date)
+        public object GetUserCountValidCards(int userID, DateTime date, int? cardID)
         {
-            return Scalar<int>("SELECT COUNT(*) FROM CardAssign WHERE UserID = @UserID" + Valid, "@UserID", userID, "@Date", date);
+            return Scalar<int>("SELECT COUNT(*) FROM CardAssign WHERE UserID = @UserID AND (@CardID IS NULL OR CardID <> @CardID)" + Valid, "@UserID", userID, "@CardID", cardID, "@Date", date);
         }
 
         public int InsertCardAssign(int cardID, int userID, DateTime assignDate, DateTime? expireDate)
