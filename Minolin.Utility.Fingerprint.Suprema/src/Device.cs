@@ -1689,18 +1689,23 @@ namespace Minolin.Utility.Fingerprint.Suprema
         }
 
         /// <summary>
-        /// Removes specific holiday group IDs stored in the device.
+        /// Removes specific door IDs stored in the device.
         /// </summary>
-        /// <param name="ids">The holiday group IDs to delete. Specify nothing to refer to all holiday group IDs.</param>
+        /// <param name="ids">The door IDs to delete. Specify nothing to refer to all door IDs.</param>
         public bool RemoveDoors(IEnumerable<uint> ids = null)
         {
             if (!prvSafeHandleContext?.IsInvalid ?? false)
             {
                 SupremaErrorCode Result;
                 if (ids != null)
-                    Result = API.RemoveHolidayGroup(prvSafeHandleContext, prvDeviceID, ids.ToArray(), (uint)ids.Count());
+                {
+                    // Door ids go to the SDK as a raw buffer, so the array is pinned for the call.
+                    var pinnedIds = GCHandle.Alloc(ids.ToArray(), GCHandleType.Pinned);
+                    Result = API.RemoveDoor(prvSafeHandleContext, prvDeviceID, pinnedIds.AddrOfPinnedObject(), (uint)ids.Count());
+                    pinnedIds.Free();
+                }
                 else
-                    Result = API.RemoveAllHolidayGroup(prvSafeHandleContext, prvDeviceID);
+                    Result = API.RemoveAllDoor(prvSafeHandleContext, prvDeviceID);
                 if (Result == SupremaErrorCode.SUCCESS)
                     return true;
 
