@@ -339,7 +339,7 @@ namespace Minolin.Utility.Fingerprint.Suprema
 
     //Notification Callback
     [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-    internal delegate void OnNotification(uint deviceID, [MarshalAs(UnmanagedType.LPStruct)]Notification notification);
+    internal delegate void OnNotification(uint deviceID, ref Notification notification);
 
     /// <summary>
     /// ConfigMask is marshalled as a 4-byte integer. Its underlying values must fit in 32 bits.

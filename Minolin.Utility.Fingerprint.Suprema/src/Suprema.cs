@@ -588,12 +588,12 @@ namespace Minolin.Utility.Fingerprint.Suprema
                 prvOnDeviceAction(this, new DeviceActionArgs(device, deviceInfo, DeviceAction.Disconnect));
         }
 
-        private void DeviceNotificationAlarmFired(UInt32 deviceID, Notification notification)
+        private void DeviceNotificationAlarmFired(UInt32 deviceID, ref Notification notification)
         {
 
         }
 
-        private void DeviceNotificationInputDetected(UInt32 deviceID, Notification notification)
+        private void DeviceNotificationInputDetected(UInt32 deviceID, ref Notification notification)
         {
 
         }
