@@ -252,12 +252,12 @@ namespace VelteVia
         /// <summary>
         /// Set the system date for logging events date.
         /// </summary>
-        /// <param name="Year">Full Year. Use four digits such as 2012.</param>
-        /// <param name="Month">Month of year. 1 - 12.</param>
-        /// <param name="Day">Day of month. 1 - 31.</param>
+        /// <param name="Year">Last two digits of the year in BCD, such as 0x12 for 2012.</param>
+        /// <param name="Month">Month of year in BCD. 0x01 - 0x12.</param>
+        /// <param name="Day">Day of month in BCD. 0x01 - 0x31.</param>
         /// <param name="WeekDay">Week day.</param>
         /// <returns></returns>
-        public ResultCode SetDate(int Year/*Full Friendly Year*/, int Month/*Month of year 1 - 12*/, int Day/*Day of month 1 - 31*/, int WeekDay)
+        public ResultCode SetDate(int Year/*BCD year 0x00 - 0x99*/, int Month/*BCD month 0x01 - 0x12*/, int Day/*BCD day 0x01 - 0x31*/, int WeekDay)
         {
             ResultCode lRetValue;
             GlobalRetryCount = 10;
@@ -335,12 +335,12 @@ namespace VelteVia
         /// <summary>
         /// Set the system date for logging events date.
         /// </summary>
-        /// <param name="Year">Full Year. Use four digits such as 2012.</param>
-        /// <param name="Month">Month of year. 1 - 12.</param>
-        /// <param name="Day">Day of month. 1 - 31.</param>
+        /// <param name="Year">Last two digits of the year in BCD, such as 0x12 for 2012.</param>
+        /// <param name="Month">Month of year in BCD. 0x01 - 0x12.</param>
+        /// <param name="Day">Day of month in BCD. 0x01 - 0x31.</param>
         /// <param name="WeekDay">Week day.</param>
         /// <returns></returns>
-        public ResultCode ProtocolSetDate(int Year/*Full Friendly Year*/, int Month/*Month of year 1 - 12*/, int Day/*Day of month 1 - 31*/, int WeekDay)
+        public ResultCode ProtocolSetDate(int Year/*BCD year 0x00 - 0x99*/, int Month/*BCD month 0x01 - 0x12*/, int Day/*BCD day 0x01 - 0x31*/, int WeekDay)
         {
             byte[] BA = new byte[30];
             int i, j, k;
