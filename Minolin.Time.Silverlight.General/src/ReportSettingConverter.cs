@@ -15,6 +15,8 @@ namespace Minolin.Time.Silverlight.General
     /// </summary>
     public class ReportSettingConverter : ConverterExtension<byte, Nullable<bool>>
     {
+        private byte prvValue;
+
         /// <summary>
         /// Treats a radio-button style choice as checked when the stored byte equals the parameter
         /// byte. A missing parameter throws.
@@ -26,16 +28,17 @@ namespace Minolin.Time.Silverlight.General
 
             byte parm = System.Convert.ToByte(parameters[0]);
 
+            prvValue = value;
             return parm == value;
         }
 
         /// <summary>
-        /// Binding back stores the parameter's byte whatever the bool is, so it relies on only the
-        /// checked option writing back.
+        /// Binding back stores the parameter's byte only for the checked option; an option being
+        /// unchecked gives back the stored byte it last read, so the chosen setting stays.
         /// </summary>
         protected override byte ConvertBack(Nullable<bool> value, object[] parameters, CultureInfo culture)
         {
-            return System.Convert.ToByte(parameters[0]);
+            return value == true ? System.Convert.ToByte(parameters[0]) : prvValue;
         }
     }
 }
