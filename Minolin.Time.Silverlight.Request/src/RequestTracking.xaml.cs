@@ -156,17 +156,13 @@ namespace Minolin.Time.Silverlight.Request
                 // whole subtree is complete when the node is added.
                 pp.Children = GetPositionTree(titles, pp, infos);
 
-                // Only positions that have children of their own are added to the returned list.
                 // Holder name, UserID and Count come from the first tracking info whose PositionID
                 // matches, and default to null, 0 and 0 when none does.
-                if (titles.Any(n => n.ParentID == pp.PositionID))
-                {
-                    RequestTrackingInfo userInfo = infos.FirstOrDefault(e => e.PositionID == pp.PositionID);
-                    pp.FullName = userInfo == null ? null : userInfo.FullName;
-                    pp.UserID = userInfo == null ? 0 : userInfo.UserID;
-                    pp.Count = userInfo == null ? 0 : userInfo.Count;
-                    TreeList.Add(pp);
-                }
+                RequestTrackingInfo userInfo = infos.FirstOrDefault(e => e.PositionID == pp.PositionID);
+                pp.FullName = userInfo == null ? null : userInfo.FullName;
+                pp.UserID = userInfo == null ? 0 : userInfo.UserID;
+                pp.Count = userInfo == null ? 0 : userInfo.Count;
+                TreeList.Add(pp);
             }
 
             return TreeList;
