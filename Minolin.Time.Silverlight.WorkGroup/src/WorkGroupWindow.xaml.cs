@@ -34,11 +34,11 @@ namespace Minolin.Time.Silverlight.WorkGroup
 
             if (workGroupInfo != null)
             {
-                // CalendarID is set before OrganizationID, so the organisation handler can
-                // overwrite it with the single current-year calendar of that organisation.
-                WorkGroup.CalendarID = workGroupInfo.CalendarID;
                 WorkGroup.Description = workGroupInfo.Description;
                 WorkGroup.OrganizationID = workGroupInfo.OrganizationID;
+                // CalendarID is set after OrganizationID, so the saved calendar replaces the one
+                // the organisation handler may have picked.
+                WorkGroup.CalendarID = workGroupInfo.CalendarID;
                 WorkGroup.Status = workGroupInfo.Status;
                 WorkGroup.WorkGroupID = workGroupInfo.WorkGroupID;
                 WorkGroup.WorkGroupName = workGroupInfo.WorkGroupName;
