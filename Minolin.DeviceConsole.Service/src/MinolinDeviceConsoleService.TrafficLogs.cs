@@ -204,7 +204,7 @@ namespace Minolin.DeviceConsole.Service
 
 
                         var differenceTrafficTypes = from i in e.OriginalMappingTypes
-                                                     join j in tempOriginailMappingTypes on i equals j
+                                                     join j in tempOriginailMappingTypes on new { i.CustomTrafficTypeCode, i.TrafficTypeCode, i.TrafficTypeID } equals new { j.CustomTrafficTypeCode, j.TrafficTypeCode, j.TrafficTypeID }
                                                      select
                                                          new
                                                          {
@@ -219,7 +219,7 @@ namespace Minolin.DeviceConsole.Service
                         }
 
                         typeMappingTableAdapter.DeleteDeviceTypeMappings(e.DeviceTypeID);
-                        foreach (var temp in e.OriginalMappingTypes)
+                        foreach (var temp in e.NewMappingTypes)
                         {
                             typeMappingTableAdapter.InsertTypeMapping(e.DeviceTypeID, temp.CustomTrafficTypeCode, temp.TrafficTypeID, temp.TrafficTypeCode);
                         }
