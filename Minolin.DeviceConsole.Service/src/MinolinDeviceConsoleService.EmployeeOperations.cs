@@ -87,14 +87,6 @@ namespace Minolin.DeviceConsole.Service
                     // as AlreadyDeleted.
                     if (employeeAdapter.DeleteEmployee(e.Employee.ID, e.Employee.Timestamp)==0)
                         return Result.AlreadyDeleted;
-                    foreach (var info in e.Employee.IdentificationInfos)
-                    {
-                        // The engine must support both the category and the type of the entry.
-                        // Entries with no matching engine are skipped without error.
-                        ISearchEngine engine = service.prvSearchEnginePlugIn.FirstOrDefault(n => n.SupportedCategoryID == info.CategoryID && (int)n.SupportedIdentificationType == (int)info.IdentificationTypeID);
-                        if (engine is not null)
-                            engine.RemoveIdentificationInfo(e.Employee.ID);
-                    }
                     // The log entry is written inside the same transaction, so it commits or rolls
                     // back together with the delete.
                     service.AddLog(userID, Entity.Personnel, Action.Remove, service.prvClientSocketService.OperationContext, transaction);
@@ -114,6 +106,14 @@ namespace Minolin.DeviceConsole.Service
                     // This runs on every exit, including the early PermissionDenied and
                     // AlreadyDeleted returns.
                     connection.Close();
+                }
+                foreach (var info in e.Employee.IdentificationInfos)
+                {
+                    // The engine must support both the category and the type of the entry.
+                    // Entries with no matching engine are skipped without error.
+                    ISearchEngine engine = service.prvSearchEnginePlugIn.FirstOrDefault(n => n.SupportedCategoryID == info.CategoryID && (int)n.SupportedIdentificationType == (int)info.IdentificationTypeID);
+                    if (engine is not null)
+                        engine.RemoveIdentificationInfo(e.Employee.ID);
                 }
                 return Result.Accept;
             }
