@@ -370,6 +370,7 @@ namespace Minolin.DeviceConsole.Service
                             return Result.DuplicateCode;
                         }
                     }
+                    var original = e.OriginalEmployee ?? e.Employee;
                     if (employeeTableAdapter.UpdateEmployee(e.Employee.IsUserTemporal,
                         e.Employee.UserPrivilege,
                         e.Employee.Code,
@@ -383,19 +384,19 @@ namespace Minolin.DeviceConsole.Service
                         e.Employee.ExpireDate,
                         e.Employee.MaxUseCount,
                         e.Employee.EmployeeID,
-                        e.OriginalEmployee.IsUserTemporal,
-                        e.OriginalEmployee.UserPrivilege,
-                        e.OriginalEmployee.Code,
-                        e.OriginalEmployee.FristName,
-                        e.OriginalEmployee.MidName,
-                        e.OriginalEmployee.LastName,
-                        e.OriginalEmployee.CardNumber,
-                        e.OriginalEmployee.AccessLevel,
-                        e.OriginalEmployee.IsActive,
-                        e.OriginalEmployee.ActiveDate,
-                        e.OriginalEmployee.ExpireDate,
-                        e.OriginalEmployee.MaxUseCount, 
-                        e.OriginalEmployee.Timestamp) == 0)
+                        original.IsUserTemporal,
+                        original.UserPrivilege,
+                        original.Code,
+                        original.FristName,
+                        original.MidName,
+                        original.LastName,
+                        original.CardNumber,
+                        original.AccessLevel,
+                        original.IsActive,
+                        original.ActiveDate,
+                        original.ExpireDate,
+                        original.MaxUseCount, 
+                        original.Timestamp) == 0)
                     {
                         return Result.ConcurrencyError;
                     }
