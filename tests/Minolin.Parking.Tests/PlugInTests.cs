@@ -216,7 +216,10 @@ namespace Minolin.Parking.Tests
             prvMaster = posix_openpt(0x102); // O_RDWR | O_NOCTTY
             grantpt(prvMaster);
             unlockpt(prvMaster);
-            SlaveName = Marshal.PtrToStringAnsi(ptsname(prvMaster));
+            // ptsname answers in one shared buffer, so tests that open terminals side by side
+            // take turns; else both could read the same slave name.
+            lock (typeof(PseudoTerminal))
+                SlaveName = Marshal.PtrToStringAnsi(ptsname(prvMaster));
         }
 
         public void Write(string text)
