@@ -157,8 +157,8 @@ namespace Minolin.CreditManagement.UI
 
         /// <summary>
         /// On a conflict, Yes copies the server's latest ID, Name and Price into the form and keeps
-        /// the window open for another try. No writes the current form values into the original
-        /// item instance, which the caller holds, and then closes.
+        /// the window open for another try. No copies the server's latest Name and Price into the
+        /// original item instance, which the caller holds, and then closes.
         /// </summary>
         public void PrvClientSocket_EditBuffetItemCompleted(object sender,
             ClientSocketClass.EditBuffetItemCompletedEventArgs e)
@@ -184,7 +184,8 @@ namespace Minolin.CreditManagement.UI
                         }
                         else
                         {
-                            this.SaveToObject(prvOriginalBuffetItem);
+                            prvOriginalBuffetItem.Name = e.BuffetItem.Name;
+                            prvOriginalBuffetItem.Price = e.BuffetItem.Price;
                             prvNewBuffetItemWindow.Close();
                         }
                     }
