@@ -131,7 +131,7 @@ namespace Minolin.CreditManagement.UI
         #endregion
         /// <summary>
         /// EditMode is set only when an existing item is passed in. That item is kept as the
-        /// original and sent with every edit request; a conflict answered Yes refreshes it with
+        /// original and sent with every edit request; a saved edit or a conflict refreshes it with
         /// the server's values. A null item means add mode with an empty form.
         /// </summary>
         public NewBuffetItemViewModel(BuffetItem buffetItem, ClientSocketClass clientSocket, NewBuffetItemWindow newBuffetItemWindow)
@@ -167,6 +167,8 @@ namespace Minolin.CreditManagement.UI
             {
                 if (e.Result == Result.Succeed)
                 {
+                    prvOriginalBuffetItem.Name = e.BuffetItem.Name;
+                    prvOriginalBuffetItem.Price = e.BuffetItem.Price;
                     prvNewBuffetItemWindow.Close();
                 }
                 else
