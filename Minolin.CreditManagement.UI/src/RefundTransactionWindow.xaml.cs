@@ -100,7 +100,7 @@ namespace Minolin.CreditManagement.UI
             {
                 // The indicator stays up until RefundCardCompleted hides it.
                 uxBusyIndicator.Show();
-                prvClientSocket.RefundCardAsync(App.Token, prvViewModel.CardID.Value, prvViewModel.RefundAmount.Value);
+                prvClientSocket.RefundCardAsync(App.Token, prvViewModel.CardID.Value, prvViewModel.RefundAmount.GetValueOrDefault());
             }
         }
 
