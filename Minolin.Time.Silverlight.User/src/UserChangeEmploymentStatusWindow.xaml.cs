@@ -427,6 +427,9 @@ namespace Minolin.Time.Silverlight.User
                 if (prvEmploymentExtended.StartDate != null && prvEmploymentExtended.EndDate != null && prvEmploymentExtended.StartDate >= prvEmploymentExtended.EndDate)
                     errors.Add(TextResource.Resources.StartDateShouldBeLessThanEndDate);
 
+                if (prvEmploymentExtended.EmploymentTypeID == null)
+                    errors.Add(TextResource.Resources.InsertEmployeeType);
+
                 // VALIDATION 2
                 if (prvGroupEmploymentExtended.Users == null || !prvGroupEmploymentExtended.Users.Any(n => n.IsSelected))
                     errors.Add(TextResource.Resources.PleaseSelectAtLeastOneUser);
@@ -454,8 +457,6 @@ namespace Minolin.Time.Silverlight.User
                 else
                 {
                     uxBusyIndicator.Show(TextResource.Resources.Inserting);
-                    // EmploymentTypeID.Value throws if no type was picked; nothing above checks
-                    // it.
                     prvUserClient.AddEmploymentHistoriesAsync(GlobalData.CurrentUser.Token, new EmploymentHistory { EmploymentTypeID = prvEmploymentExtended.EmploymentTypeID.Value, EndDate = prvEmploymentExtended.EndDate.Value, StartDate = prvEmploymentExtended.StartDate.Value }, new ObservableCollection<int>(prvGroupEmploymentExtended.Users.Where(n => n.IsSelected).Select(n => n.UserID)));
                 }
             }
