@@ -113,6 +113,7 @@ namespace Minolin.Time.Silverlight.User
             }
             else
             {
+                this.UserID = 0;
                 uxActivationTypeComboBox.IsEnabled = false;
             }
         }
