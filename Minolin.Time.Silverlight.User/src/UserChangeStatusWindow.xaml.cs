@@ -97,10 +97,11 @@ namespace Minolin.Time.Silverlight.User
         {
             if (e.UserInfo != null)
             {
-                // Self-lookup keeps the previous UserID and StatusID but disables the combo box,
+                // Self-lookup clears UserID, so OK is refused, and disables the combo box,
                 // blocking a new choice.
                 if(e.UserInfo.UserID == GlobalData.CurrentUser.UserID)
                 {
+                    this.UserID = 0;
                     SolmevelMessageBox.Show(TextResource.Resources.CannotChagneSelfStatus);
                     uxActivationTypeComboBox.IsEnabled = false;
                 }
