@@ -32,10 +32,15 @@ namespace Minolin.DeviceConsole.Service
             // The flag moves from 0 to -1 atomically so that only one caller wins.
             if (Interlocked.CompareExchange(ref this.prvIsAquired, -1, 0) == 0)
             {
-                // If func throws, the flag stays at -1 and every later call is refused.
-                ClientSocket.Result res= func.Invoke();
-                this.prvIsAquired = 0;
-                return res;
+                // The flag goes back to 0 even when func throws, so later calls still run.
+                try
+                {
+                    return func.Invoke();
+                }
+                finally
+                {
+                    this.prvIsAquired = 0;
+                }
             }
             else
             {
@@ -49,9 +54,14 @@ namespace Minolin.DeviceConsole.Service
         {
             if (Interlocked.CompareExchange(ref this.prvIsAquired, -1, 0) == 0)
             {
-                object[] res = func.Invoke();
-                this.prvIsAquired = 0;
-                return res;
+                try
+                {
+                    return func.Invoke();
+                }
+                finally
+                {
+                    this.prvIsAquired = 0;
+                }
             }
             return new object[] { ClientSocket.Result.SocketOperatinProcessing, null };
         }
@@ -61,9 +71,14 @@ namespace Minolin.DeviceConsole.Service
         {
             if (Interlocked.CompareExchange(ref this.prvIsAquired, -1, 0) == 0)
             {
-                Result res = func.Invoke();
-                this.prvIsAquired = 0;
-                return res;
+                try
+                {
+                    return func.Invoke();
+                }
+                finally
+                {
+                    this.prvIsAquired = 0;
+                }
             }
             return Result.Busy;
         }

@@ -87,6 +87,17 @@ namespace Minolin.DeviceConsole.Service.Tests
             // Operator 1 is let through without asking the method-access table.
             Assert.Equal(Result.Ok, (Result)Members.Call(new MinolinDeviceConsoleService(), "HasAccess", 42, 1));
         }
+
+        [Fact]
+        public void AnOperationThatThrowsDoesNotLeaveTheDeviceBusy()
+        {
+            var profileType = typeof(MinolinDeviceConsoleService).Assembly.GetType("Minolin.DeviceConsole.Service.DeviceProfile");
+            var profile = Activator.CreateInstance(profileType, 1, "Key", null);
+            var runSafe = profileType.GetMethod("RunSafe", new[] { typeof(Func<Result>) });
+            Func<Result> failing = () => { throw new InvalidOperationException("device error"); };
+            Assert.IsType<InvalidOperationException>(Assert.Throws<TargetInvocationException>(() => runSafe.Invoke(profile, new object[] { failing })).InnerException);
+            Assert.Equal(Result.OK, (Result)runSafe.Invoke(profile, new object[] { (Func<Result>)(() => Result.OK) }));
+        }
     }
 
     public class GroupSchedulingTests
