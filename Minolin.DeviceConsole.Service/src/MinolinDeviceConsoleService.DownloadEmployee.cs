@@ -27,7 +27,7 @@ public partial class MinolinDeviceConsoleService : ServiceBase
     {
 
 
-        var rescall = Result.SetEmployeeFailed;
+        var rescall = Result.Success;
         DeviceProfile deviceProfile = null;
         try
         {
@@ -119,13 +119,13 @@ public partial class MinolinDeviceConsoleService : ServiceBase
                             }
                             else
                             {
-                                // An employee code the device did not return is not treated as an
-                                // error for the return value.
+                                // An employee code the device did not return is reported as Unknown.
                                 rescall = Result.Unknown;
                             }
                         }
                         catch (Exception er)
                         {
+                            Program.Logger.AddLog("OnDownloadEmployee", er, LoggingLevel.Normal);
                             rescall = Result.Unknown;
                         }
                         // The log records how many employees the device returned, not how many
@@ -137,10 +137,11 @@ public partial class MinolinDeviceConsoleService : ServiceBase
                             return Result.Cancel;
                         }
                         deviceProfile.Device.EndOperation();
-                        // Success is written to progress only on this path. Cancels and errors
-                        // leave the progress entry as it was.
-                        Progress.SetResult(userID, e.MethodID.Value, e.DeviceID, Result.Success);
-                        return Result.Success;
+                        // The result (Success, or Unknown when the employee was not imported) is
+                        // written to progress only on this path. Cancels and other errors leave the
+                        // progress entry as it was.
+                        Progress.SetResult(userID, e.MethodID.Value, e.DeviceID, rescall);
+                        return rescall;
                     }
                 }
             }
