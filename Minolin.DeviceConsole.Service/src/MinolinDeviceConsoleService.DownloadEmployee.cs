@@ -70,6 +70,7 @@ public partial class MinolinDeviceConsoleService : ServiceBase
                         var res = (Result)deviceProfile.Device.DownloadEmployee();
                         if (res != Result.Success)
                         {
+                            deviceProfile.Device.EndOperation();
                             return res;
                         }
                         var emps = deviceProfile.Device.Employees;
@@ -77,6 +78,7 @@ public partial class MinolinDeviceConsoleService : ServiceBase
                         // record is touched.
                         if (per.CancelTask == true)
                         {
+                            deviceProfile.Device.EndOperation();
                             return Result.Cancel;
                         }
                         else
@@ -134,6 +136,7 @@ public partial class MinolinDeviceConsoleService : ServiceBase
                         if (per.CancelTask.HasValue && per.CancelTask.Value == true)
                         {
                             per.CancelTask = false; //excessive post cancel
+                            deviceProfile.Device.EndOperation();
                             return Result.Cancel;
                         }
                         deviceProfile.Device.EndOperation();
