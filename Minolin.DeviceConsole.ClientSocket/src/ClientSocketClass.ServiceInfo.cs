@@ -398,10 +398,9 @@ namespace Minolin.DeviceConsole.ClientSocket
         #region Web Login
 
         /// <summary>
-        /// The event args type here is GetCallbacksCompletedEventArgs, while the result array holds
-        /// { Result, Employee }.
+        /// The result array holds { Result, Employee }.
         /// </summary>
-        public event EventHandler<GetCallbacksCompletedEventArgs> LoginEmployeeCompleted;
+        public event EventHandler<LoginEmployeeCompletedEventArgs> LoginEmployeeCompleted;
 
         /// <summary>
         /// Employee login uses a code and password rather than a token; culture is sent to the
@@ -553,10 +552,9 @@ namespace Minolin.DeviceConsole.ClientSocket
 
         #region HtmlPage
         /// <summary>
-        /// This event reuses CheckDateTimeConflictCompletedEventArgs, while the result array holds
-        /// only the Stream in slot 0.
+        /// The result array holds only the Stream in slot 0.
         /// </summary>
-        public event EventHandler<CheckDateTimeConflictCompletedEventArgs> HtmlPageCompleted;
+        public event EventHandler<HtmlPageCompletedEventArgs> HtmlPageCompleted;
         #region synchronous
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Minolin.DeviceConsole.Contracts.Tests
     /// </summary>
     public class ApplicationCallbackTests
     {
-        private static string FreeAddress()
+        internal static string FreeAddress()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
