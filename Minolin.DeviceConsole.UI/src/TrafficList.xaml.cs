@@ -333,9 +333,7 @@ namespace Minolin.DeviceConsole.UI
                                 }
                                 td.PersonnelCode = t.EmployeeCode;
                                 td.TrafficType = t.TrafficType.HasValue ? prvTrafficTypes[(int)t.TrafficType.Value] : Resource.Properties.Resources.Unknown;
-                                // TrafficType.Value is read unconditionally, so a null traffic
-                                // type throws here even though the line above handles it.
-                                td.TrafficTypeID = (int)t.TrafficType.Value;
+                                td.TrafficTypeID = t.TrafficType.HasValue ? (int)t.TrafficType.Value : 0;
                                 td.TrafficCode = t.CustomTrafficTypeCode;
                                 // First throws if the server sends an identification type that has
                                 // no resource entry.
@@ -376,7 +374,7 @@ namespace Minolin.DeviceConsole.UI
                                 var td = new TrafficDateView() { Date = t.TrafficDate };
                                 td.Time = TimeSpan.FromSeconds(Math.Round(t.TrafficDate.TimeOfDay.TotalSeconds));
                                 td.PersonnelCode = t.EmployeeCode;
-                                td.TrafficTypeID = (int)t.TrafficType.Value;
+                                td.TrafficTypeID = t.TrafficType.HasValue ? (int)t.TrafficType.Value : 0;
                                 td.TrafficCode = t.CustomTrafficTypeCode;
                                 td.DeviceName = prvViewModel.Devices.Any(n => n.ID == t.DeviceID) ? prvViewModel.Devices.First(n => n.ID == t.DeviceID).Name : Resource.Properties.Resources.Unknown;
                                 td.DeviceID = t.DeviceID;
