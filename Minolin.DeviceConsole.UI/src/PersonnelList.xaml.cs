@@ -597,7 +597,7 @@ namespace Minolin.DeviceConsole.UI
                 // the identification type alone.
                 if (prvViewModel.SelectedIdentification.Parentnode != null)
                 {
-                    prvDeviceIdentificationType = (DeviceIdentificationType)prvViewModel.SelectedIdentification.ObjectID.Value;
+                    prvDeviceIdentificationType = (DeviceIdentificationType)prvViewModel.SelectedIdentification.Parentnode.ObjectID.Value;
                     prvCategory = prvViewModel.SelectedIdentification.ObjectID;
                 }
                 else
