@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization;
 using Solmevel.Silverlight;
+using Solmevel.Silverlight.Markup;
 using Xunit;
 
 namespace Minolin.Silverlight.Tests
@@ -71,6 +73,17 @@ namespace Minolin.Silverlight.Tests
             stream.Position = 0;
             var badge = (Badge)serializer.ReadObject(stream);
             Assert.Null(badge.Code);
+        }
+
+        [Fact]
+        public void NameIDPairs_OtherBaseID_LeavesTheEarlierListAsItWas()
+        {
+            var source = new ResourceDataSource { ResourceName = "Shades" };
+            var fromOne = ResourceUtility.CreateNameIDPair(source, "Red/Green/Blue", SortOrder.None);
+            source.BaseID = 0;
+            Assert.Equal(new[] { 0, 1, 2 }, ResourceUtility.CreateNameIDPair(source, "Red/Green/Blue", SortOrder.None).Select(n => n.ID));
+            Assert.Equal(new[] { 5, 6, 7 }, ResourceUtility.CreateNameIDPair(typeof(NotifyTests), "Shades", 5).Select(n => n.ID));
+            Assert.Equal(new[] { 1, 2, 3 }, fromOne.Select(n => n.ID));
         }
     }
 }

@@ -66,9 +66,9 @@ namespace Solmevel.Silverlight.Markup
             if (NameIDPairs.ContainsKey(resourecName))
             {
                 ret = NameIDPairs[resourecName];
-                // In sequential mode a cached list is renumbered in place to start at baseID, for
-                // example baseID 5 over three items gives 5, 6, 7. Every earlier caller holding
-                // that list sees the new IDs.
+                // In sequential mode a cached list is handed back renumbered to start at baseID, for
+                // example baseID 5 over three items gives 5, 6, 7, as a new list, so earlier
+                // callers holding the cached list keep their IDs.
                 if (extractType == ExtractType.Sequential && ret.Count > 0)
                 {
                     // The other overload caches empty lists, so Count is checked before ret[0]
@@ -77,10 +77,7 @@ namespace Solmevel.Silverlight.Markup
                     if (firstN.ID != baseID)
                     {
                         int current = baseID;
-                        foreach (NameIDPair nn in ret)
-                        {
-                            nn.ID = current++;
-                        }
+                        ret = ret.Select(nn => new NameIDPair(current++, nn.Name)).ToList();
                     }
                 }
             }
@@ -166,10 +163,7 @@ namespace Solmevel.Silverlight.Markup
                     if (firstN.ID != instance.BaseID)
                     {
                         int current = instance.BaseID;
-                        foreach (NameIDPair nn in ret)
-                        {
-                            nn.ID = current++;
-                        }
+                        ret = ret.Select(nn => new NameIDPair(current++, nn.Name)).ToList();
                     }
                 }
             }
