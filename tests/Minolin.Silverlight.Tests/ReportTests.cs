@@ -119,5 +119,12 @@ namespace Minolin.Silverlight.Tests
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void Border_Side_Overrides_The_General_Values_Without_A_Top_Side()
+        {
+            var border = new ReportBorder(null) { Color = "Black", Left = new ReportBorderSideType(null) { Color = "Red" } }.Translate();
+            Assert.Equal(new[] { "Black", "Red", "Black", "Black" }, new[] { border.Top.Color, border.Left.Color, border.Right.Color, border.Bottom.Color });
+        }
     }
 }

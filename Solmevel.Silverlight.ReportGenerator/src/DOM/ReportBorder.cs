@@ -58,9 +58,8 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
 
         /// <summary>
         /// Expands the general Color, Thickness and Style onto four separate sides, and
-        /// side-specific values override them. When Top is null, all sides take the general values
-        /// and any Left, Right or Bottom elements are ignored. When Top is set, a missing Left,
-        /// Right or Bottom side takes the general values.
+        /// side-specific values override them. A missing side, or a value a side leaves unset,
+        /// takes the general values.
         /// </summary>
         public ReportBorder Translate()
         {
@@ -71,7 +70,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
             border.Left = new ReportBorderSideType(null);
             border.Right = new ReportBorderSideType(null);
             border.Bottom = new ReportBorderSideType(null);
-            if (Top == null)
+            if (Top == null && Left == null && Right == null && Bottom == null)
             {
                 border.Top.Color = Color;
                 border.Top.Thickness = Thickness;
@@ -88,7 +87,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
             }
             else
             {
-                if (Top.Color == null)
+                if (Top == null || Top.Color == null)
                 {
                     border.Top.Color = Color;
                 }
@@ -96,7 +95,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Top.Color = Top.Color;
                 }
-                if(Top.Thickness==null)
+                if(Top == null || Top.Thickness==null)
                 {
                     border.Top.Thickness = Thickness;
                 }
@@ -104,7 +103,7 @@ namespace Solmevel.Silverlight.ReportGenerator.DOM
                 {
                     border.Top.Thickness = Top.Thickness;
                 }
-                if(Top.Style==null)
+                if(Top == null || Top.Style==null)
                 {
                     border.Top.Style = Style;
                 }
