@@ -768,7 +768,7 @@ namespace Solmevel.Silverlight.Serialization
                         {
                             // Counts up with each child element. Elements must appear in
                             // non-decreasing Order, and attributes with lower Order are set before
-                            // the element that follows them.
+                            // the element that follows them; the rest are set after the last one.
                             uint order = 0;
                             while (reader.NodeType != XmlNodeType.EndElement)
                             {
@@ -790,6 +790,7 @@ namespace Solmevel.Silverlight.Serialization
                                 // an element with Order 1 fails.
                                 if (order > item.Value.Item2.Order)
                                     throw new InvalidOperationException("Invalid element order: '" + reader.Name + "'");
+                                order = item.Value.Item2.Order;
 
                                 var pElement = item.Value.Item2 as XmlElementAttribute;
                                 if (pElement.FormatterParser != null)
@@ -944,6 +945,15 @@ namespace Solmevel.Silverlight.Serialization
                                     }
                                 }
                             } // while !EndElement
+
+                            try
+                            {
+                                UpdateAttributes(uint.MaxValue, attributes, instance);
+                            }
+                            catch (Exception ex)
+                            {
+                                throw new FormatException(string.Format("Can not format or parse. Element: '{0}'", elementName), ex);
+                            }
                         } // if normal type
 
                         if (prvContentAttribute != null)

@@ -47,6 +47,16 @@ namespace Minolin.Silverlight.Tests
         public short Quantity { get; set; }
     }
 
+    [XmlSerializable(Name = "parcel")]
+    public class Parcel
+    {
+        [XmlAttribute(Name = "note", Order = 1)]
+        public string Note { get; set; }
+
+        [XmlElement(Name = "address")]
+        public Address Address { get; set; }
+    }
+
     public class SerializationTests
     {
         [Fact]
@@ -75,6 +85,14 @@ namespace Minolin.Silverlight.Tests
             Assert.Equal("Valiasr <12>", copy.Address.Street);
             Assert.Equal(new[] { "Pen", "Ink" }, copy.Lines.ConvertAll(n => n.Product));
             Assert.Equal(new short[] { 3, -1 }, copy.Lines.ConvertAll(n => n.Quantity));
+        }
+
+        [Fact]
+        public void Deserialize_Sets_An_Attribute_Ordered_After_The_Elements()
+        {
+            var parcel = new XmlSerializer().Deserialize<Parcel>("<parcel note=\"fragile\"><address city=\"Tehran\">Valiasr</address></parcel>");
+            Assert.Equal("fragile", parcel.Note);
+            Assert.Equal("Tehran", parcel.Address.City);
         }
 
         [Fact]
