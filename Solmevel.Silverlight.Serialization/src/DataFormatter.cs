@@ -116,10 +116,10 @@ namespace Solmevel.Silverlight.Serialization
                                         }
                                         else
                                         {
-                                            // The null provider makes parsing use the current
-                                            // culture. A column of any other struct, such as
+                                            // Parsed with the invariant culture, whatever the
+                                            // machine's culture. A column of any other struct, such as
                                             // decimal, reaches the NotSupportedException branch.
-                                            schema[item, memberName] = Convert.ChangeType(reader.Value, dataType, null);
+                                            schema[item, memberName] = Convert.ChangeType(reader.Value, dataType, System.Globalization.CultureInfo.InvariantCulture);
                                         }
                                     }
                                     else

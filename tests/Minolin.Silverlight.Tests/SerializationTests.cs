@@ -134,6 +134,27 @@ namespace Minolin.Silverlight.Tests
         }
 
         [Fact]
+        public void DataTable_Reads_Doubles_And_Dates_Whatever_The_Culture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                List<object> rows;
+                SchemaManager schema;
+                DataFormatter.Deserialize("<datatable name=\"c\"><columns><column id=\"1\" name=\"Hours\" type=\"System.Double\"/><column id=\"2\" name=\"Day\" type=\"System.DateTime\"/></columns>"
+                    + "<rows><row><col id=\"1\">1.5</col><col id=\"2\">03/04/2020</col></row></rows></datatable>", false, out rows, out schema);
+
+                Assert.Equal(1.5, schema[rows[0], "Hours"]);
+                Assert.Equal(new DateTime(2020, 3, 4), schema[rows[0], "Day"]);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void DataTable_WithoutColumns_Throws()
         {
             List<object> rows;
