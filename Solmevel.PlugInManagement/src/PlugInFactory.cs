@@ -73,8 +73,8 @@ namespace Solmevel.PlugInManagement
                 xmlDoc.Load(xmlFile);
                 // Every caption element needs key, fieldname, culture and value attributes. If any
                 // is missing, the access throws NullReferenceException.
-                this.prvValues.AddRange(from XmlElement n in xmlDoc.GetElementsByTagName("caption")
-                                        select Multi.Create(n.Attributes["key"].Value, n.Attributes["fieldname"].Value.ToLower(), n.Attributes["culture"].Value, n.Attributes["value"].Value));
+                this.prvValues.AddRange((from XmlElement n in xmlDoc.GetElementsByTagName("caption")
+                                        select Multi.Create(n.Attributes["key"].Value, n.Attributes["fieldname"].Value.ToLower(), n.Attributes["culture"].Value, n.Attributes["value"].Value)).Except(this.prvValues));
             }
             Assembly assembly;
 
@@ -108,8 +108,8 @@ namespace Solmevel.PlugInManagement
                 if (File.Exists(xmlFile))
                 {
                     xmlDoc.Load(xmlFile);
-                    this.prvValues.AddRange(from XmlElement n in xmlDoc.GetElementsByTagName("caption")
-                                            select Multi.Create(n.Attributes["key"].Value, n.Attributes["fieldname"].Value.ToLower(), n.Attributes["culture"].Value, n.Attributes["value"].Value));
+                    this.prvValues.AddRange((from XmlElement n in xmlDoc.GetElementsByTagName("caption")
+                                            select Multi.Create(n.Attributes["key"].Value, n.Attributes["fieldname"].Value.ToLower(), n.Attributes["culture"].Value, n.Attributes["value"].Value)).Except(this.prvValues));
 
                 }
                 Assembly assembly;
@@ -150,8 +150,10 @@ namespace Solmevel.PlugInManagement
                     key = ((PlugInAttribute)plugInAttributes[0]).Key;
                 }
 
-                // Add throws when the key is already known, so querying the same dll twice or
-                // having duplicate keys fails.
+                // A type already known under its key (its dll was queried before) is skipped. Add
+                // throws when another type has the key already, so duplicate keys fail.
+                if (this.PlugIns.ContainsKey(key) && this.PlugIns[key] == t)
+                    continue;
                 this.PlugIns.Add(key, t);
 
                 // Check resource bounded properties.

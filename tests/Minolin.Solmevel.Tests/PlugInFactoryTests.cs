@@ -57,5 +57,17 @@ namespace Minolin.Solmevel.Tests
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void QueryingTheFolderAgainKeepsEachPlugInOnce()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "SolmevelPlugIns" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PlugIns", "Minolin.Solmevel.Tests.PlugIn.dll"), Path.Combine(folder, "Minolin.Solmevel.Tests.PlugIn.dll"));
+            var factory = new FolderFactory(folder);
+            factory.QueryPlugIns();
+            factory.QueryPlugIns();
+            Assert.Equal(new[] { "Sample" }, factory.GetPlugIns());
+        }
     }
 }
