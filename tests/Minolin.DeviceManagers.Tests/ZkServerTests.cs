@@ -159,6 +159,18 @@ namespace Minolin.DeviceManagers.Tests
         }
 
         [Fact]
+        public void OtherVerifyModeStaysApartFromFaceFingerprintPasswordOverTheContract()
+        {
+            var serializer = new DataContractSerializer(typeof(TrafficResult));
+            var stream = new System.IO.MemoryStream();
+            serializer.WriteObject(stream, new TrafficResult { Result = OperationResult.Success, AttendanceLogs = new List<AttendanceLog> { new AttendanceLog { VerifyMode = VerifyMode.Other }, new AttendanceLog { VerifyMode = VerifyMode.FaceAndFingerprintAndPassword } } });
+            stream.Position = 0;
+
+            var read = ((TrafficResult)serializer.ReadObject(stream)).AttendanceLogs;
+            Assert.NotEqual(read[0].VerifyMode, read[1].VerifyMode);
+        }
+
+        [Fact]
         public async Task UnregisteredDeviceIsRefused()
         {
             var (upload, _) = await Send(HttpMethod.Post, "/iclock/cdata?SN=OTHER&table=ATTLOG&Stamp=1", "1\t2024-03-07 08:00:00\t0\t1\t0\n");

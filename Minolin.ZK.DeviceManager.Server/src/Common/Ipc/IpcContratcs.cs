@@ -216,7 +216,7 @@ namespace Minolin.ZK.DeviceManager.Server.Common.Ipc {
 		[EnumMember]
 		FaceAndFingerprintAndPassword = 20,
 		[EnumMember]
-		Other = 20
+		Other = 21
 	}
 
 	[DataContract(Namespace = "http://www.vendor.example/zk/Server/definition")]
