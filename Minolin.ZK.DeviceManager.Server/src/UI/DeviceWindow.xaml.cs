@@ -214,6 +214,10 @@ namespace Minolin.ZK.DeviceManager.Server.UI {
                         if (userID.Length > 4) {
                             userID = userID.Substring(userID.Length - 4);
                         }
+                        _ = trafficContent.Append(userID).Append("\",\"").Append(item.Item.DateTime.ToString("HHmm", System.Globalization.CultureInfo.InvariantCulture))
+                            .Append("\",\"").Append(shamsi.Year.ToString("D4").Substring(2)).Append(shamsi.Month.ToString("D2")).Append(shamsi.Day.ToString("D2"))
+                            .Append("\",\"").Append(Common.Utility.ToByteCenter(item.Item.InOutMode).ToString("X2"))
+                            .Append("\",\"").Append(item.DeviceName.PadLeft(3, '0')).AppendLine("\"");
                     }
                 } else {
                     foreach ((Common.Ipc.AttendanceLog Item, string DeviceName) item in
@@ -224,11 +228,17 @@ namespace Minolin.ZK.DeviceManager.Server.UI {
                         select (m, n.Name)) {
                         Solmevel.Localization.ShamsiDate shamsi = Solmevel.Localization.ShamsiDate.FromGregorian(item.Item.DateTime);
                         _ = trafficContent.Append("\"");
-                        // The same as the branch above, but with 10 digits.
+                        // The same as the branch above, but with 10 digits, the time with seconds, the
+                        // full Shamsi date as yyyy/MM/dd and a fixed "08" before the device name.
                         string userID = item.Item.UserID.ToString("D10");
                         if (userID.Length > 10) {
                             userID = userID.Substring(userID.Length - 10);
                         }
+                        _ = trafficContent.Append(userID).Append("\",\"").Append(item.Item.DateTime.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture))
+                            .Append("\",\"").Append(shamsi.Year.ToString("D4")).Append('/').Append(shamsi.Month.ToString("D2")).Append('/').Append(shamsi.Day.ToString("D2"))
+                            .Append("\",\"").Append(Common.Utility.ToByteCenter(item.Item.InOutMode).ToString("X2"))
+                            .Append("\",\"").Append("08")
+                            .Append("\",\"").Append(item.DeviceName.PadLeft(3, '0')).AppendLine("\"");
                     }
                 }
                 try {
