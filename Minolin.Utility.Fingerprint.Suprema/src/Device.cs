@@ -1645,26 +1645,31 @@ namespace Minolin.Utility.Fingerprint.Suprema
         /// Gets information of specific door IDs stored in the device.
         /// </summary>
         /// <param name="ids">The door IDs to get. Specify nothing to refer to all door IDs.</param>
-        /// <returns>An array of <see cref="HolidayGroup"/> structures.</returns>
-        public HolidayGroup[] GetDoors(IEnumerable<uint> ids = null)
+        /// <returns>An array of <see cref="Door"/> structures.</returns>
+        public Door[] GetDoors(IEnumerable<uint> ids = null)
         {
             if (!prvSafeHandleContext?.IsInvalid ?? false)
             {
                 IntPtr resPtr = IntPtr.Zero;
                 uint numDoors = 0;
-                HolidayGroup[] resItem = null;
+                Door[] resItem = null;
                 SupremaErrorCode result;
                 if (ids != null)
-                    result = API.GetHolidayGroup(prvSafeHandleContext, prvDeviceID, ids.ToArray(), (uint)ids.Count(), out resPtr, out numDoors);
+                {
+                    // Door ids go to the SDK as a raw buffer, so the array is pinned for the call.
+                    var pinnedIds = GCHandle.Alloc(ids.ToArray(), GCHandleType.Pinned);
+                    result = API.GetDoor(prvSafeHandleContext, prvDeviceID, pinnedIds.AddrOfPinnedObject(), (uint)ids.Count(), out resPtr, out numDoors);
+                    pinnedIds.Free();
+                }
                 else
-                    result = API.GetAllHolidayGroup(prvSafeHandleContext, prvDeviceID, out resPtr, out numDoors);
+                    result = API.GetAllDoor(prvSafeHandleContext, prvDeviceID, out resPtr, out numDoors);
 
                 if (result == SupremaErrorCode.SUCCESS)
                 {
-                    resItem = new HolidayGroup[(int)numDoors];
-                    int structSize = Marshal.SizeOf(typeof(HolidayGroup));
+                    resItem = new Door[(int)numDoors];
+                    int structSize = Marshal.SizeOf(typeof(Door));
                     for (int i = 0; i < numDoors; i++)
-                        resItem[i] = Marshal.PtrToStructure<HolidayGroup>(IntPtr.Add(resPtr, i * structSize));
+                        resItem[i] = Marshal.PtrToStructure<Door>(IntPtr.Add(resPtr, i * structSize));
                     API.Release(resPtr);
                     return resItem;
                 }
@@ -1674,13 +1679,16 @@ namespace Minolin.Utility.Fingerprint.Suprema
         }
 
         /// <summary>
-        /// Adds holiday group to the device.
+        /// Adds doors to the device.
         /// </summary>
-        public bool SetDoors(HolidayGroup[] holidayGroups)
+        public bool SetDoors(Door[] doors)
         {
             if (!prvSafeHandleContext?.IsInvalid ?? false)
             {
-                SupremaErrorCode Result = API.SetHolidayGroup(prvSafeHandleContext, prvDeviceID, holidayGroups, (uint)holidayGroups.Length);
+                // Doors go to the SDK as a raw buffer, so the array is pinned for the call.
+                var pinnedDoors = GCHandle.Alloc(doors, GCHandleType.Pinned);
+                SupremaErrorCode Result = API.SetDoor(prvSafeHandleContext, prvDeviceID, pinnedDoors.AddrOfPinnedObject(), (uint)doors.Length);
+                pinnedDoors.Free();
                 if (Result == SupremaErrorCode.SUCCESS)
                     return true;
                 throw new InvalidOperationException($"GetUserDatabaseInfo Suprema Return Error {Result}");

@@ -347,4 +347,6 @@ namespace Minolin.Utility.Fingerprint.Suprema
     public struct AccessLevel { }
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct AccessGroup { }
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct Door { }
 }
