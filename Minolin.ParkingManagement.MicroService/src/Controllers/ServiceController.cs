@@ -1517,11 +1517,11 @@ public class ServiceController
 
             if (trafficLog.Type == 0)
             {
-                new ParkingController(_Logger).IncreaseParkingFreeCapacity(trafficLog.ParkingID);
+                new ParkingController(_Logger).DecreaseParkingFreeCapacity(trafficLog.ParkingID);
             }
             else
             {
-                new ParkingController(_Logger).DecreaseParkingFreeCapacity(trafficLog.ParkingID);
+                new ParkingController(_Logger).IncreaseParkingFreeCapacity(trafficLog.ParkingID);
             }
             if (isServerSide)
             {
