@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.StaticFiles;
 using System.Reflection;
 namespace Minolin.MicroService.ServiceModel.Controllers;
 
@@ -12,7 +13,7 @@ public class WebController
     private readonly string prvPath = $"{nameof(Minolin)}.{nameof(Minolin.MicroService)}.{nameof(ServiceModel)}.httpdocs";
     /// <summary>
     /// Actions hand their body back through an out parameter, and the attribute gives the content
-    /// type.
+    /// type; a named resource is sent as it is stored, with the content type of its extension.
     /// </summary>
     [HttpGet(null, "text/html", false)]
     public IResult Get(string? fileName, out string data)
@@ -39,8 +40,9 @@ public class WebController
             // A missing resource leaves the data empty, but the result is still Ok.
             if (stream != null)
             {
-                using StreamReader streamReader = new(stream);
-                result = streamReader.ReadToEnd();
+                new FileExtensionContentTypeProvider().TryGetContentType(fileName, out string? contentType);
+                data = result;
+                return Results.Stream(stream, contentType ?? ContentTypes.ApplicationOctetStream);
             }
         }
         data = result;
