@@ -200,12 +200,12 @@ public class SmsSettings
     public override string ToString()
     {
         string vpValue;
-        // The format bits select the absolute period; otherwise the relative period is required,
-        // and the cast throws when it is null.
+        // The format bits select the absolute period; otherwise the relative period is given
+        // when set, and an unset one leaves its field empty so the modem keeps its own.
         if (ValidityPeriodFormat == ValidityPeriodFormat.Absolute)
             vpValue = Gsm7Utility.ToStringValidityPeriod((DateTime)prvAbsoluteValidityPeriod);
         else
-            vpValue = Gsm7Utility.ToByteValidityPeriod((TimeSpan)prvRelativeValidityPeriod).ToString();
+            vpValue = prvRelativeValidityPeriod == null ? "" : Gsm7Utility.ToByteValidityPeriod((TimeSpan)prvRelativeValidityPeriod).ToString();
         // Gives the four AT+CSMP fields in order: first octet, validity period, protocol
         // identifier and coding scheme.
         return $"{(byte)prvFirstByte},{vpValue},{(byte)ProtocolIdentifier},{DataCodingScheme.Value}";

@@ -48,6 +48,13 @@ namespace Minolin.Parking.Tests
         }
 
         [Fact]
+        public void SettingsWithoutValidityPeriodLeaveItsFieldEmpty()
+        {
+            Assert.Equal("0,,0,0", new SmsSettings().ToString());
+            Assert.Equal("1,,0,8", new SmsSettings("+CSMP: 1,167,0,8").ToString());
+        }
+
+        [Fact]
         public void SubmitPduIsBuiltAndReadBack()
         {
             // Seven characters fill seven octets exactly, so the spare bits must not read back as '@'.
