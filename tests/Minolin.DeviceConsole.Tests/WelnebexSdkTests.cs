@@ -180,6 +180,26 @@ namespace Minolin.DeviceConsole.Tests
         }
 
         [Fact]
+        public async Task ResetBeforeTheFirstPacketEndsTheConnectionWithALog()
+        {
+            var port = FreePort();
+            var sdk = new SDKWelnebex();
+            var failed = new TaskCompletionSource<string>();
+            sdk.OnLogSystem += (log, type) => { if (type == SystemLogType.Error) failed.TrySetResult(log); };
+            sdk.Initializer(port);
+            using (var tcp = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                tcp.Connect(IPAddress.Loopback, port);
+                tcp.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nConnection: Upgrade\r\nUpgrade: websocket\r\n" +
+                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n"));
+                tcp.Receive(new byte[1024]);
+                // Closing with a zero linger resets the connection instead of ending it.
+                tcp.LingerState = new LingerOption(true, 0);
+            }
+            Assert.StartsWith("Connect ", await failed.Task.WithTimeout());
+        }
+
+        [Fact]
         public void MacBuiltByteByByteEqualsTheParsedOneAndSortsByValue()
         {
             var built = new MAC();

@@ -62,7 +62,17 @@ namespace Minolin.Sdk.Welnebex.WebSocket
             StateHttpParts NextPart = StateHttpParts.Method;
             // Only one receive of up to 14336 bytes is read, so a request split across packets is
             // parsed from its first part only.
-            Byte[] data = await ReceiveAsync(socket);
+            Byte[] data;
+            try
+            {
+                data = await ReceiveAsync(socket);
+            }
+            catch (SocketException)
+            {
+                // The client reset the connection before its request arrived.
+                socket.Close();
+                return;
+            }
             if (data == null)
                 return;
             String request = Encoding.UTF8.GetString(data);

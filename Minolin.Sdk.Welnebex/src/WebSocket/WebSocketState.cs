@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Net.Sockets;
 using System.Threading;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 
 namespace Minolin.Sdk.Welnebex.WebSocket
 {
@@ -809,6 +810,7 @@ namespace Minolin.Sdk.Welnebex.WebSocket
         private volatile Action _Completed;
         private volatile SynchronizationContext _Context;
         private T _result;
+        private ExceptionDispatchInfo _exception;
         /// <summary>
         /// ایجاد تسک
         /// </summary>
@@ -828,6 +830,7 @@ namespace Minolin.Sdk.Welnebex.WebSocket
         /// <returns></returns>
         public T GetResult()
         {
+            _exception?.Throw();
             return _result;
         }
         /// <summary>
@@ -845,7 +848,16 @@ namespace Minolin.Sdk.Welnebex.WebSocket
         /// <param name="asyncResult"></param> 
         private void Result(IAsyncResult asyncResult)
         {
-            _result = _AsyncResult.Invoke(asyncResult);
+            // A failed End call (e.g. the peer reset the connection) is kept for the awaiting
+            // caller instead of escaping on the IO thread.
+            try
+            {
+                _result = _AsyncResult.Invoke(asyncResult);
+            }
+            catch (Exception ex)
+            {
+                _exception = ExceptionDispatchInfo.Capture(ex);
+            }
             _IsCompleted = true;
             if (_Completed != null)
             {
