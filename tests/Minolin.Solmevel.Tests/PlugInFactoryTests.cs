@@ -38,6 +38,8 @@ namespace Minolin.Solmevel.Tests
             {
                 var factory = new FolderFactory(folder);
                 factory.QueryPlugIns();
+                // Querying the folder again, to pick up new plug-ins, keeps each one once.
+                factory.QueryPlugIns();
                 Assert.Equal(new[] { "Sample" }, factory.GetPlugIns());
 
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("fa-IR");
@@ -56,18 +58,6 @@ namespace Minolin.Solmevel.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
-        }
-
-        [Fact]
-        public void QueryingTheFolderAgainKeepsEachPlugInOnce()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "SolmevelPlugIns" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PlugIns", "Minolin.Solmevel.Tests.PlugIn.dll"), Path.Combine(folder, "Minolin.Solmevel.Tests.PlugIn.dll"));
-            var factory = new FolderFactory(folder);
-            factory.QueryPlugIns();
-            factory.QueryPlugIns();
-            Assert.Equal(new[] { "Sample" }, factory.GetPlugIns());
         }
     }
 }
