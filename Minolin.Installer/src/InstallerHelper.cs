@@ -90,10 +90,10 @@ namespace Minolin.Installer
                 }
                 catch (Exception ex)
                 {
-                    // Errors are only shown to the user and not rethrown, so callers cannot tell a
-                    // failed batch from a successful one. Batches before the failing one have
-                    // already run.
+                    // Errors are shown to the user and rethrown, so callers stop on a failed
+                    // batch. Batches before the failing one have already run.
                     MessageBox.Show("Exception run Quary :" + ex.Message);
+                    throw;
                 }
                 finally
                 {
@@ -254,7 +254,7 @@ namespace Minolin.Installer
                     command = "CREATE DATABASE [" + quotedName + "] ON PRIMARY ( NAME = N'DeviceConsole', FILENAME = N'" + literalDir + "\\DataBase\\" + literalName + ".mdf' , SIZE = 4288KB , MAXSIZE = UNLIMITED, FILEGROWTH = 1024KB ) LOG ON (NAME = N'" + literalName + "_log', FILENAME = N'" + literalDir + "\\DataBase\\" + literalName + "_log.ldf', SIZE = 1088KB, MAXSIZE = 2048GB, FILEGROWTH = 10 %)";
                 }
                 // The connection is already open at this point, so RunScript leaves it open. Its
-                // errors surface only as a message box, not as an exception here.
+                // errors are shown in a message box and then thrown on from here.
                 RunScript(command, connection, tr);
             }
             finally
