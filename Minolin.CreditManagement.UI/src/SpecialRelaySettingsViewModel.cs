@@ -215,6 +215,7 @@ namespace Minolin.CreditManagement.UI
         {
             ItemCardsList = new Solmevel.Presentation.ObservableCollection<ItemCardsViewModel>();
             ItemCardsList.CollectionChanged += ItemCardsList_CollectionChanged;
+            RelayDetailsList = new Solmevel.Presentation.ObservableCollection<RelayDetailsViewModel>();
             OriginalItemCardsList = originalItemCardsList;
             EditedItemCardsList = editedItemCardsList;
             this.prvItemId = itemId ?? 0;
