@@ -200,6 +200,27 @@ namespace Minolin.DeviceConsole.Tests
         }
 
         [Fact]
+        public async Task PingThenPeerCloseEndsTheReceive()
+        {
+            var port = FreePort();
+            var sdk = new SDKWelnebex();
+            var failed = new TaskCompletionSource<string>();
+            sdk.OnLogSystem += (log, type) => { if (type == SystemLogType.Error) failed.TrySetResult(log); };
+            sdk.Initializer(port);
+            using (var tcp = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                tcp.Connect(IPAddress.Loopback, port);
+                tcp.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nConnection: Upgrade\r\nUpgrade: websocket\r\n" +
+                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n"));
+                tcp.Receive(new byte[1024]);
+                // A masked ping with no payload, then the terminal ends its side of the connection.
+                tcp.Send(new byte[] { 0x89, 0x80, 0, 0, 0, 0 });
+                tcp.Shutdown(SocketShutdown.Send);
+                Assert.Equal("Connection without serial closed", await failed.Task.WithTimeout());
+            }
+        }
+
+        [Fact]
         public void MacBuiltByteByByteEqualsTheParsedOneAndSortsByValue()
         {
             var built = new MAC();

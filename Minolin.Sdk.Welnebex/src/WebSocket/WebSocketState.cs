@@ -59,6 +59,12 @@ namespace Minolin.Sdk.Welnebex.WebSocket
                     _Socket.BeginReceive(Buffer,
                         0, BUFFER_LENGHT, SocketFlags.None, cTaskReseve.AsyncCallback, _Socket);
                     Size = await cTaskReseve;
+                    // zero bytes: the peer closed the connection
+                    if (Size == 0)
+                    {
+                        State = WebSocketState.Close;
+                        return null;
+                    }
                 }
                 else
                 {
@@ -80,6 +86,11 @@ namespace Minolin.Sdk.Welnebex.WebSocket
                         _Socket.BeginReceive(Buffer,
                             0, BUFFER_LENGHT, SocketFlags.None, cTaskReseve.AsyncCallback, _Socket);
                         Size = await cTaskReseve;
+                        if (Size == 0)
+                        {
+                            State = WebSocketState.Close;
+                            return null;
+                        }
                         byte[] bufferJoin = new byte[Size + _OtherMessageData.Length];
                         Array.Copy(_OtherMessageData, 0, bufferJoin,
                             0, _OtherMessageData.Length);
