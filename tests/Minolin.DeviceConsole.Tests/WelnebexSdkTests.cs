@@ -49,15 +49,19 @@ namespace Minolin.DeviceConsole.Tests
             return ws;
         }
 
-        static async Task Send(ClientWebSocket ws, JObject packet)
+        static byte[] Encode(JObject packet)
         {
             var key = new byte[16];
             using (var rng = RandomNumberGenerator.Create())
                 rng.GetBytes(key);
             var json = Encoding.UTF8.GetBytes(packet.ToString());
             var cipher = Crypto(key).CreateEncryptor().TransformFinalBlock(json, 0, json.Length);
-            var text = Convert.ToBase64String(cipher.Concat(key).ToArray());
-            await ws.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(text)), WebSocketMessageType.Text, true, CancellationToken.None);
+            return Encoding.UTF8.GetBytes(Convert.ToBase64String(cipher.Concat(key).ToArray()));
+        }
+
+        static async Task Send(ClientWebSocket ws, JObject packet)
+        {
+            await ws.SendAsync(new ArraySegment<byte>(Encode(packet)), WebSocketMessageType.Text, true, CancellationToken.None);
         }
 
         static async Task<JObject> Receive(ClientWebSocket ws)
@@ -217,6 +221,39 @@ namespace Minolin.DeviceConsole.Tests
                 tcp.Send(new byte[] { 0x89, 0x80, 0, 0, 0, 0 });
                 tcp.Shutdown(SocketShutdown.Send);
                 Assert.Equal("Connection without serial closed", await failed.Task.WithTimeout());
+            }
+        }
+
+        [Theory]
+        [InlineData(10)]
+        [InlineData(int.MaxValue)]
+        public async Task FramesSharingAReadAreEachDelivered(int cut)
+        {
+            var port = FreePort();
+            var sdk = new SDKWelnebex();
+            var connected = new TaskCompletionSource<IDevice>();
+            sdk.ONewDeviceConnection += d => { connected.TrySetResult(d); return false; };
+            sdk.Initializer(port);
+            using (var tcp = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                tcp.Connect(IPAddress.Loopback, port);
+                tcp.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nConnection: Upgrade\r\nUpgrade: websocket\r\n" +
+                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n"));
+                tcp.Receive(new byte[1024]);
+                // A masked (zero mask) text frame with the hello, then a masked ping, written in two cuts.
+                var hello = Encode(new JObject { ["Serial"] = "WN-4" });
+                var frames = new byte[] { 0x81, (byte)(0x80 | hello.Length), 0, 0, 0, 0 }
+                    .Concat(hello).Concat(new byte[] { 0x89, 0x80, 0, 0, 0, 0 }).ToArray();
+                cut = Math.Min(cut, frames.Length);
+                tcp.Send(frames, 0, cut, SocketFlags.None);
+                await Task.Delay(200);
+                tcp.Send(frames, cut, frames.Length - cut, SocketFlags.None);
+
+                Assert.Equal("WN-4", (await connected.Task.WithTimeout()).Serial);
+                var pong = new byte[2];
+                tcp.ReceiveTimeout = 10000;
+                Assert.Equal(2, tcp.Receive(pong));
+                Assert.Equal(0x8A, pong[0]);
             }
         }
 

@@ -118,6 +118,7 @@ namespace Minolin.Sdk.Welnebex.WebSocket
                                 Array.Copy(Buffer, bufferSplite,
                                    (int)_MeassageHeader.ReceiveLengthLeft);
                                 Buffer = bufferSplite;
+                                Size = bufferSplite.Length;
                             }
                         }
                         var part = DecodingVersion13(Buffer, (ulong)Size);
@@ -133,8 +134,8 @@ namespace Minolin.Sdk.Welnebex.WebSocket
                                     if (_MeassageHeader.TotalLength < (ulong)Size)
                                     {
                                         _OtherMessageData = new byte[Size - (int)_MeassageHeader.TotalLength];
-                                        Array.Copy(Buffer, 0, _OtherMessageData,
-                                            (int)_MeassageHeader.ReceiveLength - (Size + _MeassageHeader.HeaderLength), part.Length);
+                                        Array.Copy(Buffer, (int)_MeassageHeader.TotalLength, _OtherMessageData,
+                                            0, _OtherMessageData.Length);
                                     }
                                     result = part;
                                 }
@@ -252,6 +253,7 @@ namespace Minolin.Sdk.Welnebex.WebSocket
                 {
                     if (_MeassageHeader.IsMask)
                     {
+                        size = Math.Min(size, _MeassageHeader.TotalLength); //a following frame in the same read is left for the next call
                         var data = new byte[size - _MeassageHeader.HeaderLength]; //create a buffer
                         _MeassageHeader.ReceiveLength += size;
                         //ByteOption
