@@ -1123,7 +1123,7 @@ namespace Minolin.Time.Device
                 }
                 else
                 {
-                    user = new DeviceDataSetTableAdapters.DeviceUserTableAdapter().GetUserByPersonelCode(DateTime.Today, userID.ToString()).FirstOrDefault();
+                    user = new DeviceDataSetTableAdapters.DeviceUserTableAdapter().GetUserByCardSerial(DateTime.Today, userID.ToString()).FirstOrDefault();
                 }
 
                 if (user != null)

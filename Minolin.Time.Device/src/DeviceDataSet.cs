@@ -565,6 +565,11 @@ namespace Minolin.Time.Device.DeviceDataSetTableAdapters
             return Get(" WHERE x.PersonelCode = @PersonelCode", "@Date", date, "@PersonelCode", personelCode);
         }
 
+        public DeviceDataSet.DeviceUserDataTable GetUserByCardSerial(DateTime date, string cardSerial)
+        {
+            return Get(" WHERE x.UserID IN (SELECT a.UserID FROM CardAssign a JOIN Card c ON c.CardID = a.CardID WHERE c.CardSerial = @CardSerial AND a.AssignDate <= @Date AND (a.ExpireDate IS NULL OR a.ExpireDate >= @Date))", "@Date", date, "@CardSerial", cardSerial);
+        }
+
         public DeviceDataSet.DeviceUserDataTable GetUserByOrganizationID(DateTime date, int userID, byte organizationID)
         {
             return Get(" WHERE x.UserID = @UserID AND x.OfficeID IN (SELECT OfficeID FROM Office WHERE OrganizationID = @OrganizationID)", "@Date", date, "@UserID", userID, "@OrganizationID", organizationID);
