@@ -75,6 +75,10 @@ namespace Minolin.Time.Silverlight.Request
                 SelectedWorkGroup = GlobalData.AuthorizedWorkGroups.FirstOrDefault(n => n.WorkGroupID == request.ObjectID);
 
                 Month = request.Month;
+                // The year is not stored with a group request, so it is read back from its range:
+                // the named month holds the range's start, or else its end.
+                var start = Solmevel.Silverlight.Localization.ShamsiDate.FromGregorian(request.StartDate.Value);
+                Year = (start.Month == request.Month ? start : Solmevel.Silverlight.Localization.ShamsiDate.FromGregorian(request.EndDate.Value)).Year;
 
                 // Duration is stored in minutes and split for editing. For example, 135 becomes 2
                 // hours and 15 minutes. The byte cast keeps only the low 8 bits of the hour part.
