@@ -140,7 +140,7 @@ namespace Minolin.Time.Silverlight.Shift
                         // chain stays continuous.
                         if (prvUserShiftGridSource.Count == 1)
                             prvUserShiftGridSource.Clear();
-                        else if (prvUserShiftGridSource.Min(n => n.StartDate) == item.StartDate)
+                        else if (prvUserShiftGridSource.Where(n => !n.IsTemporary).Min(n => n.StartDate) == item.StartDate)
                         {
                             prvUserShiftGridSource.RemoveBy(n => n.UserShiftID == item.UserShiftID);
                             // Removing the earliest shift makes the next one start at the removed
@@ -189,7 +189,7 @@ namespace Minolin.Time.Silverlight.Shift
                         // Editing the earliest permanent shift only moves its own start. Any other
                         // edit also moves the end of the preceding shift to the new start, so
                         // there is no gap or overlap.
-                        if (prvUserShiftGridSource.Min(n => n.StartDate) == prvOldStartDate)
+                        if (prvUserShiftGridSource.Where(n => !n.IsTemporary).Min(n => n.StartDate) == prvOldStartDate)
                         {
                             var item = prvUserShiftGridSource.First(n => n.UserShiftID == prvUserShift.UserShiftID);
                             item.ShiftID = prvUserShift.ShiftID;
