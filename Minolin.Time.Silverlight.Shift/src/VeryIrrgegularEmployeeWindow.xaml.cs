@@ -353,10 +353,12 @@ namespace Minolin.Time.Silverlight.Shift
 
         private void uxRefreshButten_Click(object sender, RoutedEventArgs e)
         {
-            prvViewModel.Days.Clear();
             prvViewModel.IrregularGroups.Clear();
-            // User ID 0 is sent here, not the current user's ID.
-            GetEmployeeTimeLines(0);
+            // Reloads the looked-up employee's week as Back and Next do, keeping the week's days.
+            if (prvUser != null)
+            {
+                GetEmployeeTimeLines(prvUser.UserID);
+            }
         }
 
         /// <summary>
