@@ -39,6 +39,7 @@ namespace Minolin.DeviceConsole.UI
         private ConcurrentQueue<Employee> prvQueue = new ConcurrentQueue<Employee>();
         private List<DeviceCategory> prvDeviceCategory;
         private bool prvIsFetchingFinished;
+        private bool prvIsFetchingFailed;
         private DeviceIdentificationType? prvDeviceIdentificationType;
         private int? prvCategory;
         private IdentificationType? prvIdentificationType;
@@ -430,6 +431,12 @@ namespace Minolin.DeviceConsole.UI
             else
             {
                 ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_ConnectinonError, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
+            }
+            // A failed export page ends the writer, which then saves no part of the list.
+            if (e.UserState is ObjectStateSE state && state.State == StateSE.Export)
+            {
+                prvIsFetchingFailed = true;
+                prvIsFetchingFinished = true;
             }
             uxBusyIndicator.Hide();
         }
@@ -1370,6 +1377,7 @@ namespace Minolin.DeviceConsole.UI
                         }
                         // Selected rows are all queued before the writer starts, so fetching is
                         // already complete for this path.
+                        prvIsFetchingFailed = false;
                         prvIsFetchingFinished = true;
                         ThreadPool.QueueUserWorkItem((n) =>
                         {
@@ -1434,6 +1442,7 @@ namespace Minolin.DeviceConsole.UI
                         uxBusyIndicator.Show();
                         // Must be cleared before the first request so the writer does not stop
                         // after the first page.
+                        prvIsFetchingFailed = false;
                         prvIsFetchingFinished = false;
                         // State object carries page 1 and the target file name back to the Export
                         // branch of the summary handler.
@@ -1604,6 +1613,10 @@ namespace Minolin.DeviceConsole.UI
                         {
                             Thread.Sleep(100);
                         }
+                    }
+                    if (prvIsFetchingFailed)
+                    {
+                        return;
                     }
                     // Queued before SaveAs runs, so the success message can appear slightly before
                     // the file is on disk.
