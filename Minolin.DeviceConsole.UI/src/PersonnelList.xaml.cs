@@ -1618,22 +1618,26 @@ namespace Minolin.DeviceConsole.UI
                     {
                         return;
                     }
-                    // Queued before SaveAs runs, so the success message can appear slightly before
-                    // the file is on disk.
+                    // Any failure in building or saving the workbook, including a locked target
+                    // file, goes to the catch below before the success message is queued.
+                    p.SaveAs(new System.IO.FileInfo(Name));
                     Dispatcher.BeginInvoke(new Action(() =>
                     {
                         uxBusyIndicator.Hide();
                         uxBusyIndicator.Progress = null;
                         ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_Succeed);
                     }));
-                    // Any failure in building or saving the workbook, including a locked target
-                    // file, is only logged by the catch below.
-                    p.SaveAs(new System.IO.FileInfo(Name));
                 }
             }
             catch (Exception ss)
             {
                 Program.Logger.AddLog("WriteExcleFile", ss);
+                Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    uxBusyIndicator.Hide();
+                    uxBusyIndicator.Progress = null;
+                    ExMessageBoxWpf.ShowMessageBox(this, Minolin.DeviceConsole.Resource.Properties.Resources.Err_Failed, Minolin.DeviceConsole.Resource.Properties.Resources.Error, Presentation.Controls.MessageBoxFaButtons.OK);
+                }));
             }
         }
 
