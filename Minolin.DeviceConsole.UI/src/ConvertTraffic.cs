@@ -231,9 +231,8 @@ namespace Minolin.DeviceConsole.UI
             }
             else
             {
-                // Empty entries are dropped, so consecutive separators do not keep a blank column,
-                // and later columns shift onto earlier Fields.
-                var rColumns = Record.Split(new string[] { FieldSeparator }, StringSplitOptions.RemoveEmptyEntries);
+                // Empty entries are kept, so an empty column still lines up with its Field.
+                var rColumns = Record.Split(new string[] { FieldSeparator }, StringSplitOptions.None);
                 for (int i = 0; i < Fields.Count && i < rColumns.Length; i++)
                 {
                     if (!String.IsNullOrEmpty(Fields[i].LeftText))

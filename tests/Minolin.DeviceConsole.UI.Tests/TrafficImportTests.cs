@@ -90,6 +90,16 @@ namespace Minolin.DeviceConsole.UI.Tests
         }
 
         [Fact]
+        public void EmptyColumnKeepsTheLaterColumnsOnTheirFields()
+        {
+            // Code, type, date, time; the type column is left empty.
+            var converter = Converter(null, 7, 1, Field(1), Field(5), Field(3), Field(4));
+            var row = converter.GetField("1001,,2024/03/05,08:30");
+
+            Assert.Equal(new DateTime(2024, 3, 5, 8, 30, 0), row.Original.TrafficDate);
+        }
+
+        [Fact]
         public void FixedWidthRecordsAreCutByCharacterCount()
         {
             var converter = Converter(null, 7, 7, Field(1, 4), Field(2, 15));
