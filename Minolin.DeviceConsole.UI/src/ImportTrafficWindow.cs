@@ -293,10 +293,15 @@ namespace Minolin.DeviceConsole.UI
                         }
                         catch (System.Exception ex)
                         {
-                            // A parse failure is only logged and the busy indicator hidden; the
-                            // grid keeps its previous rows and the user sees no message.
+                            // A parse failure empties the grid, so no rows of an earlier file
+                            // stay to be imported, and is shown to the user.
                             Program.Logger.AddLog("File Open Exception", ex, LoggingLevel.Error);
-                            Dispatcher.Invoke(new System.Action(() => uxBusyIndicator.Hide()));
+                            Dispatcher.Invoke(new System.Action(() =>
+                            {
+                                prvViewModel.SubItems.Clear();
+                                uxBusyIndicator.Hide();
+                                ExMessageBoxWpf.ShowMessageBox(this, ResourcePack.Err_InvalidData, ResourcePack.Error, Minolin.Presentation.Controls.MessageBoxFaButtons.OK, Minolin.Presentation.Controls.MessageBoxFaIcon.Error);
+                            }));
                         }
                     }, prvViewModel.FileAddress);
                 }
