@@ -397,7 +397,7 @@ namespace Minolin.DeviceConsole.Service
                             n => n.Name == Enum.GetName(typeof(Settings), (int)Settings.MaxLogCount)).Value;
                     if (!string.IsNullOrEmpty(strMaxLogCount))
                     {
-                        e.Setting.MaxLogCount = byte.Parse(strMaxLogCount);
+                        e.Setting.MaxLogCount = ushort.Parse(strMaxLogCount);
                     }
 
                     var strTrafficSearchResultOutPut = settings.First(
