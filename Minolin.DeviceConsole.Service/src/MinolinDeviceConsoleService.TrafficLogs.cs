@@ -721,9 +721,10 @@ namespace Minolin.DeviceConsole.Service
               employeeLogTableRow.IsValid = true;
               ServiceDataSet.EmployeeLogTableRow logTableRow2 = employeeLogTableRow;
               deviceId = traffic.DeviceID;
-              // This overwrites the DeviceID or null marker set just above with the value or 0. A
-              // missing device therefore ends up stored as 0, not as null.
-              logTableRow2.DeviceID = deviceId.GetValueOrDefault();
+              // Only a given device is written again, so a missing device keeps the null marker
+              // set just above.
+              if (deviceId.HasValue)
+                logTableRow2.DeviceID = deviceId.GetValueOrDefault();
               employeeLogTableRow.ReceiveDate = DateTime.Now;
               ServiceDataSet.EmployeeLogTableRow logTableRow3 = employeeLogTableRow;
               deviceId = traffic.CustomTrafficTypeCode;

@@ -304,7 +304,7 @@ GO
 IF OBJECT_ID(N'[DeviceEmployeeSuccessFullLog]') IS NULL
 CREATE TABLE [DeviceEmployeeSuccessFullLog] (
     ID bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    DeviceID int NOT NULL,
+    DeviceID int NULL,
     EmployeeCode bigint NULL,
     CheckDateTime datetime NOT NULL,
     ReceiveDate datetime NOT NULL DEFAULT GETDATE(),
@@ -319,7 +319,7 @@ GO
 IF OBJECT_ID(N'[DeviceEmployeeSuccessFullLogArchive]') IS NULL
 CREATE TABLE [DeviceEmployeeSuccessFullLogArchive] (
     ID bigint NOT NULL PRIMARY KEY,
-    DeviceID int NOT NULL,
+    DeviceID int NULL,
     EmployeeCode bigint NULL,
     CheckDateTime datetime NOT NULL,
     ReceiveDate datetime NOT NULL,
@@ -350,7 +350,7 @@ GO
 IF TYPE_ID(N'[EmployeeLogTable]') IS NULL
 CREATE TYPE [EmployeeLogTable] AS TABLE (
     CheckDateTime datetime NOT NULL,
-    DeviceID int NOT NULL,
+    DeviceID int NULL,
     EmployeeCode bigint NULL,
     FaceShot varbinary(max) NULL,
     IdentificationType int NOT NULL,
