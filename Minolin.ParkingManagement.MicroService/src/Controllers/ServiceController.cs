@@ -1302,10 +1302,11 @@ public class ServiceController
                                             var pos = devices.Where(n => n.DoorID == info?.DoorID && n.TypeID == _PosType).FirstOrDefault();
                                             if (pos != null)
                                             {
-                                                var sendResult = SendToPose(doorParameters, totalPrice - (-customerInfo.Credit));
+                                                var sendResult = SendToPose(doorParameters, totalPrice - customerInfo.Credit);
                                                 if (sendResult)
                                                 {
-                                                    curTraffic = curTraffic with { PaymentType = (byte)PaymentType.Pos, TotalPrice = totalPrice - (-customerInfo.Credit) };
+                                                    customerController.EditCustomerCredit(customerInfo with { Credit = -customerInfo.Credit });
+                                                    curTraffic = curTraffic with { PaymentType = (byte)PaymentType.Pos, TotalPrice = totalPrice - customerInfo.Credit };
 
                                                     var logRes = AddTrafficLog(curTraffic, doorParameters, needPayment);
                                                     result.IsSuccess = logRes.IsSuccess;
