@@ -1133,7 +1133,7 @@ public class ServiceController
                         if (customerInfo.Credit > tariff?.EntranceFee)
                         {
 
-                            if (customerInfo.AllowedVehiclesCount >= entrancedCarCount)
+                            if (customerInfo.AllowedVehiclesCount > entrancedCarCount)
                             {
 
                                 var logRes = AddTrafficLog(curTraffic, doorParameters, needPayment);
@@ -1165,7 +1165,7 @@ public class ServiceController
                                     result.Message = "باقی مانده شارژ از حد مجاز کمتر است";
                                     return result;
                                 }
-                                if (customerInfo.AllowedVehiclesCount >= entrancedCarCount)
+                                if (customerInfo.AllowedVehiclesCount > entrancedCarCount)
                                 {
 
                                     var logRes = AddTrafficLog(curTraffic, doorParameters, needPayment);
@@ -1189,7 +1189,7 @@ public class ServiceController
                             }
                             else
                             {
-                                if (customerInfo.AllowedVehiclesCount >= entrancedCarCount)
+                                if (customerInfo.AllowedVehiclesCount > entrancedCarCount)
                                 {
 
                                     var logRes = AddTrafficLog(curTraffic, doorParameters, needPayment);
