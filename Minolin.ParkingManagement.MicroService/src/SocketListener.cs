@@ -39,15 +39,19 @@ namespace Minolin.ParkingManagement.MicroService
         public static async Task SendAsync(PlateInfo info)
         {
             // A user receives the read only if its DoorID is among the door IDs given at
-            // registration. Sends run one after another.
+            // registration. Sends run one after another. An operator that has gone leaves its
+            // socket closed: that entry is dropped instead of sent to.
             var list = (_Sockets.Where(n => n.Value.Item3.Any(a => a == info.DoorID)));
             foreach (var item in list)
             {
-                await item.Value.Item1.SendAsync(
-                    Encoding.UTF8.GetBytes(JsonSerializer.Serialize(info)),
-                    WebSocketMessageType.Text,
-                    endOfMessage: true,
-                    CancellationToken.None);
+                if (item.Value.Item1.State != WebSocketState.Open)
+                    _Sockets.TryRemove(item);
+                else
+                    await item.Value.Item1.SendAsync(
+                        Encoding.UTF8.GetBytes(JsonSerializer.Serialize(info)),
+                        WebSocketMessageType.Text,
+                        endOfMessage: true,
+                        CancellationToken.None);
             }
         }
 

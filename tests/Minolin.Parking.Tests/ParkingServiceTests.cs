@@ -162,6 +162,22 @@ namespace Minolin.Parking.Tests
         }
 
         [Fact]
+        public void APlateReadReachesTheOperatorsLeftWhenOneHasGone()
+        {
+            // One operator's connection has dropped; another still watches the same door.
+            var gone = WebSocket.CreateFromStream(Stream.Null, true, null, Timeout.InfiniteTimeSpan);
+            gone.Abort();
+            var stream = new MemoryStream();
+            SynchronizationContext.SetSynchronizationContext(null);
+            SocketListener.AddSocketAsync(gone, 901, new() { 39 });
+            SocketListener.AddSocketAsync(WebSocket.CreateFromStream(stream, true, null, Timeout.InfiniteTimeSpan), 902, new() { 39 });
+
+            SocketListener.SendAsync(new PlateInfo("12A34511", null, null, null, 1, 1, 39, null)).Wait();
+
+            Assert.True(stream.Length > 0);
+        }
+
+        [Fact]
         public void TheDisplayPageStopsItsClockWhenItIsRemoved()
         {
             // The page's clock, a one-shot timer that its callback re-arms each minute.
