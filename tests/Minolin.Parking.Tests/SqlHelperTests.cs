@@ -37,6 +37,16 @@ namespace Minolin.Parking.Tests
         }
     
 
+        [Fact]
+        public void ANumericDeclarationBecomesADecimalParameter()
+        {
+            var type = typeof(SqlHelper).Assembly.GetType("Minolin.Core.SqlHelper.Entity.Query");
+            var query = System.Activator.CreateInstance(type, "DECLARE @Price NUMERIC(18, 2);\nSELECT @Price;");
+
+            var parameter = ((IEnumerable)type.GetProperty("Parameters").GetValue(query)).Cast<object>().Single();
+            Assert.Equal(SqlDbType.Decimal, parameter.GetType().GetProperty("Type").GetValue(parameter));
+        }
+
         sealed class ListLogger() : LoggerBase(LoggingLevel.Verbose, true)
         {
             public readonly System.Collections.Generic.List<string> Lines = new();

@@ -80,9 +80,9 @@ namespace Minolin.Core.SqlHelper.Entity
                 }
                 else
                 {
-                    // Enum.Parse throws ArgumentException when the type name is not a SqlDbType
-                    // member.
-                    Parameters.Add(new QueryParameter(item.Groups["Parameter"].Value, (SqlDbType)(Enum.Parse(typeof(SqlDbType), item.Groups["type"].Value, true)), Length, IsMax));
+                    // ParseType throws ArgumentException when the type name is neither a SqlDbType
+                    // member nor one of the SQL names it maps.
+                    Parameters.Add(new QueryParameter(item.Groups["Parameter"].Value, ParseType(item.Groups["type"].Value), Length, IsMax));
                 }
                 // Removes every occurrence of the matched declaration text, not only this one.
                 command = command.Replace(item.Value, "");
@@ -100,6 +100,21 @@ namespace Minolin.Core.SqlHelper.Entity
         }
 
         private static Regex ParameterRegex;
+
+        /// <summary>
+        /// Reads a declared SQL type as its SqlDbType. The SQL names that differ from the member's
+        /// name are mapped to it first.
+        /// </summary>
+        private static SqlDbType ParseType(string type)
+        {
+            switch (type.ToLower())
+            {
+                case "numeric": return SqlDbType.Decimal;
+                case "rowversion": return SqlDbType.Timestamp;
+                case "sql_variant": return SqlDbType.Variant;
+            }
+            return (SqlDbType)(Enum.Parse(typeof(SqlDbType), type, true));
+        }
 
         public string Command { get; }
 
@@ -208,7 +223,7 @@ namespace Minolin.Core.SqlHelper.Entity
                             }
                         }
 
-                        Types.Add(new QueryParameter(item.Groups["Name"].Value, (SqlDbType)(Enum.Parse(typeof(SqlDbType), item.Groups["type"].Value, true)), Length, IsMax));
+                        Types.Add(new QueryParameter(item.Groups["Name"].Value, ParseType(item.Groups["type"].Value), Length, IsMax));
                     }
                 }
                 Table = TType;
