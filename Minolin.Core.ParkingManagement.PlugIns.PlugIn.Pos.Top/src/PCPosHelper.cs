@@ -48,7 +48,7 @@ public static class PCPosHelper
             response.CradNumber = GetResponseSection(value, "PN");
             response.Amount = GetResponseSection(value, "AM");
             response.TraceNumber = Int32.Parse(GetResponseSection(value, "TR"));
-            response.ReferenceNumber = Int32.Parse(GetResponseSection(value, "RN"));
+            response.ReferenceNumber = Int64.Parse(GetResponseSection(value, "RN"));
             response.SerialNumber = Int32.Parse(GetResponseSection(value, "SR"));
             response.BankName = GetBankName(response.CradNumber);
             response.DateTime = DateTime.Parse(GetResponseSection(value, "TI"));

@@ -61,7 +61,7 @@ namespace Minolin.Parking.Tests
                 var stream = client.GetStream();
                 var buffer = new byte[100];
                 var request = Encoding.ASCII.GetString(buffer, 0, await stream.ReadAsync(buffer));
-                var body = "RC00200PN0166037991234567890AM0045000TR006000123RN00512345SR00277TI0192024-01-02 10:20:30";
+                var body = "RC00200PN0166037991234567890AM0045000TR006000123RN012123456789012SR00277TI0192024-01-02 10:20:30";
                 body = "RS" + body.Length.ToString("000") + body;
                 await stream.WriteAsync(Encoding.ASCII.GetBytes(body.Length.ToString("0000") + body));
                 return request;
@@ -74,7 +74,7 @@ namespace Minolin.Parking.Tests
             Assert.Equal(0, response.ResultCode);
             Assert.Equal("6037991234567890", response.CradNumber);
             Assert.Equal("بانک ملی", response.BankName);
-            Assert.Equal(12345, response.ReferenceNumber);
+            Assert.Equal(123456789012, response.ReferenceNumber);
             Assert.Equal(123, response.TraceNumber);
             Assert.Equal(new DateTime(2024, 1, 2, 10, 20, 30), response.DateTime);
         }

@@ -11,7 +11,7 @@ namespace  Minolin.Core.ParkingManagement.PlugIn
 
         public string CradNumber { get; set; }
         public string Amount { get; set; }
-        public int ReferenceNumber { get; set; }
+        public long ReferenceNumber { get; set; }
         public DateTime DateTime { get; set; }
         public int SerialNumber { get; set; }
         public int TraceNumber { get; set; }
