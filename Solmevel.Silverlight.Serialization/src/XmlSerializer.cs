@@ -399,6 +399,12 @@ namespace Solmevel.Silverlight.Serialization
                 }
                 set
                 {
+                    // A type nested in itself, directly or through other types, keeps the parent
+                    // it already has, so the chain that the lookup walks never loops back.
+                    for (var p = value; p != null; p = p.Parent)
+                        if (p == this)
+                            return;
+
                     lock (prvParents)
                     {
                         if (prvParents.ContainsKey(Thread.CurrentThread.ManagedThreadId))

@@ -57,6 +57,16 @@ namespace Minolin.Silverlight.Tests
         public Address Address { get; set; }
     }
 
+    [XmlSerializable(Name = "node")]
+    public class TreeNode
+    {
+        [XmlAttribute(Name = "name")]
+        public string Name { get; set; }
+
+        [XmlElement(Name = "child")]
+        public TreeNode Child { get; set; }
+    }
+
     public class SerializationTests
     {
         [Fact]
@@ -85,6 +95,24 @@ namespace Minolin.Silverlight.Tests
             Assert.Equal("Valiasr <12>", copy.Address.Street);
             Assert.Equal(new[] { "Pen", "Ink" }, copy.Lines.ConvertAll(n => n.Product));
             Assert.Equal(new short[] { 3, -1 }, copy.Lines.ConvertAll(n => n.Quantity));
+        }
+
+        [Fact]
+        public void Serializer_RoundTrips_A_Type_Nested_In_Itself()
+        {
+            var serializer = new XmlSerializer();
+            string xml;
+            using (var writer = new StringWriter())
+            {
+                serializer.Serialize(writer, new TreeNode { Name = "root", Child = new TreeNode { Name = "leaf" } });
+                xml = writer.ToString();
+            }
+
+            TreeNode copy = serializer.Deserialize<TreeNode>(xml);
+
+            Assert.Equal("root", copy.Name);
+            Assert.Equal("leaf", copy.Child.Name);
+            Assert.Null(copy.Child.Child);
         }
 
         [Fact]
