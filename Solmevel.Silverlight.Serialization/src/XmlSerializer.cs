@@ -775,8 +775,9 @@ namespace Solmevel.Silverlight.Serialization
                             // Counts up with each child element. Elements must appear in
                             // non-decreasing Order, and attributes with lower Order are set before
                             // the element that follows them; the rest are set after the last one.
+                            // A list stops at its items' container, which is read below.
                             uint order = 0;
-                            while (reader.NodeType != XmlNodeType.EndElement)
+                            while (reader.NodeType != XmlNodeType.EndElement && !(prvIsList && reader.Name == propertyElement.ListContainerFullName))
                             {
                                 try
                                 {
@@ -1010,6 +1011,8 @@ namespace Solmevel.Silverlight.Serialization
                             // written, it has to be consumed here, otherwise the item loop sees
                             // the wrong element.
                             bool emptyElements = prvProperties.Any((n) => n.Value.Item2 is XmlElementAttribute);
+                            // An empty list's container is self-closing and has no end tag.
+                            bool emptyContainer = emptyElements && reader.IsEmptyElement;
                             if (emptyElements)
                                 reader.ReadStartElement(propertyElement.ListContainerFullName);
 
@@ -1060,7 +1063,7 @@ namespace Solmevel.Silverlight.Serialization
                                     }
                                 }
                             }
-                            if (emptyElements)
+                            if (emptyElements && !emptyContainer)
                                 reader.ReadEndElement();
                         } // if list
 

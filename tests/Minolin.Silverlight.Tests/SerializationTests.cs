@@ -67,6 +67,13 @@ namespace Minolin.Silverlight.Tests
         public TreeNode Child { get; set; }
     }
 
+    [XmlSerializable(Name = "shipment", ItemElementName = "line")]
+    public class Shipment : List<OrderLine>
+    {
+        [XmlElement(Name = "address")]
+        public Address Address { get; set; }
+    }
+
     public class SerializationTests
     {
         [Fact]
@@ -113,6 +120,27 @@ namespace Minolin.Silverlight.Tests
             Assert.Equal("root", copy.Name);
             Assert.Equal("leaf", copy.Child.Name);
             Assert.Null(copy.Child.Child);
+        }
+
+        [Fact]
+        public void Serializer_RoundTrips_A_List_With_Element_Properties()
+        {
+            var serializer = new XmlSerializer();
+            foreach (var shipment in new[] { new Shipment { new OrderLine { Product = "Pen", Quantity = 3 } }, new Shipment() })
+            {
+                shipment.Address = new Address { City = "Tehran", Street = "Valiasr" };
+                string xml;
+                using (var writer = new StringWriter())
+                {
+                    serializer.Serialize(writer, shipment);
+                    xml = writer.ToString();
+                }
+
+                Shipment copy = serializer.Deserialize<Shipment>(xml);
+
+                Assert.Equal("Tehran", copy.Address.City);
+                Assert.Equal(shipment.ConvertAll(n => n.Product), copy.ConvertAll(n => n.Product));
+            }
         }
 
         [Fact]
