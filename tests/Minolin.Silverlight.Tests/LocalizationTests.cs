@@ -19,6 +19,12 @@ namespace Minolin.Silverlight.Tests
         }
 
         [Fact]
+        public void Generate_18Digits_KeepsTheLastNine()
+        {
+            Assert.Equal("یکصد میلیون میلیارد و یک", LetterdNumber.Generate(100000000000000001L));
+        }
+
+        [Fact]
         public void Generate_MoreThan18Digits_ThrowsOverflow()
         {
             Assert.Throws<OverflowException>(() => LetterdNumber.Generate(ulong.MaxValue));

@@ -156,12 +156,12 @@ namespace Solmevel.Silverlight.Localization
             if (number.Length > 18)
                 throw new IndexOutOfRangeException("Maximum 18 digits allowed.");
             string result = "";
-            // Numbers longer than nine digits split into a leading part of Length % 9 digits and a
+            // Numbers longer than nine digits split into a leading part of Length - 9 digits and a
             // nine-digit tail. For example, 12345678901 gives "12" billion followed by
             // "345678901".
             if (number.Length > 9)
             {
-                int mod = number.Length % 9;
+                int mod = number.Length - 9;
                 // When the tail is all zeros, only the leading part is written, and the ordinal
                 // ending goes on the billion word because no later word remains to carry it.
                 if (Int32.Parse(number.Substring(mod, 9)) == 0 && format != LetteredNumberFormat.Normal)
