@@ -117,6 +117,23 @@ namespace Minolin.Presentation.Tests
             Assert.Equal(new Time(8, 30, 5), box.Time);
         }
 
+        private class PastingDateBox : DateBox
+        {
+            public void Paste() { GetClipboard(); }
+        }
+
+        [Fact]
+        public void PastingAnEmptyClipboardKeepsTheValue()
+        {
+            var box = new PastingDateBox { Date = new DateTime(2025, 3, 21) };
+            var timeBox = new PastingTimeBox { Time = new Time(8, 30, 5) };
+            Clipboard.Clear();
+            box.Paste();
+            timeBox.Paste();
+            Assert.Equal(new DateTime(2025, 3, 21), box.Date);
+            Assert.Equal(new Time(8, 30, 5), timeBox.Time);
+        }
+
         [Fact]
         public void NullableTimeConverterReadsAndWritesTimes()
         {

@@ -311,9 +311,11 @@ namespace Solmevel.Windows.Forms.Controls
 		/// </summary>
 		protected virtual void GetClipboard()
 		{
-			// GetDataObject can return null when the clipboard is empty, and the next line would
-			// then throw.
+			// GetDataObject returns null when the clipboard is empty, and the boxes then stay as
+			// they are.
 			IDataObject iData = Clipboard.GetDataObject();
+			if (iData == null)
+				return;
 			if (iData.GetDataPresent(typeof(DateTime)))
 			{
 				Date = (DateTime)iData.GetData(typeof(DateTime));

@@ -324,6 +324,8 @@ namespace Solmevel.Windows.Forms.Controls
         protected virtual void GetClipboard()
         {
             IDataObject data = Clipboard.GetDataObject();
+            if (data == null)
+                return;
 
             // A DateTime on the clipboard takes precedence over text; its time of day is taken.
             if (data.GetDataPresent(typeof(DateTime)))
