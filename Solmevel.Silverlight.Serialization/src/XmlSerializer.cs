@@ -883,6 +883,7 @@ namespace Solmevel.Silverlight.Serialization
                                                         else
                                                             throw new InvalidOperationException("Can not convert '" + reader.Value + "' to type '" +
                                                                                                 elementType.AssemblyQualifiedName + "'");
+                                                        reader.Read();
                                                     }
                                                     else
                                                         throw new InvalidOperationException("Text node expected but received: '" + reader.Name + "'");
@@ -1030,6 +1031,7 @@ namespace Solmevel.Silverlight.Serialization
                                         else
                                             throw new InvalidOperationException("Can not convert '" + reader.Value + "' to type '" +
                                                                                 prvItemType.AssemblyQualifiedName + "'");
+                                        reader.Read();
                                     }
                                     else
                                         throw new InvalidOperationException("Text node expected.");

@@ -74,6 +74,21 @@ namespace Minolin.Silverlight.Tests
         public Address Address { get; set; }
     }
 
+    [XmlSerializable(Name = "tags", ItemElementName = "tag")]
+    public class Tags : List<string>
+    {
+    }
+
+    [XmlSerializable(Name = "sheet")]
+    public class Sheet
+    {
+        [XmlElement(Name = "scores", ItemElementName = "score")]
+        public int[] Scores { get; set; }
+
+        [XmlElement(Name = "tags", ItemElementName = "tag")]
+        public Tags Tags { get; set; }
+    }
+
     public class SerializationTests
     {
         [Fact]
@@ -141,6 +156,23 @@ namespace Minolin.Silverlight.Tests
                 Assert.Equal("Tehran", copy.Address.City);
                 Assert.Equal(shipment.ConvertAll(n => n.Product), copy.ConvertAll(n => n.Product));
             }
+        }
+
+        [Fact]
+        public void Serializer_RoundTrips_Arrays_And_Lists_Of_Simple_Values()
+        {
+            var serializer = new XmlSerializer();
+            string xml;
+            using (var writer = new StringWriter())
+            {
+                serializer.Serialize(writer, new Sheet { Scores = new[] { 4, 7 }, Tags = new Tags { "a", "b" } });
+                xml = writer.ToString();
+            }
+
+            Sheet copy = serializer.Deserialize<Sheet>(xml);
+
+            Assert.Equal(new[] { 4, 7 }, copy.Scores);
+            Assert.Equal(new[] { "a", "b" }, copy.Tags);
         }
 
         [Fact]
