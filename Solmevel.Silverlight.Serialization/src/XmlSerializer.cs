@@ -501,10 +501,12 @@ namespace Solmevel.Silverlight.Serialization
                                     // digits, for example 2010/01/02 03:04:05.0000000. GetValue
                                     // has no DateTime branch, since DateTime is not primitive.
                                     // This path is reached only if IsSimpleType accepts DateTime.
+                                    // A null value is written as empty text, which GetValue reads
+                                    // back as null for a Nullable.
                                     if (item.Key.PropertyType == typeof(DateTime))
                                         value = ((DateTime)entityValue).ToString("yyyy/MM/dd HH:mm:ss.fffffff");
                                     else
-                                        value = entityValue.ToString();
+                                        value = Convert.ToString(entityValue);
                                 }
                                 else
                                     throw new InvalidOperationException("Invalid Type.");
@@ -525,7 +527,7 @@ namespace Solmevel.Silverlight.Serialization
                         {
                             writer.WriteStartElement(pElement.FullName);
                             writer.WriteString(pParser.Format(pElement.Formatting, entityValue, null));
-                            writer.WriteEndElement();
+                            writer.WriteFullEndElement();
 
                         }
                         else
@@ -535,7 +537,7 @@ namespace Solmevel.Silverlight.Serialization
                             {
                                 writer.WriteStartElement(pElement.FullName);
                                 writer.WriteString(pParser.Format(pElement.Formatting, entityValue, null));
-                                writer.WriteEndElement();
+                                writer.WriteFullEndElement();
                             }
                             else
                             {
@@ -545,8 +547,9 @@ namespace Solmevel.Silverlight.Serialization
                                     if (item.Key.PropertyType == typeof(DateTime))
                                         writer.WriteString(((DateTime)entityValue).ToString("yyyy/MM/dd HH:mm:ss.fffffff"));
                                     else
-                                        writer.WriteString(entityValue.ToString());
-                                    writer.WriteEndElement();
+                                        writer.WriteString(Convert.ToString(entityValue));
+                                    // An empty value keeps its end tag, as the reading side expects.
+                                    writer.WriteFullEndElement();
                                 }
                                 else if (item.Key.PropertyType.IsArray)
                                 {
@@ -582,7 +585,7 @@ namespace Solmevel.Silverlight.Serialization
                                             typeProfile.WriteXml(writer, arr.GetValue(j), pElement.ItemFullName, false, pElement, this);
                                         }
                                     }
-                                    writer.WriteEndElement();
+                                    writer.WriteFullEndElement();
                                 }
                                 else
                                 {
@@ -615,7 +618,7 @@ namespace Solmevel.Silverlight.Serialization
                                     if (prvContentProperty.PropertyType == typeof(DateTime))
                                         value = ((DateTime)entityValue).ToString("yyyy/MM/dd HH:mm:ss.fffffff");
                                     else
-                                        value = entityValue.ToString();
+                                        value = Convert.ToString(entityValue);
                                 }
                                 else
                                     throw new InvalidOperationException("Invalid Type.");
@@ -809,7 +812,8 @@ namespace Solmevel.Silverlight.Serialization
 
                                         SetValue(item.Key, instance, entity);
 
-                                        reader.Read();
+                                        if (reader.NodeType == XmlNodeType.Text)
+                                            reader.Read();
                                     }
                                     else
                                         throw new InvalidOperationException("Text node expected but received: '" + reader.Name + "'");
@@ -827,7 +831,8 @@ namespace Solmevel.Silverlight.Serialization
 
                                             SetValue(item.Key, instance, entity);
 
-                                            reader.Read();
+                                            if (reader.NodeType == XmlNodeType.Text)
+                                                reader.Read();
                                         }
                                         else
                                             throw new InvalidOperationException("Text node expected but received: '" + reader.Name + "'");

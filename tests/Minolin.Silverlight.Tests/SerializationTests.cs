@@ -87,6 +87,15 @@ namespace Minolin.Silverlight.Tests
 
         [XmlElement(Name = "tags", ItemElementName = "tag")]
         public Tags Tags { get; set; }
+
+        [XmlAttribute(Name = "rank")]
+        public int? Rank { get; set; }
+
+        [XmlElement(Name = "note")]
+        public string Note { get; set; }
+
+        [XmlBase64Element(Name = "photo")]
+        public byte[] Photo { get; set; }
     }
 
     public class SerializationTests
@@ -173,6 +182,25 @@ namespace Minolin.Silverlight.Tests
 
             Assert.Equal(new[] { 4, 7 }, copy.Scores);
             Assert.Equal(new[] { "a", "b" }, copy.Tags);
+        }
+
+        [Fact]
+        public void Serializer_RoundTrips_Empty_And_Unset_Values()
+        {
+            var serializer = new XmlSerializer();
+            string xml;
+            using (var writer = new StringWriter())
+            {
+                serializer.Serialize(writer, new Sheet { Scores = new int[0], Note = "" });
+                xml = writer.ToString();
+            }
+
+            Sheet copy = serializer.Deserialize<Sheet>(xml);
+
+            Assert.Empty(copy.Scores);
+            Assert.Null(copy.Rank);
+            Assert.Equal("", copy.Note);
+            Assert.Null(copy.Photo);
         }
 
         [Fact]
