@@ -272,8 +272,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                             }
                                         }
                                     }
-                                    // An RFID of -1 marks a user with no card.
-                                    if (itInfo.RFID != -1)
+                                    // An RFID of -1, or the no-card number that SetCard writes, marks a
+                                    // user with no card.
+                                    if (itInfo.RFID != -1 && itInfo.RFID != 0x00ffffffffff)
                                     {
                                         employee.IdentificationInfos.Add(new IdentificationInfo()
                                         {
@@ -2309,7 +2310,7 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                 }
                             }
 
-                            if (itInfo.RFID != -1)
+                            if (itInfo.RFID != -1 && itInfo.RFID != 0x00ffffffffff)
                             {
 
                                 identInfos.Add(

@@ -1617,9 +1617,9 @@ namespace Minolin.DeviceConsole.PlugIn.SyrilinServer
                                     });
                                 }
                             }
-                            // An RFID of -1 means no card stored. Any other value, including the
-                            // no-card number that SetEmployee writes, is returned as a card.
-                            if (userInfo.RFID != -1L)
+                            // An RFID of -1, or the no-card number that SetEmployee writes, means
+                            // no card stored. Any other value is returned as a card.
+                            if (userInfo.RFID != -1L && userInfo.RFID != 1099511627775L)
                             {
                                 identificationInfos.Add(new IdentificationInfo()
                                 {
