@@ -281,38 +281,29 @@ namespace Minolin.DeviceConsole.UI
             prvSetting.ArchiveTrafficLogBeforeDaysAgo = prvViewModel.ArchiveTrafficLogBeforeDaysAgo;
 
             
+            // The limit that is sent must fit its field: a ushort count (0 to 65535, so 70000 is
+            // refused instead of being stored as 4464) or a byte of days (0 to 255, so 365 is
+            // refused instead of being stored as 109).
+            if (prvViewModel.IsMaxServiceLogEnable ? prvViewModel.MaxServiceLog > ushort.MaxValue
+                : prvViewModel.IsServiceValidityDurationEnable && prvViewModel.ServiceValidityDuration > byte.MaxValue)
+            {
+                ExMessageBoxWpf.ShowMessageBox(this,
+                  Resource.Properties.Resources.Err_InvalidData,
+                  Resource.Properties.Resources.Error,
+                  Presentation.Controls.MessageBoxFaButtons.OK,
+                  Presentation.Controls.MessageBoxFaIcon.Warning);
+                return;
+            }
             // Only one log limit is sent, and the other is set to 0. The count option wins if both
             // flags are true. If neither is set, the loaded values are sent back unchanged.
             if (prvViewModel.IsMaxServiceLogEnable)
             {
-                // A ushort holds 0 to 65535, so a larger count such as 70000 is refused instead of
-                // being stored as 4464.
-                if (prvViewModel.MaxServiceLog > ushort.MaxValue)
-                {
-                    ExMessageBoxWpf.ShowMessageBox(this,
-                      Resource.Properties.Resources.Err_InvalidData,
-                      Resource.Properties.Resources.Error,
-                      Presentation.Controls.MessageBoxFaButtons.OK,
-                      Presentation.Controls.MessageBoxFaIcon.Warning);
-                    return;
-                }
                 prvSetting.MaxLogCount = (ushort)prvViewModel.MaxServiceLog;
                 prvSetting.MaxLogDay = 0;
             }
             else if (prvViewModel.IsServiceValidityDurationEnable)
             {
                 prvSetting.MaxLogCount = 0;
-                // A byte holds 0 to 255, so a longer retention such as 365 days is refused instead
-                // of being stored as 109.
-                if (prvViewModel.ServiceValidityDuration > byte.MaxValue)
-                {
-                    ExMessageBoxWpf.ShowMessageBox(this,
-                      Resource.Properties.Resources.Err_InvalidData,
-                      Resource.Properties.Resources.Error,
-                      Presentation.Controls.MessageBoxFaButtons.OK,
-                      Presentation.Controls.MessageBoxFaIcon.Warning);
-                    return;
-                }
                 prvSetting.MaxLogDay = (byte)prvViewModel.ServiceValidityDuration;
             }
 
