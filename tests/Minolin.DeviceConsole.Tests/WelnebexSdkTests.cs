@@ -49,6 +49,17 @@ namespace Minolin.DeviceConsole.Tests
             return ws;
         }
 
+        /// <summary>A raw socket past the WebSocket upgrade, for frames the client class will not send.</summary>
+        static Socket Upgraded(ushort port)
+        {
+            var tcp = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            tcp.Connect(IPAddress.Loopback, port);
+            tcp.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nConnection: Upgrade\r\nUpgrade: websocket\r\n" +
+                "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n"));
+            tcp.Receive(new byte[1024]);
+            return tcp;
+        }
+
         static byte[] Encode(JObject packet)
         {
             var key = new byte[16];
@@ -191,12 +202,8 @@ namespace Minolin.DeviceConsole.Tests
             var failed = new TaskCompletionSource<string>();
             sdk.OnLogSystem += (log, type) => { if (type == SystemLogType.Error) failed.TrySetResult(log); };
             sdk.Initializer(port);
-            using (var tcp = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            using (var tcp = Upgraded(port))
             {
-                tcp.Connect(IPAddress.Loopback, port);
-                tcp.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nConnection: Upgrade\r\nUpgrade: websocket\r\n" +
-                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n"));
-                tcp.Receive(new byte[1024]);
                 // Closing with a zero linger resets the connection instead of ending it.
                 tcp.LingerState = new LingerOption(true, 0);
             }
@@ -211,12 +218,8 @@ namespace Minolin.DeviceConsole.Tests
             var failed = new TaskCompletionSource<string>();
             sdk.OnLogSystem += (log, type) => { if (type == SystemLogType.Error) failed.TrySetResult(log); };
             sdk.Initializer(port);
-            using (var tcp = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            using (var tcp = Upgraded(port))
             {
-                tcp.Connect(IPAddress.Loopback, port);
-                tcp.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nConnection: Upgrade\r\nUpgrade: websocket\r\n" +
-                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n"));
-                tcp.Receive(new byte[1024]);
                 // A masked ping with no payload, then the terminal ends its side of the connection.
                 tcp.Send(new byte[] { 0x89, 0x80, 0, 0, 0, 0 });
                 tcp.Shutdown(SocketShutdown.Send);
@@ -234,12 +237,8 @@ namespace Minolin.DeviceConsole.Tests
             var connected = new TaskCompletionSource<IDevice>();
             sdk.ONewDeviceConnection += d => { connected.TrySetResult(d); return false; };
             sdk.Initializer(port);
-            using (var tcp = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            using (var tcp = Upgraded(port))
             {
-                tcp.Connect(IPAddress.Loopback, port);
-                tcp.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nConnection: Upgrade\r\nUpgrade: websocket\r\n" +
-                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n\r\n"));
-                tcp.Receive(new byte[1024]);
                 // A masked (zero mask) text frame with the hello, then a masked ping, written in two cuts.
                 var hello = Encode(new JObject { ["Serial"] = "WN-4" });
                 var frames = new byte[] { 0x81, (byte)(0x80 | hello.Length), 0, 0, 0, 0 }

@@ -100,6 +100,16 @@ namespace Minolin.Silverlight.Tests
 
     public class SerializationTests
     {
+        static T RoundTrip<T>(T value) where T : class
+        {
+            var serializer = new XmlSerializer();
+            using (var writer = new StringWriter())
+            {
+                serializer.Serialize(writer, value);
+                return serializer.Deserialize<T>(writer.ToString());
+            }
+        }
+
         [Fact]
         public void Serializer_RoundTrips_ObjectGraph()
         {
@@ -110,15 +120,7 @@ namespace Minolin.Silverlight.Tests
                 Address = new Address { City = "Tehran", Street = "Valiasr <12>" },
                 Lines = new OrderLines { new OrderLine { Product = "Pen", Quantity = 3 }, new OrderLine { Product = "Ink", Quantity = -1 } }
             };
-            var serializer = new XmlSerializer();
-            string xml;
-            using (var writer = new StringWriter())
-            {
-                serializer.Serialize(writer, order);
-                xml = writer.ToString();
-            }
-
-            Order copy = serializer.Deserialize<Order>(xml);
+            Order copy = RoundTrip(order);
 
             Assert.Equal(7, copy.ID);
             Assert.Equal("Ali & Sons", copy.Customer);
@@ -131,15 +133,7 @@ namespace Minolin.Silverlight.Tests
         [Fact]
         public void Serializer_RoundTrips_A_Type_Nested_In_Itself()
         {
-            var serializer = new XmlSerializer();
-            string xml;
-            using (var writer = new StringWriter())
-            {
-                serializer.Serialize(writer, new TreeNode { Name = "root", Child = new TreeNode { Name = "leaf" } });
-                xml = writer.ToString();
-            }
-
-            TreeNode copy = serializer.Deserialize<TreeNode>(xml);
+            TreeNode copy = RoundTrip(new TreeNode { Name = "root", Child = new TreeNode { Name = "leaf" } });
 
             Assert.Equal("root", copy.Name);
             Assert.Equal("leaf", copy.Child.Name);
@@ -149,18 +143,10 @@ namespace Minolin.Silverlight.Tests
         [Fact]
         public void Serializer_RoundTrips_A_List_With_Element_Properties()
         {
-            var serializer = new XmlSerializer();
             foreach (var shipment in new[] { new Shipment { new OrderLine { Product = "Pen", Quantity = 3 } }, new Shipment() })
             {
                 shipment.Address = new Address { City = "Tehran", Street = "Valiasr" };
-                string xml;
-                using (var writer = new StringWriter())
-                {
-                    serializer.Serialize(writer, shipment);
-                    xml = writer.ToString();
-                }
-
-                Shipment copy = serializer.Deserialize<Shipment>(xml);
+                Shipment copy = RoundTrip(shipment);
 
                 Assert.Equal("Tehran", copy.Address.City);
                 Assert.Equal(shipment.ConvertAll(n => n.Product), copy.ConvertAll(n => n.Product));
@@ -170,15 +156,7 @@ namespace Minolin.Silverlight.Tests
         [Fact]
         public void Serializer_RoundTrips_Arrays_And_Lists_Of_Simple_Values()
         {
-            var serializer = new XmlSerializer();
-            string xml;
-            using (var writer = new StringWriter())
-            {
-                serializer.Serialize(writer, new Sheet { Scores = new[] { 4, 7 }, Tags = new Tags { "a", "b" } });
-                xml = writer.ToString();
-            }
-
-            Sheet copy = serializer.Deserialize<Sheet>(xml);
+            Sheet copy = RoundTrip(new Sheet { Scores = new[] { 4, 7 }, Tags = new Tags { "a", "b" } });
 
             Assert.Equal(new[] { 4, 7 }, copy.Scores);
             Assert.Equal(new[] { "a", "b" }, copy.Tags);
@@ -187,15 +165,7 @@ namespace Minolin.Silverlight.Tests
         [Fact]
         public void Serializer_RoundTrips_Empty_And_Unset_Values()
         {
-            var serializer = new XmlSerializer();
-            string xml;
-            using (var writer = new StringWriter())
-            {
-                serializer.Serialize(writer, new Sheet { Scores = new int[0], Note = "" });
-                xml = writer.ToString();
-            }
-
-            Sheet copy = serializer.Deserialize<Sheet>(xml);
+            Sheet copy = RoundTrip(new Sheet { Scores = new int[0], Note = "" });
 
             Assert.Empty(copy.Scores);
             Assert.Null(copy.Rank);
